@@ -1,0 +1,11 @@
+using System.Collections.Generic;
+
+namespace Diagnostics
+{
+    internal class ExportData
+    {
+        public string[] Headers;
+        public int[] ColumnWidths;
+        public List<string[]> Rows;
+    }
+}

@@ -1,0 +1,46 @@
+using Engine.Utility.Language;
+using Ingest.Services;
+using Ingest.Services.UI;
+using JetBrains.Annotations;
+using Elnenor.Forms.Settings;
+
+namespace Engine.Forms.Settings
+{
+	/// <summary>
+	/// Registers the default presets page. The page is given the live DefaultPresets object and
+	/// edits its own copy of it.
+	/// </summary>
+	public class DefaultPresetsAppSettingsPanelExtension : IApplicationSettingsPageExtension
+	{
+		public string Name { get; private set; }
+
+		public string Text
+		{
+			get
+			{
+				// The caption is looked up in the "MTS" group with the key "defaultpresets".
+				return ServiceLocator.GetService<IMtsLanguageProvider>().GetStatement("MTS", Name);
+			}
+			set
+			{
+			}
+		}
+
+		[NotNull]
+		public IApplicationSettingsPage CreatePage()
+		{
+			IMtsLanguageProvider service = ServiceLocator.GetService<IMtsLanguageProvider>();
+			IIngestManager service2 = ServiceLocator.GetService<IIngestManager>();
+			ApplicationSettings applicationSettings = service2.ApplicationSettings;
+			return new FrmDefaultPresets(applicationSettings.DefaultPresets, service)
+			{
+				Caption = Text
+			};
+		}
+
+		public DefaultPresetsAppSettingsPanelExtension()
+		{
+			Name = "defaultpresets";
+		}
+	}
+}

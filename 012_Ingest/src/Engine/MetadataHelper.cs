@@ -1,0 +1,65 @@
+using Engine.Encoding;
+using Engine.Utility.Language;
+using Ingest.Services;
+using Ingest.Services.UI;
+using System.Runtime.CompilerServices;
+
+namespace Engine
+{
+	/// <summary>
+	/// Writes a profile's metadata next to its recording and optionally tells the user the outcome.
+	/// </summary>
+	public static class MetadataHelper
+	{
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public static string ExportMetadata(IIngestProfile profile, bool showMessage, string filePath = null)
+		{
+			// Returns null when there is no profile or metadata, and also when no target path can
+			// be found.
+			if (profile != null && profile.Metadata != null)
+			{
+				string text;
+				if (filePath == null)
+				{
+					string createdFilename = profile.CreatedFilename;
+					text = createdFilename;
+				}
+				else
+				{
+					text = filePath;
+				}
+				string text2 = text;
+				if (string.IsNullOrEmpty(text2))
+				{
+					return null;
+				}
+				// For multi-file formats the metadata goes beside the final main file path instead
+				// of the created file name.
+				if (profile.CurrentFormatHelper.IsMultiFile)
+				{
+					text2 = profile.CurrentFormatHelper.GetFinalMainFilePath(text2);
+				}
+				profile.Metadata.SourceFilePath = text2;
+				// Appended with a backslash, so the metadata file lands inside the path that
+				// Export receives.
+				text2 += "\\metadata.XML";
+				string result = profile.Metadata.Export(ServiceLocator.GetService<IIngestManager>().ApplicationSettings.MetadataSettings.ExporterID, (double)profile.Encoder.SourceFrameRate, text2);
+				if (showMessage)
+				{
+					// A non-null result counts as success and is put into the message; null means
+					// the export failed.
+					if (result != null)
+					{
+						ServiceLocator.GetService<IUserInterfaceService>().MessageBox.Show(string.Format(ServiceLocator.GetService<IObmenoLanguageProvider>().GetStatement("Error", ".ERR_ELNENOR_STATUS_LOG_FILE_SUCCESS"), result), false);
+					}
+					else
+					{
+						ServiceLocator.GetService<IUserInterfaceService>().MessageBox.Show(ServiceLocator.GetService<IObmenoLanguageProvider>().GetStatement("Error", ".ERR_ELNENOR_STATUS_LOG_FILE_FAILED"), false);
+					}
+				}
+				return result;
+			}
+			return null;
+		}
+	}
+}

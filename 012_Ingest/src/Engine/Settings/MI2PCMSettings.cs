@@ -1,0 +1,10 @@
+namespace Engine.Settings
+{
+    /// <summary>
+    /// No members of its own; all settings come from the base class.
+    /// </summary>
+    public class MI2PCMSettings : MIConfigurableSettings
+    {
+
+    }
+}

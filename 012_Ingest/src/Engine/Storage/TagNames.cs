@@ -1,0 +1,9 @@
+namespace Engine.Storage
+{
+	/// <summary>
+	/// Holds no members.
+	/// </summary>
+	internal class TagNames
+	{
+	}
+}

@@ -1,0 +1,9 @@
+namespace Ingest.Services.UI
+{
+    public interface IMenuManager
+    {
+        IMenu MainMenu { get; }
+
+        IMenu ContextMenu { get; }
+    }
+}
