@@ -9,6 +9,7 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
+using StringResources = Resources2;
 
 namespace Engine.Controls
 {

@@ -9,6 +9,7 @@ using SyvoRix.Properties;
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
+using StringResources = Resources2;
 
 namespace Engine.Forms
 {

@@ -6,6 +6,7 @@ using Engine.Utility.Language;
 using Ingest.Services;
 using Elnenor.Forms;
 using Elnenor.Forms.Controls;
+using StringResources = Resources2;
 using Resources2;
 
 namespace Engine.Extensibility.Plugins

@@ -1,3 +1,5 @@
+using StringResources = Resources2;
+
 namespace Engine.Forms.Settings
 {
     /// <summary>

@@ -8,6 +8,7 @@ using Engine.Utility;
 using Engine.Utility.Language;
 using Ingest.Services;
 using Elnenor.Forms.Controls;
+using StringResources = Resources2;
 
 namespace SyvoRix.Forms.BatchCapture
 {
