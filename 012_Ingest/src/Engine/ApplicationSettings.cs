@@ -94,13 +94,13 @@ namespace Engine
 
 		public MIEmailSettings EmailSettings;
 
-		public ObmenoSimpleRecordSettings SimpleRecordSettings;
+		public MtsSimpleRecordSettings SimpleRecordSettings;
 
 		public ObmenoSafeCopyGeneralSettings SafeCopySettings;
 
-		public ObmenoEncodeCardSettings EncodeCardSettings;
+		public MtsEncodeCardSettings EncodeCardSettings;
 
-		public ObmenoDatabaseOptions DatabaseOptions;
+		public MtsDatabaseOptions DatabaseOptions;
 
 		public ObmenoSnapshotGeneralSettings SnapshotGeneralSettings;
 
@@ -152,10 +152,10 @@ namespace Engine
 			this.PlaybackSettings = new MIPlaybackSettings();
 			this.SoundAlertSettings = new MISoundAlertSettings();
 			this.EmailSettings = new MIEmailSettings();
-			this.SimpleRecordSettings = new ObmenoSimpleRecordSettings();
+			this.SimpleRecordSettings = new MtsSimpleRecordSettings();
 			this.SafeCopySettings = new ObmenoSafeCopyGeneralSettings(true);
-			this.EncodeCardSettings = new ObmenoEncodeCardSettings();
-			this.DatabaseOptions = new ObmenoDatabaseOptions();
+			this.EncodeCardSettings = new MtsEncodeCardSettings();
+			this.DatabaseOptions = new MtsDatabaseOptions();
 			this.SnapshotGeneralSettings = new ObmenoSnapshotGeneralSettings();
 			this.WarningSettings = new DialogAndWarningSettings();
 			this.Client = new List<KeyValuePair<string, string>>();
@@ -176,7 +176,7 @@ namespace Engine
 				// The probe stream is closed before either loader opens the file again by path.
 				reader.Dispose();
 				reader = null;
-				string header = Encoding.ASCII.GetString(headerBytes);
+				string header = System.Text.Encoding.ASCII.GetString(headerBytes);
 				// The three header bytes pick the format: "MS/" is the encrypted binary form that
 				// Save writes, "MS<" is plain XML. Any other header returns null without an
 				// exception.
@@ -254,7 +254,7 @@ namespace Engine
 				// Save settings to file as encrypted data
 				writer = new FileStream(filePath, FileMode.Create);
 
-				var headerBytes = Encoding.ASCII.GetBytes("MS/");
+				var headerBytes = System.Text.Encoding.ASCII.GetBytes("MS/");
 
 				// File layout: 3 ASCII header bytes, 3 version bytes, then the encrypted XML. The
 				// loader checks these same six bytes in this order.
@@ -423,7 +423,7 @@ namespace Engine
 
 				fstream = new FileStream(projectFilename, FileMode.Create);
 				var versionSplit = ElnenorIngestSettings.Version.Split('.');
-				var headerBytes = Encoding.ASCII.GetBytes("MP/");
+				var headerBytes = System.Text.Encoding.ASCII.GetBytes("MP/");
 
 				fstream.Write(headerBytes, 0, 3);
 				// Each of the first three dot-separated parts of the version must parse as a byte
@@ -473,7 +473,7 @@ namespace Engine
 				var headerBytes = new byte[3];
 				fstream.Read(headerBytes, 0, 3);
 
-				var header = Encoding.ASCII.GetString(headerBytes);
+				var header = System.Text.Encoding.ASCII.GetString(headerBytes);
 				if (header == "MP/")
 				{
 					// Rewind because loadBinaryProjectFile reads the three header bytes again

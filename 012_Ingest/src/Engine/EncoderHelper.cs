@@ -10,7 +10,7 @@ namespace Engine
 		{
 			// Two replacements run in order, so text produced by the first can be matched by the
 			// second.
-			return friendlyName.Replace(Translator.get(536), Translator.get(554)).Replace(Translator.get(574), Translator.get(592));
+			return friendlyName.Replace(Resources2.CryptoHelper.DecryptPayloadText(536), Resources2.CryptoHelper.DecryptPayloadText(554)).Replace(Resources2.CryptoHelper.DecryptPayloadText(574), Resources2.CryptoHelper.DecryptPayloadText(592));
 		}
 	}
 }

@@ -198,15 +198,15 @@ namespace Engine.Encoding
 		#endregion
 
 		#region Snapshot Settings
-		private ObmenoEncoderSnapshotSettings m_SnapshotSettings;
+		private MtsEncoderSnapshotSettings m_SnapshotSettings;
 		#endregion
 
 		#region Preview Settings
-		private ObmenoEncoderPreviewSettings m_PreviewEnvSettings;
+		private MtsEncoderPreviewSettings m_PreviewEnvSettings;
 		#endregion
 
 		#region Black And Freeze Settings
-		private ObmenoBlackAndFreezeFrameSettings m_BlackAndFreezeFrameSettings;
+		private MtsBlackAndFreezeFrameSettings m_BlackAndFreezeFrameSettings;
 		#endregion
 
 		#region BatchManager
@@ -267,7 +267,7 @@ namespace Engine.Encoding
 				m_strImageSeqSrc = m_Language.GetStatement( "Select input...", "IMAGESEQUENCE" );
 			}
 
-			m_PreviewEnvSettings = new ObmenoEncoderPreviewSettings();
+			m_PreviewEnvSettings = new MtsEncoderPreviewSettings();
 		}
 
 		/// <summary>
@@ -536,7 +536,7 @@ namespace Engine.Encoding
 			// Mode settings (normal mode)
 			this.Mode = _settings.RecordingMode;
 
-			this.m_SnapshotSettings = _settings.SnapshotSettings != null ? _settings.SnapshotSettings : new ObmenoEncoderSnapshotSettings();
+			this.m_SnapshotSettings = _settings.SnapshotSettings != null ? _settings.SnapshotSettings : new MtsEncoderSnapshotSettings();
 
             if( _settings.PreviewSettings != null ) {
                 PreviewSettings = _settings.PreviewSettings;
@@ -548,7 +548,7 @@ namespace Engine.Encoding
 
             // Always assigned, because the setter registers the analyzers for the attached video
             // source.
-            BlackAndFreezeFrameSettings = _settings.BlackAndFreezeFrameSettings != null ? _settings.BlackAndFreezeFrameSettings : new ObmenoBlackAndFreezeFrameSettings();
+            BlackAndFreezeFrameSettings = _settings.BlackAndFreezeFrameSettings != null ? _settings.BlackAndFreezeFrameSettings : new MtsBlackAndFreezeFrameSettings();
 
 		}
 		#endregion
@@ -2076,7 +2076,7 @@ namespace Engine.Encoding
                 return false;
             }
 			if( m_SnapshotSettings == null ) {
-				m_SnapshotSettings = new ObmenoEncoderSnapshotSettings();
+				m_SnapshotSettings = new MtsEncoderSnapshotSettings();
 			}
 
 			string folder = m_SnapshotSettings.ImageFolder;
@@ -2274,12 +2274,12 @@ namespace Engine.Encoding
 				|| state == _MIEncoderState.miStateCompressing
 				|| state == _MIEncoderState.miStateInitialized ) 
 			{
-				ObmenoEncoderState obmenoState = ObmenoEncoderState.Stopped;
+				MtsEncoderState obmenoState = MtsEncoderState.Stopped;
 
 				if( state == _MIEncoderState.miStatePaused ) {
-					obmenoState = ObmenoEncoderState.Paused;
+					obmenoState = MtsEncoderState.Paused;
 				} else if( state == _MIEncoderState.miStateCompressing ) {
-					obmenoState = ObmenoEncoderState.Running;
+					obmenoState = MtsEncoderState.Running;
 				}
 
 				m_EventHub.Publish<EncoderStateEvent>( new EncoderStateEvent() {
@@ -2913,7 +2913,7 @@ namespace Engine.Encoding
         /// <summary>
         /// Gets or Sets the Snapshot Settings for this encoder.
         /// </summary>
-        public ObmenoEncoderSnapshotSettings SnapshotSettings {
+        public MtsEncoderSnapshotSettings SnapshotSettings {
             get {
                 return m_SnapshotSettings;
             }
@@ -2927,7 +2927,7 @@ namespace Engine.Encoding
 		/// <summary>
 		/// Preview settings for pixelization
 		/// </summary>
-		public ObmenoEncoderPreviewSettings PreviewSettings {
+		public MtsEncoderPreviewSettings PreviewSettings {
 			get {
 				return m_PreviewEnvSettings;
 			}
@@ -2941,7 +2941,7 @@ namespace Engine.Encoding
 		/// <summary>
 		/// Black and Freeze frame settings for this encoder
 		/// </summary>
-		public ObmenoBlackAndFreezeFrameSettings BlackAndFreezeFrameSettings {
+		public MtsBlackAndFreezeFrameSettings BlackAndFreezeFrameSettings {
 			get {
 				return m_BlackAndFreezeFrameSettings;
 			}

@@ -404,7 +404,7 @@ Exception: {0}"), ex.Message));
                 returnValue = this.EncoderPluginCompression.Split(false);
             }
             if (returnValue != 1) {
-                this.m_EventHub.Publish(new ProfileStateChangedEvent(this, ObmenoEncoderState.Running));
+                this.m_EventHub.Publish(new ProfileStateChangedEvent(this, MtsEncoderState.Running));
             }
             return returnValue;
         }
@@ -430,7 +430,7 @@ Exception: {0}"), ex.Message));
                 returnValue = this.EncoderPluginCompression.Split(false);
             }
             if (returnValue != 1) {
-                this.m_EventHub.Publish(new ProfileStateChangedEvent(this, ObmenoEncoderState.Running));
+                this.m_EventHub.Publish(new ProfileStateChangedEvent(this, MtsEncoderState.Running));
             }
             return returnValue;
         }
@@ -441,7 +441,7 @@ Exception: {0}"), ex.Message));
             if (this.EncoderPluginCompression.CompressionState == _MIEncoderState.EMPSTATE_RUNNING) {
                 int returnValue = this.EncoderPluginCompression.Pause();
                 if (returnValue != 1) {
-                    this.m_EventHub.Publish(new ProfileStateChangedEvent(this, ObmenoEncoderState.Paused));
+                    this.m_EventHub.Publish(new ProfileStateChangedEvent(this, MtsEncoderState.Paused));
                 }
                 return returnValue;
             }
@@ -463,7 +463,7 @@ Exception: {0}"), ex.Message));
                 this.RecordCount = 0;
                 returnValue = this.EncoderPluginCompression.Run();
                 if (returnValue != 1) {
-                    this.m_EventHub.Publish(new ProfileStateChangedEvent(this, ObmenoEncoderState.Running));
+                    this.m_EventHub.Publish(new ProfileStateChangedEvent(this, MtsEncoderState.Running));
                 }
             }
             return returnValue;
@@ -476,7 +476,7 @@ Exception: {0}"), ex.Message));
                 || this.EncoderPluginCompression.CompressionState == _MIEncoderState.EMPSTATE_WAITING) {
                 int returnValue = this.EncoderPluginCompression.Stop(immediate);
                 if (returnValue != 1) {
-                    this.m_EventHub.Publish(new ProfileStateChangedEvent(this, ObmenoEncoderState.Stopped));
+                    this.m_EventHub.Publish(new ProfileStateChangedEvent(this, MtsEncoderState.Stopped));
                 }
                 return returnValue;
             }
@@ -854,7 +854,7 @@ Encoding has been halted."), this.m_EncoderPluginCompression.Filename);
                 case (int)_MIFormat.EMPFORMAT_XDCAMHD_MXF:
                 case (int)_MIFormat.EMPFORMAT_XDCAMHD_MOV: {
                         isAvidMedia = true;
-                        ObmenoAvidMediaSettings avidSettings = this.Output.Settings.AvidMediaSettings;
+                        MtsAvidMediaSettings avidSettings = this.Output.Settings.AvidMediaSettings;
                         if (!avidSettings.EnableEditWhileIngest) {
                             DateTime startTime = this.m_FileStartTime;
                             // The queue is filled by OnSetFilename, which may run on another

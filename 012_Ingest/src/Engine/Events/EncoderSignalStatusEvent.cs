@@ -1,4 +1,3 @@
-using Engine.IngestService;
 using System;
 
 namespace Engine.Events

@@ -1,4 +1,3 @@
-using Engine.IngestService;
 using System;
 
 namespace Engine.Events
@@ -8,7 +7,7 @@ namespace Engine.Events
         #region Properties
 
         /// <summary>
-        /// <para>Object that generated this event. For example, a ElnenorBw object caused the ObmenoEncoderState event.</para>
+        /// <para>Object that generated this event. For example, a ElnenorBw object caused the MtsEncoderState event.</para>
         /// <para>This property can be tested agains the base category of the RecorderEncoder object.</para>
         /// <para>IElnenorEncoder - ElnenorCsf, ElnenorIp, ElnenorIpClient</para>
         /// <para>IBlackmagicEncoder - Blackmagic</para>
@@ -28,9 +27,9 @@ namespace Engine.Events
 
 
         /// <summary>
-        /// New state after the change. See ObmenoEncoderState enumerator for possible values.
+        /// New state after the change. See MtsEncoderState enumerator for possible values.
         /// </summary>
-        public ObmenoEncoderState State { get; set; }
+        public MtsEncoderState State { get; set; }
 
         #endregion
     }

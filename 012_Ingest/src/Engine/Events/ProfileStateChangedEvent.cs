@@ -1,5 +1,4 @@
 using Engine.Encoding;
-using Engine.IngestService;
 using Engine.Security;
 
 namespace Engine.Events
@@ -10,11 +9,11 @@ namespace Engine.Events
 
         public IIngestProfile Profile { get; private set; }
 
-        public ObmenoEncoderState State { get; private set; }
+        public MtsEncoderState State { get; private set; }
 
         #endregion
 
-        public ProfileStateChangedEvent(IIngestProfile profile, ObmenoEncoderState newState)
+        public ProfileStateChangedEvent(IIngestProfile profile, MtsEncoderState newState)
         {
             base.EventType = ObmenoEventType.Miscellaneous;
             this.Profile = profile;

@@ -50,7 +50,7 @@ namespace Engine.Settings
 		public bool RenameCurrentFile;
 		public bool DisableFileNamingHistory;
 
-		public ObmenoVumeterPlacement VumeterPlacement;
+		public MtsVumeterPlacement VumeterPlacement;
 
         public string LogFolder;
         /// <summary>
@@ -61,7 +61,7 @@ namespace Engine.Settings
 
 		public MI2ApplicationGeneralSettings()
         {
-            VumeterPlacement = ObmenoVumeterPlacement.LeftAndRight;
+            VumeterPlacement = MtsVumeterPlacement.LeftAndRight;
 		}
 
         /// <summary>

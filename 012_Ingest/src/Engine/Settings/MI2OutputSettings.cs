@@ -108,7 +108,7 @@ namespace Engine.Settings
 		public bool EnableSecondCopy;
 		public string SecondCopyDir;
 
-		public ObmenoAvidMediaSettings AvidMediaSettings { get; set; }
+		public MtsAvidMediaSettings AvidMediaSettings { get; set; }
 
 		/// <summary>
 		/// Not serialized. It only holds state for the scheduler while it is running, and CopyTo
@@ -143,7 +143,7 @@ namespace Engine.Settings
 
             this.SafeCopyPartSize = 10;
 
-            AvidMediaSettings = new ObmenoAvidMediaSettings();
+            AvidMediaSettings = new MtsAvidMediaSettings();
         }
 
         /// <summary>
@@ -184,7 +184,7 @@ namespace Engine.Settings
 			{
 				if (_dest.AvidMediaSettings == null)
 				{
-					_dest.AvidMediaSettings = new ObmenoAvidMediaSettings();
+					_dest.AvidMediaSettings = new MtsAvidMediaSettings();
 				}
 				this.AvidMediaSettings.CopyTo(_dest.AvidMediaSettings);
 			}

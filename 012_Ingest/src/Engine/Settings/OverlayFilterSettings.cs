@@ -622,7 +622,7 @@ namespace Engine.Settings
 	/// Overlay Filter item to do Image Sequence overlays
 	/// </summary>
 	[Serializable]
-	public class ImageSequenceOverlayItem : OverlayFilterItem
+	public partial class ImageSequenceOverlayItem : OverlayFilterItem
 	{
 		/// <summary>
 		/// alpha value

@@ -19,7 +19,7 @@ namespace Engine.ExternalDevice.Sony9Pin
         protected BatchCaptureSettings m_settings;
 
         private IMIEncoder m_EncoderPlugin = null;
-        private IMtsSerialPort m_port = null;
+        private IObmenoSerialPort m_port = null;
         private TimeCode m_VTRTime;
 
         public event EventHandler Opened;
@@ -55,10 +55,10 @@ namespace Engine.ExternalDevice.Sony9Pin
         #endregion
 
         #region Constructor
-        protected readonly IMtsLanguageProvider m_Language;
+        protected readonly IObmenoLanguageProvider m_Language;
         protected readonly IReportRepository m_Reports;
         internal VTRBase(IMIEncoder encoderPlugin, BatchCaptureSettings settings,
-            IMtsLanguageProvider lang, IReportRepository reportRep)
+            IObmenoLanguageProvider lang, IReportRepository reportRep)
         {
             m_EncoderPlugin = encoderPlugin;
             m_settings = settings;
