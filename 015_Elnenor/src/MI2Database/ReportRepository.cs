@@ -58,13 +58,9 @@ namespace MI2Database
         {
         }
 
-        /// <summary>
-        /// Information is written with EventType.Success, so reading back or filtering information
-        /// reports means looking for Success.
-        /// </summary>
         public void Information(string source, string details)
         {
-            m_Database.AddReport(new NewEventReport(EventType.Success, source, details));
+            m_Database.AddReport(new NewEventReport(EventType.Information, source, details));
         }
 
         /// <summary>

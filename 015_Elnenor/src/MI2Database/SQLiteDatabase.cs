@@ -169,6 +169,17 @@ namespace MI2Database
             return ret;
         }
 
+        /// <summary>
+        /// Points the database at dbFile and its update scripts at scriptsFolder, and creates the
+        /// file with scriptsFolder/Create.sql when it is missing.
+        /// </summary>
+        /// <returns>True if the file exists or has been created, false otherwise.</returns>
+        public bool Open(string dbFile, string scriptsFolder) {
+            m_DatabaseFile = dbFile;
+            m_UpdateScriptsFolder = scriptsFolder;
+            return File.Exists(dbFile) || CreateDatabase(Path.Combine(scriptsFolder, "Create.sql"), dbFile);
+        }
+
         string[] parseScriptFile(string scriptFile) {
             string content = File.ReadAllText(scriptFile);
             // Statements in a script file are separated by the literal marker <SCRIPT>. Empty
@@ -339,7 +350,7 @@ namespace MI2Database
             query += " AND ReportDate <= '" + lastDate.ToString("yyyy-MM-dd HH:mm:ss") + "'";
             string subQ = null;
             if (info)
-                subQ = "ReportType=" + ((int)EventType.Info).ToString();
+                subQ = "ReportType=" + ((int)EventType.Information).ToString();
             if (warning)
                 subQ += subQ == null ? "ReportType=" + ((int)EventType.Warning).ToString() : " OR ReportType=" + ((int)EventType.Warning).ToString();
             if (error)
@@ -1824,7 +1835,9 @@ namespace MI2Database
                 cmd.Dispose();
             }
             catch (Exception ex) {
-                m_Reports.Value.Error(m_Language.Value.GetStatement("LogSrcs", "RepMng"), ex.Message);
+                // A report that cannot be stored goes to the trace: reporting it through m_Reports would
+                // call addReport again and recurse until the stack overflows.
+                System.Diagnostics.Trace.TraceError(m_Language.Value.GetStatement("LogSrcs", "RepMng") + ": " + ex.Message);
             }
         }
 
@@ -1880,7 +1893,7 @@ namespace MI2Database
                 {
                     // Info reports are dropped from the live list once HideInfoReports has been
                     // set, whether by ReportsAfterNoInfo or by the property.
-                    if (eventReport.ReportType != EventType.Info)
+                    if (eventReport.ReportType != EventType.Information)
                         this.m_ReportsAfter.AddIfInQuery(eventReport);
                 }
                 else

@@ -1,9 +1,9 @@
 namespace MI2Database
 {
     /// <summary>
-    ///  MtsTempFileOpStatus Status
+    ///  ObmenoTempFileOpStatus Status
     /// </summary>
-    public enum MtsTempFileOpStatus {  None = 0, Succeded = 1, Failed = 2, Postponed = 3, ReQueued = 4, Expired = 5 }
+    public enum ObmenoTempFileOpStatus {  None = 0, Succeded = 1, Failed = 2, Postponed = 3, ReQueued = 4, Expired = 5 }
 
     /// <summary>
     /// Row of a temporary encoding job; IsFinished and Status are separate fields and are written
@@ -20,7 +20,7 @@ namespace MI2Database
         public int IsFinished;                  // 'For MT: 0=Pending/IsRunning, 1=MarkedForDeletion, 2,3=Expired
         public bool CreateIndex;                // 'Index flag that would be added input file after job completes
         public System.DateTime StartTime;
-        public MtsTempFileOpStatus Status;
+        public ObmenoTempFileOpStatus Status;
         public TempFileRecord()
         {
             // Defaults to MinValue so an unset start time sorts before every real job in age-based

@@ -355,7 +355,7 @@ namespace Ingest.Services.FolderWatcher
             long fileSize = new FileInfo(filePath).Length;
 
             int status = 0;
-            bool result = ServiceLocator.GetService<MI2Database.IFileRepository>().FW_IsFileExists(filePath, fileSize, ref status);
+            bool result = ServiceLocator.GetService<MI2Database.IFileRepository>().FW_IsFileExists(filePath, fileSize, out status);
             if (result)
             {
                 if (m_FilterFailedFiles)

@@ -4,7 +4,7 @@ using System;
 namespace Elnenor.Ingest.Db
 {
     /// <summary>
-    /// Value type, so copies are independent; the shorter constructors default the type to Info and
+    /// Value type, so copies are independent; the shorter constructors default the type to Information and
     /// the date to local now.
     /// </summary>
     public struct NewEventReport
@@ -26,7 +26,7 @@ namespace Elnenor.Ingest.Db
         /// By default report type is info
         /// </summary>
         public NewEventReport(string source, string details)
-            : this(EventType.Info, source, details, DateTime.Now) { }
+            : this(EventType.Information, source, details, DateTime.Now) { }
 
         /// <summary>
         /// set report date to now

@@ -19,6 +19,17 @@ namespace Elnenor.Ingest.Db
         Proxy,
         Voice,
         Snapshot,
-        Temp
+        Temp,
+        None,
+        UNKNOWN,
+        AAF,
+        PACC,
+        OUTPUT_FILE,
+        P2MainMXF,
+        P2AudioMXF,
+        P2EditTMX,
+        P2EssenceSMIL,
+        P2ProxyMP4,
+        P2SubMXF
     }
 }
