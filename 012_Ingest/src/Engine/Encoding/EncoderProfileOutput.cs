@@ -1,9 +1,7 @@
 using Engine.Settings;
 using Engine.Utility;
 using Engine.Utility.Database.Entities;
-using Engine.Utility.Encoding;
 using Engine.Utility.Language;
-using Engine.Utility.HardDisk;
 using System;
 using System.IO;
 using MI2Database;

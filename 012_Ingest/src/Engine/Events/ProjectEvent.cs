@@ -1,4 +1,3 @@
-using Engine.Database;
 
 namespace Engine.Events
 {

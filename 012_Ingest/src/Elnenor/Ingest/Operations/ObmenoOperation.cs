@@ -1,5 +1,4 @@
 using Engine.Utility;
-using Engine.Database;
 using System.Runtime.CompilerServices;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -1,4 +1,3 @@
-using Engine.Database;
 using Engine.Settings;
 using Engine.Utility;
 using Engine.Utility.Language;
