@@ -534,7 +534,7 @@ namespace IngestCommands
         {
             // In the List main type the folder watcher window is never shown, and no message
             // explains why.
-            if (ServiceLocator.GetService<IIngestManager>().GetMainType() == IngestMainType.List) 
+            if (ServiceLocator.GetService<IIngestManager>().GetMainType() == (int)Engine.MainType.List) 
                 return;
             try
             {

@@ -107,7 +107,7 @@ namespace GPIO
         /// </summary>
         public void Show()
         {
-            if (Ingest.Services.ServiceLocator.GetService<IIngestManager>().GetMainType() != ApplicationType.SingleEncoderRecorder)
+            if (Ingest.Services.ServiceLocator.GetService<IIngestManager>().GetMainType() != (int)Engine.MainType.SingleEncoderRecorder)
                 return;
 
             try

@@ -1652,7 +1652,7 @@ namespace Engine
                 SimulateProject();
             }
 
-            if (m_CurrentEncoder != null)
+            if (m_CurrentEncoder != null && OnCurrentEncoderChanged != null)
             {
                 OnCurrentEncoderChanged(this, new EncoderEventArgs(m_CurrentEncoder));
             }

@@ -299,7 +299,7 @@ namespace Engine.Encoding
 			m_VideoAnalyzers = new ArrayList();
 
 			// Scheduler enable ( not supported by second server - try to lower memory footprint )
-			if ( m_IngestManager.ApplicationSettings.General.LoadScheduler && m_IngestManager.GetMainType() == ( int )EngineType.Ingest ) {
+			if ( m_IngestManager.ApplicationSettings.General.LoadScheduler && m_IngestManager.GetMainType() == ( int )MainType.Ingest ) {
 				m_Scheduler = m_SchedulerFactory.Create( this );
 				m_Scheduler.Invoker = m_IngestManager.Invoker;
 
@@ -321,7 +321,7 @@ namespace Engine.Encoding
 			}
 
 			// BatchRecord enable ( not supported by second server - try to lower memory footprint )
-			if ( m_IngestManager.ApplicationSettings.General.LoadBatchRecorder && m_IngestManager.GetMainType() == ( int )EngineType.Ingest ) {
+			if ( m_IngestManager.ApplicationSettings.General.LoadBatchRecorder && m_IngestManager.GetMainType() == ( int )MainType.Ingest ) {
 				m_BatchRecorder = m_BatchRecorderFactory.Create( this );
 			}
 
@@ -508,7 +508,7 @@ namespace Engine.Encoding
 			}
 
 			// Scheduler
-			if( m_IngestManager.ApplicationSettings.General.LoadScheduler && m_IngestManager.GetMainType() == ( int )EngineType.Ingest ) {
+			if( m_IngestManager.ApplicationSettings.General.LoadScheduler && m_IngestManager.GetMainType() == ( int )MainType.Ingest ) {
 				m_Scheduler.SaveItems = _settings.Scheduler.Items;
 				m_Scheduler.Enabled = _settings.Scheduler.Enable;
 			}
@@ -520,7 +520,7 @@ namespace Engine.Encoding
 			}
 
 			// BatchRecorder settings
-			if( m_IngestManager.ApplicationSettings.General.LoadBatchRecorder && m_IngestManager.GetMainType() == ( int )EngineType.Ingest ) {
+			if( m_IngestManager.ApplicationSettings.General.LoadBatchRecorder && m_IngestManager.GetMainType() == ( int )MainType.Ingest ) {
 				m_BatchRecorder.Items.Clear();
 				if( _settings.BatchRecorderSettings.RecordList != null ) {
 					for( int n = 0; n < _settings.BatchRecorderSettings.RecordList.Count; ++n ) {
@@ -2518,8 +2518,8 @@ namespace Engine.Encoding
 		}
 		/// <summary>
 		/// Runs on the UI thread. Log entries are written only on Exists→Lost and Lost→Restored
-		/// transitions, so repeated reports stay silent. Only video changes raise the public event.
-		/// Audio transitions are logged but never raised.
+		/// transitions, so repeated reports stay silent. Only video changes raise the encoder event;
+		/// both publish EncoderSignalStatusEvent for the alerters.
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void processSignalEvent( bool vidSig, _MISignalStatus sigStatus ) {
@@ -2567,6 +2567,14 @@ namespace Engine.Encoding
 				if( vidSig ) {
 					IngestEncoderEvents.Instance.RaiseOnVideoSignalStatusChanged( this, m_VidSigStatus == SignalStatus.Exists );
 				}
+
+				m_EventHub.Publish<EncoderSignalStatusEvent>( new EncoderSignalStatusEvent() {
+					RecorderEncoder = this,
+					EncoderName = m_Name,
+					EncoderID = m_EncoderID.ToString(),
+					IsVideo = vidSig,
+					IsSignalExists = ( vidSig ? m_VidSigStatus : m_AudSigStatus ) == SignalStatus.Exists
+				} );
 			}
 		}
 		#endregion signals
@@ -3347,7 +3355,7 @@ namespace Engine.Encoding
 			set {
 				if( value == m_mode ) { return; }
 
-				if( this.m_IngestManager.GetMainType() == ( int )EngineType.Transcode && value == MI2EncoderRecordingMode.Scheduler ) {
+				if( this.m_IngestManager.GetMainType() == ( int )MainType.Transcode && value == MI2EncoderRecordingMode.Scheduler ) {
 					return;
 				}
 

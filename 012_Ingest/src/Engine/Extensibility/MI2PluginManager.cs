@@ -73,8 +73,8 @@ namespace Engine.Extensibility {
 		/// </summary>
 		public void Dispose() 
 		{
-			// Only singleton instances are disposed, because the manager keeps no reference to
-			// SingleInstance objects. Any error thrown by one plugin is swallowed so the remaining
+			// Only Single instances are disposed, because the manager keeps no reference to
+			// Multi objects. Any error thrown by one plugin is swallowed so the remaining
 			// plugins are still disposed.
 			foreach(KeyValuePair<string,IPlugin> kvp in m_SingletonInstances)
 				try {kvp.Value.Dispose();} catch{}
@@ -137,13 +137,13 @@ namespace Engine.Extensibility {
 		public IPlugin GetPluginInstance(PluginInfo info)
 		{
 			IPlugin plg = null;
-			// SingleInstance creates a new object on every call. Singleton creates one object per
-			// identity and caches it. For any other InstanceType the method returns null.
-			if(info.InstanceType == PluginInstanceType.SingleInstance)
+			// Multi creates a new object on every call. Single creates one object per identity
+			// and caches it.
+			if(info.InstanceType == PluginInstanceType.Multi)
 			{
 				plg = (IPlugin)Activator.CreateInstance(info.PluginType);
 			}
-			else if(info.InstanceType == PluginInstanceType.Singleton)
+			else if(info.InstanceType == PluginInstanceType.Single)
 			{
 				// The lock only guards the check-then-add, so two threads cannot each create a
 				// singleton for the same identity. Registration into m_Plugins and m_Modules is
@@ -259,7 +259,8 @@ namespace Engine.Extensibility {
 		{
 			Type typRet = null;
 			
-			Type[] types = asm.GetExportedTypes();
+			// Non-public types count too: a module class may be internal to its assembly.
+			Type[] types = asm.GetTypes();
 
 			foreach(Type typ in types)
 			{
@@ -273,7 +274,7 @@ namespace Engine.Extensibility {
 
 				for(int i=0;i<intfs.Length;i++)
 				{
-					// Only the first exported class that implements the interface is used. An
+					// Only the first class that implements the interface is used. An
 					// assembly can contribute just one module.
 					if( intfs[i] == typToFind )
 					{

@@ -32,12 +32,12 @@ namespace Ingest.Scheduler
         #region ICaptureSchedulerFactory Members
 
         /// <summary>
-        /// Returns null unless the ingest manager reports MainType.Capture, so callers must handle
+        /// Returns null unless the ingest manager reports MainType.Ingest, so callers must handle
         /// a missing scheduler on stations not set up for live capture.
         /// </summary>
         public ICaptureScheduler Create(IIngestEncoder enc)
         {
-            if (m_IngestManager.Value.GetMainType() == MainType.Capture)
+            if (m_IngestManager.Value.GetMainType() == (int)Engine.MainType.Ingest)
                 return new CaptureScheduler(enc, m_Language.Value, m_Reports.Value);
             else
                 return null;

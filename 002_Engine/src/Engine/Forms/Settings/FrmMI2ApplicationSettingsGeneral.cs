@@ -899,7 +899,7 @@ namespace Engine.Forms.Settings
 
             chkDontAskProjSaveQuestion.Checked = _optionsGeneralClon.DontAskProjSaveQuestion;
 
-            if (m_Ingest.GetMainType() == IngestManager.ObmenoIngestApplicationType.Reporter)
+            if (m_Ingest.GetMainType() == (int)Engine.MainType.Reporter)
             {
                 // A Reporter main type forces batch recorder and scheduler off and locks them,
                 // overriding the stored values; SaveSettings then writes false for both.

@@ -75,7 +75,7 @@ namespace Ingest.Services.FolderWatcher
         {
             // On an Agent main type no watcher is created or announced, so CreateWatchers silently
             // yields an empty manager there.
-            if (m_IngestManager.GetMainType() == MainType.Agent)
+            if (m_IngestManager.GetMainType() == (int)Engine.MainType.Agent)
                 return;
 
             MtsFolderWatcher wtc = new MtsFolderWatcher(sett, m_Language, m_Reports, m_UIService);

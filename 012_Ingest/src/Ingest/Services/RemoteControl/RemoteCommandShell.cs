@@ -64,7 +64,7 @@ namespace Ingest.Services.RemoteControl
         #region Business Methods
         public void Start()
         {
-            if (m_IngestManager.GetMainType() == ManagerTypes.Deck)
+            if (m_IngestManager.GetMainType() == (int)Engine.MainType.Deck)
                 // Running software with a Deck connection cannot have a mi2 remote
                 return;
 

@@ -99,7 +99,7 @@ namespace Ingest.Services.FolderWatcher.UI
 
             // The encoder type is checked before the singleton and the controls are set up, so an
             // incompatible manager leaves no half-built instance behind.
-            if (IngestManager.GetMainType() != IngestEncoderTypes.MI2)
+            if (IngestManager.GetMainType() != (int)Engine.MainType.Ingest)
             {
                 throw new Exception("This form is only compatible with the MI2 Encoder");
             }

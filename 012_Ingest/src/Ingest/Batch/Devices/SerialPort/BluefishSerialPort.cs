@@ -11,7 +11,7 @@ namespace Ingest.Batch.Devices.SerialPort
     /// Serial port backed by a capture card's RS-422 control. Only baud rate and parity reach the
     /// card, in Open; the other line settings are fixed and their setters ignore the value.
     /// </summary>
-    class BluefishSerialPort : IMtsSerialPort
+    class BluefishSerialPort : IObmenoSerialPort
     {
         IMIRS422SerialControl m_BluefishPort;
         /// <summary>
@@ -261,7 +261,7 @@ namespace Ingest.Batch.Devices.SerialPort
             }
         }
 
-        #region IMtsSerialPort Members
+        #region IObmenoSerialPort Members
 
 
         public void Dispose()
@@ -271,7 +271,7 @@ namespace Ingest.Batch.Devices.SerialPort
 
         #endregion
 
-        #region IMtsSerialPort Members
+        #region IObmenoSerialPort Members
 
 
 

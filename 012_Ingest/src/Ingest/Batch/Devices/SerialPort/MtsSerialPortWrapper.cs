@@ -6,7 +6,7 @@ namespace Ingest.Batch.Devices.SerialPort
     /// <summary>
     /// Forwards every member to an MtsSerialPort and relays its DataReceived as a single handler.
     /// </summary>
-    class MtsSerialPortWrapper : IMtsSerialPort
+    class MtsSerialPortWrapper : IObmenoSerialPort
     {
         MtsSerialPort m_SerialPort = null;
         PortDataReceivedHandler m_DataHandler;
@@ -29,7 +29,7 @@ namespace Ingest.Batch.Devices.SerialPort
             }
         }
 
-        #region IMtsSerialPort Members
+        #region IObmenoSerialPort Members
 
         public string PortName
         {
@@ -119,7 +119,7 @@ namespace Ingest.Batch.Devices.SerialPort
 
         #endregion
 
-        #region IMtsSerialPort Members
+        #region IObmenoSerialPort Members
 
         public event PortDataReceivedHandler DataReceived
         {

@@ -2,7 +2,7 @@ using System.IO.Ports;
 
 namespace Ingest.Batch.Devices.SerialPort
 {
-    class NullSerialPort : IMtsSerialPort
+    class NullSerialPort : IObmenoSerialPort
     {
         int _BaudRate;
         System.IO.Ports.Parity _Parity;
@@ -11,7 +11,7 @@ namespace Ingest.Batch.Devices.SerialPort
         bool _DtrEnable;
         bool _RtsEnable;
 
-        #region IMtsSerialPort Members
+        #region IObmenoSerialPort Members
 
 
 
@@ -134,7 +134,7 @@ namespace Ingest.Batch.Devices.SerialPort
         #endregion
         public void Dispose() { }
 
-        #region IMtsSerialPort Members
+        #region IObmenoSerialPort Members
 
 
         /// <summary>

@@ -10,13 +10,14 @@ namespace Ingest.Batch.Devices.SerialPort
         /// Picks the implementation from the port name prefix. A null, empty, "NULL" or
         /// unrecognised name gives a NullSerialPort.
         /// </summary>
-        public static IMtsSerialPort CreatePort(string name, IMIEncoder encoderPlugin)
+        public static IObmenoSerialPort CreatePort(string name, IMIEncoder encoderPlugin)
         {
             if(string.IsNullOrEmpty(name) || name == "NULL")
             {
                 return new NullSerialPort();
             }
-            if(name.StartsWith("COM"))
+            // A serial port is COMn on Windows and /dev/tty* on Linux.
+            if(name.StartsWith("COM") || name.StartsWith("/dev/tty"))
             {
                 var port = new MtsSerialPortWrapper();
                 port.PortName = name;

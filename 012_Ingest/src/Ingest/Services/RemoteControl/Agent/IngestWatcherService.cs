@@ -89,7 +89,7 @@ namespace Ingest.Services.RemoteControl.Agent
     {
       lock (this)
       {
-        if (m_IngestManager.GetMainType() == IngestType.Recorder) //Ingest Recorder programı mı?
+        if (m_IngestManager.GetMainType() == (int)Engine.MainType.Recorder) //Ingest Recorder programı mı?
         {
           return false;
         }

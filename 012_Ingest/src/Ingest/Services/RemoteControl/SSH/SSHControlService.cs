@@ -44,7 +44,7 @@ namespace Ingest.Services.RemoteControl.SSH
         public Control Invoker { get; set; }
         public bool Iniialize()
         {
-            if( m_IngestManager.GetMainType() == Engine.Enumerations.MainType.None )
+            if( m_IngestManager.GetMainType() == (int)Engine.MainType.None )
             {
                 //Not enabled.
                 return true;
@@ -59,7 +59,7 @@ namespace Ingest.Services.RemoteControl.SSH
         }
         public void Start()
         {
-            if( m_IngestManager.GetMainType() == Engine.Enumerations.MainType.None )
+            if( m_IngestManager.GetMainType() == (int)Engine.MainType.None )
             {
                 //Not enabled.
                 return;

@@ -13,7 +13,7 @@ namespace Ingest.Services.RemoteControl.Telnet
 {
     /// <summary>
     /// Telnet command shell over MI2Commands. It does nothing while the ingest manager reports
-    /// MI2Type.Unknown, and it listens only when the settings are enabled.
+    /// MainType.None, and it listens only when the settings are enabled.
     /// </summary>
     public class TelnetControlService : ITelnetControlService, IDisposable
     {
@@ -43,7 +43,7 @@ namespace Ingest.Services.RemoteControl.Telnet
 
             // With an unknown main type the shell is never created, so every later member must
             // allow for a null commandShell.
-            if (m_IngestManager.GetMainType() == MI2Type.Unknown)
+            if (m_IngestManager.GetMainType() == (int)Engine.MainType.None)
             {
                 return;
             }
@@ -83,7 +83,7 @@ namespace Ingest.Services.RemoteControl.Telnet
         public bool Run()
         {
             // Repeats the constructor's check, so commandShell is never null past this point.
-            if (m_IngestManager.GetMainType() == MI2Type.Unknown)
+            if (m_IngestManager.GetMainType() == (int)Engine.MainType.None)
             {
                 return false;
             }
