@@ -29,15 +29,15 @@ namespace AmazonS3Transfer
 		private void InitializeComponent()
 		{
          this.m_lblAccessKey = new Elnenor.Forms.Controls.MtsLabel();
-         this.m_txtRegion = new Elnenor.Forms.Controls.MtsTextBox();
-         this.m_txtBucketName = new Elnenor.Forms.Controls.MtsTextBox();
-         this.m_txtAccessKey = new Elnenor.Forms.Controls.MtsTextBox();
+         this.m_txtRegion = new Elnenor.Forms.Controls.ObmenoTextBox();
+         this.m_txtBucketName = new Elnenor.Forms.Controls.ObmenoTextBox();
+         this.m_txtAccessKey = new Elnenor.Forms.Controls.ObmenoTextBox();
          this.m_lblBucketName = new Elnenor.Forms.Controls.MtsLabel();
          this.m_lblRegion = new Elnenor.Forms.Controls.MtsLabel();
          this.m_lblSecretKey = new Elnenor.Forms.Controls.MtsLabel();
-         this.m_txtSecretKey = new Elnenor.Forms.Controls.MtsTextBox();
+         this.m_txtSecretKey = new Elnenor.Forms.Controls.ObmenoTextBox();
          this.m_lblServer = new Elnenor.Forms.Controls.MtsLabel();
-         this.m_txtServer = new Elnenor.Forms.Controls.MtsTextBox();
+         this.m_txtServer = new Elnenor.Forms.Controls.ObmenoTextBox();
          this.SuspendLayout();
          // 
          // m_lblAccessKey
@@ -153,15 +153,15 @@ namespace AmazonS3Transfer
 		#endregion
 
       private Elnenor.Forms.Controls.MtsLabel m_lblAccessKey;
-      private Elnenor.Forms.Controls.MtsTextBox m_txtAccessKey;
+      private Elnenor.Forms.Controls.ObmenoTextBox m_txtAccessKey;
       private Elnenor.Forms.Controls.MtsLabel m_lblSecretKey;
-      private Elnenor.Forms.Controls.MtsTextBox m_txtSecretKey;
+      private Elnenor.Forms.Controls.ObmenoTextBox m_txtSecretKey;
       private Elnenor.Forms.Controls.MtsLabel m_lblRegion;
-      private Elnenor.Forms.Controls.MtsTextBox m_txtRegion;
+      private Elnenor.Forms.Controls.ObmenoTextBox m_txtRegion;
       private Elnenor.Forms.Controls.MtsLabel m_lblBucketName;
-      private Elnenor.Forms.Controls.MtsTextBox m_txtBucketName;
+      private Elnenor.Forms.Controls.ObmenoTextBox m_txtBucketName;
       private Elnenor.Forms.Controls.MtsLabel m_lblServer;
-      private Elnenor.Forms.Controls.MtsTextBox m_txtServer;
+      private Elnenor.Forms.Controls.ObmenoTextBox m_txtServer;
 
 	}
 }

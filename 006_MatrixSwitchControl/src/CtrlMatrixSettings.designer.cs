@@ -20,10 +20,10 @@ namespace MatrixSwitchControl
         private Elnenor.Forms.Controls.MtsButton m_btnDestAdd;
         private Elnenor.Forms.Controls.MtsButton m_btnSrcRemove;
         private Elnenor.Forms.Controls.MtsButton m_btnSrcAdd;
-        private Elnenor.Forms.Controls.MtsListView m_lvDestinations;
+        private Elnenor.Forms.Controls.ObmenoListView m_lvDestinations;
         private System.Windows.Forms.ColumnHeader colDestNo;
         private System.Windows.Forms.ColumnHeader colDestName;
-        private Elnenor.Forms.Controls.MtsListView m_lvSources;
+        private Elnenor.Forms.Controls.ObmenoListView m_lvSources;
         private System.Windows.Forms.ColumnHeader colSrcNo;
         private System.Windows.Forms.ColumnHeader colSrcName;
         private Elnenor.Forms.Controls.MtsNumericUpDown m_numSource;
@@ -78,10 +78,10 @@ namespace MatrixSwitchControl
             this.m_btnDestAdd = new Elnenor.Forms.Controls.MtsButton();
             this.m_btnSrcRemove = new Elnenor.Forms.Controls.MtsButton();
             this.m_btnSrcAdd = new Elnenor.Forms.Controls.MtsButton();
-            this.m_lvDestinations = new Elnenor.Forms.Controls.MtsListView();
+            this.m_lvDestinations = new Elnenor.Forms.Controls.ObmenoListView();
             this.colDestNo = new System.Windows.Forms.ColumnHeader();
             this.colDestName = new System.Windows.Forms.ColumnHeader();
-            this.m_lvSources = new Elnenor.Forms.Controls.MtsListView();
+            this.m_lvSources = new Elnenor.Forms.Controls.ObmenoListView();
             this.colSrcNo = new System.Windows.Forms.ColumnHeader();
             this.colSrcName = new System.Windows.Forms.ColumnHeader();
             this.m_numSource = new Elnenor.Forms.Controls.MtsNumericUpDown();

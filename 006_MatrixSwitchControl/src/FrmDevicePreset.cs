@@ -10,7 +10,7 @@ using Elnenor.Forms;
 
 namespace MatrixSwitchControl
 {
-    public partial class FrmDevicePreset : MtsForm
+    public partial class FrmDevicePreset : ObmenoForm
     {
         #region Members
 

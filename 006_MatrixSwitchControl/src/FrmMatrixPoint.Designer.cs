@@ -20,7 +20,7 @@ namespace MatrixSwitchControl
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(FrmMatrixPoint));
             this.m_btnOK = new Elnenor.Forms.Controls.MtsButton();
             this.m_btnCancel = new Elnenor.Forms.Controls.MtsButton();
-            this.m_txtName = new Elnenor.Forms.Controls.MtsTextBox();
+            this.m_txtName = new Elnenor.Forms.Controls.ObmenoTextBox();
             this.m_lblName = new Elnenor.Forms.Controls.MtsLabel();
             this.m_numNumber = new Elnenor.Forms.Controls.MtsNumericUpDown();
             this.m_lblNumber = new Elnenor.Forms.Controls.MtsLabel();
@@ -132,7 +132,7 @@ namespace MatrixSwitchControl
 
         private Elnenor.Forms.Controls.MtsButton m_btnOK;
         private Elnenor.Forms.Controls.MtsButton m_btnCancel;
-        private Elnenor.Forms.Controls.MtsTextBox m_txtName;
+        private Elnenor.Forms.Controls.ObmenoTextBox m_txtName;
         private Elnenor.Forms.Controls.MtsLabel m_lblName;
         private Elnenor.Forms.Controls.MtsNumericUpDown m_numNumber;
         private Elnenor.Forms.Controls.MtsLabel m_lblNumber;

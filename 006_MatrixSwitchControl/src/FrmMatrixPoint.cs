@@ -7,7 +7,7 @@ using Engine.Utility.Language;
 
 namespace MatrixSwitchControl
 {
-    public partial class FrmMatrixPoint : Elnenor.Forms.MtsForm
+    public partial class FrmMatrixPoint : Elnenor.Forms.ObmenoForm
     {
         #region Members
 

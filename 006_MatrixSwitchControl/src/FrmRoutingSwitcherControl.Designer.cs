@@ -4,7 +4,7 @@ namespace MatrixSwitchControl
     {
         private global::System.ComponentModel.IContainer components = null;
 
-        private global::Elnenor.Forms.Controls.MtsListBox m_lbxPresets;
+        private global::Elnenor.Forms.Controls.ObmenoListBox m_lbxPresets;
 
         private global::Elnenor.Forms.Controls.MtsLabel label1;
 
@@ -30,7 +30,7 @@ namespace MatrixSwitchControl
 
         private global::Elnenor.Forms.Controls.MtsButton m_btnRunCommand;
 
-        private global::Elnenor.Forms.Controls.MtsTextBox m_txtMessages;
+        private global::Elnenor.Forms.Controls.ObmenoTextBox m_txtMessages;
 
         private global::Elnenor.Forms.Controls.MtsButton m_btnClearMessages;
 
@@ -54,7 +54,7 @@ namespace MatrixSwitchControl
 
         private global::Elnenor.Forms.Controls.MtsPanel m_ctrlConStatus;
 
-        private global::Elnenor.Forms.Controls.MtsDataGridViewTextBoxColumn colSrcHeader;
+        private global::Elnenor.Forms.Controls.ObmenoDataGridViewTextBoxColumn colSrcHeader;
 
         private global::Elnenor.Forms.Controls.MtsDataGridViewCheckBoxColumn colSource1;
 
@@ -71,7 +71,7 @@ namespace MatrixSwitchControl
         {
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(FrmRoutingSwitcherControl));
             System.Windows.Forms.DataGridViewCellStyle dataGridViewCellStyle1 = new System.Windows.Forms.DataGridViewCellStyle();
-            this.m_lbxPresets = new global::Elnenor.Forms.Controls.MtsListBox();
+            this.m_lbxPresets = new global::Elnenor.Forms.Controls.ObmenoListBox();
             this.label1 = new global::Elnenor.Forms.Controls.MtsLabel();
             this.m_lblPresets = new global::Elnenor.Forms.Controls.MtsLabel();
             this.label3 = new global::Elnenor.Forms.Controls.MtsLabel();
@@ -80,13 +80,13 @@ namespace MatrixSwitchControl
             this.m_pnlDestHeader = new global::Elnenor.Forms.Controls.MtsPanel();
             this.m_lblDest = new global::Elnenor.Forms.Controls.MtsLabel();
             this.m_dgMatrix = new System.Windows.Forms.DataGridView();
-            this.colSrcHeader = new global::Elnenor.Forms.Controls.MtsDataGridViewTextBoxColumn();
+            this.colSrcHeader = new global::Elnenor.Forms.Controls.ObmenoDataGridViewTextBoxColumn();
             this.colSource1 = new global::Elnenor.Forms.Controls.MtsDataGridViewCheckBoxColumn();
             this.m_btnEdit = new global::Elnenor.Forms.Controls.MtsButton();
             this.m_btnRemove = new global::Elnenor.Forms.Controls.MtsButton();
             this.m_btnAdd = new global::Elnenor.Forms.Controls.MtsButton();
             this.m_btnRunCommand = new global::Elnenor.Forms.Controls.MtsButton();
-            this.m_txtMessages = new global::Elnenor.Forms.Controls.MtsTextBox();
+            this.m_txtMessages = new global::Elnenor.Forms.Controls.ObmenoTextBox();
             this.m_btnClearMessages = new global::Elnenor.Forms.Controls.MtsButton();
             this.m_pnlLeft = new global::Elnenor.Forms.Controls.MtsPanel();
             this.m_btnDisconnect = new global::Elnenor.Forms.Controls.MtsButton();

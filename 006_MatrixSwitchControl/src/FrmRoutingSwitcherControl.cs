@@ -11,7 +11,7 @@ using Engine.Utility.Language;
 
 namespace MatrixSwitchControl
 {
-    public partial class FrmRoutingSwitcherControl : MtsForm
+    public partial class FrmRoutingSwitcherControl : ObmenoForm
     {
         private DevicePreset m_SelectedPreset; //the current selected Device Preset
 

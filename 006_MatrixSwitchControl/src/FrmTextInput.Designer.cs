@@ -21,7 +21,7 @@ namespace MatrixSwitchControl
             this.m_btnOK = new Elnenor.Forms.Controls.MtsButton();
             this.m_btnCancel = new Elnenor.Forms.Controls.MtsButton();
             this.m_lblName = new Elnenor.Forms.Controls.MtsLabel();
-            this.m_txtText = new Elnenor.Forms.Controls.MtsTextBox();
+            this.m_txtText = new Elnenor.Forms.Controls.ObmenoTextBox();
             this.SuspendLayout();
             // 
             // m_btnOK
@@ -94,6 +94,6 @@ namespace MatrixSwitchControl
         private Elnenor.Forms.Controls.MtsButton m_btnOK;
         private Elnenor.Forms.Controls.MtsButton m_btnCancel;
         private Elnenor.Forms.Controls.MtsLabel m_lblName;
-        private Elnenor.Forms.Controls.MtsTextBox m_txtText;
+        private Elnenor.Forms.Controls.ObmenoTextBox m_txtText;
     }
 }

@@ -6,7 +6,7 @@ using Engine.Utility.Language;
 
 namespace MatrixSwitchControl
 {
-    public partial class FrmTextInput : Elnenor.Forms.MtsForm
+    public partial class FrmTextInput : Elnenor.Forms.ObmenoForm
     {
         /// <summary>
         /// The title, label text and initial value are set after the localized button texts are

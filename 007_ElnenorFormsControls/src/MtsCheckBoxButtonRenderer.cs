@@ -42,7 +42,7 @@ namespace Elnenor.Forms.Controls
             {
                 // Passes the control's own text, image, alignment and Enabled state, so drawing
                 // follows property changes on every paint.
-                MtsButtonRenderer.DrawPressedState(
+                ObmenoButtonRenderer.DrawPressedState(
                     graphics,
                     m_control.ClientRectangle,
                     m_control.Text,
@@ -56,7 +56,7 @@ namespace Elnenor.Forms.Controls
             }
             else
             {
-                MtsButtonRenderer.DrawNormalState(
+                ObmenoButtonRenderer.DrawNormalState(
                     graphics,
                     m_control.ClientRectangle,
                     m_control.Text,

@@ -9,7 +9,7 @@ namespace Elnenor.Forms.Controls
     /// Swaps Image between two pictures whenever Checked changes; a null image for the current
     /// state clears the picture.
     /// </summary>
-    public class MtsDoubleImageCheckBox : MtsCheckBox
+    public class MtsDoubleImageCheckBox : ObmenoCheckBox
     {
         #region Members - Public
 

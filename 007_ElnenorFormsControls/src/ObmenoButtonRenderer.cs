@@ -84,8 +84,8 @@ namespace Elnenor.Forms.Controls
             }
             if (!String.IsNullOrEmpty(text))
             {
-                TextFormatFlags flag = Utils.ObmenoUtils.CreateTextFormatFlags(contentAlignment, useMnemonic, autoEllipsis);
-                DrawText(graphics, clipRectangle, text, font, ObmenoControlResources.TextColor, flag, enabled);
+                TextFormatFlags flag = Utils.MtsUtils.CreateTextFormatFlags(contentAlignment, useMnemonic, autoEllipsis);
+                DrawText(graphics, clipRectangle, text, font, MtsControlResources.TextColor, flag, enabled);
             }
         }
 
@@ -107,8 +107,8 @@ namespace Elnenor.Forms.Controls
             }
             if (!String.IsNullOrEmpty(text))
             {
-                TextFormatFlags flag = Utils.ObmenoUtils.CreateTextFormatFlags(contentAlignment, useMnemonic, autoEllipsis);
-                DrawText(graphics, rectangle1, text, font, ObmenoControlResources.TextColor, flag, enabled);
+                TextFormatFlags flag = Utils.MtsUtils.CreateTextFormatFlags(contentAlignment, useMnemonic, autoEllipsis);
+                DrawText(graphics, rectangle1, text, font, MtsControlResources.TextColor, flag, enabled);
             }
         }
 
@@ -123,8 +123,8 @@ namespace Elnenor.Forms.Controls
                 graphics.FillRectangle(clipRectangle1, clipRectangle);
                 DrawButtonFrame(graphics, clipRectangle);
                 DrawImage(graphics, clipRectangle, imageAlign, image, enabled);
-                TextFormatFlags flag = Utils.ObmenoUtils.CreateTextFormatFlags(contentAlignment, useMnemonic, autoEllipsis);
-                DrawText(graphics, clipRectangle, text, font, ObmenoControlResources.DisabledTextColor, flag, enabled);
+                TextFormatFlags flag = Utils.MtsUtils.CreateTextFormatFlags(contentAlignment, useMnemonic, autoEllipsis);
+                DrawText(graphics, clipRectangle, text, font, MtsControlResources.DisabledTextColor, flag, enabled);
             }
         }
 
@@ -200,7 +200,7 @@ namespace Elnenor.Forms.Controls
             TextRenderer.DrawText(graphics, text, font, clipRectangle, color, flags);
             if (!enabled)
             {
-                ControlPaint.DrawStringDisabled(graphics, text, font, ObmenoControlResources.DisabledTextColor, clipRectangle, flags);
+                ControlPaint.DrawStringDisabled(graphics, text, font, MtsControlResources.DisabledTextColor, clipRectangle, flags);
             }
         }
 

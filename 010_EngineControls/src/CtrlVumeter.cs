@@ -1,4 +1,3 @@
-using Elnenor.Event;
 using Elnenor.Utility;
 using System;
 using System.Windows.Forms;

@@ -4,7 +4,7 @@ using System.Windows.Forms;
 
 namespace Engine.Controls
 {
-    public class DataGridViewTextBoxControlEx : Elnenor.Forms.Controls.MtsTextBox, IDataGridViewEditingControl
+    public class DataGridViewTextBoxControlEx : Elnenor.Forms.Controls.ObmenoTextBox, IDataGridViewEditingControl
     {
         private DataGridView m_dataGridView;
         private int m_editingRowIndex;

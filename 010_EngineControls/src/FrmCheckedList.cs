@@ -13,7 +13,7 @@ namespace Engine.Controls
     /// Borderless pop-up holding the check list. It closes as soon as it loses focus, is left or is
     /// deactivated, so each drop-down needs a new instance.
     /// </summary>
-    public class FrmCheckedList : MtsForm
+    public class FrmCheckedList : ObmenoForm
     {
         private IContainer components;
         private CheckedListBox m_CheckedListbox;

@@ -22,7 +22,7 @@ namespace Engine.Controls
 
         private IContainer components;
         private MtsButton m_btnButton;
-        private MtsTextBox m_txtText;
+        private ObmenoTextBox m_txtText;
 
         public MtsCheckedCombobox()
         {
@@ -147,7 +147,7 @@ namespace Engine.Controls
         private void InitializeComponent()
         {
             this.m_btnButton = new MtsButton();
-            this.m_txtText = new MtsTextBox();
+            this.m_txtText = new ObmenoTextBox();
             this.SuspendLayout();
             // 
             // m_btnButton

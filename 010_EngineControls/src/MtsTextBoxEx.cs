@@ -6,7 +6,7 @@ namespace Engine.Controls
 	/// Draws a grey hint over an empty text box when ShowEmptyText is set and EmptyText is
 	/// non-empty.
 	/// </summary>
-	public class MtsTextBoxEx : Elnenor.Forms.Controls.MtsTextBox
+	public class MtsTextBoxEx : Elnenor.Forms.Controls.ObmenoTextBox
 	{
 		private string m_EmptyText = null;
 		private bool m_ShowEmptyText = false;

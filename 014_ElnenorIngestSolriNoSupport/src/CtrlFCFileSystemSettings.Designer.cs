@@ -29,13 +29,13 @@ namespace Elnenor.Ingest.SolriNoSupport
         private void InitializeComponent()
         {
             this.m_lblHost = new Elnenor.Forms.Controls.MtsLabel();
-            this.m_txtUsername = new Elnenor.Forms.Controls.MtsTextBox();
-            this.m_txtPassword = new Elnenor.Forms.Controls.MtsTextBox();
-            this.m_txtHost = new Elnenor.Forms.Controls.MtsTextBox();
+            this.m_txtUsername = new Elnenor.Forms.Controls.ObmenoTextBox();
+            this.m_txtPassword = new Elnenor.Forms.Controls.ObmenoTextBox();
+            this.m_txtHost = new Elnenor.Forms.Controls.ObmenoTextBox();
             this.m_lblPass = new Elnenor.Forms.Controls.MtsLabel();
             this.m_lblUser = new Elnenor.Forms.Controls.MtsLabel();
             this.m_lblDirectory = new Elnenor.Forms.Controls.MtsLabel();
-            this.m_txtDirectory = new Elnenor.Forms.Controls.MtsTextBox();
+            this.m_txtDirectory = new Elnenor.Forms.Controls.ObmenoTextBox();
             this.m_btnSettings = new Elnenor.Forms.Controls.MtsButton();
             this.SuspendLayout();
             // 
@@ -145,13 +145,13 @@ namespace Elnenor.Ingest.SolriNoSupport
         #endregion
 
         private Forms.Controls.MtsLabel m_lblHost;
-        private Forms.Controls.MtsTextBox m_txtUsername;
-        private Forms.Controls.MtsTextBox m_txtPassword;
-        private Forms.Controls.MtsTextBox m_txtHost;
+        private Forms.Controls.ObmenoTextBox m_txtUsername;
+        private Forms.Controls.ObmenoTextBox m_txtPassword;
+        private Forms.Controls.ObmenoTextBox m_txtHost;
         private Forms.Controls.MtsLabel m_lblPass;
         private Forms.Controls.MtsLabel m_lblUser;
         private Forms.Controls.MtsLabel m_lblDirectory;
-        private Forms.Controls.MtsTextBox m_txtDirectory;
+        private Forms.Controls.ObmenoTextBox m_txtDirectory;
         private Forms.Controls.MtsButton m_btnSettings;
 
     }

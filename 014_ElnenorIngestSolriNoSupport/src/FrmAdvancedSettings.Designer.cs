@@ -32,8 +32,8 @@ namespace Elnenor.Ingest.SolriNoSupport
         {
             this.m_lblTargetBitrate = new Elnenor.Forms.Controls.MtsLabel();
             this.m_lblStartBitrate = new Elnenor.Forms.Controls.MtsLabel();
-            this.m_chkUseCongestionControl = new Elnenor.Forms.Controls.MtsCheckBox();
-            this.m_chkVerifyIntegrity = new Elnenor.Forms.Controls.MtsCheckBox();
+            this.m_chkUseCongestionControl = new Elnenor.Forms.Controls.ObmenoCheckBox();
+            this.m_chkVerifyIntegrity = new Elnenor.Forms.Controls.ObmenoCheckBox();
             this.m_numTargetBitrate = new Elnenor.Forms.Controls.MtsNumericUpDown();
             this.m_numStartBitrate = new Elnenor.Forms.Controls.MtsNumericUpDown();
             this.m_lblTargetKbps = new Elnenor.Forms.Controls.MtsLabel();
@@ -234,8 +234,8 @@ namespace Elnenor.Ingest.SolriNoSupport
 
         private Forms.Controls.MtsLabel m_lblTargetBitrate;
         private Forms.Controls.MtsLabel m_lblStartBitrate;
-        private Forms.Controls.MtsCheckBox m_chkUseCongestionControl;
-        private Forms.Controls.MtsCheckBox m_chkVerifyIntegrity;
+        private Forms.Controls.ObmenoCheckBox m_chkUseCongestionControl;
+        private Forms.Controls.ObmenoCheckBox m_chkVerifyIntegrity;
         private Forms.Controls.MtsNumericUpDown m_numTargetBitrate;
         private Forms.Controls.MtsNumericUpDown m_numStartBitrate;
         private Forms.Controls.MtsLabel m_lblTargetKbps;

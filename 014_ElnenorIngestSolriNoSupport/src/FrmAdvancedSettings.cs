@@ -6,7 +6,7 @@ using Elnenor.Forms;
 
 namespace Elnenor.Ingest.SolriNoSupport
 {
-    public partial class FrmAdvancedSettings : MtsForm
+    public partial class FrmAdvancedSettings : ObmenoForm
     {
         FCFileSystemSettings m_Settings;
 

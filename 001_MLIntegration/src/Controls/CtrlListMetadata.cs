@@ -40,7 +40,7 @@ namespace MLIntegration.Controls
 		MtsMetadataCustomButtonCollection m_CustomButtons = null;
 
 		IContainer components = null;
-		MtsDataGridView m_dgMetadata;
+		ObmenoDataGridView m_dgMetadata;
 		MtsPanel m_pnlButtons;
 		MtsButton m_btnDeleteRow;
 		MtsButton m_btnNewRow;
@@ -562,7 +562,7 @@ namespace MLIntegration.Controls
 
 		private void InitializeComponent()
 		{
-			this.m_dgMetadata = new MtsDataGridView();
+			this.m_dgMetadata = new ObmenoDataGridView();
 			this.m_pnlButtons = new MtsPanel();
 			this.m_pnlCustomButtons = new MtsPanel();
 			this.m_btnEditCustomButtons = new MtsButton();

@@ -20,7 +20,7 @@ namespace MLIntegration.Controls
     public class CtrlMetadataList : MtsUserControl
     {
         private IContainer components;
-        private MtsDataGridViewTextBoxColumn dataGridViewTextBoxColumn1;
+        private ObmenoDataGridViewTextBoxColumn dataGridViewTextBoxColumn1;
         private MLGridValueColumn mlGridValueColumn1;
         private MtsTabControl m_tabcMetadata;
 
@@ -466,7 +466,7 @@ namespace MLIntegration.Controls
         private void InitializeComponent()
         {
             DataGridViewCellStyle dataGridViewCellStyle1 = new DataGridViewCellStyle();
-            dataGridViewTextBoxColumn1 = new MtsDataGridViewTextBoxColumn();
+            dataGridViewTextBoxColumn1 = new ObmenoDataGridViewTextBoxColumn();
             mlGridValueColumn1 = new MLGridValueColumn();
             m_tabcMetadata = new MtsTabControl();
             SuspendLayout();

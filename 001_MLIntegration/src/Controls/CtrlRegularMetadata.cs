@@ -19,8 +19,8 @@ namespace MLIntegration.Controls
     public class CtrlRegularMetadata : MtsUserControl, IMetadataItemList
     {
         private IContainer components;
-        private MtsDataGridView m_dgMetadata;
-        private MtsDataGridViewTextBoxColumn m_colField;
+        private ObmenoDataGridView m_dgMetadata;
+        private ObmenoDataGridViewTextBoxColumn m_colField;
         private MLGridValueColumn m_colValue;
 
         private MLField m_Field = null;
@@ -308,8 +308,8 @@ namespace MLIntegration.Controls
         private void InitializeComponent()
         {
             DataGridViewCellStyle dataGridViewCellStyle1 = new DataGridViewCellStyle();
-            m_dgMetadata = new MtsDataGridView();
-            m_colField = new MtsDataGridViewTextBoxColumn();
+            m_dgMetadata = new ObmenoDataGridView();
+            m_colField = new ObmenoDataGridViewTextBoxColumn();
             m_colValue = new MLGridValueColumn();
             ((System.ComponentModel.ISupportInitialize)m_dgMetadata).BeginInit();
             SuspendLayout();

@@ -16,22 +16,22 @@ namespace MLIntegration.Forms
     /// <summary>
     /// Provides interface to manage custom metadata fields
     /// </summary>
-    public class FrmCustomFields : MtsForm
+    public class FrmCustomFields : ObmenoForm
     {
         private List<MLField> m_Fields;
         private IMLFieldManager m_FieldManager;
         private IMtsLanguageProvider m_Language;
 
         #region Controls
-        private MtsDataGridView m_dgMetadata;
+        private ObmenoDataGridView m_dgMetadata;
         private MtsButton m_btnRemove;
         private MtsButton m_btnAdd;
         private MtsButton m_btnEdit;
         private MtsButton m_btnClose;
-        private MtsDataGridViewTextBoxColumn m_colField;
-        private MtsDataGridViewTextBoxColumn m_colType;
-        private MtsDataGridViewTextBoxColumn m_colDescription;
-        private MtsDataGridViewTextBoxColumn dataGridViewTextBoxColumn1;
+        private ObmenoDataGridViewTextBoxColumn m_colField;
+        private ObmenoDataGridViewTextBoxColumn m_colType;
+        private ObmenoDataGridViewTextBoxColumn m_colDescription;
+        private ObmenoDataGridViewTextBoxColumn dataGridViewTextBoxColumn1;
         private MLGridValueColumn mlGridValueColumn1;
         private MtsButton m_btnImport;
         private MtsButton m_btnExport;
@@ -383,12 +383,12 @@ namespace MLIntegration.Forms
             DataGridViewCellStyle dataGridViewCellStyle1 = new DataGridViewCellStyle();
             DataGridViewCellStyle dataGridViewCellStyle2 = new DataGridViewCellStyle();
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(FrmCustomFields));
-            m_dgMetadata = new MtsDataGridView();
-            m_colField = new MtsDataGridViewTextBoxColumn();
-            m_colType = new MtsDataGridViewTextBoxColumn();
-            m_colDescription = new MtsDataGridViewTextBoxColumn();
+            m_dgMetadata = new ObmenoDataGridView();
+            m_colField = new ObmenoDataGridViewTextBoxColumn();
+            m_colType = new ObmenoDataGridViewTextBoxColumn();
+            m_colDescription = new ObmenoDataGridViewTextBoxColumn();
             m_btnClose = new MtsButton();
-            dataGridViewTextBoxColumn1 = new MtsDataGridViewTextBoxColumn();
+            dataGridViewTextBoxColumn1 = new ObmenoDataGridViewTextBoxColumn();
             mlGridValueColumn1 = new MLGridValueColumn();
             m_btnEdit = new MtsButton();
             m_btnRemove = new MtsButton();

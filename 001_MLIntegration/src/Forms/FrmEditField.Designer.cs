@@ -30,8 +30,8 @@ namespace MLIntegration.Forms
             ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(FrmEditField));
             DataGridViewCellStyle dataGridViewCellStyle1 = new DataGridViewCellStyle();
             DataGridViewCellStyle dataGridViewCellStyle2 = new DataGridViewCellStyle();
-            this.m_txtName = new MtsTextBox();
-            this.m_txtDescription = new MtsTextBox();
+            this.m_txtName = new ObmenoTextBox();
+            this.m_txtDescription = new ObmenoTextBox();
             this.m_cmbType = new MtsComboBox();
             this.m_cmbEditType = new MtsComboBox();
             this.m_numRowHeight = new MtsNumericUpDown();
@@ -48,19 +48,19 @@ namespace MLIntegration.Forms
             this.m_tabGeneral = new TabPage();
             this.m_tabListColumns = new TabPage();
             this.m_btnAddProjectField = new MtsButton();
-            this.m_dgColumns = new MtsDataGridView();
-            this.m_colField = new MtsDataGridViewTextBoxColumn();
-            this.m_colType = new MtsDataGridViewTextBoxColumn();
-            this.m_colDefaultValue = new MtsDataGridViewTextBoxColumn();
+            this.m_dgColumns = new ObmenoDataGridView();
+            this.m_colField = new ObmenoDataGridViewTextBoxColumn();
+            this.m_colType = new ObmenoDataGridViewTextBoxColumn();
+            this.m_colDefaultValue = new ObmenoDataGridViewTextBoxColumn();
             this.m_colVisible = new MtsDataGridViewCheckBoxColumn();
             this.m_colReadOnly = new MtsDataGridViewCheckBoxColumn();
             this.m_btnDown = new MtsButton();
             this.m_btnUp = new MtsButton();
             this.m_btnRemove = new MtsButton();
             this.m_btnAddCustomField = new MtsButton();
-            this.dataGridViewTextBoxColumn1 = new MtsDataGridViewTextBoxColumn();
-            this.dataGridViewTextBoxColumn2 = new MtsDataGridViewTextBoxColumn();
-            this.dataGridViewTextBoxColumn3 = new MtsDataGridViewTextBoxColumn();
+            this.dataGridViewTextBoxColumn1 = new ObmenoDataGridViewTextBoxColumn();
+            this.dataGridViewTextBoxColumn2 = new ObmenoDataGridViewTextBoxColumn();
+            this.dataGridViewTextBoxColumn3 = new ObmenoDataGridViewTextBoxColumn();
             ((System.ComponentModel.ISupportInitialize)(this.m_numRowHeight)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.m_numDecimalDigits)).BeginInit();
             this.tabControl1.SuspendLayout();
@@ -451,8 +451,8 @@ namespace MLIntegration.Forms
         }
         #endregion
 
-        private MtsTextBox m_txtName;
-        private MtsTextBox m_txtDescription;
+        private ObmenoTextBox m_txtName;
+        private ObmenoTextBox m_txtDescription;
         private MtsComboBox m_cmbType;
         private MtsComboBox m_cmbEditType;
         private MtsNumericUpDown m_numRowHeight;
@@ -472,14 +472,14 @@ namespace MLIntegration.Forms
         private MtsButton m_btnAddCustomField;
         private MtsButton m_btnDown;
         private MtsButton m_btnUp;
-        private MtsDataGridView m_dgColumns;
+        private ObmenoDataGridView m_dgColumns;
         private MtsButton m_btnAddProjectField;
-        private MtsDataGridViewTextBoxColumn dataGridViewTextBoxColumn1;
-        private MtsDataGridViewTextBoxColumn dataGridViewTextBoxColumn2;
-        private MtsDataGridViewTextBoxColumn dataGridViewTextBoxColumn3;
-        private MtsDataGridViewTextBoxColumn m_colField;
-        private MtsDataGridViewTextBoxColumn m_colType;
-        private MtsDataGridViewTextBoxColumn m_colDefaultValue;
+        private ObmenoDataGridViewTextBoxColumn dataGridViewTextBoxColumn1;
+        private ObmenoDataGridViewTextBoxColumn dataGridViewTextBoxColumn2;
+        private ObmenoDataGridViewTextBoxColumn dataGridViewTextBoxColumn3;
+        private ObmenoDataGridViewTextBoxColumn m_colField;
+        private ObmenoDataGridViewTextBoxColumn m_colType;
+        private ObmenoDataGridViewTextBoxColumn m_colDefaultValue;
         private MtsDataGridViewCheckBoxColumn m_colVisible;
         private MtsDataGridViewCheckBoxColumn m_colReadOnly;
     }

@@ -6,7 +6,7 @@ using Elnenor.Forms.Controls;
 
 namespace MLIntegration.Forms
 {
-    public partial class FrmEditField : MtsForm
+    public partial class FrmEditField : ObmenoForm
     {
         private MLField m_Field;
 

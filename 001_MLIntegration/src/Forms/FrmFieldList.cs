@@ -7,7 +7,7 @@ using System.Windows.Forms;
 using Ingest.Services;
 
 namespace MLIntegration.Forms {
-	public partial class FrmFieldList : MtsForm {
+	public partial class FrmFieldList : ObmenoForm {
 		 MLField m_RootField;
 		 MLField m_SelectedField;
 		 MLField m_InitialField;

@@ -13,7 +13,7 @@ using System.ComponentModel;
 
 namespace EventReports
 {
-    internal class EventReportControl : Elnenor.Forms.Controls.ObmenoUserControl, Logging.Export.ILogExporter
+    internal class EventReportControl : Elnenor.Forms.Controls.MtsUserControl, Logging.Export.ILogExporter
     {
 
         private List<EventReport> reports;
@@ -23,24 +23,24 @@ namespace EventReports
         private List<Image> reportTypeImages;
 
         private IContainer components;
-        private Elnenor.Forms.Controls.ObmenoGroupBox filterGroupBox;
+        private Elnenor.Forms.Controls.MtsGroupBox filterGroupBox;
         private Elnenor.Forms.Controls.ObmenoDataGridView reportsGrid;
         private DataGridViewImageColumn typeColumn;
         private Elnenor.Forms.Controls.ObmenoDataGridViewTextBoxColumn sourceColumn;
         private Elnenor.Forms.Controls.ObmenoDataGridViewTextBoxColumn detailsColumn;
         private Elnenor.Forms.Controls.ObmenoDataGridViewTextBoxColumn dateColumn;
         private DateTimePicker endDatePicker;
-        private Elnenor.Forms.Controls.ObmenoLabel endDateLabel;
-        private Elnenor.Forms.Controls.ObmenoLabel startDateLabel;
+        private Elnenor.Forms.Controls.MtsLabel endDateLabel;
+        private Elnenor.Forms.Controls.MtsLabel startDateLabel;
         private DateTimePicker startDatePicker;
         private Elnenor.Forms.Controls.ObmenoCheckBox thirdTypeCheckBox;
         private Elnenor.Forms.Controls.ObmenoCheckBox secondTypeCheckBox;
         private Elnenor.Forms.Controls.ObmenoCheckBox firstTypeCheckBox;
-        private Elnenor.Forms.Controls.ObmenoButton searchButton;
+        private Elnenor.Forms.Controls.MtsButton searchButton;
         private Elnenor.Forms.Controls.ObmenoDataGridViewTextBoxColumn spareSourceColumn;
         private Elnenor.Forms.Controls.ObmenoDataGridViewTextBoxColumn spareDetailsColumn;
         private Elnenor.Forms.Controls.ObmenoDataGridViewTextBoxColumn spareDateColumn;
-        private Elnenor.Forms.Controls.ObmenoLabel filterLabel;
+        private Elnenor.Forms.Controls.MtsLabel filterLabel;
         private Elnenor.Forms.Controls.ObmenoTextBox filterTextBox;
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -240,16 +240,16 @@ namespace EventReports
         {
             this.components = new Container();
             ComponentResourceManager componentResourceManager = new ComponentResourceManager(typeof(EventReportControl));
-            this.filterGroupBox = new Elnenor.Forms.Controls.ObmenoGroupBox();
-            this.filterLabel = new Elnenor.Forms.Controls.ObmenoLabel();
+            this.filterGroupBox = new Elnenor.Forms.Controls.MtsGroupBox();
+            this.filterLabel = new Elnenor.Forms.Controls.MtsLabel();
             this.filterTextBox = new Elnenor.Forms.Controls.ObmenoTextBox();
-            this.searchButton = new Elnenor.Forms.Controls.ObmenoButton();
+            this.searchButton = new Elnenor.Forms.Controls.MtsButton();
             this.thirdTypeCheckBox = new Elnenor.Forms.Controls.ObmenoCheckBox();
             this.secondTypeCheckBox = new Elnenor.Forms.Controls.ObmenoCheckBox();
             this.firstTypeCheckBox = new Elnenor.Forms.Controls.ObmenoCheckBox();
             this.endDatePicker = new System.Windows.Forms.DateTimePicker();
-            this.endDateLabel = new Elnenor.Forms.Controls.ObmenoLabel();
-            this.startDateLabel = new Elnenor.Forms.Controls.ObmenoLabel();
+            this.endDateLabel = new Elnenor.Forms.Controls.MtsLabel();
+            this.startDateLabel = new Elnenor.Forms.Controls.MtsLabel();
             this.startDatePicker = new System.Windows.Forms.DateTimePicker();
             this.reportsGrid = new Elnenor.Forms.Controls.ObmenoDataGridView();
             this.typeColumn = new DataGridViewImageColumn();

@@ -20,7 +20,7 @@ namespace Notices
 
 		private Label _lblMessage;
 
-		private Elnenor.Forms.Controls.ObmenoButton _btnClose;
+		private Elnenor.Forms.Controls.MtsButton _btnClose;
 
 		public ExpiryNoticeForm(bool expired, DateTime expiryDate)
 		{
@@ -91,7 +91,7 @@ namespace Notices
 		private void InitializeComponent()
 		{
 			this._lblMessage = new Label();
-			this._btnClose = new Elnenor.Forms.Controls.ObmenoButton();
+			this._btnClose = new Elnenor.Forms.Controls.MtsButton();
 			base.SuspendLayout();
 			this._lblMessage.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
 			this._lblMessage.Location = new Point(10, 7);

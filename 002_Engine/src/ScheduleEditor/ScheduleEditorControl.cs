@@ -19,7 +19,7 @@ namespace ScheduleEditor
     /// <summary>
     /// View for settings schedule
     /// </summary>
-    internal class ScheduleEditorControl : ObmenoUserControl, IScheduleItemSettings
+    internal class ScheduleEditorControl : MtsUserControl, IScheduleItemSettings
     {
 
         /// <summary>
@@ -33,31 +33,31 @@ namespace ScheduleEditor
         private IUserInterfaceService userInterfaceService;
 
         private System.ComponentModel.IContainer components = null;
-        private ObmenoGroupBox grpRepetition;
-        private ObmenoRadioButton rbExactInterval;
-        private ObmenoRadioButton rbPredefinedInterval;
-        private ObmenoComboBox cmbPredefinedInterval;
+        private MtsGroupBox grpRepetition;
+        private MtsRadioButton rbExactInterval;
+        private MtsRadioButton rbPredefinedInterval;
+        private MtsComboBox cmbPredefinedInterval;
         private System.Windows.Forms.DateTimePicker dtpIntervalTime;
-        private ObmenoLabel lblIntervalDays;
-        private ObmenoNumericUpDown nudIntervalDays;
-        private ObmenoGroupBox grpRecordTime;
-        private ObmenoRadioButton rbTimeRange;
-        private ObmenoRadioButton rbDuration;
+        private MtsLabel lblIntervalDays;
+        private MtsNumericUpDown nudIntervalDays;
+        private MtsGroupBox grpRecordTime;
+        private MtsRadioButton rbTimeRange;
+        private MtsRadioButton rbDuration;
         private System.Windows.Forms.DateTimePicker dtpDuration;
-        private ObmenoLabel lblTimeRangeTo;
+        private MtsLabel lblTimeRangeTo;
         private System.Windows.Forms.DateTimePicker dtpTimeRangeBegin;
         private System.Windows.Forms.DateTimePicker dtpTimeRangeEnd;
-        private ObmenoGroupBox grpStart;
+        private MtsGroupBox grpStart;
         private System.Windows.Forms.DateTimePicker dtpStartDate;
-        private ObmenoGroupBox grpEnd;
-        private ObmenoLabel lblOccurrences;
-        private ObmenoNumericUpDown nudCount;
-        private ObmenoRadioButton rbEndByDate;
-        private ObmenoRadioButton rbEndByCount;
+        private MtsGroupBox grpEnd;
+        private MtsLabel lblOccurrences;
+        private MtsNumericUpDown nudCount;
+        private MtsRadioButton rbEndByDate;
+        private MtsRadioButton rbEndByCount;
         private System.Windows.Forms.DateTimePicker dtpEndDate;
         private System.Windows.Forms.DateTimePicker dtpStartTime;
         private System.Windows.Forms.DateTimePicker dtpEndTime;
-        private ObmenoGroupBox grpDays;
+        private MtsGroupBox grpDays;
         private ObmenoCheckBox chkMonday;
         private ObmenoCheckBox chkTuesday;
         private ObmenoCheckBox chkWednesday;
@@ -647,21 +647,21 @@ namespace ScheduleEditor
 
         private void InitializeComponent()
         {
-            this.grpRepetition = new ObmenoGroupBox();
+            this.grpRepetition = new MtsGroupBox();
             this.dtpIntervalTime = new System.Windows.Forms.DateTimePicker();
-            this.lblIntervalDays = new ObmenoLabel();
-            this.nudIntervalDays = new ObmenoNumericUpDown();
-            this.cmbPredefinedInterval = new ObmenoComboBox();
-            this.rbExactInterval = new ObmenoRadioButton();
-            this.rbPredefinedInterval = new ObmenoRadioButton();
-            this.grpRecordTime = new ObmenoGroupBox();
+            this.lblIntervalDays = new MtsLabel();
+            this.nudIntervalDays = new MtsNumericUpDown();
+            this.cmbPredefinedInterval = new MtsComboBox();
+            this.rbExactInterval = new MtsRadioButton();
+            this.rbPredefinedInterval = new MtsRadioButton();
+            this.grpRecordTime = new MtsGroupBox();
             this.dtpTimeRangeEnd = new System.Windows.Forms.DateTimePicker();
-            this.lblTimeRangeTo = new ObmenoLabel();
+            this.lblTimeRangeTo = new MtsLabel();
             this.dtpTimeRangeBegin = new System.Windows.Forms.DateTimePicker();
             this.dtpDuration = new System.Windows.Forms.DateTimePicker();
-            this.rbTimeRange = new ObmenoRadioButton();
-            this.rbDuration = new ObmenoRadioButton();
-            this.grpDays = new ObmenoGroupBox();
+            this.rbTimeRange = new MtsRadioButton();
+            this.rbDuration = new MtsRadioButton();
+            this.grpDays = new MtsGroupBox();
             this.chkMonday = new ObmenoCheckBox();
             this.chkTuesday = new ObmenoCheckBox();
             this.chkWednesday = new ObmenoCheckBox();
@@ -669,15 +669,15 @@ namespace ScheduleEditor
             this.chkFriday = new ObmenoCheckBox();
             this.chkSaturday = new ObmenoCheckBox();
             this.chkSunday = new ObmenoCheckBox();
-            this.grpStart = new ObmenoGroupBox();
+            this.grpStart = new MtsGroupBox();
             this.dtpStartTime = new System.Windows.Forms.DateTimePicker();
             this.dtpStartDate = new System.Windows.Forms.DateTimePicker();
-            this.grpEnd = new ObmenoGroupBox();
+            this.grpEnd = new MtsGroupBox();
             this.dtpEndTime = new System.Windows.Forms.DateTimePicker();
-            this.lblOccurrences = new ObmenoLabel();
-            this.nudCount = new ObmenoNumericUpDown();
-            this.rbEndByDate = new ObmenoRadioButton();
-            this.rbEndByCount = new ObmenoRadioButton();
+            this.lblOccurrences = new MtsLabel();
+            this.nudCount = new MtsNumericUpDown();
+            this.rbEndByDate = new MtsRadioButton();
+            this.rbEndByCount = new MtsRadioButton();
             this.dtpEndDate = new System.Windows.Forms.DateTimePicker();
             this.grpRepetition.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.nudIntervalDays)).BeginInit();

@@ -1,5 +1,4 @@
 using Elnenor.Communication;
-using Elnenor.Communication.Abstract;
 using Elnenor.Communication.TCP;
 using Elnenor.Forms.Controls;
 using System;
@@ -31,10 +30,10 @@ namespace Engine.Controls.Communication
         private MtsLabel m_lblPort;
         private MtsNumericUpDown m_numPort;
         private MtsLabel m_lblIP;
-        private MtsTextBox m_txtMachine;
+        private ObmenoTextBox m_txtMachine;
         private MtsComboBox m_cmbAdapters;
         private MtsLabel m_lblAdapter;
-        private MtsCheckBox m_chkUseDefAdapter;
+        private ObmenoCheckBox m_chkUseDefAdapter;
 
         /// <summary>
         /// Default constructor.
@@ -229,10 +228,10 @@ namespace Engine.Controls.Communication
             this.m_lblPort = new MtsLabel();
             this.m_numPort = new MtsNumericUpDown();
             this.m_lblIP = new MtsLabel();
-            this.m_txtMachine = new MtsTextBox();
+            this.m_txtMachine = new ObmenoTextBox();
             this.m_cmbAdapters = new MtsComboBox();
             this.m_lblAdapter = new MtsLabel();
-            this.m_chkUseDefAdapter = new MtsCheckBox();
+            this.m_chkUseDefAdapter = new ObmenoCheckBox();
             ((ISupportInitialize)(this.m_numPort)).BeginInit();
             this.SuspendLayout();
             // 

@@ -18,7 +18,7 @@ namespace MI2Controls
         private ToolTip m_ToolTip;
         private IContainer components;
         private MtsLabel m_lbCaption;
-        private MtsTextBox m_tbxControl;
+        private ObmenoTextBox m_tbxControl;
         #endregion
 
         #region PublicProperties
@@ -84,7 +84,7 @@ namespace MI2Controls
         private void InitializeComponent()
         {
             this.components = new Container();
-            this.m_tbxControl = new MtsTextBox();
+            this.m_tbxControl = new ObmenoTextBox();
             this.m_lbCaption = new MtsLabel();
             this.SuspendLayout();
             // 

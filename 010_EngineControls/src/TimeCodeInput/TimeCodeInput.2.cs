@@ -1,10 +1,6 @@
 using System;
 using System.Windows.Forms;
-using MTSTime;
-using MTSTime.Vertical;
 using Elnenor.Utility;
-using Elnenor.Diagnostic;
-using Elnenor.Event;
 using Engine.Utility;
 
 namespace Engine.Controls.TimeCodeInput

@@ -5,14 +5,11 @@ using System.Drawing;
 using System.Windows.Forms;
 using Elnenor.Forms;
 using System.Windows.Forms.Design;
-using Elnenor.Forms.Design;
 using Elnenor.Forms.Utils;
 using Engine.Utility;
 
 namespace Engine.Controls.TimeCodeInput
 {
-	public delegate void TimeCodeChangeHandler(object sender, long value);
-
 	public class TimecodeInput : Control, IDataGridViewEditingControl
 	{
 		bool m_HandleCreated;

@@ -1,15 +1,12 @@
 using System;
 using Elnenor.Utility;
-using Elnenor.Event;
-using Elnenor.DirectX.Presentation;
-using MTSTime;
 
 namespace Engine.Controls.Timeline
 {
     /// <summary>
-    /// Dynamic Delegate used to provide events concerning MtsIntervalPart objects.
+    /// Dynamic Delegate used to provide events concerning ObmenoIntervalPart objects.
     /// </summary>
     /// <param name="sender">The object that initiated the event.</param>
-    /// <param name="part">The MtsIntervalPart object.</param>
-    public delegate void MtsIntervalPartHandler(object sender, MtsIntervalPart part);
+    /// <param name="part">The ObmenoIntervalPart object.</param>
+    public delegate void MtsIntervalPartHandler(object sender, ObmenoIntervalPart part);
 }

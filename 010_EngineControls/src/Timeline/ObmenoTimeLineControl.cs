@@ -51,8 +51,8 @@ namespace Engine.Controls.Timeline
         #endregion Variables
 
         #region Events
-        public event ObmenoIntervalPartHandler IntervalDoubleClick;
-        public event ObmenoIntervalPartHandler BeforeShowTooltip;
+        public event MtsIntervalPartHandler IntervalDoubleClick;
+        public event MtsIntervalPartHandler BeforeShowTooltip;
         #endregion Events
 
         #region Properties

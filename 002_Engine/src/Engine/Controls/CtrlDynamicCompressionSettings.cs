@@ -49,7 +49,7 @@ namespace Engine.Controls
         private System.ComponentModel.IContainer components = null;
         private MtsPanel _configurationPanel;
         private MtsGroupBox _mtsGroupBox1;
-        private MtsListView number_segments;
+        private ObmenoListView number_segments;
         private System.Windows.Forms.ColumnHeader columnHeader1;
         private System.Windows.Forms.ColumnHeader columnHeader2;
 
@@ -567,7 +567,7 @@ namespace Engine.Controls
 
         private Control CreateCheckbox(IMIProperty prop)
         {
-            var cb = new MtsCheckBox();
+            var cb = new ObmenoCheckBox();
             cb.Name = prop.Name;
             cb.AutoSize = true;
             cb.ThreeState = false;
@@ -611,7 +611,7 @@ namespace Engine.Controls
 
         private Control CreateListbox(IMIProperty prop)
         {
-            var lb = new MtsListBox();
+            var lb = new ObmenoListBox();
             lb.Width = 150;
             lb.IntegralHeight = false;
             lb.Name = prop.Name;
@@ -728,7 +728,7 @@ namespace Engine.Controls
             trackbar.Height = 30;
             trackbar.TickFrequency = 1;
 
-            MtsTextBox txtValue = new MtsTextBox();
+            ObmenoTextBox txtValue = new ObmenoTextBox();
             txtValue.Width = 30;
             txtValue.ReadOnly = true;
             txtValue.Name = "txtValue";
@@ -779,7 +779,7 @@ namespace Engine.Controls
 
         private Control CreateTextBox(IMIProperty prop)
         {
-            var ta = new MtsTextBox();
+            var ta = new ObmenoTextBox();
             ta.Tag = prop;
             ta.Width = 150;
             ta.Text = prop.Value == null ? null : prop.Value.ToString();
@@ -792,7 +792,7 @@ namespace Engine.Controls
 
         private Control CreateMultiTextBox(IMIProperty prop)
         {
-            var ta = new MtsTextBox();
+            var ta = new ObmenoTextBox();
             ta.Tag = prop;
             ta.Width = 300;
             ta.Text = prop.Value == null ? null : prop.Value.ToString();
@@ -997,8 +997,8 @@ namespace Engine.Controls
 
         private void UIWidget_TextBox_TextChanged(object sender, EventArgs e)
         {
-            var prop = (sender as MtsTextBox).Tag as IMIProperty;
-            prop.Value = (sender as MtsTextBox).Text;
+            var prop = (sender as ObmenoTextBox).Tag as IMIProperty;
+            prop.Value = (sender as ObmenoTextBox).Text;
 
             UpdateProperty(prop);            
         }
@@ -1029,9 +1029,9 @@ namespace Engine.Controls
 
         private void UIWidget_Checkbox_CheckedChanged(object sender, EventArgs e)
         {
-            var prop = (sender as MtsCheckBox).Tag as IMIProperty;
+            var prop = (sender as ObmenoCheckBox).Tag as IMIProperty;
             // Checkbox state is stored as 1 or 0, not as a bool.
-            prop.Value = (sender as MtsCheckBox).Checked ? 1 : 0;
+            prop.Value = (sender as ObmenoCheckBox).Checked ? 1 : 0;
 
             UpdateProperty(prop);
         }
@@ -1046,8 +1046,8 @@ namespace Engine.Controls
 
         private void UIWidget_Listbox_SelectedIndexChanged(object sender, EventArgs e)
         {
-            var prop = (sender as MtsListBox).Tag as IMIProperty;
-            prop.Value = (sender as MtsListBox).SelectedItem;
+            var prop = (sender as ObmenoListBox).Tag as IMIProperty;
+            prop.Value = (sender as ObmenoListBox).SelectedItem;
 
             UpdateProperty(prop);
         }
@@ -1067,12 +1067,12 @@ namespace Engine.Controls
                 if (mult < 1) mult = 1;
                 prop.Value = trackbar.Value * 1.0 / mult;
                 string fstr = "0.00";
-                ((MtsTextBox)p.Controls[1]).Text = Convert.ToDouble(prop.Value).ToString(fstr);
+                ((ObmenoTextBox)p.Controls[1]).Text = Convert.ToDouble(prop.Value).ToString(fstr);
             }
             else
             {
                 prop.Value = trackbar.Value;
-                ((MtsTextBox)p.Controls[1]).Text = prop.Value.ToString();
+                ((ObmenoTextBox)p.Controls[1]).Text = prop.Value.ToString();
             }
 
 
@@ -1145,7 +1145,7 @@ namespace Engine.Controls
         {
             this._configurationPanel = new MtsPanel();
             this._mtsGroupBox1 = new MtsGroupBox();
-            this.number_segments = new MtsListView();
+            this.number_segments = new ObmenoListView();
             this.columnHeader1 = new System.Windows.Forms.ColumnHeader();
             this.columnHeader2 = new System.Windows.Forms.ColumnHeader();
             this._mtsGroupBox1.SuspendLayout();

@@ -11,7 +11,7 @@ using Elnenor.Forms.Controls;
 
 namespace Engine.Controls;
 
-public class CtrlImageOverlaySettings : ObmenoUserControl, IOverlayItemSettingsControl
+public class CtrlImageOverlaySettings : MtsUserControl, IOverlayItemSettingsControl
 {
     #region Fields
 
@@ -204,22 +204,22 @@ public class CtrlImageOverlaySettings : ObmenoUserControl, IOverlayItemSettingsC
 
     private void InitializeComponent()
     {
-        grpGeneral = new ObmenoGroupBox();
-        cmbPreview = new ObmenoComboBox();
-        lblY = new ObmenoLabel();
-        lblX = new ObmenoLabel();
-        cmbUnit = new ObmenoComboBox();
-        numTop = new ObmenoNumericUpDown();
-        numLeft = new ObmenoNumericUpDown();
-        lblPosition = new ObmenoLabel();
+        grpGeneral = new MtsGroupBox();
+        cmbPreview = new MtsComboBox();
+        lblY = new MtsLabel();
+        lblX = new MtsLabel();
+        cmbUnit = new MtsComboBox();
+        numTop = new MtsNumericUpDown();
+        numLeft = new MtsNumericUpDown();
+        lblPosition = new MtsLabel();
         txtName = new ObmenoTextBox();
-        lblName = new ObmenoLabel();
-        grpImage = new ObmenoGroupBox();
-        lblTransparencyHint = new ObmenoLabel();
-        lblTransparency = new ObmenoLabel();
-        trkTransparency = new ObmenoTrackBar();
+        lblName = new MtsLabel();
+        grpImage = new MtsGroupBox();
+        lblTransparencyHint = new MtsLabel();
+        lblTransparency = new MtsLabel();
+        trkTransparency = new MtsTrackBar();
         txtImageFile = new ObmenoTextBox();
-        btnBrowse = new ObmenoButton();
+        btnBrowse = new MtsButton();
         grpGeneral.SuspendLayout();
         ((ISupportInitialize)numTop).BeginInit();
         ((ISupportInitialize)numLeft).BeginInit();
@@ -362,21 +362,21 @@ public class CtrlImageOverlaySettings : ObmenoUserControl, IOverlayItemSettingsC
 
     #region Private Fields
 
-    private ObmenoGroupBox grpGeneral;
-    private ObmenoNumericUpDown numTop;
-    private ObmenoNumericUpDown numLeft;
-    private ObmenoLabel lblPosition;
+    private MtsGroupBox grpGeneral;
+    private MtsNumericUpDown numTop;
+    private MtsNumericUpDown numLeft;
+    private MtsLabel lblPosition;
     private ObmenoTextBox txtName;
-    private ObmenoLabel lblName;
-    private ObmenoGroupBox grpImage;
-    private ObmenoLabel lblTransparencyHint;
-    private ObmenoLabel lblTransparency;
-    private ObmenoTrackBar trkTransparency;
+    private MtsLabel lblName;
+    private MtsGroupBox grpImage;
+    private MtsLabel lblTransparencyHint;
+    private MtsLabel lblTransparency;
+    private MtsTrackBar trkTransparency;
     private ObmenoTextBox txtImageFile;
-    private ObmenoButton btnBrowse;
-    private ObmenoComboBox cmbUnit;
-    private ObmenoLabel lblY;
-    private ObmenoLabel lblX;
-    private ObmenoComboBox cmbPreview;
+    private MtsButton btnBrowse;
+    private MtsComboBox cmbUnit;
+    private MtsLabel lblY;
+    private MtsLabel lblX;
+    private MtsComboBox cmbPreview;
     #endregion
 }

@@ -30,7 +30,7 @@ namespace Engine.Controls
     {
       this._gbSource = new Elnenor.Forms.Controls.MtsGroupBox();
       this._lblHint = new Elnenor.Forms.Controls.MtsLabel();
-      this._cbPreload = new Elnenor.Forms.Controls.MtsCheckBox();
+      this._cbPreload = new Elnenor.Forms.Controls.ObmenoCheckBox();
       this._numEndNumber = new Elnenor.Forms.Controls.MtsNumericUpDown();
       this._lblEndNumber = new Elnenor.Forms.Controls.MtsLabel();
       this._numStartNumber = new Elnenor.Forms.Controls.MtsNumericUpDown();
@@ -38,12 +38,12 @@ namespace Engine.Controls
       this._numberLength = new Elnenor.Forms.Controls.MtsNumericUpDown();
       this._lblNumberLength = new Elnenor.Forms.Controls.MtsLabel();
       this._lblBaseName = new Elnenor.Forms.Controls.MtsLabel();
-      this._textboxBaseName = new Elnenor.Forms.Controls.MtsTextBox();
+      this._textboxBaseName = new Elnenor.Forms.Controls.ObmenoTextBox();
       this._lblSource = new Elnenor.Forms.Controls.MtsLabel();
       this._lblYPositions = new Elnenor.Forms.Controls.MtsLabel();
       this._lblXPositions = new Elnenor.Forms.Controls.MtsLabel();
       this._tkAlpha = new Elnenor.Forms.Controls.MtsTrackBar();
-      this._txtSource = new Elnenor.Forms.Controls.MtsTextBox();
+      this._txtSource = new Elnenor.Forms.Controls.ObmenoTextBox();
       this._btnSearchSource = new Elnenor.Forms.Controls.MtsButton();
       this._gbNames = new Elnenor.Forms.Controls.MtsGroupBox();
       this._ddlPreview = new Elnenor.Forms.Controls.MtsComboBox();
@@ -53,7 +53,7 @@ namespace Engine.Controls
       this._numYPositions = new Elnenor.Forms.Controls.MtsNumericUpDown();
       this._numXPositions = new Elnenor.Forms.Controls.MtsNumericUpDown();
       this._lblsearch = new Elnenor.Forms.Controls.MtsLabel();
-      this._txtName = new Elnenor.Forms.Controls.MtsTextBox();
+      this._txtName = new Elnenor.Forms.Controls.ObmenoTextBox();
       this._lblName = new Elnenor.Forms.Controls.MtsLabel();
       this._gbSource.SuspendLayout();
       ((System.ComponentModel.ISupportInitialize)(this._numEndNumber)).BeginInit();
@@ -405,19 +405,19 @@ namespace Engine.Controls
     private Elnenor.Forms.Controls.MtsLabel _lblSource;
     private Elnenor.Forms.Controls.MtsLabel _lblYPositions;
     private Elnenor.Forms.Controls.MtsLabel _lblXPositions;
-    private Elnenor.Forms.Controls.MtsTextBox _txtSource;
+    private Elnenor.Forms.Controls.ObmenoTextBox _txtSource;
     private Elnenor.Forms.Controls.MtsGroupBox _gbSource;
     private Elnenor.Forms.Controls.MtsButton _btnSearchSource;
     private Elnenor.Forms.Controls.MtsGroupBox _gbNames;
     private Elnenor.Forms.Controls.MtsLabel _lblsearch;
-    private Elnenor.Forms.Controls.MtsTextBox _txtName;
+    private Elnenor.Forms.Controls.ObmenoTextBox _txtName;
     private Elnenor.Forms.Controls.MtsLabel _lblName;
     private Elnenor.Forms.Controls.MtsComboBox _cbCoordinateSystem;
     private Elnenor.Forms.Controls.MtsNumericUpDown _numYPositions;
     private Elnenor.Forms.Controls.MtsNumericUpDown _numXPositions;
     private Elnenor.Forms.Controls.MtsLabel _lblCoordinates;
     private Elnenor.Forms.Controls.MtsTrackBar _tkAlpha;
-    private Elnenor.Forms.Controls.MtsTextBox _textboxBaseName;
+    private Elnenor.Forms.Controls.ObmenoTextBox _textboxBaseName;
     private Elnenor.Forms.Controls.MtsLabel _lblBaseName;
     private Elnenor.Forms.Controls.MtsLabel _lblNumberLength;
     private Elnenor.Forms.Controls.MtsLabel _lblStartNumber;
@@ -428,6 +428,6 @@ namespace Engine.Controls
     private Elnenor.Forms.Controls.MtsLabel label1;
     private Elnenor.Forms.Controls.MtsComboBox _ddlPreview;
     private Elnenor.Forms.Controls.MtsLabel _lblHint;
-    private Elnenor.Forms.Controls.MtsCheckBox _cbPreload;
+    private Elnenor.Forms.Controls.ObmenoCheckBox _cbPreload;
   }
 }

@@ -221,7 +221,7 @@ namespace Engine.Controls
 			}
 			else if (param.GUIType == IngestCoreLib._MIParameterGUIType.MIPGT_COMBO)
 			{
-				ObmenoComboBox paramControl = new ObmenoComboBox();
+				MtsComboBox paramControl = new MtsComboBox();
 				paramControl.DropDownStyle = ComboBoxStyle.DropDownList;
 				// ValueList row 1 holds the shown texts and row 0 the raw values;
 				// ParameterComboChanged uses the selected index to pick the raw value from row 0.
@@ -239,7 +239,7 @@ namespace Engine.Controls
 			}
 			else if (param.GUIType == IngestCoreLib._MIParameterGUIType.MIPGT_INTEGER)
 			{
-				ObmenoNumericUpDown paramControl = new ObmenoNumericUpDown();
+				MtsNumericUpDown paramControl = new MtsNumericUpDown();
 				paramControl.Dock=DockStyle.Left;
 				paramCtrl = paramGroupCtrl.AddParameter(labelValue, paramControl);
 				// Maximum is set before Minimum, and the value is set last, so the control's range
@@ -274,7 +274,7 @@ namespace Engine.Controls
 			}
 			else if (param.GUIType == IngestCoreLib._MIParameterGUIType.MIPGT_BUTTON)
 			{
-				ObmenoButton paramControl  = new ObmenoButton();
+				MtsButton paramControl  = new MtsButton();
 				paramControl.Tag = param;
 				paramControl.Click += new EventHandler(ParameterButtonFired);
 				paramControl.Text = param.Name;
@@ -285,7 +285,7 @@ namespace Engine.Controls
 			}
 			else if (param.GUIType == IngestCoreLib._MIParameterGUIType.MIPGT_CHECKEDCOMBOBOX)
             {
-                ObmenoCheckedCombobox paramControl = new ObmenoCheckedCombobox();
+                MtsCheckedCombobox paramControl = new MtsCheckedCombobox();
                 paramControl.Tag=param;
                 PopulateCheckedItems(param, paramControl);
                 paramControl.Enabled = !Convert.ToBoolean(param.ReadOnly);
@@ -308,7 +308,7 @@ namespace Engine.Controls
 	    /// Value holds the checked entries joined by ';', e.g. "a;c" checks a and c among a, b, c.
 	    /// An empty or null value leaves every entry unchecked.
 	    /// </summary>
-	    internal void PopulateCheckedItems(IngestCoreLib._MIParameter param, ObmenoCheckedCombobox paramControl)
+	    internal void PopulateCheckedItems(IngestCoreLib._MIParameter param, MtsCheckedCombobox paramControl)
 	    {
 	        List<string> checkedValues = new List<string>();
 	        string checkedValuesAsString = null;
@@ -328,7 +328,7 @@ namespace Engine.Controls
 	        for (int i = 0; i < param.ValueList.GetLength(1); i++)
 	        {
 	            string value = param.ValueList.GetValue(1, i).ToString();
-	            paramControl.Items.Add(new ObmenoCheckedListBoxItem(value, value, (checkedValues.Contains(value) ? CheckState.Checked : CheckState.Unchecked)));
+	            paramControl.Items.Add(new MtsCheckedListBoxItem(value, value, (checkedValues.Contains(value) ? CheckState.Checked : CheckState.Unchecked)));
 	        }
 	        paramControl.UpdateText();
 	    }
@@ -336,7 +336,7 @@ namespace Engine.Controls
 
 		private void ParameterButtonFired(object sender, EventArgs e)
 		{
-			ObmenoButton button = (ObmenoButton)sender;
+			MtsButton button = (MtsButton)sender;
 			IngestCoreLib._MIParameter param = (IngestCoreLib._MIParameter)button.Tag;
 			if(!ignoreEvents)
 			{
@@ -409,7 +409,7 @@ namespace Engine.Controls
 
 		private void ParameterIntegerChanged(object sender, EventArgs e)
 		{
-			ObmenoNumericUpDown textBox = (ObmenoNumericUpDown)sender;
+			MtsNumericUpDown textBox = (MtsNumericUpDown)sender;
 			IngestCoreLib._MIParameter param = (IngestCoreLib._MIParameter)textBox.Tag;
 			if (param.Value is decimal)
 			{
@@ -454,7 +454,7 @@ namespace Engine.Controls
 
 		private void ParameterComboChanged(object sender, EventArgs e)
 		{
-			ObmenoComboBox comboBox = (ObmenoComboBox)sender;
+			MtsComboBox comboBox = (MtsComboBox)sender;
 			IngestCoreLib._MIParameter param = (IngestCoreLib._MIParameter)comboBox.Tag;
 			param.Value = param.ValueList.GetValue(0, comboBox.SelectedIndex);
 			param.FriendlyValue = param.ValueList.GetValue(1, comboBox.SelectedIndex);
@@ -491,12 +491,12 @@ namespace Engine.Controls
 
         private void ParameterCheckedCheckboxChanged(object sender, EventArgs e)
         {
-            ObmenoCheckedCombobox checkedCombobox = (ObmenoCheckedCombobox)sender;
+            MtsCheckedCombobox checkedCombobox = (MtsCheckedCombobox)sender;
             IngestCoreLib._MIParameter param = (IngestCoreLib._MIParameter)checkedCombobox.Tag;
 
             // Joins the checked items with ';' and drops the trailing one, e.g. a and c give
             // "a;c", and no items give "".
-            List<ObmenoCheckedListBoxItem> checkedItems = checkedCombobox.GetCheckedItems();
+            List<MtsCheckedListBoxItem> checkedItems = checkedCombobox.GetCheckedItems();
             string newParamValue = "";
             for (int i = 0; i < checkedItems.Count; i++)
             {

@@ -16,7 +16,7 @@ namespace Engine.Controls
     /// <summary>
     /// A Elnenor Control to configure the settings/control for each <see cref="TextOverlayItem"/>.
     /// </summary>
-    public class CtrlTextOverlaySettings : ObmenoUserControl, IOverlayItemSettingsControl
+    public class CtrlTextOverlaySettings : MtsUserControl, IOverlayItemSettingsControl
     {
         #region Members
         /// <summary>
@@ -30,44 +30,44 @@ namespace Engine.Controls
         private string defaultContentText;
 
         private IContainer components;
-        private ObmenoGroupBox grpGeneral;
-        private ObmenoNumericUpDown numMaxLength;
-        private ObmenoLabel lblVariableLength;
-        private ObmenoNumericUpDown numTop;
-        private ObmenoNumericUpDown numLeft;
-        private ObmenoLabel lblPosition;
+        private MtsGroupBox grpGeneral;
+        private MtsNumericUpDown numMaxLength;
+        private MtsLabel lblVariableLength;
+        private MtsNumericUpDown numTop;
+        private MtsNumericUpDown numLeft;
+        private MtsLabel lblPosition;
         private ObmenoTextBox txtName;
-        private ObmenoLabel lblName;
-        private ObmenoGroupBox grpBackground;
-        private ObmenoPanel pnlBackColor;
-        private ObmenoLabel lblBackColor;
-        private ObmenoGroupBox grpText;
-        private ObmenoPanel pnlTextColor;
-        private ObmenoButton btnSelectFont;
-        private ObmenoComboBox cmbContent;
+        private MtsLabel lblName;
+        private MtsGroupBox grpBackground;
+        private MtsPanel pnlBackColor;
+        private MtsLabel lblBackColor;
+        private MtsGroupBox grpText;
+        private MtsPanel pnlTextColor;
+        private MtsButton btnSelectFont;
+        private MtsComboBox cmbContent;
         private ObmenoTextBox txtFont;
-        private ObmenoLabel lblTextColor;
-        private ObmenoLabel lblFont;
-        private ObmenoLabel lblContent;
-        private ObmenoComboBox cmbPositionMode;
-        private ObmenoLabel lblY;
-        private ObmenoLabel lblX;
-        private ObmenoLabel lblMaxLength;
+        private MtsLabel lblTextColor;
+        private MtsLabel lblFont;
+        private MtsLabel lblContent;
+        private MtsComboBox cmbPositionMode;
+        private MtsLabel lblY;
+        private MtsLabel lblX;
+        private MtsLabel lblMaxLength;
         private ObmenoCheckBox chkVariableLength;
         private ObmenoCheckBox chkTimeDifference;
-        private ObmenoLabel lblFromUtc;
+        private MtsLabel lblFromUtc;
         private DateTimePicker dtpTimeDifference;
-        private ObmenoComboBox cmbTimeDifferenceSign;
+        private MtsComboBox cmbTimeDifferenceSign;
         private ObmenoCheckBox chkCustomStartTC;
         private TimecodeInput tcCustomStart;
         private ObmenoCheckBox chkMoveWithIn;
-        private ObmenoPanel pnlFont;
+        private MtsPanel pnlFont;
         private ObmenoCheckBox chkMicroseconds;
-        private ObmenoComboBox cmbPreview;
-        private ObmenoPanel pnlOptions;
-        private ObmenoLabel lblOpacity;
-        private ObmenoLabel lblBackgroundCaption;
-        private ObmenoTrackBar trkTransparency;
+        private MtsComboBox cmbPreview;
+        private MtsPanel pnlOptions;
+        private MtsLabel lblOpacity;
+        private MtsLabel lblBackgroundCaption;
+        private MtsTrackBar trkTransparency;
         #endregion
 
         /// <summary>
@@ -466,44 +466,44 @@ namespace Engine.Controls
 
 
         private void InitializeComponent() {
-          this.grpGeneral = new Elnenor.Forms.Controls.ObmenoGroupBox();
-          this.cmbPreview = new Elnenor.Forms.Controls.ObmenoComboBox();
-          this.cmbPositionMode = new Elnenor.Forms.Controls.ObmenoComboBox();
-          this.lblY = new Elnenor.Forms.Controls.ObmenoLabel();
-          this.lblX = new Elnenor.Forms.Controls.ObmenoLabel();
-          this.numTop = new Elnenor.Forms.Controls.ObmenoNumericUpDown();
-          this.numLeft = new Elnenor.Forms.Controls.ObmenoNumericUpDown();
-          this.lblPosition = new Elnenor.Forms.Controls.ObmenoLabel();
+          this.grpGeneral = new Elnenor.Forms.Controls.MtsGroupBox();
+          this.cmbPreview = new Elnenor.Forms.Controls.MtsComboBox();
+          this.cmbPositionMode = new Elnenor.Forms.Controls.MtsComboBox();
+          this.lblY = new Elnenor.Forms.Controls.MtsLabel();
+          this.lblX = new Elnenor.Forms.Controls.MtsLabel();
+          this.numTop = new Elnenor.Forms.Controls.MtsNumericUpDown();
+          this.numLeft = new Elnenor.Forms.Controls.MtsNumericUpDown();
+          this.lblPosition = new Elnenor.Forms.Controls.MtsLabel();
           this.txtName = new Elnenor.Forms.Controls.ObmenoTextBox();
-          this.lblName = new Elnenor.Forms.Controls.ObmenoLabel();
-          this.numMaxLength = new Elnenor.Forms.Controls.ObmenoNumericUpDown();
-          this.lblVariableLength = new Elnenor.Forms.Controls.ObmenoLabel();
-          this.grpBackground = new Elnenor.Forms.Controls.ObmenoGroupBox();
-          this.pnlBackColor = new Elnenor.Forms.Controls.ObmenoPanel();
-          this.lblBackColor = new Elnenor.Forms.Controls.ObmenoLabel();
-          this.grpText = new Elnenor.Forms.Controls.ObmenoGroupBox();
-          this.pnlFont = new Elnenor.Forms.Controls.ObmenoPanel();
+          this.lblName = new Elnenor.Forms.Controls.MtsLabel();
+          this.numMaxLength = new Elnenor.Forms.Controls.MtsNumericUpDown();
+          this.lblVariableLength = new Elnenor.Forms.Controls.MtsLabel();
+          this.grpBackground = new Elnenor.Forms.Controls.MtsGroupBox();
+          this.pnlBackColor = new Elnenor.Forms.Controls.MtsPanel();
+          this.lblBackColor = new Elnenor.Forms.Controls.MtsLabel();
+          this.grpText = new Elnenor.Forms.Controls.MtsGroupBox();
+          this.pnlFont = new Elnenor.Forms.Controls.MtsPanel();
           this.txtFont = new Elnenor.Forms.Controls.ObmenoTextBox();
-          this.lblFont = new Elnenor.Forms.Controls.ObmenoLabel();
-          this.lblContent = new Elnenor.Forms.Controls.ObmenoLabel();
-          this.lblTextColor = new Elnenor.Forms.Controls.ObmenoLabel();
-          this.pnlTextColor = new Elnenor.Forms.Controls.ObmenoPanel();
-          this.btnSelectFont = new Elnenor.Forms.Controls.ObmenoButton();
-          this.cmbContent = new Elnenor.Forms.Controls.ObmenoComboBox();
-          this.pnlOptions = new Elnenor.Forms.Controls.ObmenoPanel();
+          this.lblFont = new Elnenor.Forms.Controls.MtsLabel();
+          this.lblContent = new Elnenor.Forms.Controls.MtsLabel();
+          this.lblTextColor = new Elnenor.Forms.Controls.MtsLabel();
+          this.pnlTextColor = new Elnenor.Forms.Controls.MtsPanel();
+          this.btnSelectFont = new Elnenor.Forms.Controls.MtsButton();
+          this.cmbContent = new Elnenor.Forms.Controls.MtsComboBox();
+          this.pnlOptions = new Elnenor.Forms.Controls.MtsPanel();
           this.chkMicroseconds = new Elnenor.Forms.Controls.ObmenoCheckBox();
           this.chkMoveWithIn = new Elnenor.Forms.Controls.ObmenoCheckBox();
           this.tcCustomStart = new Engine.Controls.TimeCodeInput.TimecodeInput();
           this.chkCustomStartTC = new Elnenor.Forms.Controls.ObmenoCheckBox();
-          this.lblFromUtc = new Elnenor.Forms.Controls.ObmenoLabel();
+          this.lblFromUtc = new Elnenor.Forms.Controls.MtsLabel();
           this.dtpTimeDifference = new System.Windows.Forms.DateTimePicker();
-          this.cmbTimeDifferenceSign = new Elnenor.Forms.Controls.ObmenoComboBox();
+          this.cmbTimeDifferenceSign = new Elnenor.Forms.Controls.MtsComboBox();
           this.chkTimeDifference = new Elnenor.Forms.Controls.ObmenoCheckBox();
           this.chkVariableLength = new Elnenor.Forms.Controls.ObmenoCheckBox();
-          this.lblMaxLength = new Elnenor.Forms.Controls.ObmenoLabel();
-          this.lblOpacity = new Elnenor.Forms.Controls.ObmenoLabel();
-          this.lblBackgroundCaption = new Elnenor.Forms.Controls.ObmenoLabel();
-          this.trkTransparency = new Elnenor.Forms.Controls.ObmenoTrackBar();
+          this.lblMaxLength = new Elnenor.Forms.Controls.MtsLabel();
+          this.lblOpacity = new Elnenor.Forms.Controls.MtsLabel();
+          this.lblBackgroundCaption = new Elnenor.Forms.Controls.MtsLabel();
+          this.trkTransparency = new Elnenor.Forms.Controls.MtsTrackBar();
           this.grpGeneral.SuspendLayout();
           ((System.ComponentModel.ISupportInitialize)(this.numTop)).BeginInit();
           ((System.ComponentModel.ISupportInitialize)(this.numLeft)).BeginInit();

@@ -30,7 +30,7 @@ namespace Engine.Controls
 		/// </summary>
 		private void InitializeComponent()
 		{
-			this.obmenoButton7 = new Elnenor.Forms.Controls.ObmenoButton();
+			this.obmenoButton7 = new Elnenor.Forms.Controls.MtsButton();
 			this.SuspendLayout();
 			// 
 			// obmenoButton7
@@ -54,6 +54,6 @@ namespace Engine.Controls
 
 		#endregion
 
-		private ObmenoButton obmenoButton7;
+		private MtsButton obmenoButton7;
 	}
 }

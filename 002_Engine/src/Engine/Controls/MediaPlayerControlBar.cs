@@ -2,7 +2,7 @@ using Elnenor.Forms.Controls;
 
 namespace Engine.Controls
 {
-	public partial class MediaPlayerControlBar : ObmenoUserControl
+	public partial class MediaPlayerControlBar : MtsUserControl
 	{
 		/// <summary>
 		/// Control bar for a media player; its layout comes from the designer file.

@@ -12,7 +12,7 @@ namespace Engine.Controls
 	public class OpenStreamDialog : FrmMI2Base
 	{
 		private System.ComponentModel.IContainer components;
-		private Elnenor.Forms.Controls.MtsTextBox addressTextBox;
+		private Elnenor.Forms.Controls.ObmenoTextBox addressTextBox;
 		private Elnenor.Forms.Controls.MtsLabel addressLabel;
 		private Elnenor.Forms.Controls.MtsButton okButton;
 		private Elnenor.Forms.Controls.MtsButton cancelButton;
@@ -71,7 +71,7 @@ namespace Engine.Controls
 		private void InitializeComponent()
 		{
 			System.ComponentModel.ComponentResourceManager componentResourceManager = new System.ComponentModel.ComponentResourceManager(typeof(OpenStreamDialog));
-			addressTextBox = new Elnenor.Forms.Controls.MtsTextBox();
+			addressTextBox = new Elnenor.Forms.Controls.ObmenoTextBox();
 			addressLabel = new Elnenor.Forms.Controls.MtsLabel();
 			okButton = new Elnenor.Forms.Controls.MtsButton();
 			cancelButton = new Elnenor.Forms.Controls.MtsButton();

@@ -40,7 +40,7 @@ namespace Engine.Forms
         private Elnenor.Forms.Controls.MtsGroupBox grdMediaSourceType;
         private Elnenor.Forms.Controls.MtsLabel lblFramerate;
         private Elnenor.Forms.Controls.MtsComboBox cmbPresetFramerate;
-        private Elnenor.Forms.Controls.MtsCheckBox chkDropFrame;
+        private Elnenor.Forms.Controls.ObmenoCheckBox chkDropFrame;
 
         /// <summary>
         /// Gets the created encoder.
@@ -330,7 +330,7 @@ namespace Engine.Forms
             this.grdMediaSourceType = new Elnenor.Forms.Controls.MtsGroupBox();
             this.lblFramerate = new Elnenor.Forms.Controls.MtsLabel();
             this.cmbPresetFramerate = new Elnenor.Forms.Controls.MtsComboBox();
-            this.chkDropFrame = new Elnenor.Forms.Controls.MtsCheckBox();
+            this.chkDropFrame = new Elnenor.Forms.Controls.ObmenoCheckBox();
             this.grdMediaSourceType.SuspendLayout();
             this.SuspendLayout();
             // 

@@ -122,7 +122,7 @@ namespace Engine.Forms
         {
             ComponentResourceManager resources = new ComponentResourceManager(typeof(FrmAuthentication));
             lblPassword = new MtsLabel();
-            txtPassword = new MtsTextBox();
+            txtPassword = new ObmenoTextBox();
             rbEnterPassword = new MtsRadioButton();
             rbUnlockSession = new MtsRadioButton();
             btnOk = new MtsButton();
@@ -218,7 +218,7 @@ namespace Engine.Forms
         }
 
         private MtsLabel lblPassword;
-        private MtsTextBox txtPassword;
+        private ObmenoTextBox txtPassword;
         private MtsRadioButton rbEnterPassword;
         private MtsRadioButton rbUnlockSession;
         private MtsButton btnOk;

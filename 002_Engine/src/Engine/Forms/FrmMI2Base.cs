@@ -9,7 +9,7 @@ namespace Engine.Forms
     /// Common base for the application's dialogs. It sets the shared font, size and default
     /// caption.
     /// </summary>
-    public class FrmMI2Base : MtsForm
+    public class FrmMI2Base : ObmenoForm
     {
         public FrmMI2Base()
         {

@@ -26,9 +26,9 @@ namespace Engine.Forms
 
     public class FrmMI2EncoderAddPreset : ObmenoForm
     {
-        private ObmenoButton btnApply;
-        private ObmenoButton btnCancel;
-        private ObmenoTreeView tvCategories;
+        private MtsButton btnApply;
+        private MtsButton btnCancel;
+        private MtsTreeView tvCategories;
         private IIngestEncoder encoder;
         private Hashtable htCategory;
         private bool drawing = false;
@@ -36,9 +36,9 @@ namespace Engine.Forms
         private MI2EncoderCompressionSettings _selectedCompression;
         private List<MI2EncoderCompressionSettings> comps;
         private List<MI2EncoderCompressionSettings> _allCompressions;
-        private ObmenoLabel obmenoLabel2;
-        private ObmenoLabel obmenoLabel1;
-        private ObmenoButton btnDelete;
+        private MtsLabel obmenoLabel2;
+        private MtsLabel obmenoLabel1;
+        private MtsButton btnDelete;
         private ObmenoListBox lstCompressions;
         private bool filterFormats;
         private List<_MIFormat> allowedFormats;
@@ -127,13 +127,13 @@ namespace Engine.Forms
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void InitializeComponent()
         {
-            this.btnApply = new Elnenor.Forms.Controls.ObmenoButton();
-            this.btnCancel = new Elnenor.Forms.Controls.ObmenoButton();
-            this.tvCategories = new Elnenor.Forms.Controls.ObmenoTreeView();
+            this.btnApply = new Elnenor.Forms.Controls.MtsButton();
+            this.btnCancel = new Elnenor.Forms.Controls.MtsButton();
+            this.tvCategories = new Elnenor.Forms.Controls.MtsTreeView();
             this.lstCompressions = new Elnenor.Forms.Controls.ObmenoListBox();
-            this.obmenoLabel1 = new Elnenor.Forms.Controls.ObmenoLabel();
-            this.obmenoLabel2 = new Elnenor.Forms.Controls.ObmenoLabel();
-            this.btnDelete = new Elnenor.Forms.Controls.ObmenoButton();
+            this.obmenoLabel1 = new Elnenor.Forms.Controls.MtsLabel();
+            this.obmenoLabel2 = new Elnenor.Forms.Controls.MtsLabel();
+            this.btnDelete = new Elnenor.Forms.Controls.MtsButton();
             this.obmenoCheckSettings = new Elnenor.Forms.Controls.ObmenoCheckBox();
             this.obmenoIgnoreWMDP = new Elnenor.Forms.Controls.ObmenoCheckBox();
             base.SuspendLayout();

@@ -28,9 +28,9 @@ namespace Engine.Forms
 
         private IIngestEncoder encoder;
 
-        private ObmenoButton btnOk;
+        private MtsButton btnOk;
 
-        private ObmenoButton btnCancel;
+        private MtsButton btnCancel;
 
         private ListBox lstSources;
 
@@ -115,8 +115,8 @@ namespace Engine.Forms
         private void InitializeComponent()
         {
             System.ComponentModel.ComponentResourceManager componentResourceManager = new System.ComponentModel.ComponentResourceManager(typeof(FrmMI2EncoderAddSource));
-            btnOk = new Elnenor.Forms.Controls.ObmenoButton();
-            btnCancel = new Elnenor.Forms.Controls.ObmenoButton();
+            btnOk = new Elnenor.Forms.Controls.MtsButton();
+            btnCancel = new Elnenor.Forms.Controls.MtsButton();
             lstSources = new Elnenor.Forms.Controls.ObmenoListBox();
             SuspendLayout();
             btnOk.Anchor = (System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right);

@@ -22,7 +22,7 @@ namespace Engine.Forms
     /// Form for managing and editing encoder profiles. Allows users to modify compression, filter, and output settings
     /// for file or stream encoding profiles.
     /// </summary>
-    public class FrmMI2EncoderProfile : MtsForm
+    public class FrmMI2EncoderProfile : ObmenoForm
     {
         // Settings Frames, mean to contain save/load methods. Are not forms to embedded into this form are embedded into tabs
         private FrmMI2SettingsOutput _outputFrame;
@@ -51,7 +51,7 @@ namespace Engine.Forms
         private TabPage _pageCompression;
         private TabPage _pageOutput;
         private TabPage _pageFilters;
-        private MtsListBox _presetListBox;
+        private ObmenoListBox _presetListBox;
         #endregion
 
         #region Encoding UserSettings
@@ -189,7 +189,7 @@ namespace Engine.Forms
             _panelSide = new MtsPanel();
             _bnOK = new MtsButton();
             _panelMain = new MtsPanel();
-            _presetListBox = new MtsListBox();
+            _presetListBox = new ObmenoListBox();
             _plPanelAddRemove = new MtsPanel();
             _bnRemove = new MtsButton();
             _bnAdd = new MtsButton();

@@ -27,21 +27,21 @@ namespace Engine.Forms
         private bool m_FormCreated = false;
         private IIngestEncoder m_Encoder;
         private FormMode m_FormMode;
-        private ObmenoPanel PnlLeft;
-        private ObmenoPanel PnlBrowser;
-        private ObmenoButton BtnOK;
-        private ObmenoButton BtnCancel;
-        private ObmenoPanel m_pnlDown;
-        private ObmenoPanel panelEx2;
-        private ObmenoLabel ObmenoLabelSourceName;
-        private ObmenoPanel PanelRightHost;
+        private MtsPanel PnlLeft;
+        private MtsPanel PnlBrowser;
+        private MtsButton BtnOK;
+        private MtsButton BtnCancel;
+        private MtsPanel m_pnlDown;
+        private MtsPanel panelEx2;
+        private MtsLabel ObmenoLabelSourceName;
+        private MtsPanel PanelRightHost;
         private Splitter splitter1;
-        private ObmenoButton BtnAddSource;
-        private ObmenoButton BtnRemSource;
-        private ObmenoButton m_pButtonCopyPaste;
+        private MtsButton BtnAddSource;
+        private MtsButton BtnRemSource;
+        private MtsButton m_pButtonCopyPaste;
         private TabPage TabParameters;
-        private ObmenoTabControl TabControlRight;
-        private ObmenoPanel PanelVisual;
+        private MtsTabControl TabControlRight;
+        private MtsPanel PanelVisual;
         private ObmenoListBox m_lstSourceElements;
 
         private Vumeter VolumeMeter;
@@ -108,24 +108,24 @@ namespace Engine.Forms
         {
             components = new System.ComponentModel.Container();
             ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(FrmMI2EncoderSource));
-            this.PnlLeft = new Elnenor.Forms.Controls.ObmenoPanel();
-            this.panelEx2 = new Elnenor.Forms.Controls.ObmenoPanel();
-            this.PanelVisual = new Elnenor.Forms.Controls.ObmenoPanel();
+            this.PnlLeft = new Elnenor.Forms.Controls.MtsPanel();
+            this.panelEx2 = new Elnenor.Forms.Controls.MtsPanel();
+            this.PanelVisual = new Elnenor.Forms.Controls.MtsPanel();
             this.VolumeMeter = new Vumeter();
             this.m_lstSourceElements = new Elnenor.Forms.Controls.ObmenoListBox();
-            this.PnlBrowser = new Elnenor.Forms.Controls.ObmenoPanel();
-            this.BtnRemSource = new Elnenor.Forms.Controls.ObmenoButton();
-            this.BtnAddSource = new Elnenor.Forms.Controls.ObmenoButton();
-            this.m_pButtonCopyPaste = new Elnenor.Forms.Controls.ObmenoButton();
-            this.PanelRightHost = new Elnenor.Forms.Controls.ObmenoPanel();
-            this.TabControlRight = new Elnenor.Forms.Controls.ObmenoTabControl();
+            this.PnlBrowser = new Elnenor.Forms.Controls.MtsPanel();
+            this.BtnRemSource = new Elnenor.Forms.Controls.MtsButton();
+            this.BtnAddSource = new Elnenor.Forms.Controls.MtsButton();
+            this.m_pButtonCopyPaste = new Elnenor.Forms.Controls.MtsButton();
+            this.PanelRightHost = new Elnenor.Forms.Controls.MtsPanel();
+            this.TabControlRight = new Elnenor.Forms.Controls.MtsTabControl();
             this.TabParameters = new System.Windows.Forms.TabPage();
             this.CtrlSourceParametersPanel = new Engine.Controls.CtrlSourceParametersPanel();
-            this.BtnOK = new Elnenor.Forms.Controls.ObmenoButton();
-            this.BtnCancel = new Elnenor.Forms.Controls.ObmenoButton();
-            this.m_pnlDown = new Elnenor.Forms.Controls.ObmenoPanel();
+            this.BtnOK = new Elnenor.Forms.Controls.MtsButton();
+            this.BtnCancel = new Elnenor.Forms.Controls.MtsButton();
+            this.m_pnlDown = new Elnenor.Forms.Controls.MtsPanel();
             this.txtEncoderName = new Elnenor.Forms.Controls.ObmenoTextBox();
-            this.ObmenoLabelSourceName = new Elnenor.Forms.Controls.ObmenoLabel();
+            this.ObmenoLabelSourceName = new Elnenor.Forms.Controls.MtsLabel();
             this.splitter1 = new System.Windows.Forms.Splitter();
             this.PnlLeft.SuspendLayout();
             this.panelEx2.SuspendLayout();
@@ -707,7 +707,7 @@ namespace Engine.Forms
                     if (e.Parameter.MinValue != null)
                         if (e.Parameter.MaxValue != null)
                         {
-                            ObmenoNumericUpDown ctrl = panel.ParameterControl as ObmenoNumericUpDown;
+                            MtsNumericUpDown ctrl = panel.ParameterControl as MtsNumericUpDown;
                             if (ctrl != null)
                             {
                                 // Minimum is set before Maximum and both are set before Value. A
@@ -737,7 +737,7 @@ namespace Engine.Forms
                 }
                 else if (e.Parameter.GUIType == _MIParameterGUIType.eMIParGUIType_List)
                 {
-                    ObmenoComboBox ctrl = panel.ParameterControl as ObmenoComboBox;
+                    MtsComboBox ctrl = panel.ParameterControl as MtsComboBox;
                     if (ctrl != null)
                     {
                         // Failures while the list is rebuilt from the row-2 value table are
@@ -767,13 +767,13 @@ namespace Engine.Forms
                 }
                 else if (e.Parameter.GUIType == _MIParameterGUIType.eMIParGUIType_Button)
                 {
-                    ObmenoButton ctrl = panel.ParameterControl as ObmenoButton;
+                    MtsButton ctrl = panel.ParameterControl as MtsButton;
                     if (ctrl != null)
                         ctrl.Enabled = e.Parameter.ReadOnly == 1 ? false : true;
                 }
                 else if (e.Parameter.GUIType == _MIParameterGUIType.eMIParGUIType_MultiList)
                 {
-                    ObmenoCheckedCombobox ctrl = panel.ParameterControl as ObmenoCheckedCombobox;
+                    MtsCheckedCombobox ctrl = panel.ParameterControl as MtsCheckedCombobox;
                     if (ctrl != null)
                     {
                         CtrlSourceParametersPanel.PopulateCheckedItems(e.Parameter, ctrl);

@@ -8,7 +8,7 @@ using Elnenor.Forms;
 
 namespace Engine.Forms
 {
-	public partial class FrmMI2FolderWatcher2 : MtsForm
+	public partial class FrmMI2FolderWatcher2 : ObmenoForm
 	{
 		#region EVENTS
 

@@ -32,10 +32,10 @@ namespace Engine.Forms
         {
             this.mtsBtnCancel = new Elnenor.Forms.Controls.MtsButton();
             this.mtsBtnSave = new Elnenor.Forms.Controls.MtsButton();
-            this.txtCategory = new Elnenor.Forms.Controls.MtsTextBox();
+            this.txtCategory = new Elnenor.Forms.Controls.ObmenoTextBox();
             this.mtsLabel2 = new Elnenor.Forms.Controls.MtsLabel();
             this.mtsLabel3 = new Elnenor.Forms.Controls.MtsLabel();
-            this.txtName = new Elnenor.Forms.Controls.MtsTextBox();
+            this.txtName = new Elnenor.Forms.Controls.ObmenoTextBox();
             this.SuspendLayout();
             // 
             // mtsBtnCancel
@@ -130,9 +130,9 @@ namespace Engine.Forms
 
         private Elnenor.Forms.Controls.MtsButton mtsBtnCancel;
         private Elnenor.Forms.Controls.MtsButton mtsBtnSave;
-        private Elnenor.Forms.Controls.MtsTextBox txtCategory;
+        private Elnenor.Forms.Controls.ObmenoTextBox txtCategory;
         private Elnenor.Forms.Controls.MtsLabel mtsLabel2;
         private Elnenor.Forms.Controls.MtsLabel mtsLabel3;
-        private Elnenor.Forms.Controls.MtsTextBox txtName;
+        private Elnenor.Forms.Controls.ObmenoTextBox txtName;
     }
 }

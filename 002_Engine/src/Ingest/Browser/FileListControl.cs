@@ -18,7 +18,7 @@ namespace Ingest.Browser
     /// <summary>
     /// Displays a list of files found within a given period of time.
     /// </summary>
-    internal class FileListControl : ObmenoUserControl, Logging.Export.ILogExporter
+    internal class FileListControl : MtsUserControl, Logging.Export.ILogExporter
     {
         /// <summary>
         /// List of file records fetched.
@@ -709,14 +709,14 @@ namespace Ingest.Browser
         {
             components = new Container();
             DataGridViewCellStyle gridViewStyle = new DataGridViewCellStyle();
-            searchGroupBox = new ObmenoGroupBox();
+            searchGroupBox = new MtsGroupBox();
             filterTextBox = new ObmenoTextBox();
-            searchButton = new ObmenoButton();
+            searchButton = new MtsButton();
             toDatePicker = new DateTimePicker();
             fromDatePicker = new DateTimePicker();
-            fromLabel = new ObmenoLabel();
-            toLabel = new ObmenoLabel();
-            filterLabel = new ObmenoLabel();
+            fromLabel = new MtsLabel();
+            toLabel = new MtsLabel();
+            filterLabel = new MtsLabel();
             filesGridView = new ObmenoDataGridView();
             fileTypeImages = new ImageList(components);
             fileTypeColumn = new DataGridViewImageColumn();
@@ -973,15 +973,15 @@ namespace Ingest.Browser
         #region FormDesigner members
 
         private IContainer components;
-        private ObmenoGroupBox searchGroupBox;
-        private ObmenoButton searchButton;
+        private MtsGroupBox searchGroupBox;
+        private MtsButton searchButton;
         private DateTimePicker toDatePicker;
-        private ObmenoLabel toLabel;
-        private ObmenoLabel fromLabel;
+        private MtsLabel toLabel;
+        private MtsLabel fromLabel;
         private DateTimePicker fromDatePicker;
         private ObmenoDataGridView filesGridView;
         private ImageList fileTypeImages;
-        private ObmenoLabel filterLabel;
+        private MtsLabel filterLabel;
         private ObmenoTextBox filterTextBox;
         private DataGridViewImageColumn fileTypeColumn;
         private ObmenoDataGridViewTextBoxColumn encoderColumn;

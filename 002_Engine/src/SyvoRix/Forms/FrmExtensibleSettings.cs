@@ -20,7 +20,7 @@ using Elnenor.Forms.Controls;
 
 namespace SyvoRix.Forms
 {
-    public class FrmExtensibleSettings : MtsForm
+    public class FrmExtensibleSettings : ObmenoForm
     {
         /// <summary>
         /// Each extension maps to its page, or to null until it is first shown. Only pages that
@@ -51,7 +51,7 @@ namespace SyvoRix.Forms
             var resources = new ComponentResourceManager(typeof(FrmExtensibleSettings));
             this.cmdOK = new MtsButton();
             this.cmdCancel = new MtsButton();
-            this.lbMenu = new MtsListBox();
+            this.lbMenu = new ObmenoListBox();
             this.pnlControls = new MtsPanel();
             base.SuspendLayout();
             // 
@@ -129,7 +129,7 @@ namespace SyvoRix.Forms
 
         private MtsButton cmdCancel;
 
-        private MtsListBox lbMenu;
+        private ObmenoListBox lbMenu;
 
         private MtsPanel pnlControls;
 

@@ -12,7 +12,7 @@ namespace SyvoRix.Forms
 	/// Summary description for FrmMain.
 	/// </summary> 
 	/// 
-	public class FrmMain : Elnenor.Forms.MtsForm
+	public class FrmMain : Elnenor.Forms.ObmenoForm
 	{
 		#region Variables
 		private static FrmMain currentMainWin; ///<summary>主界面引用</summary>

@@ -20,16 +20,16 @@ namespace SyvoRix.Forms
         private void InitializeComponent()
         {
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(FrmSendEmail));
-            this.txtSubject = new MtsTextBox();
+            this.txtSubject = new ObmenoTextBox();
             this.cmbRecipient = new MtsComboBox();
             this.cmdSend = new MtsButton();
             this.cmdCancel = new MtsButton();
             this.lblSubject = new MtsLabel();
             this.lblRecipient = new MtsLabel();
             this.lblMessage = new MtsLabel();
-            this.txtMessage = new MtsTextBox();
+            this.txtMessage = new ObmenoTextBox();
             this.lblAttachments = new MtsLabel();
-            this.txtFile = new MtsTextBox();
+            this.txtFile = new ObmenoTextBox();
             this.cmdAddFiles = new MtsButton();
             this.SuspendLayout();
             // 
@@ -176,16 +176,16 @@ namespace SyvoRix.Forms
 
         #endregion
 
-        private MtsTextBox txtSubject;
+        private ObmenoTextBox txtSubject;
         private MtsComboBox cmbRecipient;
         private MtsButton cmdSend;
         private MtsButton cmdCancel;
         private MtsLabel lblSubject;
         private MtsLabel lblRecipient;
         private MtsLabel lblMessage;
-        private MtsTextBox txtMessage;
+        private ObmenoTextBox txtMessage;
         private MtsLabel lblAttachments;
-        private MtsTextBox txtFile;
+        private ObmenoTextBox txtFile;
         private MtsButton cmdAddFiles;
     }
 }

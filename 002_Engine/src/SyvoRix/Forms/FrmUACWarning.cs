@@ -10,7 +10,7 @@ namespace SyvoRix.Forms
 	/// Dialog with a caller-supplied message above a read-only rich-text help file; clicked links
 	/// are passed to MtsFileHelper.View.
 	/// </summary>
-	public class FrmUACWarning : MtsForm
+	public class FrmUACWarning : ObmenoForm
 	{
 		private IContainer components;
 

@@ -18,7 +18,7 @@ using Resources2;
 
 namespace SyvoRix.UI
 {
-    internal class AboutDialog : MtsForm
+    internal class AboutDialog : ObmenoForm
     {
         private string titleFormat;
         private string versionCaption;

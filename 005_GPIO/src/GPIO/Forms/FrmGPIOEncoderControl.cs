@@ -18,7 +18,7 @@ using Ingest.Services.UI;
 
 namespace GPIO.Forms
 {
-    internal class FrmGPIOEncoderControl : MtsForm
+    internal class FrmGPIOEncoderControl : ObmenoForm
     {
         private MtsGPIOEncoderController m_GPIOController;
         private MtsGPIOEncoderControlSettings2 m_Settings;
@@ -33,7 +33,7 @@ namespace GPIO.Forms
 
         private MtsComboBox m_cmbGPIODevices;
         private MtsLabel m_lblDevice;
-        private MtsCheckBox m_chkActivate;
+        private ObmenoCheckBox m_chkActivate;
         private MtsButton m_btnOK;
         private MtsButton m_btnCancel;
         private MtsPanel m_pnlSettings;
@@ -42,15 +42,15 @@ namespace GPIO.Forms
         private MtsTabControl tabControl1;
         private TabPage m_tabIn;
         private MtsDataGridViewCheckBoxColumn m_colCheck;
-        private MtsDataGridViewTextBoxColumn m_colIndex;
-        private MtsDataGridViewTextBoxColumn m_colEncoderName;
+        private ObmenoDataGridViewTextBoxColumn m_colIndex;
+        private ObmenoDataGridViewTextBoxColumn m_colEncoderName;
         private MtsDataGridViewComboBoxColumn m_colOnAction;
         private MtsDataGridViewComboBoxColumn m_colOffAction;
         private TabPage m_tabOut;
         private DataGridView m_dgOutputs;
         private MtsDataGridViewCheckBoxColumn m_colCheckOut;
-        private MtsDataGridViewTextBoxColumn m_colIndexOut;
-        private MtsDataGridViewTextBoxColumn m_colEncoderNameOut;
+        private ObmenoDataGridViewTextBoxColumn m_colIndexOut;
+        private ObmenoDataGridViewTextBoxColumn m_colEncoderNameOut;
 
         protected override void Dispose(bool disposing)
         {
@@ -65,7 +65,7 @@ namespace GPIO.Forms
         {
             this.m_cmbGPIODevices = new MtsComboBox();
             this.m_lblDevice = new MtsLabel();
-            this.m_chkActivate = new MtsCheckBox();
+            this.m_chkActivate = new ObmenoCheckBox();
             this.m_btnOK = new MtsButton();
             this.m_btnCancel = new MtsButton();
             this.m_pnlSettings = new MtsPanel();
@@ -73,15 +73,15 @@ namespace GPIO.Forms
             this.m_tabIn = new TabPage();
             this.m_dgInputs = new DataGridView();
             this.m_colCheck = new MtsDataGridViewCheckBoxColumn();
-            this.m_colIndex = new MtsDataGridViewTextBoxColumn();
-            this.m_colEncoderName = new MtsDataGridViewTextBoxColumn();
+            this.m_colIndex = new ObmenoDataGridViewTextBoxColumn();
+            this.m_colEncoderName = new ObmenoDataGridViewTextBoxColumn();
             this.m_colOnAction = new MtsDataGridViewComboBoxColumn();
             this.m_colOffAction = new MtsDataGridViewComboBoxColumn();
             this.m_tabOut = new TabPage();
             this.m_dgOutputs = new DataGridView();
             this.m_colCheckOut = new MtsDataGridViewCheckBoxColumn();
-            this.m_colIndexOut = new MtsDataGridViewTextBoxColumn();
-            this.m_colEncoderNameOut = new MtsDataGridViewTextBoxColumn();
+            this.m_colIndexOut = new ObmenoDataGridViewTextBoxColumn();
+            this.m_colEncoderNameOut = new ObmenoDataGridViewTextBoxColumn();
             this.m_btnTest = new MtsButton();
             this.m_pnlSettings.SuspendLayout();
             this.tabControl1.SuspendLayout();

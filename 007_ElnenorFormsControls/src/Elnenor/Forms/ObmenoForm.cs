@@ -15,8 +15,8 @@ namespace Elnenor.Forms
             InitializeComponent();
 
             // Set after InitializeComponent so these colours replace whatever it applied.
-            BackColor = ObmenoControlResources.ControlBackColor;
-            ForeColor = ObmenoControlResources.TextColor;
+            BackColor = MtsControlResources.ControlBackColor;
+            ForeColor = MtsControlResources.TextColor;
         }
 
         protected override void Dispose(bool disposing)

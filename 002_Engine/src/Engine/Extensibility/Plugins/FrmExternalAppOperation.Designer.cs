@@ -26,10 +26,10 @@ namespace Engine.Extensibility.Plugins
         {
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(FrmExternalAppOperation));
             this.mtsLabelExePath = new Elnenor.Forms.Controls.MtsLabel();
-            this.textPath = new Elnenor.Forms.Controls.MtsTextBox();
-            this.textArguments = new Elnenor.Forms.Controls.MtsTextBox();
+            this.textPath = new Elnenor.Forms.Controls.ObmenoTextBox();
+            this.textArguments = new Elnenor.Forms.Controls.ObmenoTextBox();
             this.mtsLabelArguments = new Elnenor.Forms.Controls.MtsLabel();
-            this.textDir = new Elnenor.Forms.Controls.MtsTextBox();
+            this.textDir = new Elnenor.Forms.Controls.ObmenoTextBox();
             this.mtsLabelWorkingDir = new Elnenor.Forms.Controls.MtsLabel();
             this.buttonCancel = new Elnenor.Forms.Controls.MtsButton();
             this.buttonOK = new Elnenor.Forms.Controls.MtsButton();
@@ -170,10 +170,10 @@ namespace Engine.Extensibility.Plugins
         #endregion
 
         private Elnenor.Forms.Controls.MtsLabel mtsLabelExePath;
-        private Elnenor.Forms.Controls.MtsTextBox textPath;
-        private Elnenor.Forms.Controls.MtsTextBox textArguments;
+        private Elnenor.Forms.Controls.ObmenoTextBox textPath;
+        private Elnenor.Forms.Controls.ObmenoTextBox textArguments;
         private Elnenor.Forms.Controls.MtsLabel mtsLabelArguments;
-        private Elnenor.Forms.Controls.MtsTextBox textDir;
+        private Elnenor.Forms.Controls.ObmenoTextBox textDir;
         private Elnenor.Forms.Controls.MtsLabel mtsLabelWorkingDir;
         private Elnenor.Forms.Controls.MtsButton buttonCancel;
         private Elnenor.Forms.Controls.MtsButton buttonOK;

@@ -10,7 +10,7 @@ namespace Engine.Extensibility.Plugins
     /// <summary>
     /// Dialog for editing the settings of the external application operation
     /// </summary>
-    public partial class FrmExternalAppOperation : Elnenor.Forms.MtsForm
+    public partial class FrmExternalAppOperation : Elnenor.Forms.ObmenoForm
     {
         #region Identity
 

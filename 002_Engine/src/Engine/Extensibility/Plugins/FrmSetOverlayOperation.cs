@@ -15,12 +15,12 @@ namespace Engine.Extensibility.Plugins
   /// Dialog that edits one overlay name and its value; the caller reads both back through the two
   /// properties only after ShowDialog returns OK.
   /// </summary>
-  public class FrmSetOverlayOperation : MtsForm
+  public class FrmSetOverlayOperation : ObmenoForm
   {
     private IContainer components;
     private MtsLabel nameLabel;
-    private MtsTextBox nameTextBox;
-    private MtsTextBox valueTextBox;
+    private ObmenoTextBox nameTextBox;
+    private ObmenoTextBox valueTextBox;
     private MtsLabel valueLabel;
     private MtsButton cancelButton;
     private MtsButton okButton;
@@ -83,8 +83,8 @@ namespace Engine.Extensibility.Plugins
     private void InitializeComponent()
     {
       this.nameLabel = new MtsLabel();
-      this.nameTextBox = new MtsTextBox();
-      this.valueTextBox = new MtsTextBox();
+      this.nameTextBox = new ObmenoTextBox();
+      this.valueTextBox = new ObmenoTextBox();
       this.valueLabel = new MtsLabel();
       this.cancelButton = new MtsButton();
       this.okButton = new MtsButton();

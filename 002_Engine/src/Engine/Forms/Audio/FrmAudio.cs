@@ -252,8 +252,8 @@ namespace Engine.Forms.Audio
         {
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(FrmAudio));
             this.ctrlPnlAudioInputBottom = new Elnenor.Forms.Controls.MtsPanel();
-            this.cbxLocked = new Elnenor.Forms.Controls.MtsCheckBox();
-            this.cbxFollow = new Elnenor.Forms.Controls.MtsCheckBox();
+            this.cbxLocked = new Elnenor.Forms.Controls.ObmenoCheckBox();
+            this.cbxFollow = new Elnenor.Forms.Controls.ObmenoCheckBox();
             this.ctrlPnlAudioGain = new Elnenor.Forms.Controls.MtsPanel();
             this.lblEncoder = new Elnenor.Forms.Controls.MtsLabel();
             this.ctrlPnlAudioInputBottom.SuspendLayout();
@@ -341,8 +341,8 @@ namespace Engine.Forms.Audio
 
         Elnenor.Forms.Controls.MtsPanel ctrlPnlAudioInputBottom;
         Elnenor.Forms.Controls.MtsPanel ctrlPnlAudioGain;
-        Elnenor.Forms.Controls.MtsCheckBox cbxFollow;
-        Elnenor.Forms.Controls.MtsCheckBox cbxLocked;
+        Elnenor.Forms.Controls.ObmenoCheckBox cbxFollow;
+        Elnenor.Forms.Controls.ObmenoCheckBox cbxLocked;
         Elnenor.Forms.Controls.MtsLabel lblEncoder;
     }
 }

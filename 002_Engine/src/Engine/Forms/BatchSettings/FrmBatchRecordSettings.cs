@@ -59,7 +59,7 @@ namespace Engine.Forms.BatchSettings
 
         private MtsLabel lblHeadShotUnit;
 
-        private MtsTextBox tbLeaderVideoFile;
+        private ObmenoTextBox tbLeaderVideoFile;
 
         private MtsButton btnLeaderVideoFile;
 
@@ -229,7 +229,7 @@ namespace Engine.Forms.BatchSettings
         {
 			this.GbSlating = new MtsGroupBox();
 			this.btnLeaderVideoFile = new MtsButton();
-			this.tbLeaderVideoFile = new MtsTextBox();
+			this.tbLeaderVideoFile = new ObmenoTextBox();
 			this.lbLeaderVideoFile = new MtsLabel();
 			this.lblHeadShotUnit = new MtsLabel();
 			this.lblTailShotUnit = new MtsLabel();

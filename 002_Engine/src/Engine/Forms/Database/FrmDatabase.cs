@@ -18,7 +18,7 @@ using System.Runtime.CompilerServices;
 
 namespace Engine.Forms.Database
 {
-    public class FrmDatabase : MtsForm
+    public class FrmDatabase : ObmenoForm
     {
         private MtsLabel lblExport;
         private MtsComboBox cmbExport;

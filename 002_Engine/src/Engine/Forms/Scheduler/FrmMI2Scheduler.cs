@@ -23,7 +23,7 @@ namespace Engine.Forms.Scheduler
     /// Dialog that creates a schedule item or edits a given one. The caller reads NewScheduleItem
     /// after the dialog returns DialogResult.OK.
     /// </summary>
-    public class FrmMI2Scheduler : MtsForm
+    public class FrmMI2Scheduler : ObmenoForm
     {
         #region Fields
 
@@ -51,23 +51,23 @@ namespace Engine.Forms.Scheduler
         private ColumnHeader chPreDescription;
         private MtsRadioButton rbTimed;
         private MtsRadioButton rbPeriodic;
-        private MtsTextBox tbName;
+        private ObmenoTextBox tbName;
         private MtsLabel lblName;
         private MtsGroupBox gbProfiles;
-        private MtsCheckBox cbAllProfiles;
+        private ObmenoCheckBox cbAllProfiles;
         private MtsPanel pnlEdit;
         private MtsTabControl tcSettings;
         private MtsLabel lblPost;
         private MtsLabel lblPre;
-        private MtsListView lvPost;
-        private MtsListView lvPre;
+        private ObmenoListView lvPost;
+        private ObmenoListView lvPre;
         private MtsButton btnRemovePo;
         private MtsButton btnAddPo;
         private MtsButton btnRemovePre;
         private MtsButton btnAddPre;
         private MtsComboBox cdPost;
         private MtsComboBox cdPre;
-        private MtsCheckBox cbCustomOutput;
+        private ObmenoCheckBox cbCustomOutput;
         private MtsButton btnSetTags;
         private MtsComboBox cdDestinationFolder;
         private MtsComboBox cdDestination;
@@ -635,11 +635,11 @@ namespace Engine.Forms.Scheduler
             this.btnCancel = new MtsButton();
             this.rbTimed = new MtsRadioButton();
             this.rbPeriodic = new MtsRadioButton();
-            this.tbName = new MtsTextBox();
+            this.tbName = new ObmenoTextBox();
             this.lblName = new MtsLabel();
             this.gbProfiles = new MtsGroupBox();
             this.flPanel = new FlowLayoutPanel();
-            this.cbAllProfiles = new MtsCheckBox();
+            this.cbAllProfiles = new ObmenoCheckBox();
             this.pnlEdit = new MtsPanel();
             this.tcSettings = new MtsTabControl();
             this.tpPhases = new TabPage();
@@ -650,16 +650,16 @@ namespace Engine.Forms.Scheduler
             this.btnAddPo = new MtsButton();
             this.btnRemovePre = new MtsButton();
             this.btnAddPre = new MtsButton();
-            this.lvPost = new MtsListView();
+            this.lvPost = new ObmenoListView();
             this.chPostName = new ColumnHeader();
             this.chPostDescription = new ColumnHeader();
-            this.lvPre = new MtsListView();
+            this.lvPre = new ObmenoListView();
             this.chPreName = new ColumnHeader();
             this.chPreDescription = new ColumnHeader();
             this.lblPost = new MtsLabel();
             this.lblPre = new MtsLabel();
             this.tpOutput = new TabPage();
-            this.cbCustomOutput = new MtsCheckBox();
+            this.cbCustomOutput = new ObmenoCheckBox();
             this.btnSetTags = new MtsButton();
             this.cdDestinationFolder = new MtsComboBox();
             this.cdDestination = new MtsComboBox();

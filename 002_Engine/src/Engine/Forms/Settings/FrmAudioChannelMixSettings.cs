@@ -25,14 +25,14 @@ namespace Engine.Forms.Settings
         private string tgtFormat;
         private IMtsLanguageProvider lang;
         private IContainer components;
-        private MtsDataGridView mtsDataGridView1;
+        private ObmenoDataGridView mtsDataGridView1;
         private MtsLabel lblSourceChannels;
         private MtsLabel lblTargetChannels;
         private MtsButton btnOK;
         private MtsButton btnCancel;
         private MtsLabel label1;
         private MtsPanel mtsPanel1;
-        private MtsDataGridViewTextBoxColumn col_Target;
+        private ObmenoDataGridViewTextBoxColumn col_Target;
 
         public FrmAudioChannelMixSettings(MI2AudioMixerSettings settings, IMtsLanguageProvider lang)
         {
@@ -140,8 +140,8 @@ namespace Engine.Forms.Settings
         private void InitializeComponent()
         {
             ComponentResourceManager resources = new ComponentResourceManager(typeof(FrmAudioChannelMixSettings));
-            this.mtsDataGridView1 = new MtsDataGridView();
-            this.col_Target = new MtsDataGridViewTextBoxColumn();
+            this.mtsDataGridView1 = new ObmenoDataGridView();
+            this.col_Target = new ObmenoDataGridViewTextBoxColumn();
             this.lblSourceChannels = new MtsLabel();
             this.lblTargetChannels = new MtsLabel();
             this.btnOK = new MtsButton();

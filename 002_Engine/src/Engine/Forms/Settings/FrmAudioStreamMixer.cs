@@ -38,9 +38,9 @@ namespace Engine.Forms.Settings
         private MtsButton btnCancel;
         private MtsPanel pnlHeader;
         private MtsLabel lblColumnTitle;
-        private MtsDataGridView dgvChannels;
-        private MtsDataGridViewTextBoxColumn colStream;
-        private MtsListBox lstStreams;
+        private ObmenoDataGridView dgvChannels;
+        private ObmenoDataGridViewTextBoxColumn colStream;
+        private ObmenoListBox lstStreams;
         private MtsLabel lblStreams;
         private MtsLabel lblTargetChannelCount;
         private MtsLabel lblSourceChannelCount;
@@ -388,9 +388,9 @@ namespace Engine.Forms.Settings
             this.btnCancel = new MtsButton();
             this.pnlHeader = new MtsPanel();
             this.lblColumnTitle = new MtsLabel();
-            this.dgvChannels = new MtsDataGridView();
-            this.colStream = new MtsDataGridViewTextBoxColumn();
-            this.lstStreams = new MtsListBox();
+            this.dgvChannels = new ObmenoDataGridView();
+            this.colStream = new ObmenoDataGridViewTextBoxColumn();
+            this.lstStreams = new ObmenoListBox();
             this.lblStreams = new MtsLabel();
             this.lblTargetChannelCount = new MtsLabel();
             this.lblSourceChannelCount = new MtsLabel();

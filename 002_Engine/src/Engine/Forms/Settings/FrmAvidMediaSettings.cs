@@ -166,7 +166,7 @@ namespace Engine.Forms.Settings
         private void InitializeComponent()
         {
             this.SR_CommonGrp = new MtsGroupBox();
-            this.SR_StrucChk = new MtsCheckBox();
+            this.SR_StrucChk = new ObmenoCheckBox();
             this.SR_AAFCombo = new MtsComboBox();
             this.SR_AAFLbl = new MtsLabel();
             this.SR_BrowseAAF = new MtsButton();
@@ -333,6 +333,6 @@ namespace Engine.Forms.Settings
         private MtsComboBox SR_AAFCombo;
         private MtsLabel SR_AAFLbl;
         private MtsButton SR_BrowseAAF;
-        private MtsCheckBox SR_StrucChk;
+        private ObmenoCheckBox SR_StrucChk;
     }
 }

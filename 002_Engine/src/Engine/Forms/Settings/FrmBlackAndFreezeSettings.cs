@@ -18,9 +18,9 @@ namespace Engine.Forms.Settings
 
 		private IContainer components;
 
-		private MtsCheckBox chkEnableBlackFrame;
+		private ObmenoCheckBox chkEnableBlackFrame;
 
-		private MtsCheckBox chkEnableFreezeFrame;
+		private ObmenoCheckBox chkEnableFreezeFrame;
 
 		private MtsLabel lblBlackDuration;
 
@@ -52,13 +52,13 @@ namespace Engine.Forms.Settings
 
 		private MtsLabel lblFreezeDuration;
 
-		private MtsCheckBox chkFreezeLog;
+		private ObmenoCheckBox chkFreezeLog;
 
-		private MtsCheckBox chkBlackLog;
+		private ObmenoCheckBox chkBlackLog;
 
-		private MtsCheckBox chkFreezeEmail;
+		private ObmenoCheckBox chkFreezeEmail;
 
-		private MtsCheckBox chkBlackEmail;
+		private ObmenoCheckBox chkBlackEmail;
 
 		private TextBox txtBlackLogFolder;
 
@@ -203,8 +203,8 @@ namespace Engine.Forms.Settings
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void InitializeComponent()
 		{
-			chkEnableBlackFrame = new MtsCheckBox();
-			chkEnableFreezeFrame = new MtsCheckBox();
+			chkEnableBlackFrame = new ObmenoCheckBox();
+			chkEnableFreezeFrame = new ObmenoCheckBox();
 			lblBlackDuration = new MtsLabel();
 			lblPictureThreshold = new MtsLabel();
 			lblPixelThreshold = new MtsLabel();
@@ -220,10 +220,10 @@ namespace Engine.Forms.Settings
 			nudFreezeDuration = new MtsNumericUpDown();
 			lblFreezeDurationUnit = new MtsLabel();
 			lblFreezeDuration = new MtsLabel();
-			chkFreezeLog = new MtsCheckBox();
-			chkBlackLog = new MtsCheckBox();
-			chkFreezeEmail = new MtsCheckBox();
-			chkBlackEmail = new MtsCheckBox();
+			chkFreezeLog = new ObmenoCheckBox();
+			chkBlackLog = new ObmenoCheckBox();
+			chkFreezeEmail = new ObmenoCheckBox();
+			chkBlackEmail = new ObmenoCheckBox();
 			txtBlackLogFolder = new TextBox();
 			txtFreezeLogFolder = new TextBox();
 			((ISupportInitialize)nudBlackDuration).BeginInit();

@@ -245,17 +245,17 @@ namespace Engine.Forms.Settings
         private void InitializeComponent()
         {
             this.m_ShrinkGroup = new MtsGroupBox();
-            this.m_chk_auto_delete = new MtsCheckBox();
+            this.m_chk_auto_delete = new ObmenoCheckBox();
             this.m_DeleteGroup = new MtsGroupBox();
-            this.m_chk_del_temp = new MtsCheckBox();
+            this.m_chk_del_temp = new ObmenoCheckBox();
             this.m_deleteNowBtn = new MtsButton();
-            this.m_chk_del_sessions = new MtsCheckBox();
-            this.m_chk_del_files = new MtsCheckBox();
-            this.m_chk_del_reports = new MtsCheckBox();
+            this.m_chk_del_sessions = new ObmenoCheckBox();
+            this.m_chk_del_files = new ObmenoCheckBox();
+            this.m_chk_del_reports = new ObmenoCheckBox();
             this.m_maxDaysLabel = new MtsLabel();
             this.m_nud_delete_oldset = new MtsNumericUpDown();
             this.m_deleteOlderLabel = new MtsLabel();
-            this.m_ShrinkCheck = new MtsCheckBox();
+            this.m_ShrinkCheck = new ObmenoCheckBox();
             this.m_DayPanel = new MtsGroupBox();
             this.m_ShrinkHour = new MtsNumericUpDown();
             this.m_DaysCombo = new MtsComboBox();
@@ -534,7 +534,7 @@ namespace Engine.Forms.Settings
 
         private MtsGroupBox m_ShrinkGroup;
         private MtsButton m_ShrinkNowBtn;
-        private MtsCheckBox m_ShrinkCheck;
+        private ObmenoCheckBox m_ShrinkCheck;
         private MtsGroupBox m_DayPanel;
         private MtsRadioButton m_rbtn_monthly;
         private MtsRadioButton m_rbtn_weekly;
@@ -542,16 +542,16 @@ namespace Engine.Forms.Settings
         private MtsLabel m_label3;
         private MtsComboBox m_DaysCombo;
         private MtsNumericUpDown m_ShrinkHour;
-        private MtsCheckBox m_chk_auto_delete;
+        private ObmenoCheckBox m_chk_auto_delete;
         private MtsGroupBox m_DeleteGroup;
-        private MtsCheckBox m_chk_del_sessions;
-        private MtsCheckBox m_chk_del_files;
-        private MtsCheckBox m_chk_del_reports;
+        private ObmenoCheckBox m_chk_del_sessions;
+        private ObmenoCheckBox m_chk_del_files;
+        private ObmenoCheckBox m_chk_del_reports;
         private MtsLabel m_maxDaysLabel;
         private MtsNumericUpDown m_nud_delete_oldset;
         private MtsLabel m_deleteOlderLabel;
         private MtsButton m_deleteNowBtn;
-        private MtsCheckBox m_chk_del_temp;
+        private ObmenoCheckBox m_chk_del_temp;
         #endregion
     }
 }

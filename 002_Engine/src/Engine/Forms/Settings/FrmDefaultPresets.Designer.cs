@@ -10,21 +10,21 @@ namespace Engine.Forms.Settings
 
 		private MtsGroupBox groupBox1;
 
-		private MtsCheckBox checkBoxEnco1;
+		private ObmenoCheckBox checkBoxEnco1;
 
 		private MtsButton buttonClearEncoder3;
 
 		private MtsButton buttonClearEncoder1;
 
-		private MtsTextBox presetEnco3;
+		private ObmenoTextBox presetEnco3;
 
-		private MtsCheckBox checkBoxEnco3;
+		private ObmenoCheckBox checkBoxEnco3;
 
-		private MtsTextBox presetEnco2;
+		private ObmenoTextBox presetEnco2;
 
-		private MtsCheckBox checkBoxEnco2;
+		private ObmenoCheckBox checkBoxEnco2;
 
-		private MtsTextBox presetEnco1;
+		private ObmenoTextBox presetEnco1;
 
 		private MtsButton buttonClearEncoder2;
 
@@ -45,12 +45,12 @@ namespace Engine.Forms.Settings
 			this.buttonClearEncoder3 = new MtsButton();
 			this.buttonClearEncoder2 = new MtsButton();
 			this.buttonClearEncoder1 = new MtsButton();
-			this.presetEnco3 = new MtsTextBox();
-			this.checkBoxEnco3 = new MtsCheckBox();
-			this.presetEnco2 = new MtsTextBox();
-			this.checkBoxEnco2 = new MtsCheckBox();
-			this.presetEnco1 = new MtsTextBox();
-			this.checkBoxEnco1 = new MtsCheckBox();
+			this.presetEnco3 = new ObmenoTextBox();
+			this.checkBoxEnco3 = new ObmenoCheckBox();
+			this.presetEnco2 = new ObmenoTextBox();
+			this.checkBoxEnco2 = new ObmenoCheckBox();
+			this.presetEnco1 = new ObmenoTextBox();
+			this.checkBoxEnco1 = new ObmenoCheckBox();
 			this.groupBox1.SuspendLayout();
 			base.SuspendLayout();
 			this.groupBox1.Controls.Add(this.buttonClearEncoder3);

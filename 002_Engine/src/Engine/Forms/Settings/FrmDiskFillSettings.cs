@@ -314,22 +314,22 @@ namespace Engine.Forms.Settings
         private void InitializeComponent()
         {
             ComponentResourceManager resources = new ComponentResourceManager(typeof(FrmDiskFillSettings));
-            this.grpCheck = new Elnenor.Forms.Controls.ObmenoGroupBox();
-            this.lblCheckPercentage = new Elnenor.Forms.Controls.ObmenoLabel();
-            this.lblCheckFreeMB = new Elnenor.Forms.Controls.ObmenoLabel();
-            this.nudCheckFreeMB = new Elnenor.Forms.Controls.ObmenoNumericUpDown();
-            this.nudCheckPercentage = new Elnenor.Forms.Controls.ObmenoNumericUpDown();
-            this.rdbFreeMB = new Elnenor.Forms.Controls.ObmenoRadioButton();
-            this.rdbPercent = new Elnenor.Forms.Controls.ObmenoRadioButton();
-            this.grpDrives = new Elnenor.Forms.Controls.ObmenoGroupBox();
-            this.btnMoveDown = new Elnenor.Forms.Controls.ObmenoButton();
-            this.btnMoveUp = new Elnenor.Forms.Controls.ObmenoButton();
+            this.grpCheck = new Elnenor.Forms.Controls.MtsGroupBox();
+            this.lblCheckPercentage = new Elnenor.Forms.Controls.MtsLabel();
+            this.lblCheckFreeMB = new Elnenor.Forms.Controls.MtsLabel();
+            this.nudCheckFreeMB = new Elnenor.Forms.Controls.MtsNumericUpDown();
+            this.nudCheckPercentage = new Elnenor.Forms.Controls.MtsNumericUpDown();
+            this.rdbFreeMB = new Elnenor.Forms.Controls.MtsRadioButton();
+            this.rdbPercent = new Elnenor.Forms.Controls.MtsRadioButton();
+            this.grpDrives = new Elnenor.Forms.Controls.MtsGroupBox();
+            this.btnMoveDown = new Elnenor.Forms.Controls.MtsButton();
+            this.btnMoveUp = new Elnenor.Forms.Controls.MtsButton();
             this.lsvDrives = new Elnenor.Forms.Controls.ObmenoListView();
             this.colDriveLetter = new System.Windows.Forms.ColumnHeader();
             this.colFreePercant = new System.Windows.Forms.ColumnHeader();
             this.colFreeSize = new System.Windows.Forms.ColumnHeader();
             this.colCapacity = new System.Windows.Forms.ColumnHeader();
-            this.obmenoPanel1 = new Elnenor.Forms.Controls.ObmenoPanel();
+            this.obmenoPanel1 = new Elnenor.Forms.Controls.MtsPanel();
             this.chkEnable = new Elnenor.Forms.Controls.ObmenoCheckBox();
             this.grpCheck.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.nudCheckFreeMB)).BeginInit();
@@ -573,23 +573,23 @@ namespace Engine.Forms.Settings
         private ISequentialFillService m_SeqFillService;
 
         private IContainer components;
-        private Elnenor.Forms.Controls.ObmenoGroupBox grpCheck;
-        private Elnenor.Forms.Controls.ObmenoRadioButton rdbFreeMB;
-        private Elnenor.Forms.Controls.ObmenoRadioButton rdbPercent;
-        private Elnenor.Forms.Controls.ObmenoNumericUpDown nudCheckFreeMB;
-        private Elnenor.Forms.Controls.ObmenoNumericUpDown nudCheckPercentage;
-        private Elnenor.Forms.Controls.ObmenoLabel lblCheckPercentage;
-        private Elnenor.Forms.Controls.ObmenoLabel lblCheckFreeMB;
-        private Elnenor.Forms.Controls.ObmenoGroupBox grpDrives;
-        private Elnenor.Forms.Controls.ObmenoPanel obmenoPanel1;
+        private Elnenor.Forms.Controls.MtsGroupBox grpCheck;
+        private Elnenor.Forms.Controls.MtsRadioButton rdbFreeMB;
+        private Elnenor.Forms.Controls.MtsRadioButton rdbPercent;
+        private Elnenor.Forms.Controls.MtsNumericUpDown nudCheckFreeMB;
+        private Elnenor.Forms.Controls.MtsNumericUpDown nudCheckPercentage;
+        private Elnenor.Forms.Controls.MtsLabel lblCheckPercentage;
+        private Elnenor.Forms.Controls.MtsLabel lblCheckFreeMB;
+        private Elnenor.Forms.Controls.MtsGroupBox grpDrives;
+        private Elnenor.Forms.Controls.MtsPanel obmenoPanel1;
         private Elnenor.Forms.Controls.ObmenoCheckBox chkEnable;
         private Elnenor.Forms.Controls.ObmenoListView lsvDrives;
         private ColumnHeader colDriveLetter;
         private ColumnHeader colFreePercant;
         private ColumnHeader colFreeSize;
         private ColumnHeader colCapacity;
-        private Elnenor.Forms.Controls.ObmenoButton btnMoveDown;
-        private Elnenor.Forms.Controls.ObmenoButton btnMoveUp;
+        private Elnenor.Forms.Controls.MtsButton btnMoveDown;
+        private Elnenor.Forms.Controls.MtsButton btnMoveUp;
 
         #endregion Fields
     }

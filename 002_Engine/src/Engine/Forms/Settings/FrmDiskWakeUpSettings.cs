@@ -194,12 +194,12 @@ namespace Engine.Forms.Settings
         private void InitializeComponent()
         {
             this.groupbox_options = new Elnenor.Forms.Controls.MtsGroupBox();
-            this.chxb_enable_disk_wake_up = new Elnenor.Forms.Controls.MtsCheckBox();
-            this.chxb_wake_up_periodically = new Elnenor.Forms.Controls.MtsCheckBox();
+            this.chxb_enable_disk_wake_up = new Elnenor.Forms.Controls.ObmenoCheckBox();
+            this.chxb_wake_up_periodically = new Elnenor.Forms.Controls.ObmenoCheckBox();
             this.label_time_in_minutes = new Elnenor.Forms.Controls.MtsLabel();
             this.numericUpDown_wake_up_periodically = new Elnenor.Forms.Controls.MtsNumericUpDown();
-            this.chxb_wake_up_all_disks = new Elnenor.Forms.Controls.MtsCheckBox();
-            this.m_lvDrives = new Elnenor.Forms.Controls.MtsListView();
+            this.chxb_wake_up_all_disks = new Elnenor.Forms.Controls.ObmenoCheckBox();
+            this.m_lvDrives = new Elnenor.Forms.Controls.ObmenoListView();
             this.m_colHeaderDrive = new System.Windows.Forms.ColumnHeader();
             this.groupbox_options.SuspendLayout();
             this.SuspendLayout();
@@ -329,12 +329,12 @@ namespace Engine.Forms.Settings
         private System.ComponentModel.IContainer components = null;
 
         private Elnenor.Forms.Controls.MtsGroupBox groupbox_options;
-        private Elnenor.Forms.Controls.MtsCheckBox chxb_enable_disk_wake_up;
-        private Elnenor.Forms.Controls.MtsCheckBox chxb_wake_up_periodically;
+        private Elnenor.Forms.Controls.ObmenoCheckBox chxb_enable_disk_wake_up;
+        private Elnenor.Forms.Controls.ObmenoCheckBox chxb_wake_up_periodically;
         private Elnenor.Forms.Controls.MtsLabel label_time_in_minutes;
         private Elnenor.Forms.Controls.MtsNumericUpDown numericUpDown_wake_up_periodically;
-        private Elnenor.Forms.Controls.MtsCheckBox chxb_wake_up_all_disks;
-        private Elnenor.Forms.Controls.MtsListView m_lvDrives;
+        private Elnenor.Forms.Controls.ObmenoCheckBox chxb_wake_up_all_disks;
+        private Elnenor.Forms.Controls.ObmenoListView m_lvDrives;
         private System.Windows.Forms.ColumnHeader m_colHeaderDrive;
     }
 }

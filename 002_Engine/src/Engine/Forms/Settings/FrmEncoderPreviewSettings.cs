@@ -33,7 +33,7 @@ namespace Engine.Forms.Settings
         MtsEncoderPreviewSettings _pSettings;
 
         private System.ComponentModel.IContainer components = null;
-        private MtsCheckBox EnablePreviewOnPreviewCheckBox;
+        private ObmenoCheckBox EnablePreviewOnPreviewCheckBox;
         private MtsComboBox PreviewTCTypeCBox;
         private MtsLabel label3;
         private MtsLabel label2;
@@ -155,7 +155,7 @@ namespace Engine.Forms.Settings
 
         private void InitializeComponent()
         {
-            this.EnablePreviewOnPreviewCheckBox = new MtsCheckBox();
+            this.EnablePreviewOnPreviewCheckBox = new ObmenoCheckBox();
             this.PreviewTCTypeCBox = new MtsComboBox();
             this.label3 = new MtsLabel();
             this.label2 = new MtsLabel();

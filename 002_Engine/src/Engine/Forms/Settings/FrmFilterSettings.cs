@@ -17,7 +17,7 @@ namespace Engine.Forms.Settings
 
         private Elnenor.Forms.Controls.MtsButton btnRemove;
 
-        private Elnenor.Forms.Controls.MtsListBox lstOverlayItems;
+        private Elnenor.Forms.Controls.ObmenoListBox lstOverlayItems;
 
         private Elnenor.Forms.Controls.MtsButton btnAdd;
 
@@ -178,7 +178,7 @@ namespace Engine.Forms.Settings
             this.btnSave = new Elnenor.Forms.Controls.MtsButton();
             this.btnRemove = new Elnenor.Forms.Controls.MtsButton();
             this.btnAdd = new Elnenor.Forms.Controls.MtsButton();
-            this.lstOverlayItems = new Elnenor.Forms.Controls.MtsListBox();
+            this.lstOverlayItems = new Elnenor.Forms.Controls.ObmenoListBox();
             this.grpMain.SuspendLayout();
             this.grpOverlayItems.SuspendLayout();
             this.SuspendLayout();

@@ -38,9 +38,9 @@ namespace Engine.Forms.Settings
 
 		private MtsLabel lblDefaultKey;
 
-		private MtsTextBox txtDefaultKey;
+		private ObmenoTextBox txtDefaultKey;
 
-		private MtsTextBox txtDefaultId;
+		private ObmenoTextBox txtDefaultId;
 
 		private MtsLabel lblDefaultId;
 
@@ -229,9 +229,9 @@ namespace Engine.Forms.Settings
 			this.numMemoryLimit = new MtsNumericUpDown();
 			this.lblMemoryLimit = new MtsLabel();
 			this.tabPageEncryption = new TabPage();
-			this.txtDefaultId = new MtsTextBox();
+			this.txtDefaultId = new ObmenoTextBox();
 			this.lblDefaultId = new MtsLabel();
-			this.txtDefaultKey = new MtsTextBox();
+			this.txtDefaultKey = new ObmenoTextBox();
 			this.lblDefaultKey = new MtsLabel();
 			this.tabControl.SuspendLayout();
 			this.tabPageComprimato.SuspendLayout();

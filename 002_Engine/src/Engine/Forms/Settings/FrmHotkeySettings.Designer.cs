@@ -10,11 +10,11 @@ namespace Engine.Forms.Settings
         private System.ComponentModel.IContainer components = null;
 
         private MtsGroupBox m_Btn_GlobalCapture;
-        private MtsCheckBox m_CBox_Enable;
+        private ObmenoCheckBox m_CBox_Enable;
         private MtsTreeView m_TView;
         private MtsLabel m_Lbl_CurrentKey;
         private MtsLabel m_Lbl_Key;
-        private MtsTextBox m_TBox_Key;
+        private ObmenoTextBox m_TBox_Key;
         private MtsLabel m_Lbl_PressKey;
         private MtsButton m_Btn_Set;
         private MtsLabel m_Lbl_Description;
@@ -43,9 +43,9 @@ namespace Engine.Forms.Settings
             this.m_Lbl_CurrentKey = new MtsLabel();
             this.m_Btn_Set = new MtsButton();
             this.m_Lbl_Key = new MtsLabel();
-            this.m_TBox_Key = new MtsTextBox();
+            this.m_TBox_Key = new ObmenoTextBox();
             this.m_Lbl_PressKey = new MtsLabel();
-            this.m_CBox_Enable = new MtsCheckBox();
+            this.m_CBox_Enable = new ObmenoCheckBox();
             this.m_Btn_Import = new MtsButton();
             this.m_Btn_GlobalCapture.SuspendLayout();
             this.m_Panel_Settings.SuspendLayout();

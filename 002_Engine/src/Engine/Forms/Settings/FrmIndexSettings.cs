@@ -172,11 +172,11 @@ namespace Engine.Forms.Settings
 
         private void InitializeComponent()
         {
-            GroupResStorageSett = new Elnenor.Forms.Controls.ObmenoGroupBox();
-            BtnSelCommIndexFolder = new Elnenor.Forms.Controls.ObmenoButton();
+            GroupResStorageSett = new Elnenor.Forms.Controls.MtsGroupBox();
+            BtnSelCommIndexFolder = new Elnenor.Forms.Controls.MtsButton();
             TxtCommIndexFolderPath = new Elnenor.Forms.Controls.ObmenoTextBox();
-            RadSaAfterOperEnd = new Elnenor.Forms.Controls.ObmenoRadioButton();
-            RadSaToLocalFolder = new Elnenor.Forms.Controls.ObmenoRadioButton();
+            RadSaAfterOperEnd = new Elnenor.Forms.Controls.MtsRadioButton();
+            RadSaToLocalFolder = new Elnenor.Forms.Controls.MtsRadioButton();
             ChEnableVideoIndex = new Elnenor.Forms.Controls.ObmenoCheckBox();
             GroupResStorageSett.SuspendLayout();
             SuspendLayout();
@@ -262,12 +262,12 @@ namespace Engine.Forms.Settings
             ResumeLayout(false);
 
         }
-        private Elnenor.Forms.Controls.ObmenoGroupBox GroupResStorageSett;
+        private Elnenor.Forms.Controls.MtsGroupBox GroupResStorageSett;
         private Elnenor.Forms.Controls.ObmenoCheckBox ChEnableVideoIndex;
-        private Elnenor.Forms.Controls.ObmenoButton BtnSelCommIndexFolder;
+        private Elnenor.Forms.Controls.MtsButton BtnSelCommIndexFolder;
         private Elnenor.Forms.Controls.ObmenoTextBox TxtCommIndexFolderPath;
-        private Elnenor.Forms.Controls.ObmenoRadioButton RadSaToLocalFolder;
-        private Elnenor.Forms.Controls.ObmenoRadioButton RadSaAfterOperEnd;
+        private Elnenor.Forms.Controls.MtsRadioButton RadSaToLocalFolder;
+        private Elnenor.Forms.Controls.MtsRadioButton RadSaAfterOperEnd;
         #endregion
 
     }

@@ -80,12 +80,12 @@ namespace Engine.Forms.Settings
         bool m_IsSettingsChanged;
 
         private IContainer components;
-        private MtsDataGridView mtsDataGridView1;
+        private ObmenoDataGridView mtsDataGridView1;
         private BindingSource bindingSource1;
         private MtsDataGridViewComboBoxColumn dataGridViewComboBoxColumn1;
-        private MtsDataGridViewTextBoxColumn dataGridViewTextBoxColumn1;
-        private MtsDataGridViewTextBoxColumn dataGridViewTextBoxColumn2;
-        private MtsDataGridViewTextBoxColumn dataGridViewTextBoxColumn3;
+        private ObmenoDataGridViewTextBoxColumn dataGridViewTextBoxColumn1;
+        private ObmenoDataGridViewTextBoxColumn dataGridViewTextBoxColumn2;
+        private ObmenoDataGridViewTextBoxColumn dataGridViewTextBoxColumn3;
 
         public bool IsSettingsChanged
         {
@@ -205,12 +205,12 @@ namespace Engine.Forms.Settings
         private void InitializeComponent()
         {
             this.components = new System.ComponentModel.Container();
-            this.mtsDataGridView1 = new Elnenor.Forms.Controls.MtsDataGridView();
+            this.mtsDataGridView1 = new Elnenor.Forms.Controls.ObmenoDataGridView();
             this.bindingSource1 = new System.Windows.Forms.BindingSource(this.components);
             this.dataGridViewComboBoxColumn1 = new Elnenor.Forms.Controls.MtsDataGridViewComboBoxColumn();
-            this.dataGridViewTextBoxColumn1 = new Elnenor.Forms.Controls.MtsDataGridViewTextBoxColumn();
-            this.dataGridViewTextBoxColumn2 = new Elnenor.Forms.Controls.MtsDataGridViewTextBoxColumn();
-            this.dataGridViewTextBoxColumn3 = new Elnenor.Forms.Controls.MtsDataGridViewTextBoxColumn();
+            this.dataGridViewTextBoxColumn1 = new Elnenor.Forms.Controls.ObmenoDataGridViewTextBoxColumn();
+            this.dataGridViewTextBoxColumn2 = new Elnenor.Forms.Controls.ObmenoDataGridViewTextBoxColumn();
+            this.dataGridViewTextBoxColumn3 = new Elnenor.Forms.Controls.ObmenoDataGridViewTextBoxColumn();
             ((System.ComponentModel.ISupportInitialize)(this.mtsDataGridView1)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.bindingSource1)).BeginInit();
             this.SuspendLayout();

@@ -10,7 +10,7 @@ using Engine.Settings;
 
 namespace Engine.Forms.Settings
 {
-    public class FrmMI2AudioVideoProperties : MtsForm, IFrmMI2SettingsBase
+    public class FrmMI2AudioVideoProperties : ObmenoForm, IFrmMI2SettingsBase
     {
         public MtsGroupBox grpbxVideo;
         public MtsLabel label12;

@@ -10,7 +10,7 @@ namespace Engine.Forms.Settings
 	/// <summary>
 	/// <see cref="FrmMI2CompressionSettingsBase"/>
 	/// </summary>
-	public class FrmMI2CompressionSettingsBase : global::Elnenor.Forms.MtsForm
+	public class FrmMI2CompressionSettingsBase : global::Elnenor.Forms.ObmenoForm
 	{
 		#region Members
 
@@ -26,16 +26,16 @@ namespace Engine.Forms.Settings
 		private global::Elnenor.Forms.Controls.MtsLabel m_lblName;
 
 		/// <summary>
-		/// <see cref="MtsTextBox"/>
+		/// <see cref="ObmenoTextBox"/>
 		/// </summary>
-		protected global::Elnenor.Forms.Controls.MtsTextBox m_tbxCategory;
+		protected global::Elnenor.Forms.Controls.ObmenoTextBox m_tbxCategory;
 
 		private global::Elnenor.Forms.Controls.MtsButton m_btnSaveAs;
 
 		/// <summary>
-		/// <see cref="MtsTextBox"/>
+		/// <see cref="ObmenoTextBox"/>
 		/// </summary>
-		protected global::Elnenor.Forms.Controls.MtsTextBox m_tbxName;
+		protected global::Elnenor.Forms.Controls.ObmenoTextBox m_tbxName;
 
 		/// <summary>
 		/// Semantic name of the <see cref="FrmMI2CompressionSettingsBase"/> that is available outside
@@ -76,9 +76,9 @@ namespace Engine.Forms.Settings
 		{
 			groupBox1 = new global::Elnenor.Forms.Controls.MtsGroupBox();
 			m_btnSaveAs = new global::Elnenor.Forms.Controls.MtsButton();
-			m_tbxCategory = new global::Elnenor.Forms.Controls.MtsTextBox();
+			m_tbxCategory = new global::Elnenor.Forms.Controls.ObmenoTextBox();
 			m_lblPresetCategory = new global::Elnenor.Forms.Controls.MtsLabel();
-			m_tbxName = new global::Elnenor.Forms.Controls.MtsTextBox();
+			m_tbxName = new global::Elnenor.Forms.Controls.ObmenoTextBox();
 			m_lblName = new global::Elnenor.Forms.Controls.MtsLabel();
 			groupBox1.SuspendLayout();
 			SuspendLayout();

@@ -12,7 +12,7 @@ namespace Engine.Forms.Settings
 	/// <summary>
 	/// Summary description for FrmMI2EncoderCompressionSettings.
 	/// </summary>
-	public class FrmMI2EncoderCompressionSettings : Elnenor.Forms.MtsForm, IFrmMI2SettingsBase
+	public class FrmMI2EncoderCompressionSettings : Elnenor.Forms.ObmenoForm, IFrmMI2SettingsBase
 	{
 		private MtsGroupBox MtsGroupBox1;
 

@@ -10,34 +10,34 @@ namespace Engine.Forms.Settings
 
         private void InitializeComponent()
         {
-            this.gb_Thresholds = new ObmenoGroupBox();
-            this.lb_sizeLimit1 = new ObmenoLabel();
+            this.gb_Thresholds = new MtsGroupBox();
+            this.lb_sizeLimit1 = new MtsLabel();
             this.cb_MoveToFolder = new ObmenoCheckBox();
-            this.btn_Browse = new ObmenoButton();
-            this.tb_MoveToFolder = new ObmenoComboBox();
+            this.btn_Browse = new MtsButton();
+            this.tb_MoveToFolder = new MtsComboBox();
             this.chk_AgeProtection = new ObmenoCheckBox();
-            this.obmenoPanel1 = new ObmenoPanel();
-            this.lb_Days = new ObmenoLabel();
-            this.lb_SizeLimitMB = new ObmenoLabel();
-            this.nud_SpacePercentLimit = new ObmenoNumericUpDown();
-            this.rb_SpacePercent = new ObmenoRadioButton();
-            this.nud_SpaceMBLimit = new ObmenoNumericUpDown();
-            this.rb_SpacePerc0 = new ObmenoRadioButton();
-            this.rb_SpaceMB = new ObmenoRadioButton();
-            this.nud_KeepDays = new ObmenoNumericUpDown();
-            this.lb_SizeLimit2 = new ObmenoLabel();
+            this.obmenoPanel1 = new MtsPanel();
+            this.lb_Days = new MtsLabel();
+            this.lb_SizeLimitMB = new MtsLabel();
+            this.nud_SpacePercentLimit = new MtsNumericUpDown();
+            this.rb_SpacePercent = new MtsRadioButton();
+            this.nud_SpaceMBLimit = new MtsNumericUpDown();
+            this.rb_SpacePerc0 = new MtsRadioButton();
+            this.rb_SpaceMB = new MtsRadioButton();
+            this.nud_KeepDays = new MtsNumericUpDown();
+            this.lb_SizeLimit2 = new MtsLabel();
             this.cb_GCEnabled = new ObmenoCheckBox();
-            this.gb_Folders = new ObmenoGroupBox();
+            this.gb_Folders = new MtsGroupBox();
             this.lv_GarbageFolders = new ObmenoListView();
             this.colFolderName = new System.Windows.Forms.ColumnHeader();
             this.colFree = new System.Windows.Forms.ColumnHeader();
             this.colFreeGB = new System.Windows.Forms.ColumnHeader();
             this.colTotalGB = new System.Windows.Forms.ColumnHeader();
-            this.btn_Remove = new ObmenoButton();
-            this.btn_Add = new ObmenoButton();
-            this.gb_Actions = new ObmenoGroupBox();
+            this.btn_Remove = new MtsButton();
+            this.btn_Add = new MtsButton();
+            this.gb_Actions = new MtsGroupBox();
             this.cb_EnableAction = new ObmenoCheckBox();
-            this.cb_Action = new ObmenoComboBox();
+            this.cb_Action = new MtsComboBox();
             this.cb_DeleteEmptyFolders = new ObmenoCheckBox();
             this.gb_Thresholds.SuspendLayout();
             this.obmenoPanel1.SuspendLayout();
@@ -377,34 +377,34 @@ namespace Engine.Forms.Settings
 
         #endregion
 
-        private ObmenoGroupBox gb_Thresholds;
+        private MtsGroupBox gb_Thresholds;
         private ObmenoCheckBox chk_AgeProtection;
-        private ObmenoLabel lb_sizeLimit1;
+        private MtsLabel lb_sizeLimit1;
         private ObmenoCheckBox cb_MoveToFolder;
-        private ObmenoButton btn_Browse;
-        private ObmenoComboBox tb_MoveToFolder;
-        private ObmenoPanel obmenoPanel1;
-        private ObmenoLabel lb_Days;
-        private ObmenoLabel lb_SizeLimitMB;
-        private ObmenoNumericUpDown nud_SpaceMBLimit;
-        private ObmenoRadioButton rb_SpacePercent;
-        private ObmenoNumericUpDown nud_SpacePercentLimit;
-        private ObmenoRadioButton rb_SpacePerc0;
-        private ObmenoRadioButton rb_SpaceMB;
-        private ObmenoNumericUpDown nud_KeepDays;
-        private ObmenoLabel lb_SizeLimit2;
+        private MtsButton btn_Browse;
+        private MtsComboBox tb_MoveToFolder;
+        private MtsPanel obmenoPanel1;
+        private MtsLabel lb_Days;
+        private MtsLabel lb_SizeLimitMB;
+        private MtsNumericUpDown nud_SpaceMBLimit;
+        private MtsRadioButton rb_SpacePercent;
+        private MtsNumericUpDown nud_SpacePercentLimit;
+        private MtsRadioButton rb_SpacePerc0;
+        private MtsRadioButton rb_SpaceMB;
+        private MtsNumericUpDown nud_KeepDays;
+        private MtsLabel lb_SizeLimit2;
         private ObmenoCheckBox cb_GCEnabled;
-        private ObmenoGroupBox gb_Folders;
+        private MtsGroupBox gb_Folders;
         private ObmenoListView lv_GarbageFolders;
         private System.Windows.Forms.ColumnHeader colFolderName;
         private System.Windows.Forms.ColumnHeader colFree;
         private System.Windows.Forms.ColumnHeader colFreeGB;
         private System.Windows.Forms.ColumnHeader colTotalGB;
-        private ObmenoButton btn_Remove;
-        private ObmenoButton btn_Add;
-        private ObmenoGroupBox gb_Actions;
+        private MtsButton btn_Remove;
+        private MtsButton btn_Add;
+        private MtsGroupBox gb_Actions;
         private ObmenoCheckBox cb_EnableAction;
-        private ObmenoComboBox cb_Action;
+        private MtsComboBox cb_Action;
         private ObmenoCheckBox cb_DeleteEmptyFolders;
     }
 }

@@ -2,7 +2,7 @@ namespace Engine.Forms.Settings
 {
     partial class FrmMI2MP3Settings
     {
-        private Elnenor.Forms.Controls.MtsTextBox txtSamplebitrate;
+        private Elnenor.Forms.Controls.ObmenoTextBox txtSamplebitrate;
         private Elnenor.Forms.Controls.MtsTrackBar tBrQuality;
         private Elnenor.Forms.Controls.MtsComboBox cboAudioMode;
         private Elnenor.Forms.Controls.MtsComboBox cboSamplerate;
@@ -23,7 +23,7 @@ namespace Engine.Forms.Settings
         {
             this.grpEncoding = new Elnenor.Forms.Controls.MtsGroupBox();
             this.tBrQuality = new Elnenor.Forms.Controls.MtsTrackBar();
-            this.txtSamplebitrate = new Elnenor.Forms.Controls.MtsTextBox();
+            this.txtSamplebitrate = new Elnenor.Forms.Controls.ObmenoTextBox();
             this.cboAudioMode = new Elnenor.Forms.Controls.MtsComboBox();
             this.lbSamplebitrate = new Elnenor.Forms.Controls.MtsLabel();
             this.lbQuality = new Elnenor.Forms.Controls.MtsLabel();

@@ -33,7 +33,7 @@ namespace Engine.Forms.Settings
         private Elnenor.Forms.Controls.MtsRadioButton rbChoose;
         private Elnenor.Forms.Controls.MtsRadioButton rbMediaplayerclassic;
         private Elnenor.Forms.Controls.MtsRadioButton rbShellplay;
-        private Elnenor.Forms.Controls.MtsTextBox tbPlayer;
+        private Elnenor.Forms.Controls.ObmenoTextBox tbPlayer;
         private Elnenor.Forms.Controls.MtsButton btnChoose;
 
 		public bool IsSettingsChanged
@@ -198,7 +198,7 @@ namespace Engine.Forms.Settings
         {
             this.gbPlayer = new Elnenor.Forms.Controls.MtsGroupBox();
             this.btnChoose = new Elnenor.Forms.Controls.MtsButton();
-            this.tbPlayer = new Elnenor.Forms.Controls.MtsTextBox();
+            this.tbPlayer = new Elnenor.Forms.Controls.ObmenoTextBox();
             this.rbChoose = new Elnenor.Forms.Controls.MtsRadioButton();
             this.rbMediaplayerclassic = new Elnenor.Forms.Controls.MtsRadioButton();
             this.rbShellplay = new Elnenor.Forms.Controls.MtsRadioButton();

@@ -23,9 +23,9 @@ namespace Engine.Forms.Settings {
         private MtsGroupBox grpRemote;
         private MtsNumericUpDown numUpDownPortNumber;
         private MtsLabel label1;
-        private MtsCheckBox mtsCheckBox1;
-        private MtsTextBox tbPassword;
-        private MtsCheckBox isPswOn;
+        private ObmenoCheckBox mtsCheckBox1;
+        private ObmenoTextBox tbPassword;
+        private ObmenoCheckBox isPswOn;
         private MtsComboBox comboCharSets;
         private MtsLabel label2;
 
@@ -141,9 +141,9 @@ namespace Engine.Forms.Settings {
             this.grpRemote = new MtsGroupBox();
             this.comboCharSets = new MtsComboBox();
             this.label2 = new MtsLabel();
-            this.tbPassword = new MtsTextBox();
-            this.isPswOn = new MtsCheckBox();
-            this.mtsCheckBox1 = new MtsCheckBox();
+            this.tbPassword = new ObmenoTextBox();
+            this.isPswOn = new ObmenoCheckBox();
+            this.mtsCheckBox1 = new ObmenoCheckBox();
             this.numUpDownPortNumber = new MtsNumericUpDown();
             this.label1 = new MtsLabel();
             this.grpRemote.SuspendLayout();

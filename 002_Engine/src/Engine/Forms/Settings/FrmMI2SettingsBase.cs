@@ -8,7 +8,7 @@ namespace Engine.Forms.Settings
     /// Borderless base form for settings pages; Caption maps to the form's Text so extensions can
     /// set the page title.
     /// </summary>
-    public class FrmMI2SettingsBase : MtsForm
+    public class FrmMI2SettingsBase : ObmenoForm
     {
         /// <summary>
         /// Derived pages may hide this flag with their own field, as FrmQuickRecordPresets does.

@@ -74,18 +74,18 @@ namespace Engine.Forms.Settings
         #region windows code
 
         private System.ComponentModel.IContainer components = null;
-        private ObmenoGroupBox gbxErgebnisDestination;
-        private ObmenoLabel obmenoLabel4;
-        private ObmenoLabel obmenoLabel3;
-        private ObmenoLabel obmenoLabel2;
-        private ObmenoLabel obmenoLabel1;
+        private MtsGroupBox gbxErgebnisDestination;
+        private MtsLabel obmenoLabel4;
+        private MtsLabel obmenoLabel3;
+        private MtsLabel obmenoLabel2;
+        private MtsLabel obmenoLabel1;
         private void InitializeComponent()
         {
-            this.gbxErgebnisDestination = new Elnenor.Forms.Controls.ObmenoGroupBox();
-            this.obmenoLabel4 = new ObmenoLabel();
-            this.obmenoLabel3 = new ObmenoLabel();
-            this.obmenoLabel2 = new ObmenoLabel();
-            this.obmenoLabel1 = new ObmenoLabel();
+            this.gbxErgebnisDestination = new Elnenor.Forms.Controls.MtsGroupBox();
+            this.obmenoLabel4 = new MtsLabel();
+            this.obmenoLabel3 = new MtsLabel();
+            this.obmenoLabel2 = new MtsLabel();
+            this.obmenoLabel1 = new MtsLabel();
             this.gbxErgebnisDestination.SuspendLayout();
             this.SuspendLayout();
             // 

@@ -46,7 +46,7 @@ namespace Engine.Forms.Settings
 
 		private Elnenor.Forms.Controls.MtsLabel lblKeyFrameHint;
 
-		private Elnenor.Forms.Controls.MtsTextBox txtProfileName;
+		private Elnenor.Forms.Controls.ObmenoTextBox txtProfileName;
 
 		private Elnenor.Forms.Controls.MtsComboBox cmbAudioMode;
 
@@ -72,7 +72,7 @@ namespace Engine.Forms.Settings
 
 		private Elnenor.Forms.Controls.MtsNumericUpDown numFrameRate;
 
-		private Elnenor.Forms.Controls.MtsCheckBox chkVideoOption;
+		private Elnenor.Forms.Controls.ObmenoCheckBox chkVideoOption;
 
 		private Elnenor.Forms.Controls.MtsNumericUpDown numBitRate;
 
@@ -80,9 +80,9 @@ namespace Engine.Forms.Settings
 
 		private Elnenor.Forms.Controls.MtsTrackBar trkKeyFrame;
 
-		private Elnenor.Forms.Controls.MtsCheckBox chkAudio;
+		private Elnenor.Forms.Controls.ObmenoCheckBox chkAudio;
 
-		private Elnenor.Forms.Controls.MtsCheckBox chkVideo;
+		private Elnenor.Forms.Controls.ObmenoCheckBox chkVideo;
 
 		private Elnenor.Forms.Controls.MtsGroupBox grpProfile;
 
@@ -94,7 +94,7 @@ namespace Engine.Forms.Settings
 
 		private Elnenor.Forms.Controls.MtsGroupBox grpAudio;
 
-		private Elnenor.Forms.Controls.MtsListBox lstStreams;
+		private Elnenor.Forms.Controls.ObmenoListBox lstStreams;
 
 		private GroupBox grpStreaming;
 
@@ -181,13 +181,13 @@ namespace Engine.Forms.Settings
 		private void InitializeComponent()
 		{
 			grpProfile = new Elnenor.Forms.Controls.MtsGroupBox();
-			chkVideo = new Elnenor.Forms.Controls.MtsCheckBox();
-			chkAudio = new Elnenor.Forms.Controls.MtsCheckBox();
+			chkVideo = new Elnenor.Forms.Controls.ObmenoCheckBox();
+			chkAudio = new Elnenor.Forms.Controls.ObmenoCheckBox();
 			cmbVideoCodec = new Elnenor.Forms.Controls.MtsComboBox();
 			cmbVideoMode = new Elnenor.Forms.Controls.MtsComboBox();
 			cmbAudioCodec = new Elnenor.Forms.Controls.MtsComboBox();
 			cmbAudioMode = new Elnenor.Forms.Controls.MtsComboBox();
-			txtProfileName = new Elnenor.Forms.Controls.MtsTextBox();
+			txtProfileName = new Elnenor.Forms.Controls.ObmenoTextBox();
 			lblProfileName = new Elnenor.Forms.Controls.MtsLabel();
 			grpStreams = new Elnenor.Forms.Controls.MtsGroupBox();
 			grpVideo = new Elnenor.Forms.Controls.MtsGroupBox();
@@ -201,7 +201,7 @@ namespace Engine.Forms.Settings
 			numBitRate = new Elnenor.Forms.Controls.MtsNumericUpDown();
 			lblFps = new Elnenor.Forms.Controls.MtsLabel();
 			lblBitRate = new Elnenor.Forms.Controls.MtsLabel();
-			chkVideoOption = new Elnenor.Forms.Controls.MtsCheckBox();
+			chkVideoOption = new Elnenor.Forms.Controls.ObmenoCheckBox();
 			numFrameRate = new Elnenor.Forms.Controls.MtsNumericUpDown();
 			lblFrameRate = new Elnenor.Forms.Controls.MtsLabel();
 			cmbVideoFormat = new Elnenor.Forms.Controls.MtsComboBox();
@@ -220,9 +220,9 @@ namespace Engine.Forms.Settings
 			grpStreamList = new Elnenor.Forms.Controls.MtsGroupBox();
 			btnRemoveStream = new Elnenor.Forms.Controls.MtsButton();
 			btnAddStream = new Elnenor.Forms.Controls.MtsButton();
-			lstStreams = new Elnenor.Forms.Controls.MtsListBox();
+			lstStreams = new Elnenor.Forms.Controls.ObmenoListBox();
 			grpStreaming = new Elnenor.Forms.Controls.MtsGroupBox();
-			chkStreaming = new Elnenor.Forms.Controls.MtsCheckBox();
+			chkStreaming = new Elnenor.Forms.Controls.ObmenoCheckBox();
 			numPort = new Elnenor.Forms.Controls.MtsNumericUpDown();
 			lblPort = new Elnenor.Forms.Controls.MtsLabel();
 			grpProfile.SuspendLayout();

@@ -30,19 +30,19 @@ public class FrmMetadataEditorSettings : FrmMI2SettingsBase, IFrmMI2SettingsBase
 
 	private MtsGroupBox gbGeneral;
 
-	private MtsCheckBox chkSaveMetadataFileAutomatically;
+	private ObmenoCheckBox chkSaveMetadataFileAutomatically;
 
-	private MtsCheckBox chkAddMarkersOnBatchCapture;
+	private ObmenoCheckBox chkAddMarkersOnBatchCapture;
 
-	private MtsCheckBox chkSaveDescToFileComments;
+	private ObmenoCheckBox chkSaveDescToFileComments;
 
 	private MtsLabel lbExporter;
 
 	private MtsComboBox cbExporter;
 
-	private MtsCheckBox chkUseTCInputForMarkers;
+	private ObmenoCheckBox chkUseTCInputForMarkers;
 
-	private MtsCheckBox chkClearMetadataOnStop;
+	private ObmenoCheckBox chkClearMetadataOnStop;
 
 	public bool IsSettingsChanged
 	{
@@ -169,13 +169,13 @@ public class FrmMetadataEditorSettings : FrmMI2SettingsBase, IFrmMI2SettingsBase
 	private void InitializeComponent()
 	{
 		this.gbGeneral = new Elnenor.Forms.Controls.MtsGroupBox();
-		this.chkUseTCInputForMarkers = new Elnenor.Forms.Controls.MtsCheckBox();
+		this.chkUseTCInputForMarkers = new Elnenor.Forms.Controls.ObmenoCheckBox();
 		this.cbExporter = new Elnenor.Forms.Controls.MtsComboBox();
 		this.lbExporter = new Elnenor.Forms.Controls.MtsLabel();
-		this.chkSaveDescToFileComments = new Elnenor.Forms.Controls.MtsCheckBox();
-		this.chkAddMarkersOnBatchCapture = new Elnenor.Forms.Controls.MtsCheckBox();
-		this.chkSaveMetadataFileAutomatically = new Elnenor.Forms.Controls.MtsCheckBox();
-		this.chkClearMetadataOnStop = new Elnenor.Forms.Controls.MtsCheckBox();
+		this.chkSaveDescToFileComments = new Elnenor.Forms.Controls.ObmenoCheckBox();
+		this.chkAddMarkersOnBatchCapture = new Elnenor.Forms.Controls.ObmenoCheckBox();
+		this.chkSaveMetadataFileAutomatically = new Elnenor.Forms.Controls.ObmenoCheckBox();
+		this.chkClearMetadataOnStop = new Elnenor.Forms.Controls.ObmenoCheckBox();
 		gbGeneral.SuspendLayout();
 		this.SuspendLayout();
 		gbGeneral.Controls.Add(chkClearMetadataOnStop);

@@ -18,9 +18,9 @@ namespace Engine.Forms.Settings
 
         private void InitializeComponent()
         {
-            this.lst_Profile = new MtsListBox();
+            this.lst_Profile = new ObmenoListBox();
             this.btn_Add = new MtsButton();
-            this.chk_EnableSimpleRecord = new MtsCheckBox();
+            this.chk_EnableSimpleRecord = new ObmenoCheckBox();
 
             this.SuspendLayout();
 
@@ -66,9 +66,9 @@ namespace Engine.Forms.Settings
 
         #region Declaration
 
-        private MtsListBox lst_Profile;
+        private ObmenoListBox lst_Profile;
         private MtsButton btn_Add;
-        private MtsCheckBox chk_EnableSimpleRecord;
+        private ObmenoCheckBox chk_EnableSimpleRecord;
 
         #endregion
     }

@@ -39,9 +39,9 @@ namespace Engine.Forms.Settings
         private bool m_IsSettingsChanged = false;
 
         private ObmenoTextBox obmenoTextBoxFolder;
-        private ObmenoButton obmenoButtonSelectLogFolder;
-        private ObmenoLabel obmenoLabelDefaultLog;
-        private ObmenoLabel obmenoLabel1;
+        private MtsButton obmenoButtonSelectLogFolder;
+        private MtsLabel obmenoLabelDefaultLog;
+        private MtsLabel obmenoLabel1;
 
         #endregion
 
@@ -153,9 +153,9 @@ namespace Engine.Forms.Settings
         {
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(FrmSafeCopySettings));
             this.obmenoTextBoxFolder = new Elnenor.Forms.Controls.ObmenoTextBox();
-            this.obmenoButtonSelectLogFolder = new Elnenor.Forms.Controls.ObmenoButton();
-            this.obmenoLabelDefaultLog = new Elnenor.Forms.Controls.ObmenoLabel();
-            this.obmenoLabel1 = new Elnenor.Forms.Controls.ObmenoLabel();
+            this.obmenoButtonSelectLogFolder = new Elnenor.Forms.Controls.MtsButton();
+            this.obmenoLabelDefaultLog = new Elnenor.Forms.Controls.MtsLabel();
+            this.obmenoLabel1 = new Elnenor.Forms.Controls.MtsLabel();
             this.SuspendLayout();
             // 
             // obmenoTextBoxFolder

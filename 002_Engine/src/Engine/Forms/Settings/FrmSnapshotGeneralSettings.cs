@@ -48,9 +48,9 @@ namespace Engine.Forms.Settings
         private IUserInterfaceService m_UIService = null;
         private bool m_IsSettingsChanged = false;
 
-        private ObmenoGroupBox obmenoGroupBoxMain;
+        private MtsGroupBox obmenoGroupBoxMain;
         private ObmenoCheckBox obmenoCheckBoxSendAsEmail;
-        private ObmenoGroupBox obmenoGroupBoxBillingEmail;
+        private MtsGroupBox obmenoGroupBoxBillingEmail;
         private ObmenoDataGridView obmenoDataGridViewEmail;
         private ObmenoDataGridViewTextBoxColumn obmenoDataGridViewTextBoxColumnGridEmailLogin;
 
@@ -170,8 +170,8 @@ namespace Engine.Forms.Settings
 
         private void InitializeComponent()
         {
-            this.obmenoGroupBoxMain = new Elnenor.Forms.Controls.ObmenoGroupBox();
-            this.obmenoGroupBoxBillingEmail = new Elnenor.Forms.Controls.ObmenoGroupBox();
+            this.obmenoGroupBoxMain = new Elnenor.Forms.Controls.MtsGroupBox();
+            this.obmenoGroupBoxBillingEmail = new Elnenor.Forms.Controls.MtsGroupBox();
             this.obmenoDataGridViewEmail = new Elnenor.Forms.Controls.ObmenoDataGridView();
             this.obmenoDataGridViewTextBoxColumnGridEmailLogin = new Elnenor.Forms.Controls.ObmenoDataGridViewTextBoxColumn();
             this.obmenoCheckBoxSendAsEmail = new Elnenor.Forms.Controls.ObmenoCheckBox();

@@ -34,7 +34,7 @@ namespace Engine.Forms.Settings
         public event EventHandler BeforeSaveSettings;
 
         private IContainer components = null;
-        private ObmenoTabControl tabControl;
+        private MtsTabControl tabControl;
         private TabPage tabDiskFill;
         private TabPage tabMover;
         private TabPage tabTransfer;
@@ -162,7 +162,7 @@ namespace Engine.Forms.Settings
 
         private void InitializeComponent()
         {
-            this.tabControl = new ObmenoTabControl();
+            this.tabControl = new MtsTabControl();
             this.tabDiskFill = new TabPage();
             this.tabTransfer = new TabPage();
             this.tabMover = new TabPage();

@@ -165,16 +165,16 @@ namespace Engine.Forms.Settings
         }
 
 		private MtsGroupBox groupBox1;
-		private MtsCheckBox dontShowAudioEncoderAgainCheckBox;
-		private MtsCheckBox cb_ShowReminderMes;
+		private ObmenoCheckBox dontShowAudioEncoderAgainCheckBox;
+		private ObmenoCheckBox cb_ShowReminderMes;
 		/// <summary>
 		/// Component Designer generated code
 		/// </summary>
 		private void InitializeComponent()
 		{
 			this.groupBox1 = new Elnenor.Forms.Controls.MtsGroupBox();
-			this.cb_ShowReminderMes = new Elnenor.Forms.Controls.MtsCheckBox();
-			this.dontShowAudioEncoderAgainCheckBox = new Elnenor.Forms.Controls.MtsCheckBox();
+			this.cb_ShowReminderMes = new Elnenor.Forms.Controls.ObmenoCheckBox();
+			this.dontShowAudioEncoderAgainCheckBox = new Elnenor.Forms.Controls.ObmenoCheckBox();
 			this.groupBox1.SuspendLayout();
 			this.SuspendLayout();
 			// 

@@ -14,12 +14,12 @@ namespace Engine.Forms.Settings
 	{
 		//=====================================================================
 		private System.ComponentModel.Container components = null;
-		private Elnenor.Forms.Controls.ObmenoPanel pnlBottom;
-		private Elnenor.Forms.Controls.ObmenoGroupBox gbFilters;
-		private Elnenor.Forms.Controls.ObmenoButton btOk;
-		private Elnenor.Forms.Controls.ObmenoPanel pnlMain;
+		private Elnenor.Forms.Controls.MtsPanel pnlBottom;
+		private Elnenor.Forms.Controls.MtsGroupBox gbFilters;
+		private Elnenor.Forms.Controls.MtsButton btOk;
+		private Elnenor.Forms.Controls.MtsPanel pnlMain;
 		private Elnenor.Forms.Controls.ObmenoListBox lbFilters;
-		private Elnenor.Forms.Controls.ObmenoButton obmenoButton1;
+		private Elnenor.Forms.Controls.MtsButton obmenoButton1;
 
 		protected string m_FilterName;
 
@@ -67,12 +67,12 @@ namespace Engine.Forms.Settings
 		private void InitializeComponent()
 		{
 			System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(FrmFilterSelection));
-			this.btOk = new Elnenor.Forms.Controls.ObmenoButton();
-			this.pnlBottom = new Elnenor.Forms.Controls.ObmenoPanel();
-			this.obmenoButton1 = new Elnenor.Forms.Controls.ObmenoButton();
-			this.gbFilters = new Elnenor.Forms.Controls.ObmenoGroupBox();
+			this.btOk = new Elnenor.Forms.Controls.MtsButton();
+			this.pnlBottom = new Elnenor.Forms.Controls.MtsPanel();
+			this.obmenoButton1 = new Elnenor.Forms.Controls.MtsButton();
+			this.gbFilters = new Elnenor.Forms.Controls.MtsGroupBox();
 			this.lbFilters = new Elnenor.Forms.Controls.ObmenoListBox();
-			this.pnlMain = new Elnenor.Forms.Controls.ObmenoPanel();
+			this.pnlMain = new Elnenor.Forms.Controls.MtsPanel();
 			this.pnlBottom.SuspendLayout();
 			this.gbFilters.SuspendLayout();
 			this.SuspendLayout();

@@ -63,11 +63,11 @@ namespace Engine.Forms.Settings
 
         private IContainer components = null;
         private MtsGroupBox GrpSoundAlert;
-        private MtsDataGridView m_dgvSound;
-        private MtsCheckBox EnableSoundAlerts;
+        private ObmenoDataGridView m_dgvSound;
+        private ObmenoCheckBox EnableSoundAlerts;
         private MtsDataGridViewCheckBoxColumn colEnabled;
-        private MtsDataGridViewTextBoxColumn columnCategory;
-        private MtsDataGridViewTextBoxColumn ColMessage;
+        private ObmenoDataGridViewTextBoxColumn columnCategory;
+        private ObmenoDataGridViewTextBoxColumn ColMessage;
         private MtsDataGridViewButtonColumn colBrowse;
         private Label lblInfo;
 
@@ -295,11 +295,11 @@ namespace Engine.Forms.Settings
         private void InitializeComponent()
         {
             this.GrpSoundAlert = new MtsGroupBox();
-            this.EnableSoundAlerts = new MtsCheckBox();
-            this.m_dgvSound = new MtsDataGridView();
+            this.EnableSoundAlerts = new ObmenoCheckBox();
+            this.m_dgvSound = new ObmenoDataGridView();
             this.colEnabled = new MtsDataGridViewCheckBoxColumn();
-            this.columnCategory = new MtsDataGridViewTextBoxColumn();
-            this.ColMessage = new MtsDataGridViewTextBoxColumn();
+            this.columnCategory = new ObmenoDataGridViewTextBoxColumn();
+            this.ColMessage = new ObmenoDataGridViewTextBoxColumn();
             this.colBrowse = new MtsDataGridViewButtonColumn();
             this.lblInfo = new Label();
             this.GrpSoundAlert.SuspendLayout();

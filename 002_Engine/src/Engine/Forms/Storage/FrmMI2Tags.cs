@@ -21,9 +21,9 @@ namespace Engine.Forms.Storage
         private ColumnHeader colDescription;
         private MtsButton btnOk;
         private MtsButton btnCancel;
-        private MtsListView lvTags;
-        private MtsTextBox txtPreview;
-        private MtsTextBox txtName;
+        private ObmenoListView lvTags;
+        private ObmenoTextBox txtPreview;
+        private ObmenoTextBox txtName;
         #region Klasse/Destruktor
         /// <summary>
         /// Konstruktor
@@ -100,15 +100,15 @@ namespace Engine.Forms.Storage
             ListViewItem listViewItem42 = new ListViewItem(CryptoHelper.DecryptPayloadText(58720));
             ListViewItem listViewItem43 = new ListViewItem(CryptoHelper.DecryptPayloadText(58726));
             ListViewItem listViewItem44 = new ListViewItem(CryptoHelper.DecryptPayloadText(58734));
-            this.lvTags = new MtsListView();
+            this.lvTags = new ObmenoListView();
             this.colTag = new ColumnHeader();
             this.colDescription = new ColumnHeader();
             this.grpTags = new MtsGroupBox();
             this.lblHint = new MtsLabel();
             this.grpName = new MtsGroupBox();
             this.lblName = new MtsLabel();
-            this.txtPreview = new MtsTextBox();
-            this.txtName = new MtsTextBox();
+            this.txtPreview = new ObmenoTextBox();
+            this.txtName = new ObmenoTextBox();
             this.lblPreview = new MtsLabel();
             this.btnOk = new MtsButton();
             this.btnCancel = new MtsButton();

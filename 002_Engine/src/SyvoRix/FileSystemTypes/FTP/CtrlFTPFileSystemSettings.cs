@@ -26,9 +26,9 @@ namespace SyvoRix.FileSystemTypes.FTP
 
         private System.ComponentModel.IContainer components = null;
         private Elnenor.Forms.Controls.MtsButton m_btnConnect;
-        private Elnenor.Forms.Controls.MtsTextBox m_ctrTxtUsername;
-        private Elnenor.Forms.Controls.MtsTextBox m_ctrTxtPassword;
-        private Elnenor.Forms.Controls.MtsTextBox m_ctrTxtAddress;
+        private Elnenor.Forms.Controls.ObmenoTextBox m_ctrTxtUsername;
+        private Elnenor.Forms.Controls.ObmenoTextBox m_ctrTxtPassword;
+        private Elnenor.Forms.Controls.ObmenoTextBox m_ctrTxtAddress;
         private Elnenor.Forms.Controls.MtsLabel m_lblPassword;
         private Elnenor.Forms.Controls.MtsLabel m_lblUsername;
         private Elnenor.Forms.Controls.MtsLabel m_lblJobDescription;
@@ -206,9 +206,9 @@ namespace SyvoRix.FileSystemTypes.FTP
             this.m_lblPassword = new Elnenor.Forms.Controls.MtsLabel();
             this.m_lblJobDescription = new Elnenor.Forms.Controls.MtsLabel();
             this.m_btnConnect = new Elnenor.Forms.Controls.MtsButton();
-            this.m_ctrTxtUsername = new Elnenor.Forms.Controls.MtsTextBox();
-            this.m_ctrTxtPassword = new Elnenor.Forms.Controls.MtsTextBox();
-            this.m_ctrTxtAddress = new Elnenor.Forms.Controls.MtsTextBox();
+            this.m_ctrTxtUsername = new Elnenor.Forms.Controls.ObmenoTextBox();
+            this.m_ctrTxtPassword = new Elnenor.Forms.Controls.ObmenoTextBox();
+            this.m_ctrTxtAddress = new Elnenor.Forms.Controls.ObmenoTextBox();
             this.SuspendLayout();
             // 
             // m_lblUsername

@@ -10,7 +10,7 @@ using Engine.Controls.TimeCodeInput;
 
 namespace SyvoRix.Forms.BatchCapture
 {
-    public class DataGridViewEx : MtsDataGridView
+    public class DataGridViewEx : ObmenoDataGridView
     {
         Keys _lastKeysDown;
         bool HasUnsavedChanges;

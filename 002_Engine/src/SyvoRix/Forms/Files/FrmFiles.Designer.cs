@@ -19,7 +19,7 @@ namespace SyvoRix.Forms.Files {
         private Ingest.Services.UI.IUserInterfaceService _userInterfaceService;
         private System.Drawing.Rectangle _dragBox;
         private System.ComponentModel.IContainer components;
-        private MtsDataGridView dgvFiles;
+        private ObmenoDataGridView dgvFiles;
         private ImageList imgFileTypes;
         private Engine.Controls.MtsTextBoxEx txtFilter;
         private ContextMenuStrip cmsFiles;
@@ -32,11 +32,11 @@ namespace SyvoRix.Forms.Files {
         private ToolStripMenuItem mnuRemoveProtection;
         private ToolStripMenuItem mnuRunTool;
         private DataGridViewImageColumn colType;
-        private MtsDataGridViewTextBoxColumn colDate;
-        private MtsDataGridViewTextBoxColumn colFileName;
-        private MtsDataGridViewTextBoxColumn colDuration;
-        private MtsDataGridViewTextBoxColumn colSize;
-        private MtsDataGridViewTextBoxColumn colFormat;
+        private ObmenoDataGridViewTextBoxColumn colDate;
+        private ObmenoDataGridViewTextBoxColumn colFileName;
+        private ObmenoDataGridViewTextBoxColumn colDuration;
+        private ObmenoDataGridViewTextBoxColumn colSize;
+        private ObmenoDataGridViewTextBoxColumn colFormat;
 
         protected override CreateParams CreateParams {
             get {
@@ -306,13 +306,13 @@ namespace SyvoRix.Forms.Files {
         private void InitializeComponent() {
             components = new System.ComponentModel.Container();
             DataGridViewCellStyle defaultCellStyle = new DataGridViewCellStyle();
-            this.dgvFiles = new MtsDataGridView();
+            this.dgvFiles = new ObmenoDataGridView();
             this.colType = new DataGridViewImageColumn();
-            this.colDate = new MtsDataGridViewTextBoxColumn();
-            this.colFileName = new MtsDataGridViewTextBoxColumn();
-            this.colDuration = new MtsDataGridViewTextBoxColumn();
-            this.colSize = new MtsDataGridViewTextBoxColumn();
-            this.colFormat = new MtsDataGridViewTextBoxColumn();
+            this.colDate = new ObmenoDataGridViewTextBoxColumn();
+            this.colFileName = new ObmenoDataGridViewTextBoxColumn();
+            this.colDuration = new ObmenoDataGridViewTextBoxColumn();
+            this.colSize = new ObmenoDataGridViewTextBoxColumn();
+            this.colFormat = new ObmenoDataGridViewTextBoxColumn();
             this.cmsFiles = new ContextMenuStrip(this.components);
             this.mnuPlay = new ToolStripMenuItem();
             this.mnuDelete = new ToolStripMenuItem();

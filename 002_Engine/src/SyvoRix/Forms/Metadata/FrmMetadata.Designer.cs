@@ -35,7 +35,7 @@ namespace SyvoRix.Forms.Metadata
             this.btnAddMetadata = new Elnenor.Forms.Controls.MtsButton();
             this.lblProfile = new Elnenor.Forms.Controls.MtsLabel();
             this.lblRemote = new Elnenor.Forms.Controls.MtsLabel();
-            this.txtProject = new Elnenor.Forms.Controls.MtsTextBox();
+            this.txtProject = new Elnenor.Forms.Controls.ObmenoTextBox();
             this.ctrlMetadataList = new MLIntegration.Controls.CtrlMetadataList();
             this.btnSaveMetadata = new Elnenor.Forms.Controls.MtsButton();
             this.btnCustomFields = new Elnenor.Forms.Controls.MtsButton();
@@ -196,7 +196,7 @@ namespace SyvoRix.Forms.Metadata
         private Elnenor.Forms.Controls.MtsButton btnAddMetadata;
         private Elnenor.Forms.Controls.MtsLabel lblProfile;
         private Elnenor.Forms.Controls.MtsLabel lblRemote;
-        private Elnenor.Forms.Controls.MtsTextBox txtProject;
+        private Elnenor.Forms.Controls.ObmenoTextBox txtProject;
         private MLIntegration.Controls.CtrlMetadataList ctrlMetadataList;
         private Elnenor.Forms.Controls.MtsButton btnSaveMetadata;
         private Elnenor.Forms.Controls.MtsButton btnCustomFields;

@@ -46,10 +46,10 @@ namespace SyvoRix.Forms.Output
         private MtsLabel m_lFilename;
         private MtsButton m_btFileNamingTags;
         private MtsGroupBox m_Profiles;
-        private MtsCheckBox m_ccbLimitFileSize;
+        private ObmenoCheckBox m_ccbLimitFileSize;
         private MtsGroupBox m_LimitSizeBox;
         private MtsLabel m_OldRecordFile;
-        private MtsCheckBox m_ccbLimitRecordNumber;
+        private ObmenoCheckBox m_ccbLimitRecordNumber;
         private MtsNumericUpDown m_RecordNumber;
         private DateTimePicker m_SplitDuration;
         private MtsRadioButton m_rbSplitDuration;
@@ -896,12 +896,12 @@ namespace SyvoRix.Forms.Output
             m_btBrowse = new MtsButton();
             m_Profiles = new MtsGroupBox();
             m_ctlSubProfiles = new FlowLayoutPanel();
-            m_ccbLimitFileSize = new MtsCheckBox();
+            m_ccbLimitFileSize = new ObmenoCheckBox();
             m_LimitSizeBox = new MtsGroupBox();
             m_OldHourlySplitFile = new MtsLabel();
             m_RecordNumber = new MtsNumericUpDown();
             m_OldRecordFile = new MtsLabel();
-            m_ccbLimitRecordNumber = new MtsCheckBox();
+            m_ccbLimitRecordNumber = new ObmenoCheckBox();
             m_LimitSize = new MtsNumericUpDown();
             m_SplitDuration = new DateTimePicker();
             m_rbSplitDuration = new MtsRadioButton();

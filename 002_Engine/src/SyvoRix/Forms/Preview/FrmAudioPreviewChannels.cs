@@ -9,7 +9,7 @@ using SecureTitleIDs = Resources2.CryptoHelper;
 
 namespace SyvoRix.Forms.Preview
 {
-    public partial class FrmAudioPreviewChannels : MtsForm
+    public partial class FrmAudioPreviewChannels : ObmenoForm
     {
         /// <summary>
         /// Encoder whose audio channels the user picks from; it is stored before the list is

@@ -334,7 +334,7 @@ namespace SyvoRix.Forms.Preview
             
             // Each encoder's checkbox keeps the encoder in Tag. GetCheckBoxByEncoder and
             // OnCheckChanged depend on that Tag to find the encoder again.
-            MtsCheckBox c = new MtsCheckBox();
+            ObmenoCheckBox c = new ObmenoCheckBox();
             c.Checked = _encoder.Preview;
             c.FlatStyle = FlatStyle.Standard;
             c.Tag = _encoder;

@@ -28,7 +28,7 @@ namespace SyvoRix.Forms.Report
             this.toolStripMenuItem2 = new System.Windows.Forms.ToolStripMenuItem();
             this.toolStripMenuItem3 = new System.Windows.Forms.ToolStripMenuItem();
             this.copyEvent = new System.Windows.Forms.ToolStripMenuItem();
-            this.txtFilter = new Engine.Controls.ObmenoTextBoxEx();
+            this.txtFilter = new Engine.Controls.MtsTextBoxEx();
             ((System.ComponentModel.ISupportInitialize)(this.dgvEvents)).BeginInit();
             this.eventContextMenu.SuspendLayout();
             this.SuspendLayout();
@@ -202,7 +202,7 @@ namespace SyvoRix.Forms.Report
         private Elnenor.Forms.Controls.ObmenoDataGridViewTextBoxColumn descriptionColumn;
         private Elnenor.Forms.Controls.ObmenoDataGridViewTextBoxColumn sourceColumn;
         private bool _showErrors;
-        private Engine.Controls.ObmenoTextBoxEx txtFilter;
+        private Engine.Controls.MtsTextBoxEx txtFilter;
         private System.Collections.Generic.List<System.Drawing.Image> _images;
         private Engine.Utility.Language.IObmenoLanguageProvider _lang;
         private MI2Database.IReportRepository _report;

@@ -15,7 +15,7 @@ namespace SyvoRix.Forms.Report
 	/// <summary>
 	/// Read-only dialog that shows one event report; its only action closes the form.
 	/// </summary>
-	public class FrmReportDetails : MtsForm
+	public class FrmReportDetails : ObmenoForm
 	{   
         private EventReport m_report = null;
 
@@ -23,11 +23,11 @@ namespace SyvoRix.Forms.Report
         private Elnenor.Forms.Controls.MtsLabel mtsLabel1;
         private Elnenor.Forms.Controls.MtsLabel mtsLabel2;
         private Elnenor.Forms.Controls.MtsLabel mtsLabel3;
-        private Elnenor.Forms.Controls.MtsTextBox txtReportType;
-        private Elnenor.Forms.Controls.MtsTextBox txtReportDate;
-        private Elnenor.Forms.Controls.MtsTextBox txtReportSource;
+        private Elnenor.Forms.Controls.ObmenoTextBox txtReportType;
+        private Elnenor.Forms.Controls.ObmenoTextBox txtReportDate;
+        private Elnenor.Forms.Controls.ObmenoTextBox txtReportSource;
         private Elnenor.Forms.Controls.MtsLabel mtsLabel4;
-        private Elnenor.Forms.Controls.MtsTextBox txtReportDetails;
+        private Elnenor.Forms.Controls.ObmenoTextBox txtReportDetails;
         private Elnenor.Forms.Controls.MtsButton BtnApply;
 
         public FrmReportDetails(EventReport rep)
@@ -109,11 +109,11 @@ namespace SyvoRix.Forms.Report
 			this.mtsLabel1 = new Elnenor.Forms.Controls.MtsLabel();
 			this.mtsLabel2 = new Elnenor.Forms.Controls.MtsLabel();
 			this.mtsLabel3 = new Elnenor.Forms.Controls.MtsLabel();
-			this.txtReportType = new Elnenor.Forms.Controls.MtsTextBox();
-			this.txtReportDate = new Elnenor.Forms.Controls.MtsTextBox();
-			this.txtReportSource = new Elnenor.Forms.Controls.MtsTextBox();
+			this.txtReportType = new Elnenor.Forms.Controls.ObmenoTextBox();
+			this.txtReportDate = new Elnenor.Forms.Controls.ObmenoTextBox();
+			this.txtReportSource = new Elnenor.Forms.Controls.ObmenoTextBox();
 			this.mtsLabel4 = new Elnenor.Forms.Controls.MtsLabel();
-			this.txtReportDetails = new Elnenor.Forms.Controls.MtsTextBox();
+			this.txtReportDetails = new Elnenor.Forms.Controls.ObmenoTextBox();
 			this.BtnApply = new Elnenor.Forms.Controls.MtsButton();
 			this.SuspendLayout();
 			// 

@@ -5,7 +5,7 @@ namespace SyvoRix.Forms.Scheduler
 	using System.Windows.Forms;
 	using Elnenor.Forms.Controls;
 	
-	public partial class CtrlSchedulerList : ObmenoUserControl
+	public partial class CtrlSchedulerList : MtsUserControl
 	{
 		System.ComponentModel.IContainer components;
 		Elnenor.Forms.Controls.ObmenoDataGridView dataGridView;

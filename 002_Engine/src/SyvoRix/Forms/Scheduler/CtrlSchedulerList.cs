@@ -13,7 +13,7 @@ namespace SyvoRix.Forms.Scheduler
 	using Ingest.Services;
 	using Resources2;
 	
-	public partial class CtrlSchedulerList : ObmenoUserControl
+	public partial class CtrlSchedulerList : MtsUserControl
 	{
 		bool isLoading;
 		IIngestEncoder encoder;

@@ -15,7 +15,7 @@ using Ingest.Services;
 
 namespace SyvoRix.Forms.Scheduler
 {
-	public partial class CtrlTimeLine : ObmenoUserControl
+	public partial class CtrlTimeLine : MtsUserControl
 	{
 		private ObmenoTimeLineControl	timeLine;
 
@@ -34,14 +34,14 @@ namespace SyvoRix.Forms.Scheduler
 		private string	scheduleStatement1;
 
 		private System.ComponentModel.IContainer components = null;
-		private ObmenoPanel panelTimeLine;
-		private ObmenoLabel labelFrom;
+		private MtsPanel panelTimeLine;
+		private MtsLabel labelFrom;
 		private System.Windows.Forms.DateTimePicker dateFrom;
 		private System.Windows.Forms.DateTimePicker dateTo;
-		private ObmenoLabel labelTo;
-		private ObmenoButton buttonActualize;
-		private ObmenoButton buttonZoomIn;
-		private ObmenoButton buttonZoomOut;
+		private MtsLabel labelTo;
+		private MtsButton buttonActualize;
+		private MtsButton buttonZoomIn;
+		private MtsButton buttonZoomOut;
 
 		public event EventHandler ItemDoubleClick;
 
@@ -368,14 +368,14 @@ namespace SyvoRix.Forms.Scheduler
 
 		private void InitializeComponent()
 		{
-			this.panelTimeLine = new ObmenoPanel();
-			this.labelFrom = new ObmenoLabel();
+			this.panelTimeLine = new MtsPanel();
+			this.labelFrom = new MtsLabel();
 			this.dateFrom = new System.Windows.Forms.DateTimePicker();
 			this.dateTo = new System.Windows.Forms.DateTimePicker();
-			this.labelTo = new ObmenoLabel();
-			this.buttonActualize = new ObmenoButton();
-			this.buttonZoomIn = new ObmenoButton();
-			this.buttonZoomOut = new ObmenoButton();
+			this.labelTo = new MtsLabel();
+			this.buttonActualize = new MtsButton();
+			this.buttonZoomIn = new MtsButton();
+			this.buttonZoomOut = new MtsButton();
 			this.SuspendLayout();
 			// 
 			// panelTimeLine

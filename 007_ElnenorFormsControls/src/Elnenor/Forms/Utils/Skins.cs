@@ -8,7 +8,7 @@ namespace Elnenor.Forms.Utils
 {
     /// <summary>
     /// Static drawing helpers for edges, arrows, rounded outlines and glass gradients, with colours
-    /// taken from ObmenoControlResources.
+    /// taken from MtsControlResources.
     /// </summary>
     public class Skins
     {
@@ -64,7 +64,7 @@ namespace Elnenor.Forms.Utils
 
         public static void DrawEdge(Graphics g, Rectangle r, DrawEdgeFlags flags)
         {
-            DrawEdge(g, r, flags, ObmenoControlResources.ButtonFace);
+            DrawEdge(g, r, flags, MtsControlResources.ButtonFace);
         }
 
         /// <summary>
@@ -75,10 +75,10 @@ namespace Elnenor.Forms.Utils
         /// </summary>
         public static void DrawEdge(Graphics g, Rectangle r, DrawEdgeFlags flags, Color fillColor)
         {
-            Color raisedOuterOuter = ObmenoControlResources.ButtonHighlight;
-            Color raisedOuterInner = ObmenoControlResources.ButtonShadow;
-            Color sunkenOuterOuter = ObmenoControlResources.ControlLight;
-            Color sunkenOuterInner = ObmenoControlResources.ControlDarkDark;
+            Color raisedOuterOuter = MtsControlResources.ButtonHighlight;
+            Color raisedOuterInner = MtsControlResources.ButtonShadow;
+            Color sunkenOuterOuter = MtsControlResources.ControlLight;
+            Color sunkenOuterInner = MtsControlResources.ControlDarkDark;
             Color fill = fillColor;
 
             Color outerTopColor = Color.Black;
@@ -386,7 +386,7 @@ namespace Elnenor.Forms.Utils
         {
             if (background)
             {
-                g.FillRectangle(new SolidBrush(ObmenoControlResources.WindowBackground), r);
+                g.FillRectangle(new SolidBrush(MtsControlResources.WindowBackground), r);
             }
             Int32 corner = r.Height < 20 ? 3 : 5;
             GraphicsPath path = Skins.MakeRoundedRect(r, corner);
@@ -395,41 +395,41 @@ namespace Elnenor.Forms.Utils
                 if (pressed && over)
                 {
                     using (Brush brush = Skins.CreateGlassBrush(r, 
-                        ObmenoControlResources.ControlDarkDark, 
-                        ObmenoControlResources.ButtonFace))
+                        MtsControlResources.ControlDarkDark, 
+                        MtsControlResources.ButtonFace))
                     {
                         g.FillPath(brush, path);
-                        g.DrawPath(new Pen(ObmenoControlResources.ButtonShadow), path);
+                        g.DrawPath(new Pen(MtsControlResources.ButtonShadow), path);
                     }
                 }
                 else if (pressed && !over)
                 {
                     using (Brush brush = Skins.CreateGlassBrush(r, 
-                        ObmenoControlResources.ButtonHighlight, 
-                        ObmenoControlResources.ButtonFace))
+                        MtsControlResources.ButtonHighlight, 
+                        MtsControlResources.ButtonFace))
                     {
                         g.FillPath(brush, path);
-                        g.DrawPath(new Pen(ObmenoControlResources.ButtonShadow), path);
+                        g.DrawPath(new Pen(MtsControlResources.ButtonShadow), path);
                     }
                 }
                 else if (!pressed && over)
                 {
                     using (Brush brush = Skins.CreateGlassBrush(r,
-                        ObmenoControlResources.ButtonHighlight,
-                        ObmenoControlResources.ButtonFace))
+                        MtsControlResources.ButtonHighlight,
+                        MtsControlResources.ButtonFace))
                     {
                         g.FillPath(brush, path);
-                        g.DrawPath(new Pen(ObmenoControlResources.ButtonShadow), path);
+                        g.DrawPath(new Pen(MtsControlResources.ButtonShadow), path);
                     }
                 }
                 else
                 {
                     using (Brush brush = Skins.CreateGlassBrush(r, 
-                        ObmenoControlResources.ButtonFace, 
-                        ObmenoControlResources.ControlDarkDark))
+                        MtsControlResources.ButtonFace, 
+                        MtsControlResources.ControlDarkDark))
                     {
                         g.FillPath(brush, path);
-                        g.DrawPath(new Pen(ObmenoControlResources.ButtonShadow), path);
+                        g.DrawPath(new Pen(MtsControlResources.ButtonShadow), path);
                     }
                 }
 
@@ -444,8 +444,8 @@ namespace Elnenor.Forms.Utils
             }
             else
             {
-                g.FillPath(new SolidBrush(ObmenoControlResources.ButtonFace), path);
-                g.DrawPath(new Pen(ObmenoControlResources.ButtonHighlight), path);
+                g.FillPath(new SolidBrush(MtsControlResources.ButtonFace), path);
+                g.DrawPath(new Pen(MtsControlResources.ButtonHighlight), path);
             }
         }
 
@@ -460,16 +460,16 @@ namespace Elnenor.Forms.Utils
                 Skins.DrawEdge(g, r, Skins.DrawEdgeFlags.SunkenOuter |
                     Skins.DrawEdgeFlags.Left | Skins.DrawEdgeFlags.Right |
                     Skins.DrawEdgeFlags.Top | Skins.DrawEdgeFlags.Bottom
-                    | Skins.DrawEdgeFlags.Fill, ObmenoControlResources.ButtonHighlight);
+                    | Skins.DrawEdgeFlags.Fill, MtsControlResources.ButtonHighlight);
             }
             else
             {
-                g.FillRectangle(new SolidBrush(ObmenoControlResources.ButtonFace), r);
+                g.FillRectangle(new SolidBrush(MtsControlResources.ButtonFace), r);
                 Rectangle r2 = r;
                 // DrawRectangle covers Width + 1 by Height + 1 pixels, so shrinking by one keeps
                 // the outline inside r.
                 --r2.Width; --r2.Height;
-                g.DrawRectangle(new Pen(ObmenoControlResources.ButtonHighlight), r2);
+                g.DrawRectangle(new Pen(MtsControlResources.ButtonHighlight), r2);
             }
         }
 
@@ -489,10 +489,10 @@ namespace Elnenor.Forms.Utils
             {
                 Rectangle r2 = r;
                 --r2.Width; --r2.Height;
-                g.DrawRectangle(new Pen(ObmenoControlResources.ButtonHighlight), r2);
+                g.DrawRectangle(new Pen(MtsControlResources.ButtonHighlight), r2);
                 Rectangle r3 = r2;
                 r3.Inflate(-1, -1);
-                g.DrawRectangle(new Pen(ObmenoControlResources.ButtonFace), r3);
+                g.DrawRectangle(new Pen(MtsControlResources.ButtonFace), r3);
             }
         }
     }

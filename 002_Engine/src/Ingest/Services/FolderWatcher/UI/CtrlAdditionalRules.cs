@@ -12,7 +12,7 @@ using Elnenor.Forms.Controls;
 
 namespace Ingest.Services.FolderWatcher.UI
 {
-	public class CtrlAdditionalRules : ObmenoUserControl
+	public class CtrlAdditionalRules : MtsUserControl
 	{
 		private ObmenoFolderWatcherSettings.WatcherDirectCopyOptions directCopySettings;
 
@@ -24,13 +24,13 @@ namespace Ingest.Services.FolderWatcher.UI
 
 		private IContainer components = null;
 
-		private ObmenoGroupBox grpAdditionalRules;
+		private MtsGroupBox grpAdditionalRules;
 
-		private ObmenoButton btnDelTargetDir;
+		private MtsButton btnDelTargetDir;
 
-		private ObmenoButton btnSelectTargetDir;
+		private MtsButton btnSelectTargetDir;
 
-		private ObmenoLabel lbTargetDir;
+		private MtsLabel lbTargetDir;
 
 		private ObmenoListBox lstTargetDirectories;
 
@@ -46,25 +46,25 @@ namespace Ingest.Services.FolderWatcher.UI
 
 		private ObmenoTextBox txtFilterText;
 
-		private ObmenoRadioButton rbSelectName;
+		private MtsRadioButton rbSelectName;
 
-		private ObmenoRadioButton rbTextStart;
+		private MtsRadioButton rbTextStart;
 
-		private ObmenoRadioButton rbTextContain;
+		private MtsRadioButton rbTextContain;
 
 		private ObmenoCheckBox chkOldSourceDeletion;
 
-		private ObmenoLabel lbOlderThan;
+		private MtsLabel lbOlderThan;
 
-		private ObmenoNumericUpDown nudMaxAge;
+		private MtsNumericUpDown nudMaxAge;
 
-		private ObmenoLabel lbCheckFilesAt;
+		private MtsLabel lbCheckFilesAt;
 
-		private ObmenoGroupBox grpDeletionSettings;
+		private MtsGroupBox grpDeletionSettings;
 
-		private ObmenoNumericUpDown nudCheckHour;
+		private MtsNumericUpDown nudCheckHour;
 
-		private ObmenoLabel lbCheckHour;
+		private MtsLabel lbCheckHour;
 
 		public ObmenoFolderWatcherSettings.WatcherDirectCopyOptions DirectCopySettings
 		{
@@ -309,7 +309,7 @@ namespace Ingest.Services.FolderWatcher.UI
 		private void chkFileName_CheckedChanged(object sender, EventArgs e)
 		{
 			ObmenoTextBox obmenoTextBox = txtFilterText;
-			ObmenoRadioButton radioButton = rbSelectName;
+			MtsRadioButton radioButton = rbSelectName;
 			bool enabled;
 			// The name text box and all three match-type buttons follow the name check box
 			// together.
@@ -340,27 +340,27 @@ namespace Ingest.Services.FolderWatcher.UI
 
 		private void InitializeComponent()
 		{
-			grpAdditionalRules = new ObmenoGroupBox();
-			rbTextContain = new ObmenoRadioButton();
-			rbSelectName = new ObmenoRadioButton();
-			rbTextStart = new ObmenoRadioButton();
+			grpAdditionalRules = new MtsGroupBox();
+			rbTextContain = new MtsRadioButton();
+			rbSelectName = new MtsRadioButton();
+			rbTextStart = new MtsRadioButton();
 			txtExtensions = new ObmenoTextBox();
 			chkFileExtension = new ObmenoCheckBox();
 			txtFilterText = new ObmenoTextBox();
 			chkFileName = new ObmenoCheckBox();
-			btnDelTargetDir = new ObmenoButton();
-			btnSelectTargetDir = new ObmenoButton();
-			lbTargetDir = new ObmenoLabel();
+			btnDelTargetDir = new MtsButton();
+			btnSelectTargetDir = new MtsButton();
+			lbTargetDir = new MtsLabel();
 			lstTargetDirectories = new ObmenoListBox();
 			chkDeleteAfterCopy = new ObmenoCheckBox();
 			chkDirectCopyEnabled = new ObmenoCheckBox();
 			chkOldSourceDeletion = new ObmenoCheckBox();
-			lbOlderThan = new ObmenoLabel();
-			nudMaxAge = new ObmenoNumericUpDown();
-			lbCheckFilesAt = new ObmenoLabel();
-			grpDeletionSettings = new ObmenoGroupBox();
-			nudCheckHour = new ObmenoNumericUpDown();
-			lbCheckHour = new ObmenoLabel();
+			lbOlderThan = new MtsLabel();
+			nudMaxAge = new MtsNumericUpDown();
+			lbCheckFilesAt = new MtsLabel();
+			grpDeletionSettings = new MtsGroupBox();
+			nudCheckHour = new MtsNumericUpDown();
+			lbCheckHour = new MtsLabel();
 			grpAdditionalRules.SuspendLayout();
 			((ISupportInitialize)nudMaxAge).BeginInit();
 			grpDeletionSettings.SuspendLayout();

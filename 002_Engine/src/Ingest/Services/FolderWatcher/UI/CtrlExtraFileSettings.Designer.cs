@@ -24,13 +24,13 @@ public partial class CtrlExtraFileSettings
 
 	private MtsButton btnNewDir;
 
-	private MtsCheckBox chkRename;
+	private ObmenoCheckBox chkRename;
 
 	private MtsLabel lblTargetDirs;
 
-	private MtsListBox lstTargetDirs;
+	private ObmenoListBox lstTargetDirs;
 
-	private MtsCheckBox chkDelete;
+	private ObmenoCheckBox chkDelete;
 
 	private MtsRadioButton optCopy;
 
@@ -40,7 +40,7 @@ public partial class CtrlExtraFileSettings
 
 	private MtsLabel lblExtensions;
 
-	private MtsTextBox txtExtensions;
+	private ObmenoTextBox txtExtensions;
 
 	protected override void Dispose(bool disposing)
 	{
@@ -61,15 +61,15 @@ public partial class CtrlExtraFileSettings
 		this.grpOptions = new Elnenor.Forms.Controls.MtsGroupBox();
 		this.btnRemoveDir = new Elnenor.Forms.Controls.MtsButton();
 		this.btnNewDir = new Elnenor.Forms.Controls.MtsButton();
-		this.chkRename = new Elnenor.Forms.Controls.MtsCheckBox();
+		this.chkRename = new Elnenor.Forms.Controls.ObmenoCheckBox();
 		this.lblTargetDirs = new Elnenor.Forms.Controls.MtsLabel();
-		this.lstTargetDirs = new Elnenor.Forms.Controls.MtsListBox();
-		this.chkDelete = new Elnenor.Forms.Controls.MtsCheckBox();
+		this.lstTargetDirs = new Elnenor.Forms.Controls.ObmenoListBox();
+		this.chkDelete = new Elnenor.Forms.Controls.ObmenoCheckBox();
 		this.optCopy = new Elnenor.Forms.Controls.MtsRadioButton();
 		this.optMove = new Elnenor.Forms.Controls.MtsRadioButton();
 		this.optKeep = new Elnenor.Forms.Controls.MtsRadioButton();
 		this.lblExtensions = new Elnenor.Forms.Controls.MtsLabel();
-		this.txtExtensions = new Elnenor.Forms.Controls.MtsTextBox();
+		this.txtExtensions = new Elnenor.Forms.Controls.ObmenoTextBox();
 		this.grpSettings.SuspendLayout();
 		((System.ComponentModel.ISupportInitialize)this.numDigits).BeginInit();
 		this.grpOptions.SuspendLayout();

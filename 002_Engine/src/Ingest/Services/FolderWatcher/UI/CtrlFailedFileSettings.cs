@@ -35,11 +35,11 @@ namespace Ingest.Services.FolderWatcher.UI
 
         private MtsButton BtnBrowse;
 
-        private MtsTextBox TxtCopyToPath;
+        private ObmenoTextBox TxtCopyToPath;
 
-        private MtsCheckBox ChkDeleteAfterCopy;
+        private ObmenoCheckBox ChkDeleteAfterCopy;
 
-        private MtsCheckBox ChkDontRetry;
+        private ObmenoCheckBox ChkDontRetry;
 
         #endregion
 
@@ -206,12 +206,12 @@ namespace Ingest.Services.FolderWatcher.UI
         private void InitializeComponent()
         {
             GrpFailed = new MtsGroupBox();
-            ChkDeleteAfterCopy = new MtsCheckBox();
+            ChkDeleteAfterCopy = new ObmenoCheckBox();
             BtnBrowse = new MtsButton();
-            TxtCopyToPath = new MtsTextBox();
+            TxtCopyToPath = new ObmenoTextBox();
             RadRemove = new MtsRadioButton();
             RadCopy = new MtsRadioButton();
-            ChkDontRetry = new MtsCheckBox();
+            ChkDontRetry = new ObmenoCheckBox();
             GrpFailed.SuspendLayout();
             SuspendLayout();
             // 

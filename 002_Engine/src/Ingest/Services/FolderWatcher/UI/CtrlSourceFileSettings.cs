@@ -13,7 +13,7 @@ namespace Ingest.Services.FolderWatcher.UI
     /// Settings panel for the folder watcher's source-file options. Assign Settings before calling
     /// ApplySettings, because ApplySettings writes into that object and the field starts out null.
     /// </summary>
-    public class CtrlSourceFileSettings : ObmenoUserControl
+    public class CtrlSourceFileSettings : MtsUserControl
     {
         private ObmenoFolderWatcherSettings.WatcherSourceFileOptions m__Settings;
         private IObmenoLanguageProvider m__LanguageProvider;
@@ -478,32 +478,32 @@ namespace Ingest.Services.FolderWatcher.UI
         private void InitializeComponent()
         {
             this.chkEnableExtensionFilter = new ObmenoCheckBox();
-            this.grpExtensionFilter = new ObmenoGroupBox();
+            this.grpExtensionFilter = new MtsGroupBox();
             this.chkReadyFile = new ObmenoCheckBox();
             this.txtReadyFileExtensions = new ObmenoTextBox();
             this.txtAcceptedExtensions = new ObmenoTextBox();
-            this.lblExtensionDescription = new ObmenoLabel();
-            this.gb3 = new ObmenoGroupBox();
-            this.btnFileAction_Copy_Remove = new ObmenoButton();
-            this.btnFileAction_Copy_Add = new ObmenoButton();
-            this.lblFileAction_CopyDescription = new ObmenoLabel();
+            this.lblExtensionDescription = new MtsLabel();
+            this.gb3 = new MtsGroupBox();
+            this.btnFileAction_Copy_Remove = new MtsButton();
+            this.btnFileAction_Copy_Add = new MtsButton();
+            this.lblFileAction_CopyDescription = new MtsLabel();
             this.lstTargetDirectories = new ObmenoListBox();
             this.chkDeleteAfterCopy = new ObmenoCheckBox();
             this.chkRenameAsResultFile = new ObmenoCheckBox();
-            this.optFileAction_Move = new ObmenoRadioButton();
-            this.optFileAction_CopyDelete = new ObmenoRadioButton();
-            this.optFileAction_CopyOnly = new ObmenoRadioButton();
-            this.lbl6 = new ObmenoLabel();
-            this.nudSourceMinFileSize = new ObmenoNumericUpDown();
+            this.optFileAction_Move = new MtsRadioButton();
+            this.optFileAction_CopyDelete = new MtsRadioButton();
+            this.optFileAction_CopyOnly = new MtsRadioButton();
+            this.lbl6 = new MtsLabel();
+            this.nudSourceMinFileSize = new MtsNumericUpDown();
             this.chkCheckFileSizeAdv = new ObmenoCheckBox();
             this.dtpFilterFileCreatedDate = new System.Windows.Forms.DateTimePicker();
             this.chkCreateDate_Enable = new ObmenoCheckBox();
-            this.lblExclude = new ObmenoLabel();
-            this.cboExclude = new ObmenoComboBox();
+            this.lblExclude = new MtsLabel();
+            this.cboExclude = new MtsComboBox();
             this.txtExcludeByName = new ObmenoTextBox();
             this.chkEnableExclude = new ObmenoCheckBox();
-            this.lblInclude = new ObmenoLabel();
-            this.cboInclude = new ObmenoComboBox();
+            this.lblInclude = new MtsLabel();
+            this.cboInclude = new MtsComboBox();
             this.txtIncludeByName = new ObmenoTextBox();
             this.chkEnableInclude = new ObmenoCheckBox();
             this.grpExtensionFilter.SuspendLayout();
@@ -860,32 +860,32 @@ namespace Ingest.Services.FolderWatcher.UI
 
 
         private ObmenoCheckBox chkEnableExtensionFilter;
-        private ObmenoGroupBox grpExtensionFilter;
+        private MtsGroupBox grpExtensionFilter;
         private ObmenoTextBox txtAcceptedExtensions;
-        private ObmenoLabel lblExtensionDescription;
+        private MtsLabel lblExtensionDescription;
         private ObmenoCheckBox chkReadyFile;
         private ObmenoTextBox txtReadyFileExtensions;
-        private ObmenoGroupBox gb3;
+        private MtsGroupBox gb3;
         private ObmenoCheckBox chkRenameAsResultFile;
-        private ObmenoRadioButton optFileAction_Move;
-        private ObmenoRadioButton optFileAction_CopyDelete;
-        private ObmenoRadioButton optFileAction_CopyOnly;
-        private ObmenoButton btnFileAction_Copy_Remove;
-        private ObmenoButton btnFileAction_Copy_Add;
-        private ObmenoLabel lblFileAction_CopyDescription;
+        private MtsRadioButton optFileAction_Move;
+        private MtsRadioButton optFileAction_CopyDelete;
+        private MtsRadioButton optFileAction_CopyOnly;
+        private MtsButton btnFileAction_Copy_Remove;
+        private MtsButton btnFileAction_Copy_Add;
+        private MtsLabel lblFileAction_CopyDescription;
         private ObmenoListBox lstTargetDirectories;
         private ObmenoCheckBox chkDeleteAfterCopy;
-        private ObmenoLabel lbl6;
-        private ObmenoNumericUpDown nudSourceMinFileSize;
+        private MtsLabel lbl6;
+        private MtsNumericUpDown nudSourceMinFileSize;
         private ObmenoCheckBox chkCheckFileSizeAdv;
         private System.Windows.Forms.DateTimePicker dtpFilterFileCreatedDate;
         private ObmenoCheckBox chkCreateDate_Enable;
-        private ObmenoLabel lblExclude;
-        private ObmenoComboBox cboExclude;
+        private MtsLabel lblExclude;
+        private MtsComboBox cboExclude;
         private ObmenoTextBox txtExcludeByName;
         private ObmenoCheckBox chkEnableExclude;
-        private ObmenoLabel lblInclude;
-        private ObmenoComboBox cboInclude;
+        private MtsLabel lblInclude;
+        private MtsComboBox cboInclude;
         private ObmenoTextBox txtIncludeByName;
         private ObmenoCheckBox chkEnableInclude;
 

@@ -35,7 +35,7 @@ namespace Ingest.Services.FolderWatcher.UI
 
 		private MtsNumericUpDown mtsNumericUpDowMaxEncoders;
 
-		private MtsListBox mtsListBoxEncoderProfiles;
+		private ObmenoListBox mtsListBoxEncoderProfiles;
 
 		private MtsLabel mtsLabel1;
 
@@ -165,7 +165,7 @@ namespace Ingest.Services.FolderWatcher.UI
 			this.mtsLabel2 = new Elnenor.Forms.Controls.MtsLabel();
 			this.mtsButtonAdd = new Elnenor.Forms.Controls.MtsButton();
 			this.mtsNumericUpDowMaxEncoders = new Elnenor.Forms.Controls.MtsNumericUpDown();
-			this.mtsListBoxEncoderProfiles = new Elnenor.Forms.Controls.MtsListBox();
+			this.mtsListBoxEncoderProfiles = new Elnenor.Forms.Controls.ObmenoListBox();
 			this.mtsLabelMaxEncoders = new Elnenor.Forms.Controls.MtsLabel();
 			this.mtsNumericUpDowMaxProgressWait = new Elnenor.Forms.Controls.MtsNumericUpDown();
 			this.mtsLabel3 = new Elnenor.Forms.Controls.MtsLabel();

@@ -8,42 +8,42 @@ namespace Ingest.Services.FolderWatcher.UI
     {
         #region Fields
         private IContainer components = null;
-        private ObmenoLabel lblDelaySec;
-        private ObmenoNumericUpDown nudDelay;
+        private MtsLabel lblDelaySec;
+        private MtsNumericUpDown nudDelay;
         private ObmenoCheckBox chkDelayTranscode;
-        private ObmenoLabel lblName;
+        private MtsLabel lblName;
         private ObmenoTextBox txtName;
         private ObmenoCheckBox chkIncludeSubDirectories;
         private ObmenoCheckBox chkAutoStart;
-        private ObmenoButton btnRemove;
-        private ObmenoButton btnAdd;
+        private MtsButton btnRemove;
+        private MtsButton btnAdd;
         private ObmenoListBox lstDirectories;
-        private ObmenoGroupBox grpWatchFolders;
+        private MtsGroupBox grpWatchFolders;
         private ObmenoCheckBox chkPollingWatcher;
-        private ObmenoLabel lblScanSec;
-        private ObmenoNumericUpDown nudScanInterval;
-        private ObmenoLabel lblScanInterval;
+        private MtsLabel lblScanSec;
+        private MtsNumericUpDown nudScanInterval;
+        private MtsLabel lblScanInterval;
         private ObmenoCheckBox chkDoNotTrackProcessedFiles;
         #endregion
 
         #region Initialize
         private void InitializeComponent()
         {
-            this.lblDelaySec = new ObmenoLabel();
-            this.nudDelay = new ObmenoNumericUpDown();
+            this.lblDelaySec = new MtsLabel();
+            this.nudDelay = new MtsNumericUpDown();
             this.chkDelayTranscode = new ObmenoCheckBox();
-            this.lblName = new ObmenoLabel();
+            this.lblName = new MtsLabel();
             this.txtName = new ObmenoTextBox();
             this.chkIncludeSubDirectories = new ObmenoCheckBox();
             this.chkAutoStart = new ObmenoCheckBox();
-            this.btnRemove = new ObmenoButton();
-            this.btnAdd = new ObmenoButton();
+            this.btnRemove = new MtsButton();
+            this.btnAdd = new MtsButton();
             this.lstDirectories = new ObmenoListBox();
-            this.grpWatchFolders = new ObmenoGroupBox();
+            this.grpWatchFolders = new MtsGroupBox();
             this.chkPollingWatcher = new ObmenoCheckBox();
-            this.lblScanSec = new ObmenoLabel();
-            this.nudScanInterval = new ObmenoNumericUpDown();
-            this.lblScanInterval = new ObmenoLabel();
+            this.lblScanSec = new MtsLabel();
+            this.nudScanInterval = new MtsNumericUpDown();
+            this.lblScanInterval = new MtsLabel();
             this.chkDoNotTrackProcessedFiles = new ObmenoCheckBox();
 
             ((System.ComponentModel.ISupportInitialize)(this.nudDelay)).BeginInit();

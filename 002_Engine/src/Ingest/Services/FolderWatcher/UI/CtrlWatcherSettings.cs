@@ -9,7 +9,7 @@ using Elnenor.Forms.Controls;
 
 namespace Ingest.Services.FolderWatcher.UI
 {
-    public partial class CtrlWatcherSettings : ObmenoUserControl
+    public partial class CtrlWatcherSettings : MtsUserControl
     {
         #region Vars
 

@@ -17,7 +17,7 @@ namespace Ingest.Services.FolderWatcher.UI
     /// <summary>
     /// Provides the ability to manager the various folder watchers within the system.
     /// </summary>
-    public class FrmFolderWatcherManager : MtsForm
+    public class FrmFolderWatcherManager : ObmenoForm
     {
         #region - Class Variables -
 
@@ -66,7 +66,7 @@ namespace Ingest.Services.FolderWatcher.UI
         private MtsPanel pnlWatchers;
         private MtsPanel pnlPanelContainer;
         private Splitter splitter1;
-        private MtsListBox lsbWatchers;
+        private ObmenoListBox lsbWatchers;
         private ToolStripButton btnWatcherStart;
         private ToolStripButton btnWatcherStop;
         private ToolStripSeparator toolStripSeparator2;
@@ -713,7 +713,7 @@ namespace Ingest.Services.FolderWatcher.UI
             this.btnRemove = new ToolStripButton();
             this.toolStripSeparator3 = new ToolStripSeparator();
             this.pnlWatchers = new MtsPanel();
-            this.lsbWatchers = new MtsListBox();
+            this.lsbWatchers = new ObmenoListBox();
             this.pnlPanelContainer = new MtsPanel();
             this.splitter1 = new Splitter();
             this.lblLine = new MtsLabel();

@@ -24,14 +24,14 @@ namespace Ingest.Services.FolderWatcher.UI
         private IFileRepository m_fileRepository;
         private IUserInterfaceService _uiService;
         private IContainer components;
-        private ObmenoTreeView mttvecFolderTree;
-        private ObmenoButton mtsbtnListAll;
-        private ObmenoButton mtsbtnClean;
-        private ObmenoButton mtsbtnClose;
-        private ObmenoLabel mtslblBottomLine;
-        private ObmenoButton mtsbtnSelectFolder;
-        private ObmenoLabel mtslblLeftLine;
-        private ObmenoButton mtsbtnCleanAllRecords;
+        private MtsTreeView mttvecFolderTree;
+        private MtsButton mtsbtnListAll;
+        private MtsButton mtsbtnClean;
+        private MtsButton mtsbtnClose;
+        private MtsLabel mtslblBottomLine;
+        private MtsButton mtsbtnSelectFolder;
+        private MtsLabel mtslblLeftLine;
+        private MtsButton mtsbtnCleanAllRecords;
 
         /// <summary>
         /// Initializes a new instance of the <see cref="FrmResetFolderWatcherDir"/> class.
@@ -330,14 +330,14 @@ namespace Ingest.Services.FolderWatcher.UI
 
         private void InitializeComponent()
         {
-            this.mttvecFolderTree = new ObmenoTreeView();
-            this.mtsbtnListAll = new ObmenoButton();
-            this.mtsbtnClean = new ObmenoButton();
-            this.mtsbtnClose = new ObmenoButton();
-            this.mtslblBottomLine = new ObmenoLabel();
-            this.mtsbtnSelectFolder = new ObmenoButton();
-            this.mtslblLeftLine = new ObmenoLabel();
-            this.mtsbtnCleanAllRecords = new ObmenoButton();
+            this.mttvecFolderTree = new MtsTreeView();
+            this.mtsbtnListAll = new MtsButton();
+            this.mtsbtnClean = new MtsButton();
+            this.mtsbtnClose = new MtsButton();
+            this.mtslblBottomLine = new MtsLabel();
+            this.mtsbtnSelectFolder = new MtsButton();
+            this.mtslblLeftLine = new MtsLabel();
+            this.mtsbtnCleanAllRecords = new MtsButton();
             this.SuspendLayout();
             // 
             // mttvecFolderTree
