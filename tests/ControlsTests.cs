@@ -1,0 +1,162 @@
+using System;
+using System.Collections.Generic;
+using System.Windows.Forms;
+using Engine.Controls;
+using Engine.Controls.TimeCodeInput;
+using Engine.Controls.Timeline;
+using Xunit;
+
+namespace SyvoRix.Tests
+{
+    public class ControlsTests
+    {
+        /// <summary>The timecode input, with its focus and key handling reachable as the window would drive it.</summary>
+        class TimecodeBox : TimecodeInput
+        {
+            public void Focus_() { OnGotFocus(EventArgs.Empty); }
+            public void Key(Keys key)
+            {
+                Message msg = Message.Create(IntPtr.Zero, 0x100, (IntPtr)(int)key, IntPtr.Zero);
+                ProcessCmdKey(ref msg, key);
+            }
+            public void Type(string digits)
+            {
+                foreach (char c in digits)
+                    Key(Keys.D0 + (c - '0'));
+            }
+        }
+
+        class SplitButton : MtsSplitButton
+        {
+            public void ClickAt(int x, int y) { OnClick(new MouseEventArgs(MouseButtons.Left, 1, x, y, 0)); }
+        }
+
+        class TimeLine : ObmenoTimeLineControl
+        {
+            public void DoubleClickAt(int x, int y) { OnMouseDoubleClick(new MouseEventArgs(MouseButtons.Left, 2, x, y, 0)); }
+        }
+
+        [Fact]
+        public void TimecodeTypedDigitsFillTheFieldsAndReturnRaisesTheTotalFrames()
+        {
+            var tc = new TimecodeBox();
+            var raised = new List<long>();
+            tc.OnTimecodeChanged += (sender, frames) => raised.Add(frames);
+            tc.Focus_();
+            tc.Type("01234510");
+            Assert.Empty(raised);
+            tc.Key(Keys.Return);
+            Assert.Equal("01:23:45.10", tc.ToString());
+            Assert.Equal(new[] { (1 * 3600 + 23 * 60 + 45) * 25L + 10 }, raised);
+        }
+
+        [Fact]
+        public void TimecodeFieldsOverTheirLimitAreClampedWhenTheSelectionMoves()
+        {
+            var tc = new TimecodeBox();
+            tc.Focus_();
+            tc.Type("3075");           // hours 30 -> 23 when minutes take the selection; minutes 75 -> 59
+            tc.Type("0040");           // frames 40 at 25 fps, clamped on Return
+            tc.Key(Keys.Return);
+            Assert.Equal("23:59:00.24", tc.ToString());
+        }
+
+        [Fact]
+        public void TimecodeArrowKeysWrapInsideTheFieldRange()
+        {
+            var tc = new TimecodeBox();
+            tc.Focus_();
+            tc.Key(Keys.Right);        // minutes
+            tc.Key(Keys.Down);
+            Assert.Equal("00:59:00.00", tc.ToString());
+            tc.Key(Keys.Up);
+            Assert.Equal("00:00:00.00", tc.ToString());
+        }
+
+        [Fact]
+        public void DropFrameTimecodeSkipsFramesZeroAndOneAtTheMinute()
+        {
+            var tc = new TimecodeBox();
+            tc.Framerate = 29.97;
+            tc.IsDropFrame = true;
+            tc.Value = new Engine.Utility.TimeCode(0, 1, 0, 29, 29.97);
+            tc.Focus_();
+            tc.Key(Keys.Right); tc.Key(Keys.Right); tc.Key(Keys.Right);   // frames
+            tc.Key(Keys.Up);           // 29 wraps to 00, which drop-frame does not have at 00:01:00
+            Assert.Equal("00:01:00.02", tc.ToString());
+        }
+
+        [Fact]
+        public void SplitButtonHalvesRaiseTheirOwnClicks()
+        {
+            var b = new SplitButton { FirstButtonEnabled = true, SecondButtonEnabled = true };
+            int first = 0, second = 0;
+            b.FirstButtonClick += (s, e) => first++;
+            b.SecondButtonClick += (s, e) => second++;
+            b.ClickAt(20, 18);         // default 150x36 with a 50 pixel second half
+            Assert.Equal(1, first);
+            Assert.Equal(0, second);
+            b.ClickAt(120, 18);
+            Assert.Equal(1, first);
+            Assert.Equal(1, second);
+        }
+
+        [Fact]
+        public void SplitButtonDisabledHalfRaisesNothing()
+        {
+            var b = new SplitButton { FirstButtonEnabled = true, SecondButtonEnabled = false };
+            int clicks = 0;
+            b.FirstButtonClick += (s, e) => clicks++;
+            b.SecondButtonClick += (s, e) => clicks++;
+            b.ClickAt(120, 18);
+            Assert.Equal(0, clicks);
+        }
+
+        [Fact]
+        public void TimelineLaysAnIntervalOnItsDay()
+        {
+            var tl = new TimeLine { Size = new System.Drawing.Size(1200, 120) };
+            DateTime start = new DateTime(2026, 1, 30);
+            tl.SetTimeBounds(start, start.AddDays(6));
+            var item = new object();
+            var part = new ObmenoIntervalPart(start.AddDays(2).AddHours(6), start.AddDays(2).AddHours(12), false, item);
+            tl.AddTimePart(part);
+            var hits = new List<ObmenoIntervalPart>();
+            tl.IntervalDoubleClick += (s, p) => hits.Add(p);
+            // A day is 86400 s x 0.001667 px = 144 px; the left bar is 20 px and the border 2.
+            tl.DoubleClickAt(20 + 2 + 9 * 6, 60);        // first day, 09:00 (6 px an hour)
+            Assert.Empty(hits);
+            tl.DoubleClickAt(20 + 2 + 2 * 144 + 9 * 6, 60);   // third day (in February), 09:00
+            Assert.Equal(new[] { part }, hits);
+        }
+
+        [Fact]
+        public void TimelineIgnoresIntervalsOutsideItsDays()
+        {
+            var tl = new TimeLine();
+            DateTime start = new DateTime(2026, 3, 1);
+            tl.SetTimeBounds(start, start.AddDays(2));
+            var item = new object();
+            tl.AddTimePart(new ObmenoIntervalPart(start.AddDays(5), start.AddDays(5).AddHours(1), false, item));
+            tl.AddTimePart(new ObmenoIntervalPart(start.AddDays(-1), start.AddHours(1), false, item));
+            Assert.Null(tl.GetFirstPartFromObject(item));
+        }
+
+        [Fact]
+        public void TimelineRemovingAPeriodicIntervalRemovesItsWholeSeries()
+        {
+            var tl = new TimeLine();
+            DateTime start = new DateTime(2026, 3, 1);
+            tl.SetTimeBounds(start, start.AddDays(6));
+            object series = new object(), other = new object();
+            var first = new ObmenoIntervalPart(start.AddHours(8), start.AddHours(9), true, series);
+            tl.AddTimePartRange(new[] {
+                first,
+                new ObmenoIntervalPart(start.AddDays(1).AddHours(8), start.AddDays(1).AddHours(9), true, series),
+                new ObmenoIntervalPart(start.AddDays(1).AddHours(10), start.AddDays(1).AddHours(11), true, other) });
+            tl.RemoveTimePart(first);
+            Assert.Empty(tl.GetAllPartsFromObject(series));
+            Assert.Single(tl.GetAllPartsFromObject(other));
+        }
+    }
+}
