@@ -621,15 +621,16 @@ namespace ValnoVel {
           s = RemovePasswordFromString(s);
 
           string str="";
-          // The loop ends when the tool exits, when the caller cancels through the hook, or when a
-          // parsed line sets TransferError. ReadLine blocks until a full line arrives or the
-          // stream closes, so cancellation is only noticed after that.
-          while(!process.HasExited && !Transfer.Cancelled && !Transfer.TransferCancelled && !Transfer.TransferError){
+          // The loop ends when the tool's output ends (after its last line is read), when the caller
+          // cancels through the hook, or when a parsed line sets TransferError. ReadLine blocks until
+          // a full line arrives or the stream closes, so cancellation is only noticed after that.
+          while(!Transfer.Cancelled && !Transfer.TransferCancelled && !Transfer.TransferError){
 
             str = main.ReadLine();
             // Every raw line, including skipped and null ones, is kept for the debug log. The
             // timestamp uses the current culture's month abbreviation and a 12-hour clock.
             s+=DateTime.Now.ToString("yyyyMMMdd hh:mm:ss")+" "+str+"\n";
+            if(str == null) break;
 
             // Null means the output stream has ended. Server shutdown notices are dropped before
             // parsing.
@@ -740,14 +741,14 @@ namespace ValnoVel {
             }catch(InvalidOperationException){}
           }else
           {
-              // This branch is reached only after the tool exited on its own, so ExitCode is
-              // available. Exit code 1 is recorded and the remaining output is drained.
+              // This branch is reached only after the tool's output ended, so it is waited for
+              // and ExitCode is then available. Exit code 1 is recorded and the remaining output is
+              // drained.
+              process.WaitForExit();
               if(process.ExitCode == 1){
                 Transfer._ErrorCode = process.ExitCode;
                 process.StandardOutput.ReadToEnd();
               }
-
-                process.WaitForExit(2000);
           }
             
       }finally{
@@ -766,9 +767,9 @@ namespace ValnoVel {
             break; //break to prevent infinite loop
           }
 
-          // When ErrorCode reads -1, the exit code is copied in. Otherwise an existing code is
-          // replaced only by exit code 1.
-          if(Transfer.ErrorCode == -1)
+          // When no error code is set yet (0), the exit code is copied in. Otherwise an existing
+          // code is replaced only by exit code 1.
+          if(Transfer.ErrorCode == ErrorCodes.SUCCESS)
                 Transfer._ErrorCode = process.ExitCode;
           else
             if(process.ExitCode == 1){
@@ -777,7 +778,9 @@ namespace ValnoVel {
             }
 
           process.Dispose();
-          Transfer.TransferError = true;
+          // A tool that ended without a SUCCESS, COMPLETE or FINISHED line failed, unless cancelled.
+          if(!Transfer.TransferComplete && !Transfer.Cancelled)
+            Transfer.TransferError = true;
       }
       #endregion
       
@@ -992,9 +995,9 @@ namespace ValnoVel {
         s += "-useTempName"+" ";
       }
       
-      s+="-connecttimeoutsec "+ConnectTimeout+" ";
-      s+="-readtimeoutsec "+ReadTimeout+" ";
-      s+="-readextendedtimeoutsec "+ExtendedReadTimeout+" ";
+      s+="-connecttimeoutsec "+ConnectTimeout/1000+" ";
+      s+="-readtimeoutsec "+ReadTimeout/1000+" ";
+      s+="-readextendedtimeoutsec "+ExtendedReadTimeout/1000+" ";
       
       // Zero means no mapped data port, and the option is omitted.
       if(IncomingDataPort != 0){
@@ -1113,7 +1116,7 @@ namespace ValnoVel {
     
     //just for getting full path of the java file and its params for the process
     private static string codeBase = Assembly.GetExecutingAssembly().CodeBase;
-    private static FileInfo fileinFo = new FileInfo(codeBase.Replace("file:///", string.Empty));
+    private static FileInfo fileinFo = new FileInfo(new Uri(codeBase).LocalPath);
     #endregion
     #endregion
   }
