@@ -16,6 +16,41 @@ namespace Elnenor.Media.Digest.Video
         readonly ProgressForwarderHandle m_pOnComplete;
         EventHandler<ProgressEventArgs> m_OnCompleteHandlers;
 
+        /// <summary>
+        /// Builds the indexing graph on the source file. Progress and completion reach OnProgress and
+        /// OnComplete through their forwarders; the key frame forwarders stay empty until the graph
+        /// has a native key frame source.
+        /// </summary>
+        public unsafe VideoIndexer(string _file)
+        {
+            m_pOnKeyFrame = new KeyFrameForwarderHandle();
+            m_pOnSceneChange = new KeyFrameForwarderHandle();
+            m_pOnProgress = new ProgressForwarderHandle();
+            m_pOnProgress.reset(CProgressForwarder.New(raise_OnProgress));
+            m_pOnComplete = new ProgressForwarderHandle();
+            m_pOnComplete.reset(CProgressForwarder.New(raise_OnComplete));
+            m_pBuilder = new GraphBuilderHandle();
+            m_pBuilder.reset(CVideoIndexerGraphBuilder.New(_file, m_pOnProgress.Get(), m_pOnComplete.Get()));
+        }
+
+        public event EventHandler<KeyFrameEventArgs> OnKeyFrame
+        {
+            add { m_OnKeyFrameHandlers += value; }
+            remove { m_OnKeyFrameHandlers -= value; }
+        }
+
+        public event EventHandler<ProgressEventArgs> OnProgress
+        {
+            add { m_OnProgressHandlers += value; }
+            remove { m_OnProgressHandlers -= value; }
+        }
+
+        public event EventHandler<ProgressEventArgs> OnComplete
+        {
+            add { m_OnCompleteHandlers += value; }
+            remove { m_OnCompleteHandlers -= value; }
+        }
+
         public unsafe void Run()
         {
             // Unlike Stop, this has no null check, so it throws if the builder is gone.
