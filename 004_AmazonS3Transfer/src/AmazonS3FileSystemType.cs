@@ -20,7 +20,7 @@ namespace AmazonS3Transfer
       {
          get
          {
-            return ServiceLocator.GetService<IMtsLanguageProvider>().GetStatement("AmazonS3", "AmazonS3");
+            return ServiceLocator.GetService<IObmenoLanguageProvider>().GetStatement("AmazonS3", "AmazonS3");
          }
       }
 

@@ -28,12 +28,12 @@ namespace AmazonS3Transfer
       /// </summary>
       public static AmazonS3Settings Deserialize(string base64XML)
       {
-         return ((AmazonS3Settings)MtsSerializationHelper.DeserializeXML(base64XML, typeof(AmazonS3Settings), true));
+         return ((AmazonS3Settings)ObmenoSerializationHelper.DeserializeXML(base64XML, typeof(AmazonS3Settings), true));
       }
 
       public string SerializeToBase64String()
       {
-         return (MtsSerializationHelper.SerializeToXML(this, true));
+         return (ObmenoSerializationHelper.SerializeToXML(this, true));
       }
 
       #endregion // Methods

@@ -105,7 +105,7 @@ namespace AmazonS3Transfer
       
       private void loadLanguageTexts()
       {
-         var langProv = ServiceLocator.GetService<IMtsLanguageProvider>();
+         var langProv = ServiceLocator.GetService<IObmenoLanguageProvider>();
          // Without a language provider, the labels keep their designer placeholder texts.
          if (langProv == null)
             return;

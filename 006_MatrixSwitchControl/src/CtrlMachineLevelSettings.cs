@@ -27,7 +27,7 @@ namespace MatrixSwitchControl
 
         private void loadLanguageTexts()
         {
-            IMtsLanguageProvider langProv = Ingest.Services.ServiceLocator.GetService<IMtsLanguageProvider>();
+            IObmenoLanguageProvider langProv = Ingest.Services.ServiceLocator.GetService<IObmenoLanguageProvider>();
             // Without a provider the labels keep their designer text and Title stays null.
             if (langProv == null)
                 return;
@@ -87,10 +87,10 @@ namespace MatrixSwitchControl
         {
             // Creates the list on first save so the Add calls below always have a target.
             if (m_Preset.DeviceSettings == null)
-                m_Preset.DeviceSettings = new MtsCustomParameterList();
+                m_Preset.DeviceSettings = new ObmenoCustomParameterList();
 
             //save the machine number
-            m_Preset.DeviceSettings.Add(new MtsCustomParameter("MachineNo", "int", ((int)m_numMachineNo.Value).ToString()));
+            m_Preset.DeviceSettings.Add(new ObmenoCustomParameter("MachineNo", "int", ((int)m_numMachineNo.Value).ToString()));
             //save the selected levels
             string tmp = "";
             // With nothing checked, "Levels" is saved as an empty string, which loading reads back
@@ -104,7 +104,7 @@ namespace MatrixSwitchControl
                 // empty list stays "".
                 tmp = tmp.Remove(0, 1);
             }
-            m_Preset.DeviceSettings.Add(new MtsCustomParameter("Levels", "string", tmp));
+            m_Preset.DeviceSettings.Add(new ObmenoCustomParameter("Levels", "string", tmp));
 
             return true;
         }

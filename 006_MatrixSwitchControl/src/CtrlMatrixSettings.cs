@@ -39,7 +39,7 @@ namespace MatrixSwitchControl
 
         private void loadLanguageTexts()
         {
-            var lp = ServiceLocator.GetService<Engine.Utility.Language.IMtsLanguageProvider>();
+            var lp = ServiceLocator.GetService<Engine.Utility.Language.IObmenoLanguageProvider>();
             // Without a language provider the designer texts stay in place.
             if (lp == null) return;
 
@@ -360,7 +360,7 @@ namespace MatrixSwitchControl
                 if (sr != null)
                     sr.Close();
 
-                System.Windows.Forms.MessageBox.Show(string.Format(ServiceLocator.GetService<Engine.Utility.Language.IMtsLanguageProvider>().GetStatement("Messages", "ErrMsg"), ex.Message), "cap", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
+                System.Windows.Forms.MessageBox.Show(string.Format(ServiceLocator.GetService<Engine.Utility.Language.IObmenoLanguageProvider>().GetStatement("Messages", "ErrMsg"), ex.Message), "cap", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
             }
 
             // This runs after the catch as well, so points read before a bad line are still
@@ -411,7 +411,7 @@ namespace MatrixSwitchControl
 
                 // The success message is shown only after Close, so the file is complete once the
                 // user sees it.
-                System.Windows.Forms.MessageBox.Show(string.Format(ServiceLocator.GetService<Engine.Utility.Language.IMtsLanguageProvider>().GetStatement("Messages", "FlSvd"), strFile));
+                System.Windows.Forms.MessageBox.Show(string.Format(ServiceLocator.GetService<Engine.Utility.Language.IObmenoLanguageProvider>().GetStatement("Messages", "FlSvd"), strFile));
 
             }
             catch (Exception ex)
@@ -419,7 +419,7 @@ namespace MatrixSwitchControl
                 if (sw != null)
                     sw.Close();
 
-                System.Windows.Forms.MessageBox.Show(string.Format(ServiceLocator.GetService<Engine.Utility.Language.IMtsLanguageProvider>().GetStatement("Messages", "ErrMsg"), ex.Message), "cap", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
+                System.Windows.Forms.MessageBox.Show(string.Format(ServiceLocator.GetService<Engine.Utility.Language.IObmenoLanguageProvider>().GetStatement("Messages", "ErrMsg"), ex.Message), "cap", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
             }
         }
     }

@@ -53,7 +53,7 @@ namespace MatrixSwitchControl
 
         private void loadLanguageTexts()
         {
-            var langProv = ServiceLocator.GetService<IMtsLanguageProvider>();
+            var langProv = ServiceLocator.GetService<IObmenoLanguageProvider>();
             m_btnOK.Text = langProv.GetStatement("General", "OK");
             m_btnCancel.Text = langProv.GetStatement("General", "Cancel");
             // The DevPrst statement is a format string that takes the preset name as {0}.

@@ -44,7 +44,7 @@ namespace MatrixSwitchControl
 
         private void loadLanguageTexts()
         {
-            var langProv = ServiceLocator.GetService<IMtsLanguageProvider>();
+            var langProv = ServiceLocator.GetService<IObmenoLanguageProvider>();
             m_btnOK.Text = langProv.GetStatement("General", "OK");
             m_btnCancel.Text = langProv.GetStatement("General", "Cancel");
             m_lblNumber.Text = langProv.GetStatement("General", "NumShort");

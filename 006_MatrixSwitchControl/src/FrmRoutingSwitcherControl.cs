@@ -90,7 +90,7 @@ namespace MatrixSwitchControl
 
         private void loadLanguageTexts()
         {
-            IMtsLanguageProvider langSrv = Ingest.Services.ServiceLocator.GetService<IMtsLanguageProvider>();
+            IObmenoLanguageProvider langSrv = Ingest.Services.ServiceLocator.GetService<IObmenoLanguageProvider>();
             m_btnOK.Text = langSrv.GetStatement("General", "OK");
             m_btnCancel.Text = langSrv.GetStatement("General", "Cancel");
             m_lblPresets.Text = langSrv.GetStatement("SwitchControl", "Presets");
@@ -557,13 +557,13 @@ namespace MatrixSwitchControl
 
         private void m_btnAdd_Click(object sender, EventArgs e)
         {
-            if (PluginModule.Instance.PluginHost.Security.CheckOperation(this, "SwitcherSettings", null, true) != MISecurityResult.Succeed)
+            if (PluginModule.Instance.PluginHost.Security.CheckOperation(this, "SwitcherSettings", null, true) != MISecurityResult.OK)
             {
                 return;
             }
 
-            FrmTextInput frm = new FrmTextInput(ServiceLocator.GetService<IMtsLanguageProvider>().GetStatement("SwitchControl", "AdNwPrst"),
-                ServiceLocator.GetService<IMtsLanguageProvider>().GetStatement("SwitchControl", "PrstNm"), null);
+            FrmTextInput frm = new FrmTextInput(ServiceLocator.GetService<IObmenoLanguageProvider>().GetStatement("SwitchControl", "AdNwPrst"),
+                ServiceLocator.GetService<IObmenoLanguageProvider>().GetStatement("SwitchControl", "PrstNm"), null);
             if (frm.ShowDialog() == DialogResult.OK)
             {
                 DevicePreset preset = m_SwitcherPlugin.GetDefaultDevicePreset();
@@ -585,16 +585,16 @@ namespace MatrixSwitchControl
             // checking for null.
             if (m_lbxPresets.Items.Count == 1)
             {
-                MessageBox.Show(ServiceLocator.GetService<IMtsLanguageProvider>().GetStatement("Messages", "LastPrstErr"));
+                MessageBox.Show(ServiceLocator.GetService<IObmenoLanguageProvider>().GetStatement("Messages", "LastPrstErr"));
                 return;
             }
 
-            if (PluginModule.Instance.PluginHost.Security.CheckOperation(this, "SwitcherSettings", null, true) != MISecurityResult.Succeed)
+            if (PluginModule.Instance.PluginHost.Security.CheckOperation(this, "SwitcherSettings", null, true) != MISecurityResult.OK)
             {
                 return;
             }
 
-            if (MessageBox.Show(ServiceLocator.GetService<IMtsLanguageProvider>().GetStatement("Messages", "DelSelPrst"), "", MessageBoxButtons.YesNo) == DialogResult.Yes)
+            if (MessageBox.Show(ServiceLocator.GetService<IObmenoLanguageProvider>().GetStatement("Messages", "DelSelPrst"), "", MessageBoxButtons.YesNo) == DialogResult.Yes)
             {
                 m_lbxPresets.Items.Remove(m_lbxPresets.SelectedItem);
                 m_lbxPresets.SelectedIndex = 0;
@@ -608,7 +608,7 @@ namespace MatrixSwitchControl
                 return;
             }
 
-            if (PluginModule.Instance.PluginHost.Security.CheckOperation(this, "SwitcherSettings", null, true) != MISecurityResult.Succeed)
+            if (PluginModule.Instance.PluginHost.Security.CheckOperation(this, "SwitcherSettings", null, true) != MISecurityResult.OK)
             {
                 return;
             }

@@ -30,7 +30,7 @@ namespace MatrixSwitchControl
 
         private void loadLanguageTexts()
         {
-            IMtsLanguageProvider lp =   ServiceLocator.GetService<IMtsLanguageProvider>();
+            IObmenoLanguageProvider lp =   ServiceLocator.GetService<IObmenoLanguageProvider>();
 
             m_btnOK.Text = lp.GetStatement("General", "OK");
             m_btnCancel.Text = lp.GetStatement("General", "Cancel");

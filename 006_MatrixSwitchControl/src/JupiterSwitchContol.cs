@@ -26,7 +26,7 @@ namespace MatrixSwitchControl
                 Name = "Jupiter Switch Control",
                 Description = "",
                 PluginType = typeof(JupiterSwitchContol),
-                InstanceType = PluginInstanceType.MultipleToolOnly,
+                InstanceType = PluginInstanceType.Multi,
                 SupportedInterfaces = { typeof(IExternalOperationPlugin), typeof(IToolPlugin), typeof(ISwitcherPlugin) }
             };
         }
@@ -194,9 +194,9 @@ namespace MatrixSwitchControl
             };
         }
 
-        public override List<MtsConnectionType> GetSupportedConnectionTypes()
+        public override List<ObmenoConnectionType> GetSupportedConnectionTypes()
         {
-            return new List<MtsConnectionType> { MtsConnectionType.SerialPort };
+            return new List<ObmenoConnectionType> { ObmenoConnectionType.COM };
         }
 
         /// <summary>

@@ -27,7 +27,7 @@ namespace MatrixSwitchControl
                 Name = "Kramer Switch Control",
                 Description = "",
                 PluginType = typeof(KramerSwitchControl),
-                InstanceType = PluginInstanceType.MultipleToolOnly,
+                InstanceType = PluginInstanceType.Multi,
                 SupportedInterfaces = { typeof(IExternalOperationPlugin), typeof(IToolPlugin), typeof(ISwitcherPlugin) }
             };
         }
@@ -201,9 +201,9 @@ namespace MatrixSwitchControl
             };
         }
 
-        public override List<MtsConnectionType> GetSupportedConnectionTypes()
+        public override List<ObmenoConnectionType> GetSupportedConnectionTypes()
         {
-            return new List<MtsConnectionType> { MtsConnectionType.SerialPort };
+            return new List<ObmenoConnectionType> { ObmenoConnectionType.COM };
         }
 
         /// <summary>

@@ -107,7 +107,7 @@ namespace MatrixSwitchControl
                 else
                 {
                     //Assuming it can be serialized to SwitcherOperation object
-                    SwitcherOperation op = Engine.Utility.MtsSerializationHelper.DeserializeXML(data, typeof(SwitcherOperation)) as SwitcherOperation;
+                    SwitcherOperation op = Engine.Utility.ObmenoSerializationHelper.DeserializeXML(data, typeof(SwitcherOperation)) as SwitcherOperation;
                     return RunOperation(op);
                 }
             }
@@ -220,9 +220,9 @@ namespace MatrixSwitchControl
             // reuse check above only skips when a live connection also exists.
             m_ConnectionSettings = sett;
 
-            if (sett.ConnectionType == MtsConnectionType.SerialPort)
+            if (sett.ConnectionType == ObmenoConnectionType.COM)
             {
-                Elnenor.Communication.COM.MtsCOMPort com = new Elnenor.Communication.COM.MtsCOMPort();
+                Elnenor.Communication.COM.MtsCOMPortElnenorPort com = new Elnenor.Communication.COM.MtsCOMPortElnenorPort();
                 com.TransferProtocol = m_TransferProtocol;
                 com.AuthenticationRequired = false;
 
@@ -238,12 +238,12 @@ namespace MatrixSwitchControl
 
                 conn = com;
             }
-            else if (sett.ConnectionType == MtsConnectionType.LAN)
+            else if (sett.ConnectionType == ObmenoConnectionType.LAN)
             {
                 var lanSet = sett.LANSettings;
                 ConnectionPointInfo ci = new ConnectionPointInfo(lanSet.UseDefaultAdapter ? null : lanSet.LocalIPAddress, null, lanSet.IP, lanSet.PortNo);
 
-                if (sett.LANSettings.Protocol == MtsNetworkProtocolType.TCP)
+                if (sett.LANSettings.Protocol == ObmenoNetworkProtocolType.TCP)
                 {
                     // With linger on, closing the socket waits up to 5 seconds for unsent data.
                     conn = new Elnenor.Communication.TCP.MtsTCPClient()
@@ -251,9 +251,9 @@ namespace MatrixSwitchControl
                         LingerState = new System.Net.Sockets.LingerOption(true, 5)
                     };
                 }
-                else if (sett.LANSettings.Protocol == MtsNetworkProtocolType.UDP)
+                else if (sett.LANSettings.Protocol == ObmenoNetworkProtocolType.UDP)
                 {
-                    conn = new Elnenor.Communication.UDP.MtsUDPClient();
+                    conn = new Elnenor.Communication.UDP.ObmenoUDPClient();
                 }
 
                 conn.TransferProtocol = m_TransferProtocol;
@@ -315,14 +315,14 @@ namespace MatrixSwitchControl
             MatrixSwitcherSettings sett = null;
 
             if (System.IO.File.Exists(folder))
-                sett = Engine.Utility.MtsSerializationHelper.DeserializeXML_File(folder, typeof(MatrixSwitcherSettings), false) as MatrixSwitcherSettings;
+                sett = Engine.Utility.ObmenoSerializationHelper.DeserializeXML_File(folder, typeof(MatrixSwitcherSettings), false) as MatrixSwitcherSettings;
 
             return sett;
         }
 
         protected void saveSettings(MatrixSwitcherSettings sett, string fileName)
         {
-            Engine.Utility.MtsSerializationHelper.SerializeToXML_File
+            Engine.Utility.ObmenoSerializationHelper.SerializeToXML_File
                 (
                     System.IO.Path.Combine(System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location), fileName),
                     sett,
@@ -394,7 +394,7 @@ namespace MatrixSwitchControl
         }
 
         public abstract DevicePreset GetDefaultDevicePreset();
-        public abstract List<MtsConnectionType> GetSupportedConnectionTypes();
+        public abstract List<ObmenoConnectionType> GetSupportedConnectionTypes();
         public abstract MatrixSwitcherSettings LoadSettings();
         public abstract void SaveSettings(MatrixSwitcherSettings sett);
 
@@ -417,7 +417,7 @@ namespace MatrixSwitchControl
                 Name = m_PluginInfo.Name,
                 PluginID = m_PluginInfo.Identity,
                 Description = m_PluginInfo.Description,
-                Data = Engine.Utility.MtsSerializationHelper.SerializeToXML_Bytes(op)
+                Data = Engine.Utility.ObmenoSerializationHelper.SerializeToXML_Bytes(op)
             };
         }
 
@@ -427,7 +427,7 @@ namespace MatrixSwitchControl
         public bool Edit(MI2PluginOperation val)
         {
             SwitcherOperation op =
-                Engine.Utility.MtsSerializationHelper.DeserializeXML(val.Data, typeof(SwitcherOperation)) as SwitcherOperation;
+                Engine.Utility.ObmenoSerializationHelper.DeserializeXML(val.Data, typeof(SwitcherOperation)) as SwitcherOperation;
             FrmRoutingSwitcherControl frm = new MatrixSwitchControl.FrmRoutingSwitcherControl(m_PluginInfo, op);
             bool dlgResult = frm.ShowDialog() == System.Windows.Forms.DialogResult.OK;
             if (dlgResult)
@@ -435,7 +435,7 @@ namespace MatrixSwitchControl
             frm.Dispose();
 
             if(dlgResult)
-                val.Data = Engine.Utility.MtsSerializationHelper.SerializeToXML_Bytes(op);
+                val.Data = Engine.Utility.ObmenoSerializationHelper.SerializeToXML_Bytes(op);
 
             return dlgResult;
         }
@@ -480,7 +480,7 @@ namespace MatrixSwitchControl
                             // one-command operation stops here; otherwise the command is skipped
                             // and the run can still end Successful.
                             if (op.Commands.Count == 1)
-                                return PluginOperationResult.CommandNotSupported;
+                                return PluginOperationResult.InvalidCommand;
                             continue;
                         }
 
@@ -505,7 +505,7 @@ namespace MatrixSwitchControl
                                 WriteDebugMessage("No response");
                                 RaiseOutputMessage(new PluginMessageInfo("No response for a long time.", typeof(DeviceErrorInfo).Name, new DeviceErrorInfo(DeviceErrorType.ResponseTimeout, 0)));
                                 if (op.Commands.Count == 1)
-                                    return PluginOperationResult.NotExcutedIrrelevantCommand;
+                                    return PluginOperationResult.NoResponse;
                                 
                                 continue;
                             }
@@ -519,7 +519,7 @@ namespace MatrixSwitchControl
                     }
 
                     WriteDebugMessage("Succeeded");
-                    return PluginOperationResult.Successful;
+                    return PluginOperationResult.Succeeded;
                 }
                 catch (System.Exception ex)
                 {
@@ -533,7 +533,7 @@ namespace MatrixSwitchControl
             }
 
             // Reached only after an exception; every other path returns inside the try.
-            return PluginOperationResult.Error;
+            return PluginOperationResult.Failed;
         }
 
         public IList<DevicePreset> GetPresets()

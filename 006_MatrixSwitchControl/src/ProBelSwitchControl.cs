@@ -35,7 +35,7 @@ namespace MatrixSwitchControl
 
         static ProBelSwitchControl()
         {
-            SwitcherPluginInfo info = new SwitcherPluginInfo() { Identity = "524FEEDA-E1DF-4059-A833-716915F73A27", Name = "Pro-Bel and Grass Valley Switch Control", Description = "", PluginType = typeof(ProBelSwitchControl), InstanceType = PluginInstanceType.Multiple };
+            SwitcherPluginInfo info = new SwitcherPluginInfo() { Identity = "524FEEDA-E1DF-4059-A833-716915F73A27", Name = "Pro-Bel and Grass Valley Switch Control", Description = "", PluginType = typeof(ProBelSwitchControl), InstanceType = PluginInstanceType.Multi };
             info.SupportedInterfaces.Add(typeof(IExternalOperationPlugin));
             info.SupportedInterfaces.Add(typeof(IToolPlugin));
             info.SupportedInterfaces.Add(typeof(ISwitcherPlugin));
@@ -198,16 +198,16 @@ namespace MatrixSwitchControl
         {
             // The default preset uses a 16 by 16 matrix over serial at 9600 baud, on machine 0 and
             // levels 0 and 2.
-            DevicePreset dp = new DevicePreset() { Name = "Default Preset", MatrixSettings = { SourceRangeOption = MatrixRangeOption.Range, SourceStart = 1, SourceEnd = 16, DestinationRangeOption = MatrixRangeOption.Range, DestStart = 1, DestEnd = 16 }, ConnectionSettings = { ConnectionType = MtsConnectionType.Serial, LANSettings = new MtsLANSettings(), COMSettings = { BaudRate = 9600, Parity = Parity.None } } };
-            dp.DeviceSettings.Add(new MtsCustomParameter("MachineNo", "int", "0"));
-            dp.DeviceSettings.Add(new MtsCustomParameter("Levels", "string", "0;2"));
+            DevicePreset dp = new DevicePreset() { Name = "Default Preset", MatrixSettings = { SourceRangeOption = MatrixRangeOption.Range, SourceStart = 1, SourceEnd = 16, DestinationRangeOption = MatrixRangeOption.Range, DestStart = 1, DestEnd = 16 }, ConnectionSettings = { ConnectionType = ObmenoConnectionType.COM, LANSettings = new ObmenoLANSettings(), COMSettings = { BaudRate = 9600, Parity = Parity.None } } };
+            dp.DeviceSettings.Add(new ObmenoCustomParameter("MachineNo", "int", "0"));
+            dp.DeviceSettings.Add(new ObmenoCustomParameter("Levels", "string", "0;2"));
             return dp;
         }
 
-        public override List<MtsConnectionType> GetSupportedConnectionTypes()
+        public override List<ObmenoConnectionType> GetSupportedConnectionTypes()
         {
             // The list's initial capacity is only a hint. Both TCP and serial are returned.
-            return new List<MtsConnectionType>(1) { MtsConnectionType.TCP, MtsConnectionType.Serial };
+            return new List<ObmenoConnectionType>(1) { ObmenoConnectionType.LAN, ObmenoConnectionType.COM };
         }
 
         public override MatrixSwitcherSettings LoadSettings()
@@ -249,7 +249,7 @@ namespace MatrixSwitchControl
             for (int i = 0; i < levs.Length; i++)
             {
                 SwitcherCommand tempCmd = cmd.Clone();
-                tempCmd.Parameters.Add(new MtsCustomParameter("Level", "int", levs[i]));
+                tempCmd.Parameters.Add(new ObmenoCustomParameter("Level", "int", levs[i]));
                 cmds.Add(tempCmd);
             }
             return cmds;

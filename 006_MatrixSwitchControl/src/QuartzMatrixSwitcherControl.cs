@@ -98,7 +98,7 @@ namespace MatrixSwitchControl
 				Name = "Quartz Switch Control",
 				Description = "",
 				PluginType = typeof(QuartzMatrixSwitcherControl),
-				InstanceType = PluginInstanceType.Multiple,
+				InstanceType = PluginInstanceType.Multi,
 				SupportedInterfaces =
 					{
 						  typeof(IExternalOperationPlugin),
@@ -234,7 +234,7 @@ namespace MatrixSwitchControl
 			{
 				// Skips the ".U" prefix; ".U4,9" yields destination 4 and source 9, router order
 				// being output first.
-				int indx = Engine.Utility.MtsStringHelper.FindFirstNumber(strOutData);
+				int indx = Engine.Utility.ObmenoStringHelper.FindFirstNumber(strOutData);
 				try
 				{
 					// Malformed numbers or a missing comma are swallowed; the raw text is still
@@ -307,20 +307,20 @@ namespace MatrixSwitchControl
 			// Defaults to a 16 by 16 matrix on LAN, with 38400 baud for serial.
 			plsDef.MatrixSettings.DestCount = 16;
 			plsDef.MatrixSettings.SourceCount = 16;
-			plsDef.ConnectionSettings.ConnectionType = MtsConnectionType.LAN;
-			plsDef.ConnectionSettings.LANSettings = new MtsLANSettings();
+			plsDef.ConnectionSettings.ConnectionType = ObmenoConnectionType.LAN;
+			plsDef.ConnectionSettings.LANSettings = new ObmenoLANSettings();
 			plsDef.ConnectionSettings.COMSettings.BaudRate = 38400;
 			plsDef.ConnectionSettings.COMSettings.Parity = System.IO.Ports.Parity.None;
 
 			return plsDef;
 		}
 
-		public override List<MtsConnectionType> GetSupportedConnectionTypes()
+		public override List<ObmenoConnectionType> GetSupportedConnectionTypes()
 		{
-			return new List<MtsConnectionType>(2)
+			return new List<ObmenoConnectionType>(2)
                        {
-                           MtsConnectionType.COM,
-                           MtsConnectionType.LAN
+                           ObmenoConnectionType.COM,
+                           ObmenoConnectionType.LAN
                        };
 		}
 

@@ -36,7 +36,7 @@ namespace MatrixSwitchControl
 				Name = "Blackmagic Videohub Switch Control",
 				Description = "",
 				PluginType = typeof(VideohubSwitchControl),
-				InstanceType = PluginInstanceType.Multiple,
+				InstanceType = PluginInstanceType.Multi,
 				SupportedInterfaces =
 					{
 						  typeof(IExternalOperationPlugin),
@@ -98,7 +98,7 @@ namespace MatrixSwitchControl
 			PluginOperationResult res = base.RunOperation(op);
 
 			//wait a bit before sending the next command
-			if (res == PluginOperationResult.Executing)
+			if (res == PluginOperationResult.Succeeded)
 			{
 				// Blocks the calling thread one second after starting an operation so commands are
 				// spaced out.
@@ -116,10 +116,10 @@ namespace MatrixSwitchControl
 		protected override byte[] PrepareCommandMessage(SwitcherCommand cmd)
 		{
 			// The framing depends on the current connection type; any other type sends nothing.
-			if (this.ConnectionSettings.ConnectionType == MtsConnectionType.LAN)
+			if (this.ConnectionSettings.ConnectionType == ObmenoConnectionType.LAN)
 				return m_LANProtocol.PrepareCommandMessage(cmd);
 
-			if (this.ConnectionSettings.ConnectionType == MtsConnectionType.COM)
+			if (this.ConnectionSettings.ConnectionType == ObmenoConnectionType.COM)
 				return m_COMProtocol.PrepareCommandMessage(cmd);
 
 			return null;
@@ -133,11 +133,11 @@ namespace MatrixSwitchControl
 			if (data == null || data.Length == 0)
 				return;
 
-			if (ConnectionSettings.ConnectionType == MtsConnectionType.LAN)
+			if (ConnectionSettings.ConnectionType == ObmenoConnectionType.LAN)
 			{
 				m_LANProtocol.ProcessMessage(data);
 			}
-			else if (ConnectionSettings.ConnectionType == MtsConnectionType.COM)
+			else if (ConnectionSettings.ConnectionType == ObmenoConnectionType.COM)
 			{
 				m_COMProtocol.ProcessMessage(data);
 			}
@@ -150,8 +150,8 @@ namespace MatrixSwitchControl
 			plsDef.Name = "Default Preset";
 			plsDef.MatrixSettings.DestCount = 16;
 			plsDef.MatrixSettings.SourceCount = 16;
-			plsDef.ConnectionSettings.ConnectionType = MtsConnectionType.LAN;
-			plsDef.ConnectionSettings.LANSettings = new MtsLANSettings();
+			plsDef.ConnectionSettings.ConnectionType = ObmenoConnectionType.LAN;
+			plsDef.ConnectionSettings.LANSettings = new ObmenoLANSettings();
 			// Port 9990 is the Videohub network control port.
 			plsDef.ConnectionSettings.LANSettings.PortNo = 9990;
 			plsDef.ConnectionSettings.COMSettings.BaudRate = 9600;
@@ -161,11 +161,11 @@ namespace MatrixSwitchControl
 			return plsDef;
 		}
 
-		public override List<MtsConnectionType> GetSupportedConnectionTypes()
+		public override List<ObmenoConnectionType> GetSupportedConnectionTypes()
 		{
 			// Only LAN is offered, even though a serial protocol object is built.
-			return new List<MtsConnectionType>(1)
-                       { MtsConnectionType.LAN };
+			return new List<ObmenoConnectionType>(1)
+                       { ObmenoConnectionType.LAN };
 		}
 
 		public override MatrixSwitcherSettings LoadSettings()

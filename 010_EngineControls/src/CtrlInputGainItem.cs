@@ -37,7 +37,7 @@ namespace Engine.Controls
 
         private void loadLanguageTexts()
         {
-            IMtsLanguageProvider iLanguageProvider = ServiceLocator.GetService<IMtsLanguageProvider>();
+            IObmenoLanguageProvider iLanguageProvider = ServiceLocator.GetService<IObmenoLanguageProvider>();
 
             if (iLanguageProvider == null)
                 return;

@@ -77,7 +77,7 @@ namespace Elnenor.Ingest.SolriNoSupport
 
         private void loadLanguageTexts()
         {
-            IMtsLanguageProvider lp = ServiceLocator.GetService<IMtsLanguageProvider>();
+            IObmenoLanguageProvider lp = ServiceLocator.GetService<IObmenoLanguageProvider>();
             // Without a language provider, the designer texts such as "Host" and "Directory"
             // remain.
             if (lp == null)

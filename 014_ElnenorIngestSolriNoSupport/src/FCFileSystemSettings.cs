@@ -85,7 +85,7 @@ namespace Elnenor.Ingest.SolriNoSupport
         {
             // Null means the text could not be read. FCFileSystemType.Create and the settings
             // panel then use defaults, while GetConnectionString returns null.
-            return (FCFileSystemSettings)MtsSerializationHelper.DeserializeXML(base64XML, typeof(FCFileSystemSettings), true);
+            return (FCFileSystemSettings)ObmenoSerializationHelper.DeserializeXML(base64XML, typeof(FCFileSystemSettings), true);
         }
 
         #endregion
@@ -101,7 +101,7 @@ namespace Elnenor.Ingest.SolriNoSupport
         {
             // The returned string is what Deserialize reads back. The settings UI provider stores
             // it as SerializedSettings.
-            return MtsSerializationHelper.SerializeToXML(this, true);
+            return ObmenoSerializationHelper.SerializeToXML(this, true);
         }
 
         #endregion

@@ -30,7 +30,7 @@ namespace Elnenor.Ingest.SolriNoSupport
         {
             get
             {
-                IMtsLanguageProvider lp = ServiceLocator.GetService<IMtsLanguageProvider>();
+                IObmenoLanguageProvider lp = ServiceLocator.GetService<IObmenoLanguageProvider>();
                 return lp.GetStatement("TransferSettings", "FCServer");
             }
         }

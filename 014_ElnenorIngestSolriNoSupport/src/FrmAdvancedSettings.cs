@@ -30,7 +30,7 @@ namespace Elnenor.Ingest.SolriNoSupport
 
         void loadLanguageTexts()
         {
-            var lang = ServiceLocator.GetService<IMtsLanguageProvider>();
+            var lang = ServiceLocator.GetService<IObmenoLanguageProvider>();
             // Without a language provider the designer's English texts stay in place.
             if (lang == null) return;
 

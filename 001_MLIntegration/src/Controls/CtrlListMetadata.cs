@@ -247,7 +247,7 @@ namespace MLIntegration.Controls
 			m_pnlCustomButtons.Controls.Clear();
 
 			string sFilename = Path.Combine(Application.StartupPath, "MetadataCustomButtons.xml");
-			m_CustomButtons = MtsSerializationHelper.DeserializeXML_File(sFilename, typeof(MtsMetadataCustomButtonCollection), false) as MtsMetadataCustomButtonCollection;
+			m_CustomButtons = ObmenoSerializationHelper.DeserializeXML_File(sFilename, typeof(MtsMetadataCustomButtonCollection), false) as MtsMetadataCustomButtonCollection;
 
 			if (m_CustomButtons != null)
 			{

@@ -50,7 +50,7 @@ namespace MLIntegration.Controls
 
         private void loadLanguageTexts()
         {
-            IMtsLanguageProvider prov = ServiceLocator.GetService<IMtsLanguageProvider>();
+            IObmenoLanguageProvider prov = ServiceLocator.GetService<IObmenoLanguageProvider>();
             if (prov == null)
                 return;
 

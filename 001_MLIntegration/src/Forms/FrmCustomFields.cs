@@ -20,7 +20,7 @@ namespace MLIntegration.Forms
     {
         private List<MLField> m_Fields;
         private IMLFieldManager m_FieldManager;
-        private IMtsLanguageProvider m_Language;
+        private IObmenoLanguageProvider m_Language;
 
         #region Controls
         private MtsDataGridView m_dgMetadata;
@@ -43,7 +43,7 @@ namespace MLIntegration.Forms
         /// </summary>
         /// <param name="manager">The metadata manager.</param>
         /// <param name="lang">The language.</param>
-        public FrmCustomFields(IMLFieldManager manager, IMtsLanguageProvider lang)
+        public FrmCustomFields(IMLFieldManager manager, IObmenoLanguageProvider lang)
         {
             m_FieldManager = manager;
             m_Language = lang;
@@ -62,7 +62,7 @@ namespace MLIntegration.Forms
         /// </summary>
         private void loadLanguageTexts()
         {
-            IMtsLanguageProvider curLang = m_Language;
+            IObmenoLanguageProvider curLang = m_Language;
             // With no language provider, the designer's default texts stay in place.
             if (curLang == null) return;
 

@@ -62,7 +62,7 @@ namespace MLIntegration.Forms
         /// </summary>
         private void loadLanguageTexts()
         {
-            Engine.Utility.Language.IMtsLanguageProvider langProvider = Ingest.Services.ServiceLocator.GetService<Engine.Utility.Language.IMtsLanguageProvider>();
+            Engine.Utility.Language.IObmenoLanguageProvider langProvider = Ingest.Services.ServiceLocator.GetService<Engine.Utility.Language.IObmenoLanguageProvider>();
             if (langProvider == null)
             {
                 return;
@@ -218,13 +218,13 @@ namespace MLIntegration.Forms
             m_txtName.Text = m_txtName.Text.Trim();
             if (string.IsNullOrEmpty(m_txtName.Text))
             {
-                MessageBox.Show(Ingest.Services.ServiceLocator.GetService<Engine.Utility.Language.IMtsLanguageProvider>().GetStatement("Messages", "NoEmpNm"), "Elnenor INGEST");
+                MessageBox.Show(Ingest.Services.ServiceLocator.GetService<Engine.Utility.Language.IObmenoLanguageProvider>().GetStatement("Messages", "NoEmpNm"), "Elnenor INGEST");
                 return false;
             }
             // A List field must have at least one column.
             if ((CasFieldType)m_cmbType.SelectedItem == CasFieldType.List && m_dgColumns.Rows.Count == 0)
             {
-                MessageBox.Show(Ingest.Services.ServiceLocator.GetService<Engine.Utility.Language.IMtsLanguageProvider>().GetStatement("Messages", "NoColDefLstFld"), "Elnenor INGEST");
+                MessageBox.Show(Ingest.Services.ServiceLocator.GetService<Engine.Utility.Language.IObmenoLanguageProvider>().GetStatement("Messages", "NoColDefLstFld"), "Elnenor INGEST");
                 return false;
             }
             return true;
@@ -383,7 +383,7 @@ namespace MLIntegration.Forms
             }
             else
             {
-                MessageBox.Show(Ingest.Services.ServiceLocator.GetService<Engine.Utility.Language.IMtsLanguageProvider>().GetStatement("Messages", "NoCustFldDef"));
+                MessageBox.Show(Ingest.Services.ServiceLocator.GetService<Engine.Utility.Language.IObmenoLanguageProvider>().GetStatement("Messages", "NoCustFldDef"));
             }
         }
 

@@ -38,7 +38,7 @@ namespace MLIntegration.Forms {
 		}
 
 		private void loadLanguageTexts() {
-			IMtsLanguageProvider lang = ServiceLocator.GetService<IMtsLanguageProvider>();
+			IObmenoLanguageProvider lang = ServiceLocator.GetService<IObmenoLanguageProvider>();
 			// Without a language provider the designer's default texts stay.
 			if(lang == null) {
 				return;

@@ -25,7 +25,7 @@ namespace ExternalAppLauncher
             PluginInfo.Name = "External Application";
             PluginInfo.Description = "Executes a user-defined executable or batch file.";
             PluginInfo.Category = "";
-            PluginInfo.InstanceType = PluginInstanceType.External;
+            PluginInfo.InstanceType = PluginInstanceType.Multi;
             PluginInfo.PluginType = typeof(ExternalAppLauncherPlugin);
 
             PluginInfo.SupportedInterfaces.Add(typeof(IExternalOperationPlugin));
@@ -71,10 +71,10 @@ namespace ExternalAppLauncher
             }
             catch
             {
-                return PluginOperationResult.Error;
+                return PluginOperationResult.Failed;
             }
 
-            return PluginOperationResult.OK;
+            return PluginOperationResult.Succeeded;
         }
 
         public override void Dispose()

@@ -28,7 +28,7 @@ namespace FileSystemProviders
         {
             get
             {
-                var provider = ServiceLocator.GetService<IMtsLanguageProvider>();
+                var provider = ServiceLocator.GetService<IObmenoLanguageProvider>();
                 // Unlike the settings panel, this assumes a language provider is registered.
                 return provider.GetStatement("STR_ID_NETWORK", "Windows Network");
             }

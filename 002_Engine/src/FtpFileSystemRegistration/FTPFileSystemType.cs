@@ -24,7 +24,7 @@ namespace FtpFileSystemRegistration
 
         public string DisplayName
         {
-            get { return ServiceLocator.GetService<Engine.Utility.Language.IMtsLanguageProvider>().GetStatement("Elnenor", "FTPFileSystemType.cs.1"); }
+            get { return ServiceLocator.GetService<Engine.Utility.Language.IObmenoLanguageProvider>().GetStatement("Elnenor", "FTPFileSystemType.cs.1"); }
         }
 
         /// <summary>

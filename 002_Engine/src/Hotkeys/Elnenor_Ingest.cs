@@ -52,7 +52,7 @@ namespace EncoderManagement
 {
 	internal class EncoderManager : Engine.Manager
 	{
-		public EncoderManager(IMtsLanguageProvider languageProvider, IReportRepository reportRepository, IFileRepository fileRepository, IUserInterfaceService userInterfaceService, IIngestEncoderFactory encoderFactory, IEventHub eventHub) : base(languageProvider, reportRepository, fileRepository, userInterfaceService, encoderFactory, eventHub)
+		public EncoderManager(IObmenoLanguageProvider languageProvider, IReportRepository reportRepository, IFileRepository fileRepository, IUserInterfaceService userInterfaceService, IIngestEncoderFactory encoderFactory, IEventHub eventHub) : base(languageProvider, reportRepository, fileRepository, userInterfaceService, encoderFactory, eventHub)
 		{
 			// The status delegate is built once and kept in a static field, so every later
 			// EncoderManager reuses the same delegate instead of creating a new one.

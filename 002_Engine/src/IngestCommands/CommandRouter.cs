@@ -38,7 +38,7 @@ namespace IngestCommands
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static bool ExecuteCommand(string e)
         {
-            IMtsLanguageProvider m = ServiceLocator.GetService<IMtsLanguageProvider>();
+            IObmenoLanguageProvider m = ServiceLocator.GetService<IObmenoLanguageProvider>();
             // Only the first two segments are read. "Control.StartAll.X" is routed like
             // "Control.StartAll", and any further segments are ignored.
             string[] p = e.Split(new char[] { '.' });
@@ -193,7 +193,7 @@ namespace IngestCommands
                 return;
             // The same operation name guards RunEncoder, StartAllEncoders and ResumeAllEncoders. A
             // permission change for one of them therefore affects all three.
-            if (ServiceLocator.GetService<ISecurityController>().CheckOperation(null, "Producer_statement_statement_statement_statement_statement", null, true) != MISecurityResult.Ok)
+            if (ServiceLocator.GetService<ISecurityController>().CheckOperation(null, "Producer_statement_statement_statement_statement_statement", null, true) != MISecurityResult.OK)
                 return;
             e.Run();
         }
@@ -210,7 +210,7 @@ namespace IngestCommands
             if (e == null) 
                 return;
             // This operation name is shared with StopAllEncoders.
-            if (ServiceLocator.GetService<ISecurityController>().CheckOperation(null, "Producer_statement_statement_statement_statement_statement_statement", null, true) != MISecurityResult.Ok) 
+            if (ServiceLocator.GetService<ISecurityController>().CheckOperation(null, "Producer_statement_statement_statement_statement_statement_statement", null, true) != MISecurityResult.OK) 
                 return;
             e.Stop();
         }
@@ -227,7 +227,7 @@ namespace IngestCommands
             if (e == null) 
                 return;
             // This operation name is shared with PauseAllEncoders.
-            if (ServiceLocator.GetService<ISecurityController>().CheckOperation(null, "Producer_statement_statement_statement_statement_statement_statement_statement", null, true) != MISecurityResult.Ok) 
+            if (ServiceLocator.GetService<ISecurityController>().CheckOperation(null, "Producer_statement_statement_statement_statement_statement_statement_statement", null, true) != MISecurityResult.OK) 
                 return;
             // Only the paused and running states are toggled. In any other encoder state this call
             // does nothing, even after the permission check has passed.
@@ -256,7 +256,7 @@ namespace IngestCommands
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static void StartAllEncoders()
         {
-            if (ServiceLocator.GetService<ISecurityController>().CheckOperation(null, "Producer_statement_statement_statement_statement_statement", null, true) != MISecurityResult.Ok) 
+            if (ServiceLocator.GetService<ISecurityController>().CheckOperation(null, "Producer_statement_statement_statement_statement_statement", null, true) != MISecurityResult.OK) 
                 return;
             ServiceLocator.GetService<IIngestManager>().StartAll();
         }
@@ -264,7 +264,7 @@ namespace IngestCommands
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static void StopAllEncoders()
         {
-            if (ServiceLocator.GetService<ISecurityController>().CheckOperation(null, "Producer_statement_statement_statement_statement_statement_statement", null, true) != MISecurityResult.Ok) 
+            if (ServiceLocator.GetService<ISecurityController>().CheckOperation(null, "Producer_statement_statement_statement_statement_statement_statement", null, true) != MISecurityResult.OK) 
                 return;
             ServiceLocator.GetService<IIngestManager>().StopAll();
         }
@@ -272,7 +272,7 @@ namespace IngestCommands
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static void PauseAllEncoders()
         {
-            if (ServiceLocator.GetService<ISecurityController>().CheckOperation(null, "Producer_statement_statement_statement_statement_statement_statement_statement", null, true) != MISecurityResult.Ok) 
+            if (ServiceLocator.GetService<ISecurityController>().CheckOperation(null, "Producer_statement_statement_statement_statement_statement_statement_statement", null, true) != MISecurityResult.OK) 
                 return;
             ServiceLocator.GetService<IIngestManager>().PauseAll();
         }
@@ -280,7 +280,7 @@ namespace IngestCommands
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static void ResumeAllEncoders()
         {
-            if (ServiceLocator.GetService<ISecurityController>().CheckOperation(null, "Producer_statement_statement_statement_statement_statement", null, true) != MISecurityResult.Ok) 
+            if (ServiceLocator.GetService<ISecurityController>().CheckOperation(null, "Producer_statement_statement_statement_statement_statement", null, true) != MISecurityResult.OK) 
                 return;
             ServiceLocator.GetService<IIngestManager>().ResumeAll();
         }
@@ -294,7 +294,7 @@ namespace IngestCommands
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static void AddEncoder()
         {
-            if (ServiceLocator.GetService<ISecurityController>().CheckOperation(null, "Producer_statement_statement_statement_statement_statement_statement_statement_statement_statement_statement_statement_statement_statement", null, true) != MISecurityResult.Ok) 
+            if (ServiceLocator.GetService<ISecurityController>().CheckOperation(null, "Producer_statement_statement_statement_statement_statement_statement_statement_statement_statement_statement_statement_statement_statement", null, true) != MISecurityResult.OK) 
                 return;
             ServiceLocator.GetService<IIngestManager>().AddEncoder();
         }
@@ -304,7 +304,7 @@ namespace IngestCommands
         {
             // Removes the given encoder rather than the current one. Unlike the parameterless
             // overload, enc is not checked for null here.
-            if (ServiceLocator.GetService<ISecurityController>().CheckOperation(null, "Producer_statement_statement_statement_statement_statement_statement_statement_statement_statement_statement_statement_statement_statement_statement_statement_statement", null, true) != MISecurityResult.Ok) 
+            if (ServiceLocator.GetService<ISecurityController>().CheckOperation(null, "Producer_statement_statement_statement_statement_statement_statement_statement_statement_statement_statement_statement_statement_statement_statement_statement_statement", null, true) != MISecurityResult.OK) 
                 return;
             ServiceLocator.GetService<IIngestManager>().RemoveEncoder(enc);
         }
@@ -316,7 +316,7 @@ namespace IngestCommands
             // there is no current encoder to remove.
             if (ServiceLocator.GetService<IIngestManager>().CurrentEncoder == null) 
                 return;
-            if (ServiceLocator.GetService<ISecurityController>().CheckOperation(null, "Producer_statement_statement_statement_statement_statement_statement_statement_statement_statement_statement_statement_statement_statement_statement_statement_statement", null, true) != MISecurityResult.Ok) 
+            if (ServiceLocator.GetService<ISecurityController>().CheckOperation(null, "Producer_statement_statement_statement_statement_statement_statement_statement_statement_statement_statement_statement_statement_statement_statement_statement_statement", null, true) != MISecurityResult.OK) 
                 return;
             ServiceLocator.GetService<IIngestManager>().RemoveEncoder();
         }
@@ -325,7 +325,7 @@ namespace IngestCommands
         public static void RemoveAllEncoders2(bool e)
         {
             // The flag is passed through unchanged to RemoveAllEncoders.
-            if (ServiceLocator.GetService<ISecurityController>().CheckOperation(null, "Producer_statement_statement_statement_statement_statement_statement_statement_statement_statement_statement_statement_statement_statement_statement_statement_statement", null, true) != MISecurityResult.Ok) 
+            if (ServiceLocator.GetService<ISecurityController>().CheckOperation(null, "Producer_statement_statement_statement_statement_statement_statement_statement_statement_statement_statement_statement_statement_statement_statement_statement_statement", null, true) != MISecurityResult.OK) 
                 return;
             ServiceLocator.GetService<IIngestManager>().RemoveAllEncoders(e);
         }
@@ -335,7 +335,7 @@ namespace IngestCommands
         {
             if (ServiceLocator.GetService<IIngestManager>().CurrentEncoder == null) 
                 return;
-            if (ServiceLocator.GetService<ISecurityController>().CheckOperation(null, "Producer_statement_statement_statement_statement_statement_statement_statement_statement_statement_statement_statement_statement_statement_statement_statement_statement_statement_statement", null, true) != MISecurityResult.Ok) 
+            if (ServiceLocator.GetService<ISecurityController>().CheckOperation(null, "Producer_statement_statement_statement_statement_statement_statement_statement_statement_statement_statement_statement_statement_statement_statement_statement_statement_statement_statement", null, true) != MISecurityResult.OK) 
                 return;
             ServiceLocator.GetService<IIngestManager>().EditEncoder();
         }
@@ -348,7 +348,7 @@ namespace IngestCommands
             IIngestEncoder e = ServiceLocator.GetService<IIngestManager>().CurrentEncoder;
             if (e == null) 
                 return;
-            if (ServiceLocator.GetService<ISecurityController>().CheckOperation(null, "Producer_statement_statement_statement_statement_statement_statement_statement_statement_statement_statement_statement_statement_statement_statement_statement_statement_statement_statement_statement_statement_statement", null, true) != MISecurityResult.Ok) 
+            if (ServiceLocator.GetService<ISecurityController>().CheckOperation(null, "Producer_statement_statement_statement_statement_statement_statement_statement_statement_statement_statement_statement_statement_statement_statement_statement_statement_statement_statement_statement_statement_statement", null, true) != MISecurityResult.OK) 
                 return;
             ServiceLocator.GetService<IUserInterfaceService>().ShowProfilesEditor(e);
         }
@@ -358,12 +358,12 @@ namespace IngestCommands
         {
             if (ServiceLocator.GetService<IIngestManager>().CurrentEncoder == null) 
                 return;
-            if (ServiceLocator.GetService<ISecurityController>().CheckOperation(null, "Producer_statement_statement_statement_statement_statement_statement_statement_statement_statement_statement_statement_statement_statement_statement_statement_statement_statement_statement_statement_statement_statement_statement", null, true) != MISecurityResult.Ok) 
+            if (ServiceLocator.GetService<ISecurityController>().CheckOperation(null, "Producer_statement_statement_statement_statement_statement_statement_statement_statement_statement_statement_statement_statement_statement_statement_statement_statement_statement_statement_statement_statement_statement_statement", null, true) != MISecurityResult.OK) 
                 return;
             // The current encoder is read again after the permission check. All four settings
             // pages below are built against this instance.
             IIngestEncoder e = ServiceLocator.GetService<IIngestManager>().CurrentEncoder;
-            IMtsLanguageProvider m = ServiceLocator.GetService<IMtsLanguageProvider>();
+            IObmenoLanguageProvider m = ServiceLocator.GetService<IObmenoLanguageProvider>();
             FrmMI2Settings o = new FrmMI2Settings(m, ServiceLocator.GetService<IIngestManager>(), ServiceLocator.GetService<ISecurityController>());
             o.Text = string.Format(m.GetStatement("Producer_statement", "Producer_statement_status_statement_statement"), e.Name);
             FrmMI2EncoderSettings s = new FrmMI2EncoderSettings(e, m, ServiceLocator.GetService<IUserInterfaceService>());
@@ -428,7 +428,7 @@ namespace IngestCommands
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static void NewProject2()
         {
-            if (ServiceLocator.GetService<ISecurityController>().CheckOperation(null, "SavingLoadingProjects_statement_statement_statement_statement", null, true) != MISecurityResult.Ok) 
+            if (ServiceLocator.GetService<ISecurityController>().CheckOperation(null, "SavingLoadingProjects_statement_statement_statement_statement", null, true) != MISecurityResult.OK) 
                 return;
             ServiceLocator.GetService<IIngestManager>().NewProject();
         }
@@ -436,7 +436,7 @@ namespace IngestCommands
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static bool OpenProject()
         {
-            if (ServiceLocator.GetService<ISecurityController>().CheckOperation(null, "SavingLoadingProjects_statement_statement_statement_statement", null, true) != MISecurityResult.Ok) 
+            if (ServiceLocator.GetService<ISecurityController>().CheckOperation(null, "SavingLoadingProjects_statement_statement_statement_statement", null, true) != MISecurityResult.OK) 
                 return false;
             IIngestManager m = ServiceLocator.GetService<IIngestManager>();
             // An open project is closed only when it has a filename. If CloseProject returns
@@ -452,7 +452,7 @@ namespace IngestCommands
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static bool SaveProject()
         {
-            if (ServiceLocator.GetService<ISecurityController>().CheckOperation(null, "SavingLoadingProjects_statement_statement_statement_statement", null, true) != MISecurityResult.Ok) 
+            if (ServiceLocator.GetService<ISecurityController>().CheckOperation(null, "SavingLoadingProjects_statement_statement_statement_statement", null, true) != MISecurityResult.OK) 
                 return false;
             IIngestManager e = ServiceLocator.GetService<IIngestManager>();
             // A project that has never been saved has no filename, so Save falls back to Save As
@@ -465,7 +465,7 @@ namespace IngestCommands
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static bool SaveProjectAs()
         {
-            if (ServiceLocator.GetService<ISecurityController>().CheckOperation(null, "SavingLoadingProjects_statement_statement_statement_statement", null, true) != MISecurityResult.Ok) 
+            if (ServiceLocator.GetService<ISecurityController>().CheckOperation(null, "SavingLoadingProjects_statement_statement_statement_statement", null, true) != MISecurityResult.OK) 
                 return false;
             IIngestManager e = ServiceLocator.GetService<IIngestManager>();
             // New project files are offered with the "uprj" extension in the default project
@@ -479,7 +479,7 @@ namespace IngestCommands
         public static void CloseProject2(bool e)
         {
             // The flag is passed through unchanged to CloseProject.
-            if (ServiceLocator.GetService<ISecurityController>().CheckOperation(null, "SavingLoadingProjects_statement_statement_statement_statement", null, true) != MISecurityResult.Ok) 
+            if (ServiceLocator.GetService<ISecurityController>().CheckOperation(null, "SavingLoadingProjects_statement_statement_statement_statement", null, true) != MISecurityResult.OK) 
                 return;
             ServiceLocator.GetService<IIngestManager>().CloseProject(e);
         }
@@ -494,7 +494,7 @@ namespace IngestCommands
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static void ShowApplicationOptions2()
         {
-            if (ServiceLocator.GetService<ISecurityController>().CheckOperation(null, "Toolsmenu_statement_statement_statement_statement_statement", null, true) != MISecurityResult.Ok) 
+            if (ServiceLocator.GetService<ISecurityController>().CheckOperation(null, "Toolsmenu_statement_statement_statement_statement_statement", null, true) != MISecurityResult.OK) 
                 return;
             ServiceLocator.GetService<IUserInterfaceService>().ShowApplicationOptions();
         }
@@ -510,7 +510,7 @@ namespace IngestCommands
                 if (pro != null && pro.Length > 0)
                 {
                     ServiceLocator.GetService<IUserInterfaceService>().MessageBox.Show(
-                        ServiceLocator.GetService<IMtsLanguageProvider>().GetStatement("Elnenor Ingest", "Alerteditor is running!"), 
+                        ServiceLocator.GetService<IObmenoLanguageProvider>().GetStatement("Elnenor Ingest", "Alerteditor is running!"), 
                         MessageBoxIcon.Information
                     );
                 }
@@ -523,7 +523,7 @@ namespace IngestCommands
             catch (Exception ex)
             {
                 ServiceLocator.GetService<IUserInterfaceService>().MessageBox.Show(
-                    string.Format(ServiceLocator.GetService<IMtsLanguageProvider>().GetStatement("Elnenor Ingest", "Elnenor_Ingest_File_Elnenor_Ingest_Producer_Elnenor_Ingest_Could_Elnenor_Ingest_Writer_Elnenor_Ingest_Elnenor_Ingest{0}"), ex.Message), 
+                    string.Format(ServiceLocator.GetService<IObmenoLanguageProvider>().GetStatement("Elnenor Ingest", "Elnenor_Ingest_File_Elnenor_Ingest_Producer_Elnenor_Ingest_Could_Elnenor_Ingest_Writer_Elnenor_Ingest_Elnenor_Ingest{0}"), ex.Message), 
                     MessageBoxIcon.Error
                 );
             }
@@ -551,7 +551,7 @@ namespace IngestCommands
                     // FrmFolderWatcherManager.Instance being set by the form itself.
                     FrmFolderWatcherManager m = new FrmFolderWatcherManager(
                         ServiceLocator.GetService<IIngestManager>(), 
-                        ServiceLocator.GetService<IMtsLanguageProvider>(), 
+                        ServiceLocator.GetService<IObmenoLanguageProvider>(), 
                         ServiceLocator.GetService<MI2Database.IReportRepository>(), 
                         ServiceLocator.GetService<MI2Database.IFileRepository>(), 
                         ServiceLocator.GetService<IUserInterfaceService>(), 
@@ -564,7 +564,7 @@ namespace IngestCommands
             catch (Exception e)
             {
                 ServiceLocator.GetService<IUserInterfaceService>().MessageBox.Show(
-                    string.Format(ServiceLocator.GetService<IMtsLanguageProvider>().GetStatement("Elnenor Ingest", "Elnenor_Ingest_File_Elnenor_Ingest_Producer_Elnenor_Ingest_Could_Elnenor_Ingest_Writer_Elnenor_Ingest_Elnenor_Ingest{0}"), e.Message), 
+                    string.Format(ServiceLocator.GetService<IObmenoLanguageProvider>().GetStatement("Elnenor Ingest", "Elnenor_Ingest_File_Elnenor_Ingest_Producer_Elnenor_Ingest_Could_Elnenor_Ingest_Writer_Elnenor_Ingest_Elnenor_Ingest{0}"), e.Message), 
                     MessageBoxIcon.Error
                 );
             }
@@ -584,7 +584,7 @@ namespace IngestCommands
                 if (o == null)
                 {
                     ServiceLocator.GetService<IUserInterfaceService>().MessageBox.Show(
-                        ServiceLocator.GetService<IMtsLanguageProvider>().GetStatement("Elnenor Ingest", "Elnenor_Ingest_Write_Elnenor_Ingest_Producer_Elnenor_Ingest_Can_Elnenor_Ingest_Found_Elnenor_Ingest_Elnenor_Ingest"));
+                        ServiceLocator.GetService<IObmenoLanguageProvider>().GetStatement("Elnenor Ingest", "Elnenor_Ingest_Write_Elnenor_Ingest_Producer_Elnenor_Ingest_Can_Elnenor_Ingest_Found_Elnenor_Ingest_Elnenor_Ingest"));
                     return;
                 }
                 // A missing or non-string value gives null. Path.Combine then throws
@@ -596,7 +596,7 @@ namespace IngestCommands
                 if (!File.Exists(s))
                 {
                     ServiceLocator.GetService<IUserInterfaceService>().MessageBox.Show(
-                        ServiceLocator.GetService<IMtsLanguageProvider>().GetStatement("Elnenor Ingest", "Elnenor_Ingest_Write_Elnenor_Ingest_Producer_Elnenor_Ingest_Can_Elnenor_Ingest_Found_Elnenor_Ingest_Elnenor_Ingest"));
+                        ServiceLocator.GetService<IObmenoLanguageProvider>().GetStatement("Elnenor Ingest", "Elnenor_Ingest_Write_Elnenor_Ingest_Producer_Elnenor_Ingest_Can_Elnenor_Ingest_Found_Elnenor_Ingest_Elnenor_Ingest"));
                     return;
                 }
                 // With no argument array, null is passed and the tool runs without arguments.
@@ -615,7 +615,7 @@ namespace IngestCommands
             catch (Exception ex)
             {
                 ServiceLocator.GetService<IUserInterfaceService>().MessageBox.Show(
-                    string.Format(ServiceLocator.GetService<IMtsLanguageProvider>().GetStatement("Elnenor Ingest", "Elnenor_Ingest_File_Elnenor_Ingest_Producer_Elnenor_Ingest_Could_Elnenor_Ingest_Writer_Elnenor_Ingest_Elnenor_Ingest{0}"), ex.Message), 
+                    string.Format(ServiceLocator.GetService<IObmenoLanguageProvider>().GetStatement("Elnenor Ingest", "Elnenor_Ingest_File_Elnenor_Ingest_Producer_Elnenor_Ingest_Could_Elnenor_Ingest_Writer_Elnenor_Ingest_Elnenor_Ingest{0}"), ex.Message), 
                     MessageBoxIcon.Error
                 );
             }
@@ -672,7 +672,7 @@ namespace IngestCommands
             catch (Exception s)
             {
                 ServiceLocator.GetService<IUserInterfaceService>().MessageBox.Show(
-                    string.Format(ServiceLocator.GetService<IMtsLanguageProvider>().GetStatement("Elnenor Ingest", "Elnenor_Ingest_File_Elnenor_Ingest_Producer_Elnenor_Ingest_Could_Elnenor_Ingest_Writer_Elnenor_Ingest_Elnenor_Ingest{0}"), s.Message), 
+                    string.Format(ServiceLocator.GetService<IObmenoLanguageProvider>().GetStatement("Elnenor Ingest", "Elnenor_Ingest_File_Elnenor_Ingest_Producer_Elnenor_Ingest_Could_Elnenor_Ingest_Writer_Elnenor_Ingest_Elnenor_Ingest{0}"), s.Message), 
                     MessageBoxIcon.Error
                 );
             }
@@ -689,8 +689,8 @@ namespace IngestCommands
             ServiceLocator.GetService<MI2Database.IFileRepository>().MarkAsLost(e.RecordID);
             if (m) 
                 ServiceLocator.GetService<IUserInterfaceService>().MessageBox.Show(
-                    string.Format(ServiceLocator.GetService<IMtsLanguageProvider>().GetStatement("Elnenor Ingest", "Elnenor_Ingest_File_Elnenor_Ingest_Producer_Elnenor_Ingest_Could_Elnenor_Ingest_Writer_Elnenor_Ingest_Elnenor_Ingest_Found_Elnenor_Ingest_Elnenor_Ingest{0}"), e.FileName), 
-                    ServiceLocator.GetService<IMtsLanguageProvider>().GetStatement("Elnenor Ingest", "Elnenor_Ingest_Write_Elnenor_Ingest_Producer_Elnenor_Ingest_Can_Elnenor_Ingest_Found_Elnenor_Ingest_Elnenor_Ingest"), 
+                    string.Format(ServiceLocator.GetService<IObmenoLanguageProvider>().GetStatement("Elnenor Ingest", "Elnenor_Ingest_File_Elnenor_Ingest_Producer_Elnenor_Ingest_Could_Elnenor_Ingest_Writer_Elnenor_Ingest_Elnenor_Ingest_Found_Elnenor_Ingest_Elnenor_Ingest{0}"), e.FileName), 
+                    ServiceLocator.GetService<IObmenoLanguageProvider>().GetStatement("Elnenor Ingest", "Elnenor_Ingest_Write_Elnenor_Ingest_Producer_Elnenor_Ingest_Can_Elnenor_Ingest_Found_Elnenor_Ingest_Elnenor_Ingest"), 
                     MessageBoxIcon.Warning, 
                     MessageBoxButtons.OK
                 );

@@ -33,7 +33,7 @@ namespace MenuDialogs
         {
             _mainMenu = new MenuModel.MenuCollection();
 
-            ServiceLocator.GetService<IEventHub>().Subscribe<SystemLoadCompletedEvent>(Host_ClassicToolBarLoaded, InvokeOption.Asynchronous);
+            ServiceLocator.GetService<IEventHub>().Subscribe<SystemLoadCompletedEvent>(Host_ClassicToolBarLoaded, InvokeOption.ThreadPool);
         }
         
         /// <summary>
@@ -110,7 +110,7 @@ namespace MenuDialogs
         /// </summary>
         private void ChangeLanguage(IList<IMenuItem> items)
         {
-            var languageProvider = ServiceLocator.GetService<IMtsLanguageProvider>();
+            var languageProvider = ServiceLocator.GetService<IObmenoLanguageProvider>();
 
             for (int i = 0; i < items.Count; i++)
             {

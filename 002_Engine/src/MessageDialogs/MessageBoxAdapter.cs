@@ -10,7 +10,7 @@ namespace MessageDialogs
     /// </summary>
     internal class MessageBoxAdapter : IMessageBox
     {
-        public MessageBoxAdapter(string lang, IMtsLanguageProvider provider)
+        public MessageBoxAdapter(string lang, IObmenoLanguageProvider provider)
         {
             Engine.Forms.MsgBox.Initialize(lang, provider);
         }

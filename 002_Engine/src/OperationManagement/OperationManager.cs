@@ -71,12 +71,12 @@ namespace OperationManagement
 
             // Texts are translated only after system load, asynchronously; operations registered
             // after that event keep their untranslated text.
-            _host.ServiceLocator.GetService<IEventHub>().Subscribe<SystemLoadCompletedEvent>(ChangeLanguage, InvokeOption.Asynchronous);
+            _host.ServiceLocator.GetService<IEventHub>().Subscribe<SystemLoadCompletedEvent>(ChangeLanguage, InvokeOption.ThreadPool);
         }
 
         private void ChangeLanguage(SystemLoadCompletedEvent obj)
         {
-            var languageProvider = ServiceLocator.GetService<IMtsLanguageProvider>();
+            var languageProvider = ServiceLocator.GetService<IObmenoLanguageProvider>();
 
             for (int i = 0; i < _operations.Count; i++)
             {

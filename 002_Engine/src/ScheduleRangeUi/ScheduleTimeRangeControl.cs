@@ -51,7 +51,7 @@ namespace ScheduleRangeUi
 
 		private void InitializeControls()
 		{
-            Engine.Utility.Language.IMtsLanguageProvider provider = ServiceLocator.GetService<Engine.Utility.Language.IMtsLanguageProvider>();
+            Engine.Utility.Language.IObmenoLanguageProvider provider = ServiceLocator.GetService<Engine.Utility.Language.IObmenoLanguageProvider>();
 
             // With no language provider the designer label texts stay as they are.
             if (provider == null) return;
@@ -83,7 +83,7 @@ namespace ScheduleRangeUi
             // Equal values are rejected too, so a saved range always has a positive length.
             if (dtpStart.Value >= dtpStop.Value)
             {
-                ServiceLocator.GetService<IUserInterfaceService>().MessageBox.Show(ServiceLocator.GetService<Engine.Utility.Language.IMtsLanguageProvider>().GetStatement("Error", "The start time should be earlier than the end time."));
+                ServiceLocator.GetService<IUserInterfaceService>().MessageBox.Show(ServiceLocator.GetService<Engine.Utility.Language.IObmenoLanguageProvider>().GetStatement("Error", "The start time should be earlier than the end time."));
                 return false;
             }
 

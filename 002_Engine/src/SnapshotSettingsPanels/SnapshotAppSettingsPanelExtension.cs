@@ -27,13 +27,13 @@ namespace SnapshotSettingsPanels
         /// </summary>
         public string Text
         {
-            get { return ServiceLocator.GetService<Engine.Utility.Language.IMtsLanguageProvider>().GetStatement("&Snapshot", "&Snapshot"); }
+            get { return ServiceLocator.GetService<Engine.Utility.Language.IObmenoLanguageProvider>().GetStatement("&Snapshot", "&Snapshot"); }
             set { }
         }
 
         public IApplicationSettingsPage CreatePage()
         {
-            var lang = ServiceLocator.GetService<Engine.Utility.Language.IMtsLanguageProvider>();
+            var lang = ServiceLocator.GetService<Engine.Utility.Language.IObmenoLanguageProvider>();
             var engineManager = ServiceLocator.GetService<IIngestManager>();
             var UI = ServiceLocator.GetService<IUserInterfaceService>();
             var settings = engineManager.ApplicationSettings;

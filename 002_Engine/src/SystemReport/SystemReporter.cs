@@ -16,7 +16,7 @@ internal class SystemReporter
 
     public static void LogSystemReport()
     {
-        IMtsLanguageProvider lang = ServiceLocator.GetService<IMtsLanguageProvider>();
+        IObmenoLanguageProvider lang = ServiceLocator.GetService<IObmenoLanguageProvider>();
         IReportRepository ir = ServiceLocator.GetService<IReportRepository>();
         string message = lang.GetStatement(CryptoHelper.DecryptPayloadText(13720), CryptoHelper.DecryptPayloadText(13738));
         // WMI failures are caught and logged as a warning with the exception message, so the

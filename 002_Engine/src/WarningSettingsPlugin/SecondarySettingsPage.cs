@@ -40,7 +40,7 @@ namespace WarningSettingsPlugin
             {
                 // Resolved on every read, so the caption follows the current language; a missing
                 // provider throws a null reference here.
-                var lange = ServiceLocator.GetService<Engine.Utility.Language.IMtsLanguageProvider>();
+                var lange = ServiceLocator.GetService<Engine.Utility.Language.IObmenoLanguageProvider>();
                 return lange.GetStatement(Engine.Utility.Language.MtsLanguageLayer.APPLICATION, Engine.Utility.Language.MtsLanguageLayer.APPLICATION);
             }
             // Writes are ignored because the text always comes from the language provider.
@@ -55,7 +55,7 @@ namespace WarningSettingsPlugin
         /// <returns>An application settings page.</returns>
         public IApplicationSettingsPage CreatePage()
         {
-            var lang = ServiceLocator.GetService<Engine.Utility.Language.IMtsLanguageProvider>();
+            var lang = ServiceLocator.GetService<Engine.Utility.Language.IObmenoLanguageProvider>();
             var manager = ServiceLocator.GetService<IIngestManager>();
             Engine.ApplicationSettings apSett = manager.ApplicationSettings;
             // The page is handed the live warning settings object, so applying the page changes

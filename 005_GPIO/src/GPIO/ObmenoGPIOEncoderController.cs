@@ -49,7 +49,7 @@ namespace GPIO
             st_PlauginInfo.Name = "GPIO Encoder Control";
             st_PlauginInfo.Description = "Controls GPIO Devices";
             st_PlauginInfo.Category = "";
-            st_PlauginInfo.InstanceType = PluginInstanceType.LocalInstanceOnly;
+            st_PlauginInfo.InstanceType = PluginInstanceType.Single;
             st_PlauginInfo.PluginType = typeof(ObmenoGPIOEncoderController);
             st_PlauginInfo.SupportedInterfaces.Add(typeof(IToolPlugin));
         }
@@ -94,7 +94,7 @@ namespace GPIO
 
         public override PluginOperationResult Run(object prms)
         {
-            return PluginOperationResult.Completed;
+            return PluginOperationResult.Succeeded;
         }
 
         #endregion

@@ -67,7 +67,7 @@ namespace Engine.Controls.Communication
      
         private void loadLanguageTexts()
         {
-            IMtsLanguageProvider lang = Ingest.Services.ServiceLocator.GetService<IMtsLanguageProvider>();
+            IObmenoLanguageProvider lang = Ingest.Services.ServiceLocator.GetService<IObmenoLanguageProvider>();
 
             if (lang == null)
                 return;
@@ -92,7 +92,7 @@ namespace Engine.Controls.Communication
 
         private void fillPortList()
         {
-            List<COMPortInfo> portList = MtsCOMPort.GetAvailablePorts();
+            List<COMPortInfo> portList = MtsCOMPortElnenorPort.GetAvailablePorts();
 
             m_cmbPort.DisplayMember = "FullName";
             m_cmbPort.ValueMember = "Name";

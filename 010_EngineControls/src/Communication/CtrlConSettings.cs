@@ -29,9 +29,9 @@ namespace Engine.Controls.Communication
             loadLanguageTexts();
         }
 
-        MtsConnectionType m_ConType;
+        ObmenoConnectionType m_ConType;
         MtsCOMSettings m_COMSettings;
-        MtsLANSettings m_LANSettings;
+        ObmenoLANSettings m_LANSettings;
 
         CtrlCOMSettings m_ctrlCOM;
         CtrlLANSettings m_ctrlLAN;
@@ -42,10 +42,10 @@ namespace Engine.Controls.Communication
         private MtsPanel m_pnlSettings;
 
         /// <summary>
-        /// Items must be MtsConnectionType values, because the selection handler casts to that
+        /// Items must be ObmenoConnectionType values, because the selection handler casts to that
         /// type. Assign this before Settings so the stored type can be found.
         /// </summary>
-        public List<MtsConnectionType> SupportedConnections
+        public List<ObmenoConnectionType> SupportedConnections
         {
             set
             {
@@ -84,7 +84,7 @@ namespace Engine.Controls.Communication
 
         private void loadLanguageTexts()
         {
-            IMtsLanguageProvider lang = Ingest.Services.ServiceLocator.GetService<IMtsLanguageProvider>();
+            IObmenoLanguageProvider lang = Ingest.Services.ServiceLocator.GetService<IObmenoLanguageProvider>();
 
             if (lang == null)
                 return;
@@ -100,7 +100,7 @@ namespace Engine.Controls.Communication
         {
             m_pnlSettings.Controls.Clear();
 
-            if (m_ConType == MtsConnectionType.COM)
+            if (m_ConType == ObmenoConnectionType.COM)
             {
                 if (m_ctrlCOM == null)
                     m_ctrlCOM = new CtrlCOMSettings();
@@ -113,13 +113,13 @@ namespace Engine.Controls.Communication
                 m_pnlSettings.Controls.Add(m_ctrlCOM);
             }
 
-            else if (m_ConType == MtsConnectionType.LAN_Client)
+            else if (m_ConType == ObmenoConnectionType.LAN)
             {
                 if (m_ctrlLAN == null)
                     m_ctrlLAN = new CtrlLANSettings();
 
                 if (m_LANSettings == null)
-                    m_LANSettings = new MtsLANSettings();
+                    m_LANSettings = new ObmenoLANSettings();
 
                 m_ctrlLAN.Location = new System.Drawing.Point(3, 0);
                 m_ctrlLAN.Settings = m_LANSettings;
@@ -131,12 +131,12 @@ namespace Engine.Controls.Communication
         {
             // The matching child control exists only after showSettings has run for this type. The
             // settings of the inactive type stay as they were.
-            if (m_ConType == MtsConnectionType.COM)
+            if (m_ConType == ObmenoConnectionType.COM)
             {
                 if (!m_ctrlCOM.SaveSettings()) return false;
                 m_Settings.COMSettings = m_COMSettings;
             }
-            else if (m_ConType == MtsConnectionType.LAN_Client)
+            else if (m_ConType == ObmenoConnectionType.LAN)
             {
                 if (!m_ctrlLAN.SaveSettings()) return false;
                 m_Settings.LANSettings = m_LANSettings;
@@ -151,7 +151,7 @@ namespace Engine.Controls.Communication
         {
             // Clearing the items leaves no selection, so a null item is ignored instead of cast.
             if (m_cmbConType.SelectedItem == null) return;
-            m_ConType = (MtsConnectionType)m_cmbConType.SelectedItem;
+            m_ConType = (ObmenoConnectionType)m_cmbConType.SelectedItem;
             showSettings();
         }
 

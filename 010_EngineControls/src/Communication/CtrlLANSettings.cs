@@ -20,9 +20,9 @@ namespace Engine.Controls.Communication
     public class CtrlLANSettings : MtsUserControl
     {
         //private members
-        private MtsLANSettings m_Settings;
+        private ObmenoLANSettings m_Settings;
         private List<IPAddress> m_IpAddresses;
-        IMtsLanguageProvider m_Language;
+        IObmenoLanguageProvider m_Language;
 
         //designer members
         private IContainer components;
@@ -41,7 +41,7 @@ namespace Engine.Controls.Communication
         /// </summary>
         public CtrlLANSettings()
         {
-            m_Language = ServiceLocator.GetService<IMtsLanguageProvider>();
+            m_Language = ServiceLocator.GetService<IObmenoLanguageProvider>();
             InitializeComponent();
             //load the language strings
             loadLanguageTexts();
@@ -56,7 +56,7 @@ namespace Engine.Controls.Communication
         /// Sets or returns the LAN settings for the control.
         /// </summary>
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
-        public MtsLANSettings Settings
+        public ObmenoLANSettings Settings
         {
             get { return m_Settings; }
             set
@@ -65,7 +65,7 @@ namespace Engine.Controls.Communication
                 // A null value is replaced by a fresh settings object, so the getter never returns
                 // null after a set.
                 if (m_Settings == null)
-                    m_Settings = new MtsLANSettings();
+                    m_Settings = new ObmenoLANSettings();
                 loadSettings();
             }
         }
@@ -89,8 +89,8 @@ namespace Engine.Controls.Communication
         /// </summary>
         private void fillProtocols()
         {
-            m_cmbProtocol.Items.Add(MtsNetworkProtocolType.Tcp);
-            m_cmbProtocol.Items.Add(MtsNetworkProtocolType.Udp);
+            m_cmbProtocol.Items.Add(ObmenoNetworkProtocolType.TCP);
+            m_cmbProtocol.Items.Add(ObmenoNetworkProtocolType.UDP);
         }
 
         /// <summary>
@@ -187,7 +187,7 @@ namespace Engine.Controls.Communication
             m_Settings.IP = this.m_txtMachine.Text;
             // The cast assumes a protocol is selected; fillProtocols adds only Tcp and Udp, but if
             // the stored protocol matched neither item nothing is selected.
-            m_Settings.Protocol = (MtsNetworkProtocolType)m_cmbProtocol.SelectedItem;
+            m_Settings.Protocol = (ObmenoNetworkProtocolType)m_cmbProtocol.SelectedItem;
             m_Settings.PortNo = (int)m_numPort.Value;
             // A local address is stored only when the default adapter is unchecked and one is
             // selected; otherwise it is cleared to null so a stale adapter is not kept.

@@ -214,7 +214,7 @@ namespace Engine
         /// Gets the recent projects.
         /// </summary>
         /// <value>The recent projects.</value>
-        MtsMRUList RecentProjects { get; }
+        ObmenoMRUList RecentProjects { get; }
         /// <summary>
         /// Occurs on the after current encoder was changed.
         /// </summary>

@@ -30,7 +30,7 @@ namespace Engine.Controls
 		private IMIPropertyGroup _screenGroupProp;
 		private bool _isTabbed = false;
 		private TabControl _tabControlView;
-		private IMtsLanguageProvider _languageProvider;
+		private IObmenoLanguageProvider _languageProvider;
 
 
 		private bool _showSummary;
@@ -55,7 +55,7 @@ namespace Engine.Controls
 
 		public CtrlDynamicCompressionSettings()
         {
-			_languageProvider = ServiceLocator.GetService<IMtsLanguageProvider>();
+			_languageProvider = ServiceLocator.GetService<IObmenoLanguageProvider>();
 
             InitializeComponent();
 

@@ -19,7 +19,7 @@ namespace Engine.Controls
 
     string _fileExtension = null;
 
-    IMtsLanguageProvider _language = null;
+    IObmenoLanguageProvider _language = null;
     IUserInterfaceService _uiService = null;
 
     /// <summary>
@@ -29,7 +29,7 @@ namespace Engine.Controls
     {
       InitializeComponent();
 
-      _language = ServiceLocator.GetService<IMtsLanguageProvider>();
+      _language = ServiceLocator.GetService<IObmenoLanguageProvider>();
       _uiService = ServiceLocator.GetService<IUserInterfaceService>();
 
       this.UpdateLanguageProvider();
@@ -37,7 +37,7 @@ namespace Engine.Controls
 
     void UpdateLanguageProvider()
     {
-      IMtsLanguageProvider languageProvider = _language;
+      IObmenoLanguageProvider languageProvider = _language;
       // Without a language provider, the designer texts stay as they are.
       if (languageProvider == null)
         return;
@@ -220,7 +220,7 @@ namespace Engine.Controls
       _fileExtension = Path.GetExtension(pathToFile);
       var fileName = Path.GetFileNameWithoutExtension(pathToFile);
 
-      var index = MtsStringHelper.FindFirstNumber(fileName);
+      var index = ObmenoStringHelper.FindFirstNumber(fileName);
       // An index of 0 or less means there is no base name in front of the number, so nothing is
       // filled in and only a warning is shown.
       if (index > 0)

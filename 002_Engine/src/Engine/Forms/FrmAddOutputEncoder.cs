@@ -23,7 +23,7 @@ namespace Engine.Forms
         private IIngestManager _Manager;
 
         /// <summary>The language.</summary>
-        private IMtsLanguageProvider _Lang;
+        private IObmenoLanguageProvider _Lang;
 
         /// <summary>The user interface service.</summary>
         private IUserInterfaceService _UserInterfaceService;
@@ -57,7 +57,7 @@ namespace Engine.Forms
         /// <param name="lang">The language manager.</param>
         /// <param name="mng">The ingest manager.</param>
         /// <param name="uiServ">The user interface service.</param>
-        public FrmAddOutputEncoder(IMtsLanguageProvider lang, IIngestManager mng, IUserInterfaceService uiServ)
+        public FrmAddOutputEncoder(IObmenoLanguageProvider lang, IIngestManager mng, IUserInterfaceService uiServ)
         {
             this._Lang = lang;
             this._Manager = mng;
@@ -79,7 +79,7 @@ namespace Engine.Forms
         /// <summary>Initializes the language display.</summary>
         private void InitLanguage()
         {
-            IMtsLanguageProvider lang = this._Lang;
+            IObmenoLanguageProvider lang = this._Lang;
             this.cmdInsert.Text = lang.GetStatement("Global", "OkButton");
             this.cmdCancel.Text = lang.GetStatement("Global", "Cancel");
             this.grdMediaSourceType.Text = lang.GetStatement("Global", "MediaSource");

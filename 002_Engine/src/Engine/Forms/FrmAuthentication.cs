@@ -15,14 +15,14 @@ namespace Engine.Forms
     public class FrmAuthentication : FrmMI2Base
     {
         private string _operationName = null;
-        private IMtsLanguageProvider _languageProvider;
+        private IObmenoLanguageProvider _languageProvider;
         private ISecurityController _securityController;
 
         /// <summary>
         /// The default password is put into the field before the dialog is shown, so the operator
         /// can confirm it with Enter or OK.
         /// </summary>
-        public FrmAuthentication(string operationName, string defPass, IMtsLanguageProvider lang, ISecurityController securityController)
+        public FrmAuthentication(string operationName, string defPass, IObmenoLanguageProvider lang, ISecurityController securityController)
         {
             _languageProvider = lang;
             _securityController = securityController;
@@ -48,7 +48,7 @@ namespace Engine.Forms
 
         private void ApplyLanguage()
         {
-            IMtsLanguageProvider mtsLanguageProvider = _languageProvider;
+            IObmenoLanguageProvider mtsLanguageProvider = _languageProvider;
             if (mtsLanguageProvider == null)
             {
                 // Without a language provider, the designer's English captions stay.

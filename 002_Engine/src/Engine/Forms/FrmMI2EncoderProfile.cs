@@ -62,7 +62,7 @@ namespace Engine.Forms
 
         #region Resource Services
 
-        private IMtsLanguageProvider _currentLanguage;
+        private IObmenoLanguageProvider _currentLanguage;
         private IIngestEncoderFactory _eFactory;
         private IUserInterfaceService _uiService;
 
@@ -75,7 +75,7 @@ namespace Engine.Forms
         #endregion
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public FrmMI2EncoderProfile(IIngestManager mng, IMtsLanguageProvider lang, IIngestEncoderFactory encFactory, IUserInterfaceService uiServ)
+        public FrmMI2EncoderProfile(IIngestManager mng, IObmenoLanguageProvider lang, IIngestEncoderFactory encFactory, IUserInterfaceService uiServ)
             {
             #region constructor
             #region Resource Services
@@ -115,7 +115,7 @@ namespace Engine.Forms
         /// Note that some changes are allowed when sources are unlocked.
         /// </summary>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public FrmMI2EncoderProfile(IIngestEncoder _encoder, IIngestManager mng, IMtsLanguageProvider lang, IIngestEncoderFactory encFactory,IUserInterfaceService uiServ)
+        public FrmMI2EncoderProfile(IIngestEncoder _encoder, IIngestManager mng, IObmenoLanguageProvider lang, IIngestEncoderFactory encFactory,IUserInterfaceService uiServ)
             : this(mng,lang,encFactory, uiServ)
             {
             #region constructor
@@ -155,7 +155,7 @@ namespace Engine.Forms
         /// encoder to refrence. Used in the Application Settings Editor.
         /// </summary>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public FrmMI2EncoderProfile(List<MI2EncoderProfileSettings> profs, IIngestManager mng, IMtsLanguageProvider lang, IIngestEncoderFactory encFactory, IUserInterfaceService uiServ)
+        public FrmMI2EncoderProfile(List<MI2EncoderProfileSettings> profs, IIngestManager mng, IObmenoLanguageProvider lang, IIngestEncoderFactory encFactory, IUserInterfaceService uiServ)
             : this(mng,lang,encFactory, uiServ)
             {
             #region constructor
@@ -331,7 +331,7 @@ namespace Engine.Forms
         private void FormTranslator()
             {
             #region FormTranslator
-            IMtsLanguageProvider lang = _currentLanguage;
+            IObmenoLanguageProvider lang = _currentLanguage;
             // Without a language provider, the default texts set in InitializeComponent are kept.
             if (lang == null)
                 {

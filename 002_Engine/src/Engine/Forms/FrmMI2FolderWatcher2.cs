@@ -50,7 +50,7 @@ namespace Engine.Forms
 
 		MtsFolderWatcher _watcher;
 
-		IMtsLanguageProvider _langPrv;
+		IObmenoLanguageProvider _langPrv;
 		IIngestManager _engine;
 		IIngestEncoderFactory _encoderFactory;
 		IUserInterfaceService _uiService;
@@ -59,7 +59,7 @@ namespace Engine.Forms
 
 		#region CONSTRUCTORS
 
-		internal FrmMI2FolderWatcher2(MtsFolderWatcher wtc, IMtsLanguageProvider lang, IIngestManager mng, IIngestEncoderFactory encFactory, IUserInterfaceService uiServ)
+		internal FrmMI2FolderWatcher2(MtsFolderWatcher wtc, IObmenoLanguageProvider lang, IIngestManager mng, IIngestEncoderFactory encFactory, IUserInterfaceService uiServ)
 		{
 			_fmST_01 = "FTP Folder Watcher";
 			_fmST_02 = "FTP Folder Watcher ({0})";

@@ -12,7 +12,7 @@ namespace Engine.Forms
   /// </summary>
   public partial class FrmSaveAsProfile : FrmMI2Base
   {
-    private IMtsLanguageProvider m_languageProvider = null;
+    private IObmenoLanguageProvider m_languageProvider = null;
     private IUserInterfaceService m_userInterfaceService = null;
 
     /// <summary>
@@ -28,7 +28,7 @@ namespace Engine.Forms
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
-    public FrmSaveAsProfile(IMtsLanguageProvider lang, IUserInterfaceService uiServ)
+    public FrmSaveAsProfile(IObmenoLanguageProvider lang, IUserInterfaceService uiServ)
       : this()
     {
       m_languageProvider = lang;
@@ -40,7 +40,7 @@ namespace Engine.Forms
     private void SetLanguage()
     {
       // Without a language source the English designer texts stay in place.
-      IMtsLanguageProvider langProvider = m_languageProvider;
+      IObmenoLanguageProvider langProvider = m_languageProvider;
       if (langProvider == null)
       {
         return;

@@ -28,7 +28,7 @@ namespace SyvoRix.Forms
         /// </summary>
         private Dictionary<IApplicationSettingsPageExtension, IApplicationSettingsPage> _pages;
 
-        public FrmExtensibleSettings( IMtsLanguageProvider lang, IIngestManager _encoderManager, ISecurityController sec)
+        public FrmExtensibleSettings( IObmenoLanguageProvider lang, IIngestManager _encoderManager, ISecurityController sec)
         {
             _lang = lang;
             this._encoderManager = _encoderManager;
@@ -133,7 +133,7 @@ namespace SyvoRix.Forms
 
         private MtsPanel pnlControls;
 
-        private IMtsLanguageProvider _lang;
+        private IObmenoLanguageProvider _lang;
 
         private IIngestManager _encoderManager;
 
@@ -237,7 +237,7 @@ namespace SyvoRix.Forms
                 // SelectedIndexChanged again and re-shows that page. Returning here leaves
                 // _currentItem unchanged. If no page was shown before, the selection is cleared
                 // and the panel is emptied.
-                if (result != MISecurityResult.Allow && this._security.CheckOperation(this, null, null, true) != MISecurityResult.Unknown)
+                if (result != MISecurityResult.OK && this._security.CheckOperation(this, null, null, true) != MISecurityResult.OK)
                 {
                     this.lbMenu.SelectedItem = _currentItem;
                     return;

@@ -96,7 +96,7 @@ namespace SyvoRix.Forms
 		private string memoryFormat;
 
 		private string[] mainArgs;
-		private Engine.Utility.Language.IMtsLanguageProvider languageProvider;
+		private Engine.Utility.Language.IObmenoLanguageProvider languageProvider;
 		private MI2Database.IReportRepository reportRepository;
 		private MI2Database.IFileRepository fileRepository;
 		private Engine.IIngestManager ingestManager;
@@ -151,7 +151,7 @@ namespace SyvoRix.Forms
 		/// 主播放界面构造函数.
 		/// </summary>
         /// <param name="args">命令行参数</param>
-		public FrmMain(String[] args, Engine.Utility.Language.IMtsLanguageProvider lang, MI2Database.IReportRepository reportRep, MI2Database.IFileRepository fileRep, Engine.IIngestManager mng, Engine.Encoding.IIngestEncoderFactory encFactory, Ingest.Services.UI.IUserInterfaceService uiServ, Engine.Security.ISecurityController secControl, Engine.Utility.IHotkeyManager hotkeyMng)
+		public FrmMain(String[] args, Engine.Utility.Language.IObmenoLanguageProvider lang, MI2Database.IReportRepository reportRep, MI2Database.IFileRepository fileRep, Engine.IIngestManager mng, Engine.Encoding.IIngestEncoderFactory encFactory, Ingest.Services.UI.IUserInterfaceService uiServ, Engine.Security.ISecurityController secControl, Engine.Utility.IHotkeyManager hotkeyMng)
 		{
 			// The usage tracker counts this launch and saves at once, before any encoder
 			// statistics arrive.
@@ -330,7 +330,7 @@ namespace SyvoRix.Forms
 		{
 			// The last argument is false, and a null result falls back to default settings, so a
 			// missing or unreadable layout file gives defaults.
-			layoutSettings = (SyvoRix.Settings.MtsLayoutSettings)Engine.Utility.MtsSerializationHelper.DeserializeXML_File(Engine.ModuleSettings.LayoutSettingsFile, typeof(SyvoRix.Settings.MtsLayoutSettings), false);
+			layoutSettings = (SyvoRix.Settings.MtsLayoutSettings)Engine.Utility.ObmenoSerializationHelper.DeserializeXML_File(Engine.ModuleSettings.LayoutSettingsFile, typeof(SyvoRix.Settings.MtsLayoutSettings), false);
 			if (layoutSettings == null)
 			{
 				layoutSettings = new SyvoRix.Settings.MtsLayoutSettings();
@@ -345,7 +345,7 @@ namespace SyvoRix.Forms
 
 		private void SaveLayoutConfig()
 		{
-			Engine.Utility.MtsSerializationHelper.SerializeToXML_File(Engine.ModuleSettings.LayoutSettingsFile, layoutSettings, false);
+			Engine.Utility.ObmenoSerializationHelper.SerializeToXML_File(Engine.ModuleSettings.LayoutSettingsFile, layoutSettings, false);
 		}
 
 		/// <summary>
@@ -354,7 +354,7 @@ namespace SyvoRix.Forms
 		/// </summary>
 		private void FrmCaption_AppendApplication_AddVersion()
 		{
-			Engine.Utility.Language.IMtsLanguageProvider langProvider = languageProvider;
+			Engine.Utility.Language.IObmenoLanguageProvider langProvider = languageProvider;
 			if (langProvider == null)
 				return;
 			// Append button tags
@@ -1462,7 +1462,7 @@ namespace SyvoRix.Forms
 		private Engine.Threading.State UpdateThreadTick(object state)
 		{
 			this.BeginInvoke(UpdateStateDelegate);
-			return Engine.Threading.State.Active;
+			return Engine.Threading.State.Continue;
 		}
 
 		private void UpdateUITimerTick()

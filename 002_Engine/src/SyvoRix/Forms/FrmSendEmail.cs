@@ -11,7 +11,7 @@ namespace SyvoRix.Forms
 {
     public partial class FrmSendEmail : FrmMI2Base
     {
-        private IMtsLanguageProvider _lang;
+        private IObmenoLanguageProvider _lang;
         private IEmailAlerter _emailAlerter;
         private IUserInterfaceService _uiService;
         private Engine.ApplicationSettings _appSettings;
@@ -20,7 +20,7 @@ namespace SyvoRix.Forms
         /// <summary>
         /// E-mail editing for existing message
         /// </summary>
-        public FrmSendEmail(EmailItem email, IMtsLanguageProvider lang, Engine.IIngestManager mng, IUserInterfaceService uiServ, IEmailAlerter emAlerter)
+        public FrmSendEmail(EmailItem email, IObmenoLanguageProvider lang, Engine.IIngestManager mng, IUserInterfaceService uiServ, IEmailAlerter emAlerter)
             : this(lang, mng, uiServ, emAlerter)
         {
             // The base constructor has already filled and preselected the recipient list; a stored
@@ -43,7 +43,7 @@ namespace SyvoRix.Forms
         /// <summary>
         /// E-mail sending for other situations
         /// </summary>
-        public FrmSendEmail(IMtsLanguageProvider lang, Engine.IIngestManager mng, IUserInterfaceService uiServ, IEmailAlerter emAlerter)
+        public FrmSendEmail(IObmenoLanguageProvider lang, Engine.IIngestManager mng, IUserInterfaceService uiServ, IEmailAlerter emAlerter)
         {
             _lang = lang;
             _appSettings = mng.ApplicationSettings;
@@ -73,7 +73,7 @@ namespace SyvoRix.Forms
         private void SetLanguage()
         {
             // Without a language provider the designer texts stay in place.
-            IMtsLanguageProvider lang = _lang;
+            IObmenoLanguageProvider lang = _lang;
             if (lang == null)
             {
                 return;

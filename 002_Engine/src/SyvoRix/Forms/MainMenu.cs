@@ -20,7 +20,7 @@ namespace SyvoRix.Forms
         private FrmMain m_frmMain;
         private MenuStrip m_menu;
         private Dictionary<String, Keys> m_Shortcuts;
-        private IMtsLanguageProvider m_Lang;
+        private IObmenoLanguageProvider m_Lang;
 
         private IIngestManager m_Manager;
 
@@ -29,7 +29,7 @@ namespace SyvoRix.Forms
         /// </summary>
         /// <param name="_frmMain">Main form the menu belongs to.</param>
         /// <param name="_menu">Main menu control.</param>
-        public MainMenu(FrmMain _frmMain, MenuStrip _menu, IMtsLanguageProvider lang, IIngestManager mng)
+        public MainMenu(FrmMain _frmMain, MenuStrip _menu, IObmenoLanguageProvider lang, IIngestManager mng)
         {
             m_frmMain = _frmMain;
             m_menu = _menu;
@@ -383,7 +383,7 @@ namespace SyvoRix.Forms
                 ToolStripMenuItem TSMI= new ToolStripMenuItem();
                 // Only the visible text is shortened to 60 characters. The full path stays in Tag
                 // and is what MruHotkeyHandler opens.
-                TSMI.Text = MtsStringHelper.GetShortPath(recentProjects[i],60);
+                TSMI.Text = ObmenoStringHelper.GetShortPath(recentProjects[i],60);
                 TSMI.Tag = recentProjects[i];
                 TSMI.Click += MruHotkeyHandler;
                 _menuItem.DropDownItems.Add(TSMI);

@@ -86,7 +86,7 @@ namespace SyvoRix.UI
 
         private void ApplyLanguage()
         {
-            IMtsLanguageProvider provider = ServiceLocator.GetService<IMtsLanguageProvider>();
+            IObmenoLanguageProvider provider = ServiceLocator.GetService<IObmenoLanguageProvider>();
             if (provider == null)
             {
                 return;

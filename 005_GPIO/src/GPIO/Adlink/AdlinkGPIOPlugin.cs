@@ -41,7 +41,7 @@ namespace GPIO.Adlink
             st_PlauginInfo.Name = "Adlink PCI7230 GPIO Control";
             st_PlauginInfo.Description = "";
             st_PlauginInfo.PluginType = typeof(AdlinkGPIOPlugin);
-            st_PlauginInfo.InstanceType = PluginInstanceType.Multiple;
+            st_PlauginInfo.InstanceType = PluginInstanceType.Multi;
             st_PlauginInfo.SupportedInterfaces.Add(typeof(IGPIODevice));
         }
 
@@ -112,7 +112,7 @@ namespace GPIO.Adlink
 
         public override Engine.Extensibility.PluginOperationResult Run(Object prms)
         {
-            return PluginOperationResult.CantRun;
+            return PluginOperationResult.Failed;
         }
 
         #endregion

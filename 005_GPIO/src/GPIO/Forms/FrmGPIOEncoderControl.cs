@@ -22,7 +22,7 @@ namespace GPIO.Forms
     {
         private MtsGPIOEncoderController m_GPIOController;
         private MtsGPIOEncoderControlSettings2 m_Settings;
-        private IMtsLanguageProvider m_Language;
+        private IObmenoLanguageProvider m_Language;
         private IUserInterfaceService m_UIService;
 
         private static FrmGPIOEncoderControl s_Instance; /// singleton instance for this dialog
@@ -340,7 +340,7 @@ namespace GPIO.Forms
 
         public FrmGPIOEncoderControl(MtsGPIOEncoderController controller)
         {
-            m_Language = ServiceLocator.GetService<IMtsLanguageProvider>();
+            m_Language = ServiceLocator.GetService<IObmenoLanguageProvider>();
             m_UIService = ServiceLocator.GetService<IUserInterfaceService>();
 
             m_GPIOController = controller;           
@@ -363,7 +363,7 @@ namespace GPIO.Forms
         /// </summary>
         private void loadLanguageTexts()
         {
-            IMtsLanguageProvider lang = m_Language;
+            IObmenoLanguageProvider lang = m_Language;
 
             m_btnOK.Text = lang.GetStatement("General", "OK");
             m_btnCancel.Text = lang.GetStatement("General", "Cancel");

@@ -21,9 +21,9 @@ namespace Elnenor.Communication
         public ObmenoLANSettings LANSettings;
 
         /// <summary>
-        /// The <see cref="Elnenor.Communication.COM.ObmenoCOMSettings"/> COM port connection parameters.
+        /// The <see cref="Elnenor.Communication.COM.MtsCOMSettings"/> COM port connection parameters.
         /// </summary>
-        public ObmenoCOMSettings COMSettings;
+        public MtsCOMSettings COMSettings;
 
         /// <summary>
         /// Initialize default values.
@@ -31,7 +31,7 @@ namespace Elnenor.Communication
         public DeviceConnectionSettings()
         {
             ConnectionType = ObmenoConnectionType.COM;
-            COMSettings = new ObmenoCOMSettings();
+            COMSettings = new MtsCOMSettings();
         }
 
         /// <summary>

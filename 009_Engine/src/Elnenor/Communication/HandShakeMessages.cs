@@ -6,6 +6,15 @@ using System.Xml;
 namespace Elnenor.Communication
 {
     /// <summary>
+    /// The type of a message sent with an info header: the client's handshake request, or data.
+    /// </summary>
+    public enum HandShakeMessageType
+    {
+        DataMessage = 0,
+        ClientRequest = 1,
+    }
+
+    /// <summary>
     /// Server handshake message.
     /// </summary>
     [Serializable]

@@ -17,5 +17,9 @@ namespace Engine.Events
         /// Invoke in UI thread and waiting for the execution.
         /// </summary>	
         Blocking,
+        /// <summary>
+        /// When publishing: each subscriber's own option.
+        /// </summary>
+        Default,
     }
 }

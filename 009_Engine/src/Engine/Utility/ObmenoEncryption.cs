@@ -28,7 +28,7 @@ namespace Engine.Utility {
 				ICryptoTransform ict	= tdsp.CreateEncryptor();
 				cst						= new CryptoStream( targetStrm, ict, CryptoStreamMode.Write );
 
-				byte[] pData			= Encoding.UTF8.GetBytes( strData );
+				byte[] pData			= System.Text.Encoding.UTF8.GetBytes( strData );
 				cst.Write( pData, 0, pData.Length );
 				
 				cst.Close();

@@ -43,7 +43,7 @@ namespace Engine.Utility
                 if (base64)
                     res = Convert.ToBase64String(m.ToArray());
                 else
-                    res = Encoding.UTF8.GetString(m.ToArray());
+                    res = System.Text.Encoding.UTF8.GetString(m.ToArray());
                 m.Dispose();
                 return res;
             }
@@ -92,13 +92,13 @@ namespace Engine.Utility
                 {
                     byte[] t = Convert.FromBase64String(strXml);                                            
 
-                    Console.WriteLine(Encoding.UTF8.GetString(t));
+                    Console.WriteLine(System.Text.Encoding.UTF8.GetString(t));
 
                     m = new MemoryStream(t);
 
                 }
                 else
-                    m = new MemoryStream(Encoding.UTF8.GetBytes(strXml));
+                    m = new MemoryStream(System.Text.Encoding.UTF8.GetBytes(strXml));
 
                 m.Position = 0;
                 XmlSerializer ser = new XmlSerializer(typ);
@@ -126,7 +126,7 @@ namespace Engine.Utility
                 if (base64)
                     m = new MemoryStream(Convert.FromBase64String(strXml));
                 else
-                    m = new MemoryStream(Encoding.UTF8.GetBytes(strXml));
+                    m = new MemoryStream(System.Text.Encoding.UTF8.GetBytes(strXml));
                 m.Position = 0;
                 XmlSerializer ser = new XmlSerializer(typ, extraTypes);
                 var res = ser.Deserialize(m);

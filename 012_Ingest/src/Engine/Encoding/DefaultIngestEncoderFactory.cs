@@ -22,7 +22,7 @@ namespace Engine.Encoding
 	public class DefaultIngestEncoderFactory : IIngestEncoderFactory
 	{
 		private IIngestEncoderEvents		m_Events;
-		private IMtsLanguageProvider		m_Language;
+		private IObmenoLanguageProvider		m_Language;
 		private IIngestProfileFactory		m_ProfileFactory;
 		private ICaptureSchedulerFactory	m_SchedulerFactory;
 		private IBatchCapturerFactory		m_BatchCaptureFactory;
@@ -53,7 +53,7 @@ namespace Engine.Encoding
 		/// <param name="reportRep"></param>
 		/// <param name="fileRep"></param>
 		public DefaultIngestEncoderFactory(
-			IMtsLanguageProvider lang, 
+			IObmenoLanguageProvider lang, 
 			IIngestProfileFactory profFactory,
 			ICaptureSchedulerFactory schedulerFactory,
 			IBatchCapturerFactory batchCaptureFactory, 

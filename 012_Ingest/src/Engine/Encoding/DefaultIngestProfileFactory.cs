@@ -16,7 +16,7 @@ namespace Engine.Encoding
 	/// </summary>
 	public class DefaultIngestProfileFactory : IIngestProfileFactory
 	{
-		private IMtsLanguageProvider	m_Language;
+		private IObmenoLanguageProvider	m_Language;
 		private IReportRepository		m_Reports;
 		private IFileRepository			m_Files;
 		private Provider<IIngestManager> m_IngestManager;
@@ -43,7 +43,7 @@ namespace Engine.Encoding
 		/// <param name="indexMng"></param>
 		/// <param name="safeCopy"></param>
 		/// <param name="seqFill"></param>
-		public DefaultIngestProfileFactory(IMtsLanguageProvider lang, IReportRepository reportRep, IFileRepository fileRep, Provider<IIngestManager> mng, Provider<IIngestEncoderFactory> encFactory, Engine.Events.IEventHub evHub, 
+		public DefaultIngestProfileFactory(IObmenoLanguageProvider lang, IReportRepository reportRep, IFileRepository fileRep, Provider<IIngestManager> mng, Provider<IIngestEncoderFactory> encFactory, Engine.Events.IEventHub evHub, 
 			Provider<IMtsIndexManager> indexMng, Provider<IMtsSafeCopyManager> safeCopy, Provider<ISequentialFillService> seqFill, Provider<IUserInterfaceService> uiServ
 			, IFileFormatHelperFactory formatFactory
 			)

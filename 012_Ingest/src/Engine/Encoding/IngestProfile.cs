@@ -873,7 +873,7 @@ Encoding has been halted."), this.m_EncoderPluginCompression.Filename);
 
             // Published with Wait so that handlers finish with the output set before the main file
             // is renamed or recorded.
-            this.m_EventHub.Publish(new PreProfileFileEndedEvent(this, outputFiles), InvokeOption.Wait);
+            this.m_EventHub.Publish(new PreProfileFileEndedEvent(this, outputFiles), InvokeOption.Blocking);
 
             filePath = outputFiles.MainFile;
             // The final created name is kept only once the encoder has finished. CreatedFilename
@@ -1255,7 +1255,7 @@ Encoding has been halted."), drive));
                 // contained the input timecode tag.
                 this.m_AutoTapeNameValue = Path.GetFileNameWithoutExtension(sNewFileName);
             }
-            this.m_EventHub.Publish(new ProfileFileCreatedEvent(this, sNewFileName, true), InvokeOption.Async);
+            this.m_EventHub.Publish(new ProfileFileCreatedEvent(this, sNewFileName, true), InvokeOption.ThreadPool);
         }
 
         void clearMetadata()

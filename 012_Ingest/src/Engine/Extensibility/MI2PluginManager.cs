@@ -21,7 +21,7 @@ namespace Engine.Extensibility {
 		private List<IPluginModule> m_Modules;
 		private ReadOnlyCollection<IPluginModule> m_roModules;
 		private Dictionary<String,IPlugin> m_SingletonInstances;
-		private IMtsLanguageProvider m_Language;
+		private IObmenoLanguageProvider m_Language;
 		private ISecurityController m_Security;
 		private IReportRepository m_Reports;
 
@@ -33,7 +33,7 @@ namespace Engine.Extensibility {
 		/// <summary>
 		/// Gets the language provider.
 		/// </summary>
-		public IMtsLanguageProvider LanguageProvider	{ get { return m_Language;	 } }
+		public IObmenoLanguageProvider LanguageProvider	{ get { return m_Language;	 } }
 
 		/// <summary>
 		/// Gets the security controller.
@@ -57,7 +57,7 @@ namespace Engine.Extensibility {
 		{
 			ServiceLocator = serviceLocator;
 
-			m_Language = serviceLocator.GetService<IMtsLanguageProvider>();
+			m_Language = serviceLocator.GetService<IObmenoLanguageProvider>();
 			m_Reports = serviceLocator.GetService<IReportRepository>();
 			m_Security = serviceLocator.GetService<ISecurityController>();
 

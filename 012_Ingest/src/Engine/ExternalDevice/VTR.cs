@@ -95,7 +95,7 @@ namespace Engine.ExternalDevice
 		public event EventHandler OnMakeCurrentOut;
 		#endregion
 
-		internal VTR( IMIEncoder encoderPlugin, BatchCaptureSettings _settings, IMtsLanguageProvider lang, IReportRepository reportRep ) : base(encoderPlugin, _settings, lang, reportRep)
+		internal VTR( IMIEncoder encoderPlugin, BatchCaptureSettings _settings, IObmenoLanguageProvider lang, IReportRepository reportRep ) : base(encoderPlugin, _settings, lang, reportRep)
 		{
 		}
 

@@ -57,43 +57,43 @@ namespace Engine.Security
         public MISecurityResult CheckOperation(string opName)
         {
             if (m_Settings.SecurityActive == false || m_Settings.SessionUnlocked)
-                return MISecurityResult.Authenticated;
+                return MISecurityResult.OK;
 
             MI2SecureOperation op = m_Settings.GetOperation(opName);
 
             if (op != null)
                 if (op.Protect == false || op.Unlocked)
-                    return MISecurityResult.Authenticated;
+                    return MISecurityResult.OK;
 
             if (opName != null && op == null)
-                return MISecurityResult.Authenticated;
+                return MISecurityResult.OK;
 
-            return MISecurityResult.Failed;
+            return MISecurityResult.AuthenticationRequired;
         }
 
         public MISecurityResult CheckOperation(string opName, string pass)
         {
             if (m_Settings.SecurityActive == false || m_Settings.SessionUnlocked)
-                return MISecurityResult.Authenticated;
+                return MISecurityResult.OK;
 
             MI2SecureOperation op = m_Settings.GetOperation(opName);
             if (op != null)
                 if (op.Protect == false || op.Unlocked)
-                    return MISecurityResult.Authenticated;
+                    return MISecurityResult.OK;
 
             if (opName != null && op == null )
-                return MISecurityResult.Authenticated;
+                return MISecurityResult.OK;
 
             if (pass == m_Settings.GlobalPassword)
-                return MISecurityResult.Authenticated;
+                return MISecurityResult.OK;
 
-            return MISecurityResult.Dismissed;
+            return MISecurityResult.WrongPassword;
         }
 
         public MISecurityResult CheckOperation(object caller, string opName, string pass, bool prompt)
         {
-            if (CheckOperation(opName, pass) == MISecurityResult.Authenticated)
-                return MISecurityResult.Authenticated;
+            if (CheckOperation(opName, pass) == MISecurityResult.OK)
+                return MISecurityResult.OK;
 
             if (prompt)
             {
@@ -102,20 +102,20 @@ namespace Engine.Security
 
                 return result;
             }
-            return MISecurityResult.Dismissed;
+            return MISecurityResult.WrongPassword;
         }
 
         public MISecurityResult CheckOperationWithSessionUnlock(object caller, string opName, string pass, bool unlockSession)
         {
-            if (CheckOperation(opName, pass) == MISecurityResult.Authenticated)
+            if (CheckOperation(opName, pass) == MISecurityResult.OK)
             {
                 if (unlockSession)
                     m_Settings.SessionUnlocked = true;
 
-                return MISecurityResult.Authenticated;
+                return MISecurityResult.OK;
             }
 
-            return MISecurityResult.Dismissed;
+            return MISecurityResult.WrongPassword;
         }
 
         public void LockOperation(string opName)
@@ -135,7 +135,7 @@ namespace Engine.Security
                 return;
 
             MISecurityResult result = this.CheckOperation(this, opName, pass, prompt);
-            if (result == MISecurityResult.Authenticated)
+            if (result == MISecurityResult.OK)
                 op.Unlocked = true;
 
             this.OnOperationChanged(op);

@@ -48,7 +48,7 @@ namespace Engine.Settings
             {
                 return saveSimpleFile(filePath);
             }
-            return Engine.Utility.MtsSerializationHelper.SerializeToXML_File(filePath, this, false);
+            return Engine.Utility.ObmenoSerializationHelper.SerializeToXML_File(filePath, this, false);
         }
 
         private bool saveSimpleFile(string filePath)
@@ -101,7 +101,7 @@ namespace Engine.Settings
             bool isXml = Path.GetExtension(filePath).ToLowerInvariant() == XmlFileExtension;
             if (isXml)
             {
-                return (MI2SchedulerSettings)Engine.Utility.MtsSerializationHelper.DeserializeXML_File(filePath, typeof(MI2SchedulerSettings), false);
+                return (MI2SchedulerSettings)Engine.Utility.ObmenoSerializationHelper.DeserializeXML_File(filePath, typeof(MI2SchedulerSettings), false);
             }
             return loadFromSimpleFile(filePath);
         }

@@ -233,14 +233,14 @@ namespace Ingest.Scheduler
         #endregion
         #region Private methods
         /// <summary>
-        /// One polling tick. Every path returns Stopped; the result does not mark the end of the
+        /// One polling tick. Every path returns Idle; the result does not mark the end of the
         /// schedule.
         /// </summary>
         private Engine.Threading.State TimeCheck(object _obj)
         {
             //short out
-            if (!m_Enabled) return Engine.Threading.State.Stopped;
-            if (m_ScheduleItems.Count == 0 || m_Invoker == null) return Engine.Threading.State.Stopped;
+            if (!m_Enabled) return Engine.Threading.State.Idle;
+            if (m_ScheduleItems.Count == 0 || m_Invoker == null) return Engine.Threading.State.Idle;
 
             // One timestamp is used for the whole tick, so comparing and rescheduling see the same
             // moment.
@@ -253,7 +253,7 @@ namespace Ingest.Scheduler
                 {
                     ScheduleItem si = m_ScheduleItems.FirstAlive;
 
-                    if (si == null) return Engine.Threading.State.Stopped;
+                    if (si == null) return Engine.Threading.State.Idle;
 
                     TimeSpan ts = si.NextStart - nowSingleCheck;
                     // Starts when due or overdue. A start that is many ticks late still fires
@@ -265,7 +265,7 @@ namespace Ingest.Scheduler
                         ActiveItem = si;
                         //dispatch occurance
                         FireTimeIsUp(new SchedulerEventArgs(SchedulerEventActionType.Start, SchedulerEventTimingType.OnTime, si.NextStart),si);
-                        return Engine.Threading.State.Stopped;
+                        return Engine.Threading.State.Idle;
                     }
                 }
                 else
@@ -274,7 +274,7 @@ namespace Ingest.Scheduler
                     TimeSpan ts = nowSingleCheck - m_ActiveItem.NextStop;
                     // Keeps running while the stop time is still ahead; exactly at NextStop the
                     // item is treated as expired.
-                    if (ts.Ticks < 0) return Engine.Threading.State.Stopped;
+                    if (ts.Ticks < 0) return Engine.Threading.State.Idle;
                     //fire ontime event to task and give chance to complete task
 
                     ScheduleItem IsActiveItem = m_ActiveItem;
@@ -314,7 +314,7 @@ namespace Ingest.Scheduler
             {
                 m_Reports.Error(m_Language.GetStatement("GEN_INGEST", "GEN_SCHEDULER"), String.Format(m_Language.GetStatement("GEN_MSG", "MSG_SCHEDFAIL"), ex.Message));
             }
-            return Engine.Threading.State.Stopped;
+            return Engine.Threading.State.Idle;
         }
         private void runPluginOperations(List<MI2PluginOperation> opList)
         {

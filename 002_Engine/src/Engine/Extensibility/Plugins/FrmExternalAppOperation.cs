@@ -60,7 +60,7 @@ namespace Engine.Extensibility.Plugins
 
         private void LocalizeUsingStatements()
         {
-            IMtsLanguageProvider _ilp = ServiceLocator.GetService<IMtsLanguageProvider>();
+            IObmenoLanguageProvider _ilp = ServiceLocator.GetService<IObmenoLanguageProvider>();
             // Button and label captions come from the language provider, replacing the "#" keys
             // the designer sets.
             buttonOK.Text = _ilp.GetStatement("Common", "#117");

@@ -47,7 +47,7 @@ namespace Engine.Extensibility.Plugins
 
     private void ApplyLanguage()
     {
-      IMtsLanguageProvider service = ServiceLocator.GetService<IMtsLanguageProvider>();
+      IObmenoLanguageProvider service = ServiceLocator.GetService<IObmenoLanguageProvider>();
       this.okButton.Text = service.GetStatement(StringResources.CryptoHelper.DecryptPayloadText(602), StringResources.CryptoHelper.DecryptPayloadText(10396));
       this.cancelButton.Text = service.GetStatement(StringResources.CryptoHelper.DecryptPayloadText(602), StringResources.CryptoHelper.DecryptPayloadText(8584));
       this.nameLabel.Text = service.GetStatement(StringResources.CryptoHelper.DecryptPayloadText(602), StringResources.CryptoHelper.DecryptPayloadText(6292));

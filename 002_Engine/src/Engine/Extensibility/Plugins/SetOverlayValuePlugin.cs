@@ -20,7 +20,7 @@ namespace Engine.Extensibility.Plugins
       Name = "Set Overlay value",
       Description = "Set Overlay value",
       Category = "",
-      InstanceType = PluginInstanceType.MultiInstance,
+      InstanceType = PluginInstanceType.Multi,
       PluginType = typeof (SetOverlayValuePlugin),
       SupportedInterfaces = { typeof (IExternalOperationPlugin) }
     };
@@ -51,7 +51,7 @@ namespace Engine.Extensibility.Plugins
       string val;
       this.ParseData(prms as byte[], out name, out val);
       if (string.IsNullOrEmpty(name))
-        return PluginOperationResult.ConfigurationError;
+        return PluginOperationResult.ParameterError;
       try
       {
         // Encoder must already be assigned; an exception here is logged under the encoder name and
@@ -61,9 +61,9 @@ namespace Engine.Extensibility.Plugins
       catch (Exception ex)
       {
         ServiceLocator.GetService<IReportRepository>().Error(this.Encoder.Name, ex.Message);
-        return PluginOperationResult.Error;
+        return PluginOperationResult.Failed;
       }
-      return PluginOperationResult.Done;
+      return PluginOperationResult.Succeeded;
     }
 
     /// <summary>

@@ -20,7 +20,7 @@ namespace Engine.Forms.Audio
         bool _suppressEvents;
         IIngestEncoder currentIngestEncoder;
         List<CtrlInputGainItem> gainControls;
-        IMtsLanguageProvider lang;
+        IObmenoLanguageProvider lang;
         IIngestManager ingestManager;
         IIngestEncoderFactory encoderFactory;
         bool uiUpdating;
@@ -29,7 +29,7 @@ namespace Engine.Forms.Audio
 
         #region Construction / Destruction
 
-        public FrmAudio(IMtsLanguageProvider lang, IIngestManager mng, IIngestEncoderFactory encFactory)
+        public FrmAudio(IObmenoLanguageProvider lang, IIngestManager mng, IIngestEncoderFactory encFactory)
         {
             // Blocks lock and meter handlers until AddGains has finished building the controls.
             uiUpdating = true;

@@ -21,7 +21,7 @@ namespace Engine.Forms.BatchSettings
     {
         private readonly BatchRecorderSettings settings;
 
-        private readonly IMtsLanguageProvider language;
+        private readonly IObmenoLanguageProvider language;
 
         private readonly IUserInterfaceService userInterfaceService;
 
@@ -77,7 +77,7 @@ namespace Engine.Forms.BatchSettings
         /// <param name="settings">Batch recorder settings to be altered</param>
         /// <param name="lang">Language service</param>
         /// <param name="uiServ">User interface service</param>
-        public FrmBatchRecordSettings(BatchRecorderSettings settings, IMtsLanguageProvider lang, IUserInterfaceService uiServ)
+        public FrmBatchRecordSettings(BatchRecorderSettings settings, IObmenoLanguageProvider lang, IUserInterfaceService uiServ)
         {
             this.language = lang;
             this.userInterfaceService = uiServ;
@@ -112,7 +112,7 @@ namespace Engine.Forms.BatchSettings
         /// </summary>
         private void InitAvailablePorts()
         {
-            List<COMPortInfo> ports = MtsCOMPort.GetAvailablePorts();
+            List<COMPortInfo> ports = MtsCOMPortElnenorPort.GetAvailablePorts();
 
             ports.Insert(0, new COMPortInfo("VTR / Hub", ""));
             ports.Add(new COMPortInfo("Ki Pro", ""));

@@ -74,7 +74,7 @@ namespace Engine.Forms.BatchSettings
 
         private void FillComboBoxForCOMPort()
         {
-            var availablePorts = ObmenoCOMPort.GetAvailablePorts();
+            var availablePorts = MtsCOMPortElnenorPort.GetAvailablePorts();
 
             // USB goes first so it becomes the fallback selection when the stored port name is not
             // in the list.

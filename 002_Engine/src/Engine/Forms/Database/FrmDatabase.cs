@@ -32,7 +32,7 @@ namespace Engine.Forms.Database
         private FileListControl fileListControl;
         private EventReportControl eventReportControl;
         private ILogExporter currentExporter;
-        private IMtsLanguageProvider languageProvider;
+        private IObmenoLanguageProvider languageProvider;
         private IReportRepository reportRepository;
         private IFileRepository fileRepository;
 
@@ -41,7 +41,7 @@ namespace Engine.Forms.Database
         private IUserInterfaceService uiService;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public FrmDatabase(IMtsLanguageProvider lang, IReportRepository reportRep, IFileRepository fileRep, IUserInterfaceService uiServ)
+        public FrmDatabase(IObmenoLanguageProvider lang, IReportRepository reportRep, IFileRepository fileRep, IUserInterfaceService uiServ)
         {
             languageProvider = lang;
             reportRepository = reportRep;

@@ -36,7 +36,7 @@ namespace Engine.Forms.Scheduler
         private IIngestEncoder ingestEncoder;
         private string nameStandard;
         private string flNameStandard;
-        private IMtsLanguageProvider languageProvider;
+        private IObmenoLanguageProvider languageProvider;
         private IUserInterfaceService userInterfaceService;
 
         private MtsButton btnOK;
@@ -83,7 +83,7 @@ namespace Engine.Forms.Scheduler
         /// A null item means create mode: a fresh item is built here with a free default name. A
         /// non-null item is edited in place, and only when OK passes its checks.
         /// </summary>
-        public FrmMI2Scheduler(IList<string> usedNames, ScheduleItem item, IIngestEncoder enc, IMtsLanguageProvider lang, IUserInterfaceService uiServ)
+        public FrmMI2Scheduler(IList<string> usedNames, ScheduleItem item, IIngestEncoder enc, IObmenoLanguageProvider lang, IUserInterfaceService uiServ)
             : base()
         {
             InitializeComponent();
@@ -152,7 +152,7 @@ namespace Engine.Forms.Scheduler
 
         private void SetStringsByLanguage()
         {
-            IMtsLanguageProvider lp = languageProvider;
+            IObmenoLanguageProvider lp = languageProvider;
             if (lp == null)
             {
                 return;

@@ -28,13 +28,13 @@ namespace Engine.Forms.Settings
         {
             // The title is fetched from the language service on every read, so it follows the
             // current interface language; assigned values are ignored.
-            get { return ServiceLocator.GetService<IMtsLanguageProvider>().GetStatement("Actions", "FrmSettings.Application.Actions"); }
+            get { return ServiceLocator.GetService<IObmenoLanguageProvider>().GetStatement("Actions", "FrmSettings.Application.Actions"); }
             set { }
         }
 
         public IApplicationSettingsPage CreatePage()
         {
-            IMtsLanguageProvider Lang = ServiceLocator.GetService<IMtsLanguageProvider>();
+            IObmenoLanguageProvider Lang = ServiceLocator.GetService<IObmenoLanguageProvider>();
             IIngestManager ingestservice = ServiceLocator.GetService<IIngestManager>();
             ApplicationSettings appSet = ingestservice.ApplicationSettings;
             // The page receives the live Actions collection from the ingest manager's application

@@ -22,7 +22,7 @@ namespace Engine.Forms.Settings
 			{
 				// The caption is looked up in the "MTS" statement group using Name as the key, so
 				// renaming Name changes which localized text is shown.
-				return ServiceLocator.GetService<IMtsLanguageProvider>().GetStatement("MTS", Name);
+				return ServiceLocator.GetService<IObmenoLanguageProvider>().GetStatement("MTS", Name);
 			}
 			// Assignments are ignored, because the text is always derived from Name.
 			set
@@ -33,7 +33,7 @@ namespace Engine.Forms.Settings
 		[NotNull]
 		public IApplicationSettingsPage CreatePage()
 		{
-			IMtsLanguageProvider service = ServiceLocator.GetService<IMtsLanguageProvider>();
+			IObmenoLanguageProvider service = ServiceLocator.GetService<IObmenoLanguageProvider>();
 			IIngestManager service2 = ServiceLocator.GetService<IIngestManager>();
 			IUserInterfaceService service3 = ServiceLocator.GetService<IUserInterfaceService>();
 			ApplicationSettings applicationSettings = service2.ApplicationSettings;

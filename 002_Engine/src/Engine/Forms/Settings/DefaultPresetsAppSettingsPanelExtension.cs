@@ -19,7 +19,7 @@ namespace Engine.Forms.Settings
 			get
 			{
 				// The caption is looked up in the "MTS" group with the key "defaultpresets".
-				return ServiceLocator.GetService<IMtsLanguageProvider>().GetStatement("MTS", Name);
+				return ServiceLocator.GetService<IObmenoLanguageProvider>().GetStatement("MTS", Name);
 			}
 			set
 			{
@@ -29,7 +29,7 @@ namespace Engine.Forms.Settings
 		[NotNull]
 		public IApplicationSettingsPage CreatePage()
 		{
-			IMtsLanguageProvider service = ServiceLocator.GetService<IMtsLanguageProvider>();
+			IObmenoLanguageProvider service = ServiceLocator.GetService<IObmenoLanguageProvider>();
 			IIngestManager service2 = ServiceLocator.GetService<IIngestManager>();
 			ApplicationSettings applicationSettings = service2.ApplicationSettings;
 			return new FrmDefaultPresets(applicationSettings.DefaultPresets, service)

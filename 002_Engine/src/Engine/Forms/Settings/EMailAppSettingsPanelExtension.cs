@@ -39,7 +39,7 @@ public class EMailAppSettingsPanelExtension : IApplicationSettingsPageExtension
 		{
 			// Looked up on every read, so the tab caption reflects the language active at that
 			// moment; assigning Text has no effect.
-			return ServiceLocator.GetService<Engine.Utility.Language.IMtsLanguageProvider>().GetStatement("dialogs_optionsform", "tab_mail");
+			return ServiceLocator.GetService<Engine.Utility.Language.IObmenoLanguageProvider>().GetStatement("dialogs_optionsform", "tab_mail");
 		}
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		set
@@ -50,7 +50,7 @@ public class EMailAppSettingsPanelExtension : IApplicationSettingsPageExtension
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	public IApplicationSettingsPage CreatePage()
 	{
-		Engine.Utility.Language.IMtsLanguageProvider service = ServiceLocator.GetService<Engine.Utility.Language.IMtsLanguageProvider>();
+		Engine.Utility.Language.IObmenoLanguageProvider service = ServiceLocator.GetService<Engine.Utility.Language.IObmenoLanguageProvider>();
 		IIngestManager service2 = ServiceLocator.GetService<IIngestManager>();
 		IUserInterfaceService service3 = ServiceLocator.GetService<IUserInterfaceService>();
 		ApplicationSettings applicationSettings = service2.ApplicationSettings;

@@ -35,7 +35,7 @@ namespace Engine.Forms.Settings
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return ServiceLocator.GetService<IMtsLanguageProvider>().GetStatement(Resources2.CryptoHelper.DecryptPayloadText(65814), Resources2.CryptoHelper.DecryptPayloadText(65814));
+				return ServiceLocator.GetService<IObmenoLanguageProvider>().GetStatement(Resources2.CryptoHelper.DecryptPayloadText(65814), Resources2.CryptoHelper.DecryptPayloadText(65814));
 			}
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			set
@@ -53,7 +53,7 @@ namespace Engine.Forms.Settings
 		public IApplicationSettingsPage CreatePage()
 		{
 			// The language provider comes from the service locator each time a page is created.
-			IMtsLanguageProvider service = ServiceLocator.GetService<IMtsLanguageProvider>();
+			IObmenoLanguageProvider service = ServiceLocator.GetService<IObmenoLanguageProvider>();
 			FrmFormatSettings obj = new FrmFormatSettings(service);
 			obj.Caption = this.Text;
 			return obj;

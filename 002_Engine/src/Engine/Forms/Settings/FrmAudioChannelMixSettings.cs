@@ -23,7 +23,7 @@ namespace Engine.Forms.Settings
         private int tgtChannelCount;
         private string srcFormat;
         private string tgtFormat;
-        private IMtsLanguageProvider lang;
+        private IObmenoLanguageProvider lang;
         private IContainer components;
         private MtsDataGridView mtsDataGridView1;
         private MtsLabel lblSourceChannels;
@@ -34,7 +34,7 @@ namespace Engine.Forms.Settings
         private MtsPanel mtsPanel1;
         private MtsDataGridViewTextBoxColumn col_Target;
 
-        public FrmAudioChannelMixSettings(MI2AudioMixerSettings settings, IMtsLanguageProvider lang)
+        public FrmAudioChannelMixSettings(MI2AudioMixerSettings settings, IObmenoLanguageProvider lang)
         {
             this.srcFormat = "Number of channels in the source: {0}";
             this.tgtFormat = "Number of channels in the target: {0}";

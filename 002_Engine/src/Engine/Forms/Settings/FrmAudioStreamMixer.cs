@@ -20,7 +20,7 @@ namespace Engine.Forms.Settings
         private int _streamCount = 1;
         private bool _updateLocked;
         private bool _cellEditLocked;
-        private IMtsLanguageProvider _Language;
+        private IObmenoLanguageProvider _Language;
 
         #endregion
 
@@ -53,7 +53,7 @@ namespace Engine.Forms.Settings
 
         #region CONSTRUCTOR
 
-        public FrmAudioStreamMixer(MI2AudioStreamMixerSettings settings, IMtsLanguageProvider lang)
+        public FrmAudioStreamMixer(MI2AudioStreamMixerSettings settings, IObmenoLanguageProvider lang)
         {
             this._Language = lang;
 

@@ -15,7 +15,7 @@ namespace Engine.Forms.Settings
         private MtsAvidMediaSettings m_orgSettings;
         private MtsAvidMediaSettings m_Settings;
 
-        private IMtsLanguageProvider m_LangProvider;
+        private IObmenoLanguageProvider m_LangProvider;
         private IUserInterfaceService m_UIService;
 
         private System.ComponentModel.IContainer components;
@@ -25,7 +25,7 @@ namespace Engine.Forms.Settings
         /// <summary>
         /// Initializes a new instance of the FrmAvidMediaSettings class.
         /// </summary>
-        public FrmAvidMediaSettings(MtsAvidMediaSettings sett, IMtsLanguageProvider lang, IUserInterfaceService uiServ)
+        public FrmAvidMediaSettings(MtsAvidMediaSettings sett, IObmenoLanguageProvider lang, IUserInterfaceService uiServ)
             : base()
         {
             m_LangProvider = lang;
@@ -54,7 +54,7 @@ namespace Engine.Forms.Settings
 
         private void ReloadLanguage()
         {
-            IMtsLanguageProvider lang = this.m_LangProvider;
+            IObmenoLanguageProvider lang = this.m_LangProvider;
             // Without a provider the designer texts stay in place.
             if (lang == null)
                 return;

@@ -19,7 +19,7 @@ namespace Engine.Forms.Settings
 
         public event EventHandler BeforeSaveSettings;
 
-        public FrmDatabaseSettings(MtsDatabaseOptions sett, IMtsLanguageProvider lang,
+        public FrmDatabaseSettings(MtsDatabaseOptions sett, IObmenoLanguageProvider lang,
         IUserInterfaceService uiServ, IMtsMaintanenceService maintanenceServ, IDatabase db)
         {
             m_Lang = lang;
@@ -43,7 +43,7 @@ namespace Engine.Forms.Settings
 
         private void LocalizeControls()
         {
-            IMtsLanguageProvider lang = m_Lang;
+            IObmenoLanguageProvider lang = m_Lang;
             // Without a language provider the day list stays empty, yet LoadSettings later sets
             // SelectedIndex from the stored day and expects seven items.
             if (lang == null)
@@ -215,7 +215,7 @@ namespace Engine.Forms.Settings
             }
         }
 
-        private IMtsLanguageProvider m_Lang;
+        private IObmenoLanguageProvider m_Lang;
         private IUserInterfaceService m_UI;
         IMtsMaintanenceService m_MSMAService;
         IDatabase m_Database;

@@ -16,7 +16,7 @@ namespace Engine.Forms.Settings
 		/// </summary>
 		private MI2DefaultPresets _defaultPresetsCopy;
 
-		private IMtsLanguageProvider _languageProvider;
+		private IObmenoLanguageProvider _languageProvider;
 
 		private bool _isSettingsChanged;
 
@@ -24,7 +24,7 @@ namespace Engine.Forms.Settings
 
 		public event EventHandler BeforeSaveSettings;
 
-		public FrmDefaultPresets(MI2DefaultPresets _presets, IMtsLanguageProvider lang)
+		public FrmDefaultPresets(MI2DefaultPresets _presets, IObmenoLanguageProvider lang)
 		{
 			_languageProvider = lang;
 			InitializeComponent();
@@ -42,7 +42,7 @@ namespace Engine.Forms.Settings
 
 		private void LocalizeControls()
 		{
-			IMtsLanguageProvider mtsLanguageProvider = _languageProvider;
+			IObmenoLanguageProvider mtsLanguageProvider = _languageProvider;
 			if (mtsLanguageProvider != null)
 			{
 				groupBox1.Text = mtsLanguageProvider.GetStatement("FrmDefaultPresets", "Encoder Encoder presets");

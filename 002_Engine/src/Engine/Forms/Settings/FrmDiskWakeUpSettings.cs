@@ -24,13 +24,13 @@ namespace Engine.Forms.Settings
         /// back only in Save, so closing without saving leaves the shared settings untouched.
         /// </summary>
         private DiskWakeUpSettings m_settings, m_settingsClone;
-        IMtsLanguageProvider _lp = null;
+        IObmenoLanguageProvider _lp = null;
         bool _isSettingsChanged = false;
         public bool IsSettingsChanged { get { return _isSettingsChanged; } }
 
         public event EventHandler BeforeSaveSettings;
 
-        public FrmDiskWakeUpSettings(DiskWakeUpSettings sett, IMtsLanguageProvider lang)
+        public FrmDiskWakeUpSettings(DiskWakeUpSettings sett, IObmenoLanguageProvider lang)
         {
             InitializeComponent();
             _lp = lang;
@@ -87,7 +87,7 @@ namespace Engine.Forms.Settings
             // The clone is copied into the shared object before serializing, because the file is
             // written from m_settings.
             m_settingsClone.CopyTo(m_settings);
-            MtsSerializationHelper.SerializeToXML_File(Path.GetFullPath("_stg/_settings_DiskWakeUp.xml"), m_settings, false);
+            ObmenoSerializationHelper.SerializeToXML_File(Path.GetFullPath("_stg/_settings_DiskWakeUp.xml"), m_settings, false);
             ServiceLocator.GetService<IDiskAwakerService>().UpdateSettings(m_settingsClone);
 
         }

@@ -15,7 +15,7 @@ namespace Engine.Forms.Settings
     {
         MtsEncodeCardSettings OriginalSettings;
         MtsEncodeCardSettings Settings;
-        IMtsLanguageProvider Language;
+        IObmenoLanguageProvider Language;
         bool settingsChanged = false;
         public bool IsSettingsChanged { get { return settingsChanged; } }
 
@@ -56,7 +56,7 @@ namespace Engine.Forms.Settings
         private MtsLabel lblDanteSampleRate;
         private MtsComboBox cmbDanteSampleRate;
 
-        public FrmEncodeCardSettings(MtsEncodeCardSettings sett, IMtsLanguageProvider lang)
+        public FrmEncodeCardSettings(MtsEncodeCardSettings sett, IObmenoLanguageProvider lang)
         {
             InitializeComponent();
             this.Language = lang;

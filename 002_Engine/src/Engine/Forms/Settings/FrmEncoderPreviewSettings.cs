@@ -109,7 +109,7 @@ namespace Engine.Forms.Settings
 
         void SetVersionDependentText()
         {
-            IMtsLanguageProvider s_Lang = ServiceLocator.GetService<IMtsLanguageProvider>();
+            IObmenoLanguageProvider s_Lang = ServiceLocator.GetService<IObmenoLanguageProvider>();
 
             // Without a language service the designer text stays in place.
             if (s_Lang == null)
@@ -129,7 +129,7 @@ namespace Engine.Forms.Settings
             PixelateSizeCombo.Items.Add(64);
             PixelateSizeCombo.Items.Add(128);
 
-            IMtsLanguageProvider langSrv = ServiceLocator.GetService<IMtsLanguageProvider>();
+            IObmenoLanguageProvider langSrv = ServiceLocator.GetService<IObmenoLanguageProvider>();
             // The order of these two entries defines the 1-based timecode type numbers stored in
             // the settings.
             PreviewTCTypeCBox.Items.Add(langSrv.GetStatement(LanguageStructure.FrmEncoderPreviewSettings, "6361"));

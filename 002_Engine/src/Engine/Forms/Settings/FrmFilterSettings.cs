@@ -43,7 +43,7 @@ namespace Engine.Forms.Settings
 
         private string m_ImageSequenceItemCaption;
 
-        private Engine.Utility.Language.IMtsLanguageProvider m_Language;
+        private Engine.Utility.Language.IObmenoLanguageProvider m_Language;
 
         private Ingest.Services.UI.IUserInterfaceService m_UiService;
 
@@ -83,7 +83,7 @@ namespace Engine.Forms.Settings
         private System.EventHandler beforeSaveSettings;
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public FrmFilterSettings(Engine.Encoding.IIngestProfile _profile, Engine.Utility.Language.IMtsLanguageProvider lang, Ingest.Services.UI.IUserInterfaceService uiServ)
+        public FrmFilterSettings(Engine.Encoding.IIngestProfile _profile, Engine.Utility.Language.IObmenoLanguageProvider lang, Ingest.Services.UI.IUserInterfaceService uiServ)
             : base()
         {
             // Default name format, used when no language provider is given. ApplyLanguage replaces
@@ -260,7 +260,7 @@ namespace Engine.Forms.Settings
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void ApplyLanguage()
         {
-            Engine.Utility.Language.IMtsLanguageProvider lang = this.m_Language;
+            Engine.Utility.Language.IObmenoLanguageProvider lang = this.m_Language;
             if (null == lang)
             {
                 return;

@@ -14,7 +14,7 @@ namespace Engine.Forms.Settings
 {
 	public class FrmFormatSettings : FrmMI2SettingsBase, IFrmMI2SettingsBase, IApplicationSettingsPage, IDisposable
 	{
-		private IMtsLanguageProvider languageProvider;
+		private IObmenoLanguageProvider languageProvider;
 
 		private bool settingsChanged;
 
@@ -68,7 +68,7 @@ namespace Engine.Forms.Settings
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public FrmFormatSettings(IMtsLanguageProvider lang)
+		public FrmFormatSettings(IObmenoLanguageProvider lang)
 			: this()
 		{
 			this.languageProvider = lang;
@@ -85,7 +85,7 @@ namespace Engine.Forms.Settings
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void ApplyLanguage()
 		{
-			IMtsLanguageProvider mtsLanguageProvider = this.languageProvider;
+			IObmenoLanguageProvider mtsLanguageProvider = this.languageProvider;
 			if (mtsLanguageProvider != null)
 			{
 				this.lblMemoryLimit.Text = mtsLanguageProvider.GetStatement(Resources2.CryptoHelper.DecryptPayloadText(65814), Resources2.CryptoHelper.DecryptPayloadText(65844));

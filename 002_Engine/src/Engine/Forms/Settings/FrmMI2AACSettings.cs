@@ -13,7 +13,7 @@ namespace Engine.Forms.Settings
 		private MI2AACSettings _settings;
 		private IMICompression _compression;
 		private IMIConfigurable _configurable;
-		private IMtsLanguageProvider _language;
+		private IObmenoLanguageProvider _language;
 		private EventHandler BeforeSaveSettingsEvent;
 		private global::System.ComponentModel.IContainer components;
 		private CtrlDynamicCompressionSettings m_ctrlDynamicCompressionSettings;
@@ -46,7 +46,7 @@ namespace Engine.Forms.Settings
 			}
 		}
 
-		public FrmMI2AACSettings(IMtsLanguageProvider lang)
+		public FrmMI2AACSettings(IObmenoLanguageProvider lang)
 		{
 			this._language = lang;
 			this.InitializeComponent();
@@ -83,7 +83,7 @@ namespace Engine.Forms.Settings
 
 		private void ApplyLanguage()
 		{
-			IMtsLanguageProvider languageProvider = this._language;
+			IObmenoLanguageProvider languageProvider = this._language;
 		}
 
 		public void Release()

@@ -75,7 +75,7 @@ namespace Engine.Forms.Settings
         string statProg;
         string statParams;
 
-        IMtsLanguageProvider m_Lang;
+        IObmenoLanguageProvider m_Lang;
 
         bool m_IsSettingsChanged;
 
@@ -94,7 +94,7 @@ namespace Engine.Forms.Settings
 
         public event EventHandler BeforeSaveSettings;
 
-        public FrmMI2Actions(MI2ApplicationActions _settings, IMtsLanguageProvider lang)
+        public FrmMI2Actions(MI2ApplicationActions _settings, IObmenoLanguageProvider lang)
         {
             //
             // Required for Windows Form Designer support

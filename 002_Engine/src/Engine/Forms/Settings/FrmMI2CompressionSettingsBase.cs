@@ -167,7 +167,7 @@ namespace Engine.Forms.Settings
 		private void InitializeLanguage()
 		{
 			// Without a language provider the designer texts stay, so the form still works.
-			var lpProvider = Ingest.Services.ServiceLocator.GetService<global::Engine.Utility.Language.IMtsLanguageProvider>();
+			var lpProvider = Ingest.Services.ServiceLocator.GetService<global::Engine.Utility.Language.IObmenoLanguageProvider>();
 			if (lpProvider == null)
 				return;
 
@@ -201,7 +201,7 @@ namespace Engine.Forms.Settings
 			// The language provider and UI service are fetched per click and passed to the dialog
 			// as they are, even if the locator returns null.
 			var frmPreset = new FrmSaveAsProfile(
-				Ingest.Services.ServiceLocator.GetService<global::Engine.Utility.Language.IMtsLanguageProvider>(),
+				Ingest.Services.ServiceLocator.GetService<global::Engine.Utility.Language.IObmenoLanguageProvider>(),
 				Ingest.Services.ServiceLocator.GetService<global::Ingest.Services.UI.IUserInterfaceService>());
 
 			// The dialog is seeded with the current name and category so the user edits them

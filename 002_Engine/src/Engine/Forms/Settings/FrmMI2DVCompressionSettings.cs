@@ -413,7 +413,7 @@ namespace Engine.Forms.Settings
 
 		private void SetLanguage()
 		{
-			IMtsLanguageProvider _lp = ServiceLocator.GetService<IMtsLanguageProvider>();
+			IObmenoLanguageProvider _lp = ServiceLocator.GetService<IObmenoLanguageProvider>();
 			// Without a language provider, the designer texts remain.
 			if (_lp == null)
 				return;

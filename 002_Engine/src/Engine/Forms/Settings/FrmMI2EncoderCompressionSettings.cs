@@ -20,7 +20,7 @@ namespace Engine.Forms.Settings
 		private MI2EncoderCompressionSettings m_Settings = null;
 		private MI2EncoderCompressionSettings m_CompressionSettings = null;
 		private IFrmMI2SettingsBase m_FormSettings = null;
-		private IMtsLanguageProvider m_LangProvider = null;
+		private IObmenoLanguageProvider m_LangProvider = null;
 		private IIngestManager m_IManager=null;
 		private Ingest.Services.UI.IUserInterfaceService m_UIService=null;
 
@@ -56,7 +56,7 @@ namespace Engine.Forms.Settings
 			}
 		}
 
-		public FrmMI2EncoderCompressionSettings(IMtsLanguageProvider lang,IIngestManager mng,Ingest.Services.UI.IUserInterfaceService uiServ )
+		public FrmMI2EncoderCompressionSettings(IObmenoLanguageProvider lang,IIngestManager mng,Ingest.Services.UI.IUserInterfaceService uiServ )
 		{
 			//
 			// Required for Windows Form Designer support

@@ -20,7 +20,7 @@ namespace Engine.Forms.Settings
 
 	#region "Variabili private"
 		private IIngestEncoder m_Encoder;
-		private IMtsLanguageProvider m_Lang;
+		private IObmenoLanguageProvider m_Lang;
 		private IUserInterfaceService _uiService;
 	#endregion
 
@@ -32,7 +32,7 @@ namespace Engine.Forms.Settings
 			System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public FrmMI2EncoderSettings(
 			IIngestEncoder _encoder,
-			IMtsLanguageProvider lang, IUserInterfaceService uiServ)
+			IObmenoLanguageProvider lang, IUserInterfaceService uiServ)
 			: base()
 		{
 			m_Lang = lang;
@@ -851,7 +851,7 @@ namespace Engine.Forms.Settings
 		private DateTimePicker m_dtFromDate;
 
 		private void SetLanguage() {
-			IMtsLanguageProvider lang = m_Lang;
+			IObmenoLanguageProvider lang = m_Lang;
 			if ( lang == null ) return;
 
 			chkStreaming.Text = lang.GetStatement(Resources2.CryptoHelper.DecryptPayloadText(602), Resources2.CryptoHelper.DecryptPayloadText(28904));

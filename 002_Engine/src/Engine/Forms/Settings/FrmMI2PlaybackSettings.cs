@@ -23,7 +23,7 @@ namespace Engine.Forms.Settings
         private MIPlaybackSettings m_MISettingsCopy = null;
 
         // Language
-        private IMtsLanguageProvider m_LanguageProvider = null;
+        private IObmenoLanguageProvider m_LanguageProvider = null;
 
 		// Indicate if settings has changed
 		private bool m_IsSettingsChanged = false;
@@ -50,7 +50,7 @@ namespace Engine.Forms.Settings
 		/// <summary>
 		/// Constructor
 		/// </summary>
-		public FrmMI2PlaybackSettings(MIPlaybackSettings sett, IMtsLanguageProvider lang)
+		public FrmMI2PlaybackSettings(MIPlaybackSettings sett, IObmenoLanguageProvider lang)
         {
             m_LanguageProvider = lang;
             InitializeComponent();
@@ -72,7 +72,7 @@ namespace Engine.Forms.Settings
         /// </summary>
         private void SetPageText()
         {
-            IMtsLanguageProvider prvLanguage = m_LanguageProvider;
+            IObmenoLanguageProvider prvLanguage = m_LanguageProvider;
             if (prvLanguage == null)
                 return;
             this.gbPlayer.Text = prvLanguage.GetStatement(LanguageConstants.APPLICATION_SETTINGS, LanguageConstants.PLAYBACK);

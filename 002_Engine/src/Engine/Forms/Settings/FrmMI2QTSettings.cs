@@ -17,14 +17,14 @@ namespace Engine.Forms.Settings
 		private MI2QTSettings				m_Settings;
 		private IMICompression				m_Compression;
 		private IMIConfigurable				m_Configurable;
-		private IMtsLanguageProvider		m_Language;
+		private IObmenoLanguageProvider		m_Language;
 		private IIngestManager			m_IngestProject;
 		private IUserInterfaceService		m_UserInterfaceService;
 		private _MIFormat					m_Format;
 		public event EventHandler			BeforeSaveSettings;
 
 		//***************************************
-		public FrmMI2QTSettings(IMtsLanguageProvider lang, IIngestManager mng, IUserInterfaceService uiServ, _MIFormat nFormat)
+		public FrmMI2QTSettings(IObmenoLanguageProvider lang, IIngestManager mng, IUserInterfaceService uiServ, _MIFormat nFormat)
 		{
 			m_Language				= lang;
 			m_IngestProject			= mng;

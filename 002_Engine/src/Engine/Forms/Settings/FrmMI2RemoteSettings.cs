@@ -14,7 +14,7 @@ namespace Engine.Forms.Settings {
     public class FrmMI2RemoteSettings : FrmMI2SettingsBase, IApplicationSettingsPage {
         public Engine.Settings.MI2RemoteSettings m_Original;
         public Engine.Settings.MI2RemoteSettings m_Copy;
-        private IMtsLanguageProvider m_LanguageProvider;
+        private IObmenoLanguageProvider m_LanguageProvider;
         private IIngestManager m_IngestManager;
         private bool _isSettingsChanged;
         private EventHandler m_BeforeSaveSettingsEventHandler;
@@ -36,7 +36,7 @@ namespace Engine.Forms.Settings {
         public bool IsSettingsChanged {
             get { return _isSettingsChanged; }
         }
-        public FrmMI2RemoteSettings(Engine.Settings.MI2RemoteSettings _settings, IMtsLanguageProvider lang, IIngestManager mng) {
+        public FrmMI2RemoteSettings(Engine.Settings.MI2RemoteSettings _settings, IObmenoLanguageProvider lang, IIngestManager mng) {
             m_LanguageProvider = lang;
             m_IngestManager = mng;
             InitializeComponent();
@@ -252,10 +252,10 @@ namespace Engine.Forms.Settings {
         }
         public string Name { get; private set; }
         public string Text
-        { get { return ServiceLocator.GetService<IMtsLanguageProvider>().GetStatement("RemoteConnection", "title"); } set { } }
+        { get { return ServiceLocator.GetService<IObmenoLanguageProvider>().GetStatement("RemoteConnection", "title"); } set { } }
 
         public IApplicationSettingsPage CreatePage() {
-            var lang = ServiceLocator.GetService<IMtsLanguageProvider>();
+            var lang = ServiceLocator.GetService<IObmenoLanguageProvider>();
             var mng = ServiceLocator.GetService<IIngestManager>();
             var settings = mng.ApplicationSettings;
             // Each call builds a new page bound to the live remote settings of the manager's

@@ -13,7 +13,7 @@ namespace Engine.Forms.Settings
 	public class FrmMI2SecuritySettings : FrmMI2SettingsBase, IFrmMI2SettingsBase, Ingest.Services.UI.IApplicationSettingsPage
 	{
 
-		private IMtsLanguageProvider LanguageProvider;
+		private IObmenoLanguageProvider LanguageProvider;
 		private Ingest.Services.UI.IUserInterfaceService UserInterface;
 		private Engine.IIngestManager IngestManager;
 
@@ -43,7 +43,7 @@ namespace Engine.Forms.Settings
 		public event EventHandler BeforeSaveSettings;
 
 		public FrmMI2SecuritySettings(
-			IMtsLanguageProvider lang,
+			IObmenoLanguageProvider lang,
 			Engine.IIngestManager mng,
 			Ingest.Services.UI.IUserInterfaceService uiServ,
 			Engine.Security.ISecurityController sec
@@ -62,7 +62,7 @@ namespace Engine.Forms.Settings
 
 		private void LoadLanguage()
 		{
-			IMtsLanguageProvider LanguageProvider = this.LanguageProvider;
+			IObmenoLanguageProvider LanguageProvider = this.LanguageProvider;
 			if (LanguageProvider == null) return;
 			this.grpSecurity.Text = LanguageProvider.GetStatement(this.GetType().FullName, "{3C447FEF-AD3B-426A-A810-296118CEB4A7}");
 			this.chkSecurityActive.Text = LanguageProvider.GetStatement(this.GetType().FullName, "{3D649426-B463-475A-8EE3-4C552924EA43}");

@@ -114,7 +114,7 @@ namespace Engine.Forms.Settings
 
 		private string m_StreamInfoFormat;
 
-		private IMtsLanguageProvider m_Language;
+		private IObmenoLanguageProvider m_Language;
 
 		public Engine.Settings.MI2WMSettings Settings
 		{
@@ -153,7 +153,7 @@ namespace Engine.Forms.Settings
 
 		public event EventHandler BeforeSaveSettings;
 
-		public FrmMI2WMSettings(IMtsLanguageProvider lang)
+		public FrmMI2WMSettings(IObmenoLanguageProvider lang)
 		{
 			// This fallback format is kept when there is no language provider. ApplyLanguage
 			// replaces it otherwise.
@@ -163,7 +163,7 @@ namespace Engine.Forms.Settings
 			ApplyLanguage();
 		}
 
-		public FrmMI2WMSettings(Engine.Settings.MI2WMSettings _settings, IMtsLanguageProvider lang)
+		public FrmMI2WMSettings(Engine.Settings.MI2WMSettings _settings, IObmenoLanguageProvider lang)
 			: this(lang)
 		{
 			Settings = _settings;

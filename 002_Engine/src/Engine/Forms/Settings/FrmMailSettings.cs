@@ -23,7 +23,7 @@ namespace Engine.Forms.Settings
 
 		private MIEmailSettings tmpSettings = null;
 
-		private IMtsLanguageProvider langProv = null;
+		private IObmenoLanguageProvider langProv = null;
 
 		private bool isChanged = false;
 
@@ -75,7 +75,7 @@ namespace Engine.Forms.Settings
 		/// <param name='lang'>
 		/// Lang.
 		/// </param>
-		public FrmMailSettings(MIEmailSettings sett, IMtsLanguageProvider lang, IUserInterfaceService uiServ, IEmailAlerter emailAlerter)
+		public FrmMailSettings(MIEmailSettings sett, IObmenoLanguageProvider lang, IUserInterfaceService uiServ, IEmailAlerter emailAlerter)
 		{
       this.langProv = lang;
 			UI = uiServ;

@@ -22,7 +22,7 @@ public class FrmMetadataEditorSettings : FrmMI2SettingsBase, IFrmMI2SettingsBase
 
 	private MIMetadataSettings m_EditSettings;
 
-	private IMtsLanguageProvider m_Language;
+	private IObmenoLanguageProvider m_Language;
 
 	private bool m_SettingsChanged;
 
@@ -56,7 +56,7 @@ public class FrmMetadataEditorSettings : FrmMI2SettingsBase, IFrmMI2SettingsBase
 	public event EventHandler BeforeSaveSettings;
 
 	[MethodImpl(MethodImplOptions.NoInlining)]
-	public FrmMetadataEditorSettings(MIMetadataSettings sett, IMtsLanguageProvider lang)
+	public FrmMetadataEditorSettings(MIMetadataSettings sett, IObmenoLanguageProvider lang)
 	{
 		m_Language = lang;
 		// Controls must exist before ApplyLanguage sets their captions; with a null language
@@ -79,7 +79,7 @@ public class FrmMetadataEditorSettings : FrmMI2SettingsBase, IFrmMI2SettingsBase
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	private void ApplyLanguage()
 	{
-		IMtsLanguageProvider mtsLanguageProvider = m_Language;
+		IObmenoLanguageProvider mtsLanguageProvider = m_Language;
 		if (mtsLanguageProvider != null)
 		{
 			gbGeneral.Text = mtsLanguageProvider.GetStatement("dialogs_metadatasettings", "Metadata");

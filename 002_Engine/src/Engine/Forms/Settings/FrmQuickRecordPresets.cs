@@ -20,7 +20,7 @@ namespace Engine.Forms.Settings
         private MtsSimpleRecordSettings m_SimpleRecordOrg;
         private bool m_LoadingCompleted;
         private IIngestManager m_Engine;
-        private IMtsLanguageProvider m_Lang;
+        private IObmenoLanguageProvider m_Lang;
         private IIngestEncoderFactory m_EncoderFactory;
         private IUserInterfaceService m_UIService;
         private bool m_IsSettingsChanged;
@@ -43,7 +43,7 @@ namespace Engine.Forms.Settings
         public FrmQuickRecordPresets(
             MtsSimpleRecordSettings sett, 
             IIngestManager mng, 
-            IMtsLanguageProvider lang, 
+            IObmenoLanguageProvider lang, 
             IIngestEncoderFactory encFactory, 
             IUserInterfaceService uiServ)
         {

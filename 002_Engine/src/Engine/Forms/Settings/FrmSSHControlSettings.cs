@@ -17,7 +17,7 @@ namespace Engine.Forms.Settings
     /// </summary>
     public class FrmSSHControlSettings : FrmMI2SettingsBase, IApplicationSettingsPage
     {
-        private IMtsLanguageProvider _language;
+        private IObmenoLanguageProvider _language;
         private IIngestManager _manager;
         private bool _isSettingsChanged;
         public SSHControlSettings m_Original;
@@ -49,7 +49,7 @@ namespace Engine.Forms.Settings
 
 
 
-        public FrmSSHControlSettings(SSHControlSettings _settings, IMtsLanguageProvider lang, IIngestManager mng)
+        public FrmSSHControlSettings(SSHControlSettings _settings, IObmenoLanguageProvider lang, IIngestManager mng)
         {
             _language = lang;
             _manager = mng;
@@ -374,7 +374,7 @@ namespace Engine.Forms.Settings
             get
             {
                 // The caption is looked up on each read so it follows the current language.
-                return ServiceLocator.GetService<IMtsLanguageProvider>().GetStatement("SSHControlAppSettingsPanelExtension", "SSH Control");
+                return ServiceLocator.GetService<IObmenoLanguageProvider>().GetStatement("SSHControlAppSettingsPanelExtension", "SSH Control");
             }
             set
             {
@@ -384,7 +384,7 @@ namespace Engine.Forms.Settings
 
         public IApplicationSettingsPage CreatePage()
         {
-            var ser = ServiceLocator.GetService<IMtsLanguageProvider>();
+            var ser = ServiceLocator.GetService<IObmenoLanguageProvider>();
             var mng = ServiceLocator.GetService<IIngestManager>();
             // The page binds to the live SSHSettings instance, which Save updates in place.
             var clientSet = mng.ApplicationSettings;

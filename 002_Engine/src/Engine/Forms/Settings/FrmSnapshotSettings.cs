@@ -96,7 +96,7 @@ namespace Engine.Forms.Settings
 
     private void TranslateMi2Labels()
     {
-      IMtsLanguageProvider service = ServiceLocator.GetService<IMtsLanguageProvider>();
+      IObmenoLanguageProvider service = ServiceLocator.GetService<IObmenoLanguageProvider>();
       if (service == null)
         return;
       mlblFormat.Text = service.GetStatement("File.Graphics", "Format");

@@ -18,7 +18,7 @@ namespace Engine.Forms.Settings
 		private DialogAndWarningSettings m_SettingsTemp;
 
 		// language service
-		private IMtsLanguageProvider m_lanGageProvider;
+		private IObmenoLanguageProvider m_lanGageProvider;
 
         /// <summary>
         /// Whether the settings of the form is changed.
@@ -47,7 +47,7 @@ namespace Engine.Forms.Settings
         /// Creates a new FrmWarningSettings object.
         /// </summary>
         /// <param name="sett"></param>
-        public FrmWarningSettings(DialogAndWarningSettings sett, IMtsLanguageProvider lang)
+        public FrmWarningSettings(DialogAndWarningSettings sett, IObmenoLanguageProvider lang)
 		{
 			//
 			// Required for Windows Form Designer support

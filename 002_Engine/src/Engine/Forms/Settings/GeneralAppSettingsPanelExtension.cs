@@ -27,7 +27,7 @@ namespace Engine.Forms.Settings
         {
             get
             {
-                return ServiceLocator.GetService<IMtsLanguageProvider>().GetStatement(LanguageConstants.GENERAL_TITLE, LanguageConstants.GENERAL_TITLE);
+                return ServiceLocator.GetService<IObmenoLanguageProvider>().GetStatement(LanguageConstants.GENERAL_TITLE, LanguageConstants.GENERAL_TITLE);
             }
             // Setter is ignored so the caption always follows the language provider.
             set
@@ -38,7 +38,7 @@ namespace Engine.Forms.Settings
 
         public IApplicationSettingsPage CreatePage()
         {
-            IMtsLanguageProvider languageProvider = ServiceLocator.GetService<IMtsLanguageProvider>();
+            IObmenoLanguageProvider languageProvider = ServiceLocator.GetService<IObmenoLanguageProvider>();
             IIngestManager ingestManager = ServiceLocator.GetService<IIngestManager>();
             FrmMI2ApplicationSettingsGeneral frmGeneral = new FrmMI2ApplicationSettingsGeneral(ingestManager.ApplicationSettings.General, languageProvider, ingestManager);
             // Caption is set from the translated text so the page title matches the current

@@ -39,7 +39,7 @@ public class MetadataAppSettingsPanelExtension : IApplicationSettingsPageExtensi
 		{
 			// Re-read on each access so the caption follows the current language; the setter
 			// ignores its value.
-			return ServiceLocator.GetService<IMtsLanguageProvider>().GetStatement("dialogs_metadatasettings", "Metadata");
+			return ServiceLocator.GetService<IObmenoLanguageProvider>().GetStatement("dialogs_metadatasettings", "Metadata");
 		}
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		set
@@ -50,7 +50,7 @@ public class MetadataAppSettingsPanelExtension : IApplicationSettingsPageExtensi
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	public IApplicationSettingsPage CreatePage()
 	{
-		IMtsLanguageProvider service = ServiceLocator.GetService<IMtsLanguageProvider>();
+		IObmenoLanguageProvider service = ServiceLocator.GetService<IObmenoLanguageProvider>();
 		IIngestManager service2 = ServiceLocator.GetService<IIngestManager>();
 		ApplicationSettings applicationSettings = service2.ApplicationSettings;
 		// Passes the live MetadataSettings; the page writes back to it only when saved.

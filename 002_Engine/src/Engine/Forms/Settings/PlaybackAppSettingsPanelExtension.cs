@@ -26,7 +26,7 @@ namespace Engine.Forms.Settings
         {
             get
             {
-                return ServiceLocator.GetService<IMtsLanguageProvider>().GetStatement(LanguageConstants.APPLICATION_SETTINGS, LanguageConstants.PLAYBACK);
+                return ServiceLocator.GetService<IObmenoLanguageProvider>().GetStatement(LanguageConstants.APPLICATION_SETTINGS, LanguageConstants.PLAYBACK);
             }
             // Setter is ignored so the caption always comes from the language provider.
             set
@@ -37,7 +37,7 @@ namespace Engine.Forms.Settings
 
         public IApplicationSettingsPage CreatePage()
         {
-            IMtsLanguageProvider languageProvider = ServiceLocator.GetService<IMtsLanguageProvider>();
+            IObmenoLanguageProvider languageProvider = ServiceLocator.GetService<IObmenoLanguageProvider>();
             IIngestManager ingestManager = ServiceLocator.GetService<IIngestManager>();
             ApplicationSettings applicationSettings = ingestManager.ApplicationSettings;
             // The form gets the live settings object and copies it itself, so changes only land

@@ -20,7 +20,7 @@ namespace Engine.Forms.Settings
         {
             get
             {
-                var lang = ServiceLocator.GetService<IMtsLanguageProvider>();
+                var lang = ServiceLocator.GetService<IObmenoLanguageProvider>();
                 return lang.GetStatement("Common", "Preset");
             }
             // Assignments are ignored; the caption always comes from the language provider.
@@ -35,7 +35,7 @@ namespace Engine.Forms.Settings
         /// </summary>
         public IApplicationSettingsPage CreatePage()
         {
-            var lang = ServiceLocator.GetService<IMtsLanguageProvider>();
+            var lang = ServiceLocator.GetService<IObmenoLanguageProvider>();
             var engine = ServiceLocator.GetService<IIngestManager>();
             var uiService = ServiceLocator.GetService<IUserInterfaceService>();
             var encoderFactory = ServiceLocator.GetService<Engine.Encoding.IIngestEncoderFactory>();

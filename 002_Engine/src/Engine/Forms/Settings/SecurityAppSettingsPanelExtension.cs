@@ -23,7 +23,7 @@ namespace Engine.Forms.Settings
             {
                 // Resolved on every read, so the caption follows the current language provider
                 // rather than a cached string.
-                var lang = ServiceLocator.GetService<IMtsLanguageProvider>();
+                var lang = ServiceLocator.GetService<IObmenoLanguageProvider>();
                 return lang.GetStatement("Common", "Security");
             }
             // Assignments are ignored; the caption always comes from the language provider.
@@ -38,7 +38,7 @@ namespace Engine.Forms.Settings
         /// </summary>
         public IApplicationSettingsPage CreatePage()
         {
-            var lang = ServiceLocator.GetService<IMtsLanguageProvider>();
+            var lang = ServiceLocator.GetService<IObmenoLanguageProvider>();
             var engine = ServiceLocator.GetService<IIngestManager>();
             var uiService = ServiceLocator.GetService<IUserInterfaceService>();
             var securityController = ServiceLocator.GetService<Engine.Security.ISecurityController>();

@@ -27,13 +27,13 @@ namespace Engine.Forms.Settings
         /// </summary>
         public string Text
         {
-            get { return ServiceLocator.GetService<Engine.Utility.Language.IMtsLanguageProvider>().GetStatement("IM_SoundSettings", "Sounds"); }
+            get { return ServiceLocator.GetService<Engine.Utility.Language.IObmenoLanguageProvider>().GetStatement("IM_SoundSettings", "Sounds"); }
             set { }
         }
 
         public IApplicationSettingsPage CreatePage()
         {
-            var lang = ServiceLocator.GetService<Engine.Utility.Language.IMtsLanguageProvider>();
+            var lang = ServiceLocator.GetService<Engine.Utility.Language.IObmenoLanguageProvider>();
             var engineManager = ServiceLocator.GetService<IIngestManager>();
             var settings = engineManager.ApplicationSettings;
             // The alerter passed here receives the settings on every Save.

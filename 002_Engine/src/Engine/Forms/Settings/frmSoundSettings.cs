@@ -51,7 +51,7 @@ namespace Engine.Forms.Settings
         /// <summary>
         /// Language provider
         /// </summary>
-        private IMtsLanguageProvider lang;
+        private IObmenoLanguageProvider lang;
 
         private ISoundAlerter soundAlerter;
 
@@ -97,7 +97,7 @@ namespace Engine.Forms.Settings
         /// LoadSettings uses the row texts that Language fills in, so it must come after Language.
         /// If lang is null, those texts stay null and the Category cells show empty.
         /// </summary>
-        public FrmSoundSettings(MISoundAlertSettings settings, IMtsLanguageProvider lang, ISoundAlerter soundAlerter)
+        public FrmSoundSettings(MISoundAlertSettings settings, IObmenoLanguageProvider lang, ISoundAlerter soundAlerter)
         {
             InitializeComponent();
 

@@ -259,7 +259,7 @@ namespace Engine.Forms.Storage
 
         private void SetLanguage()
         {
-            Engine.Utility.Language.IMtsLanguageProvider languageProvider = Ingest.Services.ServiceLocator.GetService<Engine.Utility.Language.IMtsLanguageProvider>();
+            Engine.Utility.Language.IObmenoLanguageProvider languageProvider = Ingest.Services.ServiceLocator.GetService<Engine.Utility.Language.IObmenoLanguageProvider>();
             // Without a provider, the designer texts stay and the tags get no description column.
             if (languageProvider == null)
             {

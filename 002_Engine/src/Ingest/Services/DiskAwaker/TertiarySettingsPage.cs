@@ -33,14 +33,14 @@ namespace Ingest.Services.DiskAwaker
             {
                 // Reuses the group box caption key, so the page title and its frame show the same
                 // localized text.
-                return ServiceLocator.GetService<IMtsLanguageProvider>().GetStatement("mister.win.dialog.dlg_sett_disk_wake_up", "groupbox_options");
+                return ServiceLocator.GetService<IObmenoLanguageProvider>().GetStatement("mister.win.dialog.dlg_sett_disk_wake_up", "groupbox_options");
             }
             set { }
         }
 
         public IApplicationSettingsPage CreatePage()
         {
-            var lp = ServiceLocator.GetService<IMtsLanguageProvider>();
+            var lp = ServiceLocator.GetService<IObmenoLanguageProvider>();
             var eng = ServiceLocator.GetService<IIngestManager>();
             var appSettings = eng.ApplicationSettings;
 

@@ -44,7 +44,7 @@ namespace Ingest.Services.UI
 
 		#region Services
 		/// <summary>language provider</summary>
-		private IMtsLanguageProvider languageProvider;
+		private IObmenoLanguageProvider languageProvider;
 
 		/// <summary>ingest manager</summary>
 		private Provider<IIngestManager> ingestManager;
@@ -214,7 +214,7 @@ namespace Ingest.Services.UI
 		/// <param name="encFactory"></param>
 		/// <param name="sec"></param>
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-		public IngestUserInterface(SynchronizationContext syncCont, IMtsLanguageProvider lang,
+		public IngestUserInterface(SynchronizationContext syncCont, IObmenoLanguageProvider lang,
 			Provider<IIngestManager> mng, Provider<IIngestEncoderFactory> encFactory, Provider<ISecurityController> sec)
 		{
 			// This value is replaced by the localized statement at the end of the constructor, so
@@ -273,7 +273,7 @@ namespace Ingest.Services.UI
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void ShowApplicationOptions()
 		{
-			IMtsLanguageProvider tLang = languageProvider;
+			IObmenoLanguageProvider tLang = languageProvider;
 			// Settings are fetched before the dialog opens; the same object is saved afterwards,
 			// so edits made by the pages must land on this instance.
 			ApplicationSettings tSett = ingestManager.Value.ApplicationSettings;
@@ -377,7 +377,7 @@ namespace Ingest.Services.UI
 
 			// Any result other than OK, including closing the window, counts as Canceled.
 			return (tFrm.ShowDialog() == DialogResult.OK) ? 
-				MISecurityResult.OK : MISecurityResult.Canceled;
+				MISecurityResult.OK : MISecurityResult.AuthenticationRequired;
 		}
 		#endregion IngestUserInterface IUserInterfaceService Members
 

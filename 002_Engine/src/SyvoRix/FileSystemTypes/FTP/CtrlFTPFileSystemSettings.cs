@@ -100,7 +100,7 @@ namespace SyvoRix.FileSystemTypes.FTP
         /// </summary>
         private void UpdateLanguageDependentUIStatements()
         {
-            IMtsLanguageProvider provider = ServiceLocator.GetService<IMtsLanguageProvider>();
+            IObmenoLanguageProvider provider = ServiceLocator.GetService<IObmenoLanguageProvider>();
             if (provider == null) return;
             m_lblUsername.Text = provider.GetStatement("General", "CtrFTPFileSystemSettings.cs.1");
             m_lblPassword.Text = provider.GetStatement("General", "CtrFTPFileSystemSettings.cs.2");
@@ -168,7 +168,7 @@ namespace SyvoRix.FileSystemTypes.FTP
                 {
                     // successful
                     Ingest.Services.ServiceLocator.GetService<Ingest.Services.UI.IUserInterfaceService>().MessageBox.Show(
-                        Ingest.Services.ServiceLocator.GetService<Engine.Utility.Language.IMtsLanguageProvider>().GetStatement("Elnenor", "CtrFTPFileSystemSettings.cs.6"),
+                        Ingest.Services.ServiceLocator.GetService<Engine.Utility.Language.IObmenoLanguageProvider>().GetStatement("Elnenor", "CtrFTPFileSystemSettings.cs.6"),
                         MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                 }
             }

@@ -62,7 +62,7 @@ namespace SyvoRix.FileSystemTypes.FTP
         /// </summary>
         public static FTPFileSystemSettings Deserialize(string base64XML)
         {
-            FTPFileSystemSettings settings = (FTPFileSystemSettings)MtsSerializationHelper.DeserializeXML(
+            FTPFileSystemSettings settings = (FTPFileSystemSettings)ObmenoSerializationHelper.DeserializeXML(
                 base64XML, typeof(FTPFileSystemSettings), true);
             return settings;
         }
@@ -73,7 +73,7 @@ namespace SyvoRix.FileSystemTypes.FTP
         /// </summary>
         public string SerializeToBase64String()
         {
-            return MtsSerializationHelper.SerializeToXML(
+            return ObmenoSerializationHelper.SerializeToXML(
                 this, true);
         }
 

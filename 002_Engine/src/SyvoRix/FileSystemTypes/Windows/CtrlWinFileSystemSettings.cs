@@ -32,7 +32,7 @@ namespace SyvoRix.FileSystemTypes.Windows
         {
             // Without a language provider, the English default texts from InitializeComponent stay
             // in place.
-            var lp = ServiceLocator.GetService<IMtsLanguageProvider>();
+            var lp = ServiceLocator.GetService<IObmenoLanguageProvider>();
             if(lp == null)
             {
                 return;

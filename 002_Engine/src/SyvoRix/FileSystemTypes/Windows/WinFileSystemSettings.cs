@@ -19,13 +19,13 @@ namespace SyvoRix.FileSystemTypes.Windows
         /// </summary>
         public static WinFileSystemSettings Deserialize(string base64XML)
         {
-            WinFileSystemSettings settings = (WinFileSystemSettings)MtsSerializationHelper.DeserializeXML(base64XML, typeof(WinFileSystemSettings), true);
+            WinFileSystemSettings settings = (WinFileSystemSettings)ObmenoSerializationHelper.DeserializeXML(base64XML, typeof(WinFileSystemSettings), true);
             return settings;
         }
 
         public string SerializeToBase64String()
         {
-            return MtsSerializationHelper.SerializeToXML(this, true);
+            return ObmenoSerializationHelper.SerializeToXML(this, true);
         }
     }
 }

@@ -22,7 +22,7 @@ namespace SyvoRix.Forms.BatchCapture
         TimecodeInputColumn _tcColDuration;
         object _syncObj = new object();
         double _fps = 25.0;
-        Engine.Utility.Language.IMtsLanguageProvider _lang = Ingest.Services.ServiceLocator.GetService<Engine.Utility.Language.IMtsLanguageProvider>();
+        Engine.Utility.Language.IObmenoLanguageProvider _lang = Ingest.Services.ServiceLocator.GetService<Engine.Utility.Language.IObmenoLanguageProvider>();
 
         public DataGridViewEx()
         {

@@ -114,7 +114,7 @@ namespace SyvoRix.Forms.BatchCapture
 
         private void ApplyLanguage()
         {
-            IMtsLanguageProvider service = ServiceLocator.GetService<IMtsLanguageProvider>();
+            IObmenoLanguageProvider service = ServiceLocator.GetService<IObmenoLanguageProvider>();
             // Without a language provider, the go-to button keeps its designer text.
             if (service == null)
             {

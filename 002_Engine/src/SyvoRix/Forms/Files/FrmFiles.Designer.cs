@@ -9,7 +9,7 @@ namespace SyvoRix.Forms.Files {
     public class FrmFiles : FrmBase {
         private BindingList<Elnenor.Ingest.Db.FileRecord> _files;
 
-        private Engine.Utility.Language.IMtsLanguageProvider _languageProvider;
+        private Engine.Utility.Language.IObmenoLanguageProvider _languageProvider;
 
         private MI2Database.IReportRepository _reportRepository;
 
@@ -47,7 +47,7 @@ namespace SyvoRix.Forms.Files {
         }
 
         private void ApplyLanguage() {
-            Engine.Utility.Language.IMtsLanguageProvider languageProvider = _languageProvider;
+            Engine.Utility.Language.IObmenoLanguageProvider languageProvider = _languageProvider;
             if (languageProvider == null) return;
             colType.HeaderText = languageProvider.GetStatement(CryptoHelper.DecryptPayloadText(30402), CryptoHelper.DecryptPayloadText(36098));
             colDate.HeaderText = languageProvider.GetStatement(CryptoHelper.DecryptPayloadText(30402), CryptoHelper.DecryptPayloadText(36118));

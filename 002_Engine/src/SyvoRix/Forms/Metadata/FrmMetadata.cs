@@ -28,7 +28,7 @@ namespace SyvoRix.Forms.Metadata
 
         #region Private Fields
 
-        private IMtsLanguageProvider m_Lang;
+        private IObmenoLanguageProvider m_Lang;
         private IIngestManager m_IngestMan;
         private IIngestEncoderFactory m_EncoderFactory;
         private Ingest.Services.UI.IUserInterfaceService m_UserInterfaceService;
@@ -91,7 +91,7 @@ namespace SyvoRix.Forms.Metadata
 
         #region Initializer
 
-        public FrmMetadata(FrmMain _frmMain, IMtsLanguageProvider lang, IIngestManager mng, IIngestEncoderFactory encFactory, Ingest.Services.UI.IUserInterfaceService uiServ)
+        public FrmMetadata(FrmMain _frmMain, IObmenoLanguageProvider lang, IIngestManager mng, IIngestEncoderFactory encFactory, Ingest.Services.UI.IUserInterfaceService uiServ)
             : base(_frmMain)
         {
             m_Lang = lang;

@@ -30,7 +30,7 @@ namespace SyvoRix.Forms.Output
 
         private bool m_bUpdate;
         private string m_strOutputTracksFormat;
-        private IMtsLanguageProvider m_Lang;
+        private IObmenoLanguageProvider m_Lang;
         private IIngestManager m_Ingest;
         private IIngestEncoderFactory m_EncFactory;
         private IUserInterfaceService m_uiSrv;
@@ -80,7 +80,7 @@ namespace SyvoRix.Forms.Output
         /// <param name="mng"></param>
         /// <param name="encFactory"></param>
         /// <param name="uiServ"></param>
-        public FrmOutput(FrmMain _frmMain, IMtsLanguageProvider lang, IIngestManager mng, IIngestEncoderFactory encFactory, IUserInterfaceService uiServ)
+        public FrmOutput(FrmMain _frmMain, IObmenoLanguageProvider lang, IIngestManager mng, IIngestEncoderFactory encFactory, IUserInterfaceService uiServ)
             : base(_frmMain)
         {
             m_strOutputTracksFormat = "Output {0}";
@@ -228,7 +228,7 @@ namespace SyvoRix.Forms.Output
         /// Fonction de mettre à jour l'historique du fichier désiré
         /// </summary>
         /// <param name="e">Arguments de l'événement.</param>
-        private void OutputSettings_MRUList_CollectionChanged(MtsMRUList e)
+        private void OutputSettings_MRUList_CollectionChanged(ObmenoMRUList e)
         {
             FillHistory();
         }

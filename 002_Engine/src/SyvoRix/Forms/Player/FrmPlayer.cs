@@ -42,7 +42,7 @@ namespace SyvoRix.Forms.Player
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] private void LoadLanguage()
         {
-            IMtsLanguageProvider _oProvider = ServiceLocator.GetService<IMtsLanguageProvider>();
+            IObmenoLanguageProvider _oProvider = ServiceLocator.GetService<IObmenoLanguageProvider>();
 
             // Without a language provider the group box keeps the caption set in
             // InitializeComponent.

@@ -35,7 +35,7 @@ namespace SyvoRix.Forms.Preview
 
         private void SetLanguage()
         {
-            IMtsLanguageProvider langProvider = ServiceLocator.GetService<IMtsLanguageProvider>();
+            IObmenoLanguageProvider langProvider = ServiceLocator.GetService<IObmenoLanguageProvider>();
 
             // Without a language provider the buttons and title keep their designer text rather
             // than failing.

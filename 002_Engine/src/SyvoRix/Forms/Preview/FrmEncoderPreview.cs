@@ -72,13 +72,13 @@ namespace SyvoRix.Forms.Preview
         private bool fullScreen;
         private bool IsCurrent;
         private IIngestEncoder _encoder;
-        private readonly IMtsLanguageProvider lang;
+        private readonly IObmenoLanguageProvider lang;
         private readonly IIngestManager mng;
         private readonly IUserInterfaceService _userInterfaceService;
         private readonly IIngestEncoderFactory factory;
         private Label message;
 
-        public FrmEncoderPreview(FrmMain _frmMain, IMtsLanguageProvider lang, IIngestManager mng, IIngestEncoderFactory encFactory, IUserInterfaceService uiServ)
+        public FrmEncoderPreview(FrmMain _frmMain, IObmenoLanguageProvider lang, IIngestManager mng, IIngestEncoderFactory encFactory, IUserInterfaceService uiServ)
             : base(_frmMain)
         {
             this.SetStyle(ControlStyles.ResizeRedraw, true);

@@ -34,7 +34,7 @@ namespace SyvoRix.Forms.Preview
         private ComboBox CbAR;
         private Button BtnSnapshot;
         private LayoutManager layoutManager;
-        private IMtsLanguageProvider m_LangProv;
+        private IObmenoLanguageProvider m_LangProv;
         private IIngestManager m_IngestManager;
         private IUserInterfaceService m_UIService;
         private IIngestEncoderFactory m_EncFactory;
@@ -43,7 +43,7 @@ namespace SyvoRix.Forms.Preview
         #region Constructor, destructor...
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public FrmPreview(FrmMain _frmMain, IMtsLanguageProvider lang, IIngestManager mng, IIngestEncoderFactory encFactory, IUserInterfaceService uiServ) : base(_frmMain)
+        public FrmPreview(FrmMain _frmMain, IObmenoLanguageProvider lang, IIngestManager mng, IIngestEncoderFactory encFactory, IUserInterfaceService uiServ) : base(_frmMain)
         {
             this.SetStyle(ControlStyles.ResizeRedraw, true);
 
@@ -288,7 +288,7 @@ namespace SyvoRix.Forms.Preview
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void UpdateTexts()
         {
-            IMtsLanguageProvider l = m_LangProv;
+            IObmenoLanguageProvider l = m_LangProv;
             if (l == null) return;
             string key = "FrmPreview";
 

@@ -43,7 +43,7 @@ namespace SyvoRix.Forms.Report
 
         private void SetLanguage()
         {
-            IMtsLanguageProvider lang = ServiceLocator.GetService<IMtsLanguageProvider>();
+            IObmenoLanguageProvider lang = ServiceLocator.GetService<IObmenoLanguageProvider>();
             // Every caption is looked up with the same language group key; the designer text is
             // only a fallback that this call overwrites.
             this.mtsLabel1.Text = lang.GetStatement(SecureTitleIDs.DecryptPayloadText(602), SecureTitleIDs.DecryptPayloadText(29684));
@@ -65,7 +65,7 @@ namespace SyvoRix.Forms.Report
 
             // The report type enum name doubles as the language key, so renaming an enum member
             // changes which localized string is shown.
-            txtReportType.Text = ServiceLocator.GetService<IMtsLanguageProvider>().GetStatement(SecureTitleIDs.DecryptPayloadText(602), m_report.ReportType.ToString());
+            txtReportType.Text = ServiceLocator.GetService<IObmenoLanguageProvider>().GetStatement(SecureTitleIDs.DecryptPayloadText(602), m_report.ReportType.ToString());
 
             // Date and time are joined with a separator string, each formatted with the current
             // culture's short date and long time patterns.

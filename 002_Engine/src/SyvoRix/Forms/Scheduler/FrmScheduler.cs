@@ -61,7 +61,7 @@ namespace SyvoRix.Forms.Scheduler
 
 		private TabPage tabPageTimeLine;
 
-		private IMtsLanguageProvider m_provider;
+		private IObmenoLanguageProvider m_provider;
 
 		private IReportRepository m_reportRep;
 
@@ -117,7 +117,7 @@ namespace SyvoRix.Forms.Scheduler
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-		public FrmScheduler(FrmMain _frmMain, IMtsLanguageProvider lang, IReportRepository reportRep, IIngestManager mng, IUserInterfaceService uiServ, ISecurityController sec)
+		public FrmScheduler(FrmMain _frmMain, IObmenoLanguageProvider lang, IReportRepository reportRep, IIngestManager mng, IUserInterfaceService uiServ, ISecurityController sec)
 			: base(_frmMain)
 		{
 			m_sLockTitle = "Lock";
@@ -176,7 +176,7 @@ namespace SyvoRix.Forms.Scheduler
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		private void InitLanguage()
 		{
-			IMtsLanguageProvider provider = m_provider;
+			IObmenoLanguageProvider provider = m_provider;
 			if (provider != null)
 			{
 				m_sSchedulingActivatedStatement = provider.GetStatement("FrmScheduler", "SCHEDULING_ACTIVATED");
@@ -426,7 +426,7 @@ namespace SyvoRix.Forms.Scheduler
 					// The mode change needs its own right ("vss.encoder.mode"), and it is checked
 					// only while security is active.
 					MISecurityResult mISecurityResult = m_SC.CheckOperation(this, "vss.encoder.mode", null, true);
-					if (mISecurityResult != MISecurityResult.Success)
+					if (mISecurityResult != MISecurityResult.OK)
 					{
 						return;
 					}
@@ -443,7 +443,7 @@ namespace SyvoRix.Forms.Scheduler
 			// and the unlocked image when it is granted.
 			if (m_SC.Settings.SecurityActive)
 			{
-				if (m_SC.CheckOperation("vss.scheduler") != MISecurityResult.Success)
+				if (m_SC.CheckOperation("vss.scheduler") != MISecurityResult.OK)
 				{
 					m_accessDenied = true;
 					tsbScheduling.Text = m_sLockTitle;
@@ -702,7 +702,7 @@ namespace SyvoRix.Forms.Scheduler
 			// unlock is requested. The button state is then re-derived from the result instead of
 			// being flipped locally.
 			MISecurityResult mISecurityResult = m_SC.CheckOperation("vss.scheduler");
-			if (mISecurityResult == MISecurityResult.Success)
+			if (mISecurityResult == MISecurityResult.OK)
 			{
 				m_SC.LockOperation("vss.scheduler");
 			}

@@ -46,7 +46,6 @@ namespace Elnenor.Communication.Protocols
             byte[] buffer = new byte[16384];
 
             int dataLen;
-            int delimeterIndex;
 
             while (true)
             {
@@ -58,30 +57,7 @@ namespace Elnenor.Communication.Protocols
                     if (dataLen == 0)
                         break;
 
-                    int curOffset = 0;
-                    do
-                    {
-                        delimeterIndex = -1;
-                        for (int i = curOffset; i < dataLen; i++)
-                        {
-                            if (buffer[i] == m_EndDelimiter)
-                            {
-                                delimeterIndex = i;
-                                break;
-                            }
-                        }
-
-                        if (delimeterIndex <= -1)
-                            break;
-
-                        byte[] data = new byte[delimeterIndex - curOffset];
-
-                        Array.Copy(buffer, curOffset, data, 0, delimeterIndex - curOffset);
-                        OnDataReceived(data);
-
-                        curOffset = delimeterIndex + 1;
-                    }
-                    while (delimeterIndex + 1 < dataLen);
+                    splitMessages(buffer, dataLen);
                 }
                 catch
                 {
@@ -97,7 +73,8 @@ namespace Elnenor.Communication.Protocols
         /// <param name="handler">The handler.</param>
         public void ReadData(byte[] data, ProtocolPackageDataHandler handler)
         {
-            throw new NotImplementedException("The method or operation is not implemented.");
+            m_DataHandler = handler;
+            splitMessages(data, data.Length);
         }
 
         /// <summary>
@@ -123,6 +100,27 @@ namespace Elnenor.Communication.Protocols
         }
 
         #endregion
+
+        // bytes after the last delimiter, kept until the rest of their message arrives
+        private MemoryStream m_Pending = new MemoryStream();
+
+        private void splitMessages(byte[] buffer, int dataLen)
+        {
+            int curOffset = 0;
+            for (int i = 0; i < dataLen; i++)
+            {
+                if (buffer[i] != m_EndDelimiter)
+                    continue;
+
+                m_Pending.Write(buffer, curOffset, i - curOffset);
+                byte[] data = m_Pending.ToArray();
+                m_Pending.SetLength(0);
+                OnDataReceived(data);
+
+                curOffset = i + 1;
+            }
+            m_Pending.Write(buffer, curOffset, dataLen - curOffset);
+        }
 
         private void OnDataReceived(byte[] data)
         {

@@ -64,8 +64,13 @@ namespace Elnenor.Communication.Protocols
                     while (true)
                     {
                         temLeninfoEnd = buffer[0];     // length of the info part
-                        if (temLeninfoEnd + 1 > dataLen)
-                            throw new InvalidDataException("Incomplete packet info part.");
+                        while (temLeninfoEnd + 1 > dataLen) // the info part is split across reads
+                        {
+                            int more = netStrm.Read(buffer, dataLen, buffer.Length - dataLen);
+                            if (more == 0)
+                                throw new InvalidDataException("Incomplete packet info part.");
+                            dataLen += more;
+                        }
 
                         string infoPart = Encoding.UTF8.GetString(buffer, 1, temLeninfoEnd);
 

@@ -290,7 +290,7 @@ namespace Elnenor.Communication.TCP
                         // Yetkilendirme işlemini başlat
                         sendData( 
                             1, 
-                            MtsSerializationHelper.SerializeToXML_Bytes( handShakePars ) );
+                            ObmenoSerializationHelper.SerializeToXML_Bytes( handShakePars ) );
                     }
 
 
@@ -473,7 +473,7 @@ namespace Elnenor.Communication.TCP
                 else
                 {
                     ServerHandshakeResult svrHandshakePars = 
-                           (ServerHandshakeResult)MtsSerializationHelper.DeserializeXML( 
+                           (ServerHandshakeResult)ObmenoSerializationHelper.DeserializeXML( 
                                 data, 
                                 typeof( ServerHandshakeResult ) );
 

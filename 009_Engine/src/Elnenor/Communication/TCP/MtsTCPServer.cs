@@ -387,7 +387,7 @@ namespace Elnenor.Communication.TCP
                         {
                             // Accept yolla
                             ServerHandshakeResult pars = new ServerHandshakeResult( true, 0, "Accepted" );
-                            newClient.SendData( MtsSerializationHelper.SerializeToXML_Bytes( pars ) );
+                            newClient.SendData( ObmenoSerializationHelper.SerializeToXML_Bytes( pars ) );
                         }
 
 
@@ -477,7 +477,7 @@ namespace Elnenor.Communication.TCP
                 // Bu Handshake aşamasındadır
 
                 ClientHandShakeParams pars = 
-                           (ClientHandShakeParams)MtsSerializationHelper.DeserializeXML(
+                           (ClientHandShakeParams)ObmenoSerializationHelper.DeserializeXML(
                                 arg.DataBytes,
                                 typeof( ClientHandShakeParams ) );
 
@@ -503,7 +503,7 @@ namespace Elnenor.Communication.TCP
                     if (this.m_SendHandShakeMessages)
                     {
                         ServerHandshakeResult pars2 = new ServerHandshakeResult( false, 0, "Rejected" );
-                        client.SendData( MtsSerializationHelper.SerializeToXML_Bytes( pars2 ) );
+                        client.SendData( ObmenoSerializationHelper.SerializeToXML_Bytes( pars2 ) );
                     }
 
 
@@ -539,7 +539,7 @@ namespace Elnenor.Communication.TCP
                     {
                         // Accept yolla
                         ServerHandshakeResult pars3 = new ServerHandshakeResult( true, 0, "Accepted" );
-                        client.SendData( MtsSerializationHelper.SerializeToXML_Bytes( pars3 ) );
+                        client.SendData( ObmenoSerializationHelper.SerializeToXML_Bytes( pars3 ) );
                     }
 
 

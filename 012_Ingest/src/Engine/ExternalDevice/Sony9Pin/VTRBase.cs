@@ -55,10 +55,10 @@ namespace Engine.ExternalDevice.Sony9Pin
         #endregion
 
         #region Constructor
-        protected readonly IMtsLanguageProvider m_Language;
+        protected readonly IObmenoLanguageProvider m_Language;
         protected readonly IReportRepository m_Reports;
         internal VTRBase(IMIEncoder encoderPlugin, BatchCaptureSettings settings,
-            IMtsLanguageProvider lang, IReportRepository reportRep)
+            IObmenoLanguageProvider lang, IReportRepository reportRep)
         {
             m_EncoderPlugin = encoderPlugin;
             m_settings = settings;

@@ -76,7 +76,7 @@ namespace Ingest.Batch.BatchCapture
         private Engine.Encoding.IIngestEncoder m_OwnerEncoder;
         private Engine.Utility.TimeCode? m_EncoderStartTC;
         private Engine.Utility.TimeCode m_LastTC;
-        private Engine.Utility.Language.IMtsLanguageProvider m_Language;
+        private Engine.Utility.Language.IObmenoLanguageProvider m_Language;
         private IReportRepository m_Reports;
         private IUserInterfaceService m_UIService;
         private IngestCoreLib._MIEncoderTimeSourcesFlags m_SelectedTCSourceType;
@@ -96,7 +96,7 @@ namespace Ingest.Batch.BatchCapture
         public event Action<IBatchCapturer> SettingsChanged;
         #endregion
         #region 构造函数和析构函数
-        public BatchCaptureWithEmbeddedTC(IIngestEncoder ownerEncoder, IMtsLanguageProvider lang, MI2Database.IReportRepository reportRep,
+        public BatchCaptureWithEmbeddedTC(IIngestEncoder ownerEncoder, IObmenoLanguageProvider lang, MI2Database.IReportRepository reportRep,
             Ingest.Services.UI.IUserInterfaceService uiServ)
         {
             m_SelectedTCSourceType = IngestCoreLib._MIEncoderTimeSourcesFlags.MI_Enc_TimeSrc_ATC;
@@ -488,16 +488,16 @@ namespace Ingest.Batch.BatchCapture
         private Engine.Threading.State Cycle(object _obj)
         {
             if (m_deviceControl == null)
-                return Engine.Threading.State.Pause;
+                return Engine.Threading.State.Idle;
             if (!m_Settings.SplitWhenTCJump)
                 if (m_captureList == null)
-                    return Engine.Threading.State.Pause;
+                    return Engine.Threading.State.Idle;
 
             Result result = m_deviceControl.DoRegularWork();
 
             CheckCapture();
 
-            return Engine.Threading.State.Success;
+            return Engine.Threading.State.Continue;
         }
         private void CheckCapture()
         {

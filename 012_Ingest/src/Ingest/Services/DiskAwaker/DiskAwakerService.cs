@@ -15,12 +15,12 @@ namespace Ingest.Services.DiskAwaker
      public class DiskAwakerService: IDiskAwakerService, IRunnableService
      {
           private DiskWakeUpSettings m_Settings;
-          private IMtsLanguageProvider m_Language;
+          private IObmenoLanguageProvider m_Language;
           private IReportRepository m_Reports;
 
           private System.Timers.Timer m_Timer = null;
 
-          public DiskAwakerService(DiskWakeUpSettings sett, IMtsLanguageProvider lang, IReportRepository reportRep)
+          public DiskAwakerService(DiskWakeUpSettings sett, IObmenoLanguageProvider lang, IReportRepository reportRep)
           {
                // Null falls back to defaults here. UpdateSettings takes its argument as is and
                // needs a non-null value.

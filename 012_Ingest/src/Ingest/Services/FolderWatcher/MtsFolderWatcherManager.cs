@@ -17,7 +17,7 @@ namespace Ingest.Services.FolderWatcher
         private List<MtsFolderWatcher> m_Watchers;
         private ReadOnlyCollection<MtsFolderWatcher> m_roWatchers;
         private IIngestManager m_IngestManager;
-        private IMtsLanguageProvider m_Language;
+        private IObmenoLanguageProvider m_Language;
         private IReportRepository m_Reports;
         private Ingest.Services.UI.IUserInterfaceService m_UIService;
 
@@ -41,7 +41,7 @@ namespace Ingest.Services.FolderWatcher
 
         #region Constructors
 
-        public MtsFolderWatcherManager(IIngestManager mng, IMtsLanguageProvider lang, IReportRepository reportRep, Ingest.Services.UI.IUserInterfaceService uiServ)
+        public MtsFolderWatcherManager(IIngestManager mng, IObmenoLanguageProvider lang, IReportRepository reportRep, Ingest.Services.UI.IUserInterfaceService uiServ)
         {
             m_IngestManager = mng;
             m_Language = lang;

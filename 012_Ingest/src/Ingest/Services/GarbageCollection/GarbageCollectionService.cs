@@ -100,7 +100,7 @@ namespace Ingest.Services.GarbageCollection
         private State checkGarbage(Thread.ExitChecker _isExiting)
         {
             if (m_CancelOperation)
-                return State.Stop;
+                return State.Exit;
 
             // The thread callback fires often, but the collection pass runs only when the counter
             // wraps to zero, so once every 60 ticks. Because the counter is static and starts at
@@ -109,7 +109,7 @@ namespace Ingest.Services.GarbageCollection
             m_TimerCount = (m_TimerCount + 1) % 60;
 
             if (0 != m_TimerCount)
-                return State.OK;
+                return State.Continue;
 
             try
             {
@@ -130,12 +130,12 @@ namespace Ingest.Services.GarbageCollection
                 while (statuses.ContainsValue(true))
                 {
                     if (m_CancelOperation)
-                        return State.Stop;
+                        return State.Exit;
 
                     foreach (GCFolderItemSettings item in m_Settings.GCFolders)
                     {
                         if (m_CancelOperation)
-                            return State.Stop;
+                            return State.Exit;
 
                         try
                         {
@@ -176,12 +176,12 @@ namespace Ingest.Services.GarbageCollection
                     }
 
                     if (m_CancelOperation)
-                        return State.Stop;
+                        return State.Exit;
 
                     long tmp = collectMarkedFiles(_isExiting);
 
                     if (m_CancelOperation)
-                        return State.Stop;
+                        return State.Exit;
 
                     removeSizeFiles += tmp;
 
@@ -224,9 +224,9 @@ namespace Ingest.Services.GarbageCollection
             }
 
             if (m_CancelOperation)
-                return State.Stop;
+                return State.Exit;
 
-            return State.OK;
+            return State.Continue;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -86,7 +86,7 @@ namespace Ingest.Services.Indexer
                 if (m_thrWorker != null) return true;
 
                 m_ExitThreadRequested = false;
-                m_EventHub.Subscribe<PostProfileFileEndedEvent>(OnPostProfileFileEndedEvent, InvokeOption.Async);
+                m_EventHub.Subscribe<PostProfileFileEndedEvent>(OnPostProfileFileEndedEvent, InvokeOption.ThreadPool);
 
                 m_thrWorker = new Thread(workerThreadMethod);
                 m_thrWorker.IsBackground = true;

@@ -1622,14 +1622,13 @@ namespace Ingest.Services.RemoteControl
             crosspoint.Commands.Add(new Engine.Extensibility.Switchers.SwitcherCommand() { Source = sourceNo, Destination = destNo });
 
             Engine.Extensibility.PluginOperationResult result = plugin.RunOperation(crosspoint);
-            if (result == Engine.Extensibility.PluginOperationResult.Succeeded ||
-                    result == Engine.Extensibility.PluginOperationResult.SucceededWithWarnings)
+            if (result == Engine.Extensibility.PluginOperationResult.Succeeded)
                 return "OK\r\nTake was successful\r\n";
             else if (result == Engine.Extensibility.PluginOperationResult.Failed)
                 return "ERR\r\nTake failed\r\n";
-            else if (result == Engine.Extensibility.PluginOperationResult.Timeout)
+            else if (result == Engine.Extensibility.PluginOperationResult.NoResponse)
                 return "ERR\r\nTake request timed out\r\n";
-            else if (result == Engine.Extensibility.PluginOperationResult.DeviceNotResponding)
+            else if (result == Engine.Extensibility.PluginOperationResult.NoResponse)
                 return "ERR\r\nSwitcher device is not responding\r\n";
             else
                 return "ERR\r\nSwitcher take operation could not be completed\r\n";

@@ -39,13 +39,13 @@ namespace Ingest.Services.RemoteControl
         MI2RemoteSettings m_LastRemoteSettings = null;
 
         TShell m_Shell = default;
-        IMtsLanguageProvider m_Language = null;
+        IObmenoLanguageProvider m_Language = null;
         IReportRepository m_Reports = null;
         IIngestManager m_IngestManager = null;
         #endregion Internal Variables
 
         #region Constructors
-        public RemoteCommandShell(IMtsLanguageProvider lang, IReportRepository reportRep, IIngestManager mng)
+        public RemoteCommandShell(IObmenoLanguageProvider lang, IReportRepository reportRep, IIngestManager mng)
         {
             m_Language = lang;
             m_Reports = reportRep;

@@ -69,8 +69,8 @@ namespace Ingest.Services.SafeCopy
 
 		public bool Run()
 		{
-			m_EventHub.Subscribe<PostProfileFileEndedEvent>(OnPostProfileFileEndedEvent, InvokeOption.InvokeAsTask);
-			m_EventHub.Subscribe<ProfileFileCreatedEvent>(OnProfileFileCreatedEvent, InvokeOption.InvokeAsTask);
+			m_EventHub.Subscribe<PostProfileFileEndedEvent>(OnPostProfileFileEndedEvent, InvokeOption.ThreadPool);
+			m_EventHub.Subscribe<ProfileFileCreatedEvent>(OnProfileFileCreatedEvent, InvokeOption.ThreadPool);
 
 			// Old operations are checked asynchronously so Run returns at once.
 			Engine.Function del = CheckOldOperations;

@@ -517,7 +517,7 @@ namespace Ingest.Services.Transfer
         {
             if (m_CancelOperation)
             {
-                return State.Exiting;
+                return State.Exit;
             }
 
             // The shown code always starts this counter at 46, so the first pass runs on the 14th
@@ -526,7 +526,7 @@ namespace Ingest.Services.Transfer
             m_TimerCount = (m_TimerCount + 1) % 60;
             if (m_TimerCount != 0)
             {
-                return State.Running;
+                return State.Continue;
             }
 
             #region "Checking transfer folders"
@@ -537,7 +537,7 @@ namespace Ingest.Services.Transfer
             {
                 if (m_CancelOperation)
                 {
-                    return State.Exiting;
+                    return State.Exit;
                 }
                 CheckTransferFolder(m_Settings.TransferFolders[i], _isExiting);
             }
@@ -546,7 +546,7 @@ namespace Ingest.Services.Transfer
 
             #endregion
 
-            return State.Running;
+            return State.Continue;
         }
 
         /// <summary>

@@ -12,7 +12,7 @@ public partial class CtrlExtraFileSettings : MtsUserControl
 {
 	private MtsFolderWatcherSettings.WatcherExtraFileOptions _settings;
 
-	private IMtsLanguageProvider _languageProvider;
+	private IObmenoLanguageProvider _languageProvider;
 
 	private IUserInterfaceService _uiService;
 
@@ -30,14 +30,14 @@ public partial class CtrlExtraFileSettings : MtsUserControl
 	public CtrlExtraFileSettings()
 	{
 		InitializeComponent();
-		_languageProvider = ServiceLocator.GetService<IMtsLanguageProvider>();
+		_languageProvider = ServiceLocator.GetService<IObmenoLanguageProvider>();
 		_uiService = ServiceLocator.GetService<IUserInterfaceService>();
 		UpdateUI();
 	}
 
 	private void UpdateUI()
 	{
-		IMtsLanguageProvider languageProvider = _languageProvider;
+		IObmenoLanguageProvider languageProvider = _languageProvider;
 		if (languageProvider != null)
 		{
 			grpOptions.Text = languageProvider.GetStatement("Control_ExtraFiles", "Field.Options");
@@ -132,7 +132,7 @@ public partial class CtrlExtraFileSettings : MtsUserControl
 		}
 		chkDelete.Checked = _settings.DeleteAfterCopy;
 		chkRename.Checked = _settings.RenameAsResultFile;
-		txtExtensions.Text = MtsStringHelper.Merge(_settings.FileExtensions, ",");
+		txtExtensions.Text = ObmenoStringHelper.Merge(_settings.FileExtensions, ",");
 		if (_settings.MatchWholeFileName)
 		{
 			optFullFileNameMatch.Checked = true;

@@ -21,7 +21,7 @@ namespace Ingest.Services.FolderWatcher.UI
 
         private MtsFolderWatcherSettings.WatcherFailedFileOptions _Settings;
 
-        private readonly IMtsLanguageProvider _LanguageProvider;
+        private readonly IObmenoLanguageProvider _LanguageProvider;
 
         private readonly IUserInterfaceService _UserInterfaceService;
 
@@ -64,7 +64,7 @@ namespace Ingest.Services.FolderWatcher.UI
 
         public CtrlFailedFileSettings()
         {
-            _LanguageProvider = Services.ServiceLocator.GetService<IMtsLanguageProvider>();
+            _LanguageProvider = Services.ServiceLocator.GetService<IObmenoLanguageProvider>();
             _UserInterfaceService = Services.ServiceLocator.GetService<IUserInterfaceService>();
 
             InitializeComponent();

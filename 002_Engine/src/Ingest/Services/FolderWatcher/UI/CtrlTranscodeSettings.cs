@@ -19,7 +19,7 @@ namespace Ingest.Services.FolderWatcher.UI
 
 		private IIngestManager m_ingestManager;
 
-		private IMtsLanguageProvider m_langManager;
+		private IObmenoLanguageProvider m_langManager;
 
 		private IIngestEncoderFactory m_encoderFactory;
 
@@ -62,7 +62,7 @@ namespace Ingest.Services.FolderWatcher.UI
 		/// <summary>
 		/// Captions stay as their designer text until this runs with a non-null language provider.
 		/// </summary>
-		public void Initialize(IIngestManager mng, IMtsLanguageProvider lang, IIngestEncoderFactory encFactory, IUserInterfaceService uiServ)
+		public void Initialize(IIngestManager mng, IObmenoLanguageProvider lang, IIngestEncoderFactory encFactory, IUserInterfaceService uiServ)
 		{
 			m_ingestManager = mng;
 			m_langManager = lang;
@@ -73,7 +73,7 @@ namespace Ingest.Services.FolderWatcher.UI
 
 		private void OnLanguageChanged()
 		{
-			IMtsLanguageProvider langManager = m_langManager;
+			IObmenoLanguageProvider langManager = m_langManager;
 			if (langManager != null)
 			{
 				mtsLabelDescription.Text = langManager.GetStatement(602, 5644);

@@ -25,7 +25,7 @@ namespace Ingest.Services.FolderWatcher.UI
         private MtsFolderWatcher CurrentFolderWatcher;
         private FrmMI2FolderWatcher2 DefaultFolderWatcherPanel;
         private bool ClosePermit;
-        private IMtsLanguageProvider Language;
+        private IObmenoLanguageProvider Language;
         private IReportRepository ReportRepository;
         private IFileRepository FileRepository;
         private IUserInterfaceService UserInterface;
@@ -88,7 +88,7 @@ namespace Ingest.Services.FolderWatcher.UI
         /// Creates a new form instance.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public FrmFolderWatcherManager(IIngestManager mng, IMtsLanguageProvider lang, IReportRepository reportRep, IFileRepository fileRep, IUserInterfaceService uiServ, IIngestEncoderFactory encFactory)
+        public FrmFolderWatcherManager(IIngestManager mng, IObmenoLanguageProvider lang, IReportRepository reportRep, IFileRepository fileRep, IUserInterfaceService uiServ, IIngestEncoderFactory encFactory)
         {
             Language = lang;
             ReportRepository = reportRep;
@@ -164,7 +164,7 @@ namespace Ingest.Services.FolderWatcher.UI
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void translateControls()
         {
-            IMtsLanguageProvider lang = Language;
+            IObmenoLanguageProvider lang = Language;
 
             if (lang == null)
             {

@@ -19,7 +19,7 @@ namespace Ingest.Services.FolderWatcher.WorkFlow
 
         private Object m_SyncObj;
         protected bool m_CancelRequested;
-        protected IMtsLanguageProvider m_Language;
+        protected IObmenoLanguageProvider m_Language;
         protected IReportRepository m_Reports;
         private Object m_CurrentParameters;
         private IMtsWorkItem m_SuccessWork;
@@ -78,7 +78,7 @@ namespace Ingest.Services.FolderWatcher.WorkFlow
 
         #region Constructors
 
-        public MtsFolderWatcherWorkItem(MtsFolderWatcher wtc, MtsWorkItemPlace place, IMtsLanguageProvider lang,IReportRepository reportRep)
+        public MtsFolderWatcherWorkItem(MtsFolderWatcher wtc, MtsWorkItemPlace place, IObmenoLanguageProvider lang,IReportRepository reportRep)
         {
             m_Language = lang;
             m_Reports = reportRep;

@@ -11,7 +11,7 @@ namespace Ingest.Services.FolderWatcher.WorkFlow
 {
      internal class MtsSourceFileActionsWork: MtsAsyncWorkItem
      {
-          public MtsSourceFileActionsWork(MtsFolderWatcher wtc, MtsWorkItemPlace place, IMtsLanguageProvider lang, IReportRepository reportRep): base (wtc, place, lang, reportRep)
+          public MtsSourceFileActionsWork(MtsFolderWatcher wtc, MtsWorkItemPlace place, IObmenoLanguageProvider lang, IReportRepository reportRep): base (wtc, place, lang, reportRep)
           {
           }
 

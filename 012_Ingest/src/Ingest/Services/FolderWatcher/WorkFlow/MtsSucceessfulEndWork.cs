@@ -9,7 +9,7 @@ namespace Ingest.Services.FolderWatcher.WorkFlow
 {
      internal class MtsSucceessfulEndWork: MtsFinalWorkItem
      {
-          public MtsSucceessfulEndWork(MtsFolderWatcher wtc, MtsWorkItemPlace place, IMtsLanguageProvider lang, IReportRepository reportRep): base (wtc, place, lang, reportRep)
+          public MtsSucceessfulEndWork(MtsFolderWatcher wtc, MtsWorkItemPlace place, IObmenoLanguageProvider lang, IReportRepository reportRep): base (wtc, place, lang, reportRep)
           {
           }
 

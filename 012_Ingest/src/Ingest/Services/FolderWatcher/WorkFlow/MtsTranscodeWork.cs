@@ -19,7 +19,7 @@ namespace Ingest.Services.FolderWatcher.WorkFlow
           Thread m_thrTranscoder;
           List<MtsFileItem> m_TranscodeQueue;
 
-          public MtsTranscodeWork(MtsFolderWatcher wtc, MtsWorkItemPlace place, IMtsLanguageProvider lang, IReportRepository reportRep): base (wtc, place, lang, reportRep)
+          public MtsTranscodeWork(MtsFolderWatcher wtc, MtsWorkItemPlace place, IObmenoLanguageProvider lang, IReportRepository reportRep): base (wtc, place, lang, reportRep)
           {
                // processItem never lets more than one item wait, whatever the capacity.
                m_TranscodeQueue = new List<MtsFileItem>(6);

@@ -34,7 +34,7 @@ namespace Ingest.Services.RemoteControl.Agent
                     return null;
 
                 // The whole Content object is serialized again on every read of this property.
-                string strDat = MtsSerializationHelper.SerializeToXML(m_Content, true);
+                string strDat = ObmenoSerializationHelper.SerializeToXML(m_Content, true);
                 return strDat;
             }
             set
@@ -53,7 +53,7 @@ namespace Ingest.Services.RemoteControl.Agent
                 if (type == null)
                     return;
 
-                m_Content = MtsSerializationHelper.DeserializeXML(value, type, true);
+                m_Content = ObmenoSerializationHelper.DeserializeXML(value, type, true);
             }
         }
 

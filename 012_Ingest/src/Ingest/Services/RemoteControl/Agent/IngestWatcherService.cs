@@ -125,8 +125,8 @@ namespace Ingest.Services.RemoteControl.Agent
           m_EncoderFactory.Events.OnStreamingChanged += new EventHandler<EncoderEventArgs>(Encoder_OnStreamingChanged);
           m_EncoderFactory.Events.OnRecordingModeChanged += new RecordingModeHandler(Encoder_OnRecordingModeChanged);
           m_EncoderFactory.Events.OnVideoSignalStatusChanged += new EventHandler<EncoderSignalEventArgs>(Encoder_OnVideoSignalStatusChanged);
-          m_EventHub.Subscribe<ProfileFileCreatedEvent>(EncoderProfile_FileCreated, InvokeOption.Async | InvokeOption.NoBlock);
-          m_EventHub.Subscribe<PreProfileFileEndedEvent>(EncoderProfile_FileEnded, InvokeOption.Async | InvokeOption.NoBlock);
+          m_EventHub.Subscribe<ProfileFileCreatedEvent>(EncoderProfile_FileCreated, InvokeOption.ThreadPool);
+          m_EventHub.Subscribe<PreProfileFileEndedEvent>(EncoderProfile_FileEnded, InvokeOption.ThreadPool);
           m_EventHub.Subscribe<MainFileRecordAdded>(Db_MainFileRecordAdded);
           m_EventHub.Subscribe<SchedulerTaskFailedEvent>(Scheduler_OnSchedulerTaskFailedEvent);
           m_EventHub.Subscribe<ProfileStateChangedEvent>(Profile_StateChangedEvent);
@@ -2398,20 +2398,20 @@ namespace Ingest.Services.RemoteControl.Agent
       sOp.Commands.Add(cmd);
       var execResult = switcher.RunOperation(sOp);
 
-      if (execResult == PluginOperationResult.Completed || execResult == PluginOperationResult.Successed)
+      if (execResult == PluginOperationResult.Succeeded)
       {
         result.Result = 1;
         result.Message = "İşlem komutu başarılı bir şekilde gönderildi.";
       }
-      else if (execResult == PluginOperationResult.NotSupported)
+      else if (execResult == PluginOperationResult.InvalidCommand)
       {
         result.Message = "Seçilen preset grubu desteklenmektedir. Son komutunu tekrarlayınız.";
       }
-      else if (execResult == PluginOperationResult.ConnectionFailed)
+      else if (execResult == PluginOperationResult.Failed)
       {
         result.Message = "Switcher destination adresine bağlanırken hata oluştu.";
       }
-      else if (execResult == PluginOperationResult.OperationFailed)
+      else if (execResult == PluginOperationResult.Failed)
       {
         result.Message = "İsteği yerine getirirken Switcher Cihazı bir hataya düştü.";
       }
