@@ -60,7 +60,7 @@ namespace MatrixSwitchControl
 
         private void loadSettings()
         {
-            if (m_Settings.SourceRangeOption == MatrixRangeOption.FixedRange)
+            if (m_Settings.SourceRangeOption == MatrixRangeOption.FixedNumber)
             {
                 // Setting Checked raises CheckedChanged, which enables the matching inputs, so the
                 // settings can be loaded without setting enabled states here. NumericUpDown throws
@@ -75,7 +75,7 @@ namespace MatrixSwitchControl
                 this.m_numSrcRangeStart.Value = m_Settings.SourceStart;
                 this.m_numSrcRangeEnd.Value = m_Settings.SourceEnd;
             }
-            else if (m_Settings.SourceRangeOption == MatrixRangeOption.List)
+            else if (m_Settings.SourceRangeOption == MatrixRangeOption.SelectedPoints)
             {
                 this.m_rdSrcSelected.Checked = true;
 
@@ -87,7 +87,7 @@ namespace MatrixSwitchControl
                 }
             }
 
-            if (m_Settings.DestinationRangeOption == MatrixRangeOption.FixedRange)
+            if (m_Settings.DestinationRangeOption == MatrixRangeOption.FixedNumber)
             {
                 this.m_rdDestFixedRange.Checked = true;
                 this.m_numDest.Value = m_Settings.DestCount;
@@ -98,7 +98,7 @@ namespace MatrixSwitchControl
                 this.m_numDstRangeStart.Value = m_Settings.DestStart;
                 this.m_numDstRangeEnd.Value = m_Settings.DestEnd;
             }
-            else if (m_Settings.DestinationRangeOption == MatrixRangeOption.List)
+            else if (m_Settings.DestinationRangeOption == MatrixRangeOption.SelectedPoints)
             {
                 this.m_rdDestSelected.Checked = true;
 
@@ -131,12 +131,12 @@ namespace MatrixSwitchControl
             this.m_Settings.SourcePoints = null;
 
             if (this.m_rdSrcFixedRange.Checked)
-                this.m_Settings.SourceRangeOption = MatrixRangeOption.FixedRange;
+                this.m_Settings.SourceRangeOption = MatrixRangeOption.FixedNumber;
             else if (this.m_rdSrcRange.Checked)
                 this.m_Settings.SourceRangeOption = MatrixRangeOption.Range;
             else if (this.m_rdSrcSelected.Checked)
             {
-                this.m_Settings.SourceRangeOption = MatrixRangeOption.List;
+                this.m_Settings.SourceRangeOption = MatrixRangeOption.SelectedPoints;
 
                 if (this.m_lvSources.Items.Count > 0)
                 {
@@ -152,12 +152,12 @@ namespace MatrixSwitchControl
             this.m_Settings.DestinationPoints = null;
 
             if (this.m_rdDestFixedRange.Checked)
-                this.m_Settings.DestinationRangeOption = MatrixRangeOption.FixedRange;
+                this.m_Settings.DestinationRangeOption = MatrixRangeOption.FixedNumber;
             else if (this.m_rdDestRange.Checked)
                 this.m_Settings.DestinationRangeOption = MatrixRangeOption.Range;
             else if (this.m_rdDestSelected.Checked)
             {
-                this.m_Settings.DestinationRangeOption = MatrixRangeOption.List;
+                this.m_Settings.DestinationRangeOption = MatrixRangeOption.SelectedPoints;
 
                 if (this.m_lvDestinations.Items.Count > 0)
                 {

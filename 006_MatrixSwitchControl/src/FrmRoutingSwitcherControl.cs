@@ -43,8 +43,8 @@ namespace MatrixSwitchControl
             Text = m_PluginInfo.Name;
             setConStatus(m_SwitcherPlugin.IsConnected);
             m_btnRefreshMatrix.Enabled =
-                m_SwitcherPlugin.SupportsCommand(SwitcherCommandType.Interrogate_Sources) ||
-                m_SwitcherPlugin.SupportsCommand(SwitcherCommandType.Interrogate_Destinations);
+                m_SwitcherPlugin.SupportsCommand(SwitcherCommandType.GetInputName) ||
+                m_SwitcherPlugin.SupportsCommand(SwitcherCommandType.GetOutputName);
 
             if (s_LastStateExists)
             {
@@ -254,7 +254,7 @@ namespace MatrixSwitchControl
                     if (row.Cells[c].Value != null && (bool)row.Cells[c].Value == true)
                     {
                         SwitcherCommand cmd = new SwitcherCommand();
-                        if (srcRangeOption == MatrixRangeOption.Number)
+                        if (srcRangeOption == MatrixRangeOption.FixedNumber)
                         {
                             // In Number mode row r is source r + 1, so numbering is 1-based. For
                             // example, the third row becomes source 3.
@@ -267,7 +267,7 @@ namespace MatrixSwitchControl
                             MatrixIOPoint iop = (MatrixIOPoint)row.Tag;
                             cmd.Source = iop.Number;
                         }
-                        if (destRangeOption == MatrixRangeOption.Number)
+                        if (destRangeOption == MatrixRangeOption.FixedNumber)
                         {
                             // In Number mode grid column c is destination c, because column 0 is
                             // the source header. For example, column 2 is destination 2.
@@ -296,13 +296,13 @@ namespace MatrixSwitchControl
             op.Commands = new System.Collections.Generic.List<SwitcherCommand>();
 
             //use interrogate routing command if plugin supports
-            if (m_SwitcherPlugin.SupportsCommand(SwitcherCommandType.Interrogate_Matrix))
+            if (m_SwitcherPlugin.SupportsCommand(SwitcherCommandType.GetCrossPointStatus))
             {
                 SwitcherCommand intRouteComm = new SwitcherCommand();
-                intRouteComm.CmdType = SwitcherCommandType.Interrogate_Matrix;
+                intRouteComm.CmdType = SwitcherCommandType.GetCrossPointStatus;
                 op.Commands.Add(intRouteComm);
             }
-            else if (m_SwitcherPlugin.SupportsCommand(SwitcherCommandType.Interrogate_Sources))
+            else if (m_SwitcherPlugin.SupportsCommand(SwitcherCommandType.GetInputName))
             {
                 for (int r = 0; r < m_dgMatrix.Rows.Count; r++)
                 {
@@ -312,26 +312,26 @@ namespace MatrixSwitchControl
                     // prepareOperation.
                     int no = row.Tag != null ? ((MatrixIOPoint)row.Tag).Number : r + 1;
                     SwitcherCommand intSrcComm = new SwitcherCommand();
-                    intSrcComm.CmdType = SwitcherCommandType.Interrogate_Sources;
+                    intSrcComm.CmdType = SwitcherCommandType.GetInputName;
                     intSrcComm.Source = no;
                     op.Commands.Add(intSrcComm);
                 }
             }
 
-            if (m_SwitcherPlugin.SupportsCommand(SwitcherCommandType.Interrogate_AllDestinations))
+            if (m_SwitcherPlugin.SupportsCommand(SwitcherCommandType.GetAllOutputNames))
             {
                 SwitcherCommand intDestComm = new SwitcherCommand();
-                intDestComm.CmdType = SwitcherCommandType.Interrogate_AllDestinations;
+                intDestComm.CmdType = SwitcherCommandType.GetAllOutputNames;
                 op.Commands.Add(intDestComm);
             }
-            else if (m_SwitcherPlugin.SupportsCommand(SwitcherCommandType.Interrogate_Destinations))
+            else if (m_SwitcherPlugin.SupportsCommand(SwitcherCommandType.GetOutputName))
             {
                 for (int c = 1; c < m_dgMatrix.Columns.Count; c++)
                 {
                     DataGridViewColumn col = m_dgMatrix.Columns[c];
                     int no = col.Tag != null ? ((MatrixIOPoint)col.Tag).Number : c;
                     SwitcherCommand intSrcComm = new SwitcherCommand();
-                    intSrcComm.CmdType = SwitcherCommandType.Interrogate_Destinations;
+                    intSrcComm.CmdType = SwitcherCommandType.GetOutputName;
                     intSrcComm.Destination = no;
                     op.Commands.Add(intSrcComm);
                 }
@@ -366,7 +366,7 @@ namespace MatrixSwitchControl
                 m_dgMatrix.Columns.RemoveAt(1);
             }
 
-            if (sett.DestinationRangeOption == MatrixRangeOption.Number)
+            if (sett.DestinationRangeOption == MatrixRangeOption.FixedNumber)
             {
                 for (int i = 0; i < sett.DestCount; i++)
                 {
@@ -410,7 +410,7 @@ namespace MatrixSwitchControl
             // The rows are cleared after the columns are rebuilt, so any ticks from the previous
             // preset are gone.
             m_dgMatrix.Rows.Clear();
-            if (sett.SourceRangeOption == MatrixRangeOption.Number)
+            if (sett.SourceRangeOption == MatrixRangeOption.FixedNumber)
             {
                 for (int i = 0; i < sett.SourceCount; i++)
                 {
@@ -503,7 +503,7 @@ namespace MatrixSwitchControl
 
         private DataGridViewRow findSourceRow(int srcNo)
         {
-            if (m_SelectedPreset.MatrixSettings.SourceRangeOption == MatrixRangeOption.Number)
+            if (m_SelectedPreset.MatrixSettings.SourceRangeOption == MatrixRangeOption.FixedNumber)
             {
                 // Source numbers are 1-based, so number n is row n - 1. Anything outside 1 to the
                 // row count gives null.
@@ -529,7 +529,7 @@ namespace MatrixSwitchControl
 
         private DataGridViewColumn findDestinationColumn(int destNo)
         {
-            if (m_SelectedPreset.MatrixSettings.DestinationRangeOption == MatrixRangeOption.Number)
+            if (m_SelectedPreset.MatrixSettings.DestinationRangeOption == MatrixRangeOption.FixedNumber)
             {
                 // Grid column n is destination n because column 0 is the header. A number too
                 // large gives null.

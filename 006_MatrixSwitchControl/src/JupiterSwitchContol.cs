@@ -51,7 +51,7 @@ namespace MatrixSwitchControl
 
         public override bool SupportsCommand(SwitcherCommandType cmd)
         {
-            if (cmd == SwitcherCommandType.Execute)
+            if (cmd == SwitcherCommandType.ConnectInput)
                 return true;
 
             return false;
@@ -59,7 +59,7 @@ namespace MatrixSwitchControl
 
         protected override byte[] PrepareCommandMessage(SwitcherCommand cmd)
         {
-            if (cmd.CmdType != SwitcherCommandType.Execute)
+            if (cmd.CmdType != SwitcherCommandType.ConnectInput)
                 return null;
 
             // Destination comes before source, each padded to three digits. Source 7 to

@@ -54,7 +54,7 @@ namespace MatrixSwitchControl
         /// </summary>
         public override bool SupportsCommand(SwitcherCommandType cmd)
         {
-            if (cmd == SwitcherCommandType.Execute)
+            if (cmd == SwitcherCommandType.ConnectInput)
                 return true;
 
             return false;
@@ -62,7 +62,7 @@ namespace MatrixSwitchControl
 
         protected override byte[] PrepareCommandMessage(SwitcherCommand cmd)
         {
-            if (cmd.CmdType != SwitcherCommandType.Execute)
+            if (cmd.CmdType != SwitcherCommandType.ConnectInput)
                 return null;
 
             // Four bytes: the command byte, then source and destination each offset by 128 so

@@ -46,11 +46,11 @@ namespace MatrixSwitchControl
             st_PlauginInfo = info;
 
             s_SupportedCommands = new List<SwitcherCommandType>(6);
-            s_SupportedCommands.Add(SwitcherCommandType.CrossPointChange);
-            s_SupportedCommands.Add(SwitcherCommandType.SendSourceNamesRequest);
-            s_SupportedCommands.Add(SwitcherCommandType.SendDestinationNamesRequest);
-            s_SupportedCommands.Add(SwitcherCommandType.SendAcknowledge);
-            s_SupportedCommands.Add(SwitcherCommandType.SendNegativeAcknowledge);
+            s_SupportedCommands.Add(SwitcherCommandType.ConnectInput);
+            s_SupportedCommands.Add(SwitcherCommandType.GetAllInputNames);
+            s_SupportedCommands.Add(SwitcherCommandType.GetAllOutputNames);
+            s_SupportedCommands.Add(SwitcherCommandType.ACK);
+            s_SupportedCommands.Add(SwitcherCommandType.NAK);
         }
 
         public ProBelSwitchControl()
@@ -226,7 +226,7 @@ namespace MatrixSwitchControl
         /// </summary>
         protected override bool IsMultiCommand(SwitcherCommand cmd)
         {
-            if (cmd.CmdType == SwitcherCommandType.CrossPointChange)
+            if (cmd.CmdType == SwitcherCommandType.ConnectInput)
                 return true;
             return false;
         }
@@ -234,7 +234,7 @@ namespace MatrixSwitchControl
         protected override List<SwitcherCommand> GetSubCommands(SwitcherCommand cmd)
         {
             //Split command for Crosspoint commands containing Levels parameter.
-            if (cmd.CmdType != SwitcherCommandType.CrossPointChange || cmd.Parameters == null || !cmd.Parameters.ContainsParameter("Levels"))
+            if (cmd.CmdType != SwitcherCommandType.ConnectInput || cmd.Parameters == null || !cmd.Parameters.ContainsParameter("Levels"))
                 return new List<SwitcherCommand>(new SwitcherCommand[] {cmd});
 
             // One clone is made per listed level, each tagged with a single Level parameter. The
@@ -259,7 +259,7 @@ namespace MatrixSwitchControl
         private byte[] getCommandData(SwitcherCommand cmd)
         {            
             byte[] data = null;
-            if (cmd.CmdType == SwitcherCommandType.CrossPointChange)
+            if (cmd.CmdType == SwitcherCommandType.ConnectInput)
             {
                 data = new byte[7];
                 data[0] = STX; //type
@@ -291,19 +291,19 @@ namespace MatrixSwitchControl
                 data[4] = (byte)(src % 128);
             }
 
-            if (cmd.CmdType == SwitcherCommandType.SendAcknowledge)
+            if (cmd.CmdType == SwitcherCommandType.ACK)
             {
                 data = new byte[2];
                 data[0] = DLE; data[1] = ACK;
             }
 
-            if (cmd.CmdType == SwitcherCommandType.SendNegativeAcknowledge)
+            if (cmd.CmdType == SwitcherCommandType.NAK)
             {
                 data = new byte[2];
                 data[0] = DLE; data[1] = NAK;
             }
 
-            if (cmd.CmdType == SwitcherCommandType.SendSourceNamesRequest)
+            if (cmd.CmdType == SwitcherCommandType.GetAllInputNames)
             {
                 data = new byte[7];
                 data[0] = 0x65; //type
@@ -319,7 +319,7 @@ namespace MatrixSwitchControl
                 data[4] = (byte)((cmd.Source - 1) % 256);
             }
 
-            if (cmd.CmdType == SwitcherCommandType.SendDestinationNamesRequest)
+            if (cmd.CmdType == SwitcherCommandType.GetAllOutputNames)
             {
                 data = new byte[7];
                 data[0] = 0x67; //type

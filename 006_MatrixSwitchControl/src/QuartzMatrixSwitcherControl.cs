@@ -141,9 +141,9 @@ namespace MatrixSwitchControl
 			// null.
 			switch (cmd)
 			{
-				case SwitcherCommandType.Map:
-				case SwitcherCommandType.InputChanged:
-				case SwitcherCommandType.OutputChanged:
+				case SwitcherCommandType.ConnectInput:
+				case SwitcherCommandType.GetInputName:
+				case SwitcherCommandType.GetOutputName:
 					return true;
 			}
 			return false;
@@ -159,7 +159,7 @@ namespace MatrixSwitchControl
 			string strCom = null;
 
 			//UnSofware Variable Selection: .SVABC<Destination>,<Source>
-			if (cmd.CmdType == SwitcherCommandType.Map)
+			if (cmd.CmdType == SwitcherCommandType.ConnectInput)
 			{
 				// Destination comes before source, both sent as given (1 based); destination 3,
 				// source 7 gives ".SVABC3,7".
@@ -167,13 +167,13 @@ namespace MatrixSwitchControl
 			}
 
 			//Source request: .RS<Source>
-			if (cmd.CmdType == SwitcherCommandType.InputChanged)
+			if (cmd.CmdType == SwitcherCommandType.GetInputName)
 			{
 				strCom = ".RS" + cmd.Source.ToString();
 			}
 
 			//Destination request: .RD<Destination>
-			if (cmd.CmdType == SwitcherCommandType.OutputChanged)
+			if (cmd.CmdType == SwitcherCommandType.GetOutputName)
 			{
 				strCom = ".RD" + cmd.Destination.ToString();
 			}

@@ -84,10 +84,10 @@ namespace MatrixSwitchControl
 		{
 			switch (cmd)
 			{
-				case SwitcherCommandType.Map:
+				case SwitcherCommandType.ConnectInput:
 				// Plural label-list commands, unlike the singular ones Quartz handles.
-				case SwitcherCommandType.InputsChanged:
-				case SwitcherCommandType.OutputsChanged:
+				case SwitcherCommandType.GetAllOutputNames:
+				case SwitcherCommandType.GetAllInputNames:
 					return true;
 			}
 			return false;

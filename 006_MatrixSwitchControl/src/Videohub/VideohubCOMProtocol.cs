@@ -80,10 +80,10 @@ namespace MatrixSwitchControl.Videohub
             string strCom = null;
 
             //UnSofware Variable Selection: “ X:0/<dest>,<src>”
-            if (cmd.CmdType == SwitcherCommandType.Map)
+            if (cmd.CmdType == SwitcherCommandType.ConnectInput)
                 strCom = "@ X:0/" + cmd.Destination.ToString() + "," + cmd.Source.ToString();
 
-            else if (cmd.CmdType == SwitcherCommandType.OutputStatus)
+            else if (cmd.CmdType == SwitcherCommandType.GetCrossPointStatus)
                 strCom = "@ X?0" + cmd.Destination.ToString();
 
             else

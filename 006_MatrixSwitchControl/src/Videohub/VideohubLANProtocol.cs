@@ -22,7 +22,7 @@ namespace MatrixSwitchControl.Videohub
             string strCom = null;
 
             //Routing block: "VIDEO OUTPUT ROUTING:" followed by "<dest> <src>" (0 based)
-            if (cmd.CmdType == SwitcherCommandType.Map)
+            if (cmd.CmdType == SwitcherCommandType.ConnectInput)
             {
                 strCom = "VIDEO OUTPUT ROUTING:\n";
                 // The host numbers from 1 and Videohub from 0: destination 1, source 3 becomes "0
@@ -30,12 +30,11 @@ namespace MatrixSwitchControl.Videohub
                 strCom += (cmd.Destination - 1).ToString() + " " +
                           (cmd.Source - 1).ToString() + "\n";
             }
-            else if (cmd.CmdType == SwitcherCommandType.InputsChanged)
+            else if (cmd.CmdType == SwitcherCommandType.GetAllOutputNames)
             {
-                // InputsChanged requests output labels and OutputsChanged input labels.
                 strCom = "OUTPUT LABELS:\n";
             }
-            else if (cmd.CmdType == SwitcherCommandType.OutputsChanged)
+            else if (cmd.CmdType == SwitcherCommandType.GetAllInputNames)
             {
                 strCom = "INPUT LABELS:\n";
             }

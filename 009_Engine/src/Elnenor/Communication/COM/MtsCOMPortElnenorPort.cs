@@ -155,6 +155,16 @@ namespace Elnenor.Communication.COM
             m_packageHandler = new ProtocolPackageDataHandler( onPackageData );
         }
 
+        /// <summary>
+        /// The serial ports of this machine, by name.
+        /// </summary>
+        public static System.Collections.Generic.List<COMPortInfo> GetAvailablePorts()
+        {
+            string[] names = System.IO.Ports.SerialPort.GetPortNames();
+            Array.Sort(names);
+            return new System.Collections.Generic.List<string>(names).ConvertAll(n => new COMPortInfo(n, ""));
+        }
+
         #endregion
 
 

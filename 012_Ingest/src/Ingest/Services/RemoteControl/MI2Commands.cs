@@ -1650,16 +1650,16 @@ namespace Ingest.Services.RemoteControl
 
             switch (preset.MatrixSettings.SourceRangeOption)
             {
-                case Engine.Extensibility.Switchers.MatrixRangeOption.Count:
+                case Engine.Extensibility.Switchers.MatrixRangeOption.FixedNumber:
                     {
                         return "OK\r\nCount," + preset.MatrixSettings.SourceCount.ToString() + "\r\n";
                     }
-                case Engine.Extensibility.Switchers.MatrixRangeOption.Start_End:
+                case Engine.Extensibility.Switchers.MatrixRangeOption.Range:
                     {
                         return String.Format("OK\r\nRange,{0},{1}", preset.MatrixSettings.SourceStart,
                              preset.MatrixSettings.SourceEnd);
                     }
-                case Engine.Extensibility.Switchers.MatrixRangeOption.Points:
+                case Engine.Extensibility.Switchers.MatrixRangeOption.SelectedPoints:
                     {
                         return "OK\r\n" + String.Join("|", preset.MatrixSettings.SourcePoints.ConvertAll<string>(s => s.Number.ToString() + "," + s.Name)) + "\r\n";
                     }
@@ -1685,15 +1685,15 @@ namespace Ingest.Services.RemoteControl
 
             switch (preset.MatrixSettings.DestinationRangeOption)
             {
-                case Engine.Extensibility.Switchers.MatrixRangeOption.Count:
+                case Engine.Extensibility.Switchers.MatrixRangeOption.FixedNumber:
                     {
                         return "OK\r\nCount," + preset.MatrixSettings.DestCount.ToString() + "\r\n";
                     }
-                case Engine.Extensibility.Switchers.MatrixRangeOption.Start_End:
+                case Engine.Extensibility.Switchers.MatrixRangeOption.Range:
                     {
                         return String.Format("OK\r\nRange,{0},{1}", preset.MatrixSettings.DestStart, preset.MatrixSettings.DestEnd);
                     }
-                case Engine.Extensibility.Switchers.MatrixRangeOption.Points:
+                case Engine.Extensibility.Switchers.MatrixRangeOption.SelectedPoints:
                     {
                         return "OK\r\n" + String.Join("|", preset.MatrixSettings.DestinationPoints.ConvertAll<string>(s => s.Number.ToString() + "," + s.Name)) + "\r\n";
                     }

@@ -2307,7 +2307,7 @@ namespace Ingest.Services.RemoteControl.Agent
       var devPreset = getSwitcherPreset(switcher, preset);
       if (devPreset == null) return;
 
-      if (devPreset.MatrixSettings.SourceRangeOption == MatrixRangeOption.Count)
+      if (devPreset.MatrixSettings.SourceRangeOption == MatrixRangeOption.FixedNumber)
       {
         presetInfo.RangeOption = "Count";
         presetInfo.Count = devPreset.MatrixSettings.SourceCount;
@@ -2318,7 +2318,7 @@ namespace Ingest.Services.RemoteControl.Agent
         presetInfo.RangeStart = devPreset.MatrixSettings.SourceStart;
         presetInfo.RangeEnd = devPreset.MatrixSettings.SourceEnd;
       }
-      else if (devPreset.MatrixSettings.SourceRangeOption == MatrixRangeOption.Points)
+      else if (devPreset.MatrixSettings.SourceRangeOption == MatrixRangeOption.SelectedPoints)
       {
         presetInfo.RangeOption = "Selection";
         presetInfo.Selection = devPreset.MatrixSettings.SourcePoints.ConvertAll(x => new MatrixIOPointInfo { Number = x.Number, Name = x.Name });
@@ -2347,7 +2347,7 @@ namespace Ingest.Services.RemoteControl.Agent
       var devPreset = getSwitcherPreset(switcher, preset);
       if (devPreset == null) return;
 
-      if (devPreset.MatrixSettings.DestinationRangeOption == MatrixRangeOption.Count)
+      if (devPreset.MatrixSettings.DestinationRangeOption == MatrixRangeOption.FixedNumber)
       {
         presetInfo.RangeOption = "Count";
         presetInfo.Count = devPreset.MatrixSettings.DestCount;
@@ -2358,7 +2358,7 @@ namespace Ingest.Services.RemoteControl.Agent
         presetInfo.RangeStart = devPreset.MatrixSettings.DestStart;
         presetInfo.RangeEnd = devPreset.MatrixSettings.DestEnd;
       }
-      else if (devPreset.MatrixSettings.DestinationRangeOption == MatrixRangeOption.Points)
+      else if (devPreset.MatrixSettings.DestinationRangeOption == MatrixRangeOption.SelectedPoints)
       {
         presetInfo.RangeOption = "Selection";
         presetInfo.Selection = devPreset.MatrixSettings.DestinationPoints.ConvertAll(x => new MatrixIOPointInfo { Number = x.Number, Name = x.Name });
