@@ -274,9 +274,48 @@ namespace IngestCoreLib
     [TypeLibType(TypeLibTypeFlags.FCanCreate)]
     public class MIPropertyClass : IMIProperty, MIProperty
     {
+        [DispId(1)]
+        public virtual extern string Name { [MethodImpl(MethodImplOptions.InternalCall)] get; }
+
+        [DispId(2)]
+        public virtual extern object Value { [MethodImpl(MethodImplOptions.InternalCall)] get; [MethodImpl(MethodImplOptions.InternalCall)] set; }
+
+        [DispId(3)]
+        public virtual extern object DefaultValue { [MethodImpl(MethodImplOptions.InternalCall)] get; }
+
+        [DispId(4)]
+        public virtual extern _MIPropertyVisualTemplate VisualTemplate { [MethodImpl(MethodImplOptions.InternalCall)] get; }
+
+        [DispId(5)]
+        public virtual extern _MIPropertyUpdatePolicy UpdatePolicy { [MethodImpl(MethodImplOptions.InternalCall)] get; }
+
+        [DispId(6)]
+        public virtual extern bool IsEnable { [MethodImpl(MethodImplOptions.InternalCall)] get; }
+
+        [DispId(7)]
+        public virtual extern bool IsVisible { [MethodImpl(MethodImplOptions.InternalCall)] get; }
+
+        [DispId(8)]
+        public virtual extern MIPropertyGroup Owner { [MethodImpl(MethodImplOptions.InternalCall)] get; }
+
+        [DispId(9)]
+        public virtual extern bool Serializable { [MethodImpl(MethodImplOptions.InternalCall)] get; }
+
         [MethodImpl(MethodImplOptions.InternalCall)]
         [DispId(11)]
         public virtual extern void ResetValue();
+
+        [DispId(12)]
+        public virtual extern int Row { [MethodImpl(MethodImplOptions.InternalCall)] get; }
+
+        [DispId(13)]
+        public virtual extern int Column { [MethodImpl(MethodImplOptions.InternalCall)] get; }
+
+        [DispId(14)]
+        public virtual extern int RowSpan { [MethodImpl(MethodImplOptions.InternalCall)] get; }
+
+        [DispId(15)]
+        public virtual extern int ColumnSpan { [MethodImpl(MethodImplOptions.InternalCall)] get; }
     }
 
     [Guid("0F4174AD-2B28-417F-AAB3-A92C820F8F77")]
@@ -285,6 +324,9 @@ namespace IngestCoreLib
     [ComImport]
     public class MIPropertyGroupClass : IMIPropertyGroup, MIPropertyGroup
     {
+        [DispId(1)]
+        public virtual extern string Name { [MethodImpl(MethodImplOptions.InternalCall)] get; }
+
         [MethodImpl(MethodImplOptions.InternalCall)]
         [DispId(2)]
         public virtual extern void StartConfiguration();
@@ -292,6 +334,39 @@ namespace IngestCoreLib
         [MethodImpl(MethodImplOptions.InternalCall)]
         [DispId(3)]
         public virtual extern void CompleteConfiguration([In] bool vbCommitChanges);
+
+        [DispId(4)]
+        public virtual extern object Properties { [MethodImpl(MethodImplOptions.InternalCall)] get; }
+
+        [DispId(5)]
+        public virtual extern _MIGroupLayoutType Layout { [MethodImpl(MethodImplOptions.InternalCall)] get; }
+
+        [DispId(6)]
+        public virtual extern bool IsEnable { [MethodImpl(MethodImplOptions.InternalCall)] get; }
+
+        [DispId(7)]
+        public virtual extern bool IsVisible { [MethodImpl(MethodImplOptions.InternalCall)] get; }
+
+        [DispId(8)]
+        public virtual extern MIPropertyGroup Owner { [MethodImpl(MethodImplOptions.InternalCall)] get; }
+
+        [DispId(9)]
+        public virtual extern int Row { [MethodImpl(MethodImplOptions.InternalCall)] get; }
+
+        [DispId(10)]
+        public virtual extern int Column { [MethodImpl(MethodImplOptions.InternalCall)] get; }
+
+        [DispId(11)]
+        public virtual extern int RowSpan { [MethodImpl(MethodImplOptions.InternalCall)] get; }
+
+        [DispId(12)]
+        public virtual extern int ColumnSpan { [MethodImpl(MethodImplOptions.InternalCall)] get; }
+
+        [DispId(13)]
+        public virtual extern int RowCount { [MethodImpl(MethodImplOptions.InternalCall)] get; }
+
+        [DispId(14)]
+        public virtual extern int ColumnCount { [MethodImpl(MethodImplOptions.InternalCall)] get; }
     }
 
     [ClassInterface(ClassInterfaceType.None)]
@@ -382,6 +457,15 @@ namespace IngestCoreLib
         [MethodImpl(MethodImplOptions.InternalCall)]
         [DispId(4)]
         public virtual extern int RemoveCompression([In] int lIndex);
+
+        [DispId(5)]
+        public virtual extern bool Mute { [MethodImpl(MethodImplOptions.InternalCall)] get; [MethodImpl(MethodImplOptions.InternalCall)] set; }
+
+        [DispId(6)]
+        public virtual extern bool PreviewEnable { [MethodImpl(MethodImplOptions.InternalCall)] get; [MethodImpl(MethodImplOptions.InternalCall)] set; }
+
+        [DispId(7)]
+        public virtual extern string AudioPreviewChannels { [MethodImpl(MethodImplOptions.InternalCall)] get; [MethodImpl(MethodImplOptions.InternalCall)] set; }
 
         [MethodImpl(MethodImplOptions.InternalCall)]
         [DispId(8)]
@@ -494,6 +578,18 @@ namespace IngestCoreLib
         [MethodImpl(MethodImplOptions.InternalCall)]
         [DispId(24)]
         public virtual extern void EnableWebRTCStream([In] bool Enable);
+
+        // The events of the four source interfaces, reached through their event providers.
+        public virtual extern event IMICompressionEvents_OnSetLimitationEventHandler OnSetLimitation;
+        public virtual extern event IMICompressionEvents_UpdateStreamSettingsEventHandler UpdateStreamSettings;
+        public virtual extern event IMICompressionOutput_OnSetFilenameEventHandler OnSetFilename;
+        public virtual extern event IMICompressionOutput_FileCreatedEventHandler FileCreated;
+        public virtual extern event IMICompressionOutput_FileCompletedEventHandler FileCompleted;
+        public virtual extern event IMICompressionOutput_FileRenamedEventHandler FileRenamed;
+        public virtual extern event IMIWebRTCEvents_OnPeerConnectEventHandler OnPeerConnect;
+        public virtual extern event IMIWebRTCEvents_OnPeerDisconnectEventHandler OnPeerDisconnect;
+        public virtual extern event IMIWebRTCEvents_OnResultEventHandler OnResult;
+        public virtual extern event IMIAnalyzerEvents_OnEventEventHandler OnEvent;
     }
 
     [ClassInterface(ClassInterfaceType.None)]
@@ -505,6 +601,12 @@ namespace IngestCoreLib
         [DispId(1)]
         [MethodImpl(MethodImplOptions.InternalCall)]
         public virtual extern int LoadDefaultSystemDevices();
+
+        [DispId(2)]
+        public virtual extern ushort VideoSourceCount { [MethodImpl(MethodImplOptions.InternalCall)] get; }
+
+        [DispId(3)]
+        public virtual extern ushort AudioSourceCount { [MethodImpl(MethodImplOptions.InternalCall)] get; }
 
         /// <summary>
         /// wIndex is a ushort, which limits the enumeration to 65535 entries. pSource is filled in

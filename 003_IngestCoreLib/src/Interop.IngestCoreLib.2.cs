@@ -500,7 +500,7 @@ namespace IngestCoreLib {
         /// caller must inspect its runtime type.
         /// </summary>
         [System.Runtime.InteropServices.DispIdAttribute(29)]
-        void GetThumbnail([System.Runtime.InteropServices.InAttribute()] uint ulWidth, [System.Runtime.InteropServices.InAttribute()] uint ulHeight, [System.Runtime.InteropServices.InAttribute()] [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.BStr)] string Format, [System.Runtime.InteropServices.OutAttribute()] [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.Struct)] out object pImage);
+        void GetThumbnail([System.Runtime.InteropServices.InAttribute()] uint ulWidth, [System.Runtime.InteropServices.InAttribute()] uint ulHeight, [System.Runtime.InteropServices.InAttribute()] [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.BStr)] string Format, [System.Runtime.InteropServices.InAttribute()] [System.Runtime.InteropServices.OutAttribute()] [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.Struct)] ref object pImage);
         
         /// <summary>
         /// Write-only property; the engine offers no getter, so callers must keep their own copy of

@@ -15,6 +15,13 @@ namespace IngestCoreLib
         [DispId(1)]
         int LoadDefaultSystemDevices();
         
+        // The two counts bound the indexes GetVideoSource and GetAudioSource take.
+        [DispId(2)]
+        ushort VideoSourceCount { get; }
+
+        [DispId(3)]
+        ushort AudioSourceCount { get; }
+
         /// <summary>
         /// The source is passed by reference in both directions, so the engine can fill in or
         /// adjust the caller's struct in place.

@@ -413,9 +413,8 @@ namespace IngestCoreLib
         /// </summary>
         public void Dispose()
         {
-            // Finalization logic runs directly here, and SuppressFinalize then stops the finalizer
-            // from running it a second time.
-            this.Finalize();
+            // The provider has no finalizer of its own (object.Finalize does nothing, and C# may
+            // not call it), so there is nothing to run before SuppressFinalize.
             GC.SuppressFinalize(this);
         }
     }
@@ -590,7 +589,6 @@ namespace IngestCoreLib
         /// </summary>
         public void Dispose()
         {
-            this.Finalize();
             GC.SuppressFinalize(this);
         }
     }
@@ -869,7 +867,6 @@ namespace IngestCoreLib
         /// </summary>
         public void Dispose()
         {
-            this.Finalize();
             GC.SuppressFinalize(this);
         }
     }
@@ -1346,7 +1343,6 @@ namespace IngestCoreLib
         /// </summary>
         public void Dispose()
         {
-            this.Finalize();
             GC.SuppressFinalize(this);
         }
     }

@@ -143,9 +143,37 @@ namespace IngestCoreLib
     [TypeLibType((short)0x10c0)]
     public interface IMIProperty
     {
+        // The members before ResetValue are written from the program's calls; their DispIds fill
+        // the numbers the type library left free below ResetValue's 11 and the ones after it.
+        [DispId(1)]
+        string Name { [return: MarshalAs(UnmanagedType.BStr)] get; }
+        [DispId(2)]
+        object Value { [return: MarshalAs(UnmanagedType.Struct)] get; [param: In, MarshalAs(UnmanagedType.Struct)] set; }
+        [DispId(3)]
+        object DefaultValue { [return: MarshalAs(UnmanagedType.Struct)] get; }
+        [DispId(4)]
+        _MIPropertyVisualTemplate VisualTemplate { get; }
+        [DispId(5)]
+        _MIPropertyUpdatePolicy UpdatePolicy { get; }
+        [DispId(6)]
+        bool IsEnable { get; }
+        [DispId(7)]
+        bool IsVisible { get; }
+        [DispId(8)]
+        MIPropertyGroup Owner { [return: MarshalAs(UnmanagedType.Interface)] get; }
+        [DispId(9)]
+        bool Serializable { get; }
         [DispId(11)]
         [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
         void ResetValue();
+        [DispId(12)]
+        int Row { get; }
+        [DispId(13)]
+        int Column { get; }
+        [DispId(14)]
+        int RowSpan { get; }
+        [DispId(15)]
+        int ColumnSpan { get; }
     }
 
     [Guid("599E4C6B-C125-40EC-90BA-A1D9E0A1DBE2")]
@@ -153,6 +181,10 @@ namespace IngestCoreLib
     [TypeLibType((short)0x10c0)]
     public interface IMIPropertyGroup
     {
+        // Name is 1, beside the two configuration calls; the layout members after them are
+        // written from the program's calls.
+        [DispId(1)]
+        string Name { [return: MarshalAs(UnmanagedType.BStr)] get; }
         /// <summary>
         /// Changes made between StartConfiguration and CompleteConfiguration take effect as a
         /// batch; passing false to CompleteConfiguration asks the native side to discard them
@@ -164,6 +196,28 @@ namespace IngestCoreLib
         [DispId(3)]
         [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
         void CompleteConfiguration([In, MarshalAs(UnmanagedType.VariantBool)] bool vbCommitChanges);
+        [DispId(4)]
+        object Properties { [return: MarshalAs(UnmanagedType.Struct)] get; }
+        [DispId(5)]
+        _MIGroupLayoutType Layout { get; }
+        [DispId(6)]
+        bool IsEnable { get; }
+        [DispId(7)]
+        bool IsVisible { get; }
+        [DispId(8)]
+        MIPropertyGroup Owner { [return: MarshalAs(UnmanagedType.Interface)] get; }
+        [DispId(9)]
+        int Row { get; }
+        [DispId(10)]
+        int Column { get; }
+        [DispId(11)]
+        int RowSpan { get; }
+        [DispId(12)]
+        int ColumnSpan { get; }
+        [DispId(13)]
+        int RowCount { get; }
+        [DispId(14)]
+        int ColumnCount { get; }
     }
 
     [ComImport]
@@ -188,7 +242,7 @@ namespace IngestCoreLib
         /// </summary>
         [DispId(3)]
         [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
-        int Receive([MarshalAs(UnmanagedType.Struct)] out object ReceiveBuffer, [In] int MaxSize);
+        int Receive([In, Out, MarshalAs(UnmanagedType.Struct)] ref object ReceiveBuffer, [In] int MaxSize);
         [DispId(4)]
         [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
         void WaitForReceiveInterruptMax50ms();
@@ -366,6 +420,14 @@ namespace IngestCoreLib
         [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
         [DispId(4)]
         int RemoveCompression([In] int lIndex);
+        // Mute, PreviewEnable and AudioPreviewChannels are written from the program's calls, at
+        // DispIds the type library leaves free between RemoveCompression and RefreshPreview.
+        [DispId(5)]
+        bool Mute { get; [param: In] set; }
+        [DispId(6)]
+        bool PreviewEnable { get; [param: In] set; }
+        [DispId(7)]
+        string AudioPreviewChannels { [return: MarshalAs(UnmanagedType.BStr)] get; [param: In, MarshalAs(UnmanagedType.BStr)] set; }
         [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
         [DispId(8)]
         int RefreshPreview();

@@ -133,6 +133,10 @@ namespace IngestCoreLib
         [DispId(5)]
         public extern virtual void SendSample(
             [MarshalAs(UnmanagedType.Interface)] [In] IngestCoreLib.MISampleGroup pMISampleGroup);
+        
+        public extern virtual event IngestCoreLib.IWebRTCEvents_OnPeerConnectEventHandler OnPeerConnect;
+        
+        public extern virtual event IngestCoreLib.IWebRTCEvents_OnPeerDisconnectEventHandler OnPeerDisconnect;
     }
     
     /// <summary>

@@ -242,28 +242,9 @@ namespace IngestCoreLib
     public delegate void IMIAnalyzerEvents_OnEventEventHandler([In] uint id, [In, MarshalAs(UnmanagedType.BStr)] string JSON);
 
     [ComVisible(false)]
-    internal interface IMIAnalyzerEvents_Event
+    public interface IMIAnalyzerEvents_Event
     {
         event IMIAnalyzerEvents_OnEventEventHandler OnEvent;
-    }
-
-    /// <summary>
-    /// One helper is created per subscribed delegate and registered with the engine through Advise.
-    /// m_dwCookie is the token Unadvise needs to detach it.
-    /// </summary>
-    [ClassInterface(ClassInterfaceType.None), TypeLibType(TypeLibTypeFlags.FHidden)]
-    public sealed class IMIAnalyzerEvents_SinkHelper : IMIAnalyzerEvents
-    {
-        public int m_dwCookie;
-        public IMIAnalyzerEvents_OnEventEventHandler m_OnEventDelegate;
-
-        public void OnEvent(uint id, string JSON)
-        {
-            // A helper with no delegate ignores the callback instead of throwing back into the
-            // engine.
-            if (m_OnEventDelegate != null)
-                m_OnEventDelegate(id, JSON);
-        }
     }
 
     /// <summary>
@@ -644,18 +625,8 @@ namespace IngestCoreLib
             }
         }
     }
-    /// <summary>
-    /// The trailing object is a VARIANT passed in and out, which is why the handler takes it by
-    /// ref.
-    /// </summary>
     [ComVisible(false)]
-    public delegate void IWebRTCEvents_OnPeerConnectEventHandler([In, MarshalAs(UnmanagedType.BStr)] string id, [In, MarshalAs(UnmanagedType.BStr)] string someinfo, [In, Out, MarshalAs(UnmanagedType.Struct)] ref object obj);
-
-    [ComVisible(false)]
-    public delegate void IWebRTCEvents_OnPeerDisconnectEventHandler([In, MarshalAs(UnmanagedType.BStr)] string id);
-
-    [ComVisible(false)]
-    internal interface IWebRTCEvents_Event
+    public interface IWebRTCEvents_Event
     {
         event IWebRTCEvents_OnPeerConnectEventHandler OnPeerConnect;
 
