@@ -28,9 +28,11 @@ namespace MLIntegration.Exporters
         private MLMetadata m_Metadata = null;
         private double m_frameRate;
 
-        [DllImport("XMPHelper.dll", CallingConvention = CallingConvention.Cdecl)]
-        [System.Security.SuppressUnmanagedCodeSecurity]
-        private static extern bool WriteXMPToFile([MarshalAs(UnmanagedType.LPArray)] byte[] targetFilePath, [MarshalAs(UnmanagedType.LPArray)] byte[] strXMPData);
+        // The native XMPHelper.dll is replaced by its managed stand-in (stubs/XMPHelper).
+        private static bool WriteXMPToFile(byte[] targetFilePath, byte[] strXMPData)
+        {
+            return XMPHelper.NativeMethods.WriteXMPToFile(targetFilePath, strXMPData);
+        }
 
         //
         // Implementation
@@ -250,7 +252,7 @@ namespace MLIntegration.Exporters
                             long tcFrames = tc.TotalFrames;
                             object desObj = dr[idesCol];
                             string desc = desObj != null && desObj != System.DBNull.Value ? (string)desObj : "";
-                            desc = ObmenoFileHelper.ReplaceInvalidChars(desc, ' ');
+                            desc = MtsFileHelper.ReplaceInvalidChars(desc, ' ');
                             string guid = (string)dr[iGuidCol];
 
                             builder.AppendLine("<rdf:li>");
@@ -285,7 +287,7 @@ namespace MLIntegration.Exporters
 
                                         object desObjEnd = drEnd[idesCol];
                                         string descEnd = desObjEnd != null && desObjEnd != System.DBNull.Value ? (string)desObjEnd : "";
-                                        descEnd = ObmenoFileHelper.ReplaceInvalidChars(descEnd, ' ');
+                                        descEnd = MtsFileHelper.ReplaceInvalidChars(descEnd, ' ');
                                         desc += " " + descEnd;
                                     }
                                 }

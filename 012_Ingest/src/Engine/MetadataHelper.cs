@@ -40,9 +40,9 @@ namespace Engine
 					text2 = profile.CurrentFormatHelper.GetFinalMainFilePath(text2);
 				}
 				profile.Metadata.SourceFilePath = text2;
-				// Appended with a backslash, so the metadata file lands inside the path that
-				// Export receives.
-				text2 += "\\metadata.XML";
+				// The exporter swaps this extension for its own, so "clip.mov" gives "clip.mov.xml"
+				// beside the recording.
+				text2 += ".XML";
 				string result = profile.Metadata.Export(ServiceLocator.GetService<IIngestManager>().ApplicationSettings.MetadataSettings.ExporterID, (double)profile.Encoder.SourceFrameRate, text2);
 				if (showMessage)
 				{

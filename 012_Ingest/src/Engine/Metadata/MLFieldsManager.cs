@@ -74,13 +74,13 @@ namespace Engine.Metadata
                 MLField objItemField = metadata.Items[i].Field;
                 if (objItemField == null)
                     continue;
-                if (objItemField.IsCustom == true && objItemField.FieldType != CasFieldType.LIST)
+                if (objItemField.IsCustom == true && objItemField.FieldType != CasFieldType.List)
                     continue;
                 if (objItemField.ID < 1) continue;
                 if (objItemField.GUID == Engine.KeyConstants.FIELDID_MACHINENAME)
                     continue;
 
-                if (objItemField.IsCustom == true && objItemField.FieldType == CasFieldType.LIST)
+                if (objItemField.IsCustom == true && objItemField.FieldType == CasFieldType.List)
                 {
                     continue;
                 }
@@ -97,7 +97,7 @@ namespace Engine.Metadata
             List<MLField> listFields = null;
             for (int i = 0; i < m_CustomFields.Count; i++)
             {
-                if (m_CustomFields[i].FieldType == CasFieldType.LIST)
+                if (m_CustomFields[i].FieldType == CasFieldType.List)
                 {
                     MLField listField = m_CustomFields[i];
                     for (int j = 0; j < listField.Columns.Count; j++)
@@ -137,7 +137,7 @@ namespace Engine.Metadata
         {
             for (int i = 0; i < col.Count; i++)
             {
-                if (col[i].FieldType == CasFieldType.LIST)
+                if (col[i].FieldType == CasFieldType.List)
                 {
                     MLField objListField = col[i];
                     if (objListField.Columns == null)
@@ -170,7 +170,7 @@ namespace Engine.Metadata
             MLField col = UsedExternalFields.GetField(field.GUID);
             if (col == null)
                 UsedExternalFields.Add(field);
-            if (field.FieldType == CasFieldType.LIST && field.Columns != null && field.Columns.Count > 0)
+            if (field.FieldType == CasFieldType.List && field.Columns != null && field.Columns.Count > 0)
             {
                 for (int i = 0; i < field.Columns.Count; i++)
                 {

@@ -97,7 +97,7 @@ public class FrmMetadataEditorSettings : FrmMI2SettingsBase, IFrmMI2SettingsBase
 	{
 		List<IMetadataExporter> exporters = MLMetadata.GetExporters();
 		cbExporter.DisplayMember = "Name";
-		cbExporter.ValueMember = "ID";
+		cbExporter.ValueMember = "GUID";
 		cbExporter.DataSource = exporters;
 	}
 

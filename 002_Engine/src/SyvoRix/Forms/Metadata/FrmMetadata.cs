@@ -371,7 +371,7 @@ namespace SyvoRix.Forms.Metadata
                     if ((fieldsCF != null) && (fieldsCF.Count > 0))
                     {
                         RootField = new MLField();
-                        RootField.FieldType = CasFieldType.GROUP;
+                        RootField.FieldType = CasFieldType.Group;
                         RootField.Name = "Custom";
                         RootField.ChildFields = new System.Collections.Generic.List<MLField>();
                         RootField.ChildFields.AddRange(fieldsCF);

@@ -2674,7 +2674,7 @@ namespace Ingest.Services.RemoteControl.Agent
 
       try
       {
-        if (iprof.Metadata.AddMarker(timecode, value, type, manager.CustomFields) == false)
+        if (iprof.Metadata.AddMarker(type, value, "", manager.CustomFields) == false)
         {
           result.Result = 0;
         }
