@@ -1,4 +1,3 @@
-using Engine.Database;
 using Engine.Settings;
 using Engine.Utility;
 using Engine.Utility.Language;
@@ -19,7 +18,7 @@ namespace Engine.ExternalDevice.Sony9Pin
         protected BatchCaptureSettings m_settings;
 
         private IMIEncoder m_EncoderPlugin = null;
-        private IMtsSerialPort m_port = null;
+        private IObmenoSerialPort m_port = null;
         private TimeCode m_VTRTime;
 
         public event EventHandler Opened;
