@@ -35,7 +35,7 @@ namespace MatrixSwitchControl
 
         static ProBelSwitchControl()
         {
-            SwitcherPluginInfo info = new SwitcherPluginInfo() { Identity = "524FEEDA-E1DF-4059-A833-716915F73A27", Name = "Pro-Bel and Grass Valley Switch Control", Description = "", PluginType = typeof(ProBelSwitchControl), InstanceType = PluginInstanceType.Multiple };
+            SwitcherPluginInfo info = new SwitcherPluginInfo() { Identity = "524FEEDA-E1DF-4059-A833-716915F73A27", Name = "Pro-Bel and Grass Valley Switch Control", Description = "", PluginType = typeof(ProBelSwitchControl), InstanceType = PluginInstanceType.Multi };
             info.SupportedInterfaces.Add(typeof(IExternalOperationPlugin));
             info.SupportedInterfaces.Add(typeof(IToolPlugin));
             info.SupportedInterfaces.Add(typeof(ISwitcherPlugin));
@@ -46,11 +46,11 @@ namespace MatrixSwitchControl
             st_PlauginInfo = info;
 
             s_SupportedCommands = new List<SwitcherCommandType>(6);
-            s_SupportedCommands.Add(SwitcherCommandType.CrossPointChange);
-            s_SupportedCommands.Add(SwitcherCommandType.SendSourceNamesRequest);
-            s_SupportedCommands.Add(SwitcherCommandType.SendDestinationNamesRequest);
-            s_SupportedCommands.Add(SwitcherCommandType.SendAcknowledge);
-            s_SupportedCommands.Add(SwitcherCommandType.SendNegativeAcknowledge);
+            s_SupportedCommands.Add(SwitcherCommandType.ConnectInput);
+            s_SupportedCommands.Add(SwitcherCommandType.GetAllInputNames);
+            s_SupportedCommands.Add(SwitcherCommandType.GetAllOutputNames);
+            s_SupportedCommands.Add(SwitcherCommandType.ACK);
+            s_SupportedCommands.Add(SwitcherCommandType.NAK);
         }
 
         public ProBelSwitchControl()
@@ -198,16 +198,16 @@ namespace MatrixSwitchControl
         {
             // The default preset uses a 16 by 16 matrix over serial at 9600 baud, on machine 0 and
             // levels 0 and 2.
-            DevicePreset dp = new DevicePreset() { Name = "Default Preset", MatrixSettings = { SourceRangeOption = MatrixRangeOption.Range, SourceStart = 1, SourceEnd = 16, DestinationRangeOption = MatrixRangeOption.Range, DestStart = 1, DestEnd = 16 }, ConnectionSettings = { ConnectionType = MtsConnectionType.Serial, LANSettings = new MtsLANSettings(), COMSettings = { BaudRate = 9600, Parity = Parity.None } } };
-            dp.DeviceSettings.Add(new MtsCustomParameter("MachineNo", "int", "0"));
-            dp.DeviceSettings.Add(new MtsCustomParameter("Levels", "string", "0;2"));
+            DevicePreset dp = new DevicePreset() { Name = "Default Preset", MatrixSettings = { SourceRangeOption = MatrixRangeOption.Range, SourceStart = 1, SourceEnd = 16, DestinationRangeOption = MatrixRangeOption.Range, DestStart = 1, DestEnd = 16 }, ConnectionSettings = { ConnectionType = ObmenoConnectionType.COM, LANSettings = new ObmenoLANSettings(), COMSettings = { BaudRate = 9600, Parity = Parity.None } } };
+            dp.DeviceSettings.Add(new ObmenoCustomParameter("MachineNo", "int", "0"));
+            dp.DeviceSettings.Add(new ObmenoCustomParameter("Levels", "string", "0;2"));
             return dp;
         }
 
-        public override List<MtsConnectionType> GetSupportedConnectionTypes()
+        public override List<ObmenoConnectionType> GetSupportedConnectionTypes()
         {
             // The list's initial capacity is only a hint. Both TCP and serial are returned.
-            return new List<MtsConnectionType>(1) { MtsConnectionType.TCP, MtsConnectionType.Serial };
+            return new List<ObmenoConnectionType>(1) { ObmenoConnectionType.LAN, ObmenoConnectionType.COM };
         }
 
         public override MatrixSwitcherSettings LoadSettings()
@@ -226,7 +226,7 @@ namespace MatrixSwitchControl
         /// </summary>
         protected override bool IsMultiCommand(SwitcherCommand cmd)
         {
-            if (cmd.CmdType == SwitcherCommandType.CrossPointChange)
+            if (cmd.CmdType == SwitcherCommandType.ConnectInput)
                 return true;
             return false;
         }
@@ -234,7 +234,7 @@ namespace MatrixSwitchControl
         protected override List<SwitcherCommand> GetSubCommands(SwitcherCommand cmd)
         {
             //Split command for Crosspoint commands containing Levels parameter.
-            if (cmd.CmdType != SwitcherCommandType.CrossPointChange || cmd.Parameters == null || !cmd.Parameters.ContainsParameter("Levels"))
+            if (cmd.CmdType != SwitcherCommandType.ConnectInput || cmd.Parameters == null || !cmd.Parameters.ContainsParameter("Levels"))
                 return new List<SwitcherCommand>(new SwitcherCommand[] {cmd});
 
             // One clone is made per listed level, each tagged with a single Level parameter. The
@@ -249,7 +249,7 @@ namespace MatrixSwitchControl
             for (int i = 0; i < levs.Length; i++)
             {
                 SwitcherCommand tempCmd = cmd.Clone();
-                tempCmd.Parameters.Add(new MtsCustomParameter("Level", "int", levs[i]));
+                tempCmd.Parameters.Add(new ObmenoCustomParameter("Level", "int", levs[i]));
                 cmds.Add(tempCmd);
             }
             return cmds;
@@ -259,7 +259,7 @@ namespace MatrixSwitchControl
         private byte[] getCommandData(SwitcherCommand cmd)
         {            
             byte[] data = null;
-            if (cmd.CmdType == SwitcherCommandType.CrossPointChange)
+            if (cmd.CmdType == SwitcherCommandType.ConnectInput)
             {
                 data = new byte[7];
                 data[0] = STX; //type
@@ -291,19 +291,19 @@ namespace MatrixSwitchControl
                 data[4] = (byte)(src % 128);
             }
 
-            if (cmd.CmdType == SwitcherCommandType.SendAcknowledge)
+            if (cmd.CmdType == SwitcherCommandType.ACK)
             {
                 data = new byte[2];
                 data[0] = DLE; data[1] = ACK;
             }
 
-            if (cmd.CmdType == SwitcherCommandType.SendNegativeAcknowledge)
+            if (cmd.CmdType == SwitcherCommandType.NAK)
             {
                 data = new byte[2];
                 data[0] = DLE; data[1] = NAK;
             }
 
-            if (cmd.CmdType == SwitcherCommandType.SendSourceNamesRequest)
+            if (cmd.CmdType == SwitcherCommandType.GetAllInputNames)
             {
                 data = new byte[7];
                 data[0] = 0x65; //type
@@ -319,7 +319,7 @@ namespace MatrixSwitchControl
                 data[4] = (byte)((cmd.Source - 1) % 256);
             }
 
-            if (cmd.CmdType == SwitcherCommandType.SendDestinationNamesRequest)
+            if (cmd.CmdType == SwitcherCommandType.GetAllOutputNames)
             {
                 data = new byte[7];
                 data[0] = 0x67; //type

@@ -15,12 +15,12 @@ namespace Engine.Extensibility.Plugins
   /// Dialog that edits one overlay name and its value; the caller reads both back through the two
   /// properties only after ShowDialog returns OK.
   /// </summary>
-  public class FrmSetOverlayOperation : MtsForm
+  public class FrmSetOverlayOperation : ObmenoForm
   {
     private IContainer components;
     private MtsLabel nameLabel;
-    private MtsTextBox nameTextBox;
-    private MtsTextBox valueTextBox;
+    private ObmenoTextBox nameTextBox;
+    private ObmenoTextBox valueTextBox;
     private MtsLabel valueLabel;
     private MtsButton cancelButton;
     private MtsButton okButton;
@@ -47,7 +47,7 @@ namespace Engine.Extensibility.Plugins
 
     private void ApplyLanguage()
     {
-      IMtsLanguageProvider service = ServiceLocator.GetService<IMtsLanguageProvider>();
+      IObmenoLanguageProvider service = ServiceLocator.GetService<IObmenoLanguageProvider>();
       this.okButton.Text = service.GetStatement(StringResources.CryptoHelper.DecryptPayloadText(602), StringResources.CryptoHelper.DecryptPayloadText(10396));
       this.cancelButton.Text = service.GetStatement(StringResources.CryptoHelper.DecryptPayloadText(602), StringResources.CryptoHelper.DecryptPayloadText(8584));
       this.nameLabel.Text = service.GetStatement(StringResources.CryptoHelper.DecryptPayloadText(602), StringResources.CryptoHelper.DecryptPayloadText(6292));
@@ -83,8 +83,8 @@ namespace Engine.Extensibility.Plugins
     private void InitializeComponent()
     {
       this.nameLabel = new MtsLabel();
-      this.nameTextBox = new MtsTextBox();
-      this.valueTextBox = new MtsTextBox();
+      this.nameTextBox = new ObmenoTextBox();
+      this.valueTextBox = new ObmenoTextBox();
       this.valueLabel = new MtsLabel();
       this.cancelButton = new MtsButton();
       this.okButton = new MtsButton();

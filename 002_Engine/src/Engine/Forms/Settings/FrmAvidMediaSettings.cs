@@ -15,7 +15,7 @@ namespace Engine.Forms.Settings
         private MtsAvidMediaSettings m_orgSettings;
         private MtsAvidMediaSettings m_Settings;
 
-        private IMtsLanguageProvider m_LangProvider;
+        private IObmenoLanguageProvider m_LangProvider;
         private IUserInterfaceService m_UIService;
 
         private System.ComponentModel.IContainer components;
@@ -25,7 +25,7 @@ namespace Engine.Forms.Settings
         /// <summary>
         /// Initializes a new instance of the FrmAvidMediaSettings class.
         /// </summary>
-        public FrmAvidMediaSettings(MtsAvidMediaSettings sett, IMtsLanguageProvider lang, IUserInterfaceService uiServ)
+        public FrmAvidMediaSettings(MtsAvidMediaSettings sett, IObmenoLanguageProvider lang, IUserInterfaceService uiServ)
             : base()
         {
             m_LangProvider = lang;
@@ -54,7 +54,7 @@ namespace Engine.Forms.Settings
 
         private void ReloadLanguage()
         {
-            IMtsLanguageProvider lang = this.m_LangProvider;
+            IObmenoLanguageProvider lang = this.m_LangProvider;
             // Without a provider the designer texts stay in place.
             if (lang == null)
                 return;
@@ -166,7 +166,7 @@ namespace Engine.Forms.Settings
         private void InitializeComponent()
         {
             this.SR_CommonGrp = new MtsGroupBox();
-            this.SR_StrucChk = new MtsCheckBox();
+            this.SR_StrucChk = new ObmenoCheckBox();
             this.SR_AAFCombo = new MtsComboBox();
             this.SR_AAFLbl = new MtsLabel();
             this.SR_BrowseAAF = new MtsButton();
@@ -333,6 +333,6 @@ namespace Engine.Forms.Settings
         private MtsComboBox SR_AAFCombo;
         private MtsLabel SR_AAFLbl;
         private MtsButton SR_BrowseAAF;
-        private MtsCheckBox SR_StrucChk;
+        private ObmenoCheckBox SR_StrucChk;
     }
 }

@@ -15,48 +15,48 @@ namespace Engine.Forms.Settings
     {
         MtsEncodeCardSettings OriginalSettings;
         MtsEncodeCardSettings Settings;
-        IMtsLanguageProvider Language;
+        IObmenoLanguageProvider Language;
         bool settingsChanged = false;
         public bool IsSettingsChanged { get { return settingsChanged; } }
 
         public event EventHandler BeforeSaveSettings;
 
         private IContainer components;
-        private MtsCheckBox chkReinitDecklink;
+        private ObmenoCheckBox chkReinitDecklink;
         private MtsLabel lblReinitDecklinkNote;
-        private MtsCheckBox chkReinitOsprey;
-        private MtsCheckBox chkReinitDRC;
+        private ObmenoCheckBox chkReinitOsprey;
+        private ObmenoCheckBox chkReinitDRC;
         private MtsLabel lblDecklinkSourceMode;
         private MtsComboBox cmbDecklinkSourceMode;
         private MtsComboBox cmbDecklinkOutputMode;
         private MtsLabel lblDecklinkOutputMode;
         private MtsComboBox cmbTCSourceType;
         private MtsLabel lblTCSourceType;
-        private MtsCheckBox chkSyncEncoderActions;
+        private ObmenoCheckBox chkSyncEncoderActions;
         private MtsLabel lblSyncEncoderActionsDelay;
         private MtsLabel lblSec;
         private MtsNumericUpDown numSyncEncoderActionsDelay;
-        private MtsCheckBox chkAJAUse4K;
+        private ObmenoCheckBox chkAJAUse4K;
         private TabControl tabControl;
         private TabPage tabCommon;
         private TabPage tabDecklink;
         private TabPage tabAJA;
         private TabPage tabOsprey;
         private MtsLabel lblReinitOspreyNote;
-        private MtsCheckBox chkShowDecklinkMirror;
+        private ObmenoCheckBox chkShowDecklinkMirror;
         private TabPage tabBluefish;
-        private MtsCheckBox chkBluefishUse4K;
+        private ObmenoCheckBox chkBluefishUse4K;
         private TabPage tabMagewell;
         private MtsLabel lblMagewellSourceMode;
         private MtsComboBox cmbMagewellSourceMode;
-        private MtsCheckBox chkUseDecklinkExternalAudio;
+        private ObmenoCheckBox chkUseDecklinkExternalAudio;
         private TabPage tabDante;
         private MtsLabel lblDanteBitsPerSample;
         private MtsComboBox cmbDanteBitsPerSample;
         private MtsLabel lblDanteSampleRate;
         private MtsComboBox cmbDanteSampleRate;
 
-        public FrmEncodeCardSettings(MtsEncodeCardSettings sett, IMtsLanguageProvider lang)
+        public FrmEncodeCardSettings(MtsEncodeCardSettings sett, IObmenoLanguageProvider lang)
         {
             InitializeComponent();
             this.Language = lang;
@@ -203,31 +203,31 @@ namespace Engine.Forms.Settings
 
         void InitializeComponent()
         {
-            chkReinitDecklink = new MtsCheckBox();
+            chkReinitDecklink = new ObmenoCheckBox();
             lblReinitDecklinkNote = new MtsLabel();
-            chkReinitOsprey = new MtsCheckBox();
-            chkReinitDRC = new MtsCheckBox();
+            chkReinitOsprey = new ObmenoCheckBox();
+            chkReinitDRC = new ObmenoCheckBox();
             lblDecklinkSourceMode = new MtsLabel();
             cmbDecklinkSourceMode = new MtsComboBox();
             cmbDecklinkOutputMode = new MtsComboBox();
             lblDecklinkOutputMode = new MtsLabel();
             cmbTCSourceType = new MtsComboBox();
             lblTCSourceType = new MtsLabel();
-            chkSyncEncoderActions = new MtsCheckBox();
+            chkSyncEncoderActions = new ObmenoCheckBox();
             lblSyncEncoderActionsDelay = new MtsLabel();
             lblSec = new MtsLabel();
             numSyncEncoderActionsDelay = new MtsNumericUpDown();
-            chkAJAUse4K = new MtsCheckBox();
+            chkAJAUse4K = new ObmenoCheckBox();
             tabControl = new TabControl();
             tabCommon = new TabPage();
             tabDecklink = new TabPage();
-            chkUseDecklinkExternalAudio = new MtsCheckBox();
-            chkShowDecklinkMirror = new MtsCheckBox();
+            chkUseDecklinkExternalAudio = new ObmenoCheckBox();
+            chkShowDecklinkMirror = new ObmenoCheckBox();
             tabAJA = new TabPage();
             tabOsprey = new TabPage();
             lblReinitOspreyNote = new MtsLabel();
             tabBluefish = new TabPage();
-            chkBluefishUse4K = new MtsCheckBox();
+            chkBluefishUse4K = new ObmenoCheckBox();
             tabMagewell = new TabPage();
             lblMagewellSourceMode = new MtsLabel();
             cmbMagewellSourceMode = new MtsComboBox();

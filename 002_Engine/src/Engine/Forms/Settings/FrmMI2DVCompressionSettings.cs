@@ -30,7 +30,7 @@ namespace Engine.Forms.Settings
 		private MtsComboBox comboBoxUseAudioCompression;
 		private MtsComboBox comboBoxChannels;
 		private MtsComboBox comboBoxSampleRate;
-		private MtsTextBox textBoxBitrate;
+		private ObmenoTextBox textBoxBitrate;
 		private MtsComboBox comboBoxAspectRatio;
 		private MtsComboBox comboBoxVideoStandart;
 		private MtsComboBox comboBoxFormat;
@@ -44,10 +44,10 @@ namespace Engine.Forms.Settings
 		private MtsLabel mtsLabel4;
 		private MtsLabel mtsLabelPAL;
 		private MtsLabel mtsLabel6;
-		private MtsTextBox mtsTextBox1;
-		private MtsTextBox mtsTextBox2;
+		private ObmenoTextBox mtsTextBox1;
+		private ObmenoTextBox mtsTextBox2;
 		private MtsLabel mtsLabelNTSC;
-		private MtsTextBox mtsTextBoxNTSC;
+		private ObmenoTextBox mtsTextBoxNTSC;
 		private System.Windows.Forms.Label label1;
 		private ComboBox comboBoxFieldSwap;
 		private MtsComboBox comboBoxInterlacing;
@@ -91,12 +91,12 @@ namespace Engine.Forms.Settings
 			this.comboBoxFormat = new Elnenor.Forms.Controls.MtsComboBox();
 			this.mtsLabel9 = new Elnenor.Forms.Controls.MtsLabel();
 			this.mtsLabel6 = new Elnenor.Forms.Controls.MtsLabel();
-			this.mtsTextBox1 = new Elnenor.Forms.Controls.MtsTextBox();
-			this.mtsTextBox2 = new Elnenor.Forms.Controls.MtsTextBox();
+			this.mtsTextBox1 = new Elnenor.Forms.Controls.ObmenoTextBox();
+			this.mtsTextBox2 = new Elnenor.Forms.Controls.ObmenoTextBox();
 			this.mtsLabelNTSC = new Elnenor.Forms.Controls.MtsLabel();
-			this.mtsTextBoxNTSC = new Elnenor.Forms.Controls.MtsTextBox();
+			this.mtsTextBoxNTSC = new Elnenor.Forms.Controls.ObmenoTextBox();
 			this.groupBoxAudioBasic = new Elnenor.Forms.Controls.MtsGroupBox();
-			this.textBoxBitrate = new Elnenor.Forms.Controls.MtsTextBox();
+			this.textBoxBitrate = new Elnenor.Forms.Controls.ObmenoTextBox();
 			this.comboBoxUseAudioCompression = new Elnenor.Forms.Controls.MtsComboBox();
 			this.labelUseAudio = new Elnenor.Forms.Controls.MtsLabel();
 			this.labelChannels = new Elnenor.Forms.Controls.MtsLabel();
@@ -413,7 +413,7 @@ namespace Engine.Forms.Settings
 
 		private void SetLanguage()
 		{
-			IMtsLanguageProvider _lp = ServiceLocator.GetService<IMtsLanguageProvider>();
+			IObmenoLanguageProvider _lp = ServiceLocator.GetService<IObmenoLanguageProvider>();
 			// Without a language provider, the designer texts remain.
 			if (_lp == null)
 				return;

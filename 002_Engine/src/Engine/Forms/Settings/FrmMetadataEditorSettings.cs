@@ -22,7 +22,7 @@ public class FrmMetadataEditorSettings : FrmMI2SettingsBase, IFrmMI2SettingsBase
 
 	private MIMetadataSettings m_EditSettings;
 
-	private IMtsLanguageProvider m_Language;
+	private IObmenoLanguageProvider m_Language;
 
 	private bool m_SettingsChanged;
 
@@ -30,19 +30,19 @@ public class FrmMetadataEditorSettings : FrmMI2SettingsBase, IFrmMI2SettingsBase
 
 	private MtsGroupBox gbGeneral;
 
-	private MtsCheckBox chkSaveMetadataFileAutomatically;
+	private ObmenoCheckBox chkSaveMetadataFileAutomatically;
 
-	private MtsCheckBox chkAddMarkersOnBatchCapture;
+	private ObmenoCheckBox chkAddMarkersOnBatchCapture;
 
-	private MtsCheckBox chkSaveDescToFileComments;
+	private ObmenoCheckBox chkSaveDescToFileComments;
 
 	private MtsLabel lbExporter;
 
 	private MtsComboBox cbExporter;
 
-	private MtsCheckBox chkUseTCInputForMarkers;
+	private ObmenoCheckBox chkUseTCInputForMarkers;
 
-	private MtsCheckBox chkClearMetadataOnStop;
+	private ObmenoCheckBox chkClearMetadataOnStop;
 
 	public bool IsSettingsChanged
 	{
@@ -56,7 +56,7 @@ public class FrmMetadataEditorSettings : FrmMI2SettingsBase, IFrmMI2SettingsBase
 	public event EventHandler BeforeSaveSettings;
 
 	[MethodImpl(MethodImplOptions.NoInlining)]
-	public FrmMetadataEditorSettings(MIMetadataSettings sett, IMtsLanguageProvider lang)
+	public FrmMetadataEditorSettings(MIMetadataSettings sett, IObmenoLanguageProvider lang)
 	{
 		m_Language = lang;
 		// Controls must exist before ApplyLanguage sets their captions; with a null language
@@ -79,7 +79,7 @@ public class FrmMetadataEditorSettings : FrmMI2SettingsBase, IFrmMI2SettingsBase
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	private void ApplyLanguage()
 	{
-		IMtsLanguageProvider mtsLanguageProvider = m_Language;
+		IObmenoLanguageProvider mtsLanguageProvider = m_Language;
 		if (mtsLanguageProvider != null)
 		{
 			gbGeneral.Text = mtsLanguageProvider.GetStatement("dialogs_metadatasettings", "Metadata");
@@ -97,7 +97,7 @@ public class FrmMetadataEditorSettings : FrmMI2SettingsBase, IFrmMI2SettingsBase
 	{
 		List<IMetadataExporter> exporters = MLMetadata.GetExporters();
 		cbExporter.DisplayMember = "Name";
-		cbExporter.ValueMember = "ID";
+		cbExporter.ValueMember = "GUID";
 		cbExporter.DataSource = exporters;
 	}
 
@@ -169,13 +169,13 @@ public class FrmMetadataEditorSettings : FrmMI2SettingsBase, IFrmMI2SettingsBase
 	private void InitializeComponent()
 	{
 		this.gbGeneral = new Elnenor.Forms.Controls.MtsGroupBox();
-		this.chkUseTCInputForMarkers = new Elnenor.Forms.Controls.MtsCheckBox();
+		this.chkUseTCInputForMarkers = new Elnenor.Forms.Controls.ObmenoCheckBox();
 		this.cbExporter = new Elnenor.Forms.Controls.MtsComboBox();
 		this.lbExporter = new Elnenor.Forms.Controls.MtsLabel();
-		this.chkSaveDescToFileComments = new Elnenor.Forms.Controls.MtsCheckBox();
-		this.chkAddMarkersOnBatchCapture = new Elnenor.Forms.Controls.MtsCheckBox();
-		this.chkSaveMetadataFileAutomatically = new Elnenor.Forms.Controls.MtsCheckBox();
-		this.chkClearMetadataOnStop = new Elnenor.Forms.Controls.MtsCheckBox();
+		this.chkSaveDescToFileComments = new Elnenor.Forms.Controls.ObmenoCheckBox();
+		this.chkAddMarkersOnBatchCapture = new Elnenor.Forms.Controls.ObmenoCheckBox();
+		this.chkSaveMetadataFileAutomatically = new Elnenor.Forms.Controls.ObmenoCheckBox();
+		this.chkClearMetadataOnStop = new Elnenor.Forms.Controls.ObmenoCheckBox();
 		gbGeneral.SuspendLayout();
 		this.SuspendLayout();
 		gbGeneral.Controls.Add(chkClearMetadataOnStop);

@@ -9,7 +9,7 @@ using SecureTitleIDs = Resources2.CryptoHelper;
 
 namespace SyvoRix.Forms.Preview
 {
-    public partial class FrmAudioPreviewChannels : MtsForm
+    public partial class FrmAudioPreviewChannels : ObmenoForm
     {
         /// <summary>
         /// Encoder whose audio channels the user picks from; it is stored before the list is
@@ -35,7 +35,7 @@ namespace SyvoRix.Forms.Preview
 
         private void SetLanguage()
         {
-            IMtsLanguageProvider langProvider = ServiceLocator.GetService<IMtsLanguageProvider>();
+            IObmenoLanguageProvider langProvider = ServiceLocator.GetService<IObmenoLanguageProvider>();
 
             // Without a language provider the buttons and title keep their designer text rather
             // than failing.

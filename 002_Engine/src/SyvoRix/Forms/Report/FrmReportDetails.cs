@@ -15,7 +15,7 @@ namespace SyvoRix.Forms.Report
 	/// <summary>
 	/// Read-only dialog that shows one event report; its only action closes the form.
 	/// </summary>
-	public class FrmReportDetails : MtsForm
+	public class FrmReportDetails : ObmenoForm
 	{   
         private EventReport m_report = null;
 
@@ -23,11 +23,11 @@ namespace SyvoRix.Forms.Report
         private Elnenor.Forms.Controls.MtsLabel mtsLabel1;
         private Elnenor.Forms.Controls.MtsLabel mtsLabel2;
         private Elnenor.Forms.Controls.MtsLabel mtsLabel3;
-        private Elnenor.Forms.Controls.MtsTextBox txtReportType;
-        private Elnenor.Forms.Controls.MtsTextBox txtReportDate;
-        private Elnenor.Forms.Controls.MtsTextBox txtReportSource;
+        private Elnenor.Forms.Controls.ObmenoTextBox txtReportType;
+        private Elnenor.Forms.Controls.ObmenoTextBox txtReportDate;
+        private Elnenor.Forms.Controls.ObmenoTextBox txtReportSource;
         private Elnenor.Forms.Controls.MtsLabel mtsLabel4;
-        private Elnenor.Forms.Controls.MtsTextBox txtReportDetails;
+        private Elnenor.Forms.Controls.ObmenoTextBox txtReportDetails;
         private Elnenor.Forms.Controls.MtsButton BtnApply;
 
         public FrmReportDetails(EventReport rep)
@@ -43,7 +43,7 @@ namespace SyvoRix.Forms.Report
 
         private void SetLanguage()
         {
-            IMtsLanguageProvider lang = ServiceLocator.GetService<IMtsLanguageProvider>();
+            IObmenoLanguageProvider lang = ServiceLocator.GetService<IObmenoLanguageProvider>();
             // Every caption is looked up with the same language group key; the designer text is
             // only a fallback that this call overwrites.
             this.mtsLabel1.Text = lang.GetStatement(SecureTitleIDs.DecryptPayloadText(602), SecureTitleIDs.DecryptPayloadText(29684));
@@ -65,7 +65,7 @@ namespace SyvoRix.Forms.Report
 
             // The report type enum name doubles as the language key, so renaming an enum member
             // changes which localized string is shown.
-            txtReportType.Text = ServiceLocator.GetService<IMtsLanguageProvider>().GetStatement(SecureTitleIDs.DecryptPayloadText(602), m_report.ReportType.ToString());
+            txtReportType.Text = ServiceLocator.GetService<IObmenoLanguageProvider>().GetStatement(SecureTitleIDs.DecryptPayloadText(602), m_report.ReportType.ToString());
 
             // Date and time are joined with a separator string, each formatted with the current
             // culture's short date and long time patterns.
@@ -109,11 +109,11 @@ namespace SyvoRix.Forms.Report
 			this.mtsLabel1 = new Elnenor.Forms.Controls.MtsLabel();
 			this.mtsLabel2 = new Elnenor.Forms.Controls.MtsLabel();
 			this.mtsLabel3 = new Elnenor.Forms.Controls.MtsLabel();
-			this.txtReportType = new Elnenor.Forms.Controls.MtsTextBox();
-			this.txtReportDate = new Elnenor.Forms.Controls.MtsTextBox();
-			this.txtReportSource = new Elnenor.Forms.Controls.MtsTextBox();
+			this.txtReportType = new Elnenor.Forms.Controls.ObmenoTextBox();
+			this.txtReportDate = new Elnenor.Forms.Controls.ObmenoTextBox();
+			this.txtReportSource = new Elnenor.Forms.Controls.ObmenoTextBox();
 			this.mtsLabel4 = new Elnenor.Forms.Controls.MtsLabel();
-			this.txtReportDetails = new Elnenor.Forms.Controls.MtsTextBox();
+			this.txtReportDetails = new Elnenor.Forms.Controls.ObmenoTextBox();
 			this.BtnApply = new Elnenor.Forms.Controls.MtsButton();
 			this.SuspendLayout();
 			// 
