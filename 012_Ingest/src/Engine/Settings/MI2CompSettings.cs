@@ -84,5 +84,23 @@ namespace Engine.Settings
             this.Name = _Name;
             this.Properties = new List<MI2CompProperty>();
         }
+
+        /// <summary>
+        /// Copies an engine property group with its nested groups and properties.
+        /// </summary>
+        public MI2CompPropertyGroupInfo(IngestCoreLib.IMIPropertyGroup group)
+            : this(group.Name)
+        {
+            object[] props = group.Properties as object[];
+            if (props == null)
+                return;
+            foreach (object obj in props)
+            {
+                if (obj is IngestCoreLib.IMIPropertyGroup subGroup)
+                    this.Properties.Add(new MI2CompPropertyGroupInfo(subGroup));
+                else if (obj is IngestCoreLib.IMIProperty prop)
+                    this.Properties.Add(new MI2CompPropertyInfo(prop));
+            }
+        }
     }
 }
