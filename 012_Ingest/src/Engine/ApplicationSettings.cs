@@ -11,7 +11,6 @@ using Engine.Settings;
 using Engine.Tools;
 using Engine.Utility;
 using Ingest;
-using Ingest.DataManager.View;
 using Ingest.Services;
 using Ingest.Services.FolderWatcher;
 using Ingest.Services.GarbageCollection;
@@ -333,9 +332,9 @@ namespace Engine
 
 		private MLFieldsManager cg;
 
-		private ObmenoFolderWatcherSettings ch;
+		private MtsFolderWatcherSettings ch;
 
-		private ObmenoFolderWatcherSettings[] ci;
+		private MtsFolderWatcherSettings[] ci;
 
 		public string Filename
 		{
@@ -369,7 +368,7 @@ namespace Engine
 			set => cg = value;
 		}
 
-		public ObmenoFolderWatcherSettings WatcherSettings
+		public MtsFolderWatcherSettings WatcherSettings
 		{
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get => ch;
@@ -377,7 +376,7 @@ namespace Engine
 			set => ch = value;
 		}
 
-		public ObmenoFolderWatcherSettings[] Watchers
+		public MtsFolderWatcherSettings[] Watchers
 		{
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get => ci;

@@ -363,37 +363,37 @@ namespace Engine.Encoding
 					if( srcSetting.VideoSource == 1 ) {//  Video
 
 						if( videoSource.Type == _MISourceType.miSourceTypeFile &&
-							srcSetting.SourceType == (int)MI2VideoSourceType.miFile ) { // try to find actual file
+							srcSetting.SourceType == (int)_MISourceType.miSourceTypeFile ) { // try to find actual file
 							if( videoSource.DisplayName == "VIDEO" ) {
 								sourceWasAdded = AddSource( videoSource.SourceID, srcSetting.DisplayName );
 							}
 
 						} else if( videoSource.Type == _MISourceType.miSourceTypeTestInput &&
-							srcSetting.SourceType == (int)MI2VideoSourceType.miTestInput ) {
+							srcSetting.SourceType == (int)_MISourceType.miSourceTypeTestInput ) {
 
 							if( videoSource.DisplayName == "COLOR BARS" ) {
 								sourceWasAdded = AddSource( videoSource.SourceID, null );
 							}
 						} else if( videoSource.Type == _MISourceType.miSourceTypeFileSequence &&
-							srcSetting.SourceType == (int)MI2VideoSourceType.miFileSequence ) {
+							srcSetting.SourceType == (int)_MISourceType.miSourceTypeFileSequence ) {
 
 							if( videoSource.DisplayName == "Select input..." ) {
 								sourceWasAdded = AddSource( videoSource.SourceID, srcSetting.DisplayName );
 							}
 						} else if( videoSource.Type == _MISourceType.miSourceTypeDecklink &&
-							srcSetting.SourceType == (int)MI2VideoSourceType.miAVSource ) { // try to find actual card
+							srcSetting.SourceType == (int)_MISourceType.miSourceTypeDecklink ) { // try to find actual card
 
 							if( videoSource.DisplayName == "AV SOURCE" ) {
 								sourceWasAdded = AddSource( videoSource.SourceID, srcSetting.DisplayName );
 							}
 						} else if( videoSource.Type == _MISourceType.miSourceTypeDRC &&
-							srcSetting.SourceType == (int)MI2VideoSourceType.miDRCSource ) { // try to find actual card
+							srcSetting.SourceType == (int)_MISourceType.miSourceTypeDRC ) { // try to find actual card
 
 							if( videoSource.DisplayName == "ARTOR SOURCE" ) {
 								sourceWasAdded = AddSource( videoSource.SourceID, @"ARTOR_SOURCE" );
 							}
 						} else if( videoSource.Type == _MISourceType.miSourceTypeSDICapture &&
-                        srcSetting.SourceType == (int)MI2VideoSourceType.miSDICapture ) {
+                        srcSetting.SourceType == (int)_MISourceType.miSourceTypeSDICapture ) {
 
                             if( videoSource.DisplayName == "SDI CAPTURE" ) {
                                 sourceWasAdded = AddSource( videoSource.SourceID, @"SDI_CAPTURE" );
@@ -435,7 +435,7 @@ namespace Engine.Encoding
 
 					if( srcSetting.VideoSource == 0 ) {
 						if( audioSource.Type == _MISourceType.miSourceTypeFile &&
-							srcSetting.SourceType == (int)MI2VideoSourceType.miFile && srcSetting.VideoSource == 0 ) { // try to find actual file
+							srcSetting.SourceType == (int)_MISourceType.miSourceTypeFile && srcSetting.VideoSource == 0 ) { // try to find actual file
 
 							if( audioSource.DisplayName == "VIDEO" ) {
 								sourceWasAdded = AddSource( audioSource.SourceID, srcSetting.DisplayName );

@@ -1008,7 +1008,7 @@ Encoding has been halted."), this.m_EncoderPluginCompression.Filename);
             if (!string.IsNullOrEmpty(createdMetadataFile)) {
                 this.m_Files.SubFileAdd(new SubFileRecord() {
                     RecordID = recId,
-                    FileType = (int)FileRecordType.Metadata,
+                    FileType = (int)OutputFileType.Metadata,
                     FilePath = createdMetadataFile,
                     FileSize = 0
                 });

@@ -180,4 +180,15 @@ namespace Engine.Settings
         }
         #endregion
     }
+
+    /// <summary>
+    /// Source channel masks of a new mixer channel.
+    /// </summary>
+    public static class MI2AudioMix
+    {
+        /// <summary>
+        /// No source channel yet; AddSourceChannel adds them.
+        /// </summary>
+        public const int SourceChannel = 0;
+    }
 }
