@@ -1,9 +1,16 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using Engine.Controls;
 using Engine.Controls.TimeCodeInput;
+using Engine.Controls.Communication;
 using Engine.Controls.Timeline;
+using Elnenor.Communication;
+using Elnenor.Communication.TCP;
+using Engine.Utility.Language;
+using Ingest.Services;
 using Xunit;
 
 namespace SyvoRix.Tests
@@ -34,6 +41,71 @@ namespace SyvoRix.Tests
         class TimeLine : ObmenoTimeLineControl
         {
             public void DoubleClickAt(int x, int y) { OnMouseDoubleClick(new MouseEventArgs(MouseButtons.Left, 2, x, y, 0)); }
+        }
+
+        static readonly object s_Lock = new object();
+
+        /// <summary>
+        /// The settings controls read their texts from the registered language, as the program
+        /// registers it at its start: here a language folder holding the texts they ask for.
+        /// </summary>
+        static void EnsureLanguage()
+        {
+            lock (s_Lock)
+            {
+                try { ServiceLocator.GetService<IObmenoLanguageProvider>(); return; }
+                catch (KeyNotFoundException) { }
+                string dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString())).FullName;
+                File.WriteAllText(Path.Combine(dir, "Languages.dat"), "<LanguageList><Language Code=\"en\" Name=\"English\" File=\"en.lng\"/></LanguageList>");
+                File.WriteAllText(Path.Combine(dir, "en.lng"), "<Language Code=\"en\"><Packages>" +
+                    "<Package Key=\"General\" Name=\"\" Description=\"\"><Item Key=\"Port\" Value=\"Port\"/><Item Key=\"Reset\" Value=\"Reset\"/></Package>" +
+                    "<Package Key=\"ConSet\" Name=\"\" Description=\"\"><Item Key=\"UseDefAdap\" Value=\"Default adapter\"/><Item Key=\"NetAdapter\" Value=\"Adapter\"/>" +
+                    "<Item Key=\"Protocol\" Value=\"Protocol\"/><Item Key=\"IP\" Value=\"IP\"/></Package>" +
+                    "<Package Key=\"Messages\" Name=\"\" Description=\"\"><Item Key=\"InvIPAdr\" Value=\"Invalid IP address\"/></Package>" +
+                    "</Packages></Language>");
+                var language = new ObmenoMultiLanguage(dir, "Languages.dat");
+                language.LoadLanguage("en");
+                ServiceLocator.RegisterService<IObmenoLanguageProvider>(language);
+            }
+        }
+
+        /// <summary>Runs save while closing any message box it opens; returns the titles of the boxes closed.</summary>
+        static bool SaveClosingMessages(Func<bool> save, List<string> shown)
+        {
+            var timer = new Timer { Interval = 50 };
+            timer.Tick += (s, e) =>
+            {
+                foreach (Form f in new List<Form>(Application.OpenForms.Cast<Form>()))
+                    if (f.Modal) { shown.Add(f.Text); f.Close(); }
+            };
+            timer.Start();
+            try { return save(); }
+            finally { timer.Dispose(); }
+        }
+
+        [Fact]
+        public void LanSettingsSaveTheTrimmedAddressPortAndProtocol()
+        {
+            EnsureLanguage();
+            var settings = new ObmenoLANSettings { IP = " 127.0.0.1 ", PortNo = 5250, Protocol = ObmenoNetworkProtocolType.UDP, UseDefaultAdapter = true };
+            var ctrl = new CtrlLANSettings { Settings = settings };
+            Assert.True(ctrl.SaveSettings());
+            Assert.Equal("127.0.0.1", settings.IP);
+            Assert.Equal(5250, settings.PortNo);
+            Assert.Equal(ObmenoNetworkProtocolType.UDP, settings.Protocol);
+            Assert.Null(settings.LocalIPAddress);
+        }
+
+        [Fact]
+        public void LanSettingsRejectAnAddressThatIsNoIP()
+        {
+            EnsureLanguage();
+            var settings = new ObmenoLANSettings { IP = "not-an-address", PortNo = 5250, Protocol = ObmenoNetworkProtocolType.TCP };
+            var ctrl = new CtrlLANSettings { Settings = settings };
+            var shown = new List<string>();
+            Assert.False(SaveClosingMessages(ctrl.SaveSettings, shown));
+            Assert.Single(shown);
+            Assert.Equal("not-an-address", settings.IP);
         }
 
         [Fact]
