@@ -541,6 +541,15 @@ namespace IngestCoreLib
         Format_AVC_LONGGOP = 56,
         
         Format_MFormatsCodec = 57,
+        
+        // Generic stream-copy outputs the program maps to a file helper of their own (the
+        // XAVC and Sony XDCAM MXF copies and the Colr stream); the list above has no member
+        // for them.
+        Format_GenericStreamCopy_XAVC_MXF = 58,
+        
+        Format_GenericStreamCopy_XDCAM_MXF = 59,
+        
+        Format_GenericStream_Colr = 60,
     }
     
     public enum _MIGroupLayoutType

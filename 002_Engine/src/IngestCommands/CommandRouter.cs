@@ -231,9 +231,9 @@ namespace IngestCommands
                 return;
             // Only the paused and running states are toggled. In any other encoder state this call
             // does nothing, even after the permission check has passed.
-            if (e.EncoderState == IngestCoreLib._MIEncoderState.EncoderStatePaused)
+            if (e.EncoderState == IngestCoreLib._MIEncoderState.ES_Paused)
                 e.Run();
-            else if (e.EncoderState == IngestCoreLib._MIEncoderState.EncoderStateRunning)
+            else if (e.EncoderState == IngestCoreLib._MIEncoderState.ES_Runned)
                 e.Pause();
         }
 

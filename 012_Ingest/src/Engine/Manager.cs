@@ -1010,7 +1010,7 @@ namespace Engine
             // capturing later.
             for (int i = 0; i < suitableEncoders.Count; i++)
             {
-                if (suitableEncoders[i].EncoderState != _MIEncoderState.miEncstaCapturing)
+                if (suitableEncoders[i].EncoderState != _MIEncoderState.ES_Runned)
                 {
                     status = false;
                     break;
@@ -1201,7 +1201,7 @@ namespace Engine
             {   // only one encoder - resume without specified time
                 // Resume is done with Run, and only for an encoder that is still paused when this
                 // line is reached.
-                if (suitableEncoders[0].EncoderState == _MIEncoderState.miEncstaPaused)
+                if (suitableEncoders[0].EncoderState == _MIEncoderState.ES_Paused)
                 {
                     suitableEncoders[0].Run();
                 }
@@ -1217,7 +1217,7 @@ namespace Engine
                 {
                     // The state is checked again per encoder, because it may have changed since
                     // the list was built. Only paused encoders are resumed.
-                    if (suitableEncoders[i].EncoderState == _MIEncoderState.miEncstaPaused)
+                    if (suitableEncoders[i].EncoderState == _MIEncoderState.ES_Paused)
                     {
                         int supSource = (int)((IMIEncoderTimedOperations)suitableEncoders[i].EncoderPlugin).AvailableTimeSources;
 
@@ -1236,7 +1236,7 @@ namespace Engine
             }
             for (int i = 0; i < suitableEncoders.Count; i++)
             {
-                if (suitableEncoders[i].EncoderState == _MIEncoderState.miEncstaPaused)
+                if (suitableEncoders[i].EncoderState == _MIEncoderState.ES_Paused)
                 {
                     suitableEncoders[i].Run();
                 }
@@ -1357,9 +1357,9 @@ namespace Engine
 
                 // An encoder may start from waiting-for-space, freshly created (OK) or paused
                 // states. Capturing or failed encoders are left out.
-                if (state == _MIEncoderState.miEncstaWaitingForSpace     // pripraven k nahravani po uvolneni mista
-                    || state == _MIEncoderState.miEncstaOK               // prave vytvoren - ilogicke - nelze detekovat chybu v HW
-                    || state == _MIEncoderState.miEncstaPaused)          // pozastaveno na komendu z hadaci konzole
+                if (state == _MIEncoderState.ES_Prepared     // pripraven k nahravani po uvolneni mista
+                    || state == _MIEncoderState.ES_Stopped               // prave vytvoren - ilogicke - nelze detekovat chybu v HW
+                    || state == _MIEncoderState.ES_Paused)          // pozastaveno na komendu z hadaci konzole
                 {
                     // An encoder is only started when it has a video size or at least one audio
                     // channel. An encoder with neither would capture nothing.
@@ -1387,8 +1387,8 @@ namespace Engine
 
                 // Both capturing and paused encoders can be stopped. Split and pause accept only
                 // capturing ones, and resume accepts only paused ones.
-                if (state == _MIEncoderState.miEncstaCapturing        // nahravani
-                    || state == _MIEncoderState.miEncstaPaused)          // pozastaveno na komendu z hadaci konzole
+                if (state == _MIEncoderState.ES_Runned        // nahravani
+                    || state == _MIEncoderState.ES_Paused)          // pozastaveno na komendu z hadaci konzole
                 {
                     encList.Add(m_MI2Encoders[i]);
                 }
@@ -1409,7 +1409,7 @@ namespace Engine
             {
                 state = m_MI2Encoders[i].EncoderState;
 
-                if (state == _MIEncoderState.miEncstaCapturing)     // nahravani
+                if (state == _MIEncoderState.ES_Runned)     // nahravani
                 {
                     encList.Add(m_MI2Encoders[i]);
                 }
@@ -1430,7 +1430,7 @@ namespace Engine
             {
                 state = m_MI2Encoders[i].EncoderState;
 
-                if (state == _MIEncoderState.miEncstaCapturing)        // nahravani
+                if (state == _MIEncoderState.ES_Runned)        // nahravani
                 {
                     encList.Add(m_MI2Encoders[i]);
                 }
@@ -1451,7 +1451,7 @@ namespace Engine
             {
                 state = m_MI2Encoders[i].EncoderState;
 
-                if (state == _MIEncoderState.miEncstaPaused)        // pozastaveno na komendu z hadaci konzole
+                if (state == _MIEncoderState.ES_Paused)        // pozastaveno na komendu z hadaci konzole
                 {
                     encList.Add(m_MI2Encoders[i]);
                 }
@@ -1502,8 +1502,8 @@ namespace Engine
                 // The plugin reports its time sources as an int bit mask. The cast lets single
                 // flags be tested with a bitwise AND.
                 _MIEncoderTimeSourcesFlags enc_flg = (_MIEncoderTimeSourcesFlags)availableSources;
-                isAvailableCounterTC = isAvailableCounterTC && ((enc_flg & _MIEncoderTimeSourcesFlags.miEncsrcCounterTC) == _MIEncoderTimeSourcesFlags.miEncsrcCounterTC);
-                isAvailableVideoFrameNumTC = isAvailableVideoFrameNumTC && ((enc_flg & _MIEncoderTimeSourcesFlags.miEncsrcVideoFrameNum) == _MIEncoderTimeSourcesFlags.miEncsrcVideoFrameNum);
+                isAvailableCounterTC = isAvailableCounterTC && ((enc_flg & _MIEncoderTimeSourcesFlags.TC_Embedded) == _MIEncoderTimeSourcesFlags.TC_Embedded);
+                isAvailableVideoFrameNumTC = isAvailableVideoFrameNumTC && ((enc_flg & _MIEncoderTimeSourcesFlags.TC_External) == _MIEncoderTimeSourcesFlags.TC_External);
             }
             // test if time codes on all encoders are nearly to each other 
             List<_MITime> tcNearest = new List<_MITime>(encList.Count);
@@ -1518,7 +1518,7 @@ namespace Engine
                         continue;
                     }
 
-                    _MITime tc = ((IMIEncoderTimedOperations)encList[i].EncoderPlugin).GetLastSampleTime(_MIEncoderTimeSourcesFlags.miEncsrcCounterTC);
+                    _MITime tc = ((IMIEncoderTimedOperations)encList[i].EncoderPlugin).GetLastSampleTime(_MIEncoderTimeSourcesFlags.TC_Embedded);
 
                     // A negative frame count means this encoder has no usable sample time for this
                     // source yet. That drops the whole source and moves on to the next candidate.
@@ -1541,7 +1541,7 @@ namespace Engine
                     Int64 Diff = tcNearest[tcNearest.Count - 1].TotalMiliseconds(100d) - tcNearest[0].TotalMiliseconds(100d);
                     if (Diff < (m_AcceptableTCDifference + 1))
                     {
-                        return _MIEncoderTimeSourcesFlags.miEncsrcCounterTC;
+                        return _MIEncoderTimeSourcesFlags.TC_Embedded;
                     }
                 }
             }
@@ -1560,7 +1560,7 @@ namespace Engine
                         continue;
                     }
 
-                    _MITime tc = ((IMIEncoderTimedOperations)encList[i].EncoderPlugin).GetLastSampleTime(_MIEncoderTimeSourcesFlags.miEncsrcVideoFrameNum);
+                    _MITime tc = ((IMIEncoderTimedOperations)encList[i].EncoderPlugin).GetLastSampleTime(_MIEncoderTimeSourcesFlags.TC_External);
 
                     if (tc.Frames < 0)
                     {
@@ -1575,12 +1575,12 @@ namespace Engine
                     Int64 Diff = tcNearest[tcNearest.Count - 1].TotalMiliseconds(100d) - tcNearest[0].TotalMiliseconds(100d);
                     if (Diff < (m_AcceptableTCDifference + 1))
                     {
-                        return _MIEncoderTimeSourcesFlags.miEncsrcVideoFrameNum;
+                        return _MIEncoderTimeSourcesFlags.TC_External;
                     }
                 }
             }
             // no standard way to determine time from TimedOperations 
-            return _MIEncoderTimeSourcesFlags.miEncsrcLocalTime;
+            return _MIEncoderTimeSourcesFlags.TC_SystemClock;
         }
 
         /// <summary>

@@ -322,7 +322,7 @@ namespace Engine.Controls
             
             Control widgetContainer = null;
 
-            if (groupProp.Layout == _MIGroupLayoutType.miGroupLayout_Autoflow)
+            if (groupProp.Layout == _MIGroupLayoutType.MILAYOUT_FLOW)
             {
                 var panel = new MtsFlowLayoutPanel();
                 panel.AutoSize = true;
@@ -399,7 +399,7 @@ namespace Engine.Controls
             widgetContainer.ResumeLayout();
 
             // Grid containers let the table adjust its children once all of them have been added.
-            if (groupProp.Layout == _MIGroupLayoutType.miGroupLayout_Grid)
+            if (groupProp.Layout == _MIGroupLayoutType.MILAYOUT_TABLE)
             {
                 var adjussPanel = (MtsTableLayoutPanelEx)widgetContainer;
                 adjussPanel.AdjustChilds();
@@ -433,15 +433,15 @@ namespace Engine.Controls
 
             switch (prop.VisualTemplate)
             {
-                case _MIPropertyVisualTemplate.miVisual_DecimalBox: widget = CreateNumericUpDown(prop); break;
-                case _MIPropertyVisualTemplate.miVisual_Timecode: widget = CreateTimecode(prop); break;
-                case _MIPropertyVisualTemplate.miVisual_Button: widget = CreateButton(prop); break;
-                case _MIPropertyVisualTemplate.miVisual_Checkbox: widget = CreateCheckbox(prop); break;
-                case _MIPropertyVisualTemplate.miVisual_ComboBox: widget = CreateCombobox(prop); break;
-                case _MIPropertyVisualTemplate.miVisual_TrackBar: widget = CreateTrackbar(prop); break;
-                case _MIPropertyVisualTemplate.miVisual_ListBox: widget = CreateListbox(prop); break;
-                case _MIPropertyVisualTemplate.miVisual_TextBox: widget = CreateTextBox(prop); break;
-                case _MIPropertyVisualTemplate.miVisual_TextArea:
+                case _MIPropertyVisualTemplate.PROP_NUMERIC_UP_DOWN: widget = CreateNumericUpDown(prop); break;
+                case _MIPropertyVisualTemplate.PROP_TIME_CODE: widget = CreateTimecode(prop); break;
+                case _MIPropertyVisualTemplate.PROP_BUTTON: widget = CreateButton(prop); break;
+                case _MIPropertyVisualTemplate.PROP_CHECK_BOX: widget = CreateCheckbox(prop); break;
+                case _MIPropertyVisualTemplate.PROP_COMBO_BOX: widget = CreateCombobox(prop); break;
+                case _MIPropertyVisualTemplate.PROP_SLIDER: widget = CreateTrackbar(prop); break;
+                case _MIPropertyVisualTemplate.PROP_LIST_BOX: widget = CreateListbox(prop); break;
+                case _MIPropertyVisualTemplate.PROP_TEXT_BOX: widget = CreateTextBox(prop); break;
+                case _MIPropertyVisualTemplate.PROP_TEXT_BLOCK:
                     {
                         if (prop.IsEnable)
                         {
@@ -459,7 +459,7 @@ namespace Engine.Controls
 
             // Text areas already reflect IsEnable through their choice of text box or read-only
             // label, so Enabled is left alone for them.
-            if (prop.VisualTemplate != _MIPropertyVisualTemplate.miVisual_TextArea)
+            if (prop.VisualTemplate != _MIPropertyVisualTemplate.PROP_TEXT_BLOCK)
             {
                 widget.Enabled = prop.IsEnable;
             }
@@ -472,11 +472,11 @@ namespace Engine.Controls
             Control label = null;
             // Buttons and checkboxes show the property name as their own text, so they get no
             // separate label.
-            if (prop.VisualTemplate != _MIPropertyVisualTemplate.miVisual_Button &&
-                prop.VisualTemplate != _MIPropertyVisualTemplate.miVisual_Checkbox)
+            if (prop.VisualTemplate != _MIPropertyVisualTemplate.PROP_BUTTON &&
+                prop.VisualTemplate != _MIPropertyVisualTemplate.PROP_CHECK_BOX)
             {
                 // Disabled text areas are shown as plain text without a label
-                if (prop.VisualTemplate != _MIPropertyVisualTemplate.miVisual_TextArea)
+                if (prop.VisualTemplate != _MIPropertyVisualTemplate.PROP_TEXT_BLOCK)
                 {
                     label = CreateLabel(prop);
                 }
@@ -811,8 +811,8 @@ namespace Engine.Controls
         /// </summary>
         private void UpdateProperty(IMIProperty prop)
         {
-            if (prop.UpdatePolicy == _MIPropertyUpdatePolicy.miConfigurationValueUpdate ||
-                prop.UpdatePolicy == _MIPropertyUpdatePolicy.miConfigurationValueGroupUpdate)
+            if (prop.UpdatePolicy == _MIPropertyUpdatePolicy.PROP_UPDATE_GROUP ||
+                prop.UpdatePolicy == _MIPropertyUpdatePolicy.PROP_RECREATE_GROUP)
             {
                 var group = prop.Owner;
 
@@ -831,8 +831,8 @@ namespace Engine.Controls
                     SetSummaryView();
                 }
             }
-            else if (prop.UpdatePolicy == _MIPropertyUpdatePolicy.miConfigurationSelectionUpdate ||
-                    prop.UpdatePolicy == _MIPropertyUpdatePolicy.miConfigurationSelectionGroupUpdate)
+            else if (prop.UpdatePolicy == _MIPropertyUpdatePolicy.PROP_UPDATE_ALL ||
+                    prop.UpdatePolicy == _MIPropertyUpdatePolicy.PROP_RECREATE_ALL)
             {
 				// The selected tab is remembered before the full reload so LoadProperty can select
 				// it again.

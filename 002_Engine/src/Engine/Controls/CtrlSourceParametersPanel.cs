@@ -207,7 +207,7 @@ namespace Engine.Controls
 
 		    string labelValue = m_languageProvider.TryGetStatement("pl.encoder.source.parameters", param.Name, true);
 
-			if (param.GUIType == IngestCoreLib._MIParameterGUIType.MIPGT_CHECKEDLIST)
+			if (param.GUIType == IngestCoreLib._MIParameterGUIType.MIParameterCheckBox)
 			{
 				ObmenoCheckBox paramControl = new ObmenoCheckBox();
 				paramCtrl = paramGroupCtrl.AddParameter(labelValue, paramControl);
@@ -219,7 +219,7 @@ namespace Engine.Controls
 				paramControl.Enabled = !Convert.ToBoolean(param.ReadOnly);
 			
 			}
-			else if (param.GUIType == IngestCoreLib._MIParameterGUIType.MIPGT_COMBO)
+			else if (param.GUIType == IngestCoreLib._MIParameterGUIType.MIParameterComboBox)
 			{
 				ObmenoComboBox paramControl = new ObmenoComboBox();
 				paramControl.DropDownStyle = ComboBoxStyle.DropDownList;
@@ -237,7 +237,7 @@ namespace Engine.Controls
 				paramControl.Enabled = !Convert.ToBoolean(param.ReadOnly);
 			
 			}
-			else if (param.GUIType == IngestCoreLib._MIParameterGUIType.MIPGT_INTEGER)
+			else if (param.GUIType == IngestCoreLib._MIParameterGUIType.MIParameterNumericUpDown)
 			{
 				ObmenoNumericUpDown paramControl = new ObmenoNumericUpDown();
 				paramControl.Dock=DockStyle.Left;
@@ -260,7 +260,7 @@ namespace Engine.Controls
 				paramCtrl.ConrolToolTip.SetToolTip(paramControl,String.Format("min: {0} ; max: {1}",param.MinValue,param.MaxValue));
 			
 			}
-			else if (param.GUIType == IngestCoreLib._MIParameterGUIType.MIPGT_TEXTBOX)
+			else if (param.GUIType == IngestCoreLib._MIParameterGUIType.MIParameterTextBox)
 			{
 				// Passing null lets the group create its own control; this branch then expects it
 				// to be a ObmenoTextBox.
@@ -272,7 +272,7 @@ namespace Engine.Controls
 				paramControl.Tag = param;
 
 			}
-			else if (param.GUIType == IngestCoreLib._MIParameterGUIType.MIPGT_BUTTON)
+			else if (param.GUIType == IngestCoreLib._MIParameterGUIType.MIParameterButton)
 			{
 				ObmenoButton paramControl  = new ObmenoButton();
 				paramControl.Tag = param;
@@ -283,7 +283,7 @@ namespace Engine.Controls
 				paramCtrl = paramGroupCtrl.AddParameter(labelValue, paramControl);
 
 			}
-			else if (param.GUIType == IngestCoreLib._MIParameterGUIType.MIPGT_CHECKEDCOMBOBOX)
+			else if (param.GUIType == IngestCoreLib._MIParameterGUIType.MIParameterMultiSelectCombo)
             {
                 ObmenoCheckedCombobox paramControl = new ObmenoCheckedCombobox();
                 paramControl.Tag=param;
@@ -293,7 +293,7 @@ namespace Engine.Controls
                 paramCtrl = paramGroupCtrl.AddParameter(labelValue, paramControl);
 
             }
-            else if (param.GUIType == IngestCoreLib._MIParameterGUIType.MIPGT_READONLY)
+            else if (param.GUIType == IngestCoreLib._MIParameterGUIType.MIParameterNone)
             {
                 paramCtrl = paramGroupCtrl.AddParameter(labelValue, null);
                 ObmenoTextBox paramControl = (ObmenoTextBox)paramCtrl.ParameterControl;
@@ -527,7 +527,7 @@ namespace Engine.Controls
 			    // For a camera source the whole panel is rebuilt after the change so values the
 			    // source adjusted show up. BeginInvoke defers this until the current event handler
 			    // has returned, because the rebuild disposes the control that raised the event.
-			    if (_source.Type  ==  IngestCoreLib._MISourceType.MISOURCE_TYPE_CAM) // live source, update gui
+			    if (_source.Type  ==  IngestCoreLib._MISourceType.ST_LiveSrc) // live source, update gui
 			    {
                     this.BeginInvoke(new Action(() =>
                     {

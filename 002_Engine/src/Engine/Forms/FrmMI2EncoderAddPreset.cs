@@ -327,18 +327,18 @@ namespace Engine.Forms
                             // Only presets in these formats can qualify as stream presets. For any
                             // other format configSettings stays null, and the preset is dropped by
                             // the check below.
-                            if (format == _MIFormat.miFORMAT_H264 ||
-                                format == _MIFormat.miFORMAT_H262 ||
-                                format == _MIFormat.miFORMAT_MPEG4 ||
-                                format == _MIFormat.miFORMAT_WMA ||
-                                format == _MIFormat.miFORMAT_WME ||
-                                format == _MIFormat.miFORMAT_XDCAM ||
-                                format == _MIFormat.miFORMAT_XAVC ||
-                                format == _MIFormat.miFORMAT_DVSD ||
-                                format == _MIFormat.miFORMAT_DVC ||
-                                format == _MIFormat.miFORMAT_DV25 ||
-                                format == _MIFormat.miFORMAT_DVCPRO25 ||
-                                format == _MIFormat.miFORMAT_DVCPRO50)
+                            if (format == _MIFormat.Format_H264 ||
+                                format == _MIFormat.Format_MPEG ||
+                                format == _MIFormat.Format_MPEG4 ||
+                                format == _MIFormat.Format_WindowsMedia ||
+                                format == _MIFormat.Format_SmoothStream ||
+                                format == _MIFormat.Format_XDCAM ||
+                                format == _MIFormat.Format_XAVC ||
+                                format == _MIFormat.Format_DV ||
+                                format == _MIFormat.Format_DV100 ||
+                                format == _MIFormat.Format_DV ||
+                                format == _MIFormat.Format_DV ||
+                                format == _MIFormat.Format_DV)
                             {
                                 configSettings = compSettings.FormatSettings as MIConfigurableSettings;
                             }
@@ -353,7 +353,7 @@ namespace Engine.Forms
 							// value (null) or any other text excludes the preset. The DV family
 							// and XAVC skip this check and are kept once they have configurable
 							// settings.
-							if (format != _MIFormat.miFORMAT_DVSD && format != _MIFormat.miFORMAT_XAVC && format != _MIFormat.miFORMAT_DVC && format != _MIFormat.miFORMAT_DV25 && format != _MIFormat.miFORMAT_DVCPRO25 && format != _MIFormat.miFORMAT_DVCPRO50)
+							if (format != _MIFormat.Format_DV && format != _MIFormat.Format_XAVC && format != _MIFormat.Format_DV100 && format != _MIFormat.Format_DV && format != _MIFormat.Format_DV && format != _MIFormat.Format_DV)
                             {
                                 object valAAC = configSettings.GetValue("Bitrate à Taux Variable", "Quantificador");
 

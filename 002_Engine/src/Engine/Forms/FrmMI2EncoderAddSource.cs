@@ -183,7 +183,7 @@ namespace Engine.Forms
                 // Skips inherited sources and sources already at their reference limit; Interlude
                 // sources are also hidden once the encoder has an audio source (AudioSourceID
                 // above zero).
-                if (item.Inherited == 1 || item.MaxReference == item.ReferenceCount || (item.Type == _MISourceType.Interlude && inputAudio))
+                if (item.Inherited == 1 || item.MaxReference == item.ReferenceCount || (item.Type == _MISourceType.ST_ImageSrc && inputAudio))
                 {
                     continue;
                 }
@@ -310,7 +310,7 @@ namespace Engine.Forms
                 {
                     // A network stream needs an address; cancelling the address dialog leaves this
                     // form open so another source can be picked.
-                    if (_MISource1.Type == _MISourceType.NetworkStream)
+                    if (_MISource1.Type == _MISourceType.ST_Network)
                     {
                         OpenStreamDialog streamDialog = new OpenStreamDialog();
                         if (streamDialog.ShowDialog() != System.Windows.Forms.DialogResult.OK)

@@ -694,16 +694,16 @@ namespace Engine.Forms
             _MIFormat format = (_MIFormat)_compositionFrame.Profile.Compression.Format;
             // Check-in connection details are written only for the listed Interplay formats. Any
             // other format saves the compression settings unchanged.
-            if (format != _MIFormat.Interplay &&
-                format != _MIFormat.InterplayHDCAM &&
-                format != _MIFormat.InterplayMXF &&
-                format != _MIFormat.InterplayDV &&
-                format != _MIFormat.InterplayMP3 &&
-                format != _MIFormat.InterplayProRes &&
-                format != _MIFormat.InterplayLS &&
-                format != _MIFormat.InterplayCTMXF &&
-                format != _MIFormat.InterplayXDCAM &&
-                format != _MIFormat.InterplayDNxHR)
+            if (format != _MIFormat.Format_AVID_DNxHD &&
+                format != _MIFormat.Format_AVID_H264 &&
+                format != _MIFormat.Format_AVID_IMX &&
+                format != _MIFormat.Format_AVID_DV &&
+                format != _MIFormat.Format_AVID_JFIF &&
+                format != _MIFormat.Format_AVID_XAVC &&
+                format != _MIFormat.Format_AVID_AVCIntra &&
+                format != _MIFormat.Format_AVID_XDCAM_EX &&
+                format != _MIFormat.Format_AVID_XDCAM_HD &&
+                format != _MIFormat.Format_AVID_DNxHR)
             {
                 return;
             }

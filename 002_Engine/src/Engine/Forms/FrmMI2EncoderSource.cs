@@ -567,7 +567,7 @@ namespace Engine.Forms
                 m_Manager.Sources.GetSource(ref curSource);
                 // A camera source must have both a device ID and a video input above zero, or the
                 // dialog stays open.
-                if (curSource.Type == _MISourceType.MI_SOURCE_TYPE_CAMERA)
+                if (curSource.Type == _MISourceType.ST_LiveSrc)
                 {
                     // Load the device identification / video input need to be set (hacked)
                     _MIParameter para = new _MIParameter();
@@ -599,7 +599,7 @@ namespace Engine.Forms
                 _MISource curSource = new _MISource();
                 curSource.SourceID = m_Encoder.EncoderPlugin.VideoSourceID;
                 m_Manager.Sources.GetSource(ref curSource);
-                if (curSource.Type != _MISourceType.MI_SOURCE_TYPE_CAMERA)
+                if (curSource.Type != _MISourceType.ST_LiveSrc)
                 {
                     DialogResult res = m_UIService.MessageBox.Show(m_Language.GetStatement("MsgBox.Generic", "NoAudioSelected"),
                                                           MessageBoxButtons.YesNo);
@@ -700,7 +700,7 @@ namespace Engine.Forms
                 panel.Tag = e.Parameter;
                 panel.ParameterControl.Tag = e.Parameter;
 
-                if (e.Parameter.GUIType == _MIParameterGUIType.eMIParGUIType_Int)
+                if (e.Parameter.GUIType == _MIParameterGUIType.MIParameterNumericUpDown)
                 {
                     // Both bounds must be present before the range is set. Otherwise the numeric
                     // control keeps its old limits and value.
@@ -726,7 +726,7 @@ namespace Engine.Forms
                         }
 
                 }
-                else if (e.Parameter.GUIType == _MIParameterGUIType.eMIParGUIType_Text)
+                else if (e.Parameter.GUIType == _MIParameterGUIType.MIParameterTextBox)
                 {
                     ObmenoTextBox ctrl = panel.ParameterControl as ObmenoTextBox;
                     if (ctrl != null)
@@ -735,7 +735,7 @@ namespace Engine.Forms
                         ctrl.ReadOnly = e.Parameter.ReadOnly == 1 ? true : false;
                     }
                 }
-                else if (e.Parameter.GUIType == _MIParameterGUIType.eMIParGUIType_List)
+                else if (e.Parameter.GUIType == _MIParameterGUIType.MIParameterComboBox)
                 {
                     ObmenoComboBox ctrl = panel.ParameterControl as ObmenoComboBox;
                     if (ctrl != null)
@@ -756,7 +756,7 @@ namespace Engine.Forms
                         ctrl.Enabled = e.Parameter.ReadOnly == 1 ? false : true;
                     }
                 }
-                else if (e.Parameter.GUIType == _MIParameterGUIType.eMIParGUIType_Bool)
+                else if (e.Parameter.GUIType == _MIParameterGUIType.MIParameterCheckBox)
                 {
                     ObmenoCheckBox ctrl = panel.ParameterControl as ObmenoCheckBox;
                     if (ctrl != null)
@@ -765,13 +765,13 @@ namespace Engine.Forms
                         ctrl.Enabled = e.Parameter.ReadOnly == 1 ? false : true;
                     }
                 }
-                else if (e.Parameter.GUIType == _MIParameterGUIType.eMIParGUIType_Button)
+                else if (e.Parameter.GUIType == _MIParameterGUIType.MIParameterButton)
                 {
                     ObmenoButton ctrl = panel.ParameterControl as ObmenoButton;
                     if (ctrl != null)
                         ctrl.Enabled = e.Parameter.ReadOnly == 1 ? false : true;
                 }
-                else if (e.Parameter.GUIType == _MIParameterGUIType.eMIParGUIType_MultiList)
+                else if (e.Parameter.GUIType == _MIParameterGUIType.MIParameterMultiSelectCombo)
                 {
                     ObmenoCheckedCombobox ctrl = panel.ParameterControl as ObmenoCheckedCombobox;
                     if (ctrl != null)
@@ -780,7 +780,7 @@ namespace Engine.Forms
                         ctrl.Enabled = e.Parameter.ReadOnly == 1 ? false : true;
                     }
                 }
-                else if (e.Parameter.GUIType == _MIParameterGUIType.eMIParGUIType_Data)
+                else if (e.Parameter.GUIType == _MIParameterGUIType.MIParameterNone)
                 {
                     ObmenoTextBox ctrl = panel.ParameterControl as ObmenoTextBox;
                     if (ctrl != null)
@@ -878,7 +878,7 @@ namespace Engine.Forms
                 _MISource curSource = new _MISource();
                 curSource.SourceID = m_Encoder.EncoderPlugin.VideoSourceID;
                 m_Manager.Sources.GetSource(ref curSource);
-                if (curSource.Type == _MISourceType.MI_SOURCE_TYPE_CAMERA)
+                if (curSource.Type == _MISourceType.ST_LiveSrc)
                 {
                     m_UIService.MessageBox.Show(m_Language.GetStatement("MsgBox.Generic", "AlreadyHasVideoInput"),
                                          MessageBoxButtons.OK);

@@ -359,10 +359,10 @@ namespace SyvoRix.Controls
             {
                 // Needs a profile to be attached. Buttons are loaded only through ShowStatusLight.
                 _MIEncoderState state = _encoderProfile.EncoderPluginCompression.CompressionState;
-                button_stop.Enabled = !(state == _MIEncoderState.MIEncodingStopped);
+                button_stop.Enabled = !(state == _MIEncoderState.ES_Stopped);
                 // Split is enabled when the encoder is stopped or completed.
-                button_split.Enabled = (state == _MIEncoderState.MIEncodingStopped || state == _MIEncoderState.MIEncodingCompleted);
-                button_start.Enabled = (state == _MIEncoderState.MIEncodingStopped);
+                button_split.Enabled = (state == _MIEncoderState.ES_Stopped || state == _MIEncoderState.ES_Prepared);
+                button_start.Enabled = (state == _MIEncoderState.ES_Stopped);
             }
         }
 

@@ -1547,16 +1547,16 @@ namespace SyvoRix.Forms
         		{
         			// Start works from ready or error. Stop works while recording or paused.
         			// Editing, profiles and removal need ready or error.
-        			RecordStart.FirstButtonEnabled = (enc.EncoderState == IngestCoreLib._MIEncoderState.MI_ES_READY || enc.EncoderState == IngestCoreLib._MIEncoderState.MI_ES_ERROR);
-        			RecordStop.FirstButtonEnabled = (enc.EncoderState == IngestCoreLib._MIEncoderState.MI_ES_PAUSED || enc.EncoderState == IngestCoreLib._MIEncoderState.MI_ES_RECORDING);
+        			RecordStart.FirstButtonEnabled = (enc.EncoderState == IngestCoreLib._MIEncoderState.ES_Stopped || enc.EncoderState == IngestCoreLib._MIEncoderState.ES_Error);
+        			RecordStop.FirstButtonEnabled = (enc.EncoderState == IngestCoreLib._MIEncoderState.ES_Paused || enc.EncoderState == IngestCoreLib._MIEncoderState.ES_Runned);
         			// The pause button shows resume while paused and pause in every other state.
         			// RecordPause_SecondButtonClick depends on this text.
-        			if (enc.EncoderState == IngestCoreLib._MIEncoderState.MI_ES_RECORDING)
+        			if (enc.EncoderState == IngestCoreLib._MIEncoderState.ES_Runned)
         			{
         				RecordPause.FirstButtonEnabled = true;
         				RecordPause.FirstButtonText = pauseText;
         			}
-        			else if (enc.EncoderState == IngestCoreLib._MIEncoderState.MI_ES_PAUSED)
+        			else if (enc.EncoderState == IngestCoreLib._MIEncoderState.ES_Paused)
         			{
         				RecordPause.FirstButtonEnabled = true;
         				RecordPause.FirstButtonText = resumeText;
@@ -1566,11 +1566,11 @@ namespace SyvoRix.Forms
         				RecordPause.FirstButtonEnabled = false;
         				RecordPause.FirstButtonText = pauseText;
         			}
-        			RecordSplit.FirstButtonEnabled = (enc.EncoderState == IngestCoreLib._MIEncoderState.MI_ES_RECORDING);
+        			RecordSplit.FirstButtonEnabled = (enc.EncoderState == IngestCoreLib._MIEncoderState.ES_Runned);
         
-        			EncoderProperties.Enabled = (enc.EncoderState == IngestCoreLib._MIEncoderState.MI_ES_READY || enc.EncoderState == IngestCoreLib._MIEncoderState.MI_ES_ERROR);
-        			ProfilesButton.Enabled = (enc.EncoderState == IngestCoreLib._MIEncoderState.MI_ES_READY || enc.EncoderState == IngestCoreLib._MIEncoderState.MI_ES_ERROR);
-        			RemoveEncoder.Enabled = (enc.EncoderState == IngestCoreLib._MIEncoderState.MI_ES_READY || enc.EncoderState == IngestCoreLib._MIEncoderState.MI_ES_ERROR);
+        			EncoderProperties.Enabled = (enc.EncoderState == IngestCoreLib._MIEncoderState.ES_Stopped || enc.EncoderState == IngestCoreLib._MIEncoderState.ES_Error);
+        			ProfilesButton.Enabled = (enc.EncoderState == IngestCoreLib._MIEncoderState.ES_Stopped || enc.EncoderState == IngestCoreLib._MIEncoderState.ES_Error);
+        			RemoveEncoder.Enabled = (enc.EncoderState == IngestCoreLib._MIEncoderState.ES_Stopped || enc.EncoderState == IngestCoreLib._MIEncoderState.ES_Error);
         
         			this.HotPreview.Enabled = true;
         			if (enc.Mode == Engine.Settings.MI2EncoderRecordingMode.Quick)

@@ -447,18 +447,18 @@ namespace SyvoRix.Forms
             if(encoder != null)
             {
                 // This item is enabled in the Available, Stopped or Error states.
-                this[CryptoHelper.DecryptPayloadText(18168)].Enabled = (encoder.EncoderState == _MIEncoderState.miEncoderAvailable || encoder.EncoderState == _MIEncoderState.miEncoderStopped || encoder.EncoderState == _MIEncoderState.miEncoderError);
+                this[CryptoHelper.DecryptPayloadText(18168)].Enabled = (encoder.EncoderState == _MIEncoderState.ES_Prepared || encoder.EncoderState == _MIEncoderState.ES_Stopped || encoder.EncoderState == _MIEncoderState.ES_Error);
                 // This item is enabled while Recording, and also in Error.
-                this[CryptoHelper.DecryptPayloadText(18198)].Enabled = (encoder.EncoderState == _MIEncoderState.miEncoderRecording || encoder.EncoderState == _MIEncoderState.miEncoderError);
+                this[CryptoHelper.DecryptPayloadText(18198)].Enabled = (encoder.EncoderState == _MIEncoderState.ES_Runned || encoder.EncoderState == _MIEncoderState.ES_Error);
                 // This item and the next are enabled only while Recording.
-                this[CryptoHelper.DecryptPayloadText(18226)].Enabled = (encoder.EncoderState == _MIEncoderState.miEncoderRecording);
-                this[CryptoHelper.DecryptPayloadText(18256)].Enabled = (encoder.EncoderState == _MIEncoderState.miEncoderRecording);
+                this[CryptoHelper.DecryptPayloadText(18226)].Enabled = (encoder.EncoderState == _MIEncoderState.ES_Runned);
+                this[CryptoHelper.DecryptPayloadText(18256)].Enabled = (encoder.EncoderState == _MIEncoderState.ES_Runned);
                 // This item and the two after it are enabled only in the Available or Stopped
                 // states.
-                this[CryptoHelper.DecryptPayloadText(18014)].Enabled = (encoder.EncoderState == _MIEncoderState.miEncoderAvailable || encoder.EncoderState == _MIEncoderState.miEncoderStopped);
+                this[CryptoHelper.DecryptPayloadText(18014)].Enabled = (encoder.EncoderState == _MIEncoderState.ES_Prepared || encoder.EncoderState == _MIEncoderState.ES_Stopped);
 
-                this[CryptoHelper.DecryptPayloadText(18100)].Enabled = (encoder.EncoderState == _MIEncoderState.miEncoderAvailable || encoder.EncoderState == _MIEncoderState.miEncoderStopped);
-                this[CryptoHelper.DecryptPayloadText(18056)].Enabled = (encoder.EncoderState == _MIEncoderState.miEncoderAvailable || encoder.EncoderState == _MIEncoderState.miEncoderStopped);                
+                this[CryptoHelper.DecryptPayloadText(18100)].Enabled = (encoder.EncoderState == _MIEncoderState.ES_Prepared || encoder.EncoderState == _MIEncoderState.ES_Stopped);
+                this[CryptoHelper.DecryptPayloadText(18056)].Enabled = (encoder.EncoderState == _MIEncoderState.ES_Prepared || encoder.EncoderState == _MIEncoderState.ES_Stopped);                
                 // With any current encoder, this item is enabled regardless of state.
                 this[CryptoHelper.DecryptPayloadText(18424)].Enabled = true;          
                 // The top-level title shows the current encoder's Name between two fixed strings.

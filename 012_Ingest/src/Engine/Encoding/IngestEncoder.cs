@@ -111,7 +111,7 @@ namespace Engine.Encoding
 
 		#region States
 		private _MIEncoderState		m_EncoderState;
-		public	_MIEncoderState		EncoderState	{ get { return ( ( m_EncoderPlugin == null ) ? _MIEncoderState.miStateUninitialized : m_EncoderState ); } }
+		public	_MIEncoderState		EncoderState	{ get { return ( ( m_EncoderPlugin == null ) ? _MIEncoderState.ES_None : m_EncoderState ); } }
 		private	MIVideoSignalStatus m_IVideoSignalStatus;
 		private MIAudioSignalStatus m_IAudioSignalStatus;
 		private uint m_LastDropCount;
@@ -126,9 +126,9 @@ namespace Engine.Encoding
 		/// </summary>
 		public bool IsIdle {
 			get {
-				return m_EncoderState == _MIEncoderState.miStateStopped
-					|| m_EncoderState == _MIEncoderState.miStateInitialized
-					|| m_EncoderState == _MIEncoderState.miStateUninitialized;
+				return m_EncoderState == _MIEncoderState.ES_Prepared
+					|| m_EncoderState == _MIEncoderState.ES_Stopped
+					|| m_EncoderState == _MIEncoderState.ES_None;
 			}
 		}
 		#endregion
@@ -362,37 +362,37 @@ namespace Engine.Encoding
 					// sources match by exact display name.
 					if( srcSetting.VideoSource == 1 ) {//  Video
 
-						if( videoSource.Type == _MISourceType.miSourceTypeFile &&
+						if( videoSource.Type == _MISourceType.ST_FileSrc &&
 							srcSetting.SourceType == (int)MI2VideoSourceType.miFile ) { // try to find actual file
 							if( videoSource.DisplayName == "VIDEO" ) {
 								sourceWasAdded = AddSource( videoSource.SourceID, srcSetting.DisplayName );
 							}
 
-						} else if( videoSource.Type == _MISourceType.miSourceTypeTestInput &&
+						} else if( videoSource.Type == _MISourceType.ST_PreDefined &&
 							srcSetting.SourceType == (int)MI2VideoSourceType.miTestInput ) {
 
 							if( videoSource.DisplayName == "COLOR BARS" ) {
 								sourceWasAdded = AddSource( videoSource.SourceID, null );
 							}
-						} else if( videoSource.Type == _MISourceType.miSourceTypeFileSequence &&
+						} else if( videoSource.Type == _MISourceType.ST_ImageSrc &&
 							srcSetting.SourceType == (int)MI2VideoSourceType.miFileSequence ) {
 
 							if( videoSource.DisplayName == "Select input..." ) {
 								sourceWasAdded = AddSource( videoSource.SourceID, srcSetting.DisplayName );
 							}
-						} else if( videoSource.Type == _MISourceType.miSourceTypeDecklink &&
+						} else if( videoSource.Type == _MISourceType.ST_System &&
 							srcSetting.SourceType == (int)MI2VideoSourceType.miAVSource ) { // try to find actual card
 
 							if( videoSource.DisplayName == "AV SOURCE" ) {
 								sourceWasAdded = AddSource( videoSource.SourceID, srcSetting.DisplayName );
 							}
-						} else if( videoSource.Type == _MISourceType.miSourceTypeDRC &&
+						} else if( videoSource.Type == _MISourceType.ST_System &&
 							srcSetting.SourceType == (int)MI2VideoSourceType.miDRCSource ) { // try to find actual card
 
 							if( videoSource.DisplayName == "ARTOR SOURCE" ) {
 								sourceWasAdded = AddSource( videoSource.SourceID, @"ARTOR_SOURCE" );
 							}
-						} else if( videoSource.Type == _MISourceType.miSourceTypeSDICapture &&
+						} else if( videoSource.Type == _MISourceType.ST_LiveSrc &&
                         srcSetting.SourceType == (int)MI2VideoSourceType.miSDICapture ) {
 
                             if( videoSource.DisplayName == "SDI CAPTURE" ) {
@@ -434,7 +434,7 @@ namespace Engine.Encoding
 				foreach( MI2EncoderSourceSettings srcSetting in _settings.Sources ) {
 
 					if( srcSetting.VideoSource == 0 ) {
-						if( audioSource.Type == _MISourceType.miSourceTypeFile &&
+						if( audioSource.Type == _MISourceType.ST_FileSrc &&
 							srcSetting.SourceType == (int)MI2VideoSourceType.miFile && srcSetting.VideoSource == 0 ) { // try to find actual file
 
 							if( audioSource.DisplayName == "VIDEO" ) {
@@ -577,7 +577,7 @@ namespace Engine.Encoding
 				_MISource videoSource = new _MISource();
 				m_IngestManager.Sources.GetVideoSource( (ushort)i, ref videoSource );
 
-				if( videoSource.Type == _MISourceType.miSourceTypeFile ) {
+				if( videoSource.Type == _MISourceType.ST_FileSrc ) {
 
 					sourceAdded = AddSource( videoSource.SourceID, fileName, autoAddAudio, showMsg );
 					break;
@@ -1385,12 +1385,12 @@ namespace Engine.Encoding
 				if( m_Compression == null ) {
 					return ThreadState.Continue;
 				}
-				if( this.m_EncoderState == _MIEncoderState.miStateAnalyzing ||
-					this.m_EncoderState == _MIEncoderState.miStateInitializing ||
-					this.m_EncoderState == _MIEncoderState.miStateStopping ||
-					this.m_EncoderState == _MIEncoderState.miStateResuming ||
-					this.m_EncoderState == _MIEncoderState.miStatePausing ||
-					this.m_EncoderState == _MIEncoderState.miStateSourceSelected ) {
+				if( this.m_EncoderState == _MIEncoderState.ES_Splitting ||
+					this.m_EncoderState == _MIEncoderState.ES_Preparing ||
+					this.m_EncoderState == _MIEncoderState.ES_Stopping ||
+					this.m_EncoderState == _MIEncoderState.ES_Running ||
+					this.m_EncoderState == _MIEncoderState.ES_Pausing ||
+					this.m_EncoderState == _MIEncoderState.ES_Resetting ) {
 					return ThreadState.Continue;
 				}
 
@@ -1409,7 +1409,7 @@ namespace Engine.Encoding
 					// profile's own state differs. The DelayedSetFlag (2 s) reports IsSet only
 					// after the mismatch has persisted, so brief lags at start do not raise a
 					// problem.
-					if( cst == _MIEncoderState.miStateCompressing ) {
+					if( cst == _MIEncoderState.ES_Runned ) {
 						DelayedSetFlag policyNotMetFlag = m_ProfileStatusFlags[pro.ID];
 
 						_MIEncoderState tState = pro.EncoderPluginCompression.CompressionState;
@@ -1428,7 +1428,7 @@ namespace Engine.Encoding
 					IngestEncoderEvents.Instance.RaiseOnEncoderStatistics( this, pro, ref pStats );
 				}
 
-				if( cst == _MIEncoderState.miStateCompressing ) {
+				if( cst == _MIEncoderState.ES_Runned ) {
 					if( this.m_PartiallyRunning != hasProblem ) {
 						// PartiallyRunning changes only after more than 2 s of recorded duration,
 						// matching the flag delay above.
@@ -1589,12 +1589,12 @@ namespace Engine.Encoding
 		public int RunAt(_MIEncoderTimeSourcesFlags tcSource, _MITime tcValue)
 		{
 			switch( m_EncoderState ) {
-				case _MIEncoderState.miStateStopped:
-				case _MIEncoderState.miStateInitialized:
-				case _MIEncoderState.miStatePaused:
+				case _MIEncoderState.ES_Prepared:
+				case _MIEncoderState.ES_Stopped:
+				case _MIEncoderState.ES_Paused:
 					break;
-				case _MIEncoderState.miStateCompressing:
-					if( !checkAllProfilesAtState( _MIEncoderState.miStateCompressing ) ) {
+				case _MIEncoderState.ES_Runned:
+					if( !checkAllProfilesAtState( _MIEncoderState.ES_Runned ) ) {
 						break;
 					}
 					return -1;
@@ -1628,12 +1628,12 @@ namespace Engine.Encoding
 		{
 			_MIEncoderState originalState = m_EncoderState;
 			switch( originalState ) {
-				case _MIEncoderState.miStateStopped:
-				case _MIEncoderState.miStateInitialized:
-				case _MIEncoderState.miStatePaused:
+				case _MIEncoderState.ES_Prepared:
+				case _MIEncoderState.ES_Stopped:
+				case _MIEncoderState.ES_Paused:
 					break;
-				case _MIEncoderState.miStateCompressing:
-					if( !checkAllProfilesAtState( _MIEncoderState.miStateCompressing ) )
+				case _MIEncoderState.ES_Runned:
+					if( !checkAllProfilesAtState( _MIEncoderState.ES_Runned ) )
 						break;
 					else
 						return -1;
@@ -1662,9 +1662,9 @@ namespace Engine.Encoding
 			IIngestProfile[] profs = Profiles;
 			for( int i = 0; i < profs.Length; i++ ) {
 				switch( profs[i].EncoderPluginCompression.CompressionState ) {
-					case _MIEncoderState.miStateCompressing:
+					case _MIEncoderState.ES_Runned:
 						continue;
-					case _MIEncoderState.miStatePaused:
+					case _MIEncoderState.ES_Paused:
 						continue;
 					default:
 						profs[i].RecordCount = 0;
@@ -1672,7 +1672,7 @@ namespace Engine.Encoding
 				}
 			}
 
-			if( originalState != _MIEncoderState.miStatePaused && originalState != _MIEncoderState.miStateCompressing ) {
+			if( originalState != _MIEncoderState.ES_Paused && originalState != _MIEncoderState.ES_Runned ) {
 				m_OldRecordTotal = TimeSpan.FromTicks( 0 );
 				this.m_StartTime = DateTime.Now;
 			}
@@ -1686,7 +1686,7 @@ namespace Engine.Encoding
 			int Result = 0;
 			// Resuming restarts the clock only; m_OldRecordTotal already holds the time recorded
 			// before the pause.
-			if( m_EncoderState == _MIEncoderState.miStatePaused ) {
+			if( m_EncoderState == _MIEncoderState.ES_Paused ) {
 				Result = this.m_EncoderPlugin.Run();
 
 				if( CheckError( Result ) ) {
@@ -1696,7 +1696,7 @@ namespace Engine.Encoding
 			} else {
 				Result = this.m_EncoderPlugin.Run();
 				CheckError( Result );
-				if( originalState != this.m_EncoderState && this.m_EncoderState == _MIEncoderState.miStateCompressing ) {
+				if( originalState != this.m_EncoderState && this.m_EncoderState == _MIEncoderState.ES_Runned ) {
 					m_Reports.Information( Name, m_Language.GetStatement( xmlErr, "ENCODERTERRUN" ) );
 				}
 			}
@@ -1717,7 +1717,7 @@ namespace Engine.Encoding
 			int result = 0;
 
 			_MIEncoderState originalState = this.m_EncoderState;
-			if( this.m_EncoderState != _MIEncoderState.miStateCompressing && this.m_EncoderState != _MIEncoderState.miStatePaused ) {
+			if( this.m_EncoderState != _MIEncoderState.ES_Runned && this.m_EncoderState != _MIEncoderState.ES_Paused ) {
 				checkReInit();
 			}
 
@@ -1729,7 +1729,7 @@ namespace Engine.Encoding
 				}
 			}
 
-			if( originalState != this.m_EncoderState && this.m_EncoderState == _MIEncoderState.miStateCompressing ) {
+			if( originalState != this.m_EncoderState && this.m_EncoderState == _MIEncoderState.ES_Runned ) {
 				m_Reports.Information( Name, m_Language.GetStatement( xmlErr, "ENCODERTERUN" ) );
 			}
 
@@ -1753,7 +1753,7 @@ namespace Engine.Encoding
 			int result = 0;
 
 			_MIEncoderState originalState = this.m_EncoderState;
-			if( this.m_EncoderState != _MIEncoderState.miStateCompressing && this.m_EncoderState != _MIEncoderState.miStatePaused ) {
+			if( this.m_EncoderState != _MIEncoderState.ES_Runned && this.m_EncoderState != _MIEncoderState.ES_Paused ) {
 				checkReInit();
 			}
 
@@ -1796,7 +1796,7 @@ namespace Engine.Encoding
 					}
 				}
 			}
-			if( originalState != this.m_EncoderState && this.m_EncoderState == _MIEncoderState.miStateCompressing ) {
+			if( originalState != this.m_EncoderState && this.m_EncoderState == _MIEncoderState.ES_Runned ) {
 				m_Reports.Information( Name, m_Language.GetStatement( xmlErr, "ENCODERTERUN1" ) );
 			}
 			return result;
@@ -1808,7 +1808,7 @@ namespace Engine.Encoding
 			resetSchedulerTaskFields();
 
 			// if not compressing then no need to stop
-			if( m_EncoderPlugin != null && this.m_EncoderState == _MIEncoderState.miStateCompressing ) {
+			if( m_EncoderPlugin != null && this.m_EncoderState == _MIEncoderState.ES_Runned ) {
 				IMIEncoderTimedOperations timedEncoder = EncoderPlugin as IMIEncoderTimedOperations;
 				tcValue.TimeFlags = timedEncoder.GetLastSampleTime( tcSource ).TimeFlags;
 				return ( EncoderPlugin as IMIEncoderTimedOperations ).PauseAt( tcSource, tcValue );
@@ -1822,7 +1822,7 @@ namespace Engine.Encoding
 			resetSchedulerTaskFields();
 
 			// if not compressing then no need to stop
-			if( m_EncoderPlugin != null && this.m_EncoderState == _MIEncoderState.miStateCompressing ) {
+			if( m_EncoderPlugin != null && this.m_EncoderState == _MIEncoderState.ES_Runned ) {
 				// Adds the elapsed running time to the total before pausing. MinValue marks "not
 				// running" for TotalRecordDuration.
 				if( m_StartTime != DateTime.MinValue ) {
@@ -1851,12 +1851,12 @@ namespace Engine.Encoding
 			resetSchedulerTaskFields();
 
 			switch( m_EncoderState ) {
-				case _MIEncoderState.miStateInitialized:
-				case _MIEncoderState.miStateStopping:
-				case _MIEncoderState.miStateUninitialized:
+				case _MIEncoderState.ES_Stopped:
+				case _MIEncoderState.ES_Stopping:
+				case _MIEncoderState.ES_None:
 					break;
-				case _MIEncoderState.miStateCompressing:
-				case _MIEncoderState.miStatePaused:
+				case _MIEncoderState.ES_Runned:
+				case _MIEncoderState.ES_Paused:
 					IMIEncoderTimedOperations timedEncoder = EncoderPlugin as IMIEncoderTimedOperations;
 					tcValue.TimeFlags = timedEncoder.GetLastSampleTime( tcSource ).TimeFlags;
 					return ( EncoderPlugin as IMIEncoderTimedOperations ).StopAt( tcSource, tcValue );
@@ -1875,14 +1875,14 @@ namespace Engine.Encoding
 			if( m_EncoderPlugin != null ) {
 				_MIEncoderState originalState = m_EncoderState;
 				switch( originalState ) {
-					case _MIEncoderState.miStateInitialized:
-					case _MIEncoderState.miStateStopping:
-					case _MIEncoderState.miStateUninitialized:
+					case _MIEncoderState.ES_Stopped:
+					case _MIEncoderState.ES_Stopping:
+					case _MIEncoderState.ES_None:
 						break;
 					// Stopping from pause uses m_StartTime as well. If it is MinValue, the
 					// subtraction adds a very large span.
-					case _MIEncoderState.miStateCompressing:
-					case _MIEncoderState.miStatePaused:
+					case _MIEncoderState.ES_Runned:
+					case _MIEncoderState.ES_Paused:
 						DateTime lastStart = m_StartTime;
 						m_StartTime = DateTime.MinValue;
 						m_OldRecordTotal = m_OldRecordTotal.Add( DateTime.Now - lastStart );
@@ -1893,7 +1893,7 @@ namespace Engine.Encoding
 						for( int i = 0; i < Profiles.Length; i++ ) {
 							Profiles[i].Tags["Scheduler"] = null;
 						}
-						if( originalState != this.m_EncoderState && this.m_EncoderState == _MIEncoderState.miStateInitialized ) {
+						if( originalState != this.m_EncoderState && this.m_EncoderState == _MIEncoderState.ES_Stopped ) {
 							m_Reports.Information( Name, m_Language.GetStatement( xmlErr, "ENCODERTERSTOPPED" ) );
 						}
 						return result;
@@ -1923,7 +1923,7 @@ namespace Engine.Encoding
 					}
 				}
 			}
-			if( originalState != this.m_EncoderState && this.m_EncoderState == _MIEncoderState.miStateInitialized ) {
+			if( originalState != this.m_EncoderState && this.m_EncoderState == _MIEncoderState.ES_Stopped ) {
 				m_Reports.Information( Name, m_Language.GetStatement( xmlErr, "ENCODERTERSTOPPED1" ) );
 			}
 			return result;
@@ -1935,7 +1935,7 @@ namespace Engine.Encoding
 			resetSchedulerTaskFields();
 
 			// if not compressing then no need to split
-			if( m_EncoderPlugin != null && this.m_EncoderState == _MIEncoderState.miStateCompressing ) {
+			if( m_EncoderPlugin != null && this.m_EncoderState == _MIEncoderState.ES_Runned ) {
 				IMIEncoderTimedOperations timedEncoder = EncoderPlugin as IMIEncoderTimedOperations;
 				tcValue.TimeFlags = timedEncoder.GetLastSampleTime( tcSource ).TimeFlags;
 				return ( EncoderPlugin as IMIEncoderTimedOperations ).SplitAt( tcSource, tcValue );
@@ -1949,12 +1949,12 @@ namespace Engine.Encoding
 			resetSchedulerTaskFields();
 
 			// if not compressing then no need to split
-			if( m_EncoderPlugin != null && this.m_EncoderState == _MIEncoderState.miStateCompressing ) {
+			if( m_EncoderPlugin != null && this.m_EncoderState == _MIEncoderState.ES_Runned ) {
 				_MIEncoderState originalState = this.m_EncoderState;
 
 				int result = this.m_EncoderPlugin.Split();
 				CheckError( result );
-				if( originalState != this.m_EncoderState && this.m_EncoderState == _MIEncoderState.miStateCompressing ) {
+				if( originalState != this.m_EncoderState && this.m_EncoderState == _MIEncoderState.ES_Runned ) {
 					m_Reports.Information( Name, m_Language.GetStatement( xmlErr, "ENCODERTERUN" ) );
 				}
 				return result;
@@ -1971,7 +1971,7 @@ namespace Engine.Encoding
 			resetSchedulerTaskFields();
 
 			// if not compressing then no need to split
-			if( m_EncoderPlugin != null && this.m_EncoderState == _MIEncoderState.miStateCompressing ) {
+			if( m_EncoderPlugin != null && this.m_EncoderState == _MIEncoderState.ES_Runned ) {
 				int result = 0;
 
 				_MIEncoderState originalState = this.m_EncoderState;
@@ -1981,7 +1981,7 @@ namespace Engine.Encoding
 						CheckError( result );
 					}
 				}
-				if( originalState != this.m_EncoderState && this.m_EncoderState == _MIEncoderState.miStateCompressing ) {
+				if( originalState != this.m_EncoderState && this.m_EncoderState == _MIEncoderState.ES_Runned ) {
 					m_Reports.Information( Name, m_Language.GetStatement( xmlErr, "ENCODERTERUN" ) );
 				}
 				return result;
@@ -1995,7 +1995,7 @@ namespace Engine.Encoding
 			resetSchedulerTaskFields();
 
 			// if not compressing then no need to split
-			if( m_EncoderPlugin != null && this.m_EncoderState == _MIEncoderState.miStateCompressing ) {
+			if( m_EncoderPlugin != null && this.m_EncoderState == _MIEncoderState.ES_Runned ) {
 				int result = 0;
 
 				_MIEncoderState originalState = this.m_EncoderState;
@@ -2005,7 +2005,7 @@ namespace Engine.Encoding
 						CheckError( result );
 					}
 				}
-				if( originalState != this.m_EncoderState && this.m_EncoderState == _MIEncoderState.miStateCompressing ) {
+				if( originalState != this.m_EncoderState && this.m_EncoderState == _MIEncoderState.ES_Runned ) {
 					m_Reports.Information( Name, m_Language.GetStatement( xmlErr, "ENCODERTERUN1" ) );
 				}
 				return result;
@@ -2070,7 +2070,7 @@ namespace Engine.Encoding
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public bool TakeSnapshot()
 		{
-            if (m_EncoderState == _MIEncoderState.miStatePaused)
+            if (m_EncoderState == _MIEncoderState.ES_Paused)
             {
                 m_Reports.Error(Name, m_Language.GetStatement(xmlErr, "ENCCANNOTBESNAP"));
                 return false;
@@ -2270,15 +2270,15 @@ namespace Engine.Encoding
 		private void RaiseOnEncoderState( _MIEncoderState state )
 		{
 			IngestEncoderEvents.Instance.RaiseOnEncoderState( this, state );
-			if( state == _MIEncoderState.miStatePaused
-				|| state == _MIEncoderState.miStateCompressing
-				|| state == _MIEncoderState.miStateInitialized ) 
+			if( state == _MIEncoderState.ES_Paused
+				|| state == _MIEncoderState.ES_Runned
+				|| state == _MIEncoderState.ES_Stopped ) 
 			{
 				ObmenoEncoderState obmenoState = ObmenoEncoderState.Stopped;
 
-				if( state == _MIEncoderState.miStatePaused ) {
+				if( state == _MIEncoderState.ES_Paused ) {
 					obmenoState = ObmenoEncoderState.Paused;
-				} else if( state == _MIEncoderState.miStateCompressing ) {
+				} else if( state == _MIEncoderState.ES_Runned ) {
 					obmenoState = ObmenoEncoderState.Running;
 				}
 
@@ -2440,12 +2440,12 @@ namespace Engine.Encoding
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void MI2Encoder_OnEncoderState( _MIEncoderState _encoderState )
 		{
-			if( _encoderState == _MIEncoderState.miStateError ) {
+			if( _encoderState == _MIEncoderState.ES_Error ) {
 				uint errorId = 0x80004004;
 				Exception e = Marshal.GetExceptionForHR( (int)errorId );
 				string offenderName = null;
 				for( int n = 0; n < m_Profiles.Count; ++n ) {
-					if( m_Profiles[n].EncoderPluginCompression.CompressionState == _MIEncoderState.miStateError ) {
+					if( m_Profiles[n].EncoderPluginCompression.CompressionState == _MIEncoderState.ES_Error ) {
 						offenderName = m_Profiles[n].Compression.Name;
 						break;
 					}
@@ -2462,7 +2462,7 @@ namespace Engine.Encoding
 
 			// Resets the drop baseline on initialize so that checkDropStatus compares against the
 			// new run's counter.
-			if( _encoderState == _MIEncoderState.miStateInitialized ) {
+			if( _encoderState == _MIEncoderState.ES_Stopped ) {
 				m_LastDropCount = 0;
 			}
 
@@ -2471,7 +2471,7 @@ namespace Engine.Encoding
 			// Multipass: the first Initialized after a run restarts the plugin for a second pass
 			// when any profile is MultiPass. That Initialized is hidden from listeners. The next
 			// Initialized clears m_SecondPass and is published normally.
-			if( _encoderState == _MIEncoderState.miStateInitialized ) {
+			if( _encoderState == _MIEncoderState.ES_Stopped ) {
 				if( m_SecondPass ) {
 					m_SecondPass = false;
 				} else {
@@ -2526,7 +2526,7 @@ namespace Engine.Encoding
 			bool sendEvent = false;
 			// A status of Unknown (the default) never counts as Exists, so a loss reported before
 			// any Exists is not logged.
-			if( sigStatus == _MISignalStatus.miSignalstatusLost ) {
+			if( sigStatus == _MISignalStatus.MISignalLost ) {
 				if( vidSig ) {
 					if( m_VidSigStatus == SignalStatus.Exists ) {
 						sendEvent = true;
@@ -2541,7 +2541,7 @@ namespace Engine.Encoding
 					}
 					m_AudSigStatus = SignalStatus.Lost;
 				}
-			} else if( sigStatus == _MISignalStatus.miSignalStatusRestored ) {
+			} else if( sigStatus == _MISignalStatus.MISignalRecovered ) {
 				if( vidSig ) {
 					if( m_VidSigStatus == SignalStatus.Lost ) {
 						sendEvent = true;
@@ -2555,7 +2555,7 @@ namespace Engine.Encoding
 					}
 					m_AudSigStatus = SignalStatus.Exists;
 				}
-			} else if( sigStatus == _MISignalStatus.miSignalStatusExists ) {
+			} else if( sigStatus == _MISignalStatus.MISignalActive ) {
 				if( vidSig ) {
 					m_VidSigStatus = SignalStatus.Exists;
 				} else {
@@ -2774,7 +2774,7 @@ namespace Engine.Encoding
 			string msgKey = null;
 
 			string serr = string.Empty;
-			if( m_EncoderState != _MIEncoderState.miStateCompressing && m_EncoderState != _MIEncoderState.miStateInitialized && m_EncoderState != _MIEncoderState.miStatePaused && m_EncoderState != _MIEncoderState.miStateStopped ) {
+			if( m_EncoderState != _MIEncoderState.ES_Runned && m_EncoderState != _MIEncoderState.ES_Stopped && m_EncoderState != _MIEncoderState.ES_Paused && m_EncoderState != _MIEncoderState.ES_Prepared ) {
 				isUntimedScheduler = true;
 				result = 1;
 			} else {
@@ -3122,7 +3122,7 @@ namespace Engine.Encoding
 			get {
 				if( m_IVideoSignalStatus == null ) { return SignalStatus.Unknown; }
 				_MISignalStatus MIStatus = m_IVideoSignalStatus.SignalStatus;
-				if( MIStatus == _MISignalStatus.miSignalStatusExists || MIStatus == _MISignalStatus.miSignalStatusRestored ) {
+				if( MIStatus == _MISignalStatus.MISignalActive || MIStatus == _MISignalStatus.MISignalRecovered ) {
 					return SignalStatus.Exists;
 				}
 				return SignalStatus.Lost;
@@ -3351,7 +3351,7 @@ namespace Engine.Encoding
 					return;
 				}
 
-				if( ( this.m_EncoderState == _MIEncoderState.miStateCompressing || this.m_EncoderState == _MIEncoderState.miStatePaused ) ) {
+				if( ( this.m_EncoderState == _MIEncoderState.ES_Runned || this.m_EncoderState == _MIEncoderState.ES_Paused ) ) {
 					if( m_UIService.MessageBox.Show( m_Language.GetStatement( xmlErr, "ENCODERSWICHMODESTOP" ), m_Language.GetStatement( xmlErr, "MESSAGEBOX_Message" ), MessageBoxButtons.OKCancel ) == DialogResult.Cancel ) {
 						return;
 					}

@@ -393,11 +393,11 @@ Exception: {0}"), ex.Message));
             int returnValue = -1;
             this.StartedFromScheduler = false;
             this.m_FileStartTime = DateTime.Now;
-            if (this.EncoderPluginCompression.CompressionState == _MIEncoderState.EMPSTATE_IDLE
-                || this.EncoderPluginCompression.CompressionState == _MIEncoderState.EMPSTATE_DONE
-                || this.EncoderPluginCompression.CompressionState == _MIEncoderState.EMPSTATE_WAITING) {
+            if (this.EncoderPluginCompression.CompressionState == _MIEncoderState.ES_Prepared
+                || this.EncoderPluginCompression.CompressionState == _MIEncoderState.ES_Stopped
+                || this.EncoderPluginCompression.CompressionState == _MIEncoderState.ES_Paused) {
                 returnValue = this.EncoderPluginCompression.Run();
-            } else if (this.EncoderPluginCompression.CompressionState == _MIEncoderState.EMPSTATE_RUNNING) {
+            } else if (this.EncoderPluginCompression.CompressionState == _MIEncoderState.ES_Runned) {
                 // A manual split of a running encoder resets the file count. The scheduled
                 // overload below resets it only on a fresh Run.
                 this.RecordCount = 0;
@@ -421,12 +421,12 @@ Exception: {0}"), ex.Message));
             // clears the file start time.
             this.StartedFromScheduler = true;
             this.m_FileStartTime = triggerTime;
-            if (this.EncoderPluginCompression.CompressionState == _MIEncoderState.EMPSTATE_IDLE
-                || this.EncoderPluginCompression.CompressionState == _MIEncoderState.EMPSTATE_DONE
-                || this.EncoderPluginCompression.CompressionState == _MIEncoderState.EMPSTATE_WAITING) {
+            if (this.EncoderPluginCompression.CompressionState == _MIEncoderState.ES_Prepared
+                || this.EncoderPluginCompression.CompressionState == _MIEncoderState.ES_Stopped
+                || this.EncoderPluginCompression.CompressionState == _MIEncoderState.ES_Paused) {
                 this.RecordCount = 0;
                 returnValue = this.EncoderPluginCompression.Run();
-            } else if (this.EncoderPluginCompression.CompressionState == _MIEncoderState.EMPSTATE_RUNNING) {
+            } else if (this.EncoderPluginCompression.CompressionState == _MIEncoderState.ES_Runned) {
                 returnValue = this.EncoderPluginCompression.Split(false);
             }
             if (returnValue != 1) {
@@ -438,7 +438,7 @@ Exception: {0}"), ex.Message));
         public int Pause()
         {
             this.StartedFromScheduler = false;
-            if (this.EncoderPluginCompression.CompressionState == _MIEncoderState.EMPSTATE_RUNNING) {
+            if (this.EncoderPluginCompression.CompressionState == _MIEncoderState.ES_Runned) {
                 int returnValue = this.EncoderPluginCompression.Pause();
                 if (returnValue != 1) {
                     this.m_EventHub.Publish(new ProfileStateChangedEvent(this, ObmenoEncoderState.Paused));
@@ -457,7 +457,7 @@ Exception: {0}"), ex.Message));
             this.StartedFromScheduler = false;
             this.m_FileStartTime = DateTime.Now;
             int returnValue = -1;
-            if (this.EncoderPluginCompression.CompressionState == _MIEncoderState.EMPSTATE_RUNNING) {
+            if (this.EncoderPluginCompression.CompressionState == _MIEncoderState.ES_Runned) {
                 returnValue = this.EncoderPluginCompression.Split(false);
             } else {
                 this.RecordCount = 0;
@@ -472,8 +472,8 @@ Exception: {0}"), ex.Message));
         public int Stop(bool immediate)
         {
             this.StartedFromScheduler = false;
-            if (this.EncoderPluginCompression.CompressionState == _MIEncoderState.EMPSTATE_RUNNING
-                || this.EncoderPluginCompression.CompressionState == _MIEncoderState.EMPSTATE_WAITING) {
+            if (this.EncoderPluginCompression.CompressionState == _MIEncoderState.ES_Runned
+                || this.EncoderPluginCompression.CompressionState == _MIEncoderState.ES_Paused) {
                 int returnValue = this.EncoderPluginCompression.Stop(immediate);
                 if (returnValue != 1) {
                     this.m_EventHub.Publish(new ProfileStateChangedEvent(this, ObmenoEncoderState.Stopped));
@@ -586,7 +586,7 @@ Exception: {0}"), ex.Message));
                 return;
             }
             this.m_Statistics = this.m_EncoderPluginCompression.Statistics;
-            if (this.m_EncoderPluginCompression.CompressionState == _MIEncoderState.EMPSTATE_RUNNING) {
+            if (this.m_EncoderPluginCompression.CompressionState == _MIEncoderState.ES_Runned) {
                 int currentSecond = DateTime.Now.Second;
                 if (this.m_LastDiskSpaceCheckSecond != currentSecond) {
                     this.m_LastDiskSpaceCheckSecond = currentSecond;
@@ -652,7 +652,7 @@ Encoding has been halted."), this.m_EncoderPluginCompression.Filename);
                 IngestCoreLib._MISource source = default(IngestCoreLib._MISource);
                 source.SourceID = this.m_Encoder.EncoderPlugin.VideoSourceID;
                 this.m_IngestManager.Sources.GetSource(ref source);
-                if (source.Type == IngestCoreLib._MISourceType.EMPSOURCETYPE_FILE) {
+                if (source.Type == IngestCoreLib._MISourceType.ST_FileSrc) {
                     if (source.DisplayName.Contains(DNxHDFileHelper.InputFileNameExt)) {
                         this.m_Tags[CodecMode.VideoInputPath] = DNxHDFileHelper.GetMainFilePathFromPlayPath(source.DisplayName);
                     } else {
@@ -664,7 +664,7 @@ Encoding has been halted."), this.m_EncoderPluginCompression.Filename);
                 IngestCoreLib._MISource source = default(IngestCoreLib._MISource);
                 source.SourceID = this.m_Encoder.EncoderPlugin.AudioSourceID;
                 this.m_IngestManager.Sources.GetSource(ref source);
-                if (source.Type == IngestCoreLib._MISourceType.EMPSOURCETYPE_FILE) {
+                if (source.Type == IngestCoreLib._MISourceType.ST_FileSrc) {
                     if (source.DisplayName.Contains(DNxHDFileHelper.InputFileNameExt)) {
                         this.m_Tags["Input.Audio.Path"] = DNxHDFileHelper.GetMainFilePathFromPlayPath(source.DisplayName);
                     } else {
@@ -839,20 +839,20 @@ Encoding has been halted."), this.m_EncoderPluginCompression.Filename);
                 return;
             }
             switch (this.m_CompressionSettings.Format) {
-                case (int)_MIFormat.EMPFORMAT_DNXHD_MXF:
-                case (int)_MIFormat.EMPFORMAT_DNXHD_AVI:
-                case (int)_MIFormat.EMPFORMAT_DNXHR_MXF:
-                case (int)_MIFormat.EMPFORMAT_DNXHR_AVI:
-                case (int)_MIFormat.EMPFORMAT_UNCOMPRESSED_AVI:
-                case (int)_MIFormat.EMPFORMAT_UNCOMPRESSED_MXF:
-                case (int)_MIFormat.EMPFORMAT_PRORES_MOV:
-                case (int)_MIFormat.EMPFORMAT_PRORES_MXF:
-                case (int)_MIFormat.EMPFORMAT_MPEG2_MXF:
-                case (int)_MIFormat.EMPFORMAT_XDCAM_MXF:
-                case (int)_MIFormat.EMPFORMAT_PRORES_HQ:
-                case (int)_MIFormat.EMPFORMAT_AVC_INTRA_INHOUSE:
-                case (int)_MIFormat.EMPFORMAT_XDCAMHD_MXF:
-                case (int)_MIFormat.EMPFORMAT_XDCAMHD_MOV: {
+                case (int)_MIFormat.Format_AVID_DNxHD:
+                case (int)_MIFormat.Format_DNxHD_OP1a:
+                case (int)_MIFormat.Format_AVID_DNxHR:
+                case (int)_MIFormat.Format_DNxHD_FFMPEG_QT:
+                case (int)_MIFormat.Format_AVID_DV:
+                case (int)_MIFormat.Format_AVID_JFIF:
+                case (int)_MIFormat.Format_DNxHD_QT:
+                case (int)_MIFormat.Format_AVID_XAVC:
+                case (int)_MIFormat.Format_AVID_IMX:
+                case (int)_MIFormat.Format_AVID_XDCAM_EX:
+                case (int)_MIFormat.Format_AVID_H264:
+                case (int)_MIFormat.Format_AVID_AVCIntra:
+                case (int)_MIFormat.Format_AVID_XDCAM_HD:
+                case (int)_MIFormat.Format_AVID_NVENC: {
                         isAvidMedia = true;
                         ObmenoAvidMediaSettings avidSettings = this.Output.Settings.AvidMediaSettings;
                         if (!avidSettings.EnableEditWhileIngest) {
@@ -878,8 +878,8 @@ Encoding has been halted."), this.m_EncoderPluginCompression.Filename);
             filePath = outputFiles.MainFile;
             // The final created name is kept only once the encoder has finished. CreatedFilename
             // returns it in place of the plugin's current name.
-            if (this.Encoder.EncoderPlugin.EncoderState == IngestCoreLib._MIEncoderState.EMPSTATE_DONE_W_ERRORS
-                || this.Encoder.EncoderPlugin.EncoderState == IngestCoreLib._MIEncoderState.EMPSTATE_DONE) {
+            if (this.Encoder.EncoderPlugin.EncoderState == IngestCoreLib._MIEncoderState.ES_Error
+                || this.Encoder.EncoderPlugin.EncoderState == IngestCoreLib._MIEncoderState.ES_Stopped) {
                 this.m_CreatedFilename = filePath;
             }
 
@@ -960,20 +960,20 @@ Encoding has been halted."), this.m_EncoderPluginCompression.Filename);
             long recId = 0L;
             FileRecord record = null;
             switch (this.m_CompressionSettings.Format) {
-                case (int)_MIFormat.EMPFORMAT_DNXHD_MXF:
-                case (int)_MIFormat.EMPFORMAT_DNXHD_AVI:
-                case (int)_MIFormat.EMPFORMAT_DNXHR_MXF:
-                case (int)_MIFormat.EMPFORMAT_DNXHR_AVI:
-                case (int)_MIFormat.EMPFORMAT_UNCOMPRESSED_AVI:
-                case (int)_MIFormat.EMPFORMAT_UNCOMPRESSED_MXF:
-                case (int)_MIFormat.EMPFORMAT_PRORES_MOV:
-                case (int)_MIFormat.EMPFORMAT_PRORES_MXF:
-                case (int)_MIFormat.EMPFORMAT_MPEG2_MXF:
-                case (int)_MIFormat.EMPFORMAT_XDCAM_MXF:
-                case (int)_MIFormat.EMPFORMAT_PRORES_HQ:
-                case (int)_MIFormat.EMPFORMAT_AVC_INTRA_INHOUSE:
-                case (int)_MIFormat.EMPFORMAT_XDCAMHD_MXF:
-                case (int)_MIFormat.EMPFORMAT_XDCAMHD_MOV:
+                case (int)_MIFormat.Format_AVID_DNxHD:
+                case (int)_MIFormat.Format_DNxHD_OP1a:
+                case (int)_MIFormat.Format_AVID_DNxHR:
+                case (int)_MIFormat.Format_DNxHD_FFMPEG_QT:
+                case (int)_MIFormat.Format_AVID_DV:
+                case (int)_MIFormat.Format_AVID_JFIF:
+                case (int)_MIFormat.Format_DNxHD_QT:
+                case (int)_MIFormat.Format_AVID_XAVC:
+                case (int)_MIFormat.Format_AVID_IMX:
+                case (int)_MIFormat.Format_AVID_XDCAM_EX:
+                case (int)_MIFormat.Format_AVID_H264:
+                case (int)_MIFormat.Format_AVID_AVCIntra:
+                case (int)_MIFormat.Format_AVID_XDCAM_HD:
+                case (int)_MIFormat.Format_AVID_NVENC:
                     // Formats that may already have a record for this path have it updated instead
                     // of getting a duplicate. A new record is added only when no record was found.
                     record = this.m_Files.GetRecordByFilePath(filePath);
@@ -1073,9 +1073,9 @@ Encoding has been halted."), this.m_EncoderPluginCompression.Filename);
             var valAvailableSources = (IngestCoreLib._MIEncoderTimeSourcesFlags)availableSources;
             // The flags are tested with masks because AvailableTimeSources may report several
             // sources at once.
-            if(((int)valAvailableSources & (int)IngestCoreLib._MIEncoderTimeSourcesFlags.EMPTIMESOURCE_PROFILE) == (int)IngestCoreLib._MIEncoderTimeSourcesFlags.EMPTIMESOURCE_PROFILE) return IngestCoreLib._MIEncoderTimeSourcesFlags.EMPTIMESOURCE_PROFILE;
-            else if(((int)valAvailableSources & (int)IngestCoreLib._MIEncoderTimeSourcesFlags.EMPTIMESOURCE_STREAM) == (int)IngestCoreLib._MIEncoderTimeSourcesFlags.EMPTIMESOURCE_STREAM) return IngestCoreLib._MIEncoderTimeSourcesFlags.EMPTIMESOURCE_STREAM;
-            else return IngestCoreLib._MIEncoderTimeSourcesFlags.EMPTIMESOURCE_SYSTEM;
+            if(((int)valAvailableSources & (int)IngestCoreLib._MIEncoderTimeSourcesFlags.TC_Embedded) == (int)IngestCoreLib._MIEncoderTimeSourcesFlags.TC_Embedded) return IngestCoreLib._MIEncoderTimeSourcesFlags.TC_Embedded;
+            else if(((int)valAvailableSources & (int)IngestCoreLib._MIEncoderTimeSourcesFlags.TC_External) == (int)IngestCoreLib._MIEncoderTimeSourcesFlags.TC_External) return IngestCoreLib._MIEncoderTimeSourcesFlags.TC_External;
+            else return IngestCoreLib._MIEncoderTimeSourcesFlags.TC_SystemClock;
         }
 
         private void MI2Encoder_OnNameChanged(object sender, EncoderEventArgs e)
@@ -1133,20 +1133,20 @@ Encoding has been halted."), this.m_EncoderPluginCompression.Filename);
             }
             if (fileExists) {
                 switch (this.m_CompressionSettings.Format) {
-                    case (int)_MIFormat.EMPFORMAT_DNXHD_MXF:
-                    case (int)_MIFormat.EMPFORMAT_DNXHD_AVI:
-                    case (int)_MIFormat.EMPFORMAT_DNXHR_MXF:
-                    case (int)_MIFormat.EMPFORMAT_DNXHR_AVI:
-                    case (int)_MIFormat.EMPFORMAT_UNCOMPRESSED_AVI:
-                    case (int)_MIFormat.EMPFORMAT_UNCOMPRESSED_MXF:
-                    case (int)_MIFormat.EMPFORMAT_PRORES_MOV:
-                    case (int)_MIFormat.EMPFORMAT_PRORES_MXF:
-                    case (int)_MIFormat.EMPFORMAT_MPEG2_MXF:
-                    case (int)_MIFormat.EMPFORMAT_XDCAM_MXF:
-                    case (int)_MIFormat.EMPFORMAT_PRORES_HQ:
-                    case (int)_MIFormat.EMPFORMAT_AVC_INTRA_INHOUSE:
-                    case (int)_MIFormat.EMPFORMAT_XDCAMHD_MXF:
-                    case (int)_MIFormat.EMPFORMAT_XDCAMHD_MOV: {
+                    case (int)_MIFormat.Format_AVID_DNxHD:
+                    case (int)_MIFormat.Format_DNxHD_OP1a:
+                    case (int)_MIFormat.Format_AVID_DNxHR:
+                    case (int)_MIFormat.Format_DNxHD_FFMPEG_QT:
+                    case (int)_MIFormat.Format_AVID_DV:
+                    case (int)_MIFormat.Format_AVID_JFIF:
+                    case (int)_MIFormat.Format_DNxHD_QT:
+                    case (int)_MIFormat.Format_AVID_XAVC:
+                    case (int)_MIFormat.Format_AVID_IMX:
+                    case (int)_MIFormat.Format_AVID_XDCAM_EX:
+                    case (int)_MIFormat.Format_AVID_H264:
+                    case (int)_MIFormat.Format_AVID_AVCIntra:
+                    case (int)_MIFormat.Format_AVID_XDCAM_HD:
+                    case (int)_MIFormat.Format_AVID_NVENC: {
                             if (this.Output.Settings.AvidMediaSettings.EnableEditWhileIngest) {
                                 // For these formats the plugin receives two paths separated by a
                                 // blank line: the prepared path and the media path.

@@ -319,11 +319,11 @@ namespace Engine.Settings
             this.VideoBitrateMin = "";
             // Default connection timeout is 4; the units are defined by the native side.
             this.ConnectionTimeout = 4;
-            this.Mode = _WebRTCMode.WRModeP2P;
-            this.PeerAudioBalance = _WebRTCAudioBalance.WRABMiddle;
+            this.Mode = _WebRTCMode.WebRTC_TRANSMIT_AND_RECEIVE;
+            this.PeerAudioBalance = _WebRTCAudioBalance.WebRTC_LEFT_RIGHT;
             this.EnableVideo = true;
             this.EnableAudio = true;
-            this.AudioCodec = _WebRTCAudioCodec.WRAC_PCMU;
+            this.AudioCodec = _WebRTCAudioCodec.WebRTC_OPUS;
         }
         /// <summary>
         /// Flat copy; strings are shared, which is harmless since they are immutable.

@@ -56,7 +56,7 @@ namespace Engine.Settings
         /// <summary>
         /// Logging defaults to debug level.
         /// </summary>
-        public IngestCoreLib._LogLevel LogLevel = IngestCoreLib._LogLevel.LL_DEBUG;
+        public IngestCoreLib._LogLevel LogLevel = IngestCoreLib._LogLevel.MILOG_INFO;
 
 
 		public MI2ApplicationGeneralSettings()

@@ -18,9 +18,9 @@ namespace Engine.Settings
             // Only the three IMX variants listed return true; every other value is false.
             switch (typ)
             {
-                case _MIMPEGTypes.MIMPEG_IMX30I: //XDCAM IMX30i
-                case _MIMPEGTypes.MIMPEG_IMX40I: //XDCAM IMX40i
-                case _MIMPEGTypes.MIMPEG_IMX50I: //XDCAM IMX50i
+                case _MIMPEGTypes.MpegType_MPEG_XDCAM_IMX_30: //XDCAM IMX30i
+                case _MIMPEGTypes.MpegType_MPEG_XDCAM_IMX_40: //XDCAM IMX40i
+                case _MIMPEGTypes.MpegType_MPEG_XDCAM_IMX_50: //XDCAM IMX50i
                     return true;
                 default:
                     return false;
@@ -36,9 +36,9 @@ namespace Engine.Settings
             // Only the three EX variants listed return true.
             switch (typ)
             {
-                case _MIMPEGTypes.MIMPEG_EX35:
-                case _MIMPEGTypes.MIMPEG_EX50:
-                case _MIMPEGTypes.MIMPEG_EX50MO2:
+                case _MIMPEGTypes.MpegType_MPEG_XDCAM_EX_1920:
+                case _MIMPEGTypes.MpegType_MPEG_XDCAM_EX_1440:
+                case _MIMPEGTypes.MpegType_MPEG_XDCAM_EX_1280:
                     return true;
                 default:
                     return false;

@@ -425,8 +425,8 @@ namespace SyvoRix.Forms.Output
             {
                 // Record is allowed from idle or record-paused; stop only while living or
                 // recording. In any other state both buttons are off.
-                m_ccbSimpleRecord.Enabled = m_simpleRecordComboBox.Enabled = (m_CurrentEncoder.EncoderState == _MIEncoderState.miEncStateIdle || m_CurrentEncoder.EncoderState == _MIEncoderState.miEncStateRecordPaused);
-                m_ccbPauseSimpleRecord.Enabled = (m_CurrentEncoder.EncoderState == _MIEncoderState.miEncStateLiving || m_CurrentEncoder.EncoderState == _MIEncoderState.miEncStateRecording);
+                m_ccbSimpleRecord.Enabled = m_simpleRecordComboBox.Enabled = (m_CurrentEncoder.EncoderState == _MIEncoderState.ES_Stopped || m_CurrentEncoder.EncoderState == _MIEncoderState.ES_Paused);
+                m_ccbPauseSimpleRecord.Enabled = (m_CurrentEncoder.EncoderState == _MIEncoderState.ES_Running || m_CurrentEncoder.EncoderState == _MIEncoderState.ES_Runned);
             }
             else
             {
@@ -457,8 +457,8 @@ namespace SyvoRix.Forms.Output
             // Mise à jour du bouton Record
             if (m_CurrentEncoder != null)
             {
-                m_ccbSimpleRecord.Enabled = m_simpleRecordComboBox.Enabled = (m_CurrentEncoder.EncoderState == _MIEncoderState.miEncStateIdle || m_CurrentEncoder.EncoderState == _MIEncoderState.miEncStateRecordPaused);
-                m_ccbPauseSimpleRecord.Enabled = (m_CurrentEncoder.EncoderState == _MIEncoderState.miEncStateLiving || m_CurrentEncoder.EncoderState == _MIEncoderState.miEncStateRecording);
+                m_ccbSimpleRecord.Enabled = m_simpleRecordComboBox.Enabled = (m_CurrentEncoder.EncoderState == _MIEncoderState.ES_Stopped || m_CurrentEncoder.EncoderState == _MIEncoderState.ES_Paused);
+                m_ccbPauseSimpleRecord.Enabled = (m_CurrentEncoder.EncoderState == _MIEncoderState.ES_Running || m_CurrentEncoder.EncoderState == _MIEncoderState.ES_Runned);
             }
         }
         #region Modification du profil actuel
@@ -813,7 +813,7 @@ namespace SyvoRix.Forms.Output
             if (m_bUpdate || m_bInEvent || m_bArchiveSimpleRecord) return;
 
             // Update profil with actual setting
-            if (m_CurrentEncoder != null && (m_CurrentEncoder.EncoderState == _MIEncoderState.miEncStateIdle || m_CurrentEncoder.EncoderState == _MIEncoderState.miEncStateRecordPaused))
+            if (m_CurrentEncoder != null && (m_CurrentEncoder.EncoderState == _MIEncoderState.ES_Stopped || m_CurrentEncoder.EncoderState == _MIEncoderState.ES_Paused))
             {
                 if (m_simpleRecordComboBox.SelectedItem != null)
                 {

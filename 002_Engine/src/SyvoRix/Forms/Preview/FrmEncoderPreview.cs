@@ -948,10 +948,10 @@ namespace SyvoRix.Forms.Preview
             var showingButtons = pnlActions.Visible || ((bool)pnlActions.Tag);
             if (showingButtons)
             {
-                btnStart.Enabled = (encoder.EncoderState == _MIEncoderState.miES_COMPRESSING_SUSPENDED || encoder.EncoderState == _MIEncoderState.miES_STOPPED);
-                btnStop.Enabled = (encoder.EncoderState == _MIEncoderState.miES_RUNNING || encoder.EncoderState == _MIEncoderState.miES_PARTIALY_RUNNING);
-                btnPause.Enabled = (encoder.EncoderState == _MIEncoderState.miES_RUNNING || encoder.EncoderState == _MIEncoderState.miES_PARTIALY_RUNNING);
-                btnNewStream.Enabled = (encoder.EncoderState == _MIEncoderState.miES_RUNNING);
+                btnStart.Enabled = (encoder.EncoderState == _MIEncoderState.ES_Paused || encoder.EncoderState == _MIEncoderState.ES_Stopped);
+                btnStop.Enabled = (encoder.EncoderState == _MIEncoderState.ES_Runned || encoder.EncoderState == _MIEncoderState.ES_Running);
+                btnPause.Enabled = (encoder.EncoderState == _MIEncoderState.ES_Runned || encoder.EncoderState == _MIEncoderState.ES_Running);
+                btnNewStream.Enabled = (encoder.EncoderState == _MIEncoderState.ES_Runned);
             }
             Invalidate();
         }
@@ -961,7 +961,7 @@ namespace SyvoRix.Forms.Preview
             // States other than the four listed leave the previous colours as they were. The
             // return value only reports whether the background needs repainting.
             var encState = encoder.EncoderState;
-            if (encState == _MIEncoderState.miES_RUNNING)
+            if (encState == _MIEncoderState.ES_Runned)
             {
                 // A RUNNING state with PartiallyRunning still set draws violet, not red. A
                 // PARTIALY_RUNNING state draws orange.
@@ -969,12 +969,12 @@ namespace SyvoRix.Forms.Preview
                 currentBackgroundColor = fullyRunning ? clrError : clrPrepare;
                 currentBorderColor = fullyRunning ? redBorder : violetBorder;
             }
-            else if (encState == _MIEncoderState.miES_PARTIALY_RUNNING)
+            else if (encState == _MIEncoderState.ES_Running)
             {
                 currentBackgroundColor = clrWarning;
                 currentBorderColor = orangeBorder;
             }
-            else if (encState == _MIEncoderState.miES_STOPPED || encState == _MIEncoderState.miES_COMPRESSING_SUSPENDED)
+            else if (encState == _MIEncoderState.ES_Stopped || encState == _MIEncoderState.ES_Paused)
             {
                 currentBackgroundColor = clrSpecial;
                 currentBorderColor = clrCurrentBack;
@@ -1089,19 +1089,19 @@ namespace SyvoRix.Forms.Preview
                 ToolStripMenuItem startButton = new ToolStripMenuItem(start);
                 startButton.Click += new System.EventHandler(this.StartEncoderStream);
                 contextMenuStrip.Items.Add(startButton);
-                startButton.Enabled = (eState == _MIEncoderState.miES_COMPRESSING_SUSPENDED || eState == _MIEncoderState.miES_STOPPED);
+                startButton.Enabled = (eState == _MIEncoderState.ES_Paused || eState == _MIEncoderState.ES_Stopped);
                 ToolStripMenuItem stopMenu = new ToolStripMenuItem(stop);
                 stopMenu.Click += new System.EventHandler(this.QuitEncoderStream);
                 contextMenuStrip.Items.Add(stopMenu);
-                stopMenu.Enabled = (encoder.EncoderState == _MIEncoderState.miES_RUNNING || encoder.EncoderState == _MIEncoderState.miES_PARTIALY_RUNNING);
+                stopMenu.Enabled = (encoder.EncoderState == _MIEncoderState.ES_Runned || encoder.EncoderState == _MIEncoderState.ES_Running);
                 // While partially running, the pause slot is replaced by the clear-outputs item.
                 // That item uses the start handler, so it restarts the outputs that are stopped.
-                if (eState != _MIEncoderState.miES_PARTIALY_RUNNING)
+                if (eState != _MIEncoderState.ES_Running)
                 {
                     ToolStripMenuItem pauseButton = new ToolStripMenuItem(pause);
                     pauseButton.Click += new System.EventHandler(this.PauseEncoderStream);
                     contextMenuStrip.Items.Add(pauseButton);
-                    pauseButton.Enabled = (encoder.EncoderState == _MIEncoderState.miES_RUNNING);
+                    pauseButton.Enabled = (encoder.EncoderState == _MIEncoderState.ES_Runned);
                 }
                 else
                 {
@@ -1113,21 +1113,21 @@ namespace SyvoRix.Forms.Preview
                 ToolStripMenuItem newStream = new ToolStripMenuItem(splitOut);
                 newStream.Click += new System.EventHandler(this.SplitEncoderStream);
                 contextMenuStrip.Items.Add(newStream);
-                newStream.Enabled = (encoder.EncoderState == _MIEncoderState.miES_RUNNING);
+                newStream.Enabled = (encoder.EncoderState == _MIEncoderState.ES_Runned);
                 contextMenuStrip.Items.Add(new ToolStripSeparator());
                 ToolStripMenuItem editEncButton = new ToolStripMenuItem(editEncoder);
                 editEncButton.Click += new System.EventHandler(this.EditEncoderClick);
                 contextMenuStrip.Items.Add(editEncButton);
-                editEncButton.Enabled = (encoder.EncoderState == _MIEncoderState.miES_COMPRESSING_SUSPENDED || encoder.EncoderState == _MIEncoderState.miES_STOPPED);
+                editEncButton.Enabled = (encoder.EncoderState == _MIEncoderState.ES_Paused || encoder.EncoderState == _MIEncoderState.ES_Stopped);
                 ToolStripMenuItem showTemplatesMenu = new ToolStripMenuItem(encTemplate);
                 showTemplatesMenu.Click += new System.EventHandler(this.EncTemplate);
                 contextMenuStrip.Items.Add(showTemplatesMenu);
-                showTemplatesMenu.Enabled = (encoder.EncoderState == _MIEncoderState.miES_COMPRESSING_SUSPENDED || encoder.EncoderState == _MIEncoderState.miES_STOPPED);
+                showTemplatesMenu.Enabled = (encoder.EncoderState == _MIEncoderState.ES_Paused || encoder.EncoderState == _MIEncoderState.ES_Stopped);
                 contextMenuStrip.Items.Add(new ToolStripSeparator());
                 ToolStripMenuItem closeEncButton = new ToolStripMenuItem(removeEncoder);
                 closeEncButton.Click += new System.EventHandler(this.RemoveEncoderClick);
                 contextMenuStrip.Items.Add(closeEncButton);
-                closeEncButton.Enabled = (encoder.EncoderState == _MIEncoderState.miES_COMPRESSING_SUSPENDED || encoder.EncoderState == _MIEncoderState.miES_STOPPED);
+                closeEncButton.Enabled = (encoder.EncoderState == _MIEncoderState.ES_Paused || encoder.EncoderState == _MIEncoderState.ES_Stopped);
                 ToolStripMenuItem encParamsMenu = new ToolStripMenuItem(encParams);
                 encParamsMenu.Click += new System.EventHandler(this.EncoderSettings);
                 contextMenuStrip.Items.Add(encParamsMenu);
@@ -1255,7 +1255,7 @@ namespace SyvoRix.Forms.Preview
             // A hardware reinit through Prepare happens only when the encoder is not already
             // running, since preparing a running encoder would interrupt its other outputs. Each
             // capture-card family has its own setting.
-            if (state != _MIEncoderState.miES_RUNNING && state != _MIEncoderState.miES_PARTIALY_RUNNING)
+            if (state != _MIEncoderState.ES_Runned && state != _MIEncoderState.ES_Running)
             {
                 if (mng.ApplicationSettings.EncodeCardSettings.ReinitDecklinkOnRun)
                 {
@@ -1285,7 +1285,7 @@ namespace SyvoRix.Forms.Preview
             // Starting an output that is already running turns into a split, and splitting a
             // stopped output turns into a start. The two handlers call each other only across
             // those two states, so they cannot loop.
-            if (profile.EncoderPluginCompression.CompressionState == _MIEncoderState.miES_RUNNING)
+            if (profile.EncoderPluginCompression.CompressionState == _MIEncoderState.ES_Runned)
             {
                 SplitProfileCompression(sender, e);
             }
@@ -1306,7 +1306,7 @@ namespace SyvoRix.Forms.Preview
         {
             ToolStripMenuItem toolStripMenuItem = (ToolStripMenuItem)sender;
             IIngestProfile profile = (IIngestProfile)toolStripMenuItem.Tag;
-            if (profile.EncoderPluginCompression.CompressionState == _MIEncoderState.miES_RUNNING)
+            if (profile.EncoderPluginCompression.CompressionState == _MIEncoderState.ES_Runned)
             {
                 profile.Pause();
             }
@@ -1316,7 +1316,7 @@ namespace SyvoRix.Forms.Preview
         {
             ToolStripMenuItem toolStripMenuItem = (ToolStripMenuItem)sender;
             IIngestProfile profile = (IIngestProfile)toolStripMenuItem.Tag;
-            if (profile.EncoderPluginCompression.CompressionState == _MIEncoderState.miES_STOPPED)
+            if (profile.EncoderPluginCompression.CompressionState == _MIEncoderState.ES_Stopped)
             {
                 StartProfileCompression(sender, e);
             }

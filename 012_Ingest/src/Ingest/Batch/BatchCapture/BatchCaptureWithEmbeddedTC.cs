@@ -99,7 +99,7 @@ namespace Ingest.Batch.BatchCapture
         public BatchCaptureWithEmbeddedTC(IIngestEncoder ownerEncoder, IMtsLanguageProvider lang, MI2Database.IReportRepository reportRep,
             Ingest.Services.UI.IUserInterfaceService uiServ)
         {
-            m_SelectedTCSourceType = IngestCoreLib._MIEncoderTimeSourcesFlags.MI_Enc_TimeSrc_ATC;
+            m_SelectedTCSourceType = IngestCoreLib._MIEncoderTimeSourcesFlags.TC_External;
 
             // The timestamp starts at construction, so a split within two seconds of creation is
             // held back.
@@ -285,14 +285,14 @@ namespace Ingest.Batch.BatchCapture
                 var sourceflags = ((IngestCoreLib.IMIEncoderTimedOperations)m_OwnerEncoder.EncoderPlugin).AvailableTimeSources;
                 var availableSource = (IngestCoreLib._MIEncoderTimeSourcesFlags)sourceflags;
                 // VITC优先
-                if ((availableSource & IngestCoreLib._MIEncoderTimeSourcesFlags.MI_Enc_TimeSrc_VITC) == IngestCoreLib._MIEncoderTimeSourcesFlags.MI_Enc_TimeSrc_VITC)
+                if ((availableSource & IngestCoreLib._MIEncoderTimeSourcesFlags.TC_Embedded) == IngestCoreLib._MIEncoderTimeSourcesFlags.TC_Embedded)
                 {
-                    m_SelectedTCSourceType = IngestCoreLib._MIEncoderTimeSourcesFlags.MI_Enc_TimeSrc_VITC;
+                    m_SelectedTCSourceType = IngestCoreLib._MIEncoderTimeSourcesFlags.TC_Embedded;
                     break;
                 }
-                if ((availableSource & IngestCoreLib._MIEncoderTimeSourcesFlags.MI_Enc_TimeSrc_ATC) == IngestCoreLib._MIEncoderTimeSourcesFlags.MI_Enc_TimeSrc_ATC)
+                if ((availableSource & IngestCoreLib._MIEncoderTimeSourcesFlags.TC_External) == IngestCoreLib._MIEncoderTimeSourcesFlags.TC_External)
                 {
-                    m_SelectedTCSourceType = IngestCoreLib._MIEncoderTimeSourcesFlags.MI_Enc_TimeSrc_ATC;
+                    m_SelectedTCSourceType = IngestCoreLib._MIEncoderTimeSourcesFlags.TC_External;
                     break;
                 }
                 if (checkedSourceRunCommand)

@@ -509,7 +509,7 @@ namespace Ingest.Batch.BatchRecord
 
                 if (m_StopRecording)
                 {
-                    if (m_Encoder.EncoderState == _MIEncoderState.MIEncoderState_Encoding)
+                    if (m_Encoder.EncoderState == _MIEncoderState.ES_Runned)
                     {
                         // Stops an encode that is still running before leaving the loop.
                         m_Invoker.Invoke(new Function<bool>(stopEncoder));
@@ -876,7 +876,7 @@ namespace Ingest.Batch.BatchRecord
         /// </summary>
         private void m_Encoder_EncoderStateChanged(IIngestEncoder _sender, _MIEncoderState _encoderState)
         {
-            if (_encoderState == _MIEncoderState.MIEncoderState_HasEnded || _encoderState == _MIEncoderState.MIEncoderState_Ready)
+            if (_encoderState == _MIEncoderState.ES_Stopped || _encoderState == _MIEncoderState.ES_Prepared)
             {
                 m_WaitOpEnd.Set();
             }

@@ -217,17 +217,17 @@ namespace Ingest.Encoding.Formats
             {
                 filePath = Engine.Formats.P2.P2FileHelper.CheckFileExistsAndCreateNext(filePath);
             }
-            else if ((fileFormat == IngestCoreLib._MIFormat.m_miFormat_DNxHD ||
-                    fileFormat == IngestCoreLib._MIFormat.m_miFormat_DNxHD10 ||
-                    fileFormat == IngestCoreLib._MIFormat.m_miFormat_DNxHD36 ||
-                    fileFormat == IngestCoreLib._MIFormat.m_miFormat_DNxHD37 ||
-                    fileFormat == IngestCoreLib._MIFormat.m_miFormat_DNxHD5 ||
-                    fileFormat == IngestCoreLib._MIFormat.m_miFormat_DNxHD6 ||
-                    fileFormat == IngestCoreLib._MIFormat.m_miFormat_DNxHD8 ||
-                    fileFormat == IngestCoreLib._MIFormat.m_miFormat_DNxHD9 ||
-                    fileFormat == IngestCoreLib._MIFormat.m_miFormat_DNxHDCodec185_444 ||
-                    fileFormat == IngestCoreLib._MIFormat.m_miFormat_DNxHDCodec365x_444 ||
-                    fileFormat == IngestCoreLib._MIFormat.m_miFormat_DNxHD36_444))
+            else if ((fileFormat == IngestCoreLib._MIFormat.Format_AVID_DNxHD ||
+                    fileFormat == IngestCoreLib._MIFormat.Format_AVID_XDCAM_HD ||
+                    fileFormat == IngestCoreLib._MIFormat.Format_AVID_XDCAM_EX ||
+                    fileFormat == IngestCoreLib._MIFormat.Format_AVID_IMX ||
+                    fileFormat == IngestCoreLib._MIFormat.Format_AVID_DV ||
+                    fileFormat == IngestCoreLib._MIFormat.Format_AVID_JFIF ||
+                    fileFormat == IngestCoreLib._MIFormat.Format_AVID_XAVC ||
+                    fileFormat == IngestCoreLib._MIFormat.Format_AVID_AVCIntra ||
+                    fileFormat == IngestCoreLib._MIFormat.Format_AVID_DNxHR ||
+                    fileFormat == IngestCoreLib._MIFormat.Format_AVID_H264 ||
+                    fileFormat == IngestCoreLib._MIFormat.Format_AVID_NVENC))
             {
                 // In the Avid layout the name is placed under MediaFolder in a subfolder chosen by
                 // host and file count. Only the bare name is used, so the caller's folder and

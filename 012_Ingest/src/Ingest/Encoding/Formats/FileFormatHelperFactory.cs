@@ -28,70 +28,70 @@ namespace Ingest.Encoding.Formats
             m_FormatMap = new Dictionary<_MIFormat, IFileFormatHelper>(18);
             // Dictionary.Add throws on a duplicate key, so each format may appear only once. A
             // repeat would make the constructor throw.
-            m_FormatMap.Add(_MIFormat.m_miFormat_DigitalVideo, new fxh.DVFileFormatHelper());
-            m_FormatMap.Add(_MIFormat.m_miFormat_Digital100Video, new fxh.DV100FileFormatHelper());
-            m_FormatMap.Add(_MIFormat.m_miFormat_X264, new fxh.X264FileFormatHelper());
-            m_FormatMap.Add(_MIFormat.m_miFormat_MPEG2_VIDEO, new fxh.MPEGFileFormatHelper());
-            m_FormatMap.Add(_MIFormat.m_miFormat_H264, new fxh.H264FileFormatHelper());
-            m_FormatMap.Add(_MIFormat.m_miFormat_Cuda264, new fxh.CudaAVCFileFormatHelper());
+            m_FormatMap.Add(_MIFormat.Format_DV, new fxh.DVFileFormatHelper());
+            m_FormatMap.Add(_MIFormat.Format_DV100, new fxh.DV100FileFormatHelper());
+            m_FormatMap.Add(_MIFormat.Format_X264, new fxh.X264FileFormatHelper());
+            m_FormatMap.Add(_MIFormat.Format_MPEG, new fxh.MPEGFileFormatHelper());
+            m_FormatMap.Add(_MIFormat.Format_H264, new fxh.H264FileFormatHelper());
+            m_FormatMap.Add(_MIFormat.Format_NvidiaCudaAVC, new fxh.CudaAVCFileFormatHelper());
             // Several formats use separate instances of the same helper type. Sharing one instance
             // would also work, since Get clones it anyway.
-            m_FormatMap.Add(_MIFormat.m_miFormat_Cuda264bluray, new fxh.CudaAVCFileFormatHelper());
-            m_FormatMap.Add(_MIFormat.m_miFormat_Cuda264ipodtouch, new fxh.CudaAVCFileFormatHelper());
-            m_FormatMap.Add(_MIFormat.m_miFormat_Avchd, new fxh.CudaAVCFileFormatHelper());
-            m_FormatMap.Add(_MIFormat.m_miFormat_CudaAVCIntraProResProxy720p, new fxh.CudaAVCFileFormatHelper());
+            m_FormatMap.Add(_MIFormat.Format_NvidiaNVENCAVC, new fxh.CudaAVCFileFormatHelper());
+            m_FormatMap.Add(_MIFormat.Format_NvidiaNVENCHEVC, new fxh.CudaAVCFileFormatHelper());
+            m_FormatMap.Add(_MIFormat.Format_IntelAVC, new fxh.CudaAVCFileFormatHelper());
+            m_FormatMap.Add(_MIFormat.Format_NvidiaNVENCAV1, new fxh.CudaAVCFileFormatHelper());
 
-            m_FormatMap.Add(_MIFormat.m_miFormat_DNxHD, new fxh.DNxHDFileFormatHelper());
-            m_FormatMap.Add(_MIFormat.m_miFormat_DNxHD10, new fxh.DNxHDFileFormatHelper());
-            m_FormatMap.Add(_MIFormat.m_miFormat_DNxHD36, new fxh.DNxHDFileFormatHelper());
-            m_FormatMap.Add(_MIFormat.m_miFormat_DNxHD37, new fxh.DNxHDFileFormatHelper());
-            m_FormatMap.Add(_MIFormat.m_miFormat_DNxHD5, new fxh.DNxHDFileFormatHelper());
-            m_FormatMap.Add(_MIFormat.m_miFormat_DNxHD6, new fxh.DNxHDFileFormatHelper());
-            m_FormatMap.Add(_MIFormat.m_miFormat_DNxHD8, new fxh.DNxHDFileFormatHelper());
-            m_FormatMap.Add(_MIFormat.m_miFormat_DNxHD9, new fxh.DNxHDFileFormatHelper());
-            m_FormatMap.Add(_MIFormat.m_miFormat_DNxHDCodec185_444, new fxh.DNxHDFileFormatHelper());
-            m_FormatMap.Add(_MIFormat.m_miFormat_DNxHDCodec365x_444, new fxh.DNxHDFileFormatHelper());
-            m_FormatMap.Add(_MIFormat.m_miFormat_DNxHD36_444, new fxh.DNxHDFileFormatHelper());
+            m_FormatMap.Add(_MIFormat.Format_AVID_DNxHD, new fxh.DNxHDFileFormatHelper());
+            m_FormatMap.Add(_MIFormat.Format_AVID_XDCAM_HD, new fxh.DNxHDFileFormatHelper());
+            m_FormatMap.Add(_MIFormat.Format_AVID_XDCAM_EX, new fxh.DNxHDFileFormatHelper());
+            m_FormatMap.Add(_MIFormat.Format_AVID_IMX, new fxh.DNxHDFileFormatHelper());
+            m_FormatMap.Add(_MIFormat.Format_AVID_DV, new fxh.DNxHDFileFormatHelper());
+            m_FormatMap.Add(_MIFormat.Format_AVID_JFIF, new fxh.DNxHDFileFormatHelper());
+            m_FormatMap.Add(_MIFormat.Format_AVID_XAVC, new fxh.DNxHDFileFormatHelper());
+            m_FormatMap.Add(_MIFormat.Format_AVID_AVCIntra, new fxh.DNxHDFileFormatHelper());
+            m_FormatMap.Add(_MIFormat.Format_AVID_DNxHR, new fxh.DNxHDFileFormatHelper());
+            m_FormatMap.Add(_MIFormat.Format_AVID_H264, new fxh.DNxHDFileFormatHelper());
+            m_FormatMap.Add(_MIFormat.Format_AVID_NVENC, new fxh.DNxHDFileFormatHelper());
 
-            m_FormatMap.Add(_MIFormat.m_miFormat_XDCAM, new fxh.XDCAMFileFormatHelper());
+            m_FormatMap.Add(_MIFormat.Format_XDCAM, new fxh.XDCAMFileFormatHelper());
 
-            m_FormatMap.Add(_MIFormat.m_miFormat_WindowsMedia, new fxh.WMFileFormatHelper());
-            m_FormatMap.Add(_MIFormat.m_miFormat_Uncompressed, new fxh.UncompressedFileFormatHelper());
-            m_FormatMap.Add(_MIFormat.m_miFormat_PCM, new fxh.PCMFileFormatHelper());
+            m_FormatMap.Add(_MIFormat.Format_WindowsMedia, new fxh.WMFileFormatHelper());
+            m_FormatMap.Add(_MIFormat.Format_Uncompressed, new fxh.UncompressedFileFormatHelper());
+            m_FormatMap.Add(_MIFormat.Format_PCM, new fxh.PCMFileFormatHelper());
 
-            m_FormatMap.Add(_MIFormat.m_miFormat_AAC, new fxh.AACFileFormatHelper());
-            m_FormatMap.Add(_MIFormat.m_miFormat_QuickTime, new fxh.QTFileFormatHelper());
-            m_FormatMap.Add(_MIFormat.m_miFormat_PCM22BitQuicktime, new fxh.QTFileFormatHelper());
-            m_FormatMap.Add(_MIFormat.m_miFormat_ProResQuickTime, new fxh.QTFileFormatHelper());
+            m_FormatMap.Add(_MIFormat.Format_AAC, new fxh.AACFileFormatHelper());
+            m_FormatMap.Add(_MIFormat.Format_QuickTime, new fxh.QTFileFormatHelper());
+            m_FormatMap.Add(_MIFormat.Format_Prores_FFMPEG, new fxh.QTFileFormatHelper());
+            m_FormatMap.Add(_MIFormat.Format_Prores_QT, new fxh.QTFileFormatHelper());
 
-            m_FormatMap.Add(_MIFormat.m_miFormat_StreamCopy, new fxh.StreamCopyFileFormatHelper());
+            m_FormatMap.Add(_MIFormat.Format_StreamCopy, new fxh.StreamCopyFileFormatHelper());
 
-            m_FormatMap.Add(_MIFormat.m_miFormat_GenericDNxHDQuickTime, new fxh.GenericDNxHDFileFormatHelper());
-            m_FormatMap.Add(_MIFormat.m_miFormat_GenericDNxHDMXF, new fxh.GenericDNxHDFileFormatHelper());
-            m_FormatMap.Add(_MIFormat.m_miFormat_GenericDNxHDAvidMXF, new fxh.GenericDNxHDFileFormatHelper());
+            m_FormatMap.Add(_MIFormat.Format_DNxHD_QT, new fxh.GenericDNxHDFileFormatHelper());
+            m_FormatMap.Add(_MIFormat.Format_DNxHD_OP1a, new fxh.GenericDNxHDFileFormatHelper());
+            m_FormatMap.Add(_MIFormat.Format_DNxHD_FFMPEG_QT, new fxh.GenericDNxHDFileFormatHelper());
 
-            m_FormatMap.Add(_MIFormat.m_miFormat_WebmVP9, new fxh.WebMFileFormatHelper());
-            m_FormatMap.Add(_MIFormat.m_miFormat_2000J2K, new fxh.J2KFormatHelper());
-            m_FormatMap.Add(_MIFormat.m_miFormat_Generic, new fxh.GenericFormatHelper());
-            m_FormatMap.Add(_MIFormat.m_miFormat_FFV1, new fxh.FFV1FileFormatHelper());
+            m_FormatMap.Add(_MIFormat.Format_WebM, new fxh.WebMFileFormatHelper());
+            m_FormatMap.Add(_MIFormat.Format_Comprimato_J2K, new fxh.J2KFormatHelper());
+            m_FormatMap.Add(_MIFormat.Format_Generic, new fxh.GenericFormatHelper());
+            m_FormatMap.Add(_MIFormat.Format_FFV1, new fxh.FFV1FileFormatHelper());
 
-            m_FormatMap.Add(_MIFormat.m_miFormat_GenericStreamCopyXAVCQuicktime, new fxh.GenericStreamFileFormatHelper());
-            m_FormatMap.Add(_MIFormat.m_miFormat_GenericStreamCopyXAVCMXF, new fxh.GenericStreamFileFormatHelper());
-            m_FormatMap.Add(_MIFormat.m_miFormat_GenericStreamSonyXDCAMMXF, new fxh.GenericStreamFileFormatHelper());
-            m_FormatMap.Add(_MIFormat.m_miFormat_GenericStreamJPEG2000, new fxh.GenericStreamFileFormatHelper());
-            m_FormatMap.Add(_MIFormat.m_miFormat_GenericStreamProRes, new fxh.GenericStreamFileFormatHelper());
+            m_FormatMap.Add(_MIFormat.Format_XAVC, new fxh.GenericStreamFileFormatHelper());
+            m_FormatMap.Add(_MIFormat.Format_GenericStreamCopy_XAVC_MXF, new fxh.GenericStreamFileFormatHelper());
+            m_FormatMap.Add(_MIFormat.Format_GenericStreamCopy_XDCAM_MXF, new fxh.GenericStreamFileFormatHelper());
+            m_FormatMap.Add(_MIFormat.Format_MJPEG, new fxh.GenericStreamFileFormatHelper());
+            m_FormatMap.Add(_MIFormat.Format_QTExport, new fxh.GenericStreamFileFormatHelper());
             
-            m_FormatMap.Add(_MIFormat.m_miFormat_MatroxH264, new fxh.MatroxH264FileFormatHelper());
-            m_FormatMap.Add(_MIFormat.m_miFormat_AS10, new fxh.AS10FormatHelper());
-            m_FormatMap.Add(_MIFormat.m_miFormat_Ultra, new fxh.MatroxPanasonicUltraFileFormatHelper());
-            m_FormatMap.Add(_MIFormat.m_miFormat_GenericStreamColr, new fxh.GenericStreamFileFormatHelper());
+            m_FormatMap.Add(_MIFormat.Format_MatroxM264, new fxh.MatroxH264FileFormatHelper());
+            m_FormatMap.Add(_MIFormat.Format_AS10, new fxh.AS10FormatHelper());
+            m_FormatMap.Add(_MIFormat.Format_MatroxPanasonicUltra, new fxh.MatroxPanasonicUltraFileFormatHelper());
+            m_FormatMap.Add(_MIFormat.Format_GenericStream_Colr, new fxh.GenericStreamFileFormatHelper());
 
             // These formats reuse the H264 helper, which takes container and plugin from the
             // encoder's "Muxer Type" setting.
-            m_FormatMap.Add(_MIFormat.m_miFormat_MatroxAVC_MXF, new fxh.H264FileFormatHelper());
-            m_FormatMap.Add(_MIFormat.m_miFormat_MatroxAVC_QT, new fxh.H264FileFormatHelper());
-            m_FormatMap.Add(_MIFormat.m_miFormat_MatroxAVC_AVI, new fxh.H264FileFormatHelper());
-            m_FormatMap.Add(_MIFormat.m_miFormat_MFormatCodec, new fxh.MFormatCodecFormatHelper());
+            m_FormatMap.Add(_MIFormat.Format_AVC_INTRA, new fxh.H264FileFormatHelper());
+            m_FormatMap.Add(_MIFormat.Format_AVC_LONGGOP, new fxh.H264FileFormatHelper());
+            m_FormatMap.Add(_MIFormat.Format_MPEG4, new fxh.H264FileFormatHelper());
+            m_FormatMap.Add(_MIFormat.Format_MFormatsCodec, new fxh.MFormatCodecFormatHelper());
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -64,7 +64,7 @@ namespace Ingest.Encoding.Formats
 
             // Both MXF variants share one plugin tag. Every other format sent here, in practice
             // the QuickTime variant, is tagged QuickTime.
-            if (format == _MIFormat.m_miFormat_GenericDNxHDAvidMXF || format == _MIFormat.m_miFormat_GenericDNxHDMXF)
+            if (format == _MIFormat.Format_DNxHD_FFMPEG_QT || format == _MIFormat.Format_DNxHD_OP1a)
             {
                 tags[Keyword.PLUGIN] = Value.MXF;
             }

@@ -36,7 +36,7 @@ namespace Ingest.Encoding.Formats
             opts = ((IMIPropertyGroup)opts[0]).Properties as Object[];
 
             // Program stream is the container reported if no video group supplies an MPEG type.
-            _MIMPEGTypes mpegType = _MIMPEGTypes.eMIT_MPEG2PS;
+            _MIMPEGTypes mpegType = _MIMPEGTypes.MpegType_MPEG2;
             string muxType = null;
 
             int width = 0;

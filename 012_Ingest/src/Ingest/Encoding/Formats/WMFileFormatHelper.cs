@@ -111,7 +111,7 @@ namespace Ingest.Encoding.Formats
             var main = mainCategories[0] as IMIPropertyGroup;
             var categories = main.Properties as object[];
 
-            _MIMPEGTypes _m2vType = _MIMPEGTypes.mimpegtypes_18_MpegIMX;
+            _MIMPEGTypes _m2vType = _MIMPEGTypes.MpegType_MPEG_XDCAM_IMX_50;
 
             String pixelModel = null;
             int hResolution = 0, vResolution = 0;

@@ -1003,7 +1003,7 @@ namespace Ingest.Services.FolderWatcher
 
                     // Stop is skipped when the encoder has already stopped or is still
                     // initializing. The encoder is removed from its manager in every case.
-                    if (m_Encoder.EncoderState != _MIEncoderState.MIENCSTATE_STOPPED && m_Encoder.EncoderState != _MIEncoderState.MIENCSTATE_INITIALIZING)
+                    if (m_Encoder.EncoderState != _MIEncoderState.ES_Stopped && m_Encoder.EncoderState != _MIEncoderState.ES_Prepared)
                     {
                         try
                         {
@@ -1094,7 +1094,7 @@ namespace Ingest.Services.FolderWatcher
                 // The timer is armed only after a successful Run. It disarms itself once the
                 // encoder is gone, stopped or still initializing, so no further ticks touch a
                 // released encoder.
-                if (!m_IsBusy || m_Encoder == null || m_Encoder.EncoderState == _MIEncoderState.MIENCSTATE_STOPPED || m_Encoder.EncoderState == _MIEncoderState.MIENCSTATE_INITIALIZING)
+                if (!m_IsBusy || m_Encoder == null || m_Encoder.EncoderState == _MIEncoderState.ES_Stopped || m_Encoder.EncoderState == _MIEncoderState.ES_Prepared)
                 {
                     m_ProgressTimer.Change(-1, -1);
                     return;
@@ -1139,7 +1139,7 @@ namespace Ingest.Services.FolderWatcher
 
             void m_Encoder_EncoderStateChanged(IIngestEncoder _sender, _MIEncoderState _encoderState)
             {
-                if (_encoderState == _MIEncoderState.MIENCSTATE_STOPPED)
+                if (_encoderState == _MIEncoderState.ES_Stopped)
                 {
                     m_ProgressTimer.Change(-1, -1);
                     if (m_LastOperationSucceeded)

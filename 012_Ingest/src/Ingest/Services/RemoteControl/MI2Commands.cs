@@ -175,16 +175,16 @@ namespace Ingest.Services.RemoteControl
                         string str3 = (_encoder.EncoderPlugin.VideoSourceID != 0) ? _encoder.VideoInformationText : "Video is not active";
 
                         IngestCoreLib._MIEncoderState enc_state = _encoder.EncoderState;
-                        if (enc_state == IngestCoreLib._MIEncoderState._MIENCODER_STATE_PREVIEWING ||
-                            enc_state == IngestCoreLib._MIEncoderState._MIENCODER_STATE_WEBPREVIEWING)
+                        if (enc_state == IngestCoreLib._MIEncoderState.ES_Prepared ||
+                            enc_state == IngestCoreLib._MIEncoderState.ES_Stopping)
                         {
-                            enc_state = _MIEncoderState._MIENCODER_STATE_PREVIEWED;
+                            enc_state = _MIEncoderState.ES_Stopped;
                         }
 
                         return _encoder.Name
                             + " " + _encoder.Mode
                             + ", " + enc_state.ToString().Remove(0, 3)
-                            + ", " + ((enc_state == IngestCoreLib._MIEncoderState._MIENCODER_STATE_RECORDING) ? (_encoder.StartTime.ToShortDateString() + " " + _encoder.StartTime.ToLongTimeString()) : "")
+                            + ", " + ((enc_state == IngestCoreLib._MIEncoderState.ES_Runned) ? (_encoder.StartTime.ToShortDateString() + " " + _encoder.StartTime.ToLongTimeString()) : "")
                             + "\r\n" + str3
                             + "\r\n" + str2
                             + "\r\n" + streamingText
@@ -215,16 +215,16 @@ namespace Ingest.Services.RemoteControl
                             delegate(IIngestProfile _profile)
                             {
                                 _MIEncoderState compressionState = _profile.EncoderPluginCompression.CompressionState;
-                                if (compressionState == IngestCoreLib._MIEncoderState._MIENCODER_STATE_PREVIEWING ||
-                                compressionState == IngestCoreLib._MIEncoderState._MIENCODER_STATE_WEBPREVIEWING)
+                                if (compressionState == IngestCoreLib._MIEncoderState.ES_Prepared ||
+                                compressionState == IngestCoreLib._MIEncoderState.ES_Stopping)
                                 {
-                                    compressionState = _MIEncoderState._MIENCODER_STATE_PREVIEWED;
+                                    compressionState = _MIEncoderState.ES_Stopped;
                                 }
                                 string str = "Profile " + _profile.ProfileOrder.ToString() + " - " + _profile.Compression.Name
                                     + ",Duration " + new TimeSpan(_profile.Statistics.Duration).ToString()
                                     + "," + ((_profile.CreatedFilename == null) ? _profile.Settings.Output.Filename : _profile.CreatedFilename)
                                     + "," + compressionState.ToString().Remove(0, 3)
-                                    + "," + ((compressionState == IngestCoreLib._MIEncoderState._MIENCODER_STATE_RECORDING) ? (_profile.FileStartTime.ToShortDateString() + " " + _profile.FileStartTime.ToLongTimeString()) : "");
+                                    + "," + ((compressionState == IngestCoreLib._MIEncoderState.ES_Runned) ? (_profile.FileStartTime.ToShortDateString() + " " + _profile.FileStartTime.ToLongTimeString()) : "");
                                 Engine.Settings.IFilterSetting filterById = _profile.FilterSettings.GetFilter("4125444001");
 
                                 OverlayFilterSettings overlayFilterSettings = filterById == null ? null : (OverlayFilterSettings)filterById;
@@ -847,8 +847,8 @@ namespace Ingest.Services.RemoteControl
             if (profile != null)
             {
                 _MIEncoderState state = profile.Encoder.EncoderState;
-                if (state != _MIEncoderState._MIENCODER_STATE_RUNNING &&
-                    state != _MIEncoderState._MIENCODER_STATE_RECORDING)
+                if (state != _MIEncoderState.ES_Running &&
+                    state != _MIEncoderState.ES_Runned)
                 {
                     if (m_IngestManager.ApplicationSettings.EncodeCardSettings.ReinitDecklinkOnRun)
                     {
@@ -870,7 +870,7 @@ namespace Ingest.Services.RemoteControl
                     }
                 }
 
-                if (profile.EncoderPluginCompression.CompressionState == IngestCoreLib._MIEncoderState._MIENCODER_STATE_RECORDING)
+                if (profile.EncoderPluginCompression.CompressionState == IngestCoreLib._MIEncoderState.ES_Runned)
                 {
                     return Split(_encoderName, _profileIndex);
                 }
@@ -920,7 +920,7 @@ namespace Ingest.Services.RemoteControl
 
             if (profile != null)
             {
-                if (profile.EncoderPluginCompression.CompressionState == IngestCoreLib._MIEncoderState._MIENCODER_STATE_PREVIEWED)
+                if (profile.EncoderPluginCompression.CompressionState == IngestCoreLib._MIEncoderState.ES_Stopped)
                 {
                     return Start(_encoderName, _profileIndex);
                 }
@@ -947,7 +947,7 @@ namespace Ingest.Services.RemoteControl
 
             if (profile != null)
             {
-                if (profile.EncoderPluginCompression.CompressionState != _MIEncoderState._MIENCODER_STATE_RECORDING)
+                if (profile.EncoderPluginCompression.CompressionState != _MIEncoderState.ES_Runned)
                     appendError = "ERR\r\nPause operation is not avaliable in current mode.\r\n";
                 else if (profile.Pause() != 1)
                     appendError = "ERR\r\nPause failed. Check encoder state if it supports pause operation.\r\n";
@@ -1146,7 +1146,7 @@ namespace Ingest.Services.RemoteControl
                     if (videoSource != null)
                     {
                         _MISourceType encoderSourceType = (_MISourceType)videoSource.SourceType;
-                        if (encoderSourceType == _MISourceType._MISOURCE_TYPE_NDI)
+                        if (encoderSourceType == _MISourceType.ST_NDISrc)
                         {
                             _MIParameter oldStreamSourceAdress = new _MIParameter();
                             int status = encoder.EncoderPlugin.GetSourceParameter2((ushort)encoder.VideoSourceID, "NDIStreamSourceName", "", ref oldStreamSourceAdress);

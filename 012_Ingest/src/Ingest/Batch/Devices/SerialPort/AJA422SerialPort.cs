@@ -41,11 +41,11 @@ namespace Ingest.Batch.Devices.SerialPort
             get
             {
                 // An unrecognised stored value reports 38400, matching the constructor default.
-                if (m_BaudRate == IngestCoreLib._MIRS422BoudRate.MIRS422Baud38400)
+                if (m_BaudRate == IngestCoreLib._MIRS422BoudRate.MI_BAUD_RATE_38400)
                     return 38400;
-                else if (m_BaudRate == IngestCoreLib._MIRS422BoudRate.MIRS422Baud9600)
+                else if (m_BaudRate == IngestCoreLib._MIRS422BoudRate.MI_BAUD_RATE_9600)
                     return 9600;
-                else if (m_BaudRate == IngestCoreLib._MIRS422BoudRate.MIRS422Baud19200)
+                else if (m_BaudRate == IngestCoreLib._MIRS422BoudRate.MI_BAUD_RATE_19200)
                     return 19200;
                 else
                     return 38400;
@@ -55,11 +55,11 @@ namespace Ingest.Batch.Devices.SerialPort
                 // Only 9600, 19200 and 38400 map to card rates; anything else throws rather than
                 // silently falling back.
                 if (value == 38400)
-                    m_BaudRate = IngestCoreLib._MIRS422BoudRate.MIRS422Baud38400;
+                    m_BaudRate = IngestCoreLib._MIRS422BoudRate.MI_BAUD_RATE_38400;
                 else if (value == 9600)
-                    m_BaudRate = IngestCoreLib._MIRS422BoudRate.MIRS422Baud9600;
+                    m_BaudRate = IngestCoreLib._MIRS422BoudRate.MI_BAUD_RATE_9600;
                 else if (value == 19200)
-                    m_BaudRate = IngestCoreLib._MIRS422BoudRate.MIRS422Baud19200;
+                    m_BaudRate = IngestCoreLib._MIRS422BoudRate.MI_BAUD_RATE_19200;
                 else
                     throw new NotSupportedException("Baud rate not supported in AJA: " + value.ToString());
             }
@@ -69,11 +69,11 @@ namespace Ingest.Batch.Devices.SerialPort
         {
             get
             {
-                if (m_Parity == IngestCoreLib._MIRS422Parity.MIRS422ParityNone)
+                if (m_Parity == IngestCoreLib._MIRS422Parity.MI_PARITY_NONE)
                     return System.IO.Ports.Parity.None;
-                else if (m_Parity == IngestCoreLib._MIRS422Parity.MIRS422ParityOdd)
+                else if (m_Parity == IngestCoreLib._MIRS422Parity.MI_PARITY_ODD)
                     return System.IO.Ports.Parity.Odd;
-                else if (m_Parity == IngestCoreLib._MIRS422Parity.MIRS422ParityEven)
+                else if (m_Parity == IngestCoreLib._MIRS422Parity.MI_PARITY_EVEN)
                     return System.IO.Ports.Parity.Even;
                 else
                     return System.IO.Ports.Parity.None;
@@ -82,11 +82,11 @@ namespace Ingest.Batch.Devices.SerialPort
             {
                 // Mark and Space parity have no card equivalent and throw.
                 if (value == System.IO.Ports.Parity.None)
-                    m_Parity = IngestCoreLib._MIRS422Parity.MIRS422ParityNone;
+                    m_Parity = IngestCoreLib._MIRS422Parity.MI_PARITY_NONE;
                 else if (value == System.IO.Ports.Parity.Odd)
-                    m_Parity = IngestCoreLib._MIRS422Parity.MIRS422ParityOdd;
+                    m_Parity = IngestCoreLib._MIRS422Parity.MI_PARITY_ODD;
                 else if (value == System.IO.Ports.Parity.Even)
-                    m_Parity = IngestCoreLib._MIRS422Parity.MIRS422ParityEven;
+                    m_Parity = IngestCoreLib._MIRS422Parity.MI_PARITY_EVEN;
                 else
                     throw new NotSupportedException("Parity not supported in AJA: " + value.ToString());
             }
@@ -161,7 +161,7 @@ namespace Ingest.Batch.Devices.SerialPort
 
         public AJA422SerialPort(IngestCoreLib.IMIRS422SerialControl ajaPort)
         {
-            m_BaudRate = IngestCoreLib._MIRS422BoudRate.MIRS422Baud38400;
+            m_BaudRate = IngestCoreLib._MIRS422BoudRate.MI_BAUD_RATE_38400;
             m_ReadSync = new object();
             m_WriteSync = new object();
 

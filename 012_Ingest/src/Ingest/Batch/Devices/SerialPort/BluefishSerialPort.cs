@@ -18,8 +18,8 @@ namespace Ingest.Batch.Devices.SerialPort
         /// Defaults are 38400 baud and no parity, and they are applied only when Open calls
         /// Initialize, so set them before Open.
         /// </summary>
-        _MIRS422BoudRate m_BaudRate = _MIRS422BoudRate._MISERIAL_38400;
-        _MIRS422Parity m_Parity = _MIRS422Parity._MISERIAL_NONE;
+        _MIRS422BoudRate m_BaudRate = _MIRS422BoudRate.MI_BAUD_RATE_38400;
+        _MIRS422Parity m_Parity = _MIRS422Parity.MI_PARITY_NONE;
         SlidingStream m_InputBuffer;
 
         object m_ReadSync = new object();
@@ -38,11 +38,11 @@ namespace Ingest.Batch.Devices.SerialPort
             get 
             { 
                 // Any card value other than 9600, 19200 or 38400 reads back as 38400.
-                if(m_BaudRate == _MIRS422BoudRate._MISERIAL_38400)
+                if(m_BaudRate == _MIRS422BoudRate.MI_BAUD_RATE_38400)
                     return 38400;
-                else if(m_BaudRate == _MIRS422BoudRate._MISERIAL_9600)
+                else if(m_BaudRate == _MIRS422BoudRate.MI_BAUD_RATE_9600)
                     return 9600;
-                else if(m_BaudRate == _MIRS422BoudRate._MISERIAL_19200)
+                else if(m_BaudRate == _MIRS422BoudRate.MI_BAUD_RATE_19200)
                     return 19200;
                 else
                     return 38400;
@@ -52,11 +52,11 @@ namespace Ingest.Batch.Devices.SerialPort
                 // Only 9600, 19200 and 38400 are accepted; any other rate throws instead of being
                 // rounded.
                 if( value == 38400)
-                    m_BaudRate = _MIRS422BoudRate._MISERIAL_38400;
+                    m_BaudRate = _MIRS422BoudRate.MI_BAUD_RATE_38400;
                 else if(value == 9600)
-                    m_BaudRate = _MIRS422BoudRate._MISERIAL_9600;
+                    m_BaudRate = _MIRS422BoudRate.MI_BAUD_RATE_9600;
                 else if(value == 19200)
-                    m_BaudRate = _MIRS422BoudRate._MISERIAL_19200;
+                    m_BaudRate = _MIRS422BoudRate.MI_BAUD_RATE_19200;
                 else
                     throw new NotSupportedException("Invalid Baud Rate " + value.ToString());
             }
@@ -66,11 +66,11 @@ namespace Ingest.Batch.Devices.SerialPort
         { 
             get
             {
-                if(m_Parity == _MIRS422Parity._MISERIAL_NONE)
+                if(m_Parity == _MIRS422Parity.MI_PARITY_NONE)
                     return System.IO.Ports.Parity.None;
-                else if(m_Parity == _MIRS422Parity._MISERIAL_ODD)
+                else if(m_Parity == _MIRS422Parity.MI_PARITY_ODD)
                     return System.IO.Ports.Parity.Odd;
-                else if(m_Parity == _MIRS422Parity._MISERIAL_EVEN)
+                else if(m_Parity == _MIRS422Parity.MI_PARITY_EVEN)
                     return System.IO.Ports.Parity.Even;
                 else
                     return System.IO.Ports.Parity.None;
@@ -80,11 +80,11 @@ namespace Ingest.Batch.Devices.SerialPort
             {
                 // Mark and Space parity have no card equivalent and throw.
                 if(value == System.IO.Ports.Parity.None)
-                    m_Parity = _MIRS422Parity._MISERIAL_NONE;
+                    m_Parity = _MIRS422Parity.MI_PARITY_NONE;
                 else if(value == System.IO.Ports.Parity.Odd)
-                    m_Parity = _MIRS422Parity._MISERIAL_ODD;
+                    m_Parity = _MIRS422Parity.MI_PARITY_ODD;
                 else if(value == System.IO.Ports.Parity.Even)
-                    m_Parity = _MIRS422Parity._MISERIAL_EVEN;
+                    m_Parity = _MIRS422Parity.MI_PARITY_EVEN;
                 else
                     throw new NotSupportedException("Invalid Parity " + value.ToString());
             }

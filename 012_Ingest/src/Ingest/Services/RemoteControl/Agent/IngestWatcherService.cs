@@ -1538,8 +1538,8 @@ namespace Ingest.Services.RemoteControl.Agent
       }
       var enc = findEncoder(encId);
       if (enc == null || enc.Scheduler == null) return;
-      if (enc.EncoderState == _MIEncoderState.EncoderStatePlaying ||
-        enc.EncoderState == _MIEncoderState.EncoderStateWriting)
+      if (enc.EncoderState == _MIEncoderState.ES_Running ||
+        enc.EncoderState == _MIEncoderState.ES_Runned)
         return;
 
       MI2EncoderRecordingMode newMode = (MI2EncoderRecordingMode)(int)mode;
@@ -1751,8 +1751,8 @@ namespace Ingest.Services.RemoteControl.Agent
         return;
       }
 
-      if (enc.EncoderState == _MIEncoderState.EncoderStatePlaying ||
-        enc.EncoderState == _MIEncoderState.EncoderStateWriting)
+      if (enc.EncoderState == _MIEncoderState.ES_Running ||
+        enc.EncoderState == _MIEncoderState.ES_Runned)
       {
         result.Message = "Encoder çalışır durumda iken Profil eklenemez!!!";
         return;
@@ -1792,8 +1792,8 @@ namespace Ingest.Services.RemoteControl.Agent
       }
 
       var enc = profile.Encoder;
-      if (enc.EncoderState == _MIEncoderState.EncoderStatePlaying ||
-        enc.EncoderState == _MIEncoderState.EncoderStateWriting)
+      if (enc.EncoderState == _MIEncoderState.ES_Running ||
+        enc.EncoderState == _MIEncoderState.ES_Runned)
       {
         result.Message = "Encoder çalışır durumda iken Profil eklenemez!!!";
         return;
@@ -1845,7 +1845,7 @@ namespace Ingest.Services.RemoteControl.Agent
       if (src != null)
       {
         var sourceType = (_MISourceType)src.SourceType;
-        if (sourceType == _MISourceType.MI2SourceUniversalStream)
+        if (sourceType == _MISourceType.ST_Network)
         {
           _MIParameter param = new _MIParameter();
           int err = enc.EncoderPlugin.GetSourceParameter2((ushort)enc.VideoSourceID, "7710", "clipinfo", ref param);
@@ -2184,30 +2184,30 @@ namespace Ingest.Services.RemoteControl.Agent
           encInfo.TcList = new List<EncoderTCInfoItem>(3);
 
 
-          if ((flags & _MIEncoderTimeSourcesFlags.EncoderTimeSourceEmbedded) == _MIEncoderTimeSourcesFlags.EncoderTimeSourceEmbedded)
+          if ((flags & _MIEncoderTimeSourcesFlags.TC_Embedded) == _MIEncoderTimeSourcesFlags.TC_Embedded)
           {
             EncoderTCInfoItem infoItem = new EncoderTCInfoItem();
             infoItem.TCType = TimeSourcesType.Embedded;
             infoItem.ReadTime = DateTime.Now.Ticks;
-            infoItem.LastValue = sources.GetLastSampleTime(_MIEncoderTimeSourcesFlags.EncoderTimeSourceEmbedded).TotalMiliseconds(encoder.SourceFrameRate);
+            infoItem.LastValue = sources.GetLastSampleTime(_MIEncoderTimeSourcesFlags.TC_Embedded).TotalMiliseconds(encoder.SourceFrameRate);
             encInfo.TcList.Add(infoItem);
           }
 
-          if ((flags & _MIEncoderTimeSourcesFlags.EncoderTimeSourceExternal) == _MIEncoderTimeSourcesFlags.EncoderTimeSourceExternal)
+          if ((flags & _MIEncoderTimeSourcesFlags.TC_External) == _MIEncoderTimeSourcesFlags.TC_External)
           {
             EncoderTCInfoItem infoItem = new EncoderTCInfoItem();
             infoItem.TCType = TimeSourcesType.External;
             infoItem.ReadTime = DateTime.Now.Ticks;
-            infoItem.LastValue = sources.GetLastSampleTime(_MIEncoderTimeSourcesFlags.EncoderTimeSourceExternal).TotalMiliseconds(encoder.SourceFrameRate);
+            infoItem.LastValue = sources.GetLastSampleTime(_MIEncoderTimeSourcesFlags.TC_External).TotalMiliseconds(encoder.SourceFrameRate);
             encInfo.TcList.Add(infoItem);
           }
 
-          if ((flags & _MIEncoderTimeSourcesFlags.EncoderTimeSourceSystemClock) == _MIEncoderTimeSourcesFlags.EncoderTimeSourceSystemClock)
+          if ((flags & _MIEncoderTimeSourcesFlags.TC_SystemClock) == _MIEncoderTimeSourcesFlags.TC_SystemClock)
           {
             EncoderTCInfoItem infoItem = new EncoderTCInfoItem();
             infoItem.TCType = TimeSourcesType.SystemClock;
             infoItem.ReadTime = DateTime.Now.Ticks;
-            infoItem.LastValue = sources.GetLastSampleTime(_MIEncoderTimeSourcesFlags.EncoderTimeSourceSystemClock).TotalMiliseconds(encoder.SourceFrameRate);
+            infoItem.LastValue = sources.GetLastSampleTime(_MIEncoderTimeSourcesFlags.TC_SystemClock).TotalMiliseconds(encoder.SourceFrameRate);
             encInfo.TcList.Add(infoItem);
           }
 
@@ -2227,30 +2227,30 @@ namespace Ingest.Services.RemoteControl.Agent
       _MIEncoderTimeSourcesFlags flags = (_MIEncoderTimeSourcesFlags)sources.AvailableTimeSources;
 
       List<EncoderTCInfoItem> list = new List<EncoderTCInfoItem>(3);
-      if ((flags & _MIEncoderTimeSourcesFlags.EncoderTimeSourceEmbedded) == _MIEncoderTimeSourcesFlags.EncoderTimeSourceEmbedded)
+      if ((flags & _MIEncoderTimeSourcesFlags.TC_Embedded) == _MIEncoderTimeSourcesFlags.TC_Embedded)
       {
         EncoderTCInfoItem infoItem = new EncoderTCInfoItem();
         infoItem.TCType = TimeSourcesType.Embedded;
         infoItem.ReadTime = DateTime.Now.Ticks;
-        infoItem.LastValue = sources.GetLastSampleTime(_MIEncoderTimeSourcesFlags.EncoderTimeSourceEmbedded).TotalMiliseconds(enc.SourceFrameRate);
+        infoItem.LastValue = sources.GetLastSampleTime(_MIEncoderTimeSourcesFlags.TC_Embedded).TotalMiliseconds(enc.SourceFrameRate);
         list.Add(infoItem);
       }
 
-      if ((flags & _MIEncoderTimeSourcesFlags.EncoderTimeSourceExternal) == _MIEncoderTimeSourcesFlags.EncoderTimeSourceExternal)
+      if ((flags & _MIEncoderTimeSourcesFlags.TC_External) == _MIEncoderTimeSourcesFlags.TC_External)
       {
         EncoderTCInfoItem infoItem = new EncoderTCInfoItem();
         infoItem.TCType = TimeSourcesType.External;
         infoItem.ReadTime = DateTime.Now.Ticks;
-        infoItem.LastValue = sources.GetLastSampleTime(_MIEncoderTimeSourcesFlags.EncoderTimeSourceExternal).TotalMiliseconds(enc.SourceFrameRate);
+        infoItem.LastValue = sources.GetLastSampleTime(_MIEncoderTimeSourcesFlags.TC_External).TotalMiliseconds(enc.SourceFrameRate);
         list.Add(infoItem);
       }
 
-      if ((flags & _MIEncoderTimeSourcesFlags.EncoderTimeSourceSystemClock) == _MIEncoderTimeSourcesFlags.EncoderTimeSourceSystemClock)
+      if ((flags & _MIEncoderTimeSourcesFlags.TC_SystemClock) == _MIEncoderTimeSourcesFlags.TC_SystemClock)
       {
         EncoderTCInfoItem infoItem = new EncoderTCInfoItem();
         infoItem.TCType = TimeSourcesType.SystemClock;
         infoItem.ReadTime = DateTime.Now.Ticks;
-        infoItem.LastValue = sources.GetLastSampleTime(_MIEncoderTimeSourcesFlags.EncoderTimeSourceSystemClock).TotalMiliseconds(enc.SourceFrameRate);
+        infoItem.LastValue = sources.GetLastSampleTime(_MIEncoderTimeSourcesFlags.TC_SystemClock).TotalMiliseconds(enc.SourceFrameRate);
         list.Add(infoItem);
       }
       return list;

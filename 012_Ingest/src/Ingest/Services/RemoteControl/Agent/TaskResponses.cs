@@ -200,21 +200,21 @@ namespace Ingest.Services.RemoteControl.Agent
             // Stopped, and any state not listed also falls back to Stopped.
             switch (encState)
             {
-                case IngestCoreLib._MIEncoderState.StreamingRunning:
-                case IngestCoreLib._MIEncoderState.EncodingRunning:
+                case IngestCoreLib._MIEncoderState.ES_Splitting:
+                case IngestCoreLib._MIEncoderState.ES_Runned:
                     return RecordingItemState.Running;
-                case IngestCoreLib._MIEncoderState.StreamingStopped:
-                case IngestCoreLib._MIEncoderState.EncodingStopped:
-                case IngestCoreLib._MIEncoderState.EncoderRunning:
-                case IngestCoreLib._MIEncoderState.EncoderStopped:
-                case IngestCoreLib._MIEncoderState.EncodingStarting:
-                case IngestCoreLib._MIEncoderState.EncodingStopping:
+                case IngestCoreLib._MIEncoderState.ES_Reset:
+                case IngestCoreLib._MIEncoderState.ES_Stopped:
+                case IngestCoreLib._MIEncoderState.ES_Prepared:
+                case IngestCoreLib._MIEncoderState.ES_Resetting:
+                case IngestCoreLib._MIEncoderState.ES_Running:
+                case IngestCoreLib._MIEncoderState.ES_Stopping:
                     return RecordingItemState.Stopped;
-                case IngestCoreLib._MIEncoderState.EncodingPausePending:
-                case IngestCoreLib._MIEncoderState.EncodingPaused:
+                case IngestCoreLib._MIEncoderState.ES_Pausing:
+                case IngestCoreLib._MIEncoderState.ES_Paused:
                     return RecordingItemState.Paused;
-                case IngestCoreLib._MIEncoderState.Uninitialized:
-                case IngestCoreLib._MIEncoderState.Initializing:
+                case IngestCoreLib._MIEncoderState.ES_None:
+                case IngestCoreLib._MIEncoderState.ES_Preparing:
                     return RecordingItemState.Unknown;
                 default:
                     return RecordingItemState.Stopped;
