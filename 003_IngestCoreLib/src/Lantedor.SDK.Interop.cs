@@ -512,6 +512,6 @@ namespace IngestCoreLib
         void GetPosition([In, Out] ref int lpTotalFrames);
         [DispId(3)]
         [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
-        void GetSourceDevice([MarshalAs(UnmanagedType.IUnknown), Out] out object ppDevice);
+        void GetSourceDevice([MarshalAs(UnmanagedType.IUnknown), In, Out] ref object ppDevice);
     }
 }

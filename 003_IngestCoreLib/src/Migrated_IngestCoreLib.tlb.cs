@@ -231,6 +231,24 @@ namespace IngestCoreLib
         public long QuadPart;
     }
     
+    /// <summary>
+    /// The engine's preview modes as the program stores them, by name (the registry's video
+    /// preview mode): capture modes and play modes.
+    /// </summary>
+    public enum _CaptureMode
+    {
+        
+        captureExtended = 0,
+        
+        captureOnly = 1,
+    }
+    
+    public enum _PlayMode
+    {
+        
+        playExtended = 0,
+    }
+    
     public enum _LogLevel
     {
         

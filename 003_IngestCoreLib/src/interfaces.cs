@@ -90,7 +90,7 @@ namespace IngestCoreLib
         /// The gains come back as a VARIANT; clipping is reported as a separate flag.
         /// </summary>
         [DispId(1)]
-        void GetGains([MarshalAs(UnmanagedType.Struct)] out object pVal, out bool vbpAllowClipping);
+        void GetGains([In, Out, MarshalAs(UnmanagedType.Struct)] ref object pVal, [In, Out] ref bool vbpAllowClipping);
         /// <summary>
         /// The gains go in as a VARIANT together with the clipping flag, mirroring what GetGains
         /// returns.

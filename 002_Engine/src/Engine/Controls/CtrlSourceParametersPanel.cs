@@ -146,7 +146,7 @@ namespace Engine.Controls
 			IngestCoreLib._MIParameter param = new IngestCoreLib._MIParameter();
 			// Navigation must be started before GetNextSourceParameter; the loop ends at the first
 			// status other than OK.
-			while (encoder.GetNextSourceParameter(source.SourceID, ref param) == IngestCoreLib.Status.OK)
+			while (encoder.GetNextSourceParameter(source.SourceID, ref param) == 0)
 			{
 				MI2Controls.ParameterGroup grp = (MI2Controls.ParameterGroup)_paramgroupctrls[param.GroupName];
 				if (grp == null)
@@ -175,7 +175,7 @@ namespace Engine.Controls
 			this.Tag = source;
 			_sourceUser.StartSourceParameterNavigation(source.SourceID);
 			IngestCoreLib._MIParameter param = new IngestCoreLib._MIParameter();
-			while (_sourceUser.GetNextSourceParameter(source.SourceID, ref param) == IngestCoreLib.Status.OK)
+			while (_sourceUser.GetNextSourceParameter(source.SourceID, ref param) == 0)
 			{
 				MI2Controls.ParameterGroup grp = (MI2Controls.ParameterGroup)_paramgroupctrls[param.GroupName];
 				if (grp == null)
@@ -467,11 +467,11 @@ namespace Engine.Controls
 				bool invalidParameterReviced = false;
 				if(_encoder != null)
 				{
-					invalidParameterReviced = _encoder.GetSourceParameter(param.OwnerID, ref param) == IngestCoreLib.Status.OK ? true : false;
+					invalidParameterReviced = _encoder.GetSourceParameter(param.OwnerID, ref param) == 0 ? true : false;
 				}
 				else if(_sourceUser != null)
 				{
-					invalidParameterReviced = _sourceUser.GetSourceParameter(param.OwnerID, ref param) == IngestCoreLib.Status.OK ? true : false;
+					invalidParameterReviced = _sourceUser.GetSourceParameter(param.OwnerID, ref param) == 0 ? true : false;
 				}
 				if(invalidParameterReviced)
 				{
@@ -523,7 +523,7 @@ namespace Engine.Controls
 			bool res = false;
 			if(_encoder != null)
 			{
-				res = _encoder.SetSourceParameter(ownerID, ref param) == IngestCoreLib.Status.OK ? true : false;
+				res = _encoder.SetSourceParameter(ownerID, ref param) == 0 ? true : false;
 			    // For a camera source the whole panel is rebuilt after the change so values the
 			    // source adjusted show up. BeginInvoke defers this until the current event handler
 			    // has returned, because the rebuild disposes the control that raised the event.
@@ -540,7 +540,7 @@ namespace Engine.Controls
 			}
 			else if(_sourceUser != null)
 			{
-				res = _sourceUser.SetSourceParameter(ownerID, ref param) == IngestCoreLib.Status.OK ? true : false;
+				res = _sourceUser.SetSourceParameter(ownerID, ref param) == 0 ? true : false;
 			}
 			return res;
 		}
