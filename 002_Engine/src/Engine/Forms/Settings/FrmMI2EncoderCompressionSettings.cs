@@ -184,7 +184,7 @@ namespace Engine.Forms.Settings
 				return;
 			}
 
-			if (m_Settings.Format == _MIFormat.Format_DV)
+			if (m_Settings.Format == (int)_MIFormat.Format_DV)
 			{
 				FrmMI2DVCompressionSettings frm = new FrmMI2DVCompressionSettings();
 				m_FormSettings = LoadSettings(frm);
@@ -193,49 +193,49 @@ namespace Engine.Forms.Settings
 				frm.CompressionCategory = m_CompressionSettings.CategoryName;
 				frm.CompressionName = m_CompressionSettings.Name;
 			}
-			else if (m_Settings.Format == _MIFormat.Format_MP3 ||
-				m_Settings.Format == _MIFormat.Format_MPEG ||
-				m_Settings.Format == _MIFormat.Format_MLOOKS_UDP ||
-				m_Settings.Format == _MIFormat.Format_MLOOKS_HLS ||
-				m_Settings.Format == _MIFormat.Format_MLOOKS_RTSP ||
-				m_Settings.Format == _MIFormat.Format_DivX ||
-				m_Settings.Format == _MIFormat.Format_MPEG ||
-				m_Settings.Format == _MIFormat.Format_H264 ||
-				m_Settings.Format == _MIFormat.Format_X264 ||
-				m_Settings.Format == _MIFormat.Format_IntelAVC ||
-				m_Settings.Format == _MIFormat.Format_AVC_INTRA ||
-				m_Settings.Format == _MIFormat.Format_MatroxPanasonicUltra ||
-				m_Settings.Format == _MIFormat.Format_AVC_LONGGOP ||
-				m_Settings.Format == _MIFormat.Format_XDCAM ||
-				m_Settings.Format == _MIFormat.Format_PCM ||
-				m_Settings.Format == _MIFormat.Format_NvidiaCudaAVC ||
-				m_Settings.Format == _MIFormat.Format_XAVC ||
-				m_Settings.Format == _MIFormat.Format_MatroxM264 ||
-				m_Settings.Format == _MIFormat.Format_AS10 ||
-				m_Settings.Format == _MIFormat.Format_MFormatsCodec ||
-				m_Settings.Format == _MIFormat.Format_PCM ||
-				m_Settings.Format == _MIFormat.Format_AVID_IMX ||
-				m_Settings.Format == _MIFormat.Format_AVID_XDCAM_HD ||
-				m_Settings.Format == _MIFormat.Format_AVID_IMX ||
-				m_Settings.Format == _MIFormat.Format_AVID_IMX ||
-				m_Settings.Format == _MIFormat.Format_AVID_IMX ||
-				m_Settings.Format == _MIFormat.Format_AVID_DNxHD ||
-				m_Settings.Format == _MIFormat.Format_AVID_DV ||
-				m_Settings.Format == _MIFormat.Format_AVID_DV ||
-				m_Settings.Format == _MIFormat.Format_AVID_XDCAM_EX ||
-				m_Settings.Format == _MIFormat.Format_AVID_JFIF ||
-				m_Settings.Format == _MIFormat.Format_Uncompressed ||
-				m_Settings.Format == _MIFormat.Format_AVID_H264 ||
-				m_Settings.Format == _MIFormat.Format_AVID_AVCIntra  ||
-				m_Settings.Format == _MIFormat.Format_AVID_XAVC ||
-				m_Settings.Format == _MIFormat.Format_DV100 ||
-				m_Settings.Format == _MIFormat.Format_DV100 ||
-				m_Settings.Format == _MIFormat.Format_DV100 ||
-				m_Settings.Format == _MIFormat.Format_DV100 ||
-				m_Settings.Format == _MIFormat.Format_NvidiaNVENCAVC ||
-				m_Settings.Format == _MIFormat.Format_DNxHD_OP1a ||
-				m_Settings.Format == _MIFormat.Format_AVID_DNxHR ||
-				m_Settings.Format == _MIFormat.Format_Generic)
+			else if (m_Settings.Format == (int)_MIFormat.Format_MP3 ||
+				m_Settings.Format == (int)_MIFormat.Format_MPEG ||
+				m_Settings.Format == (int)_MIFormat.Format_MLOOKS_UDP ||
+				m_Settings.Format == (int)_MIFormat.Format_MLOOKS_HLS ||
+				m_Settings.Format == (int)_MIFormat.Format_MLOOKS_RTSP ||
+				m_Settings.Format == (int)_MIFormat.Format_DivX ||
+				m_Settings.Format == (int)_MIFormat.Format_MPEG ||
+				m_Settings.Format == (int)_MIFormat.Format_H264 ||
+				m_Settings.Format == (int)_MIFormat.Format_X264 ||
+				m_Settings.Format == (int)_MIFormat.Format_IntelAVC ||
+				m_Settings.Format == (int)_MIFormat.Format_AVC_INTRA ||
+				m_Settings.Format == (int)_MIFormat.Format_MatroxPanasonicUltra ||
+				m_Settings.Format == (int)_MIFormat.Format_AVC_LONGGOP ||
+				m_Settings.Format == (int)_MIFormat.Format_XDCAM ||
+				m_Settings.Format == (int)_MIFormat.Format_PCM ||
+				m_Settings.Format == (int)_MIFormat.Format_NvidiaCudaAVC ||
+				m_Settings.Format == (int)_MIFormat.Format_XAVC ||
+				m_Settings.Format == (int)_MIFormat.Format_MatroxM264 ||
+				m_Settings.Format == (int)_MIFormat.Format_AS10 ||
+				m_Settings.Format == (int)_MIFormat.Format_MFormatsCodec ||
+				m_Settings.Format == (int)_MIFormat.Format_PCM ||
+				m_Settings.Format == (int)_MIFormat.Format_AVID_IMX ||
+				m_Settings.Format == (int)_MIFormat.Format_AVID_XDCAM_HD ||
+				m_Settings.Format == (int)_MIFormat.Format_AVID_IMX ||
+				m_Settings.Format == (int)_MIFormat.Format_AVID_IMX ||
+				m_Settings.Format == (int)_MIFormat.Format_AVID_IMX ||
+				m_Settings.Format == (int)_MIFormat.Format_AVID_DNxHD ||
+				m_Settings.Format == (int)_MIFormat.Format_AVID_DV ||
+				m_Settings.Format == (int)_MIFormat.Format_AVID_DV ||
+				m_Settings.Format == (int)_MIFormat.Format_AVID_XDCAM_EX ||
+				m_Settings.Format == (int)_MIFormat.Format_AVID_JFIF ||
+				m_Settings.Format == (int)_MIFormat.Format_Uncompressed ||
+				m_Settings.Format == (int)_MIFormat.Format_AVID_H264 ||
+				m_Settings.Format == (int)_MIFormat.Format_AVID_AVCIntra  ||
+				m_Settings.Format == (int)_MIFormat.Format_AVID_XAVC ||
+				m_Settings.Format == (int)_MIFormat.Format_DV100 ||
+				m_Settings.Format == (int)_MIFormat.Format_DV100 ||
+				m_Settings.Format == (int)_MIFormat.Format_DV100 ||
+				m_Settings.Format == (int)_MIFormat.Format_DV100 ||
+				m_Settings.Format == (int)_MIFormat.Format_NvidiaNVENCAVC ||
+				m_Settings.Format == (int)_MIFormat.Format_DNxHD_OP1a ||
+				m_Settings.Format == (int)_MIFormat.Format_AVID_DNxHR ||
+				m_Settings.Format == (int)_MIFormat.Format_Generic)
 			{
 				
 				IngestCoreLib.IMIConfigurable config = m_Profile.EncoderPluginCompression as IngestCoreLib.IMIConfigurable;
@@ -248,38 +248,38 @@ namespace Engine.Forms.Settings
 				frm.CompressionName = m_CompressionSettings.Name;
 				frm.ShowSummary = true;
 				// For these formats the configurable form is shown without its summary.
-				if (m_Settings.Format == _MIFormat.Format_H264 ||
-					m_Settings.Format == _MIFormat.Format_X264 ||
-					m_Settings.Format == _MIFormat.Format_IntelAVC ||
-					m_Settings.Format == _MIFormat.Format_AVC_INTRA ||
-					m_Settings.Format == _MIFormat.Format_MatroxPanasonicUltra || 
-					m_Settings.Format == _MIFormat.Format_AVC_LONGGOP ||
-					m_Settings.Format == _MIFormat.Format_NvidiaCudaAVC ||
-					m_Settings.Format == _MIFormat.Format_XAVC ||
-					m_Settings.Format == _MIFormat.Format_MatroxM264 ||
-					m_Settings.Format == _MIFormat.Format_AS10 ||
-					m_Settings.Format == _MIFormat.Format_MFormatsCodec ||
-					m_Settings.Format == _MIFormat.Format_AVID_H264 ||
-					m_Settings.Format == _MIFormat.Format_AVID_AVCIntra  ||
-					m_Settings.Format == _MIFormat.Format_AVID_XAVC ||
-					m_Settings.Format == _MIFormat.Format_NvidiaNVENCAVC ||
-					m_Settings.Format == _MIFormat.Format_DNxHD_OP1a ||
-					m_Settings.Format == _MIFormat.Format_AVID_DNxHR ||
-					m_Settings.Format == _MIFormat.Format_Generic ||
-					m_Settings.Format == _MIFormat.Format_Uncompressed ||
-					m_Settings.Format == _MIFormat.Format_AVID_XDCAM_HD ||
-					m_Settings.Format == _MIFormat.Format_AVID_IMX ||
-					m_Settings.Format == _MIFormat.Format_AVID_IMX ||
-					m_Settings.Format == _MIFormat.Format_AVID_IMX ||
-					m_Settings.Format == _MIFormat.Format_AVID_DNxHD ||
-					m_Settings.Format == _MIFormat.Format_AVID_DV)
+				if (m_Settings.Format == (int)_MIFormat.Format_H264 ||
+					m_Settings.Format == (int)_MIFormat.Format_X264 ||
+					m_Settings.Format == (int)_MIFormat.Format_IntelAVC ||
+					m_Settings.Format == (int)_MIFormat.Format_AVC_INTRA ||
+					m_Settings.Format == (int)_MIFormat.Format_MatroxPanasonicUltra || 
+					m_Settings.Format == (int)_MIFormat.Format_AVC_LONGGOP ||
+					m_Settings.Format == (int)_MIFormat.Format_NvidiaCudaAVC ||
+					m_Settings.Format == (int)_MIFormat.Format_XAVC ||
+					m_Settings.Format == (int)_MIFormat.Format_MatroxM264 ||
+					m_Settings.Format == (int)_MIFormat.Format_AS10 ||
+					m_Settings.Format == (int)_MIFormat.Format_MFormatsCodec ||
+					m_Settings.Format == (int)_MIFormat.Format_AVID_H264 ||
+					m_Settings.Format == (int)_MIFormat.Format_AVID_AVCIntra  ||
+					m_Settings.Format == (int)_MIFormat.Format_AVID_XAVC ||
+					m_Settings.Format == (int)_MIFormat.Format_NvidiaNVENCAVC ||
+					m_Settings.Format == (int)_MIFormat.Format_DNxHD_OP1a ||
+					m_Settings.Format == (int)_MIFormat.Format_AVID_DNxHR ||
+					m_Settings.Format == (int)_MIFormat.Format_Generic ||
+					m_Settings.Format == (int)_MIFormat.Format_Uncompressed ||
+					m_Settings.Format == (int)_MIFormat.Format_AVID_XDCAM_HD ||
+					m_Settings.Format == (int)_MIFormat.Format_AVID_IMX ||
+					m_Settings.Format == (int)_MIFormat.Format_AVID_IMX ||
+					m_Settings.Format == (int)_MIFormat.Format_AVID_IMX ||
+					m_Settings.Format == (int)_MIFormat.Format_AVID_DNxHD ||
+					m_Settings.Format == (int)_MIFormat.Format_AVID_DV)
 				{
 						frm.ShowSummary = false;
 				}
 				frm.Visible = true;
 				frm.LoadSettings();
 			}
-			else if (m_Settings.Format == _MIFormat.Format_WindowsMedia)
+			else if (m_Settings.Format == (int)_MIFormat.Format_WindowsMedia)
 			{
 				// This case was a WM format
 				FrmMI2WMSettings frm = new FrmMI2WMSettings(m_LangProvider);
@@ -290,7 +290,7 @@ namespace Engine.Forms.Settings
 				frm.CompressionCategory = m_CompressionSettings.CategoryName;
 				frm.CompressionName = m_CompressionSettings.Name;
 			}
-			else if (m_Settings.Format == _MIFormat.Format_Uncompressed)
+			else if (m_Settings.Format == (int)_MIFormat.Format_Uncompressed)
 			{
 				FrmMI2UncompressedSettings frm = new FrmMI2UncompressedSettings();
 				m_FormSettings = LoadSettings(frm);
@@ -299,7 +299,7 @@ namespace Engine.Forms.Settings
 				frm.CompressionCategory = m_CompressionSettings.CategoryName;
 				frm.CompressionName = m_CompressionSettings.Name;
 			}
-			else if (m_Settings.Format == _MIFormat.Format_AAC)
+			else if (m_Settings.Format == (int)_MIFormat.Format_AAC)
 			{
 				FrmMI2AACSettings frm = new FrmMI2AACSettings(m_LangProvider);
 				m_FormSettings = LoadSettings(frm);
@@ -310,9 +310,9 @@ namespace Engine.Forms.Settings
 				frm.CompressionName = m_CompressionSettings.Name;
 				frm.LoadSettings();
 			}
-			else if (m_Settings.Format == _MIFormat.Format_QuickTime ||
-						m_Settings.Format == _MIFormat.Format_Prores_FFMPEG ||
-						m_Settings.Format == _MIFormat.Format_Prores_QT)
+			else if (m_Settings.Format == (int)_MIFormat.Format_QuickTime ||
+						m_Settings.Format == (int)_MIFormat.Format_Prores_FFMPEG ||
+						m_Settings.Format == (int)_MIFormat.Format_Prores_QT)
 			{
 				FrmMI2QTSettings frm = new FrmMI2QTSettings(m_LangProvider,this.m_IManager,m_UIService, (_MIFormat)(m_Settings.Format));
 				m_FormSettings = LoadSettings(frm);
@@ -323,7 +323,7 @@ namespace Engine.Forms.Settings
 				frm.CompressionName = m_CompressionSettings.Name;
 				frm.LoadSettings();
 			}
-			else if (m_Settings.Format == _MIFormat.Format_DecklinkOutput)
+			else if (m_Settings.Format == (int)_MIFormat.Format_DecklinkOutput)
 			{
 				// The source-user form needs the profile's compression and at least one used
 				// source. Without them m_Settings is cleared, so Save and SaveSettings write
