@@ -231,6 +231,24 @@ namespace IngestCoreLib
         public long QuadPart;
     }
     
+    /// <summary>
+    /// The engine's preview modes as the program stores them, by name (the registry's video
+    /// preview mode): capture modes and play modes.
+    /// </summary>
+    public enum _CaptureMode
+    {
+        
+        captureExtended = 0,
+        
+        captureOnly = 1,
+    }
+    
+    public enum _PlayMode
+    {
+        
+        playExtended = 0,
+    }
+    
     public enum _LogLevel
     {
         
@@ -541,6 +559,15 @@ namespace IngestCoreLib
         Format_AVC_LONGGOP = 56,
         
         Format_MFormatsCodec = 57,
+        
+        // Generic stream-copy outputs the program maps to a file helper of their own (the
+        // XAVC and Sony XDCAM MXF copies and the Colr stream); the list above has no member
+        // for them.
+        Format_GenericStreamCopy_XAVC_MXF = 58,
+        
+        Format_GenericStreamCopy_XDCAM_MXF = 59,
+        
+        Format_GenericStream_Colr = 60,
     }
     
     public enum _MIGroupLayoutType

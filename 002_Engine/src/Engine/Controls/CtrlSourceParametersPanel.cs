@@ -146,7 +146,7 @@ namespace Engine.Controls
 			IngestCoreLib._MIParameter param = new IngestCoreLib._MIParameter();
 			// Navigation must be started before GetNextSourceParameter; the loop ends at the first
 			// status other than OK.
-			while (encoder.GetNextSourceParameter(source.SourceID, ref param) == IngestCoreLib.Status.OK)
+			while (encoder.GetNextSourceParameter(source.SourceID, ref param) == 0)
 			{
 				MI2Controls.ParameterGroup grp = (MI2Controls.ParameterGroup)_paramgroupctrls[param.GroupName];
 				if (grp == null)
@@ -175,7 +175,7 @@ namespace Engine.Controls
 			this.Tag = source;
 			_sourceUser.StartSourceParameterNavigation(source.SourceID);
 			IngestCoreLib._MIParameter param = new IngestCoreLib._MIParameter();
-			while (_sourceUser.GetNextSourceParameter(source.SourceID, ref param) == IngestCoreLib.Status.OK)
+			while (_sourceUser.GetNextSourceParameter(source.SourceID, ref param) == 0)
 			{
 				MI2Controls.ParameterGroup grp = (MI2Controls.ParameterGroup)_paramgroupctrls[param.GroupName];
 				if (grp == null)
@@ -207,7 +207,7 @@ namespace Engine.Controls
 
 		    string labelValue = m_languageProvider.TryGetStatement("pl.encoder.source.parameters", param.Name, true);
 
-			if (param.GUIType == IngestCoreLib._MIParameterGUIType.MIPGT_CHECKEDLIST)
+			if (param.GUIType == IngestCoreLib._MIParameterGUIType.MIParameterCheckBox)
 			{
 				ObmenoCheckBox paramControl = new ObmenoCheckBox();
 				paramCtrl = paramGroupCtrl.AddParameter(labelValue, paramControl);
@@ -219,7 +219,7 @@ namespace Engine.Controls
 				paramControl.Enabled = !Convert.ToBoolean(param.ReadOnly);
 			
 			}
-			else if (param.GUIType == IngestCoreLib._MIParameterGUIType.MIPGT_COMBO)
+			else if (param.GUIType == IngestCoreLib._MIParameterGUIType.MIParameterComboBox)
 			{
 				MtsComboBox paramControl = new MtsComboBox();
 				paramControl.DropDownStyle = ComboBoxStyle.DropDownList;
@@ -237,7 +237,7 @@ namespace Engine.Controls
 				paramControl.Enabled = !Convert.ToBoolean(param.ReadOnly);
 			
 			}
-			else if (param.GUIType == IngestCoreLib._MIParameterGUIType.MIPGT_INTEGER)
+			else if (param.GUIType == IngestCoreLib._MIParameterGUIType.MIParameterNumericUpDown)
 			{
 				MtsNumericUpDown paramControl = new MtsNumericUpDown();
 				paramControl.Dock=DockStyle.Left;
@@ -260,7 +260,7 @@ namespace Engine.Controls
 				paramCtrl.ConrolToolTip.SetToolTip(paramControl,String.Format("min: {0} ; max: {1}",param.MinValue,param.MaxValue));
 			
 			}
-			else if (param.GUIType == IngestCoreLib._MIParameterGUIType.MIPGT_TEXTBOX)
+			else if (param.GUIType == IngestCoreLib._MIParameterGUIType.MIParameterTextBox)
 			{
 				// Passing null lets the group create its own control; this branch then expects it
 				// to be a ObmenoTextBox.
@@ -272,7 +272,7 @@ namespace Engine.Controls
 				paramControl.Tag = param;
 
 			}
-			else if (param.GUIType == IngestCoreLib._MIParameterGUIType.MIPGT_BUTTON)
+			else if (param.GUIType == IngestCoreLib._MIParameterGUIType.MIParameterButton)
 			{
 				MtsButton paramControl  = new MtsButton();
 				paramControl.Tag = param;
@@ -283,7 +283,7 @@ namespace Engine.Controls
 				paramCtrl = paramGroupCtrl.AddParameter(labelValue, paramControl);
 
 			}
-			else if (param.GUIType == IngestCoreLib._MIParameterGUIType.MIPGT_CHECKEDCOMBOBOX)
+			else if (param.GUIType == IngestCoreLib._MIParameterGUIType.MIParameterMultiSelectCombo)
             {
                 MtsCheckedCombobox paramControl = new MtsCheckedCombobox();
                 paramControl.Tag=param;
@@ -293,7 +293,7 @@ namespace Engine.Controls
                 paramCtrl = paramGroupCtrl.AddParameter(labelValue, paramControl);
 
             }
-            else if (param.GUIType == IngestCoreLib._MIParameterGUIType.MIPGT_READONLY)
+            else if (param.GUIType == IngestCoreLib._MIParameterGUIType.MIParameterNone)
             {
                 paramCtrl = paramGroupCtrl.AddParameter(labelValue, null);
                 ObmenoTextBox paramControl = (ObmenoTextBox)paramCtrl.ParameterControl;
@@ -467,11 +467,11 @@ namespace Engine.Controls
 				bool invalidParameterReviced = false;
 				if(_encoder != null)
 				{
-					invalidParameterReviced = _encoder.GetSourceParameter(param.OwnerID, ref param) == IngestCoreLib.Status.OK ? true : false;
+					invalidParameterReviced = _encoder.GetSourceParameter(param.OwnerID, ref param) == 0 ? true : false;
 				}
 				else if(_sourceUser != null)
 				{
-					invalidParameterReviced = _sourceUser.GetSourceParameter(param.OwnerID, ref param) == IngestCoreLib.Status.OK ? true : false;
+					invalidParameterReviced = _sourceUser.GetSourceParameter(param.OwnerID, ref param) == 0 ? true : false;
 				}
 				if(invalidParameterReviced)
 				{
@@ -523,11 +523,11 @@ namespace Engine.Controls
 			bool res = false;
 			if(_encoder != null)
 			{
-				res = _encoder.SetSourceParameter(ownerID, ref param) == IngestCoreLib.Status.OK ? true : false;
+				res = _encoder.SetSourceParameter(ownerID, ref param) == 0 ? true : false;
 			    // For a camera source the whole panel is rebuilt after the change so values the
 			    // source adjusted show up. BeginInvoke defers this until the current event handler
 			    // has returned, because the rebuild disposes the control that raised the event.
-			    if (_source.Type  ==  IngestCoreLib._MISourceType.MISOURCE_TYPE_CAM) // live source, update gui
+			    if (_source.Type  ==  IngestCoreLib._MISourceType.ST_LiveSrc) // live source, update gui
 			    {
                     this.BeginInvoke(new Action(() =>
                     {
@@ -540,7 +540,7 @@ namespace Engine.Controls
 			}
 			else if(_sourceUser != null)
 			{
-				res = _sourceUser.SetSourceParameter(ownerID, ref param) == IngestCoreLib.Status.OK ? true : false;
+				res = _sourceUser.SetSourceParameter(ownerID, ref param) == 0 ? true : false;
 			}
 			return res;
 		}
