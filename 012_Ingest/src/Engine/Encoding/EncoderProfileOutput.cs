@@ -1,6 +1,5 @@
 using Engine.Settings;
 using Engine.Utility;
-using Engine.Utility.Database.Entities;
 using Engine.Utility.Language;
 using System;
 using System.IO;
@@ -22,7 +21,7 @@ namespace Engine.Encoding
 		private IObmenoLanguageProvider m_Language;
 		private IReportRepository m_Reports;
 		private IIngestManager m_IngestManager;
-        private Provider<IObmenoSafeCopyManager> m_SafeCopy;
+        private Provider<IMtsSafeCopyManager> m_SafeCopy;
         private Provider<ISequentialFillService> m_SequentialFill;
 
         /// <summary>
@@ -44,7 +43,7 @@ namespace Engine.Encoding
 		/// <param name="safeCopy"></param>
 		/// <param name="seqFill"></param>
 		public EncoderProfileOutput(IIngestProfile profile, IObmenoLanguageProvider lang, IReportRepository reportRep,
-			IIngestManager mng, Provider<IObmenoSafeCopyManager> safeCopy, Provider<ISequentialFillService> seqFill)
+			IIngestManager mng, Provider<IMtsSafeCopyManager> safeCopy, Provider<ISequentialFillService> seqFill)
 		{ 
 			m_Profile = profile;
 			m_Language = lang;

@@ -19,10 +19,8 @@ using Engine.Formats;
 using Engine.Utility;
 using Engine.Storage;
 using Engine.Utility.Language;
-using Elnenor.Database;
 using Elnenor.Ingest;
 using Elnenor.Ingest.Db;
-using ML;
 using MLIntegration;
 using Engine.Events;
 
@@ -43,7 +41,7 @@ namespace Engine.Encoding
         private IFileRepository m_Files;
         private FilterSettings m_FilterSettings;
         private string m_ID;
-        private Provider<IObmenoIndexManager> m_IndexManager;
+        private Provider<IMtsIndexManager> m_IndexManager;
         private IIngestManager m_IngestManager;
         private bool m_IsEncryptedRecord;
         private IObmenoLanguageProvider m_Language;
@@ -53,7 +51,7 @@ namespace Engine.Encoding
         private MLMetadata m_Metadata;
         private EncoderProfileOutput m_Output;
         private IReportRepository m_Reports;
-        private Provider<IObmenoSafeCopyManager> m_SafeCopy;
+        private Provider<IMtsSafeCopyManager> m_SafeCopy;
         private Provider<ISequentialFillService> m_SequentialFill;
         private _MICompressionStatistics m_Statistics;
         private Tags m_Tags;
@@ -324,8 +322,8 @@ Exception: {0}"), ex.Message));
             IIngestManager mng,
             IIngestEncoderFactory encFactory,
             IEventHub evHub,
-            Provider<IObmenoIndexManager> indexMng,
-            Provider<IObmenoSafeCopyManager> safeCopy,
+            Provider<IMtsIndexManager> indexMng,
+            Provider<IMtsSafeCopyManager> safeCopy,
             Provider<ISequentialFillService> seqFill,
             Provider<IUserInterfaceService> uiServ,
             IFileFormatHelperFactory formatFactory)
