@@ -90,6 +90,16 @@ namespace Engine.Controls {
 			return path;
 		} // end of NewFile
 
+		/// <summary>
+		/// What a selection dialog picks.
+		/// </summary>
+		public enum SelectMode { File }
+
+		public static string SelectFile(string filter, SelectMode mode, string defDir, string defFile)
+		{
+			return SelectFile(filter, -1, defDir, defFile);
+		}
+
 		public static string SelectFile(string filter, string defDir)
         {
             return SelectFile(filter, -1, defDir, null);

@@ -27,7 +27,23 @@ namespace Engine.Settings
             /// <summary>
             /// 未預期的例外發生時
             /// </summary>
-            UnhandledException
+            UnhandledException,
+            /// <summary>
+            /// Runs a program
+            /// </summary>
+            Execute,
+            /// <summary>
+            /// Sets metadata
+            /// </summary>
+            SetMetadata,
+            /// <summary>
+            /// Copies the file
+            /// </summary>
+            CopyFile,
+            /// <summary>
+            /// Moves the file
+            /// </summary>
+            MoveFile
         }
 
         /// <summary>

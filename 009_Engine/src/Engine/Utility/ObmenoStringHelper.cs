@@ -1,16 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Text;
-using System.Runtime.InteropServices;
 
 namespace Engine.Utility
 {
     public class ObmenoStringHelper
     {
-        [DllImport("shlwapi.dll", CharSet = CharSet.Auto)]
-        static extern bool PathCompactPathEx([Out] StringBuilder pszOut,
-                            string szPath, int cchMax, int dwFlags);
-
         /// <summary>
         /// Returns each substring that starts at _start and runs through the next _finish, both
         /// delimiters included. An unclosed last part runs to the end of the string. Example:
@@ -65,14 +60,20 @@ namespace Engine.Utility
         }
 
         /// <summary>
-        /// Shortens the path with an ellipsis through the Windows shell API so it fits maxChars
-        /// characters, the terminating null included.
+        /// Shortens the path with an ellipsis so it fits maxChars characters, a terminating null
+        /// counted (as the shell's PathCompactPathEx does): the start of the path is kept up to
+        /// "...", then the file name; a file name too long itself is cut, ending in "...".
         /// </summary>
         public static string GetShortPath(string pathToShorten, int maxChars)
-        {    
-            var shortPath = new StringBuilder(maxChars + 10);
-            PathCompactPathEx(shortPath, pathToShorten, maxChars, 0);
-            return shortPath.ToString();
+        {
+            int max = maxChars - 1;
+            if (pathToShorten.Length <= max)
+                return pathToShorten;
+            int sep = pathToShorten.LastIndexOfAny(new char[] { '\\', '/' });
+            string name = pathToShorten.Substring(sep + 1);
+            if (sep < 0 || name.Length + 4 > max)
+                return name.Substring(0, Math.Max(0, max - 3)) + "...";
+            return pathToShorten.Substring(0, max - name.Length - 4) + "..." + pathToShorten.Substring(sep);
         }
     }
 }

@@ -26,7 +26,7 @@ namespace Engine.Events
 
         public PostProfileFileEndedEvent(IIngestProfile profile, FileRecord recItem, RecordOutputFilesInfo outputInfo)
         {
-            base.EventType = ObmenoEventType.Miscellaneous;
+            base.EventType = ObmenoEventType.Info;
             this.Profile = profile;
             this.RecordItem = recItem;
             this.OutputInfo = outputInfo;

@@ -21,7 +21,7 @@ namespace Engine.Events
 
         public PreProfileFileEndedEvent(IIngestProfile profile, RecordOutputFilesInfo outputInfo)
         {
-            base.EventType = ObmenoEventType.Miscellaneous;
+            base.EventType = ObmenoEventType.Info;
             this.Profile = profile;
             this.OutputInfo = outputInfo;
         }

@@ -17,7 +17,7 @@ namespace Engine.Events
 
         public ProfileFileCreatedEvent(IIngestProfile profile, String filePath, bool isFileRenamed)
         {
-            base.EventType = ObmenoEventType.Miscellaneous;
+            base.EventType = ObmenoEventType.Info;
             this.Profile = profile;
             this.FilePath = filePath;
             this.IsFileRenamed = isFileRenamed;

@@ -16,7 +16,7 @@ namespace Engine.Events
 
         public ProfileStateChangedEvent(IIngestProfile profile, ObmenoEncoderState newState)
         {
-            base.EventType = ObmenoEventType.Miscellaneous;
+            base.EventType = ObmenoEventType.Info;
             this.Profile = profile;
             this.State = newState;
         }

@@ -149,7 +149,7 @@ namespace Engine.Forms.Settings
             Settings.SyncEncoderActions = chkSyncEncoderActions.Checked;
             Settings.SyncEncoderActionsDelay = (int)numSyncEncoderActionsDelay.Value;
 
-            MIRegistrySettings.SetDecklinkSourceMode(cmbDecklinkSourceMode.SelectedIndex == 0 ? FeatureImplementationMode.Native : FeatureImplementationMode.Simplified);
+            MIRegistrySettings.SetDecklinkSourceMode(cmbDecklinkSourceMode.SelectedIndex == 0 ? FeatureImplementationMode.LowLevel : FeatureImplementationMode.DirectShow);
             MIRegistrySettings.SetDecklinkOutputMode((FeatureImplementationMode)cmbDecklinkOutputMode.SelectedIndex);
             MIRegistrySettings.SetDecklinkShowMirrorOption(chkShowDecklinkMirror.Checked);
             MIRegistrySettings.SetDecklinkUseExternalAudioOption(chkUseDecklinkExternalAudio.Checked);
@@ -168,7 +168,7 @@ namespace Engine.Forms.Settings
             chkReinitOsprey.Checked = Settings.ReinitOspreyOnRun;
             chkReinitDRC.Checked = Settings.ReinitDRCOnRun;
             var mode = MIRegistrySettings.GetDecklinkSourceMode();
-            cmbDecklinkSourceMode.SelectedIndex = mode == FeatureImplementationMode.Native ? 0 : 1;
+            cmbDecklinkSourceMode.SelectedIndex = mode == FeatureImplementationMode.LowLevel ? 0 : 1;
             cmbDecklinkOutputMode.SelectedIndex = (int)MIRegistrySettings.GetDecklinkOutputMode();
             var csource = MIRegistrySettings.GetDecklinkHDMISourceColorspace();
             chkShowDecklinkMirror.Checked = MIRegistrySettings.GetDecklinkShowMirrorOption();

@@ -876,7 +876,7 @@ namespace Engine.Forms.Settings
             numRamLmit.Value = _optionsGeneralClon.RamLimit;
 
             chkLunhandedException.Checked = _optionsGeneralClon.RunUnhandledExceptionAction;
-            List<MI2Action> acts = m_Ingest.ApplicationSettings.Actions.Actions.FindAll(delegate (Engine.Settings.MI2Action e) { return e.ActionType == MI2Action.ActionTypes.RunApplication; });
+            List<MI2Action> acts = m_Ingest.ApplicationSettings.Actions.Actions.FindAll(delegate (Engine.Settings.MI2Action e) { return e.ActionType == MI2Action.ActionTypes.Execute; });
             // The stored action is appended even when it is not a RunApplication action in the
             // current list, so the combo can still select it; it may appear twice if it is also in
             // the list.

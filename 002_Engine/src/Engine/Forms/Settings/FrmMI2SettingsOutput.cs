@@ -998,7 +998,7 @@ namespace Engine.Forms.Settings {
 
 			List<Engine.Settings.MI2Action> _tmpAction;
 
-			_tmpAction = m_ObmenoIngestManager.ApplicationSettings.Actions.Actions.FindAll(t => t.ActionType == Engine.Settings.MI2Action.ActionTypes.ThirdParty);
+			_tmpAction = m_ObmenoIngestManager.ApplicationSettings.Actions.Actions.FindAll(t => t.ActionType == Engine.Settings.MI2Action.ActionTypes.Execute);
 			// The page's own action is appended even when it is not a ThirdParty action, so
 			// SelectedItem can find it in the list.
 			if (m_Settings.Action != null) {

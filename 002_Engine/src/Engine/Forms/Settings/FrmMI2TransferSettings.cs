@@ -189,7 +189,7 @@ namespace Engine.Forms.Settings
 
             // Only Progress actions are offered. The currently saved action is appended so
             // SelectedItem can match it even when the filter leaves it out.
-            var actions = m_IngestManager.ApplicationSettings.Actions.Actions.FindAll(e => e.ActionType == MI2Action.ActionTypes.Progress);
+            var actions = m_IngestManager.ApplicationSettings.Actions.Actions.FindAll(e => e.ActionType == MI2Action.ActionTypes.Execute);
             if (transferSettings.Action != null)
                 actions.Add(transferSettings.Action);
 

@@ -149,7 +149,7 @@ namespace Elnenor.Communication.Protocols
         /// <param name="data">The data.</param>
         public void ReadData(byte[] data, ProtocolPackageDataHandler handler)
         {
-            throw new NotImplementedException();
+            ReadData(new MemoryStream(data), handler);
         }
 
         /// <summary>

@@ -295,6 +295,13 @@ namespace Elnenor.Communication.TCP
 
 
                     StartReaderThread();
+
+                    // No handshake to wait for: the client is connected now.
+                    if (!this.AuthenticationRequired)
+                    {
+                        m_IsConnecting = false;
+                        Connected?.Invoke( this, this );
+                    }
                 }
                 catch (Exception)
                 {

@@ -258,7 +258,7 @@ namespace Elnenor.Communication.UDP
                 if (m_EndPointInfo == null)
                     throw new Exception("End point info not set.");
 
-                m_HandShakeCompleted = false;
+                m_HandShakeCompleted = !AuthenticationRequired;
                 try
                 {
                     if (m_EndPointInfo.LocalPoint == null)
@@ -297,12 +297,22 @@ namespace Elnenor.Communication.UDP
 
                     m_WaitTimeoutTimer.Start();
 
-                    ClientHandShakeParams prms = new ClientHandShakeParams(AuthenticationRequired ? UserName : null,
-                                                                           AuthenticationRequired ? Password : null);
+                    // Only a peer that asks for authentication gets the handshake; a device
+                    // gets nothing but its own data.
+                    if (AuthenticationRequired)
+                    {
+                        ClientHandShakeParams prms = new ClientHandShakeParams(UserName, Password);
 
-                    sendData((int)HandShakeMessageType.ClientRequest, Engine.Utility.ObmenoSerializationHelper.SerializeToXML_Bytes(prms));
+                        sendData((int)HandShakeMessageType.ClientRequest, Engine.Utility.ObmenoSerializationHelper.SerializeToXML_Bytes(prms));
+                    }
 
                     StartReaderThread();
+
+                    if (!AuthenticationRequired)
+                    {
+                        m_IsConnecting = false;
+                        Connected?.Invoke(this, this);
+                    }
                 }
                 catch (Exception)
                 {
@@ -421,12 +431,12 @@ namespace Elnenor.Communication.UDP
         {
             UdpClient tcp = (UdpClient)client;
 
-            NetworkStream nst = null;
+            // each datagram goes to the protocol as it comes, until the socket closes
             try
             {
-                nst = new NetworkStream(tcp.Client);
-
-                m_Protocol.ReadData(nst, OnDataReceived);
+                IPEndPoint remote = null;
+                while (true)
+                    m_Protocol.ReadData(tcp.Receive(ref remote), OnDataReceived);
             }
             catch(Exception)
             {
@@ -438,15 +448,6 @@ namespace Elnenor.Communication.UDP
                 tcp.Client.Disconnect(false);
             }
             catch
-            {
-            }
-
-            try
-            {
-                if (nst != null)
-                    nst.Close();
-            }
-            catch (Exception)
             {
             }
 

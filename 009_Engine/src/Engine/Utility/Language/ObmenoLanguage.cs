@@ -39,9 +39,12 @@ namespace Engine.Utility.Language
         /// <summary>
         /// A missing pack or key throws KeyNotFoundException.
         /// </summary>
+        /// <summary>
+        /// The text of key in pack; the key itself where the language has no such text.
+        /// </summary>
         public string GetStatement(string pack, string key)
         {
-            return m_Packages[pack].Get(key);
+            return TryGetStatement(pack, key, true);
         }
 
         /// <summary>
@@ -61,7 +64,10 @@ namespace Engine.Utility.Language
         /// </summary>
         public string TryGetStatement(string pack, string key, bool returnKey)
         {
-            return m_Packages[pack].TryGet(key, returnKey);
+            ObmenoLanguagePack p;
+            if (!m_Packages.TryGetValue(pack, out p))
+                return returnKey ? key : null;
+            return p.TryGet(key, returnKey);
         }
         #endregion
 
