@@ -250,7 +250,7 @@ namespace MLIntegration.Exporters
                             long tcFrames = tc.TotalFrames;
                             object desObj = dr[idesCol];
                             string desc = desObj != null && desObj != System.DBNull.Value ? (string)desObj : "";
-                            desc = ObmenoFileHelper.ReplaceInvalidChars(desc, ' ');
+                            desc = MtsFileHelper.ReplaceInvalidChars(desc, ' ');
                             string guid = (string)dr[iGuidCol];
 
                             builder.AppendLine("<rdf:li>");
@@ -285,7 +285,7 @@ namespace MLIntegration.Exporters
 
                                         object desObjEnd = drEnd[idesCol];
                                         string descEnd = desObjEnd != null && desObjEnd != System.DBNull.Value ? (string)desObjEnd : "";
-                                        descEnd = ObmenoFileHelper.ReplaceInvalidChars(descEnd, ' ');
+                                        descEnd = MtsFileHelper.ReplaceInvalidChars(descEnd, ' ');
                                         desc += " " + descEnd;
                                     }
                                 }

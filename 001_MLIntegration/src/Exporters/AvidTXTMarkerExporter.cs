@@ -107,7 +107,7 @@ namespace MLIntegration.Exporters
                             long tcFrames = tc.TotalFrames;
 							object desObj = dr[idesCol];
 							string desc = desObj != null && desObj != System.DBNull.Value ? (string)desObj : "";
-							desc = Engine.Utility.ObmenoFileHelper.ReplaceInvalidChars(desc, ' ');
+							desc = Engine.Utility.MtsFileHelper.ReplaceInvalidChars(desc, ' ');
 							string guid = (string)dr[iGuidCol];
 
                             // Other types, apart from Regular and Marker In, produce no line.
@@ -146,7 +146,7 @@ namespace MLIntegration.Exporters
                                         long tcDur = tcEndFrames - tcFrames;
                                         object desObjEnd = drEnd[idesCol];
                                         string descEnd = desObjEnd != null && desObjEnd != System.DBNull.Value ? (string)desObjEnd : "";
-                                        descEnd = Engine.Utility.ObmenoFileHelper.ReplaceInvalidChars(descEnd, ' ');
+                                        descEnd = Engine.Utility.MtsFileHelper.ReplaceInvalidChars(descEnd, ' ');
                                         desc += " " + descEnd;
 
                                         builder.Append("ElnenorIngest\t");

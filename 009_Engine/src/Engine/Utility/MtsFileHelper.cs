@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Runtime.InteropServices;
@@ -120,12 +121,81 @@ namespace Engine.Utility
         }
 
         /// <summary>
-        /// Deletes a file and, for a DNxHD clip, the files that belong to it.
+        /// Deletes a file and, for a DNxHD clip, the files that belong to it; stops between files
+        /// when cancelCheck says so.
         /// </summary>
-        public static void DeleteFileWithParts(string filePath)
+        public static void DeleteFileWithParts(string filePath, Function<bool> cancelCheck = null)
         {
-            foreach (string file in Formats.DNxHDFileHelper.IsDNxHD(filePath) ? Formats.DNxHDFileHelper.GetAllFiles(filePath) : new System.Collections.Generic.List<string> { filePath })
+            foreach (string file in withParts(filePath))
+            {
+                if (cancelCheck != null && cancelCheck())
+                    return;
                 File.Delete(file);
+            }
+        }
+
+        /// <summary>
+        /// Copies a DNxHD clip, its files with it, into destDir.
+        /// </summary>
+        public static void CopyDNxHDFile(string src, string destDir, Action<int> progressCallback, Function<bool> cancelCheck)
+        {
+            foreach (string file in withParts(src))
+            {
+                if (cancelCheck != null && cancelCheck())
+                    return;
+                CopyFile(file, Path.Combine(destDir, Path.GetFileName(file)), progressCallback, cancelCheck);
+            }
+        }
+
+        /// <summary>
+        /// Moves a DNxHD clip, its files with it, into destDir.
+        /// </summary>
+        public static void MoveDNxHDFile(string src, string destDir, Function<bool> cancelCheck)
+        {
+            foreach (string file in withParts(src))
+            {
+                if (cancelCheck != null && cancelCheck())
+                    return;
+                File.Move(file, Path.Combine(destDir, Path.GetFileName(file)));
+            }
+        }
+
+        /// <summary>
+        /// The files in folder whose names start with namePrefix and end in one of extensions
+        /// (".xml"; case ignored).
+        /// </summary>
+        public static List<string> FindFilesInFolder(string folder, string namePrefix, string[] extensions)
+        {
+            List<string> found = new List<string>();
+            foreach (string file in Directory.GetFiles(folder))
+            {
+                string name = Path.GetFileName(file);
+                if (name.StartsWith(namePrefix, StringComparison.OrdinalIgnoreCase) && extensions != null && Array.Exists(extensions, e => name.EndsWith(e, StringComparison.OrdinalIgnoreCase)))
+                    found.Add(file);
+            }
+            return found;
+        }
+
+        /// <summary>
+        /// Whether another program holds the file open for writing (it cannot be opened shared
+        /// for reading).
+        /// </summary>
+        public static bool FileIsOpenInWriteMode(string filePath)
+        {
+            try
+            {
+                using (new FileStream(filePath, FileMode.Open, FileAccess.Read, FileShare.Read))
+                    return false;
+            }
+            catch (IOException)
+            {
+                return File.Exists(filePath);
+            }
+        }
+
+        private static List<string> withParts(string filePath)
+        {
+            return Formats.DNxHDFileHelper.IsDNxHD(filePath) ? Formats.DNxHDFileHelper.GetAllFiles(filePath) : new List<string> { filePath };
         }
     }
 }

@@ -93,7 +93,7 @@ namespace Engine.Encoding
 			{
 				// GetPathRoot throws on a path with invalid characters. Any exception here is
 				// reported and returns false instead of propagating.
-				val = ObmenoFileHelper.DiskSpaceIsAvailable(Path.GetPathRoot(_filePath));
+				val = MtsFileHelper.DiskSpaceIsAvailable(Path.GetPathRoot(_filePath));
 			}
 
 			catch(Exception ex)
@@ -166,7 +166,7 @@ namespace Engine.Encoding
 		private string checkNewFilename(string _folder, string _filename, string _ext)
 		{
 			// We need to check that no invalid characters are in the filename
-			_filename = ObmenoFileHelper.ReplaceInvalidChars(_filename,'_');
+			_filename = MtsFileHelper.ReplaceInvalidChars(_filename,'_');
 			// A backslash at index 0 is not > 0, so a leading "\" stays part of the file name
 			// rather than becoming a path part.
 			int lastBackSlashInFilename = _filename.LastIndexOf('\\');
@@ -188,7 +188,7 @@ namespace Engine.Encoding
 			{
 				fullFilenamePart = _filename;
 			}
-			fullFilenamePart = ObmenoFileHelper.TrimFilePath(fullFilenamePart);
+			fullFilenamePart = MtsFileHelper.TrimFilePath(fullFilenamePart);
 
 			// does the path+filename+extension exceed 255 total?
 			// If so, remove the path as it can be too long for some media.
@@ -222,7 +222,7 @@ namespace Engine.Encoding
 			if (_filename == "")
 			{
 				DateTime fileSystemTimestamp = DateTime.Now;
-				_filename = ObmenoFileHelper.ReplaceInvalidChars(fileSystemTimestamp.ToString(), '_');
+				_filename = MtsFileHelper.ReplaceInvalidChars(fileSystemTimestamp.ToString(), '_');
 			}
 
 			string newPath1 = Path.GetDirectoryName(_folder + _filename);

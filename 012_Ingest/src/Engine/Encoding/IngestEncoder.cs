@@ -664,10 +664,10 @@ namespace Engine.Encoding
 			string strFile = "";
 			string deviceColor = "";
 			if( detect.from == "black_frame" ) {
-				strFile = m_BlackAndFreezeFrameSettings.BlackFrameDetectionLogFolder + @"\" + Name + "_" + Engine.Utility.ObmenoFileHelper.ReplaceInvalidChars( DateTime.Now.ToString( "yyyy-MM-dd_HH-mm-ss" ) + ".txt", '-' );
+				strFile = m_BlackAndFreezeFrameSettings.BlackFrameDetectionLogFolder + @"\" + Name + "_" + Engine.Utility.MtsFileHelper.ReplaceInvalidChars( DateTime.Now.ToString( "yyyy-MM-dd_HH-mm-ss" ) + ".txt", '-' );
 				deviceColor = "ClipRed";
 			}else if( detect.from == "freeze_frame" ) {
-				strFile = m_BlackAndFreezeFrameSettings.FreezeFrameDetectionLogFolder + @"\FreezeFrame_" + Name + "_" + Engine.Utility.ObmenoFileHelper.ReplaceInvalidChars( DateTime.Now.ToString( "yyyy-MM-dd_HH-mm-ss" ) + ".txt", '-' );
+				strFile = m_BlackAndFreezeFrameSettings.FreezeFrameDetectionLogFolder + @"\FreezeFrame_" + Name + "_" + Engine.Utility.MtsFileHelper.ReplaceInvalidChars( DateTime.Now.ToString( "yyyy-MM-dd_HH-mm-ss" ) + ".txt", '-' );
 				deviceColor = "ClipRed";
 			}
 			
@@ -2144,7 +2144,7 @@ namespace Engine.Encoding
 		private string CheckNewSnapshotFilename( string _folder, string _filename, string _ext )
 		{
 			// First, try to create the valid filename
-			_filename = ObmenoFileHelper.ReplaceInvalidChars( _filename, '_' );
+			_filename = MtsFileHelper.ReplaceInvalidChars( _filename, '_' );
 
 			// Filename cannot be longer than 255 char
 			int LastPathSeperator = 0;
@@ -2157,7 +2157,7 @@ namespace Engine.Encoding
 			} else {
 				fileName = _filename;
 			}
-			fileName = ObmenoFileHelper.TrimFilePath( fileName );
+			fileName = MtsFileHelper.TrimFilePath( fileName );
 			if( fileDir.Length + fileName.Length > 255 ) {
 				_filename = fileName;//remove path.
 			} else {
@@ -2181,7 +2181,7 @@ namespace Engine.Encoding
 			//if filename is blank we'll use a date
 			if( _filename == "" ) {
 				DateTime dt = DateTime.Now;
-				_filename = ObmenoFileHelper.ReplaceInvalidChars( dt.ToString(), '_' );
+				_filename = MtsFileHelper.ReplaceInvalidChars( dt.ToString(), '_' );
 			}
 
 			//Next, make sure the folder exists

@@ -595,7 +595,7 @@ Exception: {0}"), ex.Message));
                     try {
                         string fileName = this.m_EncoderPluginCompression.Filename;
                         if (!string.IsNullOrEmpty(fileName)) {
-                            enoughDiskSpace = ObmenoFileHelper.DiskSpaceIsAvailable(Path.GetPathRoot(fileName));
+                            enoughDiskSpace = MtsFileHelper.DiskSpaceIsAvailable(Path.GetPathRoot(fileName));
                         }
                     } catch (Exception ex) {
                         error = true;

@@ -315,7 +315,7 @@ namespace Ingest.Services.FolderWatcher
         public bool CheckFile(string filePath)
         {
             // Check if file is open in write mode
-            if (Engine.Utility.ObmenoFileHelper.FileIsOpenInWriteMode(filePath))
+            if (Engine.Utility.MtsFileHelper.FileIsOpenInWriteMode(filePath))
                 return false;
 
             return true;
@@ -429,7 +429,7 @@ namespace Ingest.Services.FolderWatcher
                     if (!File.Exists(tempFileName))
                         return false;
 
-                    if (Engine.Utility.ObmenoFileHelper.FileIsOpenInWriteMode(tempFileName))
+                    if (Engine.Utility.MtsFileHelper.FileIsOpenInWriteMode(tempFileName))
                         return false;
                 }
             }

@@ -8,7 +8,7 @@ using Engine.Utility.Language;
 using Microsoft.Win32.SafeHandles;
 using Elnenor.Ingest.Db;
 using MI2Database;
-using static Engine.Utility.ObmenoFileHelper;
+using static Engine.Utility.MtsFileHelper;
 using static IngestCoreLib._MIFormat;
 
 namespace Ingest.Services.SafeCopy
@@ -421,11 +421,11 @@ namespace Ingest.Services.SafeCopy
                         if (m_SourceFile == null)
                         {
                             //Kaynağa yazan uygulama ile paylaşımlı açabilmek için CreateFile kullanıyoruz.
-                            IntPtr tmp = ObmenoFileHelper.CreateFile(m_Job.TempFileItem.TempFileName,
-                            ObmenoFileHelper.EFileAccess.GenericRead,
-                            ObmenoFileHelper.EFileShare.ReadWrite, IntPtr.Zero,
-                            ObmenoFileHelper.ECreationDisposition.OpenExisting,
-                            ObmenoFileHelper.EFileAttributes.Normal, IntPtr.Zero);
+                            IntPtr tmp = MtsFileHelper.CreateFile(m_Job.TempFileItem.TempFileName,
+                            MtsFileHelper.EFileAccess.GenericRead,
+                            MtsFileHelper.EFileShare.ReadWrite, IntPtr.Zero,
+                            MtsFileHelper.ECreationDisposition.OpenExisting,
+                            MtsFileHelper.EFileAttributes.Normal, IntPtr.Zero);
 
                             // The SafeFileHandle owns the native handle, so closing m_SourceFile
                             // also closes it.
@@ -796,7 +796,7 @@ namespace Ingest.Services.SafeCopy
                                                     // moment.
                                                     for (int deleteTry = 0; deleteTry < 5; deleteTry++)
                                                     {
-                                                        if (ObmenoFileHelper.DeleteFile(tempIndexFileName) || m_ExitThread)
+                                                        if (MtsFileHelper.DeleteFile(tempIndexFileName) || m_ExitThread)
                                                             break;
                                                         System.Threading.Thread.Sleep(500);
                                                     }
@@ -805,7 +805,7 @@ namespace Ingest.Services.SafeCopy
                                                     // error is reported only if deletion fails and the
                                                     // file is still there.
                                                     if (!m_Job.PreserveSafeCopyTempFile && File.Exists(m_Job.TempFileItem.TempFileName)
-                                                        && !ObmenoFileHelper.DeleteFile(m_Job.TempFileItem.TempFileName)
+                                                        && !MtsFileHelper.DeleteFile(m_Job.TempFileItem.TempFileName)
                                                         && File.Exists(m_Job.TempFileItem.TempFileName))
                                                     {
                                                         m_Reports.Error(m_Language.GetStatement("MTSTR7YRZMC", "ObmenoSafeCopyWorker.CopierThread"),
@@ -842,7 +842,7 @@ namespace Ingest.Services.SafeCopy
                                             // Waits up to 50 × 200 ms = 10 seconds for the
                                             // recorder to close the source, because the .mipinfo
                                             // records are read from it.
-                                            while (ObmenoFileHelper.FileIsOpenInWriteMode(m_Job.TempFileItem
+                                            while (MtsFileHelper.FileIsOpenInWriteMode(m_Job.TempFileItem
                                                        .TempFileName) && alreadyTryingForFileClose < 50)
                                             {
                                                 if (m_ExitThread) break;
@@ -928,13 +928,13 @@ namespace Ingest.Services.SafeCopy
                                                     {
                                                         for (int deleteTry = 0; deleteTry < 5; deleteTry++)
                                                         {
-                                                            if (ObmenoFileHelper.DeleteFile(tempIndexFileName) || m_ExitThread)
+                                                            if (MtsFileHelper.DeleteFile(tempIndexFileName) || m_ExitThread)
                                                                 break;
                                                             System.Threading.Thread.Sleep(500);
                                                         }
 
                                                         if (!m_Job.PreserveSafeCopyTempFile && File.Exists(m_Job.TempFileItem.TempFileName)
-                                                            && !ObmenoFileHelper.DeleteFile(m_Job.TempFileItem.TempFileName)
+                                                            && !MtsFileHelper.DeleteFile(m_Job.TempFileItem.TempFileName)
                                                             && File.Exists(m_Job.TempFileItem.TempFileName))
                                                         {
                                                             m_Reports.Error(m_Language.GetStatement("MTSTR7YRZMC", "ObmenoSafeCopyWorker.CopierThread"),
@@ -959,7 +959,7 @@ namespace Ingest.Services.SafeCopy
                                             {
                                                 try
                                                 {
-                                                    if (ObmenoFileHelper.SetEndOfFile(m_TargetFile.SafeFileHandle
+                                                    if (MtsFileHelper.SetEndOfFile(m_TargetFile.SafeFileHandle
                                                             .DangerousGetHandle()) == false)
                                                     {
                                                         //İzlenebilmesi için kayıt düşüyoruz.
@@ -1055,7 +1055,7 @@ namespace Ingest.Services.SafeCopy
 
                                     string requestedFileNameForFileItemDirectory = Path.Combine(Path.GetDirectoryName(m_Job.TempFileItem.RequestedFileName), fileNameForGuid);
 
-                                    if (ObmenoFileHelper.MoveFile(m_Job.TempFileItem.RequestedFileName,
+                                    if (MtsFileHelper.MoveFile(m_Job.TempFileItem.RequestedFileName,
                                         requestedFileNameForFileItemDirectory))
                                     {
                                         // The new path is stored only after the move succeeds. If

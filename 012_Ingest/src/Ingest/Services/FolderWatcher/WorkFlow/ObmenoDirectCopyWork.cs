@@ -137,7 +137,7 @@ namespace Ingest.Services.FolderWatcher.WorkFlow
                 item.Message = "Direct copy end, deleting source file";
                 try
                 {
-                    ObmenoFileHelper.DeleteFileWithParts(item.FullPath);
+                    MtsFileHelper.DeleteFileWithParts(item.FullPath);
                 }
                 catch (Exception ex)
                 {

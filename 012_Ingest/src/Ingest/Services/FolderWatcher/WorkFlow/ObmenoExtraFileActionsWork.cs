@@ -56,7 +56,7 @@ namespace Ingest.Services.FolderWatcher.WorkFlow
 
             // Looks in the source file's own folder for files that start with the pattern and have
             // one of the configured extensions.
-            List<string> fileList = ObmenoFileHelper.FindFilesInFolder(System.IO.Path.GetDirectoryName(item.FullPath), strMatchPat, matchOpts.FileExtensions);
+            List<string> fileList = MtsFileHelper.FindFilesInFolder(System.IO.Path.GetDirectoryName(item.FullPath), strMatchPat, matchOpts.FileExtensions);
             if (fileList.Count == 0)
                 return ObmenoWorkItemResult.Scucceeded;    // No extra file found
 
@@ -71,7 +71,7 @@ namespace Ingest.Services.FolderWatcher.WorkFlow
                     item.Message = "Deleting file " + fileList[i];
                     try
                     {
-                        ObmenoFileHelper.DeleteFileWithParts(fileList[i]);
+                        MtsFileHelper.DeleteFileWithParts(fileList[i]);
                     }
                     catch (Exception ex)
                     {
@@ -157,7 +157,7 @@ namespace Ingest.Services.FolderWatcher.WorkFlow
                         item.Message = "Deleting file " + strSrcFilePath;
                         try 
                         { 
-                            ObmenoFileHelper.DeleteFileWithParts(strSrcFilePath); 
+                            MtsFileHelper.DeleteFileWithParts(strSrcFilePath); 
                         }
                         catch (Exception ex)
                         {

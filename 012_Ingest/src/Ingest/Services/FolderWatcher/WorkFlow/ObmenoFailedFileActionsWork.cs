@@ -64,14 +64,14 @@ namespace Ingest.Services.FolderWatcher.WorkFlow
                         // move together; each aborts when a cancel is requested.
                         if (P2FileHelper.IsP2(item.FullPath))
                         {
-                            ObmenoFileHelper.MoveP2File(item.FullPath, strDestPath, () =>
+                            MtsFileHelper.MoveP2File(item.FullPath, strDestPath, () =>
                               {
                                   return m_CancelRequested;
                               });
                         }
                         else if (DNxHDFileHelper.IsDNxHD(item.FullPath))
                         {
-                            ObmenoFileHelper.MoveDNxHDFile(item.FullPath, strDestPath, () =>
+                            MtsFileHelper.MoveDNxHDFile(item.FullPath, strDestPath, () =>
                               {
                                   return m_CancelRequested;
                               });
@@ -112,7 +112,7 @@ namespace Ingest.Services.FolderWatcher.WorkFlow
                     // second delete.
                     if (File.Exists(item.FullPath))
                     {
-                        ObmenoFileHelper.DeleteFileWithParts(item.FullPath);
+                        MtsFileHelper.DeleteFileWithParts(item.FullPath);
                     }
                 }
                 catch (Exception ex)

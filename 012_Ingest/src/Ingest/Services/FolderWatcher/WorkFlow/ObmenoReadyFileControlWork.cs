@@ -42,7 +42,7 @@ namespace Ingest.Services.FolderWatcher.WorkFlow
             string strSourceDir = System.IO.Path.GetDirectoryName(item.FullPath);
             // Any file whose name starts with the source base name and has a ready extension is a
             // match, so more than one can be found.
-            List<string> fileList = ObmenoFileHelper.FindFilesInFolder(strSourceDir, System.IO.Path.GetFileNameWithoutExtension(item.FullPath),
+            List<string> fileList = MtsFileHelper.FindFilesInFolder(strSourceDir, System.IO.Path.GetFileNameWithoutExtension(item.FullPath),
                 FolderWatcher.Settings.SourceFiles.ReadyFileExtensions);
             if (m_CancelRequested)
                 return ObmenoWorkItemResult.Cancelled;
