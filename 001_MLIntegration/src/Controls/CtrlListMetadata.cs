@@ -37,7 +37,7 @@ namespace MLIntegration.Controls
 		bool m_LoadingMetadata = false;
 		bool m_ProcessingRowsAdded = false;
 		bool m_SubButtonsCreated = false;
-		MtsMetadataCustomButtonCollection m_CustomButtons = null;
+		ObmenoMetadataCustomButtonCollection m_CustomButtons = null;
 
 		IContainer components = null;
 		MtsDataGridView m_dgMetadata;
@@ -247,7 +247,7 @@ namespace MLIntegration.Controls
 			m_pnlCustomButtons.Controls.Clear();
 
 			string sFilename = Path.Combine(Application.StartupPath, "MetadataCustomButtons.xml");
-			m_CustomButtons = MtsSerializationHelper.DeserializeXML_File(sFilename, typeof(MtsMetadataCustomButtonCollection), false) as MtsMetadataCustomButtonCollection;
+			m_CustomButtons = MtsSerializationHelper.DeserializeXML_File(sFilename, typeof(ObmenoMetadataCustomButtonCollection), false) as ObmenoMetadataCustomButtonCollection;
 
 			if (m_CustomButtons != null)
 			{
@@ -255,7 +255,7 @@ namespace MLIntegration.Controls
 
 				for (int i = 0; i < m_CustomButtons.Count; i++)
 				{
-					MtsMetadataCustomButton bi = m_CustomButtons[i];
+					ObmenoMetadataCustomButton bi = m_CustomButtons[i];
 
 					CustomButton btn = new CustomButton();
 					btn.Text = bi.Name;
@@ -476,7 +476,7 @@ namespace MLIntegration.Controls
 
 		private void CustomButton_Click(object sender, EventArgs e)
 		{
-			MtsMetadataCustomButton bi = ((CustomButton)sender).ButtonItem;
+			ObmenoMetadataCustomButton bi = ((CustomButton)sender).ButtonItem;
 
 			DataGridViewRow row = addNewRow();
 
@@ -670,7 +670,7 @@ namespace MLIntegration.Controls
 
 		private class CustomButton : Button
 		{
-			public MtsMetadataCustomButton ButtonItem { get; set; }
+			public ObmenoMetadataCustomButton ButtonItem { get; set; }
 		}
 	}
 }

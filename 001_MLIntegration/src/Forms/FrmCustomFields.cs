@@ -1,6 +1,5 @@
 using Engine.Controls;
 using Engine.Utility;
-using Engine.Utility.Extensions;
 using Engine.Utility.Language;
 using Elnenor.Forms;
 using Elnenor.Forms.Controls;
