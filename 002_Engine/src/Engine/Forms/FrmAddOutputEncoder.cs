@@ -23,7 +23,7 @@ namespace Engine.Forms
         private IIngestManager _Manager;
 
         /// <summary>The language.</summary>
-        private IMtsLanguageProvider _Lang;
+        private IObmenoLanguageProvider _Lang;
 
         /// <summary>The user interface service.</summary>
         private IUserInterfaceService _UserInterfaceService;
@@ -40,7 +40,7 @@ namespace Engine.Forms
         private Elnenor.Forms.Controls.MtsGroupBox grdMediaSourceType;
         private Elnenor.Forms.Controls.MtsLabel lblFramerate;
         private Elnenor.Forms.Controls.MtsComboBox cmbPresetFramerate;
-        private Elnenor.Forms.Controls.MtsCheckBox chkDropFrame;
+        private Elnenor.Forms.Controls.ObmenoCheckBox chkDropFrame;
 
         /// <summary>
         /// Gets the created encoder.
@@ -57,7 +57,7 @@ namespace Engine.Forms
         /// <param name="lang">The language manager.</param>
         /// <param name="mng">The ingest manager.</param>
         /// <param name="uiServ">The user interface service.</param>
-        public FrmAddOutputEncoder(IMtsLanguageProvider lang, IIngestManager mng, IUserInterfaceService uiServ)
+        public FrmAddOutputEncoder(IObmenoLanguageProvider lang, IIngestManager mng, IUserInterfaceService uiServ)
         {
             this._Lang = lang;
             this._Manager = mng;
@@ -79,7 +79,7 @@ namespace Engine.Forms
         /// <summary>Initializes the language display.</summary>
         private void InitLanguage()
         {
-            IMtsLanguageProvider lang = this._Lang;
+            IObmenoLanguageProvider lang = this._Lang;
             this.cmdInsert.Text = lang.GetStatement("Global", "OkButton");
             this.cmdCancel.Text = lang.GetStatement("Global", "Cancel");
             this.grdMediaSourceType.Text = lang.GetStatement("Global", "MediaSource");
@@ -330,7 +330,7 @@ namespace Engine.Forms
             this.grdMediaSourceType = new Elnenor.Forms.Controls.MtsGroupBox();
             this.lblFramerate = new Elnenor.Forms.Controls.MtsLabel();
             this.cmbPresetFramerate = new Elnenor.Forms.Controls.MtsComboBox();
-            this.chkDropFrame = new Elnenor.Forms.Controls.MtsCheckBox();
+            this.chkDropFrame = new Elnenor.Forms.Controls.ObmenoCheckBox();
             this.grdMediaSourceType.SuspendLayout();
             this.SuspendLayout();
             // 

@@ -22,7 +22,7 @@ namespace Engine.Forms
     /// Form for managing and editing encoder profiles. Allows users to modify compression, filter, and output settings
     /// for file or stream encoding profiles.
     /// </summary>
-    public class FrmMI2EncoderProfile : MtsForm
+    public class FrmMI2EncoderProfile : ObmenoForm
     {
         // Settings Frames, mean to contain save/load methods. Are not forms to embedded into this form are embedded into tabs
         private FrmMI2SettingsOutput _outputFrame;
@@ -51,7 +51,7 @@ namespace Engine.Forms
         private TabPage _pageCompression;
         private TabPage _pageOutput;
         private TabPage _pageFilters;
-        private MtsListBox _presetListBox;
+        private ObmenoListBox _presetListBox;
         #endregion
 
         #region Encoding UserSettings
@@ -62,7 +62,7 @@ namespace Engine.Forms
 
         #region Resource Services
 
-        private IMtsLanguageProvider _currentLanguage;
+        private IObmenoLanguageProvider _currentLanguage;
         private IIngestEncoderFactory _eFactory;
         private IUserInterfaceService _uiService;
 
@@ -75,7 +75,7 @@ namespace Engine.Forms
         #endregion
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public FrmMI2EncoderProfile(IIngestManager mng, IMtsLanguageProvider lang, IIngestEncoderFactory encFactory, IUserInterfaceService uiServ)
+        public FrmMI2EncoderProfile(IIngestManager mng, IObmenoLanguageProvider lang, IIngestEncoderFactory encFactory, IUserInterfaceService uiServ)
             {
             #region constructor
             #region Resource Services
@@ -115,7 +115,7 @@ namespace Engine.Forms
         /// Note that some changes are allowed when sources are unlocked.
         /// </summary>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public FrmMI2EncoderProfile(IIngestEncoder _encoder, IIngestManager mng, IMtsLanguageProvider lang, IIngestEncoderFactory encFactory,IUserInterfaceService uiServ)
+        public FrmMI2EncoderProfile(IIngestEncoder _encoder, IIngestManager mng, IObmenoLanguageProvider lang, IIngestEncoderFactory encFactory,IUserInterfaceService uiServ)
             : this(mng,lang,encFactory, uiServ)
             {
             #region constructor
@@ -155,7 +155,7 @@ namespace Engine.Forms
         /// encoder to refrence. Used in the Application Settings Editor.
         /// </summary>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public FrmMI2EncoderProfile(List<MI2EncoderProfileSettings> profs, IIngestManager mng, IMtsLanguageProvider lang, IIngestEncoderFactory encFactory, IUserInterfaceService uiServ)
+        public FrmMI2EncoderProfile(List<MI2EncoderProfileSettings> profs, IIngestManager mng, IObmenoLanguageProvider lang, IIngestEncoderFactory encFactory, IUserInterfaceService uiServ)
             : this(mng,lang,encFactory, uiServ)
             {
             #region constructor
@@ -189,7 +189,7 @@ namespace Engine.Forms
             _panelSide = new MtsPanel();
             _bnOK = new MtsButton();
             _panelMain = new MtsPanel();
-            _presetListBox = new MtsListBox();
+            _presetListBox = new ObmenoListBox();
             _plPanelAddRemove = new MtsPanel();
             _bnRemove = new MtsButton();
             _bnAdd = new MtsButton();
@@ -331,7 +331,7 @@ namespace Engine.Forms
         private void FormTranslator()
             {
             #region FormTranslator
-            IMtsLanguageProvider lang = _currentLanguage;
+            IObmenoLanguageProvider lang = _currentLanguage;
             // Without a language provider, the default texts set in InitializeComponent are kept.
             if (lang == null)
                 {

@@ -20,7 +20,7 @@ namespace Engine.Forms.Settings
         private int _streamCount = 1;
         private bool _updateLocked;
         private bool _cellEditLocked;
-        private IMtsLanguageProvider _Language;
+        private IObmenoLanguageProvider _Language;
 
         #endregion
 
@@ -38,9 +38,9 @@ namespace Engine.Forms.Settings
         private MtsButton btnCancel;
         private MtsPanel pnlHeader;
         private MtsLabel lblColumnTitle;
-        private MtsDataGridView dgvChannels;
-        private MtsDataGridViewTextBoxColumn colStream;
-        private MtsListBox lstStreams;
+        private ObmenoDataGridView dgvChannels;
+        private ObmenoDataGridViewTextBoxColumn colStream;
+        private ObmenoListBox lstStreams;
         private MtsLabel lblStreams;
         private MtsLabel lblTargetChannelCount;
         private MtsLabel lblSourceChannelCount;
@@ -53,7 +53,7 @@ namespace Engine.Forms.Settings
 
         #region CONSTRUCTOR
 
-        public FrmAudioStreamMixer(MI2AudioStreamMixerSettings settings, IMtsLanguageProvider lang)
+        public FrmAudioStreamMixer(MI2AudioStreamMixerSettings settings, IObmenoLanguageProvider lang)
         {
             this._Language = lang;
 
@@ -388,9 +388,9 @@ namespace Engine.Forms.Settings
             this.btnCancel = new MtsButton();
             this.pnlHeader = new MtsPanel();
             this.lblColumnTitle = new MtsLabel();
-            this.dgvChannels = new MtsDataGridView();
-            this.colStream = new MtsDataGridViewTextBoxColumn();
-            this.lstStreams = new MtsListBox();
+            this.dgvChannels = new ObmenoDataGridView();
+            this.colStream = new ObmenoDataGridViewTextBoxColumn();
+            this.lstStreams = new ObmenoListBox();
             this.lblStreams = new MtsLabel();
             this.lblTargetChannelCount = new MtsLabel();
             this.lblSourceChannelCount = new MtsLabel();

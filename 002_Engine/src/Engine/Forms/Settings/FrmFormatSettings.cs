@@ -14,7 +14,7 @@ namespace Engine.Forms.Settings
 {
 	public class FrmFormatSettings : FrmMI2SettingsBase, IFrmMI2SettingsBase, IApplicationSettingsPage, IDisposable
 	{
-		private IMtsLanguageProvider languageProvider;
+		private IObmenoLanguageProvider languageProvider;
 
 		private bool settingsChanged;
 
@@ -38,9 +38,9 @@ namespace Engine.Forms.Settings
 
 		private MtsLabel lblDefaultKey;
 
-		private MtsTextBox txtDefaultKey;
+		private ObmenoTextBox txtDefaultKey;
 
-		private MtsTextBox txtDefaultId;
+		private ObmenoTextBox txtDefaultId;
 
 		private MtsLabel lblDefaultId;
 
@@ -68,7 +68,7 @@ namespace Engine.Forms.Settings
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public FrmFormatSettings(IMtsLanguageProvider lang)
+		public FrmFormatSettings(IObmenoLanguageProvider lang)
 			: this()
 		{
 			this.languageProvider = lang;
@@ -85,7 +85,7 @@ namespace Engine.Forms.Settings
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void ApplyLanguage()
 		{
-			IMtsLanguageProvider mtsLanguageProvider = this.languageProvider;
+			IObmenoLanguageProvider mtsLanguageProvider = this.languageProvider;
 			if (mtsLanguageProvider != null)
 			{
 				this.lblMemoryLimit.Text = mtsLanguageProvider.GetStatement(Resources2.CryptoHelper.DecryptPayloadText(65814), Resources2.CryptoHelper.DecryptPayloadText(65844));
@@ -229,9 +229,9 @@ namespace Engine.Forms.Settings
 			this.numMemoryLimit = new MtsNumericUpDown();
 			this.lblMemoryLimit = new MtsLabel();
 			this.tabPageEncryption = new TabPage();
-			this.txtDefaultId = new MtsTextBox();
+			this.txtDefaultId = new ObmenoTextBox();
 			this.lblDefaultId = new MtsLabel();
-			this.txtDefaultKey = new MtsTextBox();
+			this.txtDefaultKey = new ObmenoTextBox();
 			this.lblDefaultKey = new MtsLabel();
 			this.tabControl.SuspendLayout();
 			this.tabPageComprimato.SuspendLayout();

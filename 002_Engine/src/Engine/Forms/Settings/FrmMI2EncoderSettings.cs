@@ -20,7 +20,7 @@ namespace Engine.Forms.Settings
 
 	#region "Variabili private"
 		private IIngestEncoder m_Encoder;
-		private IMtsLanguageProvider m_Lang;
+		private IObmenoLanguageProvider m_Lang;
 		private IUserInterfaceService _uiService;
 	#endregion
 
@@ -32,7 +32,7 @@ namespace Engine.Forms.Settings
 			System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public FrmMI2EncoderSettings(
 			IIngestEncoder _encoder,
-			IMtsLanguageProvider lang, IUserInterfaceService uiServ)
+			IObmenoLanguageProvider lang, IUserInterfaceService uiServ)
 			: base()
 		{
 			m_Lang = lang;
@@ -52,9 +52,9 @@ namespace Engine.Forms.Settings
 		{
 			this.groupBox1 = new Elnenor.Forms.Controls.MtsGroupBox();
 			this.grpPreset = new Elnenor.Forms.Controls.MtsGroupBox();
-			this.txtPreset = new Elnenor.Forms.Controls.MtsTextBox();
+			this.txtPreset = new Elnenor.Forms.Controls.ObmenoTextBox();
 			this.btnPreset = new Elnenor.Forms.Controls.MtsButton();
-			this.chkStreaming = new Elnenor.Forms.Controls.MtsCheckBox();
+			this.chkStreaming = new Elnenor.Forms.Controls.ObmenoCheckBox();
 			this.radioButton1 = new Elnenor.Forms.Controls.MtsRadioButton();
 			this.radioButton2 = new Elnenor.Forms.Controls.MtsRadioButton();
 			this.panel1 = new Elnenor.Forms.Controls.MtsPanel();
@@ -62,7 +62,7 @@ namespace Engine.Forms.Settings
 			this.grpCodec = new Elnenor.Forms.Controls.MtsGroupBox();
 			this.lblVideoBitrateMinHint = new Elnenor.Forms.Controls.MtsLabel();
 			this.lblVideoBitrateMin = new Elnenor.Forms.Controls.MtsLabel();
-			this.txtVideoBitrateMin = new Elnenor.Forms.Controls.MtsTextBox();
+			this.txtVideoBitrateMin = new Elnenor.Forms.Controls.ObmenoTextBox();
 			this.numHeight = new Elnenor.Forms.Controls.MtsNumericUpDown();
 			this.lblHeight = new Elnenor.Forms.Controls.MtsLabel();
 			this.numWidth = new Elnenor.Forms.Controls.MtsNumericUpDown();
@@ -72,8 +72,8 @@ namespace Engine.Forms.Settings
 			this.cmbVideoCodec = new Elnenor.Forms.Controls.MtsComboBox();
 			this.lblVideoCodec = new Elnenor.Forms.Controls.MtsLabel();
 			this.lblVideoBitrate = new Elnenor.Forms.Controls.MtsLabel();
-			this.txtAudioBitrate = new Elnenor.Forms.Controls.MtsTextBox();
-			this.txtVideoBitrate = new Elnenor.Forms.Controls.MtsTextBox();
+			this.txtAudioBitrate = new Elnenor.Forms.Controls.ObmenoTextBox();
+			this.txtVideoBitrate = new Elnenor.Forms.Controls.ObmenoTextBox();
 			this.lblAudioBitrate = new Elnenor.Forms.Controls.MtsLabel();
 			this.lblAudioCodec = new Elnenor.Forms.Controls.MtsLabel();
 			this.cmbAudioCodec = new Elnenor.Forms.Controls.MtsComboBox();
@@ -81,37 +81,37 @@ namespace Engine.Forms.Settings
 			this.cmbMulticastType = new Elnenor.Forms.Controls.MtsComboBox();
 			this.lblMulticastType = new Elnenor.Forms.Controls.MtsLabel();
 			this.lblMulticastServer = new Elnenor.Forms.Controls.MtsLabel();
-			this.txtMulticastServer = new Elnenor.Forms.Controls.MtsTextBox();
+			this.txtMulticastServer = new Elnenor.Forms.Controls.ObmenoTextBox();
 			this.lblMode = new Elnenor.Forms.Controls.MtsLabel();
 			this.cmbSpeedMode = new Elnenor.Forms.Controls.MtsComboBox();
 			this.lblEnableVideo = new Elnenor.Forms.Controls.MtsLabel();
 			this.cmbViewerAudioMixing = new Elnenor.Forms.Controls.MtsComboBox();
-			this.chkEnableVideo = new Elnenor.Forms.Controls.MtsCheckBox();
+			this.chkEnableVideo = new Elnenor.Forms.Controls.ObmenoCheckBox();
 			this.lblViewerAudioMixing = new Elnenor.Forms.Controls.MtsLabel();
-			this.chkEnableAudio = new Elnenor.Forms.Controls.MtsCheckBox();
+			this.chkEnableAudio = new Elnenor.Forms.Controls.ObmenoCheckBox();
 			this.lblPeerAudio = new Elnenor.Forms.Controls.MtsLabel();
 			this.lblEnableAudio = new Elnenor.Forms.Controls.MtsLabel();
 			this.lblPeerVideo = new Elnenor.Forms.Controls.MtsLabel();
-			this.chkSendVideo = new Elnenor.Forms.Controls.MtsCheckBox();
-			this.chkSendAudio = new Elnenor.Forms.Controls.MtsCheckBox();
+			this.chkSendVideo = new Elnenor.Forms.Controls.ObmenoCheckBox();
+			this.chkSendAudio = new Elnenor.Forms.Controls.ObmenoCheckBox();
 			this.grpConnection = new Elnenor.Forms.Controls.MtsGroupBox();
 			this.lblTurnUserName = new Elnenor.Forms.Controls.MtsLabel();
-			this.txtTurnUserName = new Elnenor.Forms.Controls.MtsTextBox();
+			this.txtTurnUserName = new Elnenor.Forms.Controls.ObmenoTextBox();
 			this.lblTurnPassword = new Elnenor.Forms.Controls.MtsLabel();
-			this.txtTurnPassword = new Elnenor.Forms.Controls.MtsTextBox();
+			this.txtTurnPassword = new Elnenor.Forms.Controls.ObmenoTextBox();
 			this.lblTurnServer = new Elnenor.Forms.Controls.MtsLabel();
-			this.txtTurnServer = new Elnenor.Forms.Controls.MtsTextBox();
+			this.txtTurnServer = new Elnenor.Forms.Controls.ObmenoTextBox();
 			this.lblStunServer = new Elnenor.Forms.Controls.MtsLabel();
-			this.txtStunServer = new Elnenor.Forms.Controls.MtsTextBox();
+			this.txtStunServer = new Elnenor.Forms.Controls.ObmenoTextBox();
 			this.lblTimeoutUnit = new Elnenor.Forms.Controls.MtsLabel();
 			this.lblServer = new Elnenor.Forms.Controls.MtsLabel();
 			this.numConnectionTimeout = new Elnenor.Forms.Controls.MtsNumericUpDown();
 			this.lblConnectionTimeout = new Elnenor.Forms.Controls.MtsLabel();
 			this.lblId = new Elnenor.Forms.Controls.MtsLabel();
-			this.txtId = new Elnenor.Forms.Controls.MtsTextBox();
+			this.txtId = new Elnenor.Forms.Controls.ObmenoTextBox();
 			this.lblRoom = new Elnenor.Forms.Controls.MtsLabel();
-			this.txtRoom = new Elnenor.Forms.Controls.MtsTextBox();
-			this.txtServer = new Elnenor.Forms.Controls.MtsTextBox();
+			this.txtRoom = new Elnenor.Forms.Controls.ObmenoTextBox();
+			this.txtServer = new Elnenor.Forms.Controls.ObmenoTextBox();
 			this.m_dtFromDate = new System.Windows.Forms.DateTimePicker();
 			this.groupBox1.SuspendLayout();
 			this.grpPreset.SuspendLayout();
@@ -788,9 +788,9 @@ namespace Engine.Forms.Settings
 
 		private MtsGroupBox groupBox1;
 		private MtsGroupBox grpPreset;
-		private MtsTextBox txtPreset;
+		private ObmenoTextBox txtPreset;
 		private MtsButton btnPreset;
-		private MtsCheckBox chkStreaming;
+		private ObmenoCheckBox chkStreaming;
 		private MtsRadioButton radioButton1;
 		private MtsRadioButton radioButton2;
 		private MtsPanel panel1;
@@ -798,7 +798,7 @@ namespace Engine.Forms.Settings
 		private MtsGroupBox grpCodec;
 		private MtsLabel lblVideoBitrateMinHint;
 		private MtsLabel lblVideoBitrateMin;
-		private MtsTextBox txtVideoBitrateMin;
+		private ObmenoTextBox txtVideoBitrateMin;
 		private MtsNumericUpDown numHeight;
 		private MtsLabel lblHeight;
 		private MtsNumericUpDown numWidth;
@@ -808,8 +808,8 @@ namespace Engine.Forms.Settings
 		private MtsComboBox cmbVideoCodec;
 		private MtsLabel lblVideoCodec;
 		private MtsLabel lblVideoBitrate;
-		private MtsTextBox txtAudioBitrate;
-		private MtsTextBox txtVideoBitrate;
+		private ObmenoTextBox txtAudioBitrate;
+		private ObmenoTextBox txtVideoBitrate;
 		private MtsLabel lblAudioBitrate;
 		private MtsLabel lblAudioCodec;
 		private MtsComboBox cmbAudioCodec;
@@ -817,41 +817,41 @@ namespace Engine.Forms.Settings
 		private MtsComboBox cmbMulticastType;
 		private MtsLabel lblMulticastType;
 		private MtsLabel lblMulticastServer;
-		private MtsTextBox txtMulticastServer;
+		private ObmenoTextBox txtMulticastServer;
 		private MtsLabel lblMode;
 		private MtsComboBox cmbSpeedMode;
 		private MtsLabel lblEnableVideo;
 		private MtsComboBox cmbViewerAudioMixing;
-		private MtsCheckBox chkEnableVideo;
+		private ObmenoCheckBox chkEnableVideo;
 		private MtsLabel lblViewerAudioMixing;
-		private MtsCheckBox chkEnableAudio;
+		private ObmenoCheckBox chkEnableAudio;
 		private MtsLabel lblPeerAudio;
 		private MtsLabel lblEnableAudio;
 		private MtsLabel lblPeerVideo;
-		private MtsCheckBox chkSendVideo;
-		private MtsCheckBox chkSendAudio;
+		private ObmenoCheckBox chkSendVideo;
+		private ObmenoCheckBox chkSendAudio;
 		private MtsGroupBox grpConnection;
 		private MtsLabel lblTurnUserName;
-		private MtsTextBox txtTurnUserName;
+		private ObmenoTextBox txtTurnUserName;
 		private MtsLabel lblTurnPassword;
-		private MtsTextBox txtTurnPassword;
+		private ObmenoTextBox txtTurnPassword;
 		private MtsLabel lblTurnServer;
-		private MtsTextBox txtTurnServer;
+		private ObmenoTextBox txtTurnServer;
 		private MtsLabel lblStunServer;
-		private MtsTextBox txtStunServer;
+		private ObmenoTextBox txtStunServer;
 		private MtsLabel lblTimeoutUnit;
 		private MtsLabel lblServer;
 		private MtsNumericUpDown numConnectionTimeout;
 		private MtsLabel lblConnectionTimeout;
 		private MtsLabel lblId;
-		private MtsTextBox txtId;
+		private ObmenoTextBox txtId;
 		private MtsLabel lblRoom;
-		private MtsTextBox txtRoom;
-		private MtsTextBox txtServer;
+		private ObmenoTextBox txtRoom;
+		private ObmenoTextBox txtServer;
 		private DateTimePicker m_dtFromDate;
 
 		private void SetLanguage() {
-			IMtsLanguageProvider lang = m_Lang;
+			IObmenoLanguageProvider lang = m_Lang;
 			if ( lang == null ) return;
 
 			chkStreaming.Text = lang.GetStatement(Resources2.CryptoHelper.DecryptPayloadText(602), Resources2.CryptoHelper.DecryptPayloadText(28904));

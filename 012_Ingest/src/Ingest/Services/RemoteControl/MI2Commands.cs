@@ -1622,14 +1622,13 @@ namespace Ingest.Services.RemoteControl
             crosspoint.Commands.Add(new Engine.Extensibility.Switchers.SwitcherCommand() { Source = sourceNo, Destination = destNo });
 
             Engine.Extensibility.PluginOperationResult result = plugin.RunOperation(crosspoint);
-            if (result == Engine.Extensibility.PluginOperationResult.Succeeded ||
-                    result == Engine.Extensibility.PluginOperationResult.SucceededWithWarnings)
+            if (result == Engine.Extensibility.PluginOperationResult.Succeeded)
                 return "OK\r\nTake was successful\r\n";
             else if (result == Engine.Extensibility.PluginOperationResult.Failed)
                 return "ERR\r\nTake failed\r\n";
-            else if (result == Engine.Extensibility.PluginOperationResult.Timeout)
+            else if (result == Engine.Extensibility.PluginOperationResult.NoResponse)
                 return "ERR\r\nTake request timed out\r\n";
-            else if (result == Engine.Extensibility.PluginOperationResult.DeviceNotResponding)
+            else if (result == Engine.Extensibility.PluginOperationResult.NoResponse)
                 return "ERR\r\nSwitcher device is not responding\r\n";
             else
                 return "ERR\r\nSwitcher take operation could not be completed\r\n";
@@ -1651,16 +1650,16 @@ namespace Ingest.Services.RemoteControl
 
             switch (preset.MatrixSettings.SourceRangeOption)
             {
-                case Engine.Extensibility.Switchers.MatrixRangeOption.Count:
+                case Engine.Extensibility.Switchers.MatrixRangeOption.FixedNumber:
                     {
                         return "OK\r\nCount," + preset.MatrixSettings.SourceCount.ToString() + "\r\n";
                     }
-                case Engine.Extensibility.Switchers.MatrixRangeOption.Start_End:
+                case Engine.Extensibility.Switchers.MatrixRangeOption.Range:
                     {
                         return String.Format("OK\r\nRange,{0},{1}", preset.MatrixSettings.SourceStart,
                              preset.MatrixSettings.SourceEnd);
                     }
-                case Engine.Extensibility.Switchers.MatrixRangeOption.Points:
+                case Engine.Extensibility.Switchers.MatrixRangeOption.SelectedPoints:
                     {
                         return "OK\r\n" + String.Join("|", preset.MatrixSettings.SourcePoints.ConvertAll<string>(s => s.Number.ToString() + "," + s.Name)) + "\r\n";
                     }
@@ -1686,15 +1685,15 @@ namespace Ingest.Services.RemoteControl
 
             switch (preset.MatrixSettings.DestinationRangeOption)
             {
-                case Engine.Extensibility.Switchers.MatrixRangeOption.Count:
+                case Engine.Extensibility.Switchers.MatrixRangeOption.FixedNumber:
                     {
                         return "OK\r\nCount," + preset.MatrixSettings.DestCount.ToString() + "\r\n";
                     }
-                case Engine.Extensibility.Switchers.MatrixRangeOption.Start_End:
+                case Engine.Extensibility.Switchers.MatrixRangeOption.Range:
                     {
                         return String.Format("OK\r\nRange,{0},{1}", preset.MatrixSettings.DestStart, preset.MatrixSettings.DestEnd);
                     }
-                case Engine.Extensibility.Switchers.MatrixRangeOption.Points:
+                case Engine.Extensibility.Switchers.MatrixRangeOption.SelectedPoints:
                     {
                         return "OK\r\n" + String.Join("|", preset.MatrixSettings.DestinationPoints.ConvertAll<string>(s => s.Number.ToString() + "," + s.Name)) + "\r\n";
                     }

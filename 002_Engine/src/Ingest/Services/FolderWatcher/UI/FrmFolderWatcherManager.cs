@@ -17,7 +17,7 @@ namespace Ingest.Services.FolderWatcher.UI
     /// <summary>
     /// Provides the ability to manager the various folder watchers within the system.
     /// </summary>
-    public class FrmFolderWatcherManager : MtsForm
+    public class FrmFolderWatcherManager : ObmenoForm
     {
         #region - Class Variables -
 
@@ -25,7 +25,7 @@ namespace Ingest.Services.FolderWatcher.UI
         private MtsFolderWatcher CurrentFolderWatcher;
         private FrmMI2FolderWatcher2 DefaultFolderWatcherPanel;
         private bool ClosePermit;
-        private IMtsLanguageProvider Language;
+        private IObmenoLanguageProvider Language;
         private IReportRepository ReportRepository;
         private IFileRepository FileRepository;
         private IUserInterfaceService UserInterface;
@@ -66,7 +66,7 @@ namespace Ingest.Services.FolderWatcher.UI
         private MtsPanel pnlWatchers;
         private MtsPanel pnlPanelContainer;
         private Splitter splitter1;
-        private MtsListBox lsbWatchers;
+        private ObmenoListBox lsbWatchers;
         private ToolStripButton btnWatcherStart;
         private ToolStripButton btnWatcherStop;
         private ToolStripSeparator toolStripSeparator2;
@@ -88,7 +88,7 @@ namespace Ingest.Services.FolderWatcher.UI
         /// Creates a new form instance.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public FrmFolderWatcherManager(IIngestManager mng, IMtsLanguageProvider lang, IReportRepository reportRep, IFileRepository fileRep, IUserInterfaceService uiServ, IIngestEncoderFactory encFactory)
+        public FrmFolderWatcherManager(IIngestManager mng, IObmenoLanguageProvider lang, IReportRepository reportRep, IFileRepository fileRep, IUserInterfaceService uiServ, IIngestEncoderFactory encFactory)
         {
             Language = lang;
             ReportRepository = reportRep;
@@ -164,7 +164,7 @@ namespace Ingest.Services.FolderWatcher.UI
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void translateControls()
         {
-            IMtsLanguageProvider lang = Language;
+            IObmenoLanguageProvider lang = Language;
 
             if (lang == null)
             {
@@ -713,7 +713,7 @@ namespace Ingest.Services.FolderWatcher.UI
             this.btnRemove = new ToolStripButton();
             this.toolStripSeparator3 = new ToolStripSeparator();
             this.pnlWatchers = new MtsPanel();
-            this.lsbWatchers = new MtsListBox();
+            this.lsbWatchers = new ObmenoListBox();
             this.pnlPanelContainer = new MtsPanel();
             this.splitter1 = new Splitter();
             this.lblLine = new MtsLabel();

@@ -125,8 +125,8 @@ namespace Ingest.Services.RemoteControl.Agent
           m_EncoderFactory.Events.OnStreamingChanged += new EventHandler<EncoderEventArgs>(Encoder_OnStreamingChanged);
           m_EncoderFactory.Events.OnRecordingModeChanged += new RecordingModeHandler(Encoder_OnRecordingModeChanged);
           m_EncoderFactory.Events.OnVideoSignalStatusChanged += new EventHandler<EncoderSignalEventArgs>(Encoder_OnVideoSignalStatusChanged);
-          m_EventHub.Subscribe<ProfileFileCreatedEvent>(EncoderProfile_FileCreated, InvokeOption.Async | InvokeOption.NoBlock);
-          m_EventHub.Subscribe<PreProfileFileEndedEvent>(EncoderProfile_FileEnded, InvokeOption.Async | InvokeOption.NoBlock);
+          m_EventHub.Subscribe<ProfileFileCreatedEvent>(EncoderProfile_FileCreated, InvokeOption.ThreadPool);
+          m_EventHub.Subscribe<PreProfileFileEndedEvent>(EncoderProfile_FileEnded, InvokeOption.ThreadPool);
           m_EventHub.Subscribe<MainFileRecordAdded>(Db_MainFileRecordAdded);
           m_EventHub.Subscribe<SchedulerTaskFailedEvent>(Scheduler_OnSchedulerTaskFailedEvent);
           m_EventHub.Subscribe<ProfileStateChangedEvent>(Profile_StateChangedEvent);
@@ -2307,7 +2307,7 @@ namespace Ingest.Services.RemoteControl.Agent
       var devPreset = getSwitcherPreset(switcher, preset);
       if (devPreset == null) return;
 
-      if (devPreset.MatrixSettings.SourceRangeOption == MatrixRangeOption.Count)
+      if (devPreset.MatrixSettings.SourceRangeOption == MatrixRangeOption.FixedNumber)
       {
         presetInfo.RangeOption = "Count";
         presetInfo.Count = devPreset.MatrixSettings.SourceCount;
@@ -2318,7 +2318,7 @@ namespace Ingest.Services.RemoteControl.Agent
         presetInfo.RangeStart = devPreset.MatrixSettings.SourceStart;
         presetInfo.RangeEnd = devPreset.MatrixSettings.SourceEnd;
       }
-      else if (devPreset.MatrixSettings.SourceRangeOption == MatrixRangeOption.Points)
+      else if (devPreset.MatrixSettings.SourceRangeOption == MatrixRangeOption.SelectedPoints)
       {
         presetInfo.RangeOption = "Selection";
         presetInfo.Selection = devPreset.MatrixSettings.SourcePoints.ConvertAll(x => new MatrixIOPointInfo { Number = x.Number, Name = x.Name });
@@ -2347,7 +2347,7 @@ namespace Ingest.Services.RemoteControl.Agent
       var devPreset = getSwitcherPreset(switcher, preset);
       if (devPreset == null) return;
 
-      if (devPreset.MatrixSettings.DestinationRangeOption == MatrixRangeOption.Count)
+      if (devPreset.MatrixSettings.DestinationRangeOption == MatrixRangeOption.FixedNumber)
       {
         presetInfo.RangeOption = "Count";
         presetInfo.Count = devPreset.MatrixSettings.DestCount;
@@ -2358,7 +2358,7 @@ namespace Ingest.Services.RemoteControl.Agent
         presetInfo.RangeStart = devPreset.MatrixSettings.DestStart;
         presetInfo.RangeEnd = devPreset.MatrixSettings.DestEnd;
       }
-      else if (devPreset.MatrixSettings.DestinationRangeOption == MatrixRangeOption.Points)
+      else if (devPreset.MatrixSettings.DestinationRangeOption == MatrixRangeOption.SelectedPoints)
       {
         presetInfo.RangeOption = "Selection";
         presetInfo.Selection = devPreset.MatrixSettings.DestinationPoints.ConvertAll(x => new MatrixIOPointInfo { Number = x.Number, Name = x.Name });
@@ -2398,20 +2398,20 @@ namespace Ingest.Services.RemoteControl.Agent
       sOp.Commands.Add(cmd);
       var execResult = switcher.RunOperation(sOp);
 
-      if (execResult == PluginOperationResult.Completed || execResult == PluginOperationResult.Successed)
+      if (execResult == PluginOperationResult.Succeeded)
       {
         result.Result = 1;
         result.Message = "İşlem komutu başarılı bir şekilde gönderildi.";
       }
-      else if (execResult == PluginOperationResult.NotSupported)
+      else if (execResult == PluginOperationResult.InvalidCommand)
       {
         result.Message = "Seçilen preset grubu desteklenmektedir. Son komutunu tekrarlayınız.";
       }
-      else if (execResult == PluginOperationResult.ConnectionFailed)
+      else if (execResult == PluginOperationResult.Failed)
       {
         result.Message = "Switcher destination adresine bağlanırken hata oluştu.";
       }
-      else if (execResult == PluginOperationResult.OperationFailed)
+      else if (execResult == PluginOperationResult.Failed)
       {
         result.Message = "İsteği yerine getirirken Switcher Cihazı bir hataya düştü.";
       }
