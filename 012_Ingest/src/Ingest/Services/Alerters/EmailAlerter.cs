@@ -166,7 +166,7 @@ namespace Ingest.Services.Alerters
 					catch (Exception e)
 					{
 						// A failed send is only reported; the item is dropped and not retried.
-						m_Reports.Error(EventViewerID.Email_sending_failed, string.Format(m_Language.GetStatement(Locale.General,("Not able to send email to {0}\nError returned:{1}")),
+						m_Reports.Error(EventViewerID.Email_sending_failed.ToString(), string.Format(m_Language.GetStatement(Locale.General,("Not able to send email to {0}\nError returned:{1}")),
 							string.IsNullOrEmpty(em.To) ? m_Settings.ToAddress : em.To, e.Message));
 					}
 					lastRun = DateTime.Now;

@@ -216,9 +216,7 @@ namespace Ingest.Services.Alerters
 
 		private void processEncoderStateEvent(Engine.Events.EncoderStateEvent ev)
 		{
-			// The enabled state is read through the registered service, not from this instance's
-			// own field.
-			if (ServiceLocator.GetService<ISoundAlerter>().IsEnabled)
+			if (m_Enabled)
 			{
 				if (ev.State == Engine.Events.ObmenoEncoderState.Running)
 					AddEvent("EncoderRun");

@@ -2,9 +2,10 @@ using System.Diagnostics;
 using System.IO;
 using System.Timers;
 using Engine;
+using Engine.Utility;
+using MI2Database;
 
 using Engine.Utility.Language;
-using Engine.Database;
 
 
 namespace Ingest.Services.DiskAwaker
@@ -15,12 +16,12 @@ namespace Ingest.Services.DiskAwaker
      public class DiskAwakerService: IDiskAwakerService, IRunnableService
      {
           private DiskWakeUpSettings m_Settings;
-          private IMtsLanguageProvider m_Language;
+          private IObmenoLanguageProvider m_Language;
           private IReportRepository m_Reports;
 
           private System.Timers.Timer m_Timer = null;
 
-          public DiskAwakerService(DiskWakeUpSettings sett, IMtsLanguageProvider lang, IReportRepository reportRep)
+          public DiskAwakerService(DiskWakeUpSettings sett, IObmenoLanguageProvider lang, IReportRepository reportRep)
           {
                // Null falls back to defaults here. UpdateSettings takes its argument as is and
                // needs a non-null value.
@@ -60,22 +61,19 @@ namespace Ingest.Services.DiskAwaker
         public void UpdateSettings(DiskWakeUpSettings sett)
         {
                m_Settings = sett;
-               // Enabled is not checked here, so a periodic setting starts the timer even if Run
-               // did nothing.
                updatePeriodicTimer();
 		}
 
 		private void updatePeriodicTimer()
 		{
-			if (m_Settings.WakeUpPeriodically)
+			if (m_Settings.Enabled && m_Settings.WakeUpPeriodically && m_Settings.WakeUpPeriodInMinutes > 0)
 			{
 				if (m_Timer == null)
 				{
 					m_Timer = new System.Timers.Timer();
 					m_Timer.Elapsed += new ElapsedEventHandler(m_Timer_Elapsed);
 				}
-				// Minutes to milliseconds, e.g. 30 gives 1,800,000. The value must be positive or
-				// the timer throws.
+				// Minutes to milliseconds, e.g. 30 gives 1,800,000.
 				m_Timer.Interval = m_Settings.WakeUpPeriodInMinutes * 60 * 1000;
 				// Setting Interval on a running timer restarts its count.
 				if (!m_Timer.Enabled)
@@ -98,8 +96,12 @@ namespace Ingest.Services.DiskAwaker
 				psi.CreateNoWindow = true;
 				psi.ErrorDialog = true;
 				psi.UseShellExecute = false;
-				// Resolved against the process's current directory.
+				// Resolved against the process's current directory. The tool reads the drives to
+				// wake from DiskWakeUpConfig.xml in its working folder, written here from the
+				// current settings.
 				psi.FileName = Path.GetFullPath(@"utils\awaker.exe");
+				psi.WorkingDirectory = Path.GetDirectoryName(psi.FileName);
+				ObmenoSerializationHelper.SerializeToXML_File(Path.Combine(psi.WorkingDirectory, "DiskWakeUpConfig.xml"), m_Settings, false);
 				// Not waited on, so each tick starts a new process. Launch errors are swallowed
 				// after the log entry.
 				Process.Start(psi);

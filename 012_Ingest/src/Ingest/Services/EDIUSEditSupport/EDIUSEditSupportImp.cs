@@ -27,13 +27,13 @@ namespace Ingest.Services.EDIUSEditSupport
 		Thread m_thrWorker;
 		bool m_EndingAll;
 		bool m_registeredToSafeCopy;
-		Provider<IObmenoSafeCopyManager> m_SafeCopyManager;
+		Provider<IMtsSafeCopyManager> m_SafeCopyManager;
 
 		#endregion Private Properties
 
 		#region Constructors
 
-		public EDIUSEditSupportImp(Engine.Events.IEventHub evHub, Provider<IObmenoSafeCopyManager> safeCopyMng)
+		public EDIUSEditSupportImp(Engine.Events.IEventHub evHub, Provider<IMtsSafeCopyManager> safeCopyMng)
 		{
 			m_SafeCopyManager = safeCopyMng;
 

@@ -5,7 +5,7 @@ namespace Ingest.Services.FolderWatcher
     using System.IO;
     using System.Runtime.CompilerServices;
 
-    internal class ObmenoFileExtensionFilter : IObmenoFileFilter
+    internal class ObmenoFileExtensionFilter : IMtsFileFilter
     {
         private List<string> m_ValidExtensions;
 
@@ -48,13 +48,13 @@ namespace Ingest.Services.FolderWatcher
     /// Include and exclude rules on the file name without its extension. Exclude wins when both
     /// match; a rule with empty text is ignored.
     /// </summary>
-    internal class ObmenoFileNameFileFilter : IObmenoFileFilter
+    internal class ObmenoFileNameFileFilter : IMtsFileFilter
     {
         private bool m_IncludeByName; // Include by name
-        private ObmenoTextSearchType m_IncludeByNameCondition;
+        private MtsTextSearchType m_IncludeByNameCondition;
         private string m_IncludeByNameText;
         private bool m_ExcludeByName; // Exclude by name
-        private ObmenoTextSearchType m_ExcludeByNameCondition;
+        private MtsTextSearchType m_ExcludeByNameCondition;
         private string m_ExcludeByNameText;
 
         //Properties
@@ -67,7 +67,7 @@ namespace Ingest.Services.FolderWatcher
             set => m_IncludeByName = value;
         }
 
-        public ObmenoTextSearchType IncludeByNameCondition
+        public MtsTextSearchType IncludeByNameCondition
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
             get => m_IncludeByNameCondition;
@@ -94,7 +94,7 @@ namespace Ingest.Services.FolderWatcher
             set => m_ExcludeByName = value;
         }
 
-        public ObmenoTextSearchType ExcludeByNameCondition
+        public MtsTextSearchType ExcludeByNameCondition
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
             get => m_ExcludeByNameCondition;
@@ -127,16 +127,16 @@ namespace Ingest.Services.FolderWatcher
                 // Once an include rule is active, a file passes only if the chosen condition
                 // matches. An unknown condition leaves the file excluded.
                 include = false;
-                if (m_IncludeByNameCondition == ObmenoTextSearchType.Contains)
+                if (m_IncludeByNameCondition == MtsTextSearchType.Contains)
                 {
                     if (fileName.IndexOf(m_IncludeByNameText, System.StringComparison.CurrentCultureIgnoreCase) > -1)
                         include = true;
                 }
-                else if (m_IncludeByNameCondition == ObmenoTextSearchType.StartsWith)
+                else if (m_IncludeByNameCondition == MtsTextSearchType.StartsWith)
                 {
                     include = fileName.StartsWith(m_IncludeByNameText, System.StringComparison.CurrentCultureIgnoreCase);
                 }
-                else if (m_IncludeByNameCondition == ObmenoTextSearchType.EndsWith)
+                else if (m_IncludeByNameCondition == MtsTextSearchType.EndsWith)
                 {
                     include = fileName.EndsWith(m_IncludeByNameText, System.StringComparison.CurrentCultureIgnoreCase);
                 }
@@ -146,16 +146,16 @@ namespace Ingest.Services.FolderWatcher
             bool exclude = false;
             if ((m_ExcludeByName) && (!string.IsNullOrEmpty(m_ExcludeByNameText)))
             {
-                if (m_ExcludeByNameCondition == ObmenoTextSearchType.Contains)
+                if (m_ExcludeByNameCondition == MtsTextSearchType.Contains)
                 {
                     if (fileName.IndexOf(m_ExcludeByNameText, System.StringComparison.CurrentCultureIgnoreCase) > -1)
                         exclude = true;
                 }
-                else if (m_ExcludeByNameCondition == ObmenoTextSearchType.StartsWith)
+                else if (m_ExcludeByNameCondition == MtsTextSearchType.StartsWith)
                 {
                     exclude = fileName.StartsWith(m_ExcludeByNameText, System.StringComparison.CurrentCultureIgnoreCase);
                 }
-                else if (m_ExcludeByNameCondition == ObmenoTextSearchType.EndsWith)
+                else if (m_ExcludeByNameCondition == MtsTextSearchType.EndsWith)
                 {
                     exclude = fileName.EndsWith(m_ExcludeByNameText, System.StringComparison.CurrentCultureIgnoreCase);
                 }
@@ -173,10 +173,10 @@ namespace Ingest.Services.FolderWatcher
     /// Passes a file only when at least one check is enabled and every enabled check matches. With
     /// both checks off, every file is rejected.
     /// </summary>
-    internal class ObmenoDirectCopyFilesFilter : IObmenoFileFilter
+    internal class ObmenoDirectCopyFilesFilter : IMtsFileFilter
     {
         private bool m_CheckName;
-        private ObmenoTextSearchType m_NameSearchType;
+        private MtsTextSearchType m_NameSearchType;
         private string m_NameText;
         private bool m_CheckExtraExtension;
         private List<string> m_ExtraExtensions;
@@ -191,7 +191,7 @@ namespace Ingest.Services.FolderWatcher
             set => m_CheckName = value;
         }
 
-        public ObmenoTextSearchType NameSearchType
+        public MtsTextSearchType NameSearchType
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
             get => m_NameSearchType;
@@ -248,7 +248,7 @@ namespace Ingest.Services.FolderWatcher
                 if (m_CheckName)
                 {
                     string shortFileName = System.IO.Path.GetFileNameWithoutExtension(filePath);
-                    if (m_NameSearchType == ObmenoTextSearchType.Contains)
+                    if (m_NameSearchType == MtsTextSearchType.Contains)
                     {
                         // An enabled name check with null NameText throws here, so callers must
                         // set the text whenever CheckName is on.
@@ -257,11 +257,11 @@ namespace Ingest.Services.FolderWatcher
                             checkName = true;
                         }
                     }
-                    else if (m_NameSearchType == ObmenoTextSearchType.StartsWith)
+                    else if (m_NameSearchType == MtsTextSearchType.StartsWith)
                     {
                         checkName = shortFileName.StartsWith(m_NameText, System.StringComparison.CurrentCultureIgnoreCase);
                     }
-                    else if (m_NameSearchType == ObmenoTextSearchType.EndsWith)
+                    else if (m_NameSearchType == MtsTextSearchType.EndsWith)
                     {
                         checkName = shortFileName.EndsWith(m_NameText, System.StringComparison.CurrentCultureIgnoreCase);
                     }
@@ -308,7 +308,7 @@ namespace Ingest.Services.FolderWatcher
     }
 
 
-    internal class ObmenoActiveFileFilter : IObmenoFileFilter
+    internal class ObmenoActiveFileFilter : IMtsFileFilter
     {
         // Methods
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -323,7 +323,7 @@ namespace Ingest.Services.FolderWatcher
     }
 
 
-    internal class ObmenoProcessedFileFilter : IObmenoFileFilter
+    internal class ObmenoProcessedFileFilter : IMtsFileFilter
     {
         private bool m_FilterFailedFiles;
 
@@ -373,7 +373,7 @@ namespace Ingest.Services.FolderWatcher
     }
 
 
-    internal class ObmenoMinSizeFileFilter : IObmenoFileFilter
+    internal class ObmenoMinSizeFileFilter : IMtsFileFilter
     {
         private int m_MinSize;
 
@@ -402,7 +402,7 @@ namespace Ingest.Services.FolderWatcher
     }
 
 
-    internal class ObmenoIncompleteP2Filter : IObmenoFileFilter
+    internal class ObmenoIncompleteP2Filter : IMtsFileFilter
     {
         [MethodImpl(MethodImplOptions.NoInlining)]
         public bool CheckFile(string filePath)
@@ -447,7 +447,7 @@ namespace Ingest.Services.FolderWatcher
     }
 
 
-    internal class ObmenoIncompleteDNxHDFilter : IObmenoFileFilter
+    internal class ObmenoIncompleteDNxHDFilter : IMtsFileFilter
     {
         [MethodImpl(MethodImplOptions.NoInlining)]
         public bool CheckFile(string filePath)
@@ -491,7 +491,7 @@ namespace Ingest.Services.FolderWatcher
     }
 
 
-    internal class ObmenoMinFileCreatedDateFilter : IObmenoFileFilter
+    internal class ObmenoMinFileCreatedDateFilter : IMtsFileFilter
     {
         private DateTime m_MinCreatedDate;
 

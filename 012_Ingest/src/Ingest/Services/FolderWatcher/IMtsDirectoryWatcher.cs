@@ -8,10 +8,10 @@ namespace Ingest.Services.FolderWatcher
 	/// Internal, so only this assembly can raise or handle found-file notices.
 	/// </summary>
 	internal delegate void MtsFileFoundHandler(IMtsDirectoryWatcher wtc, string filePath);
-	delegate void MtsFileProviderFileEvent(MtsFileProvider sender, string filePath);
-	public delegate void MtsFolderWatcherEventHandler(object sender, MtsFolderWatcher wtc);
-	public delegate void MtsFileItemEventHandler(MtsFileItem item);
-	public delegate void MtsFileItemProgressEventHandler(MtsFileItem item, int val);
+	delegate void MtsFileProviderFileEvent(ObmenoFileProvider sender, string filePath);
+	public delegate void MtsFolderWatcherEventHandler(object sender, ObmenoFolderWatcher wtc);
+	public delegate void MtsFileItemEventHandler(ObmenoFileItem item);
+	public delegate void MtsFileItemProgressEventHandler(ObmenoFileItem item, int val);
 
 	/// <summary>
 	/// Explicit values keep Contains at 0 as the default match mode.
@@ -27,7 +27,18 @@ namespace Ingest.Services.FolderWatcher
 	public enum MI2FolderWatcherState
 	{
 		Stopped = 0,
-		Running = 1
+		Running = 1,
+		Disabled = 2
+	}
+
+	/// <summary>
+	/// The values MtsFolderWatcherSettings.WatcherGeneralSettings.DirWatcherType holds: 0 is the
+	/// file-system watcher, 1 the polling one.
+	/// </summary>
+	public enum WatcherDirectoryType
+	{
+		Automatic = 0,
+		Manual = 1
 	}
 
 	/// <summary>

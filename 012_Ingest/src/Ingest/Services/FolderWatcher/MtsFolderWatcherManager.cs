@@ -8,16 +8,14 @@ using Engine.Utility.Language;
 
 namespace Ingest.Services.FolderWatcher
 {
-    public delegate void MtsFolderWatcherEventHandler(Object sender,MtsFolderWatcher wtc);
-
     public class MtsFolderWatcherManager
     {
         #region Fields
 
-        private List<MtsFolderWatcher> m_Watchers;
-        private ReadOnlyCollection<MtsFolderWatcher> m_roWatchers;
+        private List<ObmenoFolderWatcher> m_Watchers;
+        private ReadOnlyCollection<ObmenoFolderWatcher> m_roWatchers;
         private IIngestManager m_IngestManager;
-        private IMtsLanguageProvider m_Language;
+        private IObmenoLanguageProvider m_Language;
         private IReportRepository m_Reports;
         private Ingest.Services.UI.IUserInterfaceService m_UIService;
 
@@ -32,7 +30,7 @@ namespace Ingest.Services.FolderWatcher
 
         #region Properties
 
-        public IList<MtsFolderWatcher> FolderWatchers
+        public IList<ObmenoFolderWatcher> FolderWatchers
         {
             get { return m_roWatchers; }
         }
@@ -41,14 +39,14 @@ namespace Ingest.Services.FolderWatcher
 
         #region Constructors
 
-        public MtsFolderWatcherManager(IIngestManager mng, IMtsLanguageProvider lang, IReportRepository reportRep, Ingest.Services.UI.IUserInterfaceService uiServ)
+        public MtsFolderWatcherManager(IIngestManager mng, IObmenoLanguageProvider lang, IReportRepository reportRep, Ingest.Services.UI.IUserInterfaceService uiServ)
         {
             m_IngestManager = mng;
             m_Language = lang;
             m_Reports = reportRep;
             m_UIService = uiServ;
 
-            m_Watchers = new List<MtsFolderWatcher>();
+            m_Watchers = new List<ObmenoFolderWatcher>();
             // The read-only wrapper is a live view over m_Watchers, so FolderWatchers reflects
             // later adds and removes without being rebuilt.
             m_roWatchers = m_Watchers.AsReadOnly();
@@ -78,13 +76,13 @@ namespace Ingest.Services.FolderWatcher
             if (m_IngestManager.GetMainType() == MainType.Agent)
                 return;
 
-            MtsFolderWatcher wtc = new MtsFolderWatcher(sett, m_Language, m_Reports, m_UIService);
+            ObmenoFolderWatcher wtc = new ObmenoFolderWatcher(sett, m_Language, m_Reports, m_UIService);
             m_Watchers.Add(wtc);
             if (WatcherAdded != null)
                 WatcherAdded(this, wtc);
         }
 
-        public void RemoveWatcher(MtsFolderWatcher wtc)
+        public void RemoveWatcher(ObmenoFolderWatcher wtc)
         {
             if (!m_Watchers.Contains(wtc))
                 return;

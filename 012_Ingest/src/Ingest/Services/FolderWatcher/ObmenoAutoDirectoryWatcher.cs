@@ -5,7 +5,7 @@ using System.Threading;
 
 namespace Ingest.Services.FolderWatcher
 {
-    class ObmenoAutoDirectoryWatcher : IObmenoDirectoryWatcher, IDisposable
+    class ObmenoAutoDirectoryWatcher : IMtsDirectoryWatcher, IDisposable
     {
         Thread            m_thrInitialScanner;
         FileSystemWatcher m_FileWatcher;
@@ -19,7 +19,7 @@ namespace Ingest.Services.FolderWatcher
 
         public event FileSystemEventHandler Changed;
         public event FileSystemEventHandler Created;
-        public event ObmenoFileFoundHandler    FileFound;
+        public event MtsFileFoundHandler    FileFound;
 
 
 

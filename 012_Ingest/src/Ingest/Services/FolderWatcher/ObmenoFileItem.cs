@@ -29,15 +29,15 @@ namespace Ingest.Services.FolderWatcher
         /// <summary>
         /// Occurs when media file's operation changed
         /// </summary>
-        public event ObmenoFileItemEventHandler OperationChanged;
+        public event MtsFileItemEventHandler OperationChanged;
         /// <summary>
         /// Occurs when media file's state requires change.
         /// </summary>
-        public event ObmenoFileItemEventHandler MessageChanged;
+        public event MtsFileItemEventHandler MessageChanged;
         /// <summary>
         /// Occurs when progress changes.
         /// </summary>
-        public event ObmenoFileItemProgressEventHandler ProgressChanged;
+        public event MtsFileItemProgressEventHandler ProgressChanged;
 
         #endregion
 

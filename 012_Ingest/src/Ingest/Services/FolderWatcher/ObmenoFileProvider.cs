@@ -11,8 +11,8 @@ namespace Ingest.Services.FolderWatcher
     {
         #region Members
 
-        private List<IObmenoFileFilter> m_FileFilters;
-        private List<IObmenoDirectoryWatcher> m_DirectoryWatchers;
+        private List<IMtsFileFilter> m_FileFilters;
+        private List<IMtsDirectoryWatcher> m_DirectoryWatchers;
 
         #endregion
 
@@ -21,7 +21,7 @@ namespace Ingest.Services.FolderWatcher
         /// <summary>
         /// Occurs when a new media is found.
         /// </summary>
-        public event ObmenoFileProviderFileEvent FileAdded;
+        public event MtsFileProviderFileEvent FileAdded;
 
         #endregion
 
@@ -32,9 +32,9 @@ namespace Ingest.Services.FolderWatcher
         /// </summary>
         public ObmenoFileProvider()
         {
-            m_FileFilters = new List<IObmenoFileFilter>();
+            m_FileFilters = new List<IMtsFileFilter>();
             // Starts with room for two watchers; more can still be added.
-            m_DirectoryWatchers = new List<IObmenoDirectoryWatcher>(2);
+            m_DirectoryWatchers = new List<IMtsDirectoryWatcher>(2);
         }
 
         #endregion
@@ -45,7 +45,7 @@ namespace Ingest.Services.FolderWatcher
         /// Registers directory watcher.
         /// </summary>
         /// <param name="wtc"></param>
-        public void AddWatcher(IObmenoDirectoryWatcher wtc)
+        public void AddWatcher(IMtsDirectoryWatcher wtc)
         {
             m_DirectoryWatchers.Add(wtc);
         }
@@ -53,7 +53,7 @@ namespace Ingest.Services.FolderWatcher
         /// Adds file filter.
         /// </summary>
         /// <param name="filter"></param>
-        public void AddFileFilter(IObmenoFileFilter filter)
+        public void AddFileFilter(IMtsFileFilter filter)
         {
             m_FileFilters.Add(filter);
         }
@@ -61,7 +61,7 @@ namespace Ingest.Services.FolderWatcher
         /// Removes a file filter.
         /// </summary>
         /// <param name="filter"></param>
-        public void RemoveFileFilter(IObmenoFileFilter filter)
+        public void RemoveFileFilter(IMtsFileFilter filter)
         {
             m_FileFilters.Remove(filter);
         }
@@ -117,7 +117,7 @@ namespace Ingest.Services.FolderWatcher
         {
             for (int i = 0; i < m_DirectoryWatchers.Count; i++)
             {
-                IObmenoDirectoryWatcher wtc = m_DirectoryWatchers[i];
+                IMtsDirectoryWatcher wtc = m_DirectoryWatchers[i];
                 wtc.Changed += m_FileWatcher_Changed;
                 wtc.Created += m_FileWatcher_Created;
                 wtc.FileFound += m_DirectoryWatcher_FileFound;
@@ -127,7 +127,7 @@ namespace Ingest.Services.FolderWatcher
         {
             for (int i = 0; i < m_DirectoryWatchers.Count; i++)
             {
-                IObmenoDirectoryWatcher wtc = m_DirectoryWatchers[i];
+                IMtsDirectoryWatcher wtc = m_DirectoryWatchers[i];
                 // Each watcher is stopped before its handlers are removed, then disposed, so the
                 // same watchers cannot be started again after Stop or Dispose.
                 wtc.Stop();
@@ -152,7 +152,7 @@ namespace Ingest.Services.FolderWatcher
             FileAdded?.Invoke(this, filePath);
         }
 
-        private void m_DirectoryWatcher_FileFound(IObmenoDirectoryWatcher wtc, string filePath)
+        private void m_DirectoryWatcher_FileFound(IMtsDirectoryWatcher wtc, string filePath)
         {
             processFile(filePath);
         }

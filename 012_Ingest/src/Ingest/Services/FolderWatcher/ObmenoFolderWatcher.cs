@@ -29,7 +29,7 @@ namespace Ingest.Services.FolderWatcher
 
         private MI2FolderWatcherState m_State;
 
-        private ObmenoFolderWatcherSettings m_Settings;
+        private MtsFolderWatcherSettings m_Settings;
 
         private ObmenoFileProvider m_FileProvider;
 
@@ -37,7 +37,7 @@ namespace Ingest.Services.FolderWatcher
 
         private List<ObmenoFileItem> m_WaitingItems;
         
-        private ObmenoWorkManager m_WorkManager;
+        private MtsWorkManager m_WorkManager;
 
         private bool m_IsDisposed;
 
@@ -59,16 +59,16 @@ namespace Ingest.Services.FolderWatcher
 
         public event EventHandler BeforeStart;
 
-        public event ObmenoFileItemEventHandler FileAdded;
+        public event MtsFileItemEventHandler FileAdded;
 
-        public event ObmenoFileItemEventHandler FileStarted;
+        public event MtsFileItemEventHandler FileStarted;
 
-        public event ObmenoFileItemEventHandler FileFinished;
+        public event MtsFileItemEventHandler FileFinished;
         #endregion
 
 
         #region Public properties
-        public ObmenoFolderWatcherSettings Settings
+        public MtsFolderWatcherSettings Settings
         { 
             get { return m_Settings; }
         }
@@ -94,7 +94,7 @@ namespace Ingest.Services.FolderWatcher
 
         #region Constructor/Destructor
 
-        public ObmenoFolderWatcher(ObmenoFolderWatcherSettings sett, IObmenoLanguageProvider lang, IReportRepository reportRep, IUserInterfaceService uiServ)
+        public ObmenoFolderWatcher(MtsFolderWatcherSettings sett, IObmenoLanguageProvider lang, IReportRepository reportRep, IUserInterfaceService uiServ)
         {
             m_strName = Engine.Factory.Static.Language.GetStatement(33256); //Observador de carpetas
             m_Language = lang;
@@ -284,19 +284,19 @@ namespace Ingest.Services.FolderWatcher
         {
             if (m_WorkManager == null)
             {
-                m_WorkManager = new ObmenoWorkManager();
+                m_WorkManager = new MtsWorkManager();
                 m_WorkManager.ItemStarted += m_WorkManager_ItemStarted;
                 m_WorkManager.ItemFinished += m_WorkManager_ItemFinished;
 
                 //Para cada watch folder creo su conjunto de tareas. Cada watch folder tiene sus propios settings
-                ObmenoDirectCopyWork directCopyWork = new ObmenoDirectCopyWork(this, ObmenoWorkItemPlace.First, m_Language, m_Reports);
-                ObmenoReadyFileControlWork readyFileControlWork = new ObmenoReadyFileControlWork(this, ObmenoWorkItemPlace.Intermediate, m_Language, m_Reports);
-                ObmenoTranscodeWork transcodeWork = new ObmenoTranscodeWork(this, ObmenoWorkItemPlace.Intermediate, m_Language, m_Reports);
-                ObmenoSourceFileActionsWork sourceFileWork = new ObmenoSourceFileActionsWork(this, ObmenoWorkItemPlace.Intermediate, m_Language, m_Reports);
-                ObmenoExtraFileActionsWork extraFileWork = new ObmenoExtraFileActionsWork(this, ObmenoWorkItemPlace.Intermediate, m_Language, m_Reports);
-                ObmenoFailedFileActionsWork failedWork = new ObmenoFailedFileActionsWork(this, ObmenoWorkItemPlace.Intermediate, m_Language, m_Reports);
-                ObmenoSucceessfulEndWork successfulEndWork = new ObmenoSucceessfulEndWork(this, ObmenoWorkItemPlace.Last, m_Language, m_Reports);
-                ObmenoFailedEndWork failedEndWork = new ObmenoFailedEndWork(this, ObmenoWorkItemPlace.Last, m_Language, m_Reports);
+                ObmenoDirectCopyWork directCopyWork = new ObmenoDirectCopyWork(this, MtsWorkItemPlace.First, m_Language, m_Reports);
+                ObmenoReadyFileControlWork readyFileControlWork = new ObmenoReadyFileControlWork(this, MtsWorkItemPlace.Intermediate, m_Language, m_Reports);
+                MtsTranscodeWork transcodeWork = new MtsTranscodeWork(this, MtsWorkItemPlace.Intermediate, m_Language, m_Reports);
+                MtsSourceFileActionsWork sourceFileWork = new MtsSourceFileActionsWork(this, MtsWorkItemPlace.Intermediate, m_Language, m_Reports);
+                ObmenoExtraFileActionsWork extraFileWork = new ObmenoExtraFileActionsWork(this, MtsWorkItemPlace.Intermediate, m_Language, m_Reports);
+                ObmenoFailedFileActionsWork failedWork = new ObmenoFailedFileActionsWork(this, MtsWorkItemPlace.Intermediate, m_Language, m_Reports);
+                MtsSucceessfulEndWork successfulEndWork = new MtsSucceessfulEndWork(this, MtsWorkItemPlace.Last, m_Language, m_Reports);
+                ObmenoFailedEndWork failedEndWork = new ObmenoFailedEndWork(this, MtsWorkItemPlace.Last, m_Language, m_Reports);
 
                 //configuramos el paso al siguiente
                 directCopyWork.SuccessWork = successfulEndWork;
@@ -324,7 +324,7 @@ namespace Ingest.Services.FolderWatcher
             }
             // This runs on every start, even when the work manager is reused, so the final steps
             // always follow the current DoNotTrackProcessedFiles setting.
-            foreach (ObmenoFinalWorkItem item in m_WorkManager.WorkItems.Where(x => x is ObmenoFinalWorkItem))
+            foreach (MtsFinalWorkItem item in m_WorkManager.WorkItems.Where(x => x is MtsFinalWorkItem))
             {
                 item.AddDbRecord = !m_Settings.General.DoNotTrackProcessedFiles;
             }
@@ -336,12 +336,12 @@ namespace Ingest.Services.FolderWatcher
             m_FileProvider = new ObmenoFileProvider();
 
             //Directorios
-            ObmenoFolderWatcherSettings.WatcherGeneralSettings generalSettings = m_Settings.General;
+            MtsFolderWatcherSettings.WatcherGeneralSettings generalSettings = m_Settings.General;
 
             for (int i = 0; i < generalSettings.Directories.Length; ++i)
             {
-                IObmenoDirectoryWatcher dirWatcher;
-                if (generalSettings.DirWatcherType == WatcherDirectoryType.Automatic)
+                IMtsDirectoryWatcher dirWatcher;
+                if ((WatcherDirectoryType)generalSettings.DirWatcherType == WatcherDirectoryType.Automatic)
                 {
                     dirWatcher = new ObmenoAutoDirectoryWatcher();
                 }
@@ -375,7 +375,7 @@ namespace Ingest.Services.FolderWatcher
             //Incluidos
             if (m_Settings.SourceFiles.IncludeByName || m_Settings.SourceFiles.ExcludeByName)
             {
-                ObmenoFolderWatcherSettings.WatcherSourceFileOptions op = m_Settings.SourceFiles;
+                MtsFolderWatcherSettings.WatcherSourceFileOptions op = m_Settings.SourceFiles;
                 ObmenoFileNameFileFilter nameFilter = new ObmenoFileNameFileFilter();
                 nameFilter.IncludeByName = op.IncludeByName;
                 nameFilter.IncludeByNameCondition = op.IncludeByNameCondition;
@@ -445,7 +445,7 @@ namespace Ingest.Services.FolderWatcher
             //Incompletos DNxHD
             m_FileProvider.AddFileFilter(new ObmenoIncompleteDNxHDFilter());
 
-            m_FileProvider.FileAdded += new ObmenoFileProviderFileEvent(m_FileProvider_FileAdded);
+            m_FileProvider.FileAdded += new MtsFileProviderFileEvent(m_FileProvider_FileAdded);
         }
 
         private void destroyFileProvider()
@@ -453,7 +453,7 @@ namespace Ingest.Services.FolderWatcher
             if (m_FileProvider != null)
             {
                 m_FileProvider.Stop();
-                m_FileProvider.FileAdded -= new ObmenoFileProviderFileEvent(m_FileProvider_FileAdded);
+                m_FileProvider.FileAdded -= new MtsFileProviderFileEvent(m_FileProvider_FileAdded);
                 m_FileProvider.Dispose();
                 m_FileProvider = null;
             }
@@ -535,7 +535,7 @@ namespace Ingest.Services.FolderWatcher
 
                 // DoWork is retried until the work manager accepts the item. Until then this
                 // thread does not dequeue anything else, so files are handed on in arrival order.
-                while (m_WorkManager.DoWork(item) == ObmenoWorkItemResult.RejectedQueueFull)
+                while (m_WorkManager.DoWork(item) == MtsWorkItemResult.RejectedQueueFull)
                 {
                     if (m_ExitThread) return;
                     Thread.Sleep(100);
@@ -677,13 +677,13 @@ namespace Ingest.Services.FolderWatcher
             OnFileAdded(newItem);
         }
 
-        private void m_WorkManager_ItemStarted(IObmenoWorkItem item, object prms)
+        private void m_WorkManager_ItemStarted(IMtsWorkItem item, object prms)
         {
             OnFileStarted((ObmenoFileItem)prms);
         }
 
 
-        private void m_WorkManager_ItemFinished(IObmenoWorkItem item, object prms, ObmenoWorkItemResult result)
+        private void m_WorkManager_ItemFinished(IMtsWorkItem item, object prms, MtsWorkItemResult result)
         {
             ObmenoFileItem mti = (ObmenoFileItem)prms;
             OnFileFinished(mti, mti.IsSucceeded);

@@ -11,7 +11,7 @@ namespace Ingest.Services.FolderWatcher
     /// Polls a folder on a background thread instead of relying on file system notifications. Every
     /// file found is reported through FileFound on each pass.
     /// </summary>
-    internal class ObmenoManualDirectoryWatcher : IObmenoDirectoryWatcher, IDisposable
+    internal class ObmenoManualDirectoryWatcher : IMtsDirectoryWatcher, IDisposable
     {
         private Thread m_thrWatcher;
         private string m_DirPath;
@@ -23,7 +23,7 @@ namespace Ingest.Services.FolderWatcher
         // Event handlers
         public event FileSystemEventHandler Changed;
         public event FileSystemEventHandler Created;
-        public event ObmenoFileFoundHandler FileFound;
+        public event MtsFileFoundHandler FileFound;
 
         // Properties
         public string DirectoryPath

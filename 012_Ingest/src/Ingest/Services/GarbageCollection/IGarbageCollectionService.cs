@@ -1,4 +1,3 @@
-using Engine.GarbageCollection;
 using System;
 
 namespace Ingest.Services.GarbageCollection

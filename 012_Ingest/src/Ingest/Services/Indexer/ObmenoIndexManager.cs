@@ -11,7 +11,7 @@ using Engine.Events;
 
 namespace Ingest.Services.Indexer
 {
-    public class ObmenoIndexManager : IObmenoIndexManager, IDisposable
+    public class ObmenoIndexManager : IMtsIndexManager, IDisposable
     {
         List<ObmenoIndexManager.IndexJob> m_Jobs;
         Thread m_thrWorker;

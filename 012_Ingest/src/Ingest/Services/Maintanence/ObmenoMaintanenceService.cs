@@ -7,7 +7,7 @@ using MI2Database;
 
 namespace Ingest.Services.Maintanence
 {
-    public class ObmenoMaintanenceService : IObmenoMaintanenceService, IRunnableService
+    public class ObmenoMaintanenceService : IMtsMaintanenceService, IRunnableService
     {
         private object m_SyncObj;
         private bool m_IsRunning;
@@ -48,6 +48,7 @@ namespace Ingest.Services.Maintanence
                 // Calling Run again while running starts no second thread and still returns true.
                 if (m_IsRunning) return true;
 
+                m_ExitThread = false;
                 Thread thr = new Thread(workerThread);
                 thr.IsBackground = true;
                 thr.Name = "MaintanenceService_workerThread";

@@ -13,7 +13,7 @@ namespace Ingest.Services.SafeCopy
 	/// Internal per-worker form of the transfer event, carrying the worker instead of the file
 	/// names.
 	/// </summary>
-	internal delegate void SafeCopyWorkerDataTransferredEventHandler(MtsSafeCopyWorker worker, byte[] data, int dataLength, long fileOffset);
+	internal delegate void SafeCopyWorkerDataTransferredEventHandler(ObmenoSafeCopyWorker worker, byte[] data, int dataLength, long fileOffset);
 
 	internal enum MtsSafeCopyWorkerState
 	{
@@ -37,7 +37,7 @@ namespace Ingest.Services.SafeCopy
         event SafeCopyDataTransferEventHandler DataTransferred;
         event SafeCopyFileCompletedEventHandler FileCompleted;
 
-        void UpdateSettings(MtsSafeCopyGeneralSettings sett);
+        void UpdateSettings(ObmenoSafeCopyGeneralSettings sett);
         void CheckOldOperations();
         /// <summary>
         /// Returns a string for the added file.

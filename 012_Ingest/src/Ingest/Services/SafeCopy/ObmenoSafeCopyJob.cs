@@ -2,7 +2,6 @@ using System;
 using Engine.Encoding;
 using MI2Database;
 using Elnenor.Ingest.Db;
-using ObmenoDbWrapper.Db;
 
 namespace Ingest.Services.SafeCopy
 {
@@ -19,9 +18,9 @@ namespace Ingest.Services.SafeCopy
         public FileRecord RelatedFileRecord;
         public TempFileRecord TempFileItem;
         public DateTime CompletedTime;
-        ObmenoSafeCopyResult m_Result;
+        MtsSafeCopyResult m_Result;
 
-        public ObmenoSafeCopyResult Result
+        public MtsSafeCopyResult Result
         {
             get { return m_Result; }
             set { m_Result = value; }

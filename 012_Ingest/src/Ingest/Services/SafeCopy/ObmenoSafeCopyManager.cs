@@ -2,7 +2,6 @@ using Engine;
 using Engine.Encoding;
 using Engine.Events;
 using Engine.Utility.Language;
-using ProjectMariner;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -15,7 +14,7 @@ using Ingest.Services.Indexer;
 
 namespace Ingest.Services.SafeCopy
 {
-	public class ObmenoSafeCopyManager : IObmenoSafeCopyManager, IRunnableService
+	public class ObmenoSafeCopyManager : IMtsSafeCopyManager, IRunnableService
 	{
 		#region fields
 
@@ -195,7 +194,7 @@ namespace Ingest.Services.SafeCopy
 				{
 					if (!m_Running) return;
 
-					if (w.State == ObmenoSafeCopyWorkerState.Completed || w.State == ObmenoSafeCopyWorkerState.Disposed) break;
+					if (w.State == MtsSafeCopyWorkerState.Completed || w.State == MtsSafeCopyWorkerState.Disposed) break;
 
 					if (w.LastAliveTime < DateTime.Now.AddMinutes(-1)) break;
 
@@ -204,7 +203,7 @@ namespace Ingest.Services.SafeCopy
 
 				// Postponed records go to the end of the list, so they are retried after the
 				// remaining records.
-				if (j.Result == ObmenoSafeCopyResult.Postponed)
+				if (j.Result == MtsSafeCopyResult.Postponed)
 					records.Add(record);
 			}
 		}
@@ -494,7 +493,7 @@ namespace Ingest.Services.SafeCopy
 					{
 						if (!m_Running) return;
 
-						w = new ObmenoSafeCopyWorker(m_Language, m_Reports, m_Files, m_IngestManager, new Provider<IObmenoIndexManager>());
+						w = new ObmenoSafeCopyWorker(m_Language, m_Reports, m_Files, m_IngestManager, new Provider<IMtsIndexManager>());
 						w.SetJob(postponedJob);
 						addWorker(w);
 					}
@@ -505,7 +504,7 @@ namespace Ingest.Services.SafeCopy
 					{
 						if (!m_Running) return;
 
-						if (w.State == ObmenoSafeCopyWorkerState.Completed || w.State == ObmenoSafeCopyWorkerState.Disposed) break;
+						if (w.State == MtsSafeCopyWorkerState.Completed || w.State == MtsSafeCopyWorkerState.Disposed) break;
 
 						if (w.LastAliveTime < DateTime.Now.AddMinutes(-1)) break;
 
@@ -515,7 +514,7 @@ namespace Ingest.Services.SafeCopy
 					// A job that is postponed again goes back to the queue. If it is the only
 					// queued job, a one-second pause keeps the thread from retrying it in a tight
 					// loop.
-					if (postponedJob.Result == ObmenoSafeCopyResult.Postponed)
+					if (postponedJob.Result == MtsSafeCopyResult.Postponed)
 					{
 						bool justNow = false;
 
@@ -632,7 +631,7 @@ namespace Ingest.Services.SafeCopy
 					m_Jobs.Add(job);
 				}
 
-				wrk = new ObmenoSafeCopyWorker(m_Language, m_Reports, m_Files, m_IngestManager, new Provider<IObmenoIndexManager>());
+				wrk = new ObmenoSafeCopyWorker(m_Language, m_Reports, m_Files, m_IngestManager, new Provider<IMtsIndexManager>());
 				wrk.SetJob(job);
 				addWorker(wrk);
 			}
@@ -662,15 +661,15 @@ namespace Ingest.Services.SafeCopy
 			}
 		}
 
-		private void Worker_StateChanged(ObmenoSafeCopyWorker worker, ObmenoSafeCopyWorkerState state)
+		private void Worker_StateChanged(ObmenoSafeCopyWorker worker, MtsSafeCopyWorkerState state)
 		{
-			if (state == ObmenoSafeCopyWorkerState.Completed)
+			if (state == MtsSafeCopyWorkerState.Completed)
 			{
 				ObmenoSafeCopyJob job = worker.CurrentJob;
 
 				try
 				{
-					if (job.Result == ObmenoSafeCopyResult.Succeeded)
+					if (job.Result == MtsSafeCopyResult.Succeeded)
 					{
 						// The temporary file is deleted only when no pending record still refers
 						// to it, so a first copy and a second copy can share one temporary file
@@ -703,11 +702,11 @@ namespace Ingest.Services.SafeCopy
 				{
 					// Postponed jobs do not raise FileCompleted, because their copy is not
 					// finished yet.
-					if (worker.CurrentJob.Result != ObmenoSafeCopyResult.Postponed)
+					if (worker.CurrentJob.Result != MtsSafeCopyResult.Postponed)
 						FileCompleted(worker.CurrentJob.TempFileItem.TempFileName, worker.CurrentJob.TempFileItem.RequestedFileName);
 				}
 
-				if (job.Result == ObmenoSafeCopyResult.Postponed)
+				if (job.Result == MtsSafeCopyResult.Postponed)
 				{
 					if(job.Profile != null)
 					    addToPostponedJobs(job);
@@ -719,13 +718,13 @@ namespace Ingest.Services.SafeCopy
 						m_Jobs.Remove(job);
 				}
 			}
-			else if (state == ObmenoSafeCopyWorkerState.Idle)
+			else if (state == MtsSafeCopyWorkerState.Idle)
 			{
 				// An idle worker is disposed, and its Disposed state then removes it from the
 				// list.
 				worker.Dispose();
 			}
-			else if (state == ObmenoSafeCopyWorkerState.Disposed)
+			else if (state == MtsSafeCopyWorkerState.Disposed)
 			{
 				removeWroker(worker);
 			}

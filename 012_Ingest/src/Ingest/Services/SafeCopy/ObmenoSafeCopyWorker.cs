@@ -21,7 +21,7 @@ namespace Ingest.Services.SafeCopy
         /// <summary>
         /// Owner olan nesneyi bilgilendirmek için event.
         /// </summary>
-        public event Action<ObmenoSafeCopyWorker, ObmenoSafeCopyWorkerState> StateChanged;
+        public event Action<ObmenoSafeCopyWorker, MtsSafeCopyWorkerState> StateChanged;
 
         /// <summary>
         /// Kopyalanan dosyanın verisi yazıldığında bilgilendirmek için.
@@ -52,7 +52,7 @@ namespace Ingest.Services.SafeCopy
         /// Bu workerin suan ki durumu.
         /// </summary>
         /// <value>The state.</value>
-        public ObmenoSafeCopyWorkerState State
+        public MtsSafeCopyWorkerState State
         {
             get { return m_State; }
             private set
@@ -71,7 +71,7 @@ namespace Ingest.Services.SafeCopy
         /// erişmek için.
         /// </summary>
         /// <value>The state of the worker.</value>
-        private ObmenoSafeCopyWorkerState m_State;
+        private MtsSafeCopyWorkerState m_State;
 
         /// <summary>
         /// Kopyalanacak parçanın bittiği konum.
@@ -129,9 +129,9 @@ namespace Ingest.Services.SafeCopy
         /// </summary>
         private IIngestManager m_IngestManager;
 
-        private readonly Provider<Indexer.IObmenoIndexManager> m_Indexer;
+        private readonly Provider<Indexer.IMtsIndexManager> m_Indexer;
 
-        public ObmenoSafeCopyWorker(IObmenoLanguageProvider lang, IReportRepository reportRep, IFileRepository fileRep, IIngestManager mng, Provider<Indexer.IObmenoIndexManager> indexMng)
+        public ObmenoSafeCopyWorker(IObmenoLanguageProvider lang, IReportRepository reportRep, IFileRepository fileRep, IIngestManager mng, Provider<Indexer.IMtsIndexManager> indexMng)
         {
             m_Language = lang;
             m_Reports = reportRep;
@@ -139,7 +139,7 @@ namespace Ingest.Services.SafeCopy
             m_IngestManager = mng;
             m_Indexer = indexMng;
             m_SyncObj = new object();
-            m_State = ObmenoSafeCopyWorkerState.Idle;
+            m_State = MtsSafeCopyWorkerState.Idle;
             // Default part size for an active recording is 10 × 1048576 = 10,485,760 bytes (10
             // MB). SetJob overwrites it for each job.
             m_PartSize = 10 * 1048576;
@@ -156,13 +156,13 @@ namespace Ingest.Services.SafeCopy
             lock (m_SyncObj)
             {
                 //Idle değil ise başka bir iş üzerinde çalışıyor.
-                if (State != ObmenoSafeCopyWorkerState.Idle) return;
+                if (State != MtsSafeCopyWorkerState.Idle) return;
 
                 //Thread basladiginda bu bilgilere erişiyor.
                 m_Job = job;
                 // The result is reset so that a value left by an earlier job on this worker cannot
                 // be read as this job's outcome.
-                m_Job.Result = ObmenoSafeCopyResult.None;
+                m_Job.Result = MtsSafeCopyResult.None;
 
                 //Profile varsa plan içindedir.
                 if (m_Job.Profile != null)
@@ -184,7 +184,7 @@ namespace Ingest.Services.SafeCopy
 
                 // Start only launches the thread from Ready, so a job must be set before Start has
                 // any effect.
-                State = ObmenoSafeCopyWorkerState.Ready;
+                State = MtsSafeCopyWorkerState.Ready;
             }
         }
 
@@ -196,7 +196,7 @@ namespace Ingest.Services.SafeCopy
             lock (m_SyncObj)
             {
                 //Ready değilse biri halletmiş dosyayı zaten.
-                if (m_State != ObmenoSafeCopyWorkerState.Ready) return;
+                if (m_State != MtsSafeCopyWorkerState.Ready) return;
 
                 // The thread reads m_Job, m_ActiveRecord and m_PartSize as they were set in
                 // SetJob.
@@ -204,7 +204,7 @@ namespace Ingest.Services.SafeCopy
                 m_Thread.Start();
                 // State becomes Running only after the thread has started. Stop does nothing until
                 // then.
-                State = ObmenoSafeCopyWorkerState.Running;
+                State = MtsSafeCopyWorkerState.Running;
             }
         }
 
@@ -216,15 +216,15 @@ namespace Ingest.Services.SafeCopy
             lock (m_SyncObj)
             {
                 //Dosyayı kopyalamıyorsak durduramayız zaten.
-                if (m_State != ObmenoSafeCopyWorkerState.Running) return;
+                if (m_State != MtsSafeCopyWorkerState.Running) return;
 
                 //Bırakıldı.
-                m_Job.Result = ObmenoSafeCopyResult.Stopped;
+                m_Job.Result = MtsSafeCopyResult.Stopped;
                 // The copier loop and the post-copy repair loops poll this flag between steps.
                 // Stopping is cooperative and takes effect at the next check.
                 m_ExitThread = true;
 
-                State = ObmenoSafeCopyWorkerState.Stopped;
+                State = MtsSafeCopyWorkerState.Stopped;
             }
         }
 
@@ -272,7 +272,7 @@ namespace Ingest.Services.SafeCopy
 
                 // Disposed is reported while subscribers are still attached. The event is cleared
                 // only after that.
-                State = ObmenoSafeCopyWorkerState.Disposed;
+                State = MtsSafeCopyWorkerState.Disposed;
             }
 
             //Bu noktadan sonra state değişimi olmaz.
@@ -328,7 +328,7 @@ namespace Ingest.Services.SafeCopy
                     {
                         // The job ends with SourceFileNotFound, which onFileCopyFinished later
                         // records as finished with status NoSourceFile.
-                        m_Job.Result = Ingest.Services.SafeCopy.ObmenoSafeCopyResult.SourceFileNotFound;
+                        m_Job.Result = Ingest.Services.SafeCopy.MtsSafeCopyResult.SourceFileNotFound;
                         Function endHandler = new Function(onFileCopyFinished);
                         // BeginInvoke runs the finish step on a thread pool thread, so this thread
                         // can return right away. The finish step then waits for m_SyncObj.
@@ -420,18 +420,9 @@ namespace Ingest.Services.SafeCopy
                     {
                         if (m_SourceFile == null)
                         {
-                            //Kaynağa yazan uygulama ile paylaşımlı açabilmek için CreateFile kullanıyoruz.
-                            IntPtr tmp = ObmenoFileHelper.CreateFile(m_Job.TempFileItem.TempFileName,
-                            ObmenoFileHelper.EFileAccess.GenericRead,
-                            ObmenoFileHelper.EFileShare.ReadWrite, IntPtr.Zero,
-                            ObmenoFileHelper.ECreationDisposition.OpenExisting,
-                            ObmenoFileHelper.EFileAttributes.Normal, IntPtr.Zero);
-
-                            // The SafeFileHandle owns the native handle, so closing m_SourceFile
-                            // also closes it.
-                            SafeFileHandle sfh = new SafeFileHandle(tmp, true);
-                            //Kesin okuma olacağı için kullanıyoruz.
-                            m_SourceFile = new FileStream(sfh, FileAccess.Read);
+                            //Kaynağa yazan uygulama ile paylaşımlı açabilmek için ReadWrite paylaşımı kullanıyoruz.
+                            m_SourceFile = new FileStream(m_Job.TempFileItem.TempFileName, FileMode.Open,
+                                FileAccess.Read, FileShare.ReadWrite);
                         }
 
                         //Hedef dosya.
@@ -566,7 +557,7 @@ namespace Ingest.Services.SafeCopy
                     //Kopyalama bitti mi
                     if (m_SourceFileInfo.Length == sourceFilePos)
                     {
-                        m_Job.Result = ObmenoSafeCopyResult.Succeeded;
+                        m_Job.Result = MtsSafeCopyResult.Succeeded;
                         Function endHandler = new Function(onFileCopyFinished);
                         endHandler.BeginInvoke(null, null);
                         break;
@@ -603,7 +594,7 @@ namespace Ingest.Services.SafeCopy
                     // Kayıt bittikten sonra 10 denemeden fazla hata alırsak işi erteliyoruz.
                     if (last100TryError > 10)
                     {
-                        m_Job.Result = ObmenoSafeCopyResult.Postponed;
+                        m_Job.Result = MtsSafeCopyResult.Postponed;
                         Function endHandler = new Function(onFileCopyFinished);
                         endHandler.BeginInvoke(null, null);
                         break;
@@ -670,7 +661,7 @@ namespace Ingest.Services.SafeCopy
                 try
                 {
                     //postponed işlem olduğunda dosya yazma işlemini tamamlamıyoruz.
-                    if (m_Job.Result != ObmenoSafeCopyResult.Postponed)
+                    if (m_Job.Result != MtsSafeCopyResult.Postponed)
                     {
                         // Records are touched only when a record ID exists or the job has no
                         // profile. A profile job without a record does not update the database.
@@ -726,7 +717,7 @@ namespace Ingest.Services.SafeCopy
                             }
 
                             //MI formatlarına bir dönüşüm yapılıyor.
-                            if (m_Job.Result == ObmenoSafeCopyResult.Succeeded)
+                            if (m_Job.Result == MtsSafeCopyResult.Succeeded)
                             {
                                 if (m_Job.RelatedFileRecord == null)
                                     m_Job.RelatedFileRecord = m_Files.FileByID(m_Job.TempFileItem.FileRecordID);
@@ -770,7 +761,7 @@ namespace Ingest.Services.SafeCopy
                                                 // which also skips deleting the temp files.
                                                 if (m_ExitThread)
                                                 {
-                                                    m_Job.Result = ObmenoSafeCopyResult.Stopped;
+                                                    m_Job.Result = MtsSafeCopyResult.Stopped;
                                                     break;
                                                 }
                                             } while (indexFile.Position != indexFile.Length);
@@ -783,7 +774,7 @@ namespace Ingest.Services.SafeCopy
                                             }
 
                                             //Başka bekleyen iş yoksa geçici dosyaları siliyoruz.
-                                            if (m_Job.Result == ObmenoSafeCopyResult.Succeeded)
+                                            if (m_Job.Result == MtsSafeCopyResult.Succeeded)
                                             {
                                                 int pendingJobCount = m_Files.TempFileGetPendingJobCountFor(m_Job.TempFileItem.TempFileName);
                                                 // The count includes this job itself, so a value of
@@ -823,7 +814,7 @@ namespace Ingest.Services.SafeCopy
                                             // An error during repair turns a Succeeded job into
                                             // ErrorOccured. The rename, Completed status and
                                             // indexing below then do not run.
-                                            m_Job.Result = ObmenoSafeCopyResult.ErrorOccured;
+                                            m_Job.Result = MtsSafeCopyResult.ErrorOccured;
                                         }
                                         if (m_TargetFile != null)
                                             m_TargetFile.Close();
@@ -904,7 +895,7 @@ namespace Ingest.Services.SafeCopy
                                                     m_TargetFile.Write(buff, 0, readInt);
                                                     if (m_ExitThread)
                                                     {
-                                                        m_Job.Result = ObmenoSafeCopyResult.Stopped;
+                                                        m_Job.Result = MtsSafeCopyResult.Stopped;
                                                         break;
                                                     }
                                                 } while (indexFile.Position != indexFile.Length);
@@ -921,7 +912,7 @@ namespace Ingest.Services.SafeCopy
                                                 m_SourceFile = null;
 
                                                 //Başka bekleyen iş yoksa geçici dosyaları siliyoruz.
-                                                if (m_Job.Result == ObmenoSafeCopyResult.Succeeded)
+                                                if (m_Job.Result == MtsSafeCopyResult.Succeeded)
                                                 {
                                                     int pendingJobCount = m_Files.TempFileGetPendingJobCountFor(m_Job.TempFileItem.TempFileName);
                                                     if (pendingJobCount <= 1)
@@ -949,7 +940,7 @@ namespace Ingest.Services.SafeCopy
                                                 m_Reports.Error(m_Language.GetStatement("MTSTR7YRZMC", "ObmenoSafeCopyWorker.CopierThread"),
                                                     string.Format(m_Language.GetStatement("SafeCopyMessage", "Could not create {0} : {1}"),
                                                         m_Job.TempFileItem.TempFileName, ex.Message));
-                                                m_Job.Result = ObmenoSafeCopyResult.ErrorOccured;
+                                                m_Job.Result = MtsSafeCopyResult.ErrorOccured;
                                             }
 
                                             // The end is set only when the index end position is
@@ -959,8 +950,7 @@ namespace Ingest.Services.SafeCopy
                                             {
                                                 try
                                                 {
-                                                    if (ObmenoFileHelper.SetEndOfFile(m_TargetFile.SafeFileHandle
-                                                            .DangerousGetHandle()) == false)
+                                                    if (ObmenoFileHelper.SetEndOfFile(m_TargetFile) == false)
                                                     {
                                                         //İzlenebilmesi için kayıt düşüyoruz.
                                                         m_Reports.Error(m_Language.GetStatement("MTSTR7YRZMC", "ObmenoSafeCopyWorker.CopierThread"),
@@ -1015,7 +1005,7 @@ namespace Ingest.Services.SafeCopy
                                         m_Reports.Error(m_Language.GetStatement("MTSTR7YRZMC", "ObmenoSafeCopyWorker.CopierThread"),
                                             string.Format(m_Language.GetStatement("SafeCopyMessage", "Could not create {0} : {1}"),
                                                 m_Job.TempFileItem.TempFileName, ex.Message));
-                                        m_Job.Result = ObmenoSafeCopyResult.ErrorOccured;
+                                        m_Job.Result = MtsSafeCopyResult.ErrorOccured;
                                     }
 
                                     if (m_SourceFile != null)
@@ -1034,7 +1024,7 @@ namespace Ingest.Services.SafeCopy
                             m_TargetFile = null;
 
                             // Geçici dosya adı istenen addan farklıysa hedef dosyayı geçici dosyanın adına taşıyoruz.
-                            if (m_Job.Result == ObmenoSafeCopyResult.Succeeded)
+                            if (m_Job.Result == MtsSafeCopyResult.Succeeded)
                             {
                                 string requestedFileNameForFileItem = Path.GetFileNameWithoutExtension(m_Job.TempFileItem.RequestedFileName);
                                 string tempFileItemTempFileName = Path.GetFileNameWithoutExtension(m_Job.TempFileItem.TempFileName);
@@ -1079,14 +1069,14 @@ namespace Ingest.Services.SafeCopy
 
                             // IsFinished is 1 for Succeeded, SourceFileNotFound and Cancelled.
                             // Stopped, ErrorOccured and Postponed leave it at 0.
-                            m_Job.TempFileItem.IsFinished = m_Job.Result == ObmenoSafeCopyResult.Succeeded
-                                                        || m_Job.Result == ObmenoSafeCopyResult.SourceFileNotFound
-                                                        || m_Job.Result == ObmenoSafeCopyResult.Cancelled ? 1 : 0;
-                            if (m_Job.Result == ObmenoSafeCopyResult.Succeeded)
+                            m_Job.TempFileItem.IsFinished = m_Job.Result == MtsSafeCopyResult.Succeeded
+                                                        || m_Job.Result == MtsSafeCopyResult.SourceFileNotFound
+                                                        || m_Job.Result == MtsSafeCopyResult.Cancelled ? 1 : 0;
+                            if (m_Job.Result == MtsSafeCopyResult.Succeeded)
                             {
                                 m_Job.TempFileItem.Status = ObmenoTempFileOpStatus.Completed;
                             }
-                            else if (m_Job.Result == ObmenoSafeCopyResult.SourceFileNotFound)
+                            else if (m_Job.Result == MtsSafeCopyResult.SourceFileNotFound)
                             {
                                 m_Job.TempFileItem.Status = ObmenoTempFileOpStatus.NoSourceFile;
                             }
@@ -1095,7 +1085,7 @@ namespace Ingest.Services.SafeCopy
                             // path and status are stored together.
                             m_Files.TempFileUpdate(m_Job.TempFileItem);
 
-                            if (m_Job.Result == ObmenoSafeCopyResult.Succeeded)
+                            if (m_Job.Result == MtsSafeCopyResult.Succeeded)
                             {
                                 // Video indexleme işleri.
                                 if (m_IngestManager.ApplicationSettings.IndexSettings.EnableVideoIndexCreation && m_Job.TempFileItem.CreateIndex)
@@ -1193,12 +1183,12 @@ namespace Ingest.Services.SafeCopy
                 }
 
                 //Son durum.
-                State = ObmenoSafeCopyWorkerState.Completed;
+                State = MtsSafeCopyWorkerState.Completed;
             }
 
             // Idle is set after the lock is released. From then on SetJob can give this worker a
             // new job.
-            State = ObmenoSafeCopyWorkerState.Idle;
+            State = MtsSafeCopyWorkerState.Idle;
         }
 
         /// <summary>

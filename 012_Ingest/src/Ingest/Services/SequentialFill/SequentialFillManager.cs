@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Threading;
 
-using Engine.Db;
-using Engine.Config.Settings;
 using Engine.Encoding;
 using Engine.Events;
 using Engine.Utility;
@@ -11,7 +9,6 @@ using Engine.Utility.Language;
 
 using MI2Database;
 
-using Ingest.Reporting;
 
 namespace Ingest.Services.SequentialFill
 {
@@ -41,7 +38,7 @@ namespace Ingest.Services.SequentialFill
         /// The getter returns a clone, so changing it has no effect until it is assigned back.
         /// </summary>
         public MISequentialFillSettings Settings { get { return m_Settings.Clone(); } set { changeSettings(value); } }
-        public bool IsRunning { get { lock(this) {return m_IsRunning;} } private set { m_IsRunning = true;  } }
+        public bool IsRunning { get { lock(this) {return m_IsRunning;} } private set { m_IsRunning = value;  } }
         #endregion
 
         #region ctor & dtor
@@ -343,7 +340,7 @@ namespace Ingest.Services.SequentialFill
             {
                 for (int i = 0; i < m_Settings.Drives.Count; i++)
                 {
-                    checkLimitsForDrive(this.Settings.Drives[i]);
+                    checkLimitsForDrive(m_Settings.Drives[i]);
                 }
             }
         }

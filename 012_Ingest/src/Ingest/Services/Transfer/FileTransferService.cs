@@ -7,7 +7,6 @@ using System.Runtime.CompilerServices;
 
 using Engine;
 using Engine.Events;
-using Engine.Extensions;
 using Engine.Formats.P2;
 using Engine.Formats;
 using Engine.Settings;

@@ -1,6 +1,5 @@
 using Engine;
 using Engine.Settings;
-using Engine.Transfering;
 using System;
 
 namespace Ingest.Services.Transfer

@@ -29,7 +29,7 @@ namespace Ingest.Services.FolderWatcher.WorkFlow
 
         #region Constructors
 
-        public MtsFinalWorkItem(MtsFolderWatcher wtc, MtsWorkItemPlace place, IMtsLanguageProvider lang,IReportRepository reportRep)
+        public MtsFinalWorkItem(ObmenoFolderWatcher wtc, MtsWorkItemPlace place, IObmenoLanguageProvider lang,IReportRepository reportRep)
             : base(wtc, place, lang,reportRep)
         {
             // Defaults to true, so a derived step must clear it to skip the record.

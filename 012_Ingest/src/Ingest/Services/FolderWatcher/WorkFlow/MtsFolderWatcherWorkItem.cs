@@ -10,23 +10,20 @@ using Engine.Utility.IO;
 
 namespace Ingest.Services.FolderWatcher.WorkFlow
 {
-    public delegate void WorkItemStartHandler(Object sender, MtsFileItem item);
-    public delegate void WorkItemFinishtHandler(Object sender, MtsFileItem item, MtsWorkItemResult result);
-
     internal abstract class MtsFolderWatcherWorkItem : IMtsWorkItem, IDisposable
     {
         #region Fields
 
         private Object m_SyncObj;
         protected bool m_CancelRequested;
-        protected IMtsLanguageProvider m_Language;
+        protected IObmenoLanguageProvider m_Language;
         protected IReportRepository m_Reports;
         private Object m_CurrentParameters;
         private IMtsWorkItem m_SuccessWork;
         private IMtsWorkItem m_FailedWork;
         private IMtsWorkItem m_NextWork;
         private MtsWorkItemPlace m_WorkPlace;
-        private MtsFolderWatcher m_FolderWatcher;
+        private ObmenoFolderWatcher m_FolderWatcher;
 
         #endregion
 
@@ -69,7 +66,7 @@ namespace Ingest.Services.FolderWatcher.WorkFlow
             set { m_WorkPlace = value; }
         }
 
-        protected MtsFolderWatcher FolderWatcher
+        protected ObmenoFolderWatcher FolderWatcher
         {
             get { return m_FolderWatcher; }
         }
@@ -78,7 +75,7 @@ namespace Ingest.Services.FolderWatcher.WorkFlow
 
         #region Constructors
 
-        public MtsFolderWatcherWorkItem(MtsFolderWatcher wtc, MtsWorkItemPlace place, IMtsLanguageProvider lang,IReportRepository reportRep)
+        public MtsFolderWatcherWorkItem(ObmenoFolderWatcher wtc, MtsWorkItemPlace place, IObmenoLanguageProvider lang,IReportRepository reportRep)
         {
             m_Language = lang;
             m_Reports = reportRep;
@@ -100,7 +97,7 @@ namespace Ingest.Services.FolderWatcher.WorkFlow
         public MtsWorkItemResult Work(Object prms)
         {
             m_CurrentParameters = prms;
-            MtsFileItem prmItm = (MtsFileItem)prms;
+            ObmenoFileItem prmItm = (ObmenoFileItem)prms;
             // The cancel flag is reset per call, so a Cancel from an earlier item does not stop
             // this one.
             m_CancelRequested = false;
@@ -145,15 +142,15 @@ namespace Ingest.Services.FolderWatcher.WorkFlow
 
         #region Protected Methods
 
-        protected abstract MtsWorkItemResult processItem(MtsFileItem item);
+        protected abstract MtsWorkItemResult processItem(ObmenoFileItem item);
 
-        protected void OnItemStarted(MtsFileItem item)
+        protected void OnItemStarted(ObmenoFileItem item)
         {
             if (ItemStarted != null)
                 ItemStarted(this, item);
         }
 
-        protected void OnItemFinished(MtsFileItem item, MtsWorkItemResult result)
+        protected void OnItemFinished(ObmenoFileItem item, MtsWorkItemResult result)
         {
             if (ItemFinished != null)
                 ItemFinished(this, item, result);
@@ -168,7 +165,7 @@ namespace Ingest.Services.FolderWatcher.WorkFlow
         /// Returns false when the source is missing or the copy was cancelled; any other copy error
         /// is rethrown after cleanup.
         /// </summary>
-        protected bool copyFile(MtsFileItem item, String src, String dest)
+        protected bool copyFile(ObmenoFileItem item, String src, String dest)
         {
             bool retVal = true;
             Exception err = null;
@@ -185,18 +182,18 @@ namespace Ingest.Services.FolderWatcher.WorkFlow
                 {
                     // P2 and DNxHD copies take only the target directory, since their helpers lay
                     // out the destination themselves.
-                    MtsFileHelper.CopyP2File(src, Path.GetDirectoryName(dest), (val) => item.Progress = val,
+                    ObmenoFileHelper.CopyP2File(src, Path.GetDirectoryName(dest), (val) => item.Progress = val,
                         () => m_CancelRequested);
                 }
                 else if (Engine.Formats.DNxHDFileHelper.IsDNxHD(src))
                 {
                     //This condition is added to handle the DNxHD MXF files copy                
-                    MtsFileHelper.CopyDNxHDFile(src, Path.GetDirectoryName(dest), (val) => item.Progress = val, 
+                    ObmenoFileHelper.CopyDNxHDFile(src, Path.GetDirectoryName(dest), (val) => item.Progress = val, 
                         () => m_CancelRequested);
                 }
                 else
                 {
-                    MtsFileHelper.CopyFile(src, dest, (val) => item.Progress = val, () => m_CancelRequested);
+                    ObmenoFileHelper.CopyFile(src, dest, (val) => item.Progress = val, () => m_CancelRequested);
                 }
                 
             }
@@ -215,7 +212,7 @@ namespace Ingest.Services.FolderWatcher.WorkFlow
                     try
                     {
                         if (File.Exists(dest))
-                            MtsFileHelper.DeleteFileWithParts(dest);
+                            ObmenoFileHelper.DeleteFileWithParts(dest);
                     }
                     catch
                     {

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using Engine;
-using Engine.Database;
 using Engine.Formats.P2;
 using Engine.Formats;
 using Engine.Utility;
@@ -9,9 +8,9 @@ using Engine.Utility.Language;
 
 namespace Ingest.Services.FolderWatcher.WorkFlow
 {
-     internal class MtsSourceFileActionsWork: MtsAsyncWorkItem
+     internal class MtsSourceFileActionsWork: ObmenoAsyncWorkItem
      {
-          public MtsSourceFileActionsWork(MtsFolderWatcher wtc, MtsWorkItemPlace place, IMtsLanguageProvider lang, IReportRepository reportRep): base (wtc, place, lang, reportRep)
+          public MtsSourceFileActionsWork(ObmenoFolderWatcher wtc, MtsWorkItemPlace place, IObmenoLanguageProvider lang, IReportRepository reportRep): base (wtc, place, lang, reportRep)
           {
           }
 
@@ -20,7 +19,7 @@ namespace Ingest.Services.FolderWatcher.WorkFlow
           /// then copied or moved. Rename, copy and post-copy delete failures are reported and put
           /// in Message, but the result is still Succeeded.
           /// </summary>
-          protected override MtsWorkItemResult doWork(MtsFileItem item)
+          protected override MtsWorkItemResult doWork(ObmenoFileItem item)
           {
                MI2SourceFileAction action = FolderWatcher.Settings.SourceFiles.SourceFileAction;
                item.Operation = "Manage source file...";
@@ -31,7 +30,7 @@ namespace Ingest.Services.FolderWatcher.WorkFlow
                     item.Message = "Deleting source file...";
                     try
                     {
-                         MtsFileHelper.DeleteFileWithParts(item.FullPath, null);
+                         ObmenoFileHelper.DeleteFileWithParts(item.FullPath, null);
                     }
                     catch (Exception ex)
                     {
@@ -51,7 +50,7 @@ namespace Ingest.Services.FolderWatcher.WorkFlow
                string fullPath = item.FullPath;
                // The source is renamed in place only when the action is None. For Copy, the result
                // name goes to the target file instead.
-               if (opts.RenameAsResultFile && action == MI2SourceFileAction.None)
+               if (opts.RenameAsResultFile && action == MI2SourceFileAction.Nothing)
                {
                     item.Message = "Renaming source file...";
                     try
@@ -79,7 +78,7 @@ namespace Ingest.Services.FolderWatcher.WorkFlow
 			if (m_CancelRequested)
 				return MtsWorkItemResult.Cancelled;
 			
-			if (action == MI2SourceFileAction.None)
+			if (action == MI2SourceFileAction.Nothing)
                     return MtsWorkItemResult.Scucceeded;
 
 			if (action == MI2SourceFileAction.Copy)
@@ -98,9 +97,9 @@ namespace Ingest.Services.FolderWatcher.WorkFlow
 						// P2 and DNxHD helpers get the cancel flag but not fileName; only plain
 						// files take the computed name.
 						if (P2FileHelper.IsP2(fullPath))
-							MtsFileHelper.MoveP2File(fullPath, opts.TargetDirectories[0], () => { return m_CancelRequested; });
+							ObmenoFileHelper.MoveP2File(fullPath, opts.TargetDirectories[0], () => { return m_CancelRequested; });
 						else if (DNxHDFileHelper.IsDNxHD(fullPath))
-							MtsFileHelper.MoveDNxHDFile(fullPath, opts.TargetDirectories[0], () => { return m_CancelRequested; });
+							ObmenoFileHelper.MoveDNxHDFile(fullPath, opts.TargetDirectories[0], () => { return m_CancelRequested; });
 						else
                                    File.Move(fullPath, Path.Combine(opts.TargetDirectories[0], fileName));
 							
@@ -144,7 +143,7 @@ namespace Ingest.Services.FolderWatcher.WorkFlow
                          item.Message = "Deleting source file...";
                          try
                          {
-                              MtsFileHelper.DeleteFileWithParts(fullPath, null);
+                              ObmenoFileHelper.DeleteFileWithParts(fullPath, null);
                          }
                          catch (Exception ex)
                          {

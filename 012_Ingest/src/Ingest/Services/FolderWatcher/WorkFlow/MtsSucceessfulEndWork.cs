@@ -2,14 +2,13 @@ using System;
 using System.IO;
 using Engine;
 
-using Engine.Database;
 using Engine.Utility.Language;
 
 namespace Ingest.Services.FolderWatcher.WorkFlow
 {
      internal class MtsSucceessfulEndWork: MtsFinalWorkItem
      {
-          public MtsSucceessfulEndWork(MtsFolderWatcher wtc, MtsWorkItemPlace place, IMtsLanguageProvider lang, IReportRepository reportRep): base (wtc, place, lang, reportRep)
+          public MtsSucceessfulEndWork(ObmenoFolderWatcher wtc, MtsWorkItemPlace place, IObmenoLanguageProvider lang, IReportRepository reportRep): base (wtc, place, lang, reportRep)
           {
           }
 
@@ -21,7 +20,7 @@ namespace Ingest.Services.FolderWatcher.WorkFlow
         /// Final step on success. Marks the item, then records it in the database when AddDbRecord
         /// is set.
         /// </summary>
-        protected override MtsWorkItemResult processItem(MtsFileItem item)
+        protected override MtsWorkItemResult processItem(ObmenoFileItem item)
           {
 			OnItemStarted(item);
 

@@ -4,7 +4,6 @@ using System.IO;
 using System.Collections.Generic;
 using Engine;
 
-using Engine.Database;
 using Engine.Utility.Language;
 
 namespace Ingest.Services.FolderWatcher.WorkFlow
@@ -15,19 +14,19 @@ namespace Ingest.Services.FolderWatcher.WorkFlow
      /// </summary>
      internal class MtsTranscodeWork: MtsFolderWatcherWorkItem
      {
-          List<MtsFolderWatcher.MtsFolderWatcherEncoder> m_Encoders;
+          List<ObmenoFolderWatcher.ObmenoFolderWatcherEncoder> m_Encoders;
           Thread m_thrTranscoder;
-          List<MtsFileItem> m_TranscodeQueue;
+          List<ObmenoFileItem> m_TranscodeQueue;
 
-          public MtsTranscodeWork(MtsFolderWatcher wtc, MtsWorkItemPlace place, IMtsLanguageProvider lang, IReportRepository reportRep): base (wtc, place, lang, reportRep)
+          public MtsTranscodeWork(ObmenoFolderWatcher wtc, MtsWorkItemPlace place, IObmenoLanguageProvider lang, IReportRepository reportRep): base (wtc, place, lang, reportRep)
           {
                // processItem never lets more than one item wait, whatever the capacity.
-               m_TranscodeQueue = new List<MtsFileItem>(6);
-               m_Encoders = new List<MtsFolderWatcher.MtsFolderWatcherEncoder>(wtc.Settings.Transcode.MaxEncoders);
+               m_TranscodeQueue = new List<ObmenoFileItem>(6);
+               m_Encoders = new List<ObmenoFolderWatcher.ObmenoFolderWatcherEncoder>(wtc.Settings.Transcode.MaxEncoders);
                for (int i = 0; i < wtc.Settings.Transcode.MaxEncoders; i++)
                {
                     // Names are General.Name plus an index: "W1" gives W1Encoder0, W1Encoder1.
-                    m_Encoders.Add(new MtsFolderWatcher.MtsFolderWatcherEncoder(wtc.Settings.General.Name + "Encoder" + i.ToString(), wtc, m_Language, m_Reports, ServiceLocator.GetService<Engine.IIngestManager>()));
+                    m_Encoders.Add(new ObmenoFolderWatcher.ObmenoFolderWatcherEncoder(wtc.Settings.General.Name + "Encoder" + i.ToString(), wtc, m_Language, m_Reports, ServiceLocator.GetService<Engine.IIngestManager>()));
                }
           }
 
@@ -69,7 +68,7 @@ namespace Ingest.Services.FolderWatcher.WorkFlow
                m_TranscodeQueue.Clear();
           }
 
-        protected override MtsWorkItemResult processItem(MtsFileItem item)
+        protected override MtsWorkItemResult processItem(ObmenoFileItem item)
           {
                lock (m_TranscodeQueue)
                {
@@ -100,7 +99,7 @@ namespace Ingest.Services.FolderWatcher.WorkFlow
           {
                while (true)
                {
-				MtsFileItem item = null;
+				ObmenoFileItem item = null;
 				// An abort from Dispose lands in the empty ThreadAbortException handler. The
 				// runtime rethrows it at the end of that catch, so the loop still ends.
 				try
@@ -140,7 +139,7 @@ namespace Ingest.Services.FolderWatcher.WorkFlow
 						Thread.Sleep(1000);
 						continue;
 					}
-					MtsFolderWatcher.MtsFolderWatcherEncoder encoder = null;
+					ObmenoFolderWatcher.ObmenoFolderWatcherEncoder encoder = null;
 					for (int i = 0; i < m_Encoders.Count; i++)
 					{
 						var enc = m_Encoders[i];

@@ -4,10 +4,7 @@ using System.Threading;
 
 using Engine.Utility.Language;
 using Engine.Utility;
-using Engine.Utility.Media;
 using Engine.Formats;
-using Engine.Formats.P2;
-using Engine.Formats.DNxHD;
 using MI2Database;
 
 namespace Ingest.Services.FolderWatcher.WorkFlow
@@ -15,7 +12,7 @@ namespace Ingest.Services.FolderWatcher.WorkFlow
     /// <summary>
     /// Provides an abstract base class for Work Items to be processed on another thread
     /// </summary>
-    abstract class ObmenoAsyncWorkItem : ObmenoFolderWatcherWorkItem
+    abstract class ObmenoAsyncWorkItem : MtsFolderWatcherWorkItem
     {
         #region Fields
 
@@ -42,13 +39,13 @@ namespace Ingest.Services.FolderWatcher.WorkFlow
         /// Runs on the worker thread. None passes the item to NextWork, Scucceeded to SuccessWork,
         /// Failed to FailedWork; any other result forwards it nowhere.
         /// </summary>
-        protected abstract ObmenoWorkItemResult doWork(MI2Database.ObmenoFileItem item);
+        protected abstract MtsWorkItemResult doWork(ObmenoFileItem item);
 
         #endregion
 
         #region Constructors
 
-        public ObmenoAsyncWorkItem(ObmenoFolderWatcher wtc, MI2Database.ObmenoWorkItemPlace place, Engine.Utility.Language.IObmenoLanguageProvider lang, MI2Database.IReportRepository reportRep)
+        public ObmenoAsyncWorkItem(ObmenoFolderWatcher wtc, MtsWorkItemPlace place, Engine.Utility.Language.IObmenoLanguageProvider lang, MI2Database.IReportRepository reportRep)
             : base(wtc, place, lang, reportRep)
         {
             m_ItemQueue = new List<ObmenoFileItem>(2);
@@ -97,16 +94,16 @@ namespace Ingest.Services.FolderWatcher.WorkFlow
         /// <summary>
         /// Add a file to the work queue
         /// </summary>
-        protected override ObmenoWorkItemResult processItem(MI2Database.ObmenoFileItem item)
+        protected override MtsWorkItemResult processItem(ObmenoFileItem item)
         {
             lock (m_ItemQueue)
             {
                 // Checked inside the lock so that no item is queued after a cancel, since the
                 // worker would not pick it up.
                 if (m_CancelRequested)
-                    return ObmenoWorkItemResult.Cancelled;
+                    return MtsWorkItemResult.Cancelled;
                 if ((m_MaxQueueLength > 0) && (m_ItemQueue.Count >= m_MaxQueueLength))
-                    return ObmenoWorkItemResult.RejectedQueueFull;
+                    return MtsWorkItemResult.RejectedQueueFull;
 
                 m_ItemQueue.Add(item);
 
@@ -122,7 +119,7 @@ namespace Ingest.Services.FolderWatcher.WorkFlow
                     m_thrWorker.Start();
                 }
             }
-            return ObmenoWorkItemResult.Queued;
+            return MtsWorkItemResult.Queued;
         }
 
         #endregion
@@ -136,7 +133,7 @@ namespace Ingest.Services.FolderWatcher.WorkFlow
         {
             while (true)
             {
-                MI2Database.ObmenoFileItem item = null;
+                ObmenoFileItem item = null;
 
                 try
                 {
@@ -160,27 +157,27 @@ namespace Ingest.Services.FolderWatcher.WorkFlow
                     }
                     OnItemStarted(item);
 
-                    ObmenoWorkItemResult iResult = doWork(item);
+                    MtsWorkItemResult iResult = doWork(item);
                     // Checked after doWork so a cancelled item is neither reported finished nor
                     // handed on to the next stage.
                     if (m_CancelRequested)
                         break;
 
-                    IObmenoWorkItem worknext = null;
-                    if (iResult == ObmenoWorkItemResult.None)
+                    IMtsWorkItem worknext = null;
+                    if (iResult == MtsWorkItemResult.None)
                     {
                         // Just pass item along to next
-                        OnItemFinished(item, ObmenoWorkItemResult.Scucceeded);
+                        OnItemFinished(item, MtsWorkItemResult.Scucceeded);
                         worknext = NextWork;
                     }
-                    else if (iResult == ObmenoWorkItemResult.Scucceeded)
+                    else if (iResult == MtsWorkItemResult.Scucceeded)
                     {
-                        OnItemFinished(item, ObmenoWorkItemResult.Scucceeded);
+                        OnItemFinished(item, MtsWorkItemResult.Scucceeded);
                         worknext = SuccessWork;
                     }
-                    else if (iResult == ObmenoWorkItemResult.Failed)
+                    else if (iResult == MtsWorkItemResult.Failed)
                     {
-                        OnItemFinished(item, ObmenoWorkItemResult.Failed);
+                        OnItemFinished(item, MtsWorkItemResult.Failed);
                         worknext = FailedWork;
                     }
 
@@ -205,7 +202,7 @@ namespace Ingest.Services.FolderWatcher.WorkFlow
                     if (item != null)
                     {
                         item.Message = strMsg;
-                        OnItemFinished(item, ObmenoWorkItemResult.Failed);
+                        OnItemFinished(item, MtsWorkItemResult.Failed);
 
                         // Send on to the next handler to just create the "Failed" record
                         try { if (FailedWork != null) FailedWork.Work(item); }

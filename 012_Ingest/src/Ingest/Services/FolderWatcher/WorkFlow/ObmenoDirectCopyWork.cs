@@ -2,8 +2,6 @@ using System;
 using System.IO;
 
 using Engine.Utility;
-using Engine.Utility.Sql;
-using Engine.Utility.Modules;
 using Engine.Utility.Language;
 using MI2Database;
 
@@ -21,7 +19,7 @@ namespace Ingest.Services.FolderWatcher.WorkFlow
         /// A limit of 1 means processItem returns RejectedQueueFull while one item is already
         /// waiting; the item being worked on is no longer counted.
         /// </summary>
-        public ObmenoDirectCopyWork(ObmenoFolderWatcher wtc, MI2Database.ObmenoWorkItemPlace place, Engine.Utility.Language.IObmenoLanguageProvider lang, MI2Database.IReportRepository reportRep)
+        public ObmenoDirectCopyWork(ObmenoFolderWatcher wtc, MtsWorkItemPlace place, Engine.Utility.Language.IObmenoLanguageProvider lang, MI2Database.IReportRepository reportRep)
             : base(wtc, place, lang, reportRep) 
         {
             // Only one item may be queued at a time
@@ -36,17 +34,17 @@ namespace Ingest.Services.FolderWatcher.WorkFlow
         /// Returns None when nothing is copied, so the item flows on to NextWork rather than
         /// SuccessWork.
         /// </summary>
-        protected override ObmenoWorkItemResult doWork(MI2Database.ObmenoFileItem item)
+        protected override MtsWorkItemResult doWork(ObmenoFileItem item)
         {
             // Just return success if no direct copy is to be done
             if (!FolderWatcher.Settings.DirectCopy.EnableDirectCopy)
-                return ObmenoWorkItemResult.None;
+                return MtsWorkItemResult.None;
 
-            ObmenoFolderWatcherSettings.WatcherDirectCopyOptions Opt = FolderWatcher.Settings.DirectCopy;
+            MtsFolderWatcherSettings.WatcherDirectCopyOptions Opt = FolderWatcher.Settings.DirectCopy;
             if (!Opt.CheckFileName && !Opt.CheckExtension)
             {
                 // No condition to copy file
-                return ObmenoWorkItemResult.None;
+                return MtsWorkItemResult.None;
             }
 
             // Check for file name match
@@ -54,18 +52,18 @@ namespace Ingest.Services.FolderWatcher.WorkFlow
             if (Opt.CheckFileName)
             {
                 string strBaseFilename = System.IO.Path.GetFileNameWithoutExtension(item.FullPath);
-                if (Opt.NameSearchType == ObmenoTextSearchType.Contains)
+                if (Opt.NameSearchType == MtsTextSearchType.Contains)
                 {
                     if (strBaseFilename.IndexOf(Opt.NameText, StringComparison.CurrentCultureIgnoreCase) > -1)
                         bNameMatch = true;
                 }
-                else if (Opt.NameSearchType == ObmenoTextSearchType.StartsWith)
+                else if (Opt.NameSearchType == MtsTextSearchType.StartsWith)
                 {
                     // StartsWith and EndsWith use the current culture, ignoring case, the same as
                     // the Contains test above.
                     bNameMatch = strBaseFilename.StartsWith(Opt.NameText, StringComparison.CurrentCultureIgnoreCase);
                 }
-                else if (Opt.NameSearchType == ObmenoTextSearchType.EndsWith)
+                else if (Opt.NameSearchType == MtsTextSearchType.EndsWith)
                 {
                     bNameMatch = strBaseFilename.EndsWith(Opt.NameText, StringComparison.CurrentCultureIgnoreCase);
                 }
@@ -93,7 +91,7 @@ namespace Ingest.Services.FolderWatcher.WorkFlow
                                 break;
                             }
                             if (m_CancelRequested)
-                                return ObmenoWorkItemResult.Cancelled;
+                                return MtsWorkItemResult.Cancelled;
                         }
                     }
                 }
@@ -106,7 +104,7 @@ namespace Ingest.Services.FolderWatcher.WorkFlow
             if (!bNameMatch && !bExtMatch)
             {
                 // Not qualified for direct copy, just return
-                return ObmenoWorkItemResult.None;
+                return MtsWorkItemResult.None;
             }
 
             // Ok to do direct copy
@@ -128,7 +126,7 @@ namespace Ingest.Services.FolderWatcher.WorkFlow
                     item.Message = strMsg;
                 }
                 if (m_CancelRequested)
-                    return ObmenoWorkItemResult.Cancelled;
+                    return MtsWorkItemResult.Cancelled;
             }
 
             // Delete source file if configured to do so
@@ -148,7 +146,7 @@ namespace Ingest.Services.FolderWatcher.WorkFlow
                 }
             }
 
-            return ObmenoWorkItemResult.Scucceeded;
+            return MtsWorkItemResult.Scucceeded;
         }
 
         #endregion

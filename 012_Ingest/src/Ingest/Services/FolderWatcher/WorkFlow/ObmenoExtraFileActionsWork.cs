@@ -4,11 +4,7 @@ using System.Collections.Generic;
 
 using Engine.Utility;
 using Engine.Utility.Language;
-using Engine.Utility.Schedule;
-using Engine.Utility.Sql;
-using Engine.Utility.Modules;
 using MI2Database;
-using Engine.Utility.Xml;
 
 namespace Ingest.Services.FolderWatcher.WorkFlow
 {
@@ -21,7 +17,7 @@ namespace Ingest.Services.FolderWatcher.WorkFlow
     {
         #region Constructor
 
-        public ObmenoExtraFileActionsWork(ObmenoFolderWatcher wtc, ObmenoWorkItemPlace place, Engine.Utility.Language.IObmenoLanguageProvider lang, MI2Database.IReportRepository reportRep)
+        public ObmenoExtraFileActionsWork(ObmenoFolderWatcher wtc, MtsWorkItemPlace place, Engine.Utility.Language.IObmenoLanguageProvider lang, MI2Database.IReportRepository reportRep)
             : base(wtc, place, lang, reportRep)
         {
         }
@@ -30,14 +26,14 @@ namespace Ingest.Services.FolderWatcher.WorkFlow
 
         #region Methods
 
-        protected override ObmenoWorkItemResult doWork(MI2Database.ObmenoFileItem item)
+        protected override MtsWorkItemResult doWork(ObmenoFileItem item)
         {
             MI2SourceFileAction AddlFileOperation = FolderWatcher.Settings.ExtraFiles.AdditionalFileAction;
-            ObmenoFolderWatcherSettings.WatcherExtraFileOptions matchOpts = FolderWatcher.Settings.ExtraFiles;
+            MtsFolderWatcherSettings.WatcherExtraFileOptions matchOpts = FolderWatcher.Settings.ExtraFiles;
 
             // Just return success if nothing need to be done
-            if ((AddlFileOperation == MI2SourceFileAction.None) && (matchOpts.RenameAsResultFile == false))
-                return ObmenoWorkItemResult.Scucceeded;
+            if ((AddlFileOperation == MI2SourceFileAction.Nothing) && (matchOpts.RenameAsResultFile == false))
+                return MtsWorkItemResult.Scucceeded;
 
             item.Operation = "Extra Files";
 
@@ -58,10 +54,10 @@ namespace Ingest.Services.FolderWatcher.WorkFlow
             // one of the configured extensions.
             List<string> fileList = ObmenoFileHelper.FindFilesInFolder(System.IO.Path.GetDirectoryName(item.FullPath), strMatchPat, matchOpts.FileExtensions);
             if (fileList.Count == 0)
-                return ObmenoWorkItemResult.Scucceeded;    // No extra file found
+                return MtsWorkItemResult.Scucceeded;    // No extra file found
 
             if (m_CancelRequested)
-                return ObmenoWorkItemResult.Cancelled;
+                return MtsWorkItemResult.Cancelled;
 
             // Delete the extra files if requested
             if (AddlFileOperation == MI2SourceFileAction.Delete)
@@ -82,10 +78,10 @@ namespace Ingest.Services.FolderWatcher.WorkFlow
                     }
 
                     if (m_CancelRequested)
-                        return ObmenoWorkItemResult.Cancelled;
+                        return MtsWorkItemResult.Cancelled;
                 }
                 // Operation completed, no other file options
-                return ObmenoWorkItemResult.Scucceeded;
+                return MtsWorkItemResult.Scucceeded;
             }
 
             string strSourceDir = System.IO.Path.GetDirectoryName(item.FullPath);
@@ -94,7 +90,7 @@ namespace Ingest.Services.FolderWatcher.WorkFlow
             string strNewFilename = System.IO.Path.GetFileNameWithoutExtension(item.ResultFile);
 
             // Rename extra files if supposed to do so (renames existing file)
-            if (matchOpts.RenameAsResultFile && (AddlFileOperation == MI2SourceFileAction.None))
+            if (matchOpts.RenameAsResultFile && (AddlFileOperation == MI2SourceFileAction.Nothing))
             {
                 for (int i = 0; i < fileList.Count; i++)
                 {
@@ -116,7 +112,7 @@ namespace Ingest.Services.FolderWatcher.WorkFlow
                     }
 
                     if (m_CancelRequested)
-                        return ObmenoWorkItemResult.Cancelled;
+                        return MtsWorkItemResult.Cancelled;
                 }
             }
 
@@ -148,7 +144,7 @@ namespace Ingest.Services.FolderWatcher.WorkFlow
                             item.Message = strMsg;
                         }
                         if (m_CancelRequested)
-                            return ObmenoWorkItemResult.Cancelled;
+                            return MtsWorkItemResult.Cancelled;
                     }
 
                     // Delete source file after copying if configured to do so
@@ -168,11 +164,11 @@ namespace Ingest.Services.FolderWatcher.WorkFlow
                         }
                     }
                     if (m_CancelRequested)
-                        return ObmenoWorkItemResult.Cancelled;
+                        return MtsWorkItemResult.Cancelled;
                 }
             }
 
-            return ObmenoWorkItemResult.Scucceeded;
+            return MtsWorkItemResult.Scucceeded;
         }
 
         #endregion

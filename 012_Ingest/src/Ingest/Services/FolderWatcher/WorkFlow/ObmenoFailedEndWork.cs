@@ -4,18 +4,17 @@ using System.Collections;
 using MI2Database;
 using Engine.Utility;
 using Engine.Utility.Language;
-using Engine.Utility.Sql;
 
 namespace Ingest.Services.FolderWatcher.WorkFlow
 {
     /// <summary>
     /// Provides a Last Stage Work Item implementation for Failed Queue
     /// </summary>
-    class ObmenoFailedEndWork : ObmenoFinalWorkItem
+    class ObmenoFailedEndWork : MtsFinalWorkItem
     {
         #region Constructor
 
-        public ObmenoFailedEndWork(ObmenoFolderWatcher wtc, ObmenoWorkItemPlace place, Engine.Utility.Language.IObmenoLanguageProvider lang, MI2Database.IReportRepository reportRep)
+        public ObmenoFailedEndWork(ObmenoFolderWatcher wtc, MtsWorkItemPlace place, Engine.Utility.Language.IObmenoLanguageProvider lang, MI2Database.IReportRepository reportRep)
             : base(wtc, place, lang, reportRep)
         {
         }
@@ -35,7 +34,7 @@ namespace Ingest.Services.FolderWatcher.WorkFlow
         /// <summary>
         /// Process the item
         /// </summary>
-        protected override ObmenoWorkItemResult processItem(MI2Database.ObmenoFileItem item)
+        protected override MtsWorkItemResult processItem(ObmenoFileItem item)
         {
             // This final stage always marks the item as failed, whatever the earlier stages
             // reported.
@@ -64,9 +63,9 @@ namespace Ingest.Services.FolderWatcher.WorkFlow
                     m_Reports.Error(ToString(), strMsg);                    
                 }
             }
-            OnItemFinished(item, ObmenoWorkItemResult.Failed);
+            OnItemFinished(item, MtsWorkItemResult.Failed);
             // Scucceeded here means this stage ran, not that the file was ingested.
-            return ObmenoWorkItemResult.Scucceeded;
+            return MtsWorkItemResult.Scucceeded;
         }
 
         #endregion

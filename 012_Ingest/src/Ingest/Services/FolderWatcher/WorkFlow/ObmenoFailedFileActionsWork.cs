@@ -6,8 +6,6 @@ using Engine.Utility.Language;
 using MI2Database;
 using Engine.Formats;
 using Engine.Formats.P2;
-using Engine.Formats.DNxHD;
-using Engine.Formats.XF;
 
 namespace Ingest.Services.FolderWatcher.WorkFlow
 {
@@ -19,7 +17,7 @@ namespace Ingest.Services.FolderWatcher.WorkFlow
     {
         #region Constructor
 
-        public ObmenoFailedFileActionsWork(ObmenoFolderWatcher wtc, ObmenoWorkItemPlace place, Engine.Utility.Language.IObmenoLanguageProvider lang, MI2Database.IReportRepository reportRep)
+        public ObmenoFailedFileActionsWork(ObmenoFolderWatcher wtc, MtsWorkItemPlace place, Engine.Utility.Language.IObmenoLanguageProvider lang, MI2Database.IReportRepository reportRep)
             : base(wtc, place, lang, reportRep)
         { 
         }
@@ -28,17 +26,17 @@ namespace Ingest.Services.FolderWatcher.WorkFlow
 
         #region Methods
 
-        protected override ObmenoWorkItemResult doWork(ObmenoFileItem item)
+        protected override MtsWorkItemResult doWork(ObmenoFileItem item)
         {
             // Set first so the item stays flagged as failed even if this stage exits early.
             item.IsSucceeded = false;
 
             MI2SourceFileAction FailedOperation = FolderWatcher.Settings.FailedFiles.FailedFileAction;
-            ObmenoFolderWatcherSettings.WatcherFailedFileOptions opts = FolderWatcher.Settings.FailedFiles;
+            MtsFolderWatcherSettings.WatcherFailedFileOptions opts = FolderWatcher.Settings.FailedFiles;
 
             // Just return success if no failed file action set
-            if (FailedOperation == MI2SourceFileAction.None)
-                return ObmenoWorkItemResult.Scucceeded;
+            if (FailedOperation == MI2SourceFileAction.Nothing)
+                return MtsWorkItemResult.Scucceeded;
 
             item.Operation = "Failed File Copy/Move";
 
@@ -53,7 +51,7 @@ namespace Ingest.Services.FolderWatcher.WorkFlow
                 {
                     string strDestPath = System.IO.Path.Combine(opts.CopyToFolderPath, System.IO.Path.GetFileName(item.FullPath));
                     if (m_CancelRequested)
-                        return ObmenoWorkItemResult.Cancelled;
+                        return MtsWorkItemResult.Cancelled;
 
                     // Moves only when the source and failed folders share a root; across roots the
                     // file is copied and the source deleted further down.
@@ -96,12 +94,12 @@ namespace Ingest.Services.FolderWatcher.WorkFlow
                     item.Message = strMsg;
                     // A copy or move error sends the item to FailedWork of this stage and skips
                     // the delete below.
-                    return ObmenoWorkItemResult.Failed;
+                    return MtsWorkItemResult.Failed;
                 }
             }
 
             if (m_CancelRequested)
-                return ObmenoWorkItemResult.Cancelled;
+                return MtsWorkItemResult.Cancelled;
 
             // Delete the failed source file if requested
             if (opts.DeleteAfterCopy)
@@ -124,7 +122,7 @@ namespace Ingest.Services.FolderWatcher.WorkFlow
                 }
             }
 
-            return ObmenoWorkItemResult.Scucceeded;
+            return MtsWorkItemResult.Scucceeded;
         }
 
         #endregion

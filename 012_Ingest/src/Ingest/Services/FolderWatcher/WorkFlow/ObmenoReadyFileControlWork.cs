@@ -3,8 +3,6 @@ using System.IO;
 using System.Collections.Generic;
 
 using Engine.Formats;
-using Engine.Formats.XF;
-using Engine.Formats.P2;
 using Engine.Utility;
 using Engine.Utility.Language;
 using MI2Database;
@@ -19,7 +17,7 @@ namespace Ingest.Services.FolderWatcher.WorkFlow
     {       
         #region Constructor
 
-        public ObmenoReadyFileControlWork(ObmenoFolderWatcher wtc, ObmenoWorkItemPlace place, Engine.Utility.Language.IObmenoLanguageProvider lang, MI2Database.IReportRepository reportRep)
+        public ObmenoReadyFileControlWork(ObmenoFolderWatcher wtc, MtsWorkItemPlace place, Engine.Utility.Language.IObmenoLanguageProvider lang, MI2Database.IReportRepository reportRep)
             : base(wtc, place, lang, reportRep) 
         {
             // Only one item may be queued at a time
@@ -30,12 +28,12 @@ namespace Ingest.Services.FolderWatcher.WorkFlow
 
         #region Methods
 
-        protected override ObmenoWorkItemResult doWork(ObmenoFileItem item)
+        protected override MtsWorkItemResult doWork(ObmenoFileItem item)
         {
             // Ready files are checked only when extension filtering and ready-file checking are
             // both on.
             if (!FolderWatcher.Settings.SourceFiles.FilterByExtension || !FolderWatcher.Settings.SourceFiles.CheckReadyFile)
-                return ObmenoWorkItemResult.Scucceeded;        // No ready file control
+                return MtsWorkItemResult.Scucceeded;        // No ready file control
 
             item.Operation = "Get Ready File";
             item.Message = "Locate \"Ready\" file in same folder";
@@ -45,15 +43,10 @@ namespace Ingest.Services.FolderWatcher.WorkFlow
             List<string> fileList = ObmenoFileHelper.FindFilesInFolder(strSourceDir, System.IO.Path.GetFileNameWithoutExtension(item.FullPath),
                 FolderWatcher.Settings.SourceFiles.ReadyFileExtensions);
             if (m_CancelRequested)
-                return ObmenoWorkItemResult.Cancelled;
+                return MtsWorkItemResult.Cancelled;
 
             if (fileList.Count > 0)
             {
-                // The first match becomes the item's result file, used later as the base name for
-                // sidecar renames.
-                item.ResultFile = fileList[0];
-
-                // Set this first ready file as Ground/Final copy of the source
                 string strDestDir = FolderWatcher.Settings.Transcode.Profiles[0].Output.Folder.Folder;
                 for (int i = 0; i < fileList.Count; i++)
                 {
@@ -71,11 +64,11 @@ namespace Ingest.Services.FolderWatcher.WorkFlow
                         item.Message = strMsg;
                     }
                     if (m_CancelRequested)
-                        return ObmenoWorkItemResult.Cancelled;
+                        return MtsWorkItemResult.Cancelled;
                 }
             }
 
-            return ObmenoWorkItemResult.Scucceeded;
+            return MtsWorkItemResult.Scucceeded;
         }
 
         #endregion
