@@ -6,7 +6,7 @@ using Engine.Utility.Language;
 
 namespace MatrixSwitchControl
 {
-    public partial class FrmTextInput : Elnenor.Forms.MtsForm
+    public partial class FrmTextInput : Elnenor.Forms.ObmenoForm
     {
         /// <summary>
         /// The title, label text and initial value are set after the localized button texts are
@@ -30,7 +30,7 @@ namespace MatrixSwitchControl
 
         private void loadLanguageTexts()
         {
-            IMtsLanguageProvider lp =   ServiceLocator.GetService<IMtsLanguageProvider>();
+            IObmenoLanguageProvider lp =   ServiceLocator.GetService<IObmenoLanguageProvider>();
 
             m_btnOK.Text = lp.GetStatement("General", "OK");
             m_btnCancel.Text = lp.GetStatement("General", "Cancel");

@@ -26,7 +26,7 @@ namespace MatrixSwitchControl
                 Name = "Jupiter Switch Control",
                 Description = "",
                 PluginType = typeof(JupiterSwitchContol),
-                InstanceType = PluginInstanceType.MultipleToolOnly,
+                InstanceType = PluginInstanceType.Multi,
                 SupportedInterfaces = { typeof(IExternalOperationPlugin), typeof(IToolPlugin), typeof(ISwitcherPlugin) }
             };
         }
@@ -51,7 +51,7 @@ namespace MatrixSwitchControl
 
         public override bool SupportsCommand(SwitcherCommandType cmd)
         {
-            if (cmd == SwitcherCommandType.Execute)
+            if (cmd == SwitcherCommandType.ConnectInput)
                 return true;
 
             return false;
@@ -59,7 +59,7 @@ namespace MatrixSwitchControl
 
         protected override byte[] PrepareCommandMessage(SwitcherCommand cmd)
         {
-            if (cmd.CmdType != SwitcherCommandType.Execute)
+            if (cmd.CmdType != SwitcherCommandType.ConnectInput)
                 return null;
 
             // Destination comes before source, each padded to three digits. Source 7 to
@@ -194,9 +194,9 @@ namespace MatrixSwitchControl
             };
         }
 
-        public override List<MtsConnectionType> GetSupportedConnectionTypes()
+        public override List<ObmenoConnectionType> GetSupportedConnectionTypes()
         {
-            return new List<MtsConnectionType> { MtsConnectionType.SerialPort };
+            return new List<ObmenoConnectionType> { ObmenoConnectionType.COM };
         }
 
         /// <summary>

@@ -27,7 +27,7 @@ namespace MatrixSwitchControl
                 Name = "Kramer Switch Control",
                 Description = "",
                 PluginType = typeof(KramerSwitchControl),
-                InstanceType = PluginInstanceType.MultipleToolOnly,
+                InstanceType = PluginInstanceType.Multi,
                 SupportedInterfaces = { typeof(IExternalOperationPlugin), typeof(IToolPlugin), typeof(ISwitcherPlugin) }
             };
         }
@@ -54,7 +54,7 @@ namespace MatrixSwitchControl
         /// </summary>
         public override bool SupportsCommand(SwitcherCommandType cmd)
         {
-            if (cmd == SwitcherCommandType.Execute)
+            if (cmd == SwitcherCommandType.ConnectInput)
                 return true;
 
             return false;
@@ -62,7 +62,7 @@ namespace MatrixSwitchControl
 
         protected override byte[] PrepareCommandMessage(SwitcherCommand cmd)
         {
-            if (cmd.CmdType != SwitcherCommandType.Execute)
+            if (cmd.CmdType != SwitcherCommandType.ConnectInput)
                 return null;
 
             // Four bytes: the command byte, then source and destination each offset by 128 so
@@ -201,9 +201,9 @@ namespace MatrixSwitchControl
             };
         }
 
-        public override List<MtsConnectionType> GetSupportedConnectionTypes()
+        public override List<ObmenoConnectionType> GetSupportedConnectionTypes()
         {
-            return new List<MtsConnectionType> { MtsConnectionType.SerialPort };
+            return new List<ObmenoConnectionType> { ObmenoConnectionType.COM };
         }
 
         /// <summary>

@@ -23,7 +23,7 @@ namespace Engine.Forms.Settings
         private MIPlaybackSettings m_MISettingsCopy = null;
 
         // Language
-        private IMtsLanguageProvider m_LanguageProvider = null;
+        private IObmenoLanguageProvider m_LanguageProvider = null;
 
 		// Indicate if settings has changed
 		private bool m_IsSettingsChanged = false;
@@ -33,7 +33,7 @@ namespace Engine.Forms.Settings
         private Elnenor.Forms.Controls.MtsRadioButton rbChoose;
         private Elnenor.Forms.Controls.MtsRadioButton rbMediaplayerclassic;
         private Elnenor.Forms.Controls.MtsRadioButton rbShellplay;
-        private Elnenor.Forms.Controls.MtsTextBox tbPlayer;
+        private Elnenor.Forms.Controls.ObmenoTextBox tbPlayer;
         private Elnenor.Forms.Controls.MtsButton btnChoose;
 
 		public bool IsSettingsChanged
@@ -50,7 +50,7 @@ namespace Engine.Forms.Settings
 		/// <summary>
 		/// Constructor
 		/// </summary>
-		public FrmMI2PlaybackSettings(MIPlaybackSettings sett, IMtsLanguageProvider lang)
+		public FrmMI2PlaybackSettings(MIPlaybackSettings sett, IObmenoLanguageProvider lang)
         {
             m_LanguageProvider = lang;
             InitializeComponent();
@@ -72,7 +72,7 @@ namespace Engine.Forms.Settings
         /// </summary>
         private void SetPageText()
         {
-            IMtsLanguageProvider prvLanguage = m_LanguageProvider;
+            IObmenoLanguageProvider prvLanguage = m_LanguageProvider;
             if (prvLanguage == null)
                 return;
             this.gbPlayer.Text = prvLanguage.GetStatement(LanguageConstants.APPLICATION_SETTINGS, LanguageConstants.PLAYBACK);
@@ -198,7 +198,7 @@ namespace Engine.Forms.Settings
         {
             this.gbPlayer = new Elnenor.Forms.Controls.MtsGroupBox();
             this.btnChoose = new Elnenor.Forms.Controls.MtsButton();
-            this.tbPlayer = new Elnenor.Forms.Controls.MtsTextBox();
+            this.tbPlayer = new Elnenor.Forms.Controls.ObmenoTextBox();
             this.rbChoose = new Elnenor.Forms.Controls.MtsRadioButton();
             this.rbMediaplayerclassic = new Elnenor.Forms.Controls.MtsRadioButton();
             this.rbShellplay = new Elnenor.Forms.Controls.MtsRadioButton();

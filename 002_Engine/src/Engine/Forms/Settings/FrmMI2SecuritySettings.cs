@@ -13,7 +13,7 @@ namespace Engine.Forms.Settings
 	public class FrmMI2SecuritySettings : FrmMI2SettingsBase, IFrmMI2SettingsBase, Ingest.Services.UI.IApplicationSettingsPage
 	{
 
-		private IMtsLanguageProvider LanguageProvider;
+		private IObmenoLanguageProvider LanguageProvider;
 		private Ingest.Services.UI.IUserInterfaceService UserInterface;
 		private Engine.IIngestManager IngestManager;
 
@@ -23,15 +23,15 @@ namespace Engine.Forms.Settings
 		private MtsGroupBox grpSecurity;
 		private MtsLabel lblPasswordConfirm;
 		private MtsLabel lblPassword;
-		private MtsTextBox txtPasswordConfirm;
-		private MtsTextBox txtPassword;
-		private MtsCheckBox chkSecurityActive;
+		private ObmenoTextBox txtPasswordConfirm;
+		private ObmenoTextBox txtPassword;
+		private ObmenoCheckBox chkSecurityActive;
 		private MtsPanel pnlSecurity;
 		private MtsLabel lblProtectedOperations;
 		private MtsPanel pnlSessionUnlocked;
 		private MtsLabel lblSessionUnlocked;
 		private MtsButton btnLockSession;
-		private MtsListView lvOperations;
+		private ObmenoListView lvOperations;
 		private ColumnHeader colOperation;
 
 		private bool isSettingsChanged = false;
@@ -43,7 +43,7 @@ namespace Engine.Forms.Settings
 		public event EventHandler BeforeSaveSettings;
 
 		public FrmMI2SecuritySettings(
-			IMtsLanguageProvider lang,
+			IObmenoLanguageProvider lang,
 			Engine.IIngestManager mng,
 			Ingest.Services.UI.IUserInterfaceService uiServ,
 			Engine.Security.ISecurityController sec
@@ -62,7 +62,7 @@ namespace Engine.Forms.Settings
 
 		private void LoadLanguage()
 		{
-			IMtsLanguageProvider LanguageProvider = this.LanguageProvider;
+			IObmenoLanguageProvider LanguageProvider = this.LanguageProvider;
 			if (LanguageProvider == null) return;
 			this.grpSecurity.Text = LanguageProvider.GetStatement(this.GetType().FullName, "{3C447FEF-AD3B-426A-A810-296118CEB4A7}");
 			this.chkSecurityActive.Text = LanguageProvider.GetStatement(this.GetType().FullName, "{3D649426-B463-475A-8EE3-4C552924EA43}");
@@ -182,17 +182,17 @@ namespace Engine.Forms.Settings
 			ListViewItem listViewItem14 = new ListViewItem("Operation 14");
 			ListViewItem listViewItem15 = new ListViewItem("Operation 15");
 			this.grpSecurity = new MtsGroupBox();
-			this.chkSecurityActive = new MtsCheckBox();
+			this.chkSecurityActive = new ObmenoCheckBox();
 			this.pnlSecurity = new MtsPanel();
-			this.lvOperations = new MtsListView();
+			this.lvOperations = new ObmenoListView();
 			this.colOperation = new ColumnHeader();
 			this.pnlSessionUnlocked = new MtsPanel();
 			this.btnLockSession = new MtsButton();
 			this.lblSessionUnlocked = new MtsLabel();
 			this.lblProtectedOperations = new MtsLabel();
-			this.txtPassword = new MtsTextBox();
+			this.txtPassword = new ObmenoTextBox();
 			this.lblPasswordConfirm = new MtsLabel();
-			this.txtPasswordConfirm = new MtsTextBox();
+			this.txtPasswordConfirm = new ObmenoTextBox();
 			this.lblPassword = new MtsLabel();
 			this.grpSecurity.SuspendLayout();
 			this.pnlSecurity.SuspendLayout();

@@ -17,7 +17,7 @@ namespace Engine.Forms.Settings
     /// </summary>
     public class FrmSSHControlSettings : FrmMI2SettingsBase, IApplicationSettingsPage
     {
-        private IMtsLanguageProvider _language;
+        private IObmenoLanguageProvider _language;
         private IIngestManager _manager;
         private bool _isSettingsChanged;
         public SSHControlSettings m_Original;
@@ -27,14 +27,14 @@ namespace Engine.Forms.Settings
         private MtsGroupBox grpSSH;
         private MtsNumericUpDown numPort;
         private MtsLabel lblPort;
-        private MtsCheckBox chkEnabled;
-        private MtsTextBox txtUserName;
+        private ObmenoCheckBox chkEnabled;
+        private ObmenoTextBox txtUserName;
         private MtsLabel lblDSSKey;
-        private MtsTextBox txtDSSKeyData;
+        private ObmenoTextBox txtDSSKeyData;
         private MtsLabel lblRSAKey;
-        private MtsTextBox txtRSAKeyData;
+        private ObmenoTextBox txtRSAKeyData;
         private MtsLabel lblPassword;
-        private MtsTextBox txtPassword;
+        private ObmenoTextBox txtPassword;
         private MtsLabel lblUserName;
         private MtsButton btnRSAGenerateKey;
         private MtsButton btnDSSGenerateKey;
@@ -49,7 +49,7 @@ namespace Engine.Forms.Settings
 
 
 
-        public FrmSSHControlSettings(SSHControlSettings _settings, IMtsLanguageProvider lang, IIngestManager mng)
+        public FrmSSHControlSettings(SSHControlSettings _settings, IObmenoLanguageProvider lang, IIngestManager mng)
         {
             _language = lang;
             _manager = mng;
@@ -183,14 +183,14 @@ namespace Engine.Forms.Settings
             this.btnDSSGenerateKey = new MtsButton();
             this.btnRSAGenerateKey = new MtsButton();
             this.lblDSSKey = new MtsLabel();
-            this.txtDSSKeyData = new MtsTextBox();
+            this.txtDSSKeyData = new ObmenoTextBox();
             this.lblRSAKey = new MtsLabel();
-            this.txtRSAKeyData = new MtsTextBox();
+            this.txtRSAKeyData = new ObmenoTextBox();
             this.lblPassword = new MtsLabel();
-            this.txtPassword = new MtsTextBox();
+            this.txtPassword = new ObmenoTextBox();
             this.lblUserName = new MtsLabel();
-            this.txtUserName = new MtsTextBox();
-            this.chkEnabled = new MtsCheckBox();
+            this.txtUserName = new ObmenoTextBox();
+            this.chkEnabled = new ObmenoCheckBox();
             this.numPort = new MtsNumericUpDown();
             this.lblPort = new MtsLabel();
             this.grpSSH.SuspendLayout();
@@ -374,7 +374,7 @@ namespace Engine.Forms.Settings
             get
             {
                 // The caption is looked up on each read so it follows the current language.
-                return ServiceLocator.GetService<IMtsLanguageProvider>().GetStatement("SSHControlAppSettingsPanelExtension", "SSH Control");
+                return ServiceLocator.GetService<IObmenoLanguageProvider>().GetStatement("SSHControlAppSettingsPanelExtension", "SSH Control");
             }
             set
             {
@@ -384,7 +384,7 @@ namespace Engine.Forms.Settings
 
         public IApplicationSettingsPage CreatePage()
         {
-            var ser = ServiceLocator.GetService<IMtsLanguageProvider>();
+            var ser = ServiceLocator.GetService<IObmenoLanguageProvider>();
             var mng = ServiceLocator.GetService<IIngestManager>();
             // The page binds to the live SSHSettings instance, which Save updates in place.
             var clientSet = mng.ApplicationSettings;

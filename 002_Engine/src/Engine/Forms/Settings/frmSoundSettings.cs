@@ -51,7 +51,7 @@ namespace Engine.Forms.Settings
         /// <summary>
         /// Language provider
         /// </summary>
-        private IMtsLanguageProvider lang;
+        private IObmenoLanguageProvider lang;
 
         private ISoundAlerter soundAlerter;
 
@@ -63,11 +63,11 @@ namespace Engine.Forms.Settings
 
         private IContainer components = null;
         private MtsGroupBox GrpSoundAlert;
-        private MtsDataGridView m_dgvSound;
-        private MtsCheckBox EnableSoundAlerts;
+        private ObmenoDataGridView m_dgvSound;
+        private ObmenoCheckBox EnableSoundAlerts;
         private MtsDataGridViewCheckBoxColumn colEnabled;
-        private MtsDataGridViewTextBoxColumn columnCategory;
-        private MtsDataGridViewTextBoxColumn ColMessage;
+        private ObmenoDataGridViewTextBoxColumn columnCategory;
+        private ObmenoDataGridViewTextBoxColumn ColMessage;
         private MtsDataGridViewButtonColumn colBrowse;
         private Label lblInfo;
 
@@ -97,7 +97,7 @@ namespace Engine.Forms.Settings
         /// LoadSettings uses the row texts that Language fills in, so it must come after Language.
         /// If lang is null, those texts stay null and the Category cells show empty.
         /// </summary>
-        public FrmSoundSettings(MISoundAlertSettings settings, IMtsLanguageProvider lang, ISoundAlerter soundAlerter)
+        public FrmSoundSettings(MISoundAlertSettings settings, IObmenoLanguageProvider lang, ISoundAlerter soundAlerter)
         {
             InitializeComponent();
 
@@ -295,11 +295,11 @@ namespace Engine.Forms.Settings
         private void InitializeComponent()
         {
             this.GrpSoundAlert = new MtsGroupBox();
-            this.EnableSoundAlerts = new MtsCheckBox();
-            this.m_dgvSound = new MtsDataGridView();
+            this.EnableSoundAlerts = new ObmenoCheckBox();
+            this.m_dgvSound = new ObmenoDataGridView();
             this.colEnabled = new MtsDataGridViewCheckBoxColumn();
-            this.columnCategory = new MtsDataGridViewTextBoxColumn();
-            this.ColMessage = new MtsDataGridViewTextBoxColumn();
+            this.columnCategory = new ObmenoDataGridViewTextBoxColumn();
+            this.ColMessage = new ObmenoDataGridViewTextBoxColumn();
             this.colBrowse = new MtsDataGridViewButtonColumn();
             this.lblInfo = new Label();
             this.GrpSoundAlert.SuspendLayout();

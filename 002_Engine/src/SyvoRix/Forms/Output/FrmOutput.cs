@@ -30,7 +30,7 @@ namespace SyvoRix.Forms.Output
 
         private bool m_bUpdate;
         private string m_strOutputTracksFormat;
-        private IMtsLanguageProvider m_Lang;
+        private IObmenoLanguageProvider m_Lang;
         private IIngestManager m_Ingest;
         private IIngestEncoderFactory m_EncFactory;
         private IUserInterfaceService m_uiSrv;
@@ -46,10 +46,10 @@ namespace SyvoRix.Forms.Output
         private MtsLabel m_lFilename;
         private MtsButton m_btFileNamingTags;
         private MtsGroupBox m_Profiles;
-        private MtsCheckBox m_ccbLimitFileSize;
+        private ObmenoCheckBox m_ccbLimitFileSize;
         private MtsGroupBox m_LimitSizeBox;
         private MtsLabel m_OldRecordFile;
-        private MtsCheckBox m_ccbLimitRecordNumber;
+        private ObmenoCheckBox m_ccbLimitRecordNumber;
         private MtsNumericUpDown m_RecordNumber;
         private DateTimePicker m_SplitDuration;
         private MtsRadioButton m_rbSplitDuration;
@@ -80,7 +80,7 @@ namespace SyvoRix.Forms.Output
         /// <param name="mng"></param>
         /// <param name="encFactory"></param>
         /// <param name="uiServ"></param>
-        public FrmOutput(FrmMain _frmMain, IMtsLanguageProvider lang, IIngestManager mng, IIngestEncoderFactory encFactory, IUserInterfaceService uiServ)
+        public FrmOutput(FrmMain _frmMain, IObmenoLanguageProvider lang, IIngestManager mng, IIngestEncoderFactory encFactory, IUserInterfaceService uiServ)
             : base(_frmMain)
         {
             m_strOutputTracksFormat = "Output {0}";
@@ -228,7 +228,7 @@ namespace SyvoRix.Forms.Output
         /// Fonction de mettre à jour l'historique du fichier désiré
         /// </summary>
         /// <param name="e">Arguments de l'événement.</param>
-        private void OutputSettings_MRUList_CollectionChanged(MtsMRUList e)
+        private void OutputSettings_MRUList_CollectionChanged(ObmenoMRUList e)
         {
             FillHistory();
         }
@@ -896,12 +896,12 @@ namespace SyvoRix.Forms.Output
             m_btBrowse = new MtsButton();
             m_Profiles = new MtsGroupBox();
             m_ctlSubProfiles = new FlowLayoutPanel();
-            m_ccbLimitFileSize = new MtsCheckBox();
+            m_ccbLimitFileSize = new ObmenoCheckBox();
             m_LimitSizeBox = new MtsGroupBox();
             m_OldHourlySplitFile = new MtsLabel();
             m_RecordNumber = new MtsNumericUpDown();
             m_OldRecordFile = new MtsLabel();
-            m_ccbLimitRecordNumber = new MtsCheckBox();
+            m_ccbLimitRecordNumber = new ObmenoCheckBox();
             m_LimitSize = new MtsNumericUpDown();
             m_SplitDuration = new DateTimePicker();
             m_rbSplitDuration = new MtsRadioButton();

@@ -516,7 +516,7 @@ namespace Ingest.Services.Transfer
         {
             if (m_CancelOperation)
             {
-                return State.Exiting;
+                return State.Exit;
             }
 
             // The shown code always starts this counter at 46, so the first pass runs on the 14th
@@ -525,7 +525,7 @@ namespace Ingest.Services.Transfer
             m_TimerCount = (m_TimerCount + 1) % 60;
             if (m_TimerCount != 0)
             {
-                return State.Running;
+                return State.Continue;
             }
 
             #region "Checking transfer folders"
@@ -536,7 +536,7 @@ namespace Ingest.Services.Transfer
             {
                 if (m_CancelOperation)
                 {
-                    return State.Exiting;
+                    return State.Exit;
                 }
                 CheckTransferFolder(m_Settings.TransferFolders[i], _isExiting);
             }
@@ -545,7 +545,7 @@ namespace Ingest.Services.Transfer
 
             #endregion
 
-            return State.Running;
+            return State.Continue;
         }
 
         /// <summary>

@@ -19,7 +19,7 @@ namespace Ingest.Services.FolderWatcher.UI
 
 		private IIngestManager m_ingestManager;
 
-		private IMtsLanguageProvider m_langManager;
+		private IObmenoLanguageProvider m_langManager;
 
 		private IIngestEncoderFactory m_encoderFactory;
 
@@ -35,7 +35,7 @@ namespace Ingest.Services.FolderWatcher.UI
 
 		private MtsNumericUpDown mtsNumericUpDowMaxEncoders;
 
-		private MtsListBox mtsListBoxEncoderProfiles;
+		private ObmenoListBox mtsListBoxEncoderProfiles;
 
 		private MtsLabel mtsLabel1;
 
@@ -62,7 +62,7 @@ namespace Ingest.Services.FolderWatcher.UI
 		/// <summary>
 		/// Captions stay as their designer text until this runs with a non-null language provider.
 		/// </summary>
-		public void Initialize(IIngestManager mng, IMtsLanguageProvider lang, IIngestEncoderFactory encFactory, IUserInterfaceService uiServ)
+		public void Initialize(IIngestManager mng, IObmenoLanguageProvider lang, IIngestEncoderFactory encFactory, IUserInterfaceService uiServ)
 		{
 			m_ingestManager = mng;
 			m_langManager = lang;
@@ -73,7 +73,7 @@ namespace Ingest.Services.FolderWatcher.UI
 
 		private void OnLanguageChanged()
 		{
-			IMtsLanguageProvider langManager = m_langManager;
+			IObmenoLanguageProvider langManager = m_langManager;
 			if (langManager != null)
 			{
 				mtsLabelDescription.Text = langManager.GetStatement(602, 5644);
@@ -165,7 +165,7 @@ namespace Ingest.Services.FolderWatcher.UI
 			this.mtsLabel2 = new Elnenor.Forms.Controls.MtsLabel();
 			this.mtsButtonAdd = new Elnenor.Forms.Controls.MtsButton();
 			this.mtsNumericUpDowMaxEncoders = new Elnenor.Forms.Controls.MtsNumericUpDown();
-			this.mtsListBoxEncoderProfiles = new Elnenor.Forms.Controls.MtsListBox();
+			this.mtsListBoxEncoderProfiles = new Elnenor.Forms.Controls.ObmenoListBox();
 			this.mtsLabelMaxEncoders = new Elnenor.Forms.Controls.MtsLabel();
 			this.mtsNumericUpDowMaxProgressWait = new Elnenor.Forms.Controls.MtsNumericUpDown();
 			this.mtsLabel3 = new Elnenor.Forms.Controls.MtsLabel();
