@@ -218,9 +218,9 @@ namespace Ingest.Services.Alerters
 		{
 			if (m_Enabled)
 			{
-				if (ev.State == Engine.Events.ObmenoEncoderState.Running)
+				if (ev.State == Engine.Events.MtsEncoderState.Running)
 					AddEvent("EncoderRun");
-				else if (ev.State == Engine.Events.ObmenoEncoderState.Close)
+				else if (ev.State == Engine.Events.MtsEncoderState.Stopped)
 					AddEvent("EncoderStop");
 			}
 		}

@@ -9,7 +9,6 @@ namespace Ingest.Services.FolderWatcher
 	/// </summary>
 	internal delegate void MtsFileFoundHandler(IMtsDirectoryWatcher wtc, string filePath);
 	delegate void MtsFileProviderFileEvent(ObmenoFileProvider sender, string filePath);
-	public delegate void MtsFolderWatcherEventHandler(object sender, ObmenoFolderWatcher wtc);
 	public delegate void MtsFileItemEventHandler(ObmenoFileItem item);
 	public delegate void MtsFileItemProgressEventHandler(ObmenoFileItem item, int val);
 

@@ -8,6 +8,8 @@ using Engine.Utility.Language;
 
 namespace Ingest.Services.FolderWatcher
 {
+    public delegate void MtsFolderWatcherEventHandler(Object sender,ObmenoFolderWatcher wtc);
+
     public class MtsFolderWatcherManager
     {
         #region Fields

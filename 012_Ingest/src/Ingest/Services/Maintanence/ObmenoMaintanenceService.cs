@@ -12,7 +12,7 @@ namespace Ingest.Services.Maintanence
         private object m_SyncObj;
         private bool m_IsRunning;
         private bool m_ExitThread;
-        private ObmenoDatabaseOptions m_DbOptions;
+        private MtsDatabaseOptions m_DbOptions;
 
         private IObmenoLanguageProvider m_Language;
         private IReportRepository m_Reports;
@@ -20,7 +20,7 @@ namespace Ingest.Services.Maintanence
         private IDatabase m_Database;
 
         public ObmenoMaintanenceService(
-            ObmenoDatabaseOptions sett,
+            MtsDatabaseOptions sett,
             IObmenoLanguageProvider lang,
             IReportRepository reportRep,
             IFileRepository fileRep,
@@ -32,8 +32,8 @@ namespace Ingest.Services.Maintanence
             m_Files = fileRep;
             m_Database = db;
 
-            if (sett == null) sett = new ObmenoDatabaseOptions();
-            m_DbOptions = new ObmenoDatabaseOptions();
+            if (sett == null) sett = new MtsDatabaseOptions();
+            m_DbOptions = new MtsDatabaseOptions();
             // Copy the options so that later changes to the caller's object do not reach the
             // worker thread; only UpdateSettings replaces them.
             sett.CopyTo(m_DbOptions);
@@ -73,11 +73,11 @@ namespace Ingest.Services.Maintanence
         /// A new copy is swapped in under the lock, so the worker always reads one complete options
         /// object.
         /// </summary>
-        public void UpdateSettings(ObmenoDatabaseOptions sett)
+        public void UpdateSettings(MtsDatabaseOptions sett)
         {
             lock (m_SyncObj)
             {
-                ObmenoDatabaseOptions temp = new ObmenoDatabaseOptions();
+                MtsDatabaseOptions temp = new MtsDatabaseOptions();
                 sett.CopyTo(temp);
                 m_DbOptions = temp;
             }
@@ -139,11 +139,11 @@ namespace Ingest.Services.Maintanence
                         if (shrinkDT == DateTime.MinValue || dtNow.Day != shrinkDT.Day || (dtNow.Hour != shrinkDT.Hour))
                         {
                             bool bShrink = false;
-                            if (m_DbOptions.ShrinkOptions.Period == ObmenoPeriodType.Daily)
+                            if (m_DbOptions.ShrinkOptions.Period == MtsPeriodType.Daily)
                             {
                                 bShrink = true;
                             }
-                            else if (m_DbOptions.ShrinkOptions.Period == ObmenoPeriodType.Weekly && dtNow.DayOfWeek == m_DbOptions.ShrinkOptions.ShrinkDay)
+                            else if (m_DbOptions.ShrinkOptions.Period == MtsPeriodType.Weekly && dtNow.DayOfWeek == m_DbOptions.ShrinkOptions.ShrinkDay)
                             {
                                 bShrink = true;
                             }
@@ -169,9 +169,9 @@ namespace Ingest.Services.Maintanence
         }
 
         #region Auto Delete
-        public bool DeleteRecords(ObmenoDatabaseOptions.ObmenoAutoDeleteOptions ops)
+        public bool DeleteRecords(MtsDatabaseOptions.MtsAutoDeleteOptions ops)
         {
-            ObmenoDatabaseOptions.ObmenoAutoDeleteOptions autoDelete = ops;
+            MtsDatabaseOptions.MtsAutoDeleteOptions autoDelete = ops;
             // The cutoff is midnight today minus MaxLogAge days. For example, MaxLogAge 30 on the
             // 31st gives midnight on the 1st.
             DateTime dtDelBefore = DateTime.Today;

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using Engine;
+using MI2Database;
 
 using Engine.Utility.Language;
 

@@ -3,6 +3,7 @@ using System.Threading;
 using System.IO;
 using System.Collections.Generic;
 using Engine;
+using MI2Database;
 
 using Engine.Utility.Language;
 
