@@ -222,8 +222,8 @@ namespace Ingest.Services.Alerters
 
 				SmtpClient smtp = new SmtpClient(sett.MailServer, sett.PortNo);
 				smtp.Credentials = new NetworkCredential(sett.FromAddress, sett.Password);
-				// SSL is always on, so the server must accept a secure connection on PortNo.
-				smtp.EnableSsl = true;
+				// SSL as the e-mail settings page sets it.
+				smtp.EnableSsl = sett.UseSSL;
 				smtp.Send(message);
 			}
 		}
