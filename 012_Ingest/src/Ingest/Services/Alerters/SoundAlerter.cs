@@ -216,13 +216,11 @@ namespace Ingest.Services.Alerters
 
 		private void processEncoderStateEvent(Engine.Events.EncoderStateEvent ev)
 		{
-			// The enabled state is read through the registered service, not from this instance's
-			// own field.
-			if (ServiceLocator.GetService<ISoundAlerter>().IsEnabled)
+			if (m_Enabled)
 			{
-				if (ev.State == Engine.Events.ObmenoEncoderState.Running)
+				if (ev.State == Engine.Events.MtsEncoderState.Running)
 					AddEvent("EncoderRun");
-				else if (ev.State == Engine.Events.ObmenoEncoderState.Close)
+				else if (ev.State == Engine.Events.MtsEncoderState.Stopped)
 					AddEvent("EncoderStop");
 			}
 		}
