@@ -14,6 +14,15 @@ namespace Engine.Storage
 	/// </summary>
 	public class Tags
 	{
+		/// <summary>
+		/// Names of the media tags the format helpers set, alongside MEDIA_WIDTH/MEDIA_HEIGHT.
+		/// </summary>
+		public const string Codec = "MEDIA_CODEC";
+		public const string Container = "MEDIA_CONTAINER";
+		public const string Width = "MEDIA_WIDTH";
+		public const string Height = "MEDIA_HEIGHT";
+		public const string FrameRate = "MEDIA_FRAMERATE";
+
 		private static readonly string s_ShortDateFormat;
 
 		private Dictionary<string, string> m_Tags;

@@ -6,13 +6,11 @@ using System.Windows.Forms;
 using System.Xml.XPath;
 
 using Engine.Utility.Language;
-using Engine.Db;
 using Engine.Events;
 using Engine.Extensibility;
 
 using MI2Database;
 
-using Ingest.Reporting;
 using Ingest.Services;
 
 namespace Ingest.Scheduler

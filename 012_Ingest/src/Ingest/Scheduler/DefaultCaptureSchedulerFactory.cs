@@ -1,7 +1,6 @@
 using Engine;
 using Ingest.Services;
 using Engine.Encoding;
-using Ingest.Utility;
 using MI2Database;
 using Engine.Utility.Language;
 

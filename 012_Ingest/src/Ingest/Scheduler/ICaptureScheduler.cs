@@ -1,13 +1,8 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Elnenor.Common;
 using Engine;
-using Engine.Scheduler;
-using Engine.Timeing;
-using Engine.CC;
 using System.Windows.Forms;
-using Engine.TC;
 using Engine.Settings;
 using Engine.Encoding;
 

@@ -1,7 +1,4 @@
-using Elnenor.Common;
 using Engine;
-using Engine.Scheduler;
-using Engine.Timeing;
 
 namespace Ingest.Scheduler
 {

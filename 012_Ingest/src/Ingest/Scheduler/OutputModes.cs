@@ -1,13 +1,7 @@
 using System;
-using Elnenor.Common;
 using Engine;
-using Engine.Scheduler;
-using Engine.Timeing;
-using Engine.CC;
 using System.Windows.Forms;
-using Engine.TC;
 using Engine.Settings;
-using Engine.Encoding;
 
 namespace Ingest.Scheduler
 {

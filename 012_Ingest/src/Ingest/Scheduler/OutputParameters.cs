@@ -1,6 +1,5 @@
 using System.Xml.Serialization;
 using Ingest.Services;
-using Engine.Encoding;
 
 namespace Ingest.Scheduler
 {

@@ -1,5 +1,4 @@
 using System;
-using Ingest.Utility;
 using Ingest.Services;
 
 namespace Ingest.Scheduler

@@ -4,7 +4,6 @@ using System.Threading;
 using System.Collections.Generic;
 using System.ComponentModel;
 using Engine.Encoding;
-using Engine.Exceptions;
 using MI2Database;
 using Engine.ExternalDevice;
 using Engine.Settings;

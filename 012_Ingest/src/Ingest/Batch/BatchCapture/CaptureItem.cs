@@ -59,9 +59,8 @@ namespace Ingest.Batch.BatchCapture
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override string ToString()
         {
-            // Seven semicolon-separated fields; FromString reads back only the first six, so
-            // Status is dropped on reload, and a semicolon inside a name or path shifts later
-            // fields.
+            // Seven semicolon-separated fields, read back by FromString; a semicolon inside a name
+            // or path shifts later fields.
             return string.Format("{0};{1};{2};{3};{4};{5};{6}", m_in, m_out, m_Split ? "Split" : "Merge", m_filename, m_folder, m_name, m_status ?? "");
         }
 
@@ -99,9 +98,7 @@ namespace Ingest.Batch.BatchCapture
                 if (!String.IsNullOrEmpty(m_status)) return;
 
                 m_out = value;
-                // Raises InValueChanged, not an Out-specific type, so listeners cannot tell an Out
-                // edit from an In edit.
-                if (ValueChange != null) ValueChange(this, new CaptureItemEventArgs(CaptureItemEventArgs.EventTypes.InValueChanged));
+                if (ValueChange != null) ValueChange(this, new CaptureItemEventArgs(CaptureItemEventArgs.EventTypes.OutValueChanged));
             }
         }
         public TimeCode Duration
@@ -278,15 +275,15 @@ namespace Ingest.Batch.BatchCapture
                 if (i == 0)
                 {
                     parts[i] = parts[i].Trim();
-                    // Relies on an implicit string-to-TimeCode conversion; these go through the
+                    // Parsed by TimeCode's string conversion; these go through the
                     // setters, so they are ignored only if Status were already set, which it never
                     // is here.
-                    ci.In = parts[i];
+                    ci.In = (TimeCode)parts[i];
                 }
                 else if (i == 1)
                 {
                     parts[i] = parts[i].Trim();
-                    ci.Out = parts[i];
+                    ci.Out = (TimeCode)parts[i];
                 }
                 else if (i == 2)
                 {
@@ -304,6 +301,10 @@ namespace Ingest.Batch.BatchCapture
                 else if (i == 5)
                 {
                     ci.Name = parts[i];
+                }
+                else if (i == 6)
+                {
+                    ci.Status = parts[i].Length == 0 ? null : parts[i];
                 }
             }
             return ci;

@@ -70,8 +70,8 @@ namespace Ingest.Batch.BatchRecord
 
                 // Setting Status raises two events: StatusChanged first, then StatusTextChanged
                 // from the StatusText setter. NONE clears the text to null instead of showing
-                // "NONE".
-                if(m_Status == RecorderItemState.NONE)
+                // "None".
+                if(m_Status == RecorderItemState.None)
                     StatusText = null;
                 else
                     StatusText = m_Status.ToString();
@@ -128,9 +128,8 @@ namespace Ingest.Batch.BatchRecord
             // unlike the timecodes.
             string[] newLine = csvLine.Split(new char[] { ';' });
             
-            // Relies on an implicit string-to-TimeCode conversion.
-            TimeCode tcIn = newLine[0].Trim();
-            TimeCode tcOut= newLine[1].Trim();
+            TimeCode tcIn = (TimeCode)newLine[0].Trim();
+            TimeCode tcOut= (TimeCode)newLine[1].Trim();
             string filePath = newLine[2];
 
             return new BatchRecordItem(filePath, tcIn, tcOut);

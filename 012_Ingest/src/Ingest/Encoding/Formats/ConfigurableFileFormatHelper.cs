@@ -3,7 +3,6 @@ using System.Text;
 using System.IO;
 using Elnenor.Ingest.Db;
 using IngestCoreLib;
-using Engine.Log;
 
 namespace Ingest.Encoding.Formats
 {
@@ -14,6 +13,37 @@ namespace Ingest.Encoding.Formats
     internal abstract class ConfigurableFileFormatHelper : FileFormatHelperBase
     {
         protected string MuxerType { get; set; }
+
+        // Tag names and values, and the property names of the configurable plugins, that the
+        // Windows Media, X264 and XDCAM helpers use.
+        protected const string Tag_EncodingType = "EncodingType";
+        protected const string Tag_EncodingType_VOD = "VOD";
+        protected const string Tag_EncodingType_WAVE = "WAVE";
+        protected const string Tag_EncodingType_MXF = "MXF";
+        protected const string Tag_EncodingType_Elecard_MP4_1 = "Elecard MP4 1";
+        protected const string Tag_OutputFourCCs = "OutputFourCCs";
+        protected const string Tag_OutputFourCCs_WMV1 = "WMV1";
+        protected const string Tag_OutputFourCCs_WMA2 = "WMA2";
+        protected const string Tag_OutputFourCCs_Elecard_MP4_1 = "H264";
+        protected const string Tag_OutputFourCCs_ = "XDCAM ";
+        protected const string Tag_OutputFourCCs_EX = "EX";
+        protected const string Tag_OutputFourCCs_IMX50 = "IMX50";
+        protected const string Tag_OutputFourCCs_IMX50_MOV = "HD";
+        protected const string Tag_CompressionType = "CompressionType";
+        protected const string Tag_InputHorizontalResolution = "InputHorizontalResolution";
+        protected const string Tag_InputVerticalResolution = "InputVerticalResolution";
+        protected const string Tag_Preset_Name_H264 = "H264";
+        protected const string Tag_SubCategory_Video = "Video";
+        protected const string Tag_SubCategory_General = "General";
+        protected const string Tag_Resolution_Horizontal = "HorizontalResolution";
+        protected const string Tag_Resolution_Vertical = "VerticalResolution";
+        protected const string Tag_PixelModel = "PixelModel";
+        protected const string Tag_MPEGType = "MPEGType";
+        protected const string Tag_MultiPassOption = "MultiPass";
+        protected const string Tag_MuxerType = "MuxerType";
+        protected const string Tag_MuxerType_MXF = "MXF";
+        protected const string Tag_MuxerType_MuxTS = "MuxTS";
+        protected const string Tag_MuxerType_Elementary = "Elementary";
 
         public override RecordOutputFilesInfo GetOutputFiles(string baseFile)
         {

@@ -3,7 +3,6 @@ using System.Text;
 using IngestCoreLib;
 using Engine.Encoding;
 using Engine.Storage;
-using Engine.Storage.Db;
 
 namespace Ingest.Encoding.Formats
 {

@@ -5,7 +5,6 @@ using Engine.Storage;
 using IngestCoreLib;
 using Engine.Encoding;
 using Elnenor.Ingest.Db;
-using Engine.Formats.DNxHD;
 using System.Runtime.CompilerServices;
 
 namespace Ingest.Encoding.Formats

@@ -1,7 +1,6 @@
 using System;
 
 using IngestCoreLib;
-using Elnenor.Database.Extensions;
 
 namespace Ingest.Encoding.Formats
 {

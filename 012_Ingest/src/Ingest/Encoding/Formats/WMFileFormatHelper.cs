@@ -1,9 +1,6 @@
 using System;
 using System.Runtime.CompilerServices;
-using Engine.Absolute;
-using Engine.Absolute.Definitions;
 using Engine.Encoding;
-using Engine.Logger;
 using Engine.Storage;
 using IngestCoreLib;
 
