@@ -7,7 +7,7 @@ using System.Windows.Forms;
 using Ingest.Services;
 
 namespace MLIntegration.Forms {
-	public partial class FrmFieldList : MtsForm {
+	public partial class FrmFieldList : ObmenoForm {
 		 MLField m_RootField;
 		 MLField m_SelectedField;
 		 MLField m_InitialField;
@@ -38,7 +38,7 @@ namespace MLIntegration.Forms {
 		}
 
 		private void loadLanguageTexts() {
-			IMtsLanguageProvider lang = ServiceLocator.GetService<IMtsLanguageProvider>();
+			IObmenoLanguageProvider lang = ServiceLocator.GetService<IObmenoLanguageProvider>();
 			// Without a language provider the designer's default texts stay.
 			if(lang == null) {
 				return;

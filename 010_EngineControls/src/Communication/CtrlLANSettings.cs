@@ -1,5 +1,4 @@
 using Elnenor.Communication;
-using Elnenor.Communication.Abstract;
 using Elnenor.Communication.TCP;
 using Elnenor.Forms.Controls;
 using System;
@@ -20,9 +19,9 @@ namespace Engine.Controls.Communication
     public class CtrlLANSettings : MtsUserControl
     {
         //private members
-        private MtsLANSettings m_Settings;
+        private ObmenoLANSettings m_Settings;
         private List<IPAddress> m_IpAddresses;
-        IMtsLanguageProvider m_Language;
+        IObmenoLanguageProvider m_Language;
 
         //designer members
         private IContainer components;
@@ -31,17 +30,17 @@ namespace Engine.Controls.Communication
         private MtsLabel m_lblPort;
         private MtsNumericUpDown m_numPort;
         private MtsLabel m_lblIP;
-        private MtsTextBox m_txtMachine;
+        private ObmenoTextBox m_txtMachine;
         private MtsComboBox m_cmbAdapters;
         private MtsLabel m_lblAdapter;
-        private MtsCheckBox m_chkUseDefAdapter;
+        private ObmenoCheckBox m_chkUseDefAdapter;
 
         /// <summary>
         /// Default constructor.
         /// </summary>
         public CtrlLANSettings()
         {
-            m_Language = ServiceLocator.GetService<IMtsLanguageProvider>();
+            m_Language = ServiceLocator.GetService<IObmenoLanguageProvider>();
             InitializeComponent();
             //load the language strings
             loadLanguageTexts();
@@ -56,7 +55,7 @@ namespace Engine.Controls.Communication
         /// Sets or returns the LAN settings for the control.
         /// </summary>
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
-        public MtsLANSettings Settings
+        public ObmenoLANSettings Settings
         {
             get { return m_Settings; }
             set
@@ -65,7 +64,7 @@ namespace Engine.Controls.Communication
                 // A null value is replaced by a fresh settings object, so the getter never returns
                 // null after a set.
                 if (m_Settings == null)
-                    m_Settings = new MtsLANSettings();
+                    m_Settings = new ObmenoLANSettings();
                 loadSettings();
             }
         }
@@ -89,8 +88,8 @@ namespace Engine.Controls.Communication
         /// </summary>
         private void fillProtocols()
         {
-            m_cmbProtocol.Items.Add(MtsNetworkProtocolType.Tcp);
-            m_cmbProtocol.Items.Add(MtsNetworkProtocolType.Udp);
+            m_cmbProtocol.Items.Add(ObmenoNetworkProtocolType.TCP);
+            m_cmbProtocol.Items.Add(ObmenoNetworkProtocolType.UDP);
         }
 
         /// <summary>
@@ -187,7 +186,7 @@ namespace Engine.Controls.Communication
             m_Settings.IP = this.m_txtMachine.Text;
             // The cast assumes a protocol is selected; fillProtocols adds only Tcp and Udp, but if
             // the stored protocol matched neither item nothing is selected.
-            m_Settings.Protocol = (MtsNetworkProtocolType)m_cmbProtocol.SelectedItem;
+            m_Settings.Protocol = (ObmenoNetworkProtocolType)m_cmbProtocol.SelectedItem;
             m_Settings.PortNo = (int)m_numPort.Value;
             // A local address is stored only when the default adapter is unchecked and one is
             // selected; otherwise it is cleared to null so a stale adapter is not kept.
@@ -229,10 +228,10 @@ namespace Engine.Controls.Communication
             this.m_lblPort = new MtsLabel();
             this.m_numPort = new MtsNumericUpDown();
             this.m_lblIP = new MtsLabel();
-            this.m_txtMachine = new MtsTextBox();
+            this.m_txtMachine = new ObmenoTextBox();
             this.m_cmbAdapters = new MtsComboBox();
             this.m_lblAdapter = new MtsLabel();
-            this.m_chkUseDefAdapter = new MtsCheckBox();
+            this.m_chkUseDefAdapter = new ObmenoCheckBox();
             ((ISupportInitialize)(this.m_numPort)).BeginInit();
             this.SuspendLayout();
             // 

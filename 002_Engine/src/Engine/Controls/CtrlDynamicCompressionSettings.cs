@@ -30,7 +30,7 @@ namespace Engine.Controls
 		private IMIPropertyGroup _screenGroupProp;
 		private bool _isTabbed = false;
 		private TabControl _tabControlView;
-		private IMtsLanguageProvider _languageProvider;
+		private IObmenoLanguageProvider _languageProvider;
 
 
 		private bool _showSummary;
@@ -49,13 +49,13 @@ namespace Engine.Controls
         private System.ComponentModel.IContainer components = null;
         private MtsPanel _configurationPanel;
         private MtsGroupBox _mtsGroupBox1;
-        private MtsListView number_segments;
+        private ObmenoListView number_segments;
         private System.Windows.Forms.ColumnHeader columnHeader1;
         private System.Windows.Forms.ColumnHeader columnHeader2;
 
 		public CtrlDynamicCompressionSettings()
         {
-			_languageProvider = ServiceLocator.GetService<IMtsLanguageProvider>();
+			_languageProvider = ServiceLocator.GetService<IObmenoLanguageProvider>();
 
             InitializeComponent();
 
@@ -322,7 +322,7 @@ namespace Engine.Controls
             
             Control widgetContainer = null;
 
-            if (groupProp.Layout == _MIGroupLayoutType.miGroupLayout_Autoflow)
+            if (groupProp.Layout == _MIGroupLayoutType.MILAYOUT_FLOW)
             {
                 var panel = new MtsFlowLayoutPanel();
                 panel.AutoSize = true;
@@ -399,7 +399,7 @@ namespace Engine.Controls
             widgetContainer.ResumeLayout();
 
             // Grid containers let the table adjust its children once all of them have been added.
-            if (groupProp.Layout == _MIGroupLayoutType.miGroupLayout_Grid)
+            if (groupProp.Layout == _MIGroupLayoutType.MILAYOUT_TABLE)
             {
                 var adjussPanel = (MtsTableLayoutPanelEx)widgetContainer;
                 adjussPanel.AdjustChilds();
@@ -433,15 +433,15 @@ namespace Engine.Controls
 
             switch (prop.VisualTemplate)
             {
-                case _MIPropertyVisualTemplate.miVisual_DecimalBox: widget = CreateNumericUpDown(prop); break;
-                case _MIPropertyVisualTemplate.miVisual_Timecode: widget = CreateTimecode(prop); break;
-                case _MIPropertyVisualTemplate.miVisual_Button: widget = CreateButton(prop); break;
-                case _MIPropertyVisualTemplate.miVisual_Checkbox: widget = CreateCheckbox(prop); break;
-                case _MIPropertyVisualTemplate.miVisual_ComboBox: widget = CreateCombobox(prop); break;
-                case _MIPropertyVisualTemplate.miVisual_TrackBar: widget = CreateTrackbar(prop); break;
-                case _MIPropertyVisualTemplate.miVisual_ListBox: widget = CreateListbox(prop); break;
-                case _MIPropertyVisualTemplate.miVisual_TextBox: widget = CreateTextBox(prop); break;
-                case _MIPropertyVisualTemplate.miVisual_TextArea:
+                case _MIPropertyVisualTemplate.PROP_NUMERIC_UP_DOWN: widget = CreateNumericUpDown(prop); break;
+                case _MIPropertyVisualTemplate.PROP_TIME_CODE: widget = CreateTimecode(prop); break;
+                case _MIPropertyVisualTemplate.PROP_BUTTON: widget = CreateButton(prop); break;
+                case _MIPropertyVisualTemplate.PROP_CHECK_BOX: widget = CreateCheckbox(prop); break;
+                case _MIPropertyVisualTemplate.PROP_COMBO_BOX: widget = CreateCombobox(prop); break;
+                case _MIPropertyVisualTemplate.PROP_SLIDER: widget = CreateTrackbar(prop); break;
+                case _MIPropertyVisualTemplate.PROP_LIST_BOX: widget = CreateListbox(prop); break;
+                case _MIPropertyVisualTemplate.PROP_TEXT_BOX: widget = CreateTextBox(prop); break;
+                case _MIPropertyVisualTemplate.PROP_TEXT_BLOCK:
                     {
                         if (prop.IsEnable)
                         {
@@ -459,7 +459,7 @@ namespace Engine.Controls
 
             // Text areas already reflect IsEnable through their choice of text box or read-only
             // label, so Enabled is left alone for them.
-            if (prop.VisualTemplate != _MIPropertyVisualTemplate.miVisual_TextArea)
+            if (prop.VisualTemplate != _MIPropertyVisualTemplate.PROP_TEXT_BLOCK)
             {
                 widget.Enabled = prop.IsEnable;
             }
@@ -472,11 +472,11 @@ namespace Engine.Controls
             Control label = null;
             // Buttons and checkboxes show the property name as their own text, so they get no
             // separate label.
-            if (prop.VisualTemplate != _MIPropertyVisualTemplate.miVisual_Button &&
-                prop.VisualTemplate != _MIPropertyVisualTemplate.miVisual_Checkbox)
+            if (prop.VisualTemplate != _MIPropertyVisualTemplate.PROP_BUTTON &&
+                prop.VisualTemplate != _MIPropertyVisualTemplate.PROP_CHECK_BOX)
             {
                 // Disabled text areas are shown as plain text without a label
-                if (prop.VisualTemplate != _MIPropertyVisualTemplate.miVisual_TextArea)
+                if (prop.VisualTemplate != _MIPropertyVisualTemplate.PROP_TEXT_BLOCK)
                 {
                     label = CreateLabel(prop);
                 }
@@ -567,7 +567,7 @@ namespace Engine.Controls
 
         private Control CreateCheckbox(IMIProperty prop)
         {
-            var cb = new MtsCheckBox();
+            var cb = new ObmenoCheckBox();
             cb.Name = prop.Name;
             cb.AutoSize = true;
             cb.ThreeState = false;
@@ -611,7 +611,7 @@ namespace Engine.Controls
 
         private Control CreateListbox(IMIProperty prop)
         {
-            var lb = new MtsListBox();
+            var lb = new ObmenoListBox();
             lb.Width = 150;
             lb.IntegralHeight = false;
             lb.Name = prop.Name;
@@ -728,7 +728,7 @@ namespace Engine.Controls
             trackbar.Height = 30;
             trackbar.TickFrequency = 1;
 
-            MtsTextBox txtValue = new MtsTextBox();
+            ObmenoTextBox txtValue = new ObmenoTextBox();
             txtValue.Width = 30;
             txtValue.ReadOnly = true;
             txtValue.Name = "txtValue";
@@ -779,7 +779,7 @@ namespace Engine.Controls
 
         private Control CreateTextBox(IMIProperty prop)
         {
-            var ta = new MtsTextBox();
+            var ta = new ObmenoTextBox();
             ta.Tag = prop;
             ta.Width = 150;
             ta.Text = prop.Value == null ? null : prop.Value.ToString();
@@ -792,7 +792,7 @@ namespace Engine.Controls
 
         private Control CreateMultiTextBox(IMIProperty prop)
         {
-            var ta = new MtsTextBox();
+            var ta = new ObmenoTextBox();
             ta.Tag = prop;
             ta.Width = 300;
             ta.Text = prop.Value == null ? null : prop.Value.ToString();
@@ -811,8 +811,8 @@ namespace Engine.Controls
         /// </summary>
         private void UpdateProperty(IMIProperty prop)
         {
-            if (prop.UpdatePolicy == _MIPropertyUpdatePolicy.miConfigurationValueUpdate ||
-                prop.UpdatePolicy == _MIPropertyUpdatePolicy.miConfigurationValueGroupUpdate)
+            if (prop.UpdatePolicy == _MIPropertyUpdatePolicy.PROP_UPDATE_GROUP ||
+                prop.UpdatePolicy == _MIPropertyUpdatePolicy.PROP_RECREATE_GROUP)
             {
                 var group = prop.Owner;
 
@@ -831,8 +831,8 @@ namespace Engine.Controls
                     SetSummaryView();
                 }
             }
-            else if (prop.UpdatePolicy == _MIPropertyUpdatePolicy.miConfigurationSelectionUpdate ||
-                    prop.UpdatePolicy == _MIPropertyUpdatePolicy.miConfigurationSelectionGroupUpdate)
+            else if (prop.UpdatePolicy == _MIPropertyUpdatePolicy.PROP_UPDATE_ALL ||
+                    prop.UpdatePolicy == _MIPropertyUpdatePolicy.PROP_RECREATE_ALL)
             {
 				// The selected tab is remembered before the full reload so LoadProperty can select
 				// it again.
@@ -997,8 +997,8 @@ namespace Engine.Controls
 
         private void UIWidget_TextBox_TextChanged(object sender, EventArgs e)
         {
-            var prop = (sender as MtsTextBox).Tag as IMIProperty;
-            prop.Value = (sender as MtsTextBox).Text;
+            var prop = (sender as ObmenoTextBox).Tag as IMIProperty;
+            prop.Value = (sender as ObmenoTextBox).Text;
 
             UpdateProperty(prop);            
         }
@@ -1029,9 +1029,9 @@ namespace Engine.Controls
 
         private void UIWidget_Checkbox_CheckedChanged(object sender, EventArgs e)
         {
-            var prop = (sender as MtsCheckBox).Tag as IMIProperty;
+            var prop = (sender as ObmenoCheckBox).Tag as IMIProperty;
             // Checkbox state is stored as 1 or 0, not as a bool.
-            prop.Value = (sender as MtsCheckBox).Checked ? 1 : 0;
+            prop.Value = (sender as ObmenoCheckBox).Checked ? 1 : 0;
 
             UpdateProperty(prop);
         }
@@ -1046,8 +1046,8 @@ namespace Engine.Controls
 
         private void UIWidget_Listbox_SelectedIndexChanged(object sender, EventArgs e)
         {
-            var prop = (sender as MtsListBox).Tag as IMIProperty;
-            prop.Value = (sender as MtsListBox).SelectedItem;
+            var prop = (sender as ObmenoListBox).Tag as IMIProperty;
+            prop.Value = (sender as ObmenoListBox).SelectedItem;
 
             UpdateProperty(prop);
         }
@@ -1067,12 +1067,12 @@ namespace Engine.Controls
                 if (mult < 1) mult = 1;
                 prop.Value = trackbar.Value * 1.0 / mult;
                 string fstr = "0.00";
-                ((MtsTextBox)p.Controls[1]).Text = Convert.ToDouble(prop.Value).ToString(fstr);
+                ((ObmenoTextBox)p.Controls[1]).Text = Convert.ToDouble(prop.Value).ToString(fstr);
             }
             else
             {
                 prop.Value = trackbar.Value;
-                ((MtsTextBox)p.Controls[1]).Text = prop.Value.ToString();
+                ((ObmenoTextBox)p.Controls[1]).Text = prop.Value.ToString();
             }
 
 
@@ -1145,7 +1145,7 @@ namespace Engine.Controls
         {
             this._configurationPanel = new MtsPanel();
             this._mtsGroupBox1 = new MtsGroupBox();
-            this.number_segments = new MtsListView();
+            this.number_segments = new ObmenoListView();
             this.columnHeader1 = new System.Windows.Forms.ColumnHeader();
             this.columnHeader2 = new System.Windows.Forms.ColumnHeader();
             this._mtsGroupBox1.SuspendLayout();

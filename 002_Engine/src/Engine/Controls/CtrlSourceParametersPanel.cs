@@ -146,7 +146,7 @@ namespace Engine.Controls
 			IngestCoreLib._MIParameter param = new IngestCoreLib._MIParameter();
 			// Navigation must be started before GetNextSourceParameter; the loop ends at the first
 			// status other than OK.
-			while (encoder.GetNextSourceParameter(source.SourceID, ref param) == IngestCoreLib.Status.OK)
+			while (encoder.GetNextSourceParameter(source.SourceID, ref param) == 0)
 			{
 				MI2Controls.ParameterGroup grp = (MI2Controls.ParameterGroup)_paramgroupctrls[param.GroupName];
 				if (grp == null)
@@ -175,7 +175,7 @@ namespace Engine.Controls
 			this.Tag = source;
 			_sourceUser.StartSourceParameterNavigation(source.SourceID);
 			IngestCoreLib._MIParameter param = new IngestCoreLib._MIParameter();
-			while (_sourceUser.GetNextSourceParameter(source.SourceID, ref param) == IngestCoreLib.Status.OK)
+			while (_sourceUser.GetNextSourceParameter(source.SourceID, ref param) == 0)
 			{
 				MI2Controls.ParameterGroup grp = (MI2Controls.ParameterGroup)_paramgroupctrls[param.GroupName];
 				if (grp == null)
@@ -207,7 +207,7 @@ namespace Engine.Controls
 
 		    string labelValue = m_languageProvider.TryGetStatement("pl.encoder.source.parameters", param.Name, true);
 
-			if (param.GUIType == IngestCoreLib._MIParameterGUIType.MIPGT_CHECKEDLIST)
+			if (param.GUIType == IngestCoreLib._MIParameterGUIType.MIParameterCheckBox)
 			{
 				ObmenoCheckBox paramControl = new ObmenoCheckBox();
 				paramCtrl = paramGroupCtrl.AddParameter(labelValue, paramControl);
@@ -219,9 +219,9 @@ namespace Engine.Controls
 				paramControl.Enabled = !Convert.ToBoolean(param.ReadOnly);
 			
 			}
-			else if (param.GUIType == IngestCoreLib._MIParameterGUIType.MIPGT_COMBO)
+			else if (param.GUIType == IngestCoreLib._MIParameterGUIType.MIParameterComboBox)
 			{
-				ObmenoComboBox paramControl = new ObmenoComboBox();
+				MtsComboBox paramControl = new MtsComboBox();
 				paramControl.DropDownStyle = ComboBoxStyle.DropDownList;
 				// ValueList row 1 holds the shown texts and row 0 the raw values;
 				// ParameterComboChanged uses the selected index to pick the raw value from row 0.
@@ -237,9 +237,9 @@ namespace Engine.Controls
 				paramControl.Enabled = !Convert.ToBoolean(param.ReadOnly);
 			
 			}
-			else if (param.GUIType == IngestCoreLib._MIParameterGUIType.MIPGT_INTEGER)
+			else if (param.GUIType == IngestCoreLib._MIParameterGUIType.MIParameterNumericUpDown)
 			{
-				ObmenoNumericUpDown paramControl = new ObmenoNumericUpDown();
+				MtsNumericUpDown paramControl = new MtsNumericUpDown();
 				paramControl.Dock=DockStyle.Left;
 				paramCtrl = paramGroupCtrl.AddParameter(labelValue, paramControl);
 				// Maximum is set before Minimum, and the value is set last, so the control's range
@@ -260,7 +260,7 @@ namespace Engine.Controls
 				paramCtrl.ConrolToolTip.SetToolTip(paramControl,String.Format("min: {0} ; max: {1}",param.MinValue,param.MaxValue));
 			
 			}
-			else if (param.GUIType == IngestCoreLib._MIParameterGUIType.MIPGT_TEXTBOX)
+			else if (param.GUIType == IngestCoreLib._MIParameterGUIType.MIParameterTextBox)
 			{
 				// Passing null lets the group create its own control; this branch then expects it
 				// to be a ObmenoTextBox.
@@ -272,9 +272,9 @@ namespace Engine.Controls
 				paramControl.Tag = param;
 
 			}
-			else if (param.GUIType == IngestCoreLib._MIParameterGUIType.MIPGT_BUTTON)
+			else if (param.GUIType == IngestCoreLib._MIParameterGUIType.MIParameterButton)
 			{
-				ObmenoButton paramControl  = new ObmenoButton();
+				MtsButton paramControl  = new MtsButton();
 				paramControl.Tag = param;
 				paramControl.Click += new EventHandler(ParameterButtonFired);
 				paramControl.Text = param.Name;
@@ -283,9 +283,9 @@ namespace Engine.Controls
 				paramCtrl = paramGroupCtrl.AddParameter(labelValue, paramControl);
 
 			}
-			else if (param.GUIType == IngestCoreLib._MIParameterGUIType.MIPGT_CHECKEDCOMBOBOX)
+			else if (param.GUIType == IngestCoreLib._MIParameterGUIType.MIParameterMultiSelectCombo)
             {
-                ObmenoCheckedCombobox paramControl = new ObmenoCheckedCombobox();
+                MtsCheckedCombobox paramControl = new MtsCheckedCombobox();
                 paramControl.Tag=param;
                 PopulateCheckedItems(param, paramControl);
                 paramControl.Enabled = !Convert.ToBoolean(param.ReadOnly);
@@ -293,7 +293,7 @@ namespace Engine.Controls
                 paramCtrl = paramGroupCtrl.AddParameter(labelValue, paramControl);
 
             }
-            else if (param.GUIType == IngestCoreLib._MIParameterGUIType.MIPGT_READONLY)
+            else if (param.GUIType == IngestCoreLib._MIParameterGUIType.MIParameterNone)
             {
                 paramCtrl = paramGroupCtrl.AddParameter(labelValue, null);
                 ObmenoTextBox paramControl = (ObmenoTextBox)paramCtrl.ParameterControl;
@@ -308,7 +308,7 @@ namespace Engine.Controls
 	    /// Value holds the checked entries joined by ';', e.g. "a;c" checks a and c among a, b, c.
 	    /// An empty or null value leaves every entry unchecked.
 	    /// </summary>
-	    internal void PopulateCheckedItems(IngestCoreLib._MIParameter param, ObmenoCheckedCombobox paramControl)
+	    internal void PopulateCheckedItems(IngestCoreLib._MIParameter param, MtsCheckedCombobox paramControl)
 	    {
 	        List<string> checkedValues = new List<string>();
 	        string checkedValuesAsString = null;
@@ -328,7 +328,7 @@ namespace Engine.Controls
 	        for (int i = 0; i < param.ValueList.GetLength(1); i++)
 	        {
 	            string value = param.ValueList.GetValue(1, i).ToString();
-	            paramControl.Items.Add(new ObmenoCheckedListBoxItem(value, value, (checkedValues.Contains(value) ? CheckState.Checked : CheckState.Unchecked)));
+	            paramControl.Items.Add(new MtsCheckedListBoxItem(value, value, (checkedValues.Contains(value) ? CheckState.Checked : CheckState.Unchecked)));
 	        }
 	        paramControl.UpdateText();
 	    }
@@ -336,7 +336,7 @@ namespace Engine.Controls
 
 		private void ParameterButtonFired(object sender, EventArgs e)
 		{
-			ObmenoButton button = (ObmenoButton)sender;
+			MtsButton button = (MtsButton)sender;
 			IngestCoreLib._MIParameter param = (IngestCoreLib._MIParameter)button.Tag;
 			if(!ignoreEvents)
 			{
@@ -409,7 +409,7 @@ namespace Engine.Controls
 
 		private void ParameterIntegerChanged(object sender, EventArgs e)
 		{
-			ObmenoNumericUpDown textBox = (ObmenoNumericUpDown)sender;
+			MtsNumericUpDown textBox = (MtsNumericUpDown)sender;
 			IngestCoreLib._MIParameter param = (IngestCoreLib._MIParameter)textBox.Tag;
 			if (param.Value is decimal)
 			{
@@ -454,7 +454,7 @@ namespace Engine.Controls
 
 		private void ParameterComboChanged(object sender, EventArgs e)
 		{
-			ObmenoComboBox comboBox = (ObmenoComboBox)sender;
+			MtsComboBox comboBox = (MtsComboBox)sender;
 			IngestCoreLib._MIParameter param = (IngestCoreLib._MIParameter)comboBox.Tag;
 			param.Value = param.ValueList.GetValue(0, comboBox.SelectedIndex);
 			param.FriendlyValue = param.ValueList.GetValue(1, comboBox.SelectedIndex);
@@ -467,11 +467,11 @@ namespace Engine.Controls
 				bool invalidParameterReviced = false;
 				if(_encoder != null)
 				{
-					invalidParameterReviced = _encoder.GetSourceParameter(param.OwnerID, ref param) == IngestCoreLib.Status.OK ? true : false;
+					invalidParameterReviced = _encoder.GetSourceParameter(param.OwnerID, ref param) == 0 ? true : false;
 				}
 				else if(_sourceUser != null)
 				{
-					invalidParameterReviced = _sourceUser.GetSourceParameter(param.OwnerID, ref param) == IngestCoreLib.Status.OK ? true : false;
+					invalidParameterReviced = _sourceUser.GetSourceParameter(param.OwnerID, ref param) == 0 ? true : false;
 				}
 				if(invalidParameterReviced)
 				{
@@ -491,12 +491,12 @@ namespace Engine.Controls
 
         private void ParameterCheckedCheckboxChanged(object sender, EventArgs e)
         {
-            ObmenoCheckedCombobox checkedCombobox = (ObmenoCheckedCombobox)sender;
+            MtsCheckedCombobox checkedCombobox = (MtsCheckedCombobox)sender;
             IngestCoreLib._MIParameter param = (IngestCoreLib._MIParameter)checkedCombobox.Tag;
 
             // Joins the checked items with ';' and drops the trailing one, e.g. a and c give
             // "a;c", and no items give "".
-            List<ObmenoCheckedListBoxItem> checkedItems = checkedCombobox.GetCheckedItems();
+            List<MtsCheckedListBoxItem> checkedItems = checkedCombobox.GetCheckedItems();
             string newParamValue = "";
             for (int i = 0; i < checkedItems.Count; i++)
             {
@@ -523,11 +523,11 @@ namespace Engine.Controls
 			bool res = false;
 			if(_encoder != null)
 			{
-				res = _encoder.SetSourceParameter(ownerID, ref param) == IngestCoreLib.Status.OK ? true : false;
+				res = _encoder.SetSourceParameter(ownerID, ref param) == 0 ? true : false;
 			    // For a camera source the whole panel is rebuilt after the change so values the
 			    // source adjusted show up. BeginInvoke defers this until the current event handler
 			    // has returned, because the rebuild disposes the control that raised the event.
-			    if (_source.Type  ==  IngestCoreLib._MISourceType.MISOURCE_TYPE_CAM) // live source, update gui
+			    if (_source.Type  ==  IngestCoreLib._MISourceType.ST_LiveSrc) // live source, update gui
 			    {
                     this.BeginInvoke(new Action(() =>
                     {
@@ -540,7 +540,7 @@ namespace Engine.Controls
 			}
 			else if(_sourceUser != null)
 			{
-				res = _sourceUser.SetSourceParameter(ownerID, ref param) == IngestCoreLib.Status.OK ? true : false;
+				res = _sourceUser.SetSourceParameter(ownerID, ref param) == 0 ? true : false;
 			}
 			return res;
 		}

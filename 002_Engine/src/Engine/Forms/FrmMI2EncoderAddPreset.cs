@@ -26,9 +26,9 @@ namespace Engine.Forms
 
     public class FrmMI2EncoderAddPreset : ObmenoForm
     {
-        private ObmenoButton btnApply;
-        private ObmenoButton btnCancel;
-        private ObmenoTreeView tvCategories;
+        private MtsButton btnApply;
+        private MtsButton btnCancel;
+        private MtsTreeView tvCategories;
         private IIngestEncoder encoder;
         private Hashtable htCategory;
         private bool drawing = false;
@@ -36,9 +36,9 @@ namespace Engine.Forms
         private MI2EncoderCompressionSettings _selectedCompression;
         private List<MI2EncoderCompressionSettings> comps;
         private List<MI2EncoderCompressionSettings> _allCompressions;
-        private ObmenoLabel obmenoLabel2;
-        private ObmenoLabel obmenoLabel1;
-        private ObmenoButton btnDelete;
+        private MtsLabel obmenoLabel2;
+        private MtsLabel obmenoLabel1;
+        private MtsButton btnDelete;
         private ObmenoListBox lstCompressions;
         private bool filterFormats;
         private List<_MIFormat> allowedFormats;
@@ -127,13 +127,13 @@ namespace Engine.Forms
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void InitializeComponent()
         {
-            this.btnApply = new Elnenor.Forms.Controls.ObmenoButton();
-            this.btnCancel = new Elnenor.Forms.Controls.ObmenoButton();
-            this.tvCategories = new Elnenor.Forms.Controls.ObmenoTreeView();
+            this.btnApply = new Elnenor.Forms.Controls.MtsButton();
+            this.btnCancel = new Elnenor.Forms.Controls.MtsButton();
+            this.tvCategories = new Elnenor.Forms.Controls.MtsTreeView();
             this.lstCompressions = new Elnenor.Forms.Controls.ObmenoListBox();
-            this.obmenoLabel1 = new Elnenor.Forms.Controls.ObmenoLabel();
-            this.obmenoLabel2 = new Elnenor.Forms.Controls.ObmenoLabel();
-            this.btnDelete = new Elnenor.Forms.Controls.ObmenoButton();
+            this.obmenoLabel1 = new Elnenor.Forms.Controls.MtsLabel();
+            this.obmenoLabel2 = new Elnenor.Forms.Controls.MtsLabel();
+            this.btnDelete = new Elnenor.Forms.Controls.MtsButton();
             this.obmenoCheckSettings = new Elnenor.Forms.Controls.ObmenoCheckBox();
             this.obmenoIgnoreWMDP = new Elnenor.Forms.Controls.ObmenoCheckBox();
             base.SuspendLayout();
@@ -327,18 +327,18 @@ namespace Engine.Forms
                             // Only presets in these formats can qualify as stream presets. For any
                             // other format configSettings stays null, and the preset is dropped by
                             // the check below.
-                            if (format == _MIFormat.miFORMAT_H264 ||
-                                format == _MIFormat.miFORMAT_H262 ||
-                                format == _MIFormat.miFORMAT_MPEG4 ||
-                                format == _MIFormat.miFORMAT_WMA ||
-                                format == _MIFormat.miFORMAT_WME ||
-                                format == _MIFormat.miFORMAT_XDCAM ||
-                                format == _MIFormat.miFORMAT_XAVC ||
-                                format == _MIFormat.miFORMAT_DVSD ||
-                                format == _MIFormat.miFORMAT_DVC ||
-                                format == _MIFormat.miFORMAT_DV25 ||
-                                format == _MIFormat.miFORMAT_DVCPRO25 ||
-                                format == _MIFormat.miFORMAT_DVCPRO50)
+                            if (format == _MIFormat.Format_H264 ||
+                                format == _MIFormat.Format_MPEG ||
+                                format == _MIFormat.Format_MPEG4 ||
+                                format == _MIFormat.Format_WindowsMedia ||
+                                format == _MIFormat.Format_SmoothStream ||
+                                format == _MIFormat.Format_XDCAM ||
+                                format == _MIFormat.Format_XAVC ||
+                                format == _MIFormat.Format_DV ||
+                                format == _MIFormat.Format_DV100 ||
+                                format == _MIFormat.Format_DV ||
+                                format == _MIFormat.Format_DV ||
+                                format == _MIFormat.Format_DV)
                             {
                                 configSettings = compSettings.FormatSettings as MIConfigurableSettings;
                             }
@@ -353,7 +353,7 @@ namespace Engine.Forms
 							// value (null) or any other text excludes the preset. The DV family
 							// and XAVC skip this check and are kept once they have configurable
 							// settings.
-							if (format != _MIFormat.miFORMAT_DVSD && format != _MIFormat.miFORMAT_XAVC && format != _MIFormat.miFORMAT_DVC && format != _MIFormat.miFORMAT_DV25 && format != _MIFormat.miFORMAT_DVCPRO25 && format != _MIFormat.miFORMAT_DVCPRO50)
+							if (format != _MIFormat.Format_DV && format != _MIFormat.Format_XAVC && format != _MIFormat.Format_DV100 && format != _MIFormat.Format_DV && format != _MIFormat.Format_DV && format != _MIFormat.Format_DV)
                             {
                                 object valAAC = configSettings.GetValue("Bitrate à Taux Variable", "Quantificador");
 

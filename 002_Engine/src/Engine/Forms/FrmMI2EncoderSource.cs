@@ -27,21 +27,21 @@ namespace Engine.Forms
         private bool m_FormCreated = false;
         private IIngestEncoder m_Encoder;
         private FormMode m_FormMode;
-        private ObmenoPanel PnlLeft;
-        private ObmenoPanel PnlBrowser;
-        private ObmenoButton BtnOK;
-        private ObmenoButton BtnCancel;
-        private ObmenoPanel m_pnlDown;
-        private ObmenoPanel panelEx2;
-        private ObmenoLabel ObmenoLabelSourceName;
-        private ObmenoPanel PanelRightHost;
+        private MtsPanel PnlLeft;
+        private MtsPanel PnlBrowser;
+        private MtsButton BtnOK;
+        private MtsButton BtnCancel;
+        private MtsPanel m_pnlDown;
+        private MtsPanel panelEx2;
+        private MtsLabel ObmenoLabelSourceName;
+        private MtsPanel PanelRightHost;
         private Splitter splitter1;
-        private ObmenoButton BtnAddSource;
-        private ObmenoButton BtnRemSource;
-        private ObmenoButton m_pButtonCopyPaste;
+        private MtsButton BtnAddSource;
+        private MtsButton BtnRemSource;
+        private MtsButton m_pButtonCopyPaste;
         private TabPage TabParameters;
-        private ObmenoTabControl TabControlRight;
-        private ObmenoPanel PanelVisual;
+        private MtsTabControl TabControlRight;
+        private MtsPanel PanelVisual;
         private ObmenoListBox m_lstSourceElements;
 
         private Vumeter VolumeMeter;
@@ -108,24 +108,24 @@ namespace Engine.Forms
         {
             components = new System.ComponentModel.Container();
             ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(FrmMI2EncoderSource));
-            this.PnlLeft = new Elnenor.Forms.Controls.ObmenoPanel();
-            this.panelEx2 = new Elnenor.Forms.Controls.ObmenoPanel();
-            this.PanelVisual = new Elnenor.Forms.Controls.ObmenoPanel();
+            this.PnlLeft = new Elnenor.Forms.Controls.MtsPanel();
+            this.panelEx2 = new Elnenor.Forms.Controls.MtsPanel();
+            this.PanelVisual = new Elnenor.Forms.Controls.MtsPanel();
             this.VolumeMeter = new Vumeter();
             this.m_lstSourceElements = new Elnenor.Forms.Controls.ObmenoListBox();
-            this.PnlBrowser = new Elnenor.Forms.Controls.ObmenoPanel();
-            this.BtnRemSource = new Elnenor.Forms.Controls.ObmenoButton();
-            this.BtnAddSource = new Elnenor.Forms.Controls.ObmenoButton();
-            this.m_pButtonCopyPaste = new Elnenor.Forms.Controls.ObmenoButton();
-            this.PanelRightHost = new Elnenor.Forms.Controls.ObmenoPanel();
-            this.TabControlRight = new Elnenor.Forms.Controls.ObmenoTabControl();
+            this.PnlBrowser = new Elnenor.Forms.Controls.MtsPanel();
+            this.BtnRemSource = new Elnenor.Forms.Controls.MtsButton();
+            this.BtnAddSource = new Elnenor.Forms.Controls.MtsButton();
+            this.m_pButtonCopyPaste = new Elnenor.Forms.Controls.MtsButton();
+            this.PanelRightHost = new Elnenor.Forms.Controls.MtsPanel();
+            this.TabControlRight = new Elnenor.Forms.Controls.MtsTabControl();
             this.TabParameters = new System.Windows.Forms.TabPage();
             this.CtrlSourceParametersPanel = new Engine.Controls.CtrlSourceParametersPanel();
-            this.BtnOK = new Elnenor.Forms.Controls.ObmenoButton();
-            this.BtnCancel = new Elnenor.Forms.Controls.ObmenoButton();
-            this.m_pnlDown = new Elnenor.Forms.Controls.ObmenoPanel();
+            this.BtnOK = new Elnenor.Forms.Controls.MtsButton();
+            this.BtnCancel = new Elnenor.Forms.Controls.MtsButton();
+            this.m_pnlDown = new Elnenor.Forms.Controls.MtsPanel();
             this.txtEncoderName = new Elnenor.Forms.Controls.ObmenoTextBox();
-            this.ObmenoLabelSourceName = new Elnenor.Forms.Controls.ObmenoLabel();
+            this.ObmenoLabelSourceName = new Elnenor.Forms.Controls.MtsLabel();
             this.splitter1 = new System.Windows.Forms.Splitter();
             this.PnlLeft.SuspendLayout();
             this.panelEx2.SuspendLayout();
@@ -567,7 +567,7 @@ namespace Engine.Forms
                 m_Manager.Sources.GetSource(ref curSource);
                 // A camera source must have both a device ID and a video input above zero, or the
                 // dialog stays open.
-                if (curSource.Type == _MISourceType.MI_SOURCE_TYPE_CAMERA)
+                if (curSource.Type == _MISourceType.ST_LiveSrc)
                 {
                     // Load the device identification / video input need to be set (hacked)
                     _MIParameter para = new _MIParameter();
@@ -599,7 +599,7 @@ namespace Engine.Forms
                 _MISource curSource = new _MISource();
                 curSource.SourceID = m_Encoder.EncoderPlugin.VideoSourceID;
                 m_Manager.Sources.GetSource(ref curSource);
-                if (curSource.Type != _MISourceType.MI_SOURCE_TYPE_CAMERA)
+                if (curSource.Type != _MISourceType.ST_LiveSrc)
                 {
                     DialogResult res = m_UIService.MessageBox.Show(m_Language.GetStatement("MsgBox.Generic", "NoAudioSelected"),
                                                           MessageBoxButtons.YesNo);
@@ -700,14 +700,14 @@ namespace Engine.Forms
                 panel.Tag = e.Parameter;
                 panel.ParameterControl.Tag = e.Parameter;
 
-                if (e.Parameter.GUIType == _MIParameterGUIType.eMIParGUIType_Int)
+                if (e.Parameter.GUIType == _MIParameterGUIType.MIParameterNumericUpDown)
                 {
                     // Both bounds must be present before the range is set. Otherwise the numeric
                     // control keeps its old limits and value.
                     if (e.Parameter.MinValue != null)
                         if (e.Parameter.MaxValue != null)
                         {
-                            ObmenoNumericUpDown ctrl = panel.ParameterControl as ObmenoNumericUpDown;
+                            MtsNumericUpDown ctrl = panel.ParameterControl as MtsNumericUpDown;
                             if (ctrl != null)
                             {
                                 // Minimum is set before Maximum and both are set before Value. A
@@ -726,7 +726,7 @@ namespace Engine.Forms
                         }
 
                 }
-                else if (e.Parameter.GUIType == _MIParameterGUIType.eMIParGUIType_Text)
+                else if (e.Parameter.GUIType == _MIParameterGUIType.MIParameterTextBox)
                 {
                     ObmenoTextBox ctrl = panel.ParameterControl as ObmenoTextBox;
                     if (ctrl != null)
@@ -735,9 +735,9 @@ namespace Engine.Forms
                         ctrl.ReadOnly = e.Parameter.ReadOnly == 1 ? true : false;
                     }
                 }
-                else if (e.Parameter.GUIType == _MIParameterGUIType.eMIParGUIType_List)
+                else if (e.Parameter.GUIType == _MIParameterGUIType.MIParameterComboBox)
                 {
-                    ObmenoComboBox ctrl = panel.ParameterControl as ObmenoComboBox;
+                    MtsComboBox ctrl = panel.ParameterControl as MtsComboBox;
                     if (ctrl != null)
                     {
                         // Failures while the list is rebuilt from the row-2 value table are
@@ -756,7 +756,7 @@ namespace Engine.Forms
                         ctrl.Enabled = e.Parameter.ReadOnly == 1 ? false : true;
                     }
                 }
-                else if (e.Parameter.GUIType == _MIParameterGUIType.eMIParGUIType_Bool)
+                else if (e.Parameter.GUIType == _MIParameterGUIType.MIParameterCheckBox)
                 {
                     ObmenoCheckBox ctrl = panel.ParameterControl as ObmenoCheckBox;
                     if (ctrl != null)
@@ -765,22 +765,22 @@ namespace Engine.Forms
                         ctrl.Enabled = e.Parameter.ReadOnly == 1 ? false : true;
                     }
                 }
-                else if (e.Parameter.GUIType == _MIParameterGUIType.eMIParGUIType_Button)
+                else if (e.Parameter.GUIType == _MIParameterGUIType.MIParameterButton)
                 {
-                    ObmenoButton ctrl = panel.ParameterControl as ObmenoButton;
+                    MtsButton ctrl = panel.ParameterControl as MtsButton;
                     if (ctrl != null)
                         ctrl.Enabled = e.Parameter.ReadOnly == 1 ? false : true;
                 }
-                else if (e.Parameter.GUIType == _MIParameterGUIType.eMIParGUIType_MultiList)
+                else if (e.Parameter.GUIType == _MIParameterGUIType.MIParameterMultiSelectCombo)
                 {
-                    ObmenoCheckedCombobox ctrl = panel.ParameterControl as ObmenoCheckedCombobox;
+                    MtsCheckedCombobox ctrl = panel.ParameterControl as MtsCheckedCombobox;
                     if (ctrl != null)
                     {
                         CtrlSourceParametersPanel.PopulateCheckedItems(e.Parameter, ctrl);
                         ctrl.Enabled = e.Parameter.ReadOnly == 1 ? false : true;
                     }
                 }
-                else if (e.Parameter.GUIType == _MIParameterGUIType.eMIParGUIType_Data)
+                else if (e.Parameter.GUIType == _MIParameterGUIType.MIParameterNone)
                 {
                     ObmenoTextBox ctrl = panel.ParameterControl as ObmenoTextBox;
                     if (ctrl != null)
@@ -878,7 +878,7 @@ namespace Engine.Forms
                 _MISource curSource = new _MISource();
                 curSource.SourceID = m_Encoder.EncoderPlugin.VideoSourceID;
                 m_Manager.Sources.GetSource(ref curSource);
-                if (curSource.Type == _MISourceType.MI_SOURCE_TYPE_CAMERA)
+                if (curSource.Type == _MISourceType.ST_LiveSrc)
                 {
                     m_UIService.MessageBox.Show(m_Language.GetStatement("MsgBox.Generic", "AlreadyHasVideoInput"),
                                          MessageBoxButtons.OK);

@@ -18,7 +18,7 @@ using Resources2;
 
 namespace SyvoRix.UI
 {
-    internal class AboutDialog : MtsForm
+    internal class AboutDialog : ObmenoForm
     {
         private string titleFormat;
         private string versionCaption;
@@ -86,7 +86,7 @@ namespace SyvoRix.UI
 
         private void ApplyLanguage()
         {
-            IMtsLanguageProvider provider = ServiceLocator.GetService<IMtsLanguageProvider>();
+            IObmenoLanguageProvider provider = ServiceLocator.GetService<IObmenoLanguageProvider>();
             if (provider == null)
             {
                 return;

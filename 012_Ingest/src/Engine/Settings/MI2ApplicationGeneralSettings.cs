@@ -50,18 +50,18 @@ namespace Engine.Settings
 		public bool RenameCurrentFile;
 		public bool DisableFileNamingHistory;
 
-		public ObmenoVumeterPlacement VumeterPlacement;
+		public MtsVumeterPlacement VumeterPlacement;
 
         public string LogFolder;
         /// <summary>
         /// Logging defaults to debug level.
         /// </summary>
-        public IngestCoreLib._LogLevel LogLevel = IngestCoreLib._LogLevel.LL_DEBUG;
+        public IngestCoreLib._LogLevel LogLevel = IngestCoreLib._LogLevel.MILOG_INFO;
 
 
 		public MI2ApplicationGeneralSettings()
         {
-            VumeterPlacement = ObmenoVumeterPlacement.LeftAndRight;
+            VumeterPlacement = MtsVumeterPlacement.LeftAndRight;
 		}
 
         /// <summary>

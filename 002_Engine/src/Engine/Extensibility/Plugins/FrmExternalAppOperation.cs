@@ -10,7 +10,7 @@ namespace Engine.Extensibility.Plugins
     /// <summary>
     /// Dialog for editing the settings of the external application operation
     /// </summary>
-    public partial class FrmExternalAppOperation : Elnenor.Forms.MtsForm
+    public partial class FrmExternalAppOperation : Elnenor.Forms.ObmenoForm
     {
         #region Identity
 
@@ -60,7 +60,7 @@ namespace Engine.Extensibility.Plugins
 
         private void LocalizeUsingStatements()
         {
-            IMtsLanguageProvider _ilp = ServiceLocator.GetService<IMtsLanguageProvider>();
+            IObmenoLanguageProvider _ilp = ServiceLocator.GetService<IObmenoLanguageProvider>();
             // Button and label captions come from the language provider, replacing the "#" keys
             // the designer sets.
             buttonOK.Text = _ilp.GetStatement("Common", "#117");

@@ -21,7 +21,7 @@ namespace Engine.Forms.BatchSettings
     {
         private readonly BatchRecorderSettings settings;
 
-        private readonly IMtsLanguageProvider language;
+        private readonly IObmenoLanguageProvider language;
 
         private readonly IUserInterfaceService userInterfaceService;
 
@@ -59,7 +59,7 @@ namespace Engine.Forms.BatchSettings
 
         private MtsLabel lblHeadShotUnit;
 
-        private MtsTextBox tbLeaderVideoFile;
+        private ObmenoTextBox tbLeaderVideoFile;
 
         private MtsButton btnLeaderVideoFile;
 
@@ -77,7 +77,7 @@ namespace Engine.Forms.BatchSettings
         /// <param name="settings">Batch recorder settings to be altered</param>
         /// <param name="lang">Language service</param>
         /// <param name="uiServ">User interface service</param>
-        public FrmBatchRecordSettings(BatchRecorderSettings settings, IMtsLanguageProvider lang, IUserInterfaceService uiServ)
+        public FrmBatchRecordSettings(BatchRecorderSettings settings, IObmenoLanguageProvider lang, IUserInterfaceService uiServ)
         {
             this.language = lang;
             this.userInterfaceService = uiServ;
@@ -112,7 +112,7 @@ namespace Engine.Forms.BatchSettings
         /// </summary>
         private void InitAvailablePorts()
         {
-            List<COMPortInfo> ports = MtsCOMPort.GetAvailablePorts();
+            List<COMPortInfo> ports = MtsCOMPortElnenorPort.GetAvailablePorts();
 
             ports.Insert(0, new COMPortInfo("VTR / Hub", ""));
             ports.Add(new COMPortInfo("Ki Pro", ""));
@@ -229,7 +229,7 @@ namespace Engine.Forms.BatchSettings
         {
 			this.GbSlating = new MtsGroupBox();
 			this.btnLeaderVideoFile = new MtsButton();
-			this.tbLeaderVideoFile = new MtsTextBox();
+			this.tbLeaderVideoFile = new ObmenoTextBox();
 			this.lbLeaderVideoFile = new MtsLabel();
 			this.lblHeadShotUnit = new MtsLabel();
 			this.lblTailShotUnit = new MtsLabel();

@@ -23,7 +23,7 @@ namespace Engine.Forms.Settings
 
 		private MIEmailSettings tmpSettings = null;
 
-		private IMtsLanguageProvider langProv = null;
+		private IObmenoLanguageProvider langProv = null;
 
 		private bool isChanged = false;
 
@@ -37,24 +37,24 @@ namespace Engine.Forms.Settings
 		private MtsLabel label4;
 		private MtsLabel label5;
 		private MtsLabel label8;
-		private MtsTextBox textMailBoxAddress;
-		private MtsTextBox textUserName;
-		private MtsTextBox textTo;
-		private MtsTextBox textPassword;
-		private MtsCheckBox checkSSL;
+		private ObmenoTextBox textMailBoxAddress;
+		private ObmenoTextBox textUserName;
+		private ObmenoTextBox textTo;
+		private ObmenoTextBox textPassword;
+		private ObmenoCheckBox checkSSL;
 		private MtsNumericUpDown numericPort;
 		private MtsGroupBox mtsGroupBox1;
-		private MtsCheckBox checkEnableMail;
+		private ObmenoCheckBox checkEnableMail;
 		private MtsPanel panel3;
-		private MtsCheckBox checkVidSigLost;
+		private ObmenoCheckBox checkVidSigLost;
 		private MtsLabel label9;
-		private MtsCheckBox checkAudSigLost;
+		private ObmenoCheckBox checkAudSigLost;
 		private MtsButton btnTest;
 		private MtsLabel label7;
-		private MtsTextBox textfrom;
+		private ObmenoTextBox textfrom;
 		private Label label6;
-		private MtsCheckBox chkSendWhenTransferFails;
-		private MtsCheckBox chkSendWhenDropStarts;
+		private ObmenoCheckBox chkSendWhenTransferFails;
+		private ObmenoCheckBox chkSendWhenDropStarts;
 
 		#endregion //Fields
 
@@ -75,7 +75,7 @@ namespace Engine.Forms.Settings
 		/// <param name='lang'>
 		/// Lang.
 		/// </param>
-		public FrmMailSettings(MIEmailSettings sett, IMtsLanguageProvider lang, IUserInterfaceService uiServ, IEmailAlerter emailAlerter)
+		public FrmMailSettings(MIEmailSettings sett, IObmenoLanguageProvider lang, IUserInterfaceService uiServ, IEmailAlerter emailAlerter)
 		{
       this.langProv = lang;
 			UI = uiServ;
@@ -293,24 +293,24 @@ namespace Engine.Forms.Settings
 			this.label4 = new MtsLabel();
 			this.label5 = new MtsLabel();
 			this.label8 = new MtsLabel();
-			this.textMailBoxAddress = new MtsTextBox();
-			this.textUserName = new MtsTextBox();
-			this.textTo = new MtsTextBox();
-			this.textPassword = new MtsTextBox();
-			this.checkSSL = new MtsCheckBox();
+			this.textMailBoxAddress = new ObmenoTextBox();
+			this.textUserName = new ObmenoTextBox();
+			this.textTo = new ObmenoTextBox();
+			this.textPassword = new ObmenoTextBox();
+			this.checkSSL = new ObmenoCheckBox();
 			this.numericPort = new MtsNumericUpDown();
 			this.mtsGroupBox1 = new MtsGroupBox();
 			this.label6 = new Label();
-			this.checkEnableMail = new MtsCheckBox();
+			this.checkEnableMail = new ObmenoCheckBox();
 			this.panel3 = new MtsPanel();
-			this.chkSendWhenTransferFails = new MtsCheckBox();
+			this.chkSendWhenTransferFails = new ObmenoCheckBox();
 			this.label7 = new MtsLabel();
-			this.textfrom = new MtsTextBox();
+			this.textfrom = new ObmenoTextBox();
 			this.btnTest = new MtsButton();
-			this.checkAudSigLost = new MtsCheckBox();
+			this.checkAudSigLost = new ObmenoCheckBox();
 			this.label9 = new MtsLabel();
-			this.checkVidSigLost = new MtsCheckBox();
-			this.chkSendWhenDropStarts = new MtsCheckBox();
+			this.checkVidSigLost = new ObmenoCheckBox();
+			this.chkSendWhenDropStarts = new ObmenoCheckBox();
 			((ISupportInitialize)(this.numericPort)).BeginInit();
 			this.mtsGroupBox1.SuspendLayout();
 			this.panel3.SuspendLayout();

@@ -125,8 +125,8 @@ namespace Ingest.Services.RemoteControl.Agent
           m_EncoderFactory.Events.OnStreamingChanged += new EventHandler<EncoderEventArgs>(Encoder_OnStreamingChanged);
           m_EncoderFactory.Events.OnRecordingModeChanged += new RecordingModeHandler(Encoder_OnRecordingModeChanged);
           m_EncoderFactory.Events.OnVideoSignalStatusChanged += new EventHandler<EncoderSignalEventArgs>(Encoder_OnVideoSignalStatusChanged);
-          m_EventHub.Subscribe<ProfileFileCreatedEvent>(EncoderProfile_FileCreated, InvokeOption.Async | InvokeOption.NoBlock);
-          m_EventHub.Subscribe<PreProfileFileEndedEvent>(EncoderProfile_FileEnded, InvokeOption.Async | InvokeOption.NoBlock);
+          m_EventHub.Subscribe<ProfileFileCreatedEvent>(EncoderProfile_FileCreated, InvokeOption.ThreadPool);
+          m_EventHub.Subscribe<PreProfileFileEndedEvent>(EncoderProfile_FileEnded, InvokeOption.ThreadPool);
           m_EventHub.Subscribe<MainFileRecordAdded>(Db_MainFileRecordAdded);
           m_EventHub.Subscribe<SchedulerTaskFailedEvent>(Scheduler_OnSchedulerTaskFailedEvent);
           m_EventHub.Subscribe<ProfileStateChangedEvent>(Profile_StateChangedEvent);
@@ -1538,8 +1538,8 @@ namespace Ingest.Services.RemoteControl.Agent
       }
       var enc = findEncoder(encId);
       if (enc == null || enc.Scheduler == null) return;
-      if (enc.EncoderState == _MIEncoderState.EncoderStatePlaying ||
-        enc.EncoderState == _MIEncoderState.EncoderStateWriting)
+      if (enc.EncoderState == _MIEncoderState.ES_Running ||
+        enc.EncoderState == _MIEncoderState.ES_Runned)
         return;
 
       MI2EncoderRecordingMode newMode = (MI2EncoderRecordingMode)(int)mode;
@@ -1751,8 +1751,8 @@ namespace Ingest.Services.RemoteControl.Agent
         return;
       }
 
-      if (enc.EncoderState == _MIEncoderState.EncoderStatePlaying ||
-        enc.EncoderState == _MIEncoderState.EncoderStateWriting)
+      if (enc.EncoderState == _MIEncoderState.ES_Running ||
+        enc.EncoderState == _MIEncoderState.ES_Runned)
       {
         result.Message = "Encoder çalışır durumda iken Profil eklenemez!!!";
         return;
@@ -1792,8 +1792,8 @@ namespace Ingest.Services.RemoteControl.Agent
       }
 
       var enc = profile.Encoder;
-      if (enc.EncoderState == _MIEncoderState.EncoderStatePlaying ||
-        enc.EncoderState == _MIEncoderState.EncoderStateWriting)
+      if (enc.EncoderState == _MIEncoderState.ES_Running ||
+        enc.EncoderState == _MIEncoderState.ES_Runned)
       {
         result.Message = "Encoder çalışır durumda iken Profil eklenemez!!!";
         return;
@@ -1845,7 +1845,7 @@ namespace Ingest.Services.RemoteControl.Agent
       if (src != null)
       {
         var sourceType = (_MISourceType)src.SourceType;
-        if (sourceType == _MISourceType.MI2SourceUniversalStream)
+        if (sourceType == _MISourceType.ST_Network)
         {
           _MIParameter param = new _MIParameter();
           int err = enc.EncoderPlugin.GetSourceParameter2((ushort)enc.VideoSourceID, "7710", "clipinfo", ref param);
@@ -2184,30 +2184,30 @@ namespace Ingest.Services.RemoteControl.Agent
           encInfo.TcList = new List<EncoderTCInfoItem>(3);
 
 
-          if ((flags & _MIEncoderTimeSourcesFlags.EncoderTimeSourceEmbedded) == _MIEncoderTimeSourcesFlags.EncoderTimeSourceEmbedded)
+          if ((flags & _MIEncoderTimeSourcesFlags.TC_Embedded) == _MIEncoderTimeSourcesFlags.TC_Embedded)
           {
             EncoderTCInfoItem infoItem = new EncoderTCInfoItem();
             infoItem.TCType = TimeSourcesType.Embedded;
             infoItem.ReadTime = DateTime.Now.Ticks;
-            infoItem.LastValue = sources.GetLastSampleTime(_MIEncoderTimeSourcesFlags.EncoderTimeSourceEmbedded).TotalMiliseconds(encoder.SourceFrameRate);
+            infoItem.LastValue = sources.GetLastSampleTime(_MIEncoderTimeSourcesFlags.TC_Embedded).TotalMiliseconds(encoder.SourceFrameRate);
             encInfo.TcList.Add(infoItem);
           }
 
-          if ((flags & _MIEncoderTimeSourcesFlags.EncoderTimeSourceExternal) == _MIEncoderTimeSourcesFlags.EncoderTimeSourceExternal)
+          if ((flags & _MIEncoderTimeSourcesFlags.TC_External) == _MIEncoderTimeSourcesFlags.TC_External)
           {
             EncoderTCInfoItem infoItem = new EncoderTCInfoItem();
             infoItem.TCType = TimeSourcesType.External;
             infoItem.ReadTime = DateTime.Now.Ticks;
-            infoItem.LastValue = sources.GetLastSampleTime(_MIEncoderTimeSourcesFlags.EncoderTimeSourceExternal).TotalMiliseconds(encoder.SourceFrameRate);
+            infoItem.LastValue = sources.GetLastSampleTime(_MIEncoderTimeSourcesFlags.TC_External).TotalMiliseconds(encoder.SourceFrameRate);
             encInfo.TcList.Add(infoItem);
           }
 
-          if ((flags & _MIEncoderTimeSourcesFlags.EncoderTimeSourceSystemClock) == _MIEncoderTimeSourcesFlags.EncoderTimeSourceSystemClock)
+          if ((flags & _MIEncoderTimeSourcesFlags.TC_SystemClock) == _MIEncoderTimeSourcesFlags.TC_SystemClock)
           {
             EncoderTCInfoItem infoItem = new EncoderTCInfoItem();
             infoItem.TCType = TimeSourcesType.SystemClock;
             infoItem.ReadTime = DateTime.Now.Ticks;
-            infoItem.LastValue = sources.GetLastSampleTime(_MIEncoderTimeSourcesFlags.EncoderTimeSourceSystemClock).TotalMiliseconds(encoder.SourceFrameRate);
+            infoItem.LastValue = sources.GetLastSampleTime(_MIEncoderTimeSourcesFlags.TC_SystemClock).TotalMiliseconds(encoder.SourceFrameRate);
             encInfo.TcList.Add(infoItem);
           }
 
@@ -2227,30 +2227,30 @@ namespace Ingest.Services.RemoteControl.Agent
       _MIEncoderTimeSourcesFlags flags = (_MIEncoderTimeSourcesFlags)sources.AvailableTimeSources;
 
       List<EncoderTCInfoItem> list = new List<EncoderTCInfoItem>(3);
-      if ((flags & _MIEncoderTimeSourcesFlags.EncoderTimeSourceEmbedded) == _MIEncoderTimeSourcesFlags.EncoderTimeSourceEmbedded)
+      if ((flags & _MIEncoderTimeSourcesFlags.TC_Embedded) == _MIEncoderTimeSourcesFlags.TC_Embedded)
       {
         EncoderTCInfoItem infoItem = new EncoderTCInfoItem();
         infoItem.TCType = TimeSourcesType.Embedded;
         infoItem.ReadTime = DateTime.Now.Ticks;
-        infoItem.LastValue = sources.GetLastSampleTime(_MIEncoderTimeSourcesFlags.EncoderTimeSourceEmbedded).TotalMiliseconds(enc.SourceFrameRate);
+        infoItem.LastValue = sources.GetLastSampleTime(_MIEncoderTimeSourcesFlags.TC_Embedded).TotalMiliseconds(enc.SourceFrameRate);
         list.Add(infoItem);
       }
 
-      if ((flags & _MIEncoderTimeSourcesFlags.EncoderTimeSourceExternal) == _MIEncoderTimeSourcesFlags.EncoderTimeSourceExternal)
+      if ((flags & _MIEncoderTimeSourcesFlags.TC_External) == _MIEncoderTimeSourcesFlags.TC_External)
       {
         EncoderTCInfoItem infoItem = new EncoderTCInfoItem();
         infoItem.TCType = TimeSourcesType.External;
         infoItem.ReadTime = DateTime.Now.Ticks;
-        infoItem.LastValue = sources.GetLastSampleTime(_MIEncoderTimeSourcesFlags.EncoderTimeSourceExternal).TotalMiliseconds(enc.SourceFrameRate);
+        infoItem.LastValue = sources.GetLastSampleTime(_MIEncoderTimeSourcesFlags.TC_External).TotalMiliseconds(enc.SourceFrameRate);
         list.Add(infoItem);
       }
 
-      if ((flags & _MIEncoderTimeSourcesFlags.EncoderTimeSourceSystemClock) == _MIEncoderTimeSourcesFlags.EncoderTimeSourceSystemClock)
+      if ((flags & _MIEncoderTimeSourcesFlags.TC_SystemClock) == _MIEncoderTimeSourcesFlags.TC_SystemClock)
       {
         EncoderTCInfoItem infoItem = new EncoderTCInfoItem();
         infoItem.TCType = TimeSourcesType.SystemClock;
         infoItem.ReadTime = DateTime.Now.Ticks;
-        infoItem.LastValue = sources.GetLastSampleTime(_MIEncoderTimeSourcesFlags.EncoderTimeSourceSystemClock).TotalMiliseconds(enc.SourceFrameRate);
+        infoItem.LastValue = sources.GetLastSampleTime(_MIEncoderTimeSourcesFlags.TC_SystemClock).TotalMiliseconds(enc.SourceFrameRate);
         list.Add(infoItem);
       }
       return list;
@@ -2307,7 +2307,7 @@ namespace Ingest.Services.RemoteControl.Agent
       var devPreset = getSwitcherPreset(switcher, preset);
       if (devPreset == null) return;
 
-      if (devPreset.MatrixSettings.SourceRangeOption == MatrixRangeOption.Count)
+      if (devPreset.MatrixSettings.SourceRangeOption == MatrixRangeOption.FixedNumber)
       {
         presetInfo.RangeOption = "Count";
         presetInfo.Count = devPreset.MatrixSettings.SourceCount;
@@ -2318,7 +2318,7 @@ namespace Ingest.Services.RemoteControl.Agent
         presetInfo.RangeStart = devPreset.MatrixSettings.SourceStart;
         presetInfo.RangeEnd = devPreset.MatrixSettings.SourceEnd;
       }
-      else if (devPreset.MatrixSettings.SourceRangeOption == MatrixRangeOption.Points)
+      else if (devPreset.MatrixSettings.SourceRangeOption == MatrixRangeOption.SelectedPoints)
       {
         presetInfo.RangeOption = "Selection";
         presetInfo.Selection = devPreset.MatrixSettings.SourcePoints.ConvertAll(x => new MatrixIOPointInfo { Number = x.Number, Name = x.Name });
@@ -2347,7 +2347,7 @@ namespace Ingest.Services.RemoteControl.Agent
       var devPreset = getSwitcherPreset(switcher, preset);
       if (devPreset == null) return;
 
-      if (devPreset.MatrixSettings.DestinationRangeOption == MatrixRangeOption.Count)
+      if (devPreset.MatrixSettings.DestinationRangeOption == MatrixRangeOption.FixedNumber)
       {
         presetInfo.RangeOption = "Count";
         presetInfo.Count = devPreset.MatrixSettings.DestCount;
@@ -2358,7 +2358,7 @@ namespace Ingest.Services.RemoteControl.Agent
         presetInfo.RangeStart = devPreset.MatrixSettings.DestStart;
         presetInfo.RangeEnd = devPreset.MatrixSettings.DestEnd;
       }
-      else if (devPreset.MatrixSettings.DestinationRangeOption == MatrixRangeOption.Points)
+      else if (devPreset.MatrixSettings.DestinationRangeOption == MatrixRangeOption.SelectedPoints)
       {
         presetInfo.RangeOption = "Selection";
         presetInfo.Selection = devPreset.MatrixSettings.DestinationPoints.ConvertAll(x => new MatrixIOPointInfo { Number = x.Number, Name = x.Name });
@@ -2398,20 +2398,20 @@ namespace Ingest.Services.RemoteControl.Agent
       sOp.Commands.Add(cmd);
       var execResult = switcher.RunOperation(sOp);
 
-      if (execResult == PluginOperationResult.Completed || execResult == PluginOperationResult.Successed)
+      if (execResult == PluginOperationResult.Succeeded)
       {
         result.Result = 1;
         result.Message = "İşlem komutu başarılı bir şekilde gönderildi.";
       }
-      else if (execResult == PluginOperationResult.NotSupported)
+      else if (execResult == PluginOperationResult.InvalidCommand)
       {
         result.Message = "Seçilen preset grubu desteklenmektedir. Son komutunu tekrarlayınız.";
       }
-      else if (execResult == PluginOperationResult.ConnectionFailed)
+      else if (execResult == PluginOperationResult.Failed)
       {
         result.Message = "Switcher destination adresine bağlanırken hata oluştu.";
       }
-      else if (execResult == PluginOperationResult.OperationFailed)
+      else if (execResult == PluginOperationResult.Failed)
       {
         result.Message = "İsteği yerine getirirken Switcher Cihazı bir hataya düştü.";
       }
@@ -2674,7 +2674,7 @@ namespace Ingest.Services.RemoteControl.Agent
 
       try
       {
-        if (iprof.Metadata.AddMarker(timecode, value, type, manager.CustomFields) == false)
+        if (iprof.Metadata.AddMarker(type, value, "", manager.CustomFields) == false)
         {
           result.Result = 0;
         }
