@@ -15,7 +15,7 @@ namespace Engine.Events
 
         public ProfileStateChangedEvent(IIngestProfile profile, MtsEncoderState newState)
         {
-            base.EventType = ObmenoEventType.Miscellaneous;
+            base.EventType = ObmenoEventType.Info;
             this.Profile = profile;
             this.State = newState;
         }

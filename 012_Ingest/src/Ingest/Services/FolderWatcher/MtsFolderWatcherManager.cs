@@ -8,14 +8,14 @@ using Engine.Utility.Language;
 
 namespace Ingest.Services.FolderWatcher
 {
-    public delegate void MtsFolderWatcherEventHandler(Object sender,MtsFolderWatcher wtc);
+    public delegate void MtsFolderWatcherEventHandler(Object sender,ObmenoFolderWatcher wtc);
 
     public class MtsFolderWatcherManager
     {
         #region Fields
 
-        private List<MtsFolderWatcher> m_Watchers;
-        private ReadOnlyCollection<MtsFolderWatcher> m_roWatchers;
+        private List<ObmenoFolderWatcher> m_Watchers;
+        private ReadOnlyCollection<ObmenoFolderWatcher> m_roWatchers;
         private IIngestManager m_IngestManager;
         private IObmenoLanguageProvider m_Language;
         private IReportRepository m_Reports;
@@ -32,7 +32,7 @@ namespace Ingest.Services.FolderWatcher
 
         #region Properties
 
-        public IList<MtsFolderWatcher> FolderWatchers
+        public IList<ObmenoFolderWatcher> FolderWatchers
         {
             get { return m_roWatchers; }
         }
@@ -48,7 +48,7 @@ namespace Ingest.Services.FolderWatcher
             m_Reports = reportRep;
             m_UIService = uiServ;
 
-            m_Watchers = new List<MtsFolderWatcher>();
+            m_Watchers = new List<ObmenoFolderWatcher>();
             // The read-only wrapper is a live view over m_Watchers, so FolderWatchers reflects
             // later adds and removes without being rebuilt.
             m_roWatchers = m_Watchers.AsReadOnly();
@@ -78,13 +78,13 @@ namespace Ingest.Services.FolderWatcher
             if (m_IngestManager.GetMainType() == (int)Engine.MainType.Agent)
                 return;
 
-            MtsFolderWatcher wtc = new MtsFolderWatcher(sett, m_Language, m_Reports, m_UIService);
+            ObmenoFolderWatcher wtc = new ObmenoFolderWatcher(sett, m_Language, m_Reports, m_UIService);
             m_Watchers.Add(wtc);
             if (WatcherAdded != null)
                 WatcherAdded(this, wtc);
         }
 
-        public void RemoveWatcher(MtsFolderWatcher wtc)
+        public void RemoveWatcher(ObmenoFolderWatcher wtc)
         {
             if (!m_Watchers.Contains(wtc))
                 return;
