@@ -1,10 +1,17 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using System.Linq;
 using System.Xml.Serialization;
+using System.Windows.Forms;
+using Engine.Events;
 using Engine.Utility;
+using Engine.Utility.Language;
+using Ingest.Events;
+using Ingest.Services;
 using MLIntegration;
+using MLIntegration.Controls;
 using Xunit;
 
 namespace SyvoRix.Tests
@@ -229,6 +236,75 @@ namespace SyvoRix.Tests
             string dir = NewDir();
             Assert.Null(MetadataWithMarkers(new MLFieldCollection()).Export(AvecoGuid, 25.0, Path.Combine(dir, "clip.mov.XML")));
             Assert.Empty(Directory.GetFiles(dir));
+        }
+            static readonly object s_ServicesLock = new object();
+
+        /// <summary>
+        /// The metadata controls find the event hub and the language through the service locator,
+        /// as the program registers them at its start; a language folder without texts serves the
+        /// keys themselves.
+        /// </summary>
+        static IEventHub EnsureServices()
+        {
+            lock (s_ServicesLock)
+            {
+                try { ServiceLocator.GetService<IObmenoLanguageProvider>(); }
+                catch (KeyNotFoundException)
+                {
+                    string dir = NewDir();
+                    File.WriteAllText(Path.Combine(dir, "Languages.dat"), "<LanguageList><Language Code=\"en\" Name=\"English\" File=\"en.lng\"/></LanguageList>");
+                    File.WriteAllText(Path.Combine(dir, "en.lng"), "<Language Code=\"en\"><Packages></Packages></Language>");
+                    var language = new ObmenoMultiLanguage(dir, "Languages.dat");
+                    language.LoadLanguage("en");
+                    try { ServiceLocator.RegisterService<IObmenoLanguageProvider>(language); } catch (ArgumentException) { }
+                }
+                try { return ServiceLocator.GetService<IEventHub>(); }
+                catch (KeyNotFoundException)
+                {
+                    try { ServiceLocator.RegisterService<IEventHub>(new EventHub()); } catch (ArgumentException) { }
+                    return ServiceLocator.GetService<IEventHub>();
+                }
+            }
+        }
+
+        [Fact]
+        public void MetadataListShowsRegularFieldsInOneTabAndEachListFieldInItsOwn()
+        {
+            IEventHub hub = EnsureServices();
+            var added = new List<MetadataAddedEvent>();
+            Action<MetadataAddedEvent> onAdded = e => { lock (added) added.Add(e); };
+            hub.Subscribe(onAdded, InvokeOption.Blocking);
+            try
+            {
+                MLField text = new MLField { ID = -1, GUID = "F-TEXT", Name = "Reporter", FieldType = CasFieldType.String, IsCustom = true };
+                MLField number = new MLField { ID = -1, GUID = "F-NUM", Name = "Take", FieldType = CasFieldType.Number, ControlType = CasControlType.NumericBox, IsCustom = true };
+                MLField list = new MLField { ID = -1, GUID = "F-LIST", Name = "Shots", FieldType = CasFieldType.List, ControlType = CasControlType.List, IsCustom = true, Columns = new MLFieldColumnList() };
+                list.Columns.Add(new MLFieldColumn(text, null, false, true));
+                MLMetadata metadata = new MLMetadata { Profile = "profile" };
+                CtrlMetadataList ctrl = new CtrlMetadataList();
+                ctrl.Metadata = metadata;
+
+                ctrl.AddMetadata(text);
+                ctrl.AddMetadata(number);
+                ctrl.AddMetadata(list);
+                ctrl.AddMetadata(list);
+
+                TabControl tabs = (TabControl)ctrl.Controls[0];
+                Assert.Equal(new[] { "Misc", "Shots" }, tabs.TabPages.Cast<TabPage>().Select(p => p.Text).ToArray());
+                Assert.Equal(new[] { "F-TEXT", "F-NUM", "F-LIST" }, metadata.Items.Select(i => i.FieldGUID).ToArray());
+                Assert.Equal(2, ((DataGridView)tabs.TabPages[0].Controls[0].Controls[0]).Rows.Count);
+                Assert.IsType<DataTable>(metadata.GetItem("F-LIST").Value);
+                Assert.Contains(added, e => (string)e.Profile == "profile" && e.Item.FieldGUID == "F-NUM");
+
+                metadata.Remove(metadata.GetItem("F-LIST"));
+                metadata.Remove(metadata.GetItem("F-TEXT"));
+                Assert.Single(tabs.TabPages);
+                Assert.Single(((DataGridView)tabs.TabPages[0].Controls[0].Controls[0]).Rows.Cast<DataGridViewRow>());
+            }
+            finally
+            {
+                hub.Unsubscribe(onAdded);
+            }
         }
     }
 }
