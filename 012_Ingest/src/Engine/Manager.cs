@@ -195,7 +195,7 @@ namespace Engine
             m_MISources.LoadDefaultSystemDevices();
 
             ArrayList encoders = new ArrayList();
-            PluginModuleInfo encInfo;
+            Plugins encInfo;
             IMIEncoder currentPlugin;
             for (int i = 0; i < ModuleSettings.Plugins.Length; i++)
             {

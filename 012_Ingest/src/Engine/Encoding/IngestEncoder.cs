@@ -88,6 +88,12 @@ namespace Engine.Encoding
 		/// The ID of an encoder cannot be changed once it has been created
 		/// </summary>
 		private	Guid	m_EncoderID;
+
+		/// <summary>
+		/// Language groups of the encoder's messages and of its report titles.
+		/// </summary>
+		private const string xmlErr = "Error";
+		private const string xmlErr_key = "Report";
 		#endregion
 
 		#region Preview
@@ -2357,7 +2363,7 @@ namespace Engine.Encoding
 				compression.EnableRtpRtmpStream( false );
 				compression.EnableWebRTCStream( false );
 			} else {
-				if( m_StreamSettings.StreamingType == EncoderStreamingType.RTP_RTMP ) {
+				if( m_StreamSettings.StreamingType == EncoderStreamingType.Compressed ) {
 					FileInfo info = m_StreamSettings.FileInfo;
 					compression.InitializeRtpRtmpStream( info.FullName );
 					compression.EnableRtpRtmpStream( true );
@@ -2888,7 +2894,7 @@ namespace Engine.Encoding
 
                 if( value == true && m_StreamSettings != null ) {
                     m_StreamEnabled = true;
-                    if( m_StreamSettings.StreamingType == EncoderStreamingType.RTP_RTMP ) {
+                    if( m_StreamSettings.StreamingType == EncoderStreamingType.Compressed ) {
 						m_StreamEnabled = isCompressedSettingsValid( m_StreamSettings );
 					} else if( m_StreamSettings.StreamingType == EncoderStreamingType.WebRTC ) {
 						m_StreamEnabled = (m_StreamSettings.WebRTC != null && isWebRTCSettingsValid( m_StreamSettings.WebRTC ));

@@ -117,7 +117,7 @@ namespace Engine.ExternalDevice
 						if (OnModeChange != null)
 							OnModeChange(this, null);
 					}
-					return new Result(Com.RaltaBex.MTStudio.Res.StringLib.GetString(11290));
+					return new Result(Resources2.CryptoHelper.DecryptPayloadText(11290));
 				}
 
 				// Skipped while prerolling, so preroll is not cut short by a Play command.
@@ -237,9 +237,9 @@ namespace Engine.ExternalDevice
 		public Result SetMode(DeviceMode _mode)
 		{
 			if (!IsOpen)
-				return new Result(-1, Com.RaltaBex.MTStudio.Res.StringLib.GetString(11376));
+				return new Result(-1, Resources2.CryptoHelper.DecryptPayloadText(11376));
 			if (!IsOnline)
-				return new Result(-1, Com.RaltaBex.MTStudio.Res.StringLib.GetString(11414));
+				return new Result(-1, Resources2.CryptoHelper.DecryptPayloadText(11414));
 
 			int ret = 0;
 			switch (_mode)
@@ -298,7 +298,7 @@ namespace Engine.ExternalDevice
 					break;
 			}
 			if (ret != 0)
-				return new Result(Com.RaltaBex.MTStudio.Res.StringLib.GetString(11466));
+				return new Result(Resources2.CryptoHelper.DecryptPayloadText(11466));
 			return new Result();
 		}
 
@@ -306,9 +306,9 @@ namespace Engine.ExternalDevice
 		public Result SetTimecode(TimeCode _timecode, DeviceMode _modeafterset)
 		{
 			if (!IsOpen)
-				return new Result(-1, Com.RaltaBex.MTStudio.Res.StringLib.GetString(11376));
+				return new Result(-1, Resources2.CryptoHelper.DecryptPayloadText(11376));
 			if (!IsOnline)
-				return new Result(-1, Com.RaltaBex.MTStudio.Res.StringLib.GetString(11414));
+				return new Result(-1, Resources2.CryptoHelper.DecryptPayloadText(11414));
 
 			// DoRegularWork reads these fields to decide when to switch to the mode requested
 			// after the cue.
@@ -319,7 +319,7 @@ namespace Engine.ExternalDevice
 			int ret = 0;
 			ret = CueUp(_timecode);
 			if (ret != 0)
-				return new Result(ret, Com.RaltaBex.MTStudio.Res.StringLib.GetString(11532));
+				return new Result(ret, Resources2.CryptoHelper.DecryptPayloadText(11532));
 			return new Result();
 		}
 
@@ -329,9 +329,9 @@ namespace Engine.ExternalDevice
 			_mode = DeviceMode.None;
 
 			if (!IsOpen)
-				return new Result(-1, Com.RaltaBex.MTStudio.Res.StringLib.GetString(11376));
+				return new Result(-1, Resources2.CryptoHelper.DecryptPayloadText(11376));
 			if (!IsOnline)
-				return new Result(-1, Com.RaltaBex.MTStudio.Res.StringLib.GetString(11414));
+				return new Result(-1, Resources2.CryptoHelper.DecryptPayloadText(11414));
 
 			if (this[Sony9Pin.StatusSense.PLAY])
 				_mode = DeviceMode.Play;
@@ -394,9 +394,9 @@ namespace Engine.ExternalDevice
 		public Result Shuttle(double _value)
 		{
 			if (!IsOpen)
-				return new Result(-1, Com.RaltaBex.MTStudio.Res.StringLib.GetString(11376));
+				return new Result(-1, Resources2.CryptoHelper.DecryptPayloadText(11376));
 			if (!IsOnline)
-				return new Result(-1, Com.RaltaBex.MTStudio.Res.StringLib.GetString(11414));
+				return new Result(-1, Resources2.CryptoHelper.DecryptPayloadText(11414));
 
 			// The shuttle value is scaled to hundredths and the deck speed byte is twice that.
 			// Example: 0.5 becomes 50 and speed 100. Values above 100 forward send nothing, but
@@ -500,7 +500,7 @@ namespace Engine.ExternalDevice
 			}
 			catch (Exception se)
 			{
-				m_Reports.Error(m_Language.GetStatement(Com.RaltaBex.MTStudio.Res.StringLib.GetString(1540), Com.RaltaBex.MTStudio.Res.StringLib.GetString(5406)), Com.RaltaBex.MTStudio.Res.StringLib.GetString(11606) + se.Message);
+				m_Reports.Error(m_Language.GetStatement(Resources2.CryptoHelper.DecryptPayloadText(1540), Resources2.CryptoHelper.DecryptPayloadText(5406)), Resources2.CryptoHelper.DecryptPayloadText(11606) + se.Message);
 				return new Result(se.Message);
 			}
 			return new Result();

@@ -215,7 +215,7 @@ namespace Engine.ExternalDevice.Sony9Pin
             {
                 if (!IsOnline)
                 {
-                    return new Result(Engine.Utility.Language.Strings.Get(10068));
+                    return new Result(Resources2.CryptoHelper.DecryptPayloadText(10068));
                 }
 
                 if (m_StatusCounter >= m_StatusSense.Length)
