@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using Engine.Encoding;
 using Engine.Extensibility;
+using Engine.Settings;
+using Engine.Utility;
 using Ingest.Services;
 using IngestCoreLib;
 using Xunit;
@@ -101,5 +103,30 @@ namespace SyvoRix.Tests
             Assert.True(TCExtensions.Compare(tc, ntsc) < 0);
             Assert.True(tc.IsEqualTo(new _MITime { Hours = 1, Frames = 10 }));
         }
+            [Fact]
+        public void ProfileFilters_ComeBackFromTheProjectXmlAsOverlayFilters()
+        {
+            // A profile's filters are saved in the project file as XML; the list holds the
+            // abstract IFilterSetting, so the overlay filter must come back as itself with its type.
+            var profile = new MI2EncoderProfileFilters { Filters = new FilterSettings() };
+            profile.Filters.SettingsList.Add(new OverlayFilterSettings());
+
+            string xml = ObmenoSerializationHelper.SerializeToXML(profile, false);
+            var loaded = (MI2EncoderProfileFilters)ObmenoSerializationHelper.DeserializeXML(xml, typeof(MI2EncoderProfileFilters), false);
+
+            IFilterSetting filter = loaded.Filters.GetFilter(TrackerConstants.FILTER_TYPE_OVERLAY);
+            Assert.IsType<OverlayFilterSettings>(filter);
+            Assert.Null(loaded.Filters.GetFilter("OtherFilter"));
+
+            // The profile's copy (new FilterSettings(master)) holds its own filter objects.
+            var copy = new FilterSettings(loaded.Filters);
+            Assert.NotSame(filter, copy.GetFilter(TrackerConstants.FILTER_TYPE_OVERLAY));
+        }
+    }
+
+    // Test helper: the part of a profile's settings that holds its filters.
+    public class MI2EncoderProfileFilters
+    {
+        public FilterSettings Filters;
     }
 }

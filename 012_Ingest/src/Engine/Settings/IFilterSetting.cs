@@ -9,6 +9,7 @@ namespace Engine.Settings
     [System.Xml.Serialization.XmlInclude(typeof(OverlayFilterSettings))]
     public abstract class IFilterSetting
     {
+        [System.Xml.Serialization.XmlAttribute]
         public abstract string Type { get; set; }
 
         public abstract FileInfo FileInfo { get; }
