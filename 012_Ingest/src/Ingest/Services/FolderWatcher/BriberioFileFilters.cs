@@ -375,10 +375,10 @@ namespace Ingest.Services.FolderWatcher
 
     internal class ObmenoMinSizeFileFilter : IMtsFileFilter
     {
-        private int m_MinSize;
+        private long m_MinSize;
 
         //Properties
-        public int MinSize
+        public long MinSize
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
             get => m_MinSize;

@@ -316,10 +316,10 @@ namespace Ingest.Services.GarbageCollection
                         relatedFiles = new List<SubFileRecord>();
 
                     if (!string.IsNullOrWhiteSpace(formatInfo.MetadataFile))
-                        relatedFiles.Add(new SubFileRecord() { FilePath = formatInfo.MetadataFile, FileType = (long)ObmenoSubFileType.Metadata, RecordID = formatInfo.RecordID, CreationDate = formatInfo.RecordDate });
+                        relatedFiles.Add(new SubFileRecord() { FilePath = formatInfo.MetadataFile, FileType = (long)OutputFileType.Metadata, RecordID = formatInfo.RecordID, CreationDate = formatInfo.RecordDate });
 
                     if (!string.IsNullOrWhiteSpace(formatInfo.IndexFile))
-                        relatedFiles.Add(new SubFileRecord() { FilePath = formatInfo.IndexFile, FileType = (long)ObmenoSubFileType.Index, RecordID = formatInfo.RecordID, CreationDate = formatInfo.RecordDate });
+                        relatedFiles.Add(new SubFileRecord() { FilePath = formatInfo.IndexFile, FileType = (long)OutputFileType.Index, RecordID = formatInfo.RecordID, CreationDate = formatInfo.RecordDate });
 
                     if (relatedFiles.Count > 0)
                     {

@@ -168,14 +168,14 @@ namespace Ingest.Services.SafeCopy
 					// instead of being resumed.
 					if (record.StartTime < limit)
 					{
-						record.Status = MI2Database.ObmenoTempFileOpStatus.Cancelled;
+						record.Status = MI2Database.ObmenoTempFileOpStatus.Expired;
 						record.IsFinished = 1;
 						m_Files.TempFileUpdate(record);
 						records.Remove(record);
 						continue;
 					}
 
-					record.Status = MI2Database.ObmenoTempFileOpStatus.Pending;
+					record.Status = MI2Database.ObmenoTempFileOpStatus.ReQueued;
 
 					// Resumed jobs have no profile, so the recording is treated as already ended.
 					// Postponed results for such jobs are retried by this loop, because

@@ -586,7 +586,7 @@ namespace Ingest.Services.SafeCopy
                         Thread.Sleep(1000);
                     }
 
-                    if (m_Job.TempFileItem.Status == ObmenoTempFileOpStatus.Stopped || m_Job.FileEnded)
+                    if (m_Job.TempFileItem.Status == ObmenoTempFileOpStatus.Postponed || m_Job.FileEnded)
                     {
                         last100TryError++;
                     }
@@ -1074,11 +1074,11 @@ namespace Ingest.Services.SafeCopy
                                                         || m_Job.Result == MtsSafeCopyResult.Cancelled ? 1 : 0;
                             if (m_Job.Result == MtsSafeCopyResult.Succeeded)
                             {
-                                m_Job.TempFileItem.Status = ObmenoTempFileOpStatus.Completed;
+                                m_Job.TempFileItem.Status = ObmenoTempFileOpStatus.Succeded;
                             }
                             else if (m_Job.Result == MtsSafeCopyResult.SourceFileNotFound)
                             {
-                                m_Job.TempFileItem.Status = ObmenoTempFileOpStatus.NoSourceFile;
+                                m_Job.TempFileItem.Status = ObmenoTempFileOpStatus.Failed;
                             }
 
                             // The temp item is saved after the result is set, so the record ID,
@@ -1138,7 +1138,7 @@ namespace Ingest.Services.SafeCopy
                                                 // renamed after the target file with their own
                                                 // extension added, for example "clip.mxf.xml". Other
                                                 // side files keep their names.
-                                                if (subFile.FileType == (int)SubFileTypes.Metadata || subFile.FileType == (int)SubFileTypes.RelatedIndex || subFile.FileType == (int)SubFileTypes.Thumbnail)
+                                                if (subFile.FileType == (int)OutputFileType.Metadata || subFile.FileType == (int)OutputFileType.Index || subFile.FileType == (int)OutputFileType.Thumbnail)
                                                 {
                                                     string fileExtension = Path.GetExtension(subFile.FilePath);
                                                     requestedPath = Path.Combine(requestedPath, Path.GetFileName(m_Job.TempFileItem.RequestedFileName)) + fileExtension;

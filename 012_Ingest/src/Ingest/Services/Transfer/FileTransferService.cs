@@ -181,11 +181,11 @@ namespace Ingest.Services.Transfer
 
                 if (!string.IsNullOrWhiteSpace(recSrc.MetadataFile))
                 {
-                    subFile.Add(new SubFileRecord { FilePath = recSrc.MetadataFile, FileType = (long)SubFiles.Metadata, RecordID = recSrc.RecordID, CreationDate = recSrc.RecordDate });
+                    subFile.Add(new SubFileRecord { FilePath = recSrc.MetadataFile, FileType = (long)OutputFileType.Metadata, RecordID = recSrc.RecordID, CreationDate = recSrc.RecordDate });
                 }
                 if (!string.IsNullOrWhiteSpace(recSrc.IndexFile))
                 {
-                    subFile.Add(new SubFileRecord { FilePath = recSrc.IndexFile, FileType = (long)SubFiles.Index, RecordID = recSrc.RecordID, CreationDate = recSrc.RecordDate });
+                    subFile.Add(new SubFileRecord { FilePath = recSrc.IndexFile, FileType = (long)OutputFileType.Index, RecordID = recSrc.RecordID, CreationDate = recSrc.RecordDate });
                 }
 
                 bool copyError = false;
@@ -208,9 +208,9 @@ namespace Ingest.Services.Transfer
                             }
                             string targetDirSub = dstFileSys.GetDirectoryName(dst);
                             string sourceDirSub;
-                            if (srcSub.FileType == (long)SubFiles.Metadata ||
-                                srcSub.FileType == (long)SubFiles.Snapshot ||
-                                srcSub.FileType == (long)SubFiles.HighResSnapshot)
+                            if (srcSub.FileType == (long)OutputFileType.Metadata ||
+                                srcSub.FileType == (long)OutputFileType.Snapshot ||
+                                srcSub.FileType == (long)OutputFileType.Snapshot)
                             {
                                 string ext = Path.GetExtension(srcSub.FilePath);
 
@@ -558,7 +558,7 @@ namespace Ingest.Services.Transfer
 
             TimeSpan waitTime = TimeSpan.Zero;
 
-            if (_transferFolderSettings.TransferTimeType == TransferTimeType.StartToEndTime)
+            if (_transferFolderSettings.TransferTimeType == TransferTimeTypes.BetweenThePreferredTransferTimes)
             {
                 if (!m_Settings.IsCurrentTimeBetweenPreferedTimes)
                 {
