@@ -8,7 +8,7 @@ using Engine.Utility.Language;
 using Microsoft.Win32.SafeHandles;
 using Elnenor.Ingest.Db;
 using MI2Database;
-using static Engine.Utility.ObmenoFileHelper;
+using static Engine.Utility.MtsFileHelper;
 using static IngestCoreLib._MIFormat;
 
 namespace Ingest.Services.SafeCopy
@@ -787,7 +787,7 @@ namespace Ingest.Services.SafeCopy
                                                     // moment.
                                                     for (int deleteTry = 0; deleteTry < 5; deleteTry++)
                                                     {
-                                                        if (ObmenoFileHelper.DeleteFile(tempIndexFileName) || m_ExitThread)
+                                                        if (MtsFileHelper.DeleteFile(tempIndexFileName) || m_ExitThread)
                                                             break;
                                                         System.Threading.Thread.Sleep(500);
                                                     }
@@ -796,7 +796,7 @@ namespace Ingest.Services.SafeCopy
                                                     // error is reported only if deletion fails and the
                                                     // file is still there.
                                                     if (!m_Job.PreserveSafeCopyTempFile && File.Exists(m_Job.TempFileItem.TempFileName)
-                                                        && !ObmenoFileHelper.DeleteFile(m_Job.TempFileItem.TempFileName)
+                                                        && !MtsFileHelper.DeleteFile(m_Job.TempFileItem.TempFileName)
                                                         && File.Exists(m_Job.TempFileItem.TempFileName))
                                                     {
                                                         m_Reports.Error(m_Language.GetStatement("MTSTR7YRZMC", "ObmenoSafeCopyWorker.CopierThread"),
@@ -833,7 +833,7 @@ namespace Ingest.Services.SafeCopy
                                             // Waits up to 50 × 200 ms = 10 seconds for the
                                             // recorder to close the source, because the .mipinfo
                                             // records are read from it.
-                                            while (ObmenoFileHelper.FileIsOpenInWriteMode(m_Job.TempFileItem
+                                            while (MtsFileHelper.FileIsOpenInWriteMode(m_Job.TempFileItem
                                                        .TempFileName) && alreadyTryingForFileClose < 50)
                                             {
                                                 if (m_ExitThread) break;
@@ -919,13 +919,13 @@ namespace Ingest.Services.SafeCopy
                                                     {
                                                         for (int deleteTry = 0; deleteTry < 5; deleteTry++)
                                                         {
-                                                            if (ObmenoFileHelper.DeleteFile(tempIndexFileName) || m_ExitThread)
+                                                            if (MtsFileHelper.DeleteFile(tempIndexFileName) || m_ExitThread)
                                                                 break;
                                                             System.Threading.Thread.Sleep(500);
                                                         }
 
                                                         if (!m_Job.PreserveSafeCopyTempFile && File.Exists(m_Job.TempFileItem.TempFileName)
-                                                            && !ObmenoFileHelper.DeleteFile(m_Job.TempFileItem.TempFileName)
+                                                            && !MtsFileHelper.DeleteFile(m_Job.TempFileItem.TempFileName)
                                                             && File.Exists(m_Job.TempFileItem.TempFileName))
                                                         {
                                                             m_Reports.Error(m_Language.GetStatement("MTSTR7YRZMC", "ObmenoSafeCopyWorker.CopierThread"),
@@ -1045,7 +1045,7 @@ namespace Ingest.Services.SafeCopy
 
                                     string requestedFileNameForFileItemDirectory = Path.Combine(Path.GetDirectoryName(m_Job.TempFileItem.RequestedFileName), fileNameForGuid);
 
-                                    if (ObmenoFileHelper.MoveFile(m_Job.TempFileItem.RequestedFileName,
+                                    if (MtsFileHelper.MoveFile(m_Job.TempFileItem.RequestedFileName,
                                         requestedFileNameForFileItemDirectory))
                                     {
                                         // The new path is stored only after the move succeeds. If
