@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using Engine.Formats;
 using Engine.Formats.P2;
@@ -9,8 +8,8 @@ namespace Engine.Utility
 {
     /// <summary>
     /// The members of ObmenoFileHelper that know the P2 card layout (CONTENTS\VIDEO, AUDIO, CLIP,
-    /// ...) and the DNxHD one (an .aaf with its media files beside it): a clip is copied, moved
-    /// and deleted with all its files.
+    /// ...): a clip is copied, moved and deleted with all its files. DNxHD clips go through
+    /// MtsFileHelper, except a copy to another file system.
     /// </summary>
     public static partial class ObmenoFileHelper
     {
@@ -45,75 +44,32 @@ namespace Engine.Utility
             }
         }
 
-        public static void DeleteFileWithParts(string path)
+        /// <summary>
+        /// Copies a DNxHD clip with its files into dstDir of another file system.
+        /// </summary>
+        public static void CopyDNxHDFile(string src, string dstDir, Action<int> progress, Function<bool> cancelCheck, IFileSystem dstFileSys)
         {
-            DeleteFileWithParts(path, null);
+            foreach (string file in DNxHDFileHelper.GetAllFiles(src))
+            {
+                if (cancelCheck != null && cancelCheck())
+                    return;
+                copyToTarget(file, dstDir, Path.GetFileName(file), progress, cancelCheck, dstFileSys);
+            }
         }
 
         /// <summary>
-        /// Deletes the file with its parts: all files of a P2 clip, the .aaf of a DNxHD clip with
-        /// its media files, else the file alone.
+        /// Deletes the file with its parts: all files of a P2 clip, else as MtsFileHelper does
+        /// (a DNxHD clip with its files).
         /// </summary>
         public static void DeleteFileWithParts(string path, string outputFormat)
         {
-            if (P2FileHelper.IsPartOfP2(path))
+            if (!P2FileHelper.IsPartOfP2(path))
             {
-                foreach (string file in P2FileHelper.GetAllFiles(P2FileHelper.GetVideoFilePath(path)))
-                    File.Delete(file);
+                MtsFileHelper.DeleteFileWithParts(path);
+                return;
             }
-            else if (DNxHDFileHelper.IsDNxHD(path))
-            {
-                foreach (string file in getDNxHDParts(path))
-                    File.Delete(file);
-            }
-            else
-            {
-                File.Delete(path);
-            }
-        }
-
-        /// <summary>
-        /// Copies a DNxHD clip (its .aaf and the media files beside it with the same base name)
-        /// into a folder of dstDir named like the clip's own folder.
-        /// </summary>
-        public static void CopyDNxHDFile(string src, string dstDir, Action<int> progress, Function<bool> cancelCheck, IFileSystem dstFileSys = null)
-        {
-            string folder = Path.GetFileName(Path.GetDirectoryName(src));
-            string targetDir = dstFileSys == null ? Path.Combine(dstDir, folder) : dstFileSys.Combine(dstDir, folder);
-            foreach (string part in getDNxHDParts(src))
-            {
-                if (cancelCheck != null && cancelCheck())
-                    return;
-                copyToTarget(part, targetDir, Path.GetFileName(part), progress, cancelCheck, dstFileSys);
-            }
-        }
-
-        /// <summary>
-        /// Moves a DNxHD clip the way CopyDNxHDFile lays it out.
-        /// </summary>
-        public static void MoveDNxHDFile(string src, string dstDir, Function<bool> cancelCheck)
-        {
-            string targetDir = Path.Combine(dstDir, Path.GetFileName(Path.GetDirectoryName(src)));
-            Directory.CreateDirectory(targetDir);
-            foreach (string part in getDNxHDParts(src))
-            {
-                if (cancelCheck != null && cancelCheck())
-                    return;
-                File.Move(part, Path.Combine(targetDir, Path.GetFileName(part)));
-            }
-        }
-
-        static List<string> getDNxHDParts(string aafPath)
-        {
-            List<string> parts = new List<string>();
-            string baseName = Path.GetFileNameWithoutExtension(aafPath);
-            foreach (string file in Directory.GetFiles(Path.GetDirectoryName(aafPath)))
-            {
-                string name = Path.GetFileNameWithoutExtension(file);
-                if (string.Compare(name, baseName, true) == 0 || name.StartsWith(baseName + "_", StringComparison.OrdinalIgnoreCase))
-                    parts.Add(file);
-            }
-            return parts;
+            foreach (string file in P2FileHelper.GetAllFiles(P2FileHelper.GetVideoFilePath(path)))
+                File.Delete(file);
         }
 
         static void copyToTarget(string src, string targetDir, string relPath, Action<int> progress, Function<bool> cancelCheck, IFileSystem dstFileSys)
@@ -122,7 +78,7 @@ namespace Engine.Utility
             {
                 string dest = Path.Combine(targetDir, relPath);
                 Directory.CreateDirectory(Path.GetDirectoryName(dest));
-                CopyFile(src, dest, progress, cancelCheck);
+                MtsFileHelper.CopyFile(src, dest, progress, cancelCheck);
             }
             else
             {
@@ -131,6 +87,7 @@ namespace Engine.Utility
                 dstFileSys.CopyFile(src, dest, progress, cancelCheck);
             }
         }
+
         static string getP2Root(string path)
         {
             string dir = Path.GetDirectoryName(path);

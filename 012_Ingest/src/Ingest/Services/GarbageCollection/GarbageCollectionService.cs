@@ -292,7 +292,7 @@ namespace Ingest.Services.GarbageCollection
                     if (null == formatInfo)
                         continue;
 
-                    MtsFileHelper.DeleteFileWithParts(fInfo.FullName, formatInfo.OutputFormat);
+                    ObmenoFileHelper.DeleteFileWithParts(fInfo.FullName, formatInfo.OutputFormat);
 
                     // FileInfo caches its state, so without Refresh, Exists would still report the
                     // value from before the delete.
@@ -365,7 +365,7 @@ namespace Ingest.Services.GarbageCollection
                         {
                             // This runs after the main file and its side files are gone, so their
                             // folders can already be empty.
-                            MtsFileHelper.DeleteFilesEmptyParents(fInfo.FullName, formatInfo.OutputFormat);
+                            ObmenoFileHelper.DeleteFilesEmptyParents(fInfo.FullName, formatInfo.OutputFormat);
                         }
                         catch (Exception subEx2)
                         {

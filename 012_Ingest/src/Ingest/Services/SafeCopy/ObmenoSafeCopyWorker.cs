@@ -787,7 +787,7 @@ namespace Ingest.Services.SafeCopy
                                                     // moment.
                                                     for (int deleteTry = 0; deleteTry < 5; deleteTry++)
                                                     {
-                                                        if (MtsFileHelper.DeleteFile(tempIndexFileName) || m_ExitThread)
+                                                        if (ObmenoFileHelper.DeleteFile(tempIndexFileName) || m_ExitThread)
                                                             break;
                                                         System.Threading.Thread.Sleep(500);
                                                     }
@@ -796,7 +796,7 @@ namespace Ingest.Services.SafeCopy
                                                     // error is reported only if deletion fails and the
                                                     // file is still there.
                                                     if (!m_Job.PreserveSafeCopyTempFile && File.Exists(m_Job.TempFileItem.TempFileName)
-                                                        && !MtsFileHelper.DeleteFile(m_Job.TempFileItem.TempFileName)
+                                                        && !ObmenoFileHelper.DeleteFile(m_Job.TempFileItem.TempFileName)
                                                         && File.Exists(m_Job.TempFileItem.TempFileName))
                                                     {
                                                         m_Reports.Error(m_Language.GetStatement("MTSTR7YRZMC", "ObmenoSafeCopyWorker.CopierThread"),
@@ -919,13 +919,13 @@ namespace Ingest.Services.SafeCopy
                                                     {
                                                         for (int deleteTry = 0; deleteTry < 5; deleteTry++)
                                                         {
-                                                            if (MtsFileHelper.DeleteFile(tempIndexFileName) || m_ExitThread)
+                                                            if (ObmenoFileHelper.DeleteFile(tempIndexFileName) || m_ExitThread)
                                                                 break;
                                                             System.Threading.Thread.Sleep(500);
                                                         }
 
                                                         if (!m_Job.PreserveSafeCopyTempFile && File.Exists(m_Job.TempFileItem.TempFileName)
-                                                            && !MtsFileHelper.DeleteFile(m_Job.TempFileItem.TempFileName)
+                                                            && !ObmenoFileHelper.DeleteFile(m_Job.TempFileItem.TempFileName)
                                                             && File.Exists(m_Job.TempFileItem.TempFileName))
                                                         {
                                                             m_Reports.Error(m_Language.GetStatement("MTSTR7YRZMC", "ObmenoSafeCopyWorker.CopierThread"),
@@ -1045,7 +1045,7 @@ namespace Ingest.Services.SafeCopy
 
                                     string requestedFileNameForFileItemDirectory = Path.Combine(Path.GetDirectoryName(m_Job.TempFileItem.RequestedFileName), fileNameForGuid);
 
-                                    if (MtsFileHelper.MoveFile(m_Job.TempFileItem.RequestedFileName,
+                                    if (ObmenoFileHelper.MoveFile(m_Job.TempFileItem.RequestedFileName,
                                         requestedFileNameForFileItemDirectory))
                                     {
                                         // The new path is stored only after the move succeeds. If

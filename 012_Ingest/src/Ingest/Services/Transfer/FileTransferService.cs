@@ -283,13 +283,13 @@ namespace Ingest.Services.Transfer
                 {
                     if (isP2)
                     {
-                        MtsFileHelper.CopyP2File(srcFile, dstDir, null, cancelCheck, dstFileSys);
+                        ObmenoFileHelper.CopyP2File(srcFile, dstDir, null, cancelCheck, dstFileSys);
                     }
                     else if (isDNxHD)
                     {
                         // DNxHD copies go to the parent of the computed destination folder, while
                         // P2 copies go to that folder itself.
-                        MtsFileHelper.CopyDNxHDFile(srcFile, dstFileSys.GetDirectoryName(dstDir), null, cancelCheck, dstFileSys);
+                        ObmenoFileHelper.CopyDNxHDFile(srcFile, dstFileSys.GetDirectoryName(dstDir), null, cancelCheck, dstFileSys);
                     }
                     else
                     {

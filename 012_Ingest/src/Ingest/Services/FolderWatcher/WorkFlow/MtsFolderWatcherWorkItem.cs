@@ -188,12 +188,12 @@ namespace Ingest.Services.FolderWatcher.WorkFlow
                 else if (Engine.Formats.DNxHDFileHelper.IsDNxHD(src))
                 {
                     //This condition is added to handle the DNxHD MXF files copy                
-                    ObmenoFileHelper.CopyDNxHDFile(src, Path.GetDirectoryName(dest), (val) => item.Progress = val, 
+                    MtsFileHelper.CopyDNxHDFile(src, Path.GetDirectoryName(dest), (val) => item.Progress = val, 
                         () => m_CancelRequested);
                 }
                 else
                 {
-                    ObmenoFileHelper.CopyFile(src, dest, (val) => item.Progress = val, () => m_CancelRequested);
+                    MtsFileHelper.CopyFile(src, dest, (val) => item.Progress = val, () => m_CancelRequested);
                 }
                 
             }
@@ -212,7 +212,7 @@ namespace Ingest.Services.FolderWatcher.WorkFlow
                     try
                     {
                         if (File.Exists(dest))
-                            ObmenoFileHelper.DeleteFileWithParts(dest);
+                            MtsFileHelper.DeleteFileWithParts(dest);
                     }
                     catch
                     {

@@ -31,7 +31,7 @@ namespace Ingest.Services.FolderWatcher.WorkFlow
                     item.Message = "Deleting source file...";
                     try
                     {
-                         ObmenoFileHelper.DeleteFileWithParts(item.FullPath, null);
+                         MtsFileHelper.DeleteFileWithParts(item.FullPath, null);
                     }
                     catch (Exception ex)
                     {
@@ -100,7 +100,7 @@ namespace Ingest.Services.FolderWatcher.WorkFlow
 						if (P2FileHelper.IsP2(fullPath))
 							ObmenoFileHelper.MoveP2File(fullPath, opts.TargetDirectories[0], () => { return m_CancelRequested; });
 						else if (DNxHDFileHelper.IsDNxHD(fullPath))
-							ObmenoFileHelper.MoveDNxHDFile(fullPath, opts.TargetDirectories[0], () => { return m_CancelRequested; });
+							MtsFileHelper.MoveDNxHDFile(fullPath, opts.TargetDirectories[0], () => { return m_CancelRequested; });
 						else
                                    File.Move(fullPath, Path.Combine(opts.TargetDirectories[0], fileName));
 							
@@ -144,7 +144,7 @@ namespace Ingest.Services.FolderWatcher.WorkFlow
                          item.Message = "Deleting source file...";
                          try
                          {
-                              ObmenoFileHelper.DeleteFileWithParts(fullPath, null);
+                              MtsFileHelper.DeleteFileWithParts(fullPath, null);
                          }
                          catch (Exception ex)
                          {

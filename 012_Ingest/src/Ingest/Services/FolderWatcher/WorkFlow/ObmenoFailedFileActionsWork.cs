@@ -62,7 +62,7 @@ namespace Ingest.Services.FolderWatcher.WorkFlow
                         // move together; each aborts when a cancel is requested.
                         if (P2FileHelper.IsP2(item.FullPath))
                         {
-                            MtsFileHelper.MoveP2File(item.FullPath, strDestPath, () =>
+                            ObmenoFileHelper.MoveP2File(item.FullPath, strDestPath, () =>
                               {
                                   return m_CancelRequested;
                               });
