@@ -6,11 +6,7 @@ using Engine.Encoding;
 using System.Security.Cryptography;
 using Engine;
 using Engine.Utility;
-using Elnenor.Utility.Logging;
-using Engine.Utility.Editus;
 using Engine.Settings;
-using EDIUS;
-using Engine.Database.DataHandling;
 
 
 namespace Ingest.Services.EDIUSEditSupport

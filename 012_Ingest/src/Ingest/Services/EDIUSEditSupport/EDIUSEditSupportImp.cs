@@ -5,11 +5,7 @@ using System.Threading;
 using Engine.Encoding;
 using System.Security.Cryptography;
 using Engine.Utility;
-using Elnenor.Utility.Logging;
-using Engine.Utility.Editus;
-using Engine.Database.DataHandling;
 using Engine.Settings;
-using EDIUS;
 using Ingest.Services.SafeCopy;
 
 
