@@ -15,7 +15,9 @@ using Engine.Utility.Language;
 using Ingest.Services.Alerters;
 using Ingest.Services;
 using Ingest.Services.DiskAwaker;
+using Ingest.Services.GarbageCollection;
 using Ingest.Services.Maintanence;
+using Ingest.Services.Transfer;
 using MI2Database;
 using Xunit;
 
@@ -169,21 +171,62 @@ namespace SyvoRix.Tests
             Assert.True(timer == null || !timer.Enabled);
         }
 
-        [Fact]
-        public void MaintenanceDeletesReportsOlderThanTheirMaximumAge()
+        // The program's database on a new file, with its own report and file repositories.
+        static SQLiteDatabase OpenDb(out ReportRepository reports, out FileRepository files)
         {
             var db = new SQLiteDatabase(new Provider<IObmenoLanguageProvider>(new EchoLanguage()), new Provider<IReportRepository>(new ListReports()),
                 new Provider<IFileRepository>(), new EventHub());
             Assert.True(db.Open(Path.Combine(NewFolder(), "Ingest.db"), Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Database")));
-            var reports = new ReportRepository(db);
+            reports = new ReportRepository(db);
+            files = new FileRepository(db);
+            return db;
+        }
+
+        [Fact]
+        public void MaintenanceDeletesReportsOlderThanTheirMaximumAge()
+        {
+            var db = OpenDb(out var reports, out var files);
             reports.AddNewRecord(new NewEventReport(EventType.Warning, "Src", "old", DateTime.Today.AddDays(-40)));
             reports.AddNewRecord(new NewEventReport(EventType.Warning, "Src", "recent", DateTime.Today.AddDays(-2)));
-            var service = new ObmenoMaintanenceService(new MtsDatabaseOptions(), new EchoLanguage(), reports, new FileRepository(db), db);
+            var service = new ObmenoMaintanenceService(new MtsDatabaseOptions(), new EchoLanguage(), reports, files, db);
 
             Assert.True(service.DeleteRecords(new MtsDatabaseOptions.MtsAutoDeleteOptions { MaxLogAge = 30, DeleteReports = true }));
 
             var left = reports.GetReportsAfterWithFilter(DateTime.Today.AddDays(-100), false, null);
             Assert.Equal("recent", Assert.Single(left).Details);
+            db.Close();
+        }
+
+        [Fact]
+        public void GarbageCollectionDeletesTheOldestFilesThatAreNoLongerProtected()
+        {
+            var db = OpenDb(out var reports, out var files);
+            string folder = NewFolder();
+            string[] names = { "oldest.mxf", "older.mxf", "recent.mxf" };
+            int[] ageDays = { 30, 20, 1 };
+            for (int i = 0; i < names.Length; i++)
+            {
+                string path = Path.Combine(folder, names[i]);
+                File.WriteAllText(path, new string('x', 1000));
+                File.SetLastWriteTime(path, DateTime.Now.AddDays(-ageDays[i]));
+                var rec = new FileRecordData(2, "Encoder1", 1, path, 1000, "Video", (short)(folder.Length + 1), 5000, 0, 1, false, false, "");
+                rec.RecordDate = DateTime.Now.AddDays(-ageDays[i]);
+                rec.IsProtected = false;
+                files.AddNewRecord(rec);
+            }
+            var sett = new GCSettings { Enabled = true };
+            sett.GCFolders.Add(new GCFolderItemSettings { Folder = folder, Value = 0, ProtectByAge = true, LifeTimeInDays = 10 });
+            var transfer = new FileTransferService(new TransferSettings(), new EchoLanguage(), reports, files, new EventHub());
+            var gc = new GarbageCollectionService(sett, new EchoLanguage(), reports, files, transfer);
+
+            Assert.True(gc.Run());
+            for (int i = 0; i < 300 && File.Exists(Path.Combine(folder, "older.mxf")); i++)
+                Thread.Sleep(100);
+            gc.Dispose();
+
+            Assert.False(File.Exists(Path.Combine(folder, "oldest.mxf")));
+            Assert.False(File.Exists(Path.Combine(folder, "older.mxf")));
+            Assert.True(File.Exists(Path.Combine(folder, "recent.mxf")));
             db.Close();
         }
     }
