@@ -75,7 +75,7 @@ namespace Engine.Utility
         }
 
         /// <summary>
-        /// Drops the spaces and dots a file name may not start or end with.
+        /// Drops the surrounding spaces and the trailing dots a file name may not end with.
         /// </summary>
         public static string TrimFilePath(string name)
         {
@@ -89,6 +89,5 @@ namespace Engine.Utility
         {
             return new DriveInfo(root).AvailableFreeSpace > 0;
         }
-
     }
 }
