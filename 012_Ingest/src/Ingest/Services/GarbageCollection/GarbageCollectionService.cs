@@ -292,7 +292,7 @@ namespace Ingest.Services.GarbageCollection
                     if (null == formatInfo)
                         continue;
 
-                    MtsFileHelper.DeleteFileWithParts(fInfo.FullName, formatInfo.OutputFormat);
+                    ObmenoFileHelper.DeleteFileWithParts(fInfo.FullName, formatInfo.OutputFormat);
 
                     // FileInfo caches its state, so without Refresh, Exists would still report the
                     // value from before the delete.
@@ -316,10 +316,10 @@ namespace Ingest.Services.GarbageCollection
                         relatedFiles = new List<SubFileRecord>();
 
                     if (!string.IsNullOrWhiteSpace(formatInfo.MetadataFile))
-                        relatedFiles.Add(new SubFileRecord() { FilePath = formatInfo.MetadataFile, FileType = (long)ObmenoSubFileType.Metadata, RecordID = formatInfo.RecordID, CreationDate = formatInfo.RecordDate });
+                        relatedFiles.Add(new SubFileRecord() { FilePath = formatInfo.MetadataFile, FileType = (long)OutputFileType.Metadata, RecordID = formatInfo.RecordID, CreationDate = formatInfo.RecordDate });
 
                     if (!string.IsNullOrWhiteSpace(formatInfo.IndexFile))
-                        relatedFiles.Add(new SubFileRecord() { FilePath = formatInfo.IndexFile, FileType = (long)ObmenoSubFileType.Index, RecordID = formatInfo.RecordID, CreationDate = formatInfo.RecordDate });
+                        relatedFiles.Add(new SubFileRecord() { FilePath = formatInfo.IndexFile, FileType = (long)OutputFileType.Index, RecordID = formatInfo.RecordID, CreationDate = formatInfo.RecordDate });
 
                     if (relatedFiles.Count > 0)
                     {
@@ -365,7 +365,7 @@ namespace Ingest.Services.GarbageCollection
                         {
                             // This runs after the main file and its side files are gone, so their
                             // folders can already be empty.
-                            MtsFileHelper.DeleteFilesEmptyParents(fInfo.FullName, formatInfo.OutputFormat);
+                            ObmenoFileHelper.DeleteFilesEmptyParents(fInfo.FullName, formatInfo.OutputFormat);
                         }
                         catch (Exception subEx2)
                         {

@@ -168,14 +168,14 @@ namespace Ingest.Services.SafeCopy
 					// instead of being resumed.
 					if (record.StartTime < limit)
 					{
-						record.Status = MI2Database.ObmenoTempFileOpStatus.Cancelled;
+						record.Status = MI2Database.ObmenoTempFileOpStatus.Expired;
 						record.IsFinished = 1;
 						m_Files.TempFileUpdate(record);
 						records.Remove(record);
 						continue;
 					}
 
-					record.Status = MI2Database.ObmenoTempFileOpStatus.Pending;
+					record.Status = MI2Database.ObmenoTempFileOpStatus.ReQueued;
 
 					// Resumed jobs have no profile, so the recording is treated as already ended.
 					// Postponed results for such jobs are retried by this loop, because
@@ -378,7 +378,7 @@ namespace Ingest.Services.SafeCopy
 					break;
 
 				file = false;
-				newName = Engine.Utility.MtsFileHelper.AddNumberToFileName(filePath, cnt, "_");
+				newName = Engine.Utility.ObmenoFileHelper.AddNumberToFileName(filePath, cnt, "_");
 				cnt++;
 
 				#endregion
@@ -682,7 +682,7 @@ namespace Ingest.Services.SafeCopy
 							{
 								if (File.Exists(job.TempFileItem.TempFileName))
 								{
-									if (!Engine.Utility.MtsFileHelper.DeleteFile(job.TempFileItem.TempFileName))
+									if (!Engine.Utility.ObmenoFileHelper.DeleteFile(job.TempFileItem.TempFileName))
 									{
 										if (File.Exists(job.TempFileItem.TempFileName))
 											m_Reports.Error(m_Language.GetStatement("ERROR", "SAFECOPY ERROR"), string.Format(m_Language.GetStatement("SAFECOPY_ERR_DELETE_TMP", "{0} file is unable to delete."), job.TempFileItem.TempFileName));

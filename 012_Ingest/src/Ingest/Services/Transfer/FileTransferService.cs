@@ -181,11 +181,11 @@ namespace Ingest.Services.Transfer
 
                 if (!string.IsNullOrWhiteSpace(recSrc.MetadataFile))
                 {
-                    subFile.Add(new SubFileRecord { FilePath = recSrc.MetadataFile, FileType = (long)SubFiles.Metadata, RecordID = recSrc.RecordID, CreationDate = recSrc.RecordDate });
+                    subFile.Add(new SubFileRecord { FilePath = recSrc.MetadataFile, FileType = (long)OutputFileType.Metadata, RecordID = recSrc.RecordID, CreationDate = recSrc.RecordDate });
                 }
                 if (!string.IsNullOrWhiteSpace(recSrc.IndexFile))
                 {
-                    subFile.Add(new SubFileRecord { FilePath = recSrc.IndexFile, FileType = (long)SubFiles.Index, RecordID = recSrc.RecordID, CreationDate = recSrc.RecordDate });
+                    subFile.Add(new SubFileRecord { FilePath = recSrc.IndexFile, FileType = (long)OutputFileType.Index, RecordID = recSrc.RecordID, CreationDate = recSrc.RecordDate });
                 }
 
                 bool copyError = false;
@@ -208,9 +208,9 @@ namespace Ingest.Services.Transfer
                             }
                             string targetDirSub = dstFileSys.GetDirectoryName(dst);
                             string sourceDirSub;
-                            if (srcSub.FileType == (long)SubFiles.Metadata ||
-                                srcSub.FileType == (long)SubFiles.Snapshot ||
-                                srcSub.FileType == (long)SubFiles.HighResSnapshot)
+                            if (srcSub.FileType == (long)OutputFileType.Metadata ||
+                                srcSub.FileType == (long)OutputFileType.Snapshot ||
+                                srcSub.FileType == (long)OutputFileType.Snapshot)
                             {
                                 string ext = Path.GetExtension(srcSub.FilePath);
 
@@ -283,13 +283,13 @@ namespace Ingest.Services.Transfer
                 {
                     if (isP2)
                     {
-                        MtsFileHelper.CopyP2File(srcFile, dstDir, null, cancelCheck, dstFileSys);
+                        ObmenoFileHelper.CopyP2File(srcFile, dstDir, null, cancelCheck, dstFileSys);
                     }
                     else if (isDNxHD)
                     {
                         // DNxHD copies go to the parent of the computed destination folder, while
                         // P2 copies go to that folder itself.
-                        MtsFileHelper.CopyDNxHDFile(srcFile, dstFileSys.GetDirectoryName(dstDir), null, cancelCheck, dstFileSys);
+                        ObmenoFileHelper.CopyDNxHDFile(srcFile, dstFileSys.GetDirectoryName(dstDir), null, cancelCheck, dstFileSys);
                     }
                     else
                     {
@@ -558,7 +558,7 @@ namespace Ingest.Services.Transfer
 
             TimeSpan waitTime = TimeSpan.Zero;
 
-            if (_transferFolderSettings.TransferTimeType == TransferTimeType.StartToEndTime)
+            if (_transferFolderSettings.TransferTimeType == TransferTimeTypes.BetweenThePreferredTransferTimes)
             {
                 if (!m_Settings.IsCurrentTimeBetweenPreferedTimes)
                 {
