@@ -25,7 +25,8 @@ namespace Ingest.Scheduler
         Engine.Threading.Thread       m_Thread;
         bool                          m_Enabled = false;
         /// <summary>
-        /// Events are marshalled through this control; without it the polling check does nothing.
+        /// Events are marshalled through this control; without it they are raised on the polling
+        /// thread.
         /// </summary>
         System.Windows.Forms.Control  m_Invoker = null;//winforms control to call delegates from different thread
         ScheduleItem                  m_ActiveItem;
@@ -238,7 +239,7 @@ namespace Ingest.Scheduler
         {
             //short out
             if (!m_Enabled) return Engine.Threading.State.Idle;
-            if (m_ScheduleItems.Count == 0 || m_Invoker == null) return Engine.Threading.State.Idle;
+            if (m_ScheduleItems.Count == 0) return Engine.Threading.State.Idle;
 
             // One timestamp is used for the whole tick, so comparing and rescheduling see the same
             // moment.

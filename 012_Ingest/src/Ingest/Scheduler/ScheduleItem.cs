@@ -39,7 +39,9 @@ namespace Ingest.Scheduler
         {
             // Without a language provider the format strings stay null, and SpecialString then
             // fails when it formats with them.
-            var languageProvider = Services.ServiceLocator.GetService<Engine.Utility.Language.IObmenoLanguageProvider>();
+            Engine.Utility.Language.IObmenoLanguageProvider languageProvider = null;
+            try { languageProvider = Services.ServiceLocator.GetService<Engine.Utility.Language.IObmenoLanguageProvider>(); }
+            catch (KeyNotFoundException) { }
             if(languageProvider != null)
             {
                 m_strTimeMinutes = languageProvider.GetStatement("OBMENO_SPECIAL", "OBMENO_TIME_MINUTES");

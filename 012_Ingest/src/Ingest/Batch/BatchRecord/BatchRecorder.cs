@@ -95,10 +95,6 @@ namespace Ingest.Batch.BatchRecord
             get { return m_DeviceControl; }
             private set 
             {
-                // The assignment happens before the old instance is unhooked, so the block below
-                // acts on the new value, not the previous one.
-                m_DeviceControl = (VTR)value;
-
                 if (m_DeviceControl != null)
                 {
                     m_DeviceControl.OnInCapture -= new EventHandler(DeviceControl_OnInCapture);
