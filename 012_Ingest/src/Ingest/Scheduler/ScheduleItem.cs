@@ -96,6 +96,14 @@ namespace Ingest.Scheduler
             m_NextStartTime = m_ItemStartTime;
             m_NextStopTime = m_NextStartTime + _duration;
         }
+
+        /// <summary>
+        /// A single event from start to stop, as the scheduler list import reads it
+        /// </summary>
+        public ScheduleItem(string _name, DateTime _start, DateTime _stop)
+            : this(_name, _start, _stop, _stop - _start, _stop - _start, 1, new EncoderParameters())
+        {
+        }
         #endregion
 
         #region Public Methods
@@ -992,6 +1000,8 @@ namespace Ingest.Scheduler
                 }
                 infoItem.Output.CopyTo(item.Output);
             }
+            item.PreOperations = infoItem.PreOperations;
+            item.PostOperations = infoItem.PostOperations;
             return item;
         }
 
@@ -1046,12 +1056,14 @@ namespace Ingest.Scheduler
             infoItem.Count = this.Count;
             infoItem.OffsetTicks = this.OffsetTicks;
             infoItem.EnabledDays = this.EnabledDays;
-            // Parameters and output are passed by reference rather than copied, so the remote item
-            // shares these objects with this one.
+            // Parameters, output and operations are passed by reference rather than copied, so the
+            // remote item shares these objects with this one.
             infoItem.StartParameters = this.StartParameters;
             infoItem.RemainingCount = this.RemainingCount;
             infoItem.IsLifeOver = this.IsLifeOver;
             infoItem.Output = this.Output;
+            infoItem.PreOperations = this.PreOperations;
+            infoItem.PostOperations = this.PostOperations;
             return infoItem;
         }
         #endregion

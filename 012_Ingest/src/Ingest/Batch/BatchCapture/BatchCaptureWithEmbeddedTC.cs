@@ -353,7 +353,7 @@ namespace Ingest.Batch.BatchCapture
         public CaptureItem AddNewItem()
         {
             CaptureItem item = new CaptureItem();
-            item.Folder = item.Filename = m_Language.GetStatement("<untitled>", "未命名");
+            item.Folder = item.Filename = m_Language.GetStatement("GEN_INGEST", "GEN_UNTITLED");
 
             if (m_deviceControl != null)
                 item.In = m_deviceControl.Time;
@@ -431,7 +431,7 @@ namespace Ingest.Batch.BatchCapture
             }
             catch (Exception e)
             {
-                m_Reports.Error(m_OwnerEncoder.Name + " " + m_Language.GetStatement("Help", "帮助"), string.Format(m_Language.GetStatement("Cannot import items because : {0}", "无法导入剪辑列表 {0}"), e.Message));
+                m_Reports.Error(m_OwnerEncoder.Name + " " + m_Language.GetStatement("GEN_INGEST", "GEN_HELP"), string.Format(m_Language.GetStatement("GEN_MSG", "MSG_CAPIMPORTFAIL"), e.Message));
                 return false;
             }
             return true;
@@ -454,7 +454,7 @@ namespace Ingest.Batch.BatchCapture
                 {
                     Result result = m_deviceControl.Open();
                     if (!result.Succeeded)
-                        m_Reports.Error(m_OwnerEncoder.Name + " " + m_Language.GetStatement("Help", "帮助"), result.Message);
+                        m_Reports.Error(m_OwnerEncoder.Name + " " + m_Language.GetStatement("GEN_INGEST", "GEN_HELP"), result.Message);
                 }
                 // When the frame rate changes, every clip is restamped with the new rate and shown
                 // again.

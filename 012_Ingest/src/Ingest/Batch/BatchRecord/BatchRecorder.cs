@@ -203,7 +203,7 @@ namespace Ingest.Batch.BatchRecord
             // The VTR is built from the encoder's plugin, so enc must be non-null here; the setter
             // below subscribes to the encoder's state changes.
             DeviceControl = new VTR(enc.EncoderPlugin, m_VTRSettings, m_Language, m_Reports);
-            m_DeviceControl.TimeCodeType = Sony9Pin.TimeRequestDataType.LTC_TIME;
+            m_DeviceControl.TimeCodeType = Engine.ExternalDevice.Sony9Pin.TimeRequestDataType.LTC_TIME;
             Thread thr = new Thread(controlThread);
             thr.Start();
         }

@@ -5,6 +5,6 @@ namespace Ingest.Batch.BatchRecord
 		/// <summary>
 		/// None is 0, so an item's state defaults to None until it is set.
 		/// </summary>
-		None, Positioning, Recording, Completed, Failed, Cancelled, Playing,
+		None, Positioning, Recording, Completed, Failed, Cancelled, Playing, Streaming,
 	}
 }

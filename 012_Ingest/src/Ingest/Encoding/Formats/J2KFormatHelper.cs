@@ -14,8 +14,7 @@ namespace Ingest.Encoding.Formats
 
         /// <summary>
         /// Reads frame size, low bit rate, multipass and muxer type from the compression plugin's
-        /// "Video Settings" and "Options" groups, then writes them into tags; returns false even
-        /// after success.
+        /// "Video Settings" and "Options" groups, then writes them into tags.
         /// </summary>
         public override bool UpdateTags(Engine.Encoding.IIngestProfile profile, Engine.Storage.Tags m_Tags)
 		{
@@ -90,7 +89,7 @@ namespace Ingest.Encoding.Formats
 			// "0".
 			m_Tags["MC_BWFBroadcastWaveMPEGBitLock"] = videoWidth.ToString();
 			m_Tags["MC_BWFBroadcastWaveMPEGLayer"] = videoHeight.ToString();
-			return false;
+			return true;
 		}
 		#endregion //Public
 	}

@@ -530,6 +530,10 @@ namespace Ingest.Services.RemoteControl.Agent
         public EncoderParameters StartParameters;
         [XmlElement]
         public OutputParameters Output;
+        [XmlArray("PreOperations")]
+        [XmlArrayItem("Operation")]
+        public List<Engine.Extensibility.MI2PluginOperation> PreOperations;
+        public List<Engine.Extensibility.MI2PluginOperation> PostOperations;
     }
 
     [XmlRoot("ETCL")]
