@@ -1,4 +1,5 @@
 using Engine.Encoding;
+using Engine.Formats.P2;
 using Engine.Utility;
 using System;
 using System.Collections.Generic;

@@ -18,10 +18,10 @@ namespace Ingest.Encoding.Formats
         protected enum ProfileOutputType
         {
             /// <summary>
-            /// Member order matters: GetOutputFiles and GetFinalMainFilePath cast this enum
-            /// straight to OutputFileType, so the two enums must keep matching underlying values.
+            /// GetOutputFiles and GetFinalMainFilePath cast this enum straight to OutputFileType,
+            /// so the values are OutputFileType's (which starts with NotSet).
             /// </summary>
-            Video,
+            Video = 1,
             Audio,
             VideoAudio
         }
