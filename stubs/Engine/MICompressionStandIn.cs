@@ -27,7 +27,7 @@ namespace IngestCoreLib
         private DateTime m_ResumeTime;
         private TimeSpan m_FileTime;
         private _MICompressionStatistics m_Statistics;
-        private _MIEncoderState m_State = _MIEncoderState.ES_None;
+        private _MIEncoderState m_State = _MIEncoderState.ES_Prepared;
 
         public MICompressionStandIn(MIEncoderStandIn encoder, string presetFile)
         {
@@ -72,12 +72,12 @@ namespace IngestCoreLib
         public virtual int Run()
         {
             lock (m_Lock) {
-                if (m_State == _MIEncoderState.ES_Running) {
+                if (m_State == _MIEncoderState.ES_Runned) {
                     return 1;
                 }
                 if (m_State == _MIEncoderState.ES_Paused) {
                     m_ResumeTime = DateTime.Now;
-                    m_State = _MIEncoderState.ES_Running;
+                    m_State = _MIEncoderState.ES_Runned;
                     return 0;
                 }
             }
@@ -87,7 +87,7 @@ namespace IngestCoreLib
         public virtual int Pause()
         {
             lock (m_Lock) {
-                if (m_State != _MIEncoderState.ES_Running) {
+                if (m_State != _MIEncoderState.ES_Runned) {
                     return 1;
                 }
                 Advance();
@@ -99,7 +99,7 @@ namespace IngestCoreLib
 
         public virtual int Split(bool vbImmediate)
         {
-            if (m_State != _MIEncoderState.ES_Running) {
+            if (m_State != _MIEncoderState.ES_Runned) {
                 return 1;
             }
             EndFile(_MIEncoderState.ES_Splitting);
@@ -108,7 +108,7 @@ namespace IngestCoreLib
 
         public virtual int Stop(bool vbImmediate)
         {
-            if (m_State != _MIEncoderState.ES_Running && m_State != _MIEncoderState.ES_Paused) {
+            if (m_State != _MIEncoderState.ES_Runned && m_State != _MIEncoderState.ES_Paused) {
                 return 1;
             }
             EndFile(_MIEncoderState.ES_Stopped);
@@ -143,7 +143,7 @@ namespace IngestCoreLib
                 m_FileTime = TimeSpan.Zero;
                 m_ResumeTime = DateTime.Now;
                 m_Statistics = new _MICompressionStatistics();
-                m_State = _MIEncoderState.ES_Running;
+                m_State = _MIEncoderState.ES_Runned;
                 if (m_Clock == null) {
                     m_Clock = new Timer(Tick, null, 100, 100);
                 }
@@ -178,7 +178,7 @@ namespace IngestCoreLib
                 return;
             }
             TimeSpan duration = m_FileTime;
-            if (m_State == _MIEncoderState.ES_Running) {
+            if (m_State == _MIEncoderState.ES_Runned) {
                 duration += DateTime.Now - m_ResumeTime;
             }
             long size = (long)(duration.TotalSeconds * ByteRate);
@@ -198,7 +198,7 @@ namespace IngestCoreLib
             bool limitReached;
             _MICompressionSettings settings = Settings;
             lock (m_Lock) {
-                if (m_State != _MIEncoderState.ES_Running) {
+                if (m_State != _MIEncoderState.ES_Runned) {
                     return;
                 }
                 Advance();

@@ -214,7 +214,7 @@ namespace IngestCoreLib
             }
             int result = m_Compression.Run();
             if (result >= 0) {
-                SetState(_MIEncoderState.ES_Running);
+                SetState(_MIEncoderState.ES_Runned);
             }
             return result;
         }

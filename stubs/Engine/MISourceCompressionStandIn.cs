@@ -121,7 +121,7 @@ namespace IngestCoreLib
             m_Compressions.Clear();
         }
 
-        public void GetGains(out object pVal, out bool vbpAllowClipping)
+        public void GetGains(ref object pVal, ref bool vbpAllowClipping)
         {
             pVal = m_Gains;
             vbpAllowClipping = m_AllowClipping;

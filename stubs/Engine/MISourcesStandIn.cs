@@ -52,7 +52,6 @@ namespace IngestCoreLib
                 parameters.Add(Parameter("AUDIO", "SAMPLERATE", 48000));
             }
             if (type == _MISourceType.ST_FileSrc) {
-                parameters.Add(Parameter("FILE", "FILENAME", ""));
                 parameters.Add(Parameter("FILE", "INPOS", 0.0d));
                 parameters.Add(Parameter("FILE", "OUTPOS", 0.0d));
             }
@@ -104,11 +103,26 @@ namespace IngestCoreLib
             return -1;
         }
 
+        /// <summary>
+        /// Adds a source (a file to play, for one) to the pool under a new id. It reports the
+        /// parameters of the first source of its kind, whose device it is played through.
+        /// </summary>
         public int AddSource(ref _MISource pSource)
         {
+            _MISource added = pSource;
+            List<_MISource> sources = added.VideoSource != 0 ? m_Video : m_Audio;
+            int kind = sources.FindIndex(s => s.Type == added.Type);
+            List<_MIParameter> parameters = new List<_MIParameter>();
+            if (kind >= 0) {
+                foreach (_MIParameter param in m_Parameters[sources[kind].SourceID]) {
+                    _MIParameter copy = param;
+                    copy.OwnerID = (ushort)(m_Video.Count + m_Audio.Count + 1);
+                    parameters.Add(copy);
+                }
+            }
             pSource.SourceID = (ushort)(m_Video.Count + m_Audio.Count + 1);
-            (pSource.VideoSource != 0 ? m_Video : m_Audio).Add(pSource);
-            m_Parameters[pSource.SourceID] = new List<_MIParameter>();
+            sources.Add(pSource);
+            m_Parameters[pSource.SourceID] = parameters;
             return 0;
         }
 

@@ -601,15 +601,15 @@ namespace Engine
 		public bool Managed;
 
 		/// <summary>
-		/// Creates an encoder from its registered COM program id. Returns null if the id is not
-		/// registered, the object cannot be created, or it does not implement IMIEncoder.
+		/// Creates an encoder from the CLSID its plug-in is registered under. Returns null if the id
+		/// is not registered, the object cannot be created, or it does not implement IMIEncoder.
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static IMIEncoder Create(string _programID)
 		{
 			try
 			{
-				var pluginType = Type.GetTypeFromProgID(_programID);
+				var pluginType = MIEncoderStandIn.GetTypeFromCLSID(_programID);
 				if (pluginType == null)
 				{
 					return null;

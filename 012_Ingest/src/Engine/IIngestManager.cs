@@ -309,7 +309,7 @@ namespace Engine
         /// <summary>
         /// Source collection shared across the engine.
         /// </summary>
-        MISourcesClass Sources { get; }
+        MISources Sources { get; }
         /// <summary>
         /// Resumes all.
         /// </summary>

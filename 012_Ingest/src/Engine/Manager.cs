@@ -37,7 +37,7 @@ namespace Engine
         // Resource
         private Engine.Resource.MI2ResourceManager m_Resource;     // storage for Resource.
 
-        private MISourcesClass m_MISources;     // storage for Sources.
+        private MISources m_MISources;     // storage for Sources.
 
         // configuration
         private List<IIngestEncoder> m_MI2Encoders;      // storage for Encoders array.
@@ -191,7 +191,7 @@ namespace Engine
 
             #region Load input names and encoders
 
-            m_MISources = new MISourcesClass();
+            m_MISources = new MISourcesStandIn();
             m_MISources.LoadDefaultSystemDevices();
 
             ArrayList encoders = new ArrayList();
@@ -411,7 +411,7 @@ namespace Engine
         /// <summary>
         /// Gets a wrapper for Sources.
         /// </summary>
-        public MISourcesClass Sources
+        public MISources Sources
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
             get

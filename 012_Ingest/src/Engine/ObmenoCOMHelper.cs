@@ -14,7 +14,7 @@ namespace Engine
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static void RemoveAllComReferences(object _comObject)
 		{
-			if (_comObject != null)
+			if (_comObject != null && Marshal.IsComObject(_comObject))
 			{
 				try
 				{

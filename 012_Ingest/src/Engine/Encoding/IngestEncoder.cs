@@ -599,6 +599,122 @@ namespace Engine.Encoding
 		}
 
 		/// <summary>
+		/// Add a Source using sourceid. The first source creates the encoder plug-in it is
+		/// registered for, joined to the common source pool, with its events attached. A file is
+		/// played through a source of its own, made from the pool's file source and named by the
+		/// file.
+		/// </summary>
+		/// <param name="_sourceID">Source ID.</param>
+		/// <param name="_filename">File to play (file sources only).</param>
+		/// <param name="autoAddAudio">Also add the audio of the file.</param>
+		/// <param name="showMsg">Show the error if the plug-in refuses the source.</param>
+		/// <returns>Return bool - success.</returns>
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public bool AddSource( ushort _sourceID, string _filename, bool autoAddAudio, bool showMsg )
+		{
+			_MISource source = new _MISource();
+			source.SourceID = _sourceID;
+			if( m_IngestManager.Sources.GetSource( ref source ) < 0 ) {
+				return false;
+			}
+			if( source.Type == _MISourceType.ST_FileSrc && !string.IsNullOrEmpty( _filename ) ) {
+				source.DisplayName = _filename;
+				source.FriendlyName = constructFileSourceName( _filename, "{0}" );
+				if( m_IngestManager.Sources.AddSource( ref source ) < 0 ) {
+					return false;
+				}
+				s_LastFileSourceDir = Path.GetDirectoryName( _filename );
+			}
+
+			if( m_EncoderPlugin == null ) {
+				m_EncoderPlugin = Plugins.Create( source.RegisteredPlugins );
+				if( m_EncoderPlugin == null ) {
+					return false;
+				}
+				m_EncoderPlugin.SetCommonSourcePool( m_IngestManager.Sources, true );
+				( (IMIEncoderEvents_Event)m_EncoderPlugin ).OnEncoderState += MI2Encoder_OnEncoderState;
+				( (IMIEncoderEvents_Event)m_EncoderPlugin ).OnSourceParameterUpdate += MI2Encoder_OnSourceParameterUpdate;
+				m_Compression = m_EncoderPlugin.compression;
+				( (IMICompressionEvents_Event)m_Compression ).UpdateStreamSettings += MI2Encoder_UpdateStreamSettings;
+				( (IMIWebRTCEvents_Event)m_Compression ).OnResult += _webRTCEvents_OnResult;
+				( (IMIAnalyzerEvents_Event)m_Compression ).OnEvent += MIAnalyzerEvents_OnEvent;
+				m_IAnalyzer = (IMIAnalyzer)m_Compression;
+				m_IVideoSignalStatus = m_EncoderPlugin.VideoSignalStatus;
+				m_IVideoSignalStatus.OnSignalStatusChanged += VideoSignalEvent_OnSignalStatusChanged;
+				m_IAudioSignalStatus = m_EncoderPlugin.AudioSignalStatus;
+				m_IAudioSignalStatus.OnSignalStatusChanged += AudioSignalEvent_OnSignalStatusChanged;
+				m_NativeFriendlyname = source.FriendlyName;
+				m_FirstDisablePreview = true;
+				m_EncoderState = m_EncoderPlugin.EncoderState;
+				m_UpdateStatistics.Start();
+			}
+
+			int result = m_EncoderPlugin.AddSource( source.SourceID );
+			if( result < 0 ) {
+				if( showMsg ) {
+					CheckError( result );
+				}
+				return false;
+			}
+			if( source.VideoSource != 0 ) {
+				readSourceFrameRate();
+			}
+
+			IngestEncoderEvents.Instance.RaiseSourceAdded( this, new SourceEventArgs( this.ID, source ) );
+
+			if( autoAddAudio && source.VideoSource != 0 && !string.IsNullOrEmpty( _filename ) ) {
+				AddAudioFileSource( _filename, showMsg );
+			}
+			return true;
+		}
+
+		/// <summary>
+		/// Prepares the plug-in with its sources, then hands it the preview and streaming
+		/// settings.
+		/// </summary>
+		/// <returns>Result from native Plugin code.</returns>
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public int Prepare()
+		{
+			if( m_EncoderPlugin == null ) {
+				return -1;
+			}
+			int result = m_EncoderPlugin.Prepare();
+			CheckError( result );
+			setPreviewEnable();
+			updateStreamingSettings();
+			return result;
+		}
+
+		/// <summary>
+		/// Tears the encoder down: the recording is stopped, the profiles and sources are removed
+		/// (the last source releases the plug-in) and the scheduler, batch capturer and batch
+		/// recorder are ended.
+		/// </summary>
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public void Suicide()
+		{
+			m_Disposing = true;
+			if( m_EncoderPlugin != null ) {
+				Stop();
+				RemoveAllProfiles();
+				RemoveAllSources();
+			}
+			m_UpdateStatistics.Exit();
+			if( m_Scheduler != null ) {
+				m_Scheduler.TimeIsUp -= m_Scheduler_TimeIsUp;
+				m_Scheduler.Activation -= m_Scheduler_Activation;
+				m_Scheduler.Suicide();
+			}
+			if( m_batchCapture != null ) {
+				m_batchCapture.Suicide();
+			}
+			if( m_BatchRecorder != null ) {
+				m_BatchRecorder.Dispose();
+			}
+		}
+
+		/// <summary>
 		/// Add an Audio Source using sourceid. ( for String input )
 		/// </summary>
 		/// <param name="filePath">File path.</param>

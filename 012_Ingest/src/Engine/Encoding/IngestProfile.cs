@@ -113,6 +113,18 @@ namespace Engine.Encoding
             {
                 return this.m_EncoderPluginCompression;
             }
+            set
+            {
+                // The compression asks this profile for its limits and file names and tells it
+                // when a file has ended; the tags then follow the compression's properties.
+                this.m_EncoderPluginCompression = value;
+                IngestCoreLib.IMICompressionOutput_Event output = (IngestCoreLib.IMICompressionOutput_Event)value;
+                output.OnSetFilename += MI2EncoderProfile_OnSetFilename;
+                output.FileCompleted += MI2EncoderProfile_FileCompleted;
+                output.FileRenamed += MI2EncoderProfile_FileRenamed;
+                ((IngestCoreLib.IMICompressionEvents_Event)value).OnSetLimitation += MI2EncoderProfile_OnSetLimitation;
+                this.UpdateTags();
+            }
         }
         public IFilePathProvider FilePathProvider
         {
