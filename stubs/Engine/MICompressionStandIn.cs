@@ -211,6 +211,7 @@ namespace IngestCoreLib
                     Split(false);
                 } else {
                     Stop(false);
+                    m_Encoder.CompressionStopped();
                 }
             }
         }

@@ -242,6 +242,14 @@ namespace IngestCoreLib
             return result;
         }
 
+        /// <summary>A compression stopped at its limit: the encoder stops with the last one.</summary>
+        internal void CompressionStopped()
+        {
+            if (EncoderState == _MIEncoderState.ES_Runned && m_Compression.Stopped) {
+                SetState(_MIEncoderState.ES_Stopped);
+            }
+        }
+
         public uint AvailableTimeSources => (uint)_MIEncoderTimeSourcesFlags.TC_SystemClock;
 
         public _MITime GetLastSampleTime(_MIEncoderTimeSourcesFlags TimeSource)

@@ -80,6 +80,8 @@ namespace IngestCoreLib
             }
         }
 
+        internal bool Stopped => m_Compressions.TrueForAll(c => c.CompressionState != _MIEncoderState.ES_Runned && c.CompressionState != _MIEncoderState.ES_Paused);
+
         public override int Run()
         {
             return ForAll(c => c.Run());

@@ -599,6 +599,19 @@ namespace Engine.Encoding
 		}
 
 		/// <summary>
+		/// Groups and names of the source parameters the encoder reads.
+		/// </summary>
+		private const string MI2_KEY_GROUP = "VIDEO";
+		private const string MI2_KEY_NUMH = "NUMH";
+		private const string MI2_KEY_NUMV = "NUMV";
+		private const string MI2_KEY_NUMERATORS = "NUMERATORS";
+		private const string MI2_KEY_FRAMERATE = "FRAMERATE";
+		private const string MI2_KEY_INTERLACED = "INTERLACED";
+		private const string MI2_KEY_GROUP_AUDIO = "AUDIO";
+		private const string MI2_KEY_AUDIOCHANNELCOUNT = "CHANNELCOUNT";
+		private const string MI2_KEY_BITSPERSAMPLE = "BITSPERSAMPLE";
+
+		/// <summary>
 		/// Add a Source using sourceid. The first source creates the encoder plug-in it is
 		/// registered for, joined to the common source pool, with its events attached. A file is
 		/// played through a source of its own, made from the pool's file source and named by the
