@@ -82,6 +82,9 @@ namespace IngestCoreLib
             if (m_Pool == null || m_Pool.GetSource(ref source) != 0) {
                 return MICompressionStandIn.E_FAIL;
             }
+            if (EncoderState == _MIEncoderState.ES_None) {
+                SetState(_MIEncoderState.ES_Prepared);
+            }
             if (source.VideoSource != 0) {
                 VideoSourceID = wSourceID;
                 m_VideoSignal.Change(this, _MISignalStatus.MISignalActive);

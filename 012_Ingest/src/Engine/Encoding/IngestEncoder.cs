@@ -619,12 +619,12 @@ namespace Engine.Encoding
 
 		/// <summary>
 		/// Add a Source using sourceid. The first source creates the encoder plug-in it is
-		/// registered for, joined to the common source pool, with its events attached. A file is
-		/// played through a source of its own, made from the pool's file source and named by the
-		/// file.
+		/// registered for, joined to the common source pool, with its events attached. A file (or a
+		/// stream address) is played through a source of its own, made from the pool's file (or
+		/// network) source and named by it.
 		/// </summary>
 		/// <param name="_sourceID">Source ID.</param>
-		/// <param name="_filename">File to play (file sources only).</param>
+		/// <param name="_filename">File or stream address to play (file and network sources).</param>
 		/// <param name="autoAddAudio">Also add the audio of the file.</param>
 		/// <param name="showMsg">Show the error if the plug-in refuses the source.</param>
 		/// <returns>Return bool - success.</returns>
@@ -636,13 +636,15 @@ namespace Engine.Encoding
 			if( m_IngestManager.Sources.GetSource( ref source ) < 0 ) {
 				return false;
 			}
-			if( source.Type == _MISourceType.ST_FileSrc && !string.IsNullOrEmpty( _filename ) ) {
+			if( ( source.Type == _MISourceType.ST_FileSrc || source.Type == _MISourceType.ST_Network ) && !string.IsNullOrEmpty( _filename ) ) {
 				source.DisplayName = _filename;
-				source.FriendlyName = constructFileSourceName( _filename, "{0}" );
+				if( source.Type == _MISourceType.ST_FileSrc ) {
+					source.FriendlyName = constructFileSourceName( _filename, "{0}" );
+					s_LastFileSourceDir = Path.GetDirectoryName( _filename );
+				}
 				if( m_IngestManager.Sources.AddSource( ref source ) < 0 ) {
 					return false;
 				}
-				s_LastFileSourceDir = Path.GetDirectoryName( _filename );
 			}
 
 			if( m_EncoderPlugin == null ) {
@@ -664,7 +666,6 @@ namespace Engine.Encoding
 				m_IAudioSignalStatus.OnSignalStatusChanged += AudioSignalEvent_OnSignalStatusChanged;
 				m_NativeFriendlyname = source.FriendlyName;
 				m_FirstDisablePreview = true;
-				m_EncoderState = m_EncoderPlugin.EncoderState;
 				m_UpdateStatistics.Start();
 			}
 
