@@ -82,6 +82,9 @@ namespace IngestCoreLib
             if (m_Pool == null || m_Pool.GetSource(ref source) != 0) {
                 return MICompressionStandIn.E_FAIL;
             }
+            if (EncoderState == _MIEncoderState.ES_None) {
+                SetState(_MIEncoderState.ES_Prepared);
+            }
             if (source.VideoSource != 0) {
                 VideoSourceID = wSourceID;
                 m_VideoSignal.Change(this, _MISignalStatus.MISignalActive);
@@ -214,7 +217,7 @@ namespace IngestCoreLib
             }
             int result = m_Compression.Run();
             if (result >= 0) {
-                SetState(_MIEncoderState.ES_Running);
+                SetState(_MIEncoderState.ES_Runned);
             }
             return result;
         }
@@ -240,6 +243,14 @@ namespace IngestCoreLib
                 SetState(_MIEncoderState.ES_Stopped);
             }
             return result;
+        }
+
+        /// <summary>A compression stopped at its limit: the encoder stops with the last one.</summary>
+        internal void CompressionStopped()
+        {
+            if (EncoderState == _MIEncoderState.ES_Runned && m_Compression.Stopped) {
+                SetState(_MIEncoderState.ES_Stopped);
+            }
         }
 
         public uint AvailableTimeSources => (uint)_MIEncoderTimeSourcesFlags.TC_SystemClock;
