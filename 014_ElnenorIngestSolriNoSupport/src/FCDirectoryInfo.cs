@@ -1,3 +1,4 @@
+using System;
 using Engine.Utility.IO;
 
 namespace Elnenor.Ingest.SolriNoSupport
@@ -7,5 +8,9 @@ namespace Elnenor.Ingest.SolriNoSupport
     /// </summary>
     internal class FCDirectoryInfo : IDirectoryInfo
     {
+        public bool Exists { get; private set; }
+        public string Name { get; private set; }
+        public DateTime LastWriteTime { get; private set; }
+        public DateTime LastWriteTimeUtc { get; private set; }
     }
 }

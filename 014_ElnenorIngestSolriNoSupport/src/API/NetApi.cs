@@ -49,15 +49,15 @@ namespace Elnenor.Ingest.SolriNoSupport.API
             m_CurrentTransfer = new TransferHook();
 
             m_Client.FileToTransfer = srcPath;
-            // Only the directory part of destPath is used, wrapped in double quotes; the file name
-            // is not passed.
-            m_Client.RemoteDirectory = "\"" + Path.GetDirectoryName( destPath ) + "\"";
+            // Only the directory part of destPath is used (FCClient quotes it); the file name is
+            // not passed.
+            m_Client.RemoteDirectory = Path.GetDirectoryName( destPath );
             m_Client.Upload(m_CurrentTransfer);
             
             var prevPercent = 0;
 
-            // Polls every 400 ms until the hook reports completion or cancellation.
-            while (!m_CurrentTransfer.Cancelled && !m_CurrentTransfer.TransferCancelled && !m_CurrentTransfer.TransferComplete)
+            // Polls every 400 ms until the hook reports completion, failure or cancellation.
+            while (!m_CurrentTransfer.Cancelled && !m_CurrentTransfer.TransferCancelled && !m_CurrentTransfer.TransferComplete && !m_CurrentTransfer.TransferError)
             {
                 Thread.Sleep( 400 );
 
@@ -84,6 +84,8 @@ namespace Elnenor.Ingest.SolriNoSupport.API
 					}
                 }
             }
+            if (m_CurrentTransfer.TransferError)
+                throw new IOException(string.Format("The transfer of '{0}' failed ({1}): {2} {3}", srcPath, m_CurrentTransfer.ErrorCode, m_CurrentTransfer.StatusMessage, m_CurrentTransfer.ErrorMessage));
         }
 
         public void MoveFile(string srcPath, string destPath)
