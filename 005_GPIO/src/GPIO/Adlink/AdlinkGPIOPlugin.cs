@@ -67,6 +67,9 @@ namespace GPIO.Adlink
                 {
                     createDevice();
                 }
+                // Every instance listens to the card, from the inputs as they are now.
+                s_Device.OnInputState += new InputStateChange(s_Device_OnInputState);
+                m_LastInputVal = s_LastInputVal;
             }
         }
 
@@ -87,6 +90,8 @@ namespace GPIO.Adlink
             lock (s_StaticSync)
             {
                 s_RefCount--;
+                if (s_Device != null)
+                    s_Device.OnInputState -= new InputStateChange(s_Device_OnInputState);
                 // A count below one means no open instance still uses the card.
                 if (s_RefCount < 1 && s_Device != null)
                 {
@@ -123,7 +128,6 @@ namespace GPIO.Adlink
         private void createDevice()
         {
             s_Device = new PCI7230();
-            s_Device.OnInputState += new InputStateChange(s_Device_OnInputState);
             // The card is always created, but a failed InitCard leaves s_IsDeviceInitialized
             // false.
             s_IsDeviceInitialized = s_Device.InitCard(0);
@@ -138,7 +142,6 @@ namespace GPIO.Adlink
 
         private void releaseDevice()
         {
-            s_Device.OnInputState -= new InputStateChange(s_Device_OnInputState);
             s_Device.Dispose();
             s_Device = null;
             s_IsDeviceInitialized = false;
@@ -150,7 +153,8 @@ namespace GPIO.Adlink
             {
                 // The previous mask is kept so that each bit can be compared; for example, 0x0001
                 // then 0x0003 reports input 2 as true.
-                UInt16 lastInput = s_LastInputVal;
+                UInt16 lastInput = m_LastInputVal;
+                m_LastInputVal = value;
                 s_LastInputVal = value;
 
                 #region check for changed inputs and send notifications
@@ -198,6 +202,7 @@ namespace GPIO.Adlink
 
         private Object m_SyncObj;
         private Boolean m_IsDisposed;
+        private UInt16 m_LastInputVal;
 
         static Object s_StaticSync;
         static Int32 s_RefCount;
