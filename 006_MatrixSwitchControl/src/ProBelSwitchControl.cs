@@ -351,7 +351,7 @@ namespace MatrixSwitchControl
                 CrossPointInfo info = new CrossPointInfo(src, dest, true);
                 RaiseOutputMessage(new PluginMessageInfo(strMessage, "CrossPointInfo", info));
             }
-            if ((_dataList[0] == 0x6a || _dataList[0] == 0x67) && _dataList.Count >= 6) //Source or Destination Names
+            if ((_dataList[0] == 0x6a || _dataList[0] == 0x6b) && _dataList.Count >= 6) //Source or Destination Names
             {               
                 //Data             
                 int start = (_dataList[3] << 8) + _dataList[4] + 1;
@@ -360,7 +360,7 @@ namespace MatrixSwitchControl
                 for (int i = 0; i < names.Length; i++)
                 {                    
                     string strMessage = (_dataList[0] == 0x6a ? "Source:" : "Destination:") + (start + i) + ", Name:" + names[i];
-                    InputOutputInfo info = new InputOutputInfo(false, start + i, names[i]);
+                    InputOutputInfo info = new InputOutputInfo(_dataList[0] == 0x6b, start + i, names[i]);
                     RaiseOutputMessage(new PluginMessageInfo(strMessage, "InputOutputInfo", info));
                 }                
             }

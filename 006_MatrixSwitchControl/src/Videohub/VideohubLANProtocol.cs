@@ -89,10 +89,9 @@ namespace MatrixSwitchControl.Videohub
                                 break;
 
                             string[] dt_src = strRes.Split(' ');
-                            // Numbers are passed on as the device sends them (0 based), without
-                            // adding one.
-                            int dest = int.Parse(dt_src[0]);
-                            int src = int.Parse(dt_src[1]);
+                            // The device numbers from 0 and the host from 1.
+                            int dest = int.Parse(dt_src[0]) + 1;
+                            int src = int.Parse(dt_src[1]) + 1;
                             CrossPointInfo msg = new CrossPointInfo(src, dest, true);
                             OnMessage(new PluginMessageInfo(" - Source " +
                                                       src.ToString() +
@@ -111,13 +110,13 @@ namespace MatrixSwitchControl.Videohub
 
                             int indx = strRes.IndexOf(' ');
                             // The length indx + 1 includes the space, which int.Parse allows as
-                            // trailing whitespace; "2 Cam" gives 2.
-                            int num = int.Parse(strRes.Substring(0, indx + 1));
+                            // trailing whitespace; "2 Cam" gives input 3.
+                            int num = int.Parse(strRes.Substring(0, indx + 1)) + 1;
                             string name = strRes.Substring(indx + 1);
                             InputOutputInfo msg = new InputOutputInfo(false, num, name);
 
                             OnMessage(new PluginMessageInfo(" - Source:" + num.ToString() +
-                                                            ", Name:" + name, "CrossPointInfo", msg));
+                                                            ", Name:" + name, InputOutputInfo.DataName, msg));
                         }
                     }
 
@@ -130,12 +129,12 @@ namespace MatrixSwitchControl.Videohub
                                 break;
 
                             int indx = strRes.IndexOf(' ');
-                            int num = int.Parse(strRes.Substring(0, indx + 1));
+                            int num = int.Parse(strRes.Substring(0, indx + 1)) + 1;
                             string name = strRes.Substring(indx + 1);
-                            InputOutputInfo msg = new InputOutputInfo(false, num, name);
+                            InputOutputInfo msg = new InputOutputInfo(true, num, name);
 
                             OnMessage(new PluginMessageInfo(" - Destination:" + num.ToString() +
-                                                            ", Name:" + name, "CrossPointInfo", msg));
+                                                            ", Name:" + name, InputOutputInfo.DataName, msg));
                         }
                     }
 
