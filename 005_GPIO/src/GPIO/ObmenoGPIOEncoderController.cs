@@ -425,7 +425,7 @@ namespace GPIO
 
                 if (outputSetting is not null)
                 {
-                    if (args.State == Engine.Events.ObmenoEncoderState.Recording)
+                    if (args.State == Engine.Events.MtsEncoderState.Running)
                         m_GPIODevice.SetOutState(outputSetting.No, true);
                     else
                         m_GPIODevice.SetOutState(outputSetting.No, false);

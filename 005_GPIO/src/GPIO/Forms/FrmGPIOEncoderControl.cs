@@ -20,8 +20,8 @@ namespace GPIO.Forms
 {
     internal class FrmGPIOEncoderControl : ObmenoForm
     {
-        private MtsGPIOEncoderController m_GPIOController;
-        private MtsGPIOEncoderControlSettings2 m_Settings;
+        private ObmenoGPIOEncoderController m_GPIOController;
+        private ObmenoGPIOEncoderControlSettings2 m_Settings;
         private IObmenoLanguageProvider m_Language;
         private IUserInterfaceService m_UIService;
 
@@ -338,7 +338,7 @@ namespace GPIO.Forms
             }
         }
 
-        public FrmGPIOEncoderControl(MtsGPIOEncoderController controller)
+        public FrmGPIOEncoderControl(ObmenoGPIOEncoderController controller)
         {
             m_Language = ServiceLocator.GetService<IObmenoLanguageProvider>();
             m_UIService = ServiceLocator.GetService<IUserInterfaceService>();
@@ -428,7 +428,7 @@ namespace GPIO.Forms
             m_Settings = m_GPIOController.GetSettings();
             if (m_Settings == null)
             {
-                m_Settings = new MtsGPIOEncoderControlSettings2();
+                m_Settings = new ObmenoGPIOEncoderControlSettings2();
             }
 
             m_chkActivate.Checked = m_Settings.IsActive;
@@ -451,7 +451,7 @@ namespace GPIO.Forms
                 {
                     for (int i = 0; i < m_Settings.InputSettings.Length; i++)
                     {
-                        MtsGPIOEncoderControlSettings2.InputConfiguration config = m_Settings.InputSettings[i];
+                        ObmenoGPIOEncoderControlSettings2.InputConfiguration config = m_Settings.InputSettings[i];
                         m_dgInputs.Rows[config.No - 1].Cells[0].Value = true;
                         m_dgInputs.Rows[config.No - 1].Cells[2].Value = config.EncoderName;
                         m_dgInputs.Rows[config.No - 1].Cells[3].Value = config.ON_Action;
@@ -467,7 +467,7 @@ namespace GPIO.Forms
                 {
                     for (int i = 0; i < m_Settings.OutputSettings.Length; i++)
                     {
-                        MtsGPIOEncoderControlSettings2.OutputConfiguration config = m_Settings.OutputSettings[i];
+                        ObmenoGPIOEncoderControlSettings2.OutputConfiguration config = m_Settings.OutputSettings[i];
                         m_dgOutputs.Rows[config.No - 1].Cells[0].Value = true;
                         m_dgOutputs.Rows[config.No - 1].Cells[2].Value = config.EncoderName;
                     }
@@ -551,13 +551,13 @@ namespace GPIO.Forms
                 //inputs
                 // -------------------------------------------
                 m_Settings.InputSettings = null;
-                List<MtsGPIOEncoderControlSettings2.InputConfiguration> configs = new List<MtsGPIOEncoderControlSettings2.InputConfiguration>(6);
+                List<ObmenoGPIOEncoderControlSettings2.InputConfiguration> configs = new List<ObmenoGPIOEncoderControlSettings2.InputConfiguration>(6);
                 for (int i = 0; i < m_dgInputs.Rows.Count; i++)
                 {
                     DataGridViewRow row = m_dgInputs.Rows[i];
                     if ((bool)row.Cells[0].Value == true)
                     {
-                        MtsGPIOEncoderControlSettings2.InputConfiguration config = new MtsGPIOEncoderControlSettings2.InputConfiguration();
+                        ObmenoGPIOEncoderControlSettings2.InputConfiguration config = new ObmenoGPIOEncoderControlSettings2.InputConfiguration();
                         config.No = i + 1;
                         config.EncoderName = row.Cells[2].Value as string;
                         if (config.EncoderName != null)
@@ -584,13 +584,13 @@ namespace GPIO.Forms
                 // outputs 
                 // -------------------------------------------
                 m_Settings.OutputSettings = null;
-                List<MtsGPIOEncoderControlSettings2.OutputConfiguration> configs2 = new List<MtsGPIOEncoderControlSettings2.OutputConfiguration>(6);
+                List<ObmenoGPIOEncoderControlSettings2.OutputConfiguration> configs2 = new List<ObmenoGPIOEncoderControlSettings2.OutputConfiguration>(6);
                 for (int i = 0; i < m_dgOutputs.Rows.Count; i++)
                 {
                     DataGridViewRow row = m_dgOutputs.Rows[i];
                     if ((bool)row.Cells[0].Value == true)
                     {
-                        MtsGPIOEncoderControlSettings2.OutputConfiguration config = new MtsGPIOEncoderControlSettings2.OutputConfiguration();
+                        ObmenoGPIOEncoderControlSettings2.OutputConfiguration config = new ObmenoGPIOEncoderControlSettings2.OutputConfiguration();
                         config.No = i + 1;
                         config.EncoderName = row.Cells[2].Value as string;
                         if (config.EncoderName != null)
