@@ -13,6 +13,9 @@ using Elnenor.Communication.TCP;
 using Engine.Collections;
 using Engine.Extensibility;
 using Engine.Extensibility.Switchers;
+using Engine.Utility.Language;
+using Ingest.Services;
+using MI2Database;
 using Xunit;
 
 namespace SyvoRix.Tests
@@ -74,6 +77,19 @@ namespace SyvoRix.Tests
             }
         }
 
+        /// <summary>The services the plug-in manager takes at its creation.</summary>
+        sealed class ManagerServices : IServiceLocator
+        {
+            readonly Dictionary<Type, object> m_Services = new Dictionary<Type, object>
+            {
+                { typeof(IObmenoLanguageProvider), new EchoLanguage() },
+                { typeof(IReportRepository), new ListReports() },
+                { typeof(Engine.Security.ISecurityController), null },
+            };
+
+            public T GetService<T>() => (T)m_Services[typeof(T)];
+        }
+
         static byte[] Ascii(string s) => Encoding.ASCII.GetBytes(s);
 
         static object Field(object o, string name) => o.GetType().GetField(name).GetValue(o);
@@ -116,6 +132,22 @@ namespace SyvoRix.Tests
             var data = new List<byte>(body) { (byte)body.Length };
             data.Add((byte)(-data.Sum(b => b) & 0xff));
             return new byte[] { 0x10, 0x02 }.Concat(data).Concat(new byte[] { 0x10, 0x03 }).ToArray();
+        }
+
+        [Fact]
+        public void PluginManagerLoadsTheModuleFromItsFolderAndGivesAnInstanceOfEachSwitcher()
+        {
+            string folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString(), "PLUGINS")).FullName;
+            File.Copy(s_Plugin.Location, Path.Combine(folder, Path.GetFileName(s_Plugin.Location)));
+            using (var manager = new Engine.Extensibility.MI2PluginManager(new ManagerServices()))
+            {
+                manager.LoadAllModules(folder);
+
+                Assert.Equal("Routing Switcher Control", manager.Modules.Single().Name);
+                var switchers = manager.GetSupportingPlugins(typeof(ISwitcherPlugin));
+                Assert.Equal(new[] { "Jupiter", "Kramer", "Quartz", "Pro-Bel", "Blackmagic" }, switchers.Select(p => p.Name.Split(' ')[0]));
+                Assert.All(switchers, p => Assert.IsAssignableFrom<ISwitcherPlugin>(manager.GetPluginInstance(p)));
+            }
         }
 
         [Fact]
