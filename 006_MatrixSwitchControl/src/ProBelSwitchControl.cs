@@ -4,20 +4,15 @@ using System.Linq;
 using System.Text;
 using System.IO.Ports;
 using System.ComponentModel;
-using Elnenor.Xml;
 using Engine.Collections;
-using Engine.Documenting;
 using System.Windows.Forms;
 using Engine.Controls;
 using Engine.Extensibility.Switchers;
 using Engine.Extensibility;
-using Engine.Extensibility.Switchers.Forms;
 using Elnenor.Communication;
 using Elnenor.Communication.COM;
 using Elnenor.Communication.TCP;
 using Elnenor.Communication.UDP;
-using Engine.Exceptions;
-using Engine.Database;
 using Engine.Utility;
 using Elnenor.Forms;
 
@@ -356,7 +351,7 @@ namespace MatrixSwitchControl
                 CrossPointInfo info = new CrossPointInfo(src, dest, true);
                 RaiseOutputMessage(new PluginMessageInfo(strMessage, "CrossPointInfo", info));
             }
-            if ((_dataList[0] == 0x6a || _dataList[0] == 0x67) && _dataList.Count >= 6) //Source or Destination Names
+            if ((_dataList[0] == 0x6a || _dataList[0] == 0x6b) && _dataList.Count >= 6) //Source or Destination Names
             {               
                 //Data             
                 int start = (_dataList[3] << 8) + _dataList[4] + 1;
@@ -365,7 +360,7 @@ namespace MatrixSwitchControl
                 for (int i = 0; i < names.Length; i++)
                 {                    
                     string strMessage = (_dataList[0] == 0x6a ? "Source:" : "Destination:") + (start + i) + ", Name:" + names[i];
-                    InputOutputInfo info = new InputOutputInfo(false, start + i, names[i]);
+                    InputOutputInfo info = new InputOutputInfo(_dataList[0] == 0x6b, start + i, names[i]);
                     RaiseOutputMessage(new PluginMessageInfo(strMessage, "InputOutputInfo", info));
                 }                
             }
