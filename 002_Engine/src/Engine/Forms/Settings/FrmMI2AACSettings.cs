@@ -140,7 +140,7 @@ namespace Engine.Forms.Settings
 		protected override bool OnSave(MI2EncoderCompressionSettings _settings, string _filename)
 		{
 			_settings.AAC = this._settings;
-			_settings.Format = MI2EmbeddedMediaFormat.AAC;
+			_settings.Format = (int)_MIFormat.Format_AAC;
 			// Pulls the encoder's current values into the settings before the file is written; if
 			// LoadSettings never found a configurable, this does nothing and the settings are
 			// saved as they were.

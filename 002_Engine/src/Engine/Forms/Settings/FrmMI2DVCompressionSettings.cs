@@ -566,7 +566,7 @@ namespace Engine.Forms.Settings
 		protected override bool OnSave(MI2EncoderCompressionSettings _settings, string _filename)
 		{
 			_settings.DV = m_Settings;
-			_settings.Format = MI2CompressionFormat.DV;
+			_settings.Format = (int)IngestCoreLib._MIFormat.Format_DV;
 			SaveSettings();
 			MI2EncoderCompressionSettings.Save(_settings, _filename, true);
 			return true;
