@@ -208,7 +208,7 @@ namespace Engine.Controls
 
     void _btnSource_Click(object sender, EventArgs e)
     {
-      string pathToFile = DialogHelper.SelectFile("*.jpg,*.png", _txtSource.Text);
+      string pathToFile = DialogHelper.SelectFile("*.jpg,*.png|*.jpg;*.png", _txtSource.Text);
       if (string.IsNullOrEmpty(pathToFile))
         return;
 

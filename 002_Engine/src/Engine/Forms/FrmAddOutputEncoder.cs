@@ -1,4 +1,3 @@
-using Engine.Controls.Dialog;
 using Engine.Encoding;
 using Engine.Settings;
 using Engine.Utility.Language;

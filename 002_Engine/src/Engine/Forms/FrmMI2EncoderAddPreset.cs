@@ -8,14 +8,11 @@ namespace Engine.Forms
     using System.ComponentModel;
     using System.Windows.Forms;
     using System.Runtime.CompilerServices;
-    using Engine.Assemblies;
     using Engine.Utility;
     using Engine.Settings;
-    using Engine.Modules;
     using Engine.Controls;
     using Engine.Encoding;
     using Engine.Utility.Language;
-    using Engine.Utility.Language.LanguageProviders;
 
     using Elnenor.Forms;
     using Elnenor.Forms.Controls;

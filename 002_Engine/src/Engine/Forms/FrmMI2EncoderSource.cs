@@ -13,9 +13,7 @@ using IngestCoreLib;
 using Ingest.Services.UI;
 
 using Engine.Controls;
-using Engine.Database;
 using Engine.Encoding;
-using Engine.Plugins;
 using Engine.Utility;
 using Engine.Utility.Language;
 using MI2Controls;

@@ -71,3 +71,14 @@ namespace Engine.Forms
         Edit
     }
 }
+
+namespace Engine.Forms.Settings
+{
+    /// <summary>
+    /// Language group of the hotkey page's command groups and menu commands.
+    /// </summary>
+    public static class Language
+    {
+        public const string STR_Group = "Hotkeys";
+    }
+}

@@ -79,7 +79,7 @@ namespace SyvoRix.Plugin {
             settingsWindowManager.RegisterPage(new Engine.Forms.Settings.DatabaseAppSettingsPanelExtension());
             settingsWindowManager.RegisterPage(new SnapshotSettingsPanels.SnapshotAppSettingsPanelExtension());
             settingsWindowManager.RegisterPage(new WarningSettingsPlugin.SecondarySettingsPage());
-            settingsWindowManager.RegisterPage(new SUY2PvgVQsRaQFOiFTL.TertiarySettingsPage());
+            settingsWindowManager.RegisterPage(new Ingest.Services.DiskAwaker.TertiarySettingsPage());
             return true;
         }
     }

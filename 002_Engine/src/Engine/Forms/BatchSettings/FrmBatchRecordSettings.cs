@@ -103,7 +103,7 @@ namespace Engine.Forms.BatchSettings
             // Selection only succeeds if the stored TCType equals one of the combo's
             // TimeRequestValue items; otherwise the first entry chosen in InitTCTypesCombo stays
             // selected.
-            cmbTCType.SelectedItem = settings.TCType;
+            cmbTCType.SelectedItem = (IngestSupport.TimeRequestValue)settings.TCType;
         }
 
         /// <summary>
@@ -119,11 +119,11 @@ namespace Engine.Forms.BatchSettings
             ports.Add(new COMPortInfo("MetBox", ""));
 
             cmbPort.DisplayMember = "Name";
-            cmbPort.ValueMember = "Value";
+            cmbPort.ValueMember = "Name";
             cmbPort.DataSource = ports;
 
-            // Matches the stored port by display name but selects by value, so a saved name that
-            // is absent falls back to the first entry, "VTR / Hub".
+            // The stored port is the port name; a saved name that is absent falls back to the
+            // first entry, "VTR / Hub".
             COMPortInfo info = ports.FirstOrDefault(e => e.Name == this.settings.Port);
             if (info != null)
             {

@@ -83,7 +83,7 @@ namespace Engine.Forms.BatchSettings
             availablePorts.Add(new COMPortInfo("LPT2", ""));
 
             comboPort.DisplayMember = "Name";
-            comboPort.ValueMember = "Value";
+            comboPort.ValueMember = "Name";
             comboPort.DataSource = availablePorts;
 
             var isRegularCom = availablePorts.FirstOrDefault(c => c.Name == _BatchSettings.Port);

@@ -147,7 +147,7 @@ namespace Engine.Forms.Database
             {
                 var filter = "CSV report (*.csv)|*.csv|PDF report (*.pdf)|*.pdf";
                 // An empty or null name means the dialog was cancelled, and nothing is written.
-                var filename = uiService.FileDialog.NewFile("Report file export", null, filter);
+                var filename = uiService.FileDialog.NewFile(filter, null, null);
 
                 if (!string.IsNullOrEmpty(filename))
                 {

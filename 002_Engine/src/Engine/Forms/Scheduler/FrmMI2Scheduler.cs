@@ -6,7 +6,6 @@ using Engine.Extensibility;
 using Engine.Settings;
 using Ingest.Scheduler;
 using Ingest;
-using MI2Scheduler;
 using Engine.Forms.Storage;
 using Engine.Utility.Language;
 using Ingest.Services;

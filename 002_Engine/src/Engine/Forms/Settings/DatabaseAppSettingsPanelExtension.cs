@@ -4,7 +4,6 @@ using Ingest.Services.Maintanence;
 using Ingest.Services.UI;
 using JetBrains.Annotations;
 using MI2Database;
-using Elnenor.Forms.Settings;
 
 namespace Engine.Forms.Settings
 {

@@ -2,7 +2,6 @@ using Engine.Utility.Language;
 using Ingest.Services;
 using Ingest.Services.UI;
 using JetBrains.Annotations;
-using Elnenor.Forms.Settings;
 
 namespace Engine.Forms.Settings
 {

@@ -2,16 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using System.IO;
-using Elnenor.Data;
-using Elnenor.Dialogs;
-using Elnenor.Messages;
-using Engine.Database;
 using Elnenor.Forms;
 using Engine.Utility.Language;
 using Engine.Utility;
 using Elnenor.Forms.Controls;
 using Ingest.Services;
-using Ingest.Services.AccessControl;
 using Ingest.Services.UI;
 using Ingest.Services.DiskAwaker;
 

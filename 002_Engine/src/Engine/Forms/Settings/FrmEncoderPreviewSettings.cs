@@ -1,27 +1,12 @@
 using System;
 using System.Windows.Forms;
 using Elnenor.Forms;
-using Elnenor.Windows.Forms;
 using Elnenor.Forms.Controls;
-using Elnenor.Forms.Helpers;
-using Elnenor.Services;
 using Ingest.Services;
-using Ingest.Services.VTR;
-using Ingest.Services.Recorder;
-using Ingest.Services.Encoder;
-using Ingest.Services.Compression;
-using Ingest.IO;
 using Engine.Encoding;
 using Engine.Utility;
 using Engine.Utility.Language;
 using Engine.Controls;
-using Engine.FileAnalysis;
-using Engine.Database;
-using Engine.Biomedia.FileDatabase.Settings;
-using Engine.Biomedia.FileDatabase;
-using Engine.Encoding.Database;
-using Engine.Encoding.SetList;
-using Engine.SetList;
 using IngestCoreLib;
 using Engine.Settings;
 

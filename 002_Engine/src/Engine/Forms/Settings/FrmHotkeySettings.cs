@@ -25,7 +25,7 @@ namespace Engine.Forms.Settings
 
         private int[] m_Systemkeys = new int[] { 131139, 131160, 131158, 131137, 131162, 131117, 0x1002D, 0x1002E, 0x70, 0x71 };
 
-        private Language.IObmenoLanguageProvider m_Lang = null;
+        private IObmenoLanguageProvider m_Lang = null;
 
         private ToolStripMenuItem m_Temp = null;
 
@@ -35,7 +35,7 @@ namespace Engine.Forms.Settings
 
 
 
-        public FrmHotkeySettings(MI2HotkeySettings settings, Language.IObmenoLanguageProvider lang)
+        public FrmHotkeySettings(MI2HotkeySettings settings, IObmenoLanguageProvider lang)
         {
 
             InitializeComponent();
@@ -60,7 +60,7 @@ namespace Engine.Forms.Settings
 
         private void InitializeLanguage()
         {
-            Language.IObmenoLanguageProvider lang = m_Lang;
+            IObmenoLanguageProvider lang = m_Lang;
             if (lang == null) return;
 
             m_Btn_GlobalCapture.Text = lang.GetStatement("195", "63980");
@@ -123,7 +123,7 @@ namespace Engine.Forms.Settings
 
         private void FillHotkeyTree()
         {
-            Language.IObmenoLanguageProvider lang = m_Lang;
+            IObmenoLanguageProvider lang = m_Lang;
             if (lang == null) return;
 
             m_TView.Nodes.Clear();

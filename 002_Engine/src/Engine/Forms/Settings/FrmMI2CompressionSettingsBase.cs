@@ -220,9 +220,10 @@ namespace Engine.Forms.Settings
 				settings.IsCustom = true;
 
 				// The file name comes from the preset name, not the GUID, so invalid path
-				// characters are replaced with '_' first; e.g. "HD/720p" becomes "HD_720p.preset".
+				// characters are replaced with '_' first; e.g. "HD/720p" becomes "HD_720p.meip", the
+				// extension the preset dialog (FrmMI2EncoderAddPreset) lists.
 				global::System.String filename = global::Engine.Utility.MtsFileHelper.ReplaceInvalidChars(frmPreset.PresetName, '_');
-				filename += ".preset";
+				filename += ".meip";
 				filename = global::System.IO.Path.Combine(ModuleSettings.PresetsFolder, filename);
 				// GenerateFileName is applied to the full path in the presets folder, so any
 				// uniqueness check runs against that folder.

@@ -89,14 +89,14 @@ namespace Engine.Forms.Settings
         {
             // Shell play is remapped to the classic player on load, so the hidden shell play
             // button is never checked here.
-            if (this.m_MISettings.PlayerChoice == MIPlaybackSettings.PlaybackOption.ShellPlay)
-                this.m_MISettings.PlayerChoice = MIPlaybackSettings.PlaybackOption.MediaPlayerClassic;
+            if (this.m_MISettings.PlayerChoice == MIPlaybackSettings.PlaybackOption.Ingest)
+                this.m_MISettings.PlayerChoice = MIPlaybackSettings.PlaybackOption.SistemDeafult;
 
-            if (this.m_MISettings.PlayerChoice == MIPlaybackSettings.PlaybackOption.ShellPlay)
+            if (this.m_MISettings.PlayerChoice == MIPlaybackSettings.PlaybackOption.Ingest)
                 rbShellplay.Checked = true;
-            else if (this.m_MISettings.PlayerChoice == MIPlaybackSettings.PlaybackOption.MediaPlayerClassic)
+            else if (this.m_MISettings.PlayerChoice == MIPlaybackSettings.PlaybackOption.SistemDeafult)
                 rbMediaplayerclassic.Checked = true;
-            else if (this.m_MISettings.PlayerChoice == MIPlaybackSettings.PlaybackOption.Choose)
+            else if (this.m_MISettings.PlayerChoice == MIPlaybackSettings.PlaybackOption.UserSelected)
                 rbChoose.Checked = true;
 
             // Path is shown even when the choice is not Choose, so switching back to Choose
@@ -141,11 +141,11 @@ namespace Engine.Forms.Settings
                 }
             }
             if (rbShellplay.Checked)
-                this.m_MISettingsCopy.PlayerChoice = MIPlaybackSettings.PlaybackOption.ShellPlay;
+                this.m_MISettingsCopy.PlayerChoice = MIPlaybackSettings.PlaybackOption.Ingest;
             else if (rbMediaplayerclassic.Checked)
-                this.m_MISettingsCopy.PlayerChoice = MIPlaybackSettings.PlaybackOption.MediaPlayerClassic;
+                this.m_MISettingsCopy.PlayerChoice = MIPlaybackSettings.PlaybackOption.SistemDeafult;
             else if (rbChoose.Checked)
-                this.m_MISettingsCopy.PlayerChoice = MIPlaybackSettings.PlaybackOption.Choose;
+                this.m_MISettingsCopy.PlayerChoice = MIPlaybackSettings.PlaybackOption.UserSelected;
 
             // The path is stored even after a fallback, so an invalid path is kept in the
             // settings.

@@ -112,7 +112,7 @@ namespace Engine.Forms.Settings {
         }
         private void FillCodePages() {
             this.comboCharSets.Items.Clear();
-            List<EncodingInfo> encodingInfos = Encoding.GetEncodings().ToList();
+            List<EncodingInfo> encodingInfos = System.Text.Encoding.GetEncodings().ToList();
             // Sorting by display name decides the list order, so index 0 is the first name
             // alphabetically, not a particular code page.
             encodingInfos.Sort((e, m) => e.DisplayName.CompareTo(m.DisplayName));

@@ -2,11 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using Elnenor.Forms.Controls;
-using Engine.Database;
 using Engine.Utility;
-using Engine.Utility.Dialog;
 using Engine.Utility.Language;
-using Engine.Utility.Mts;
 
 namespace Engine.Forms.Settings
 {
@@ -101,7 +98,8 @@ namespace Engine.Forms.Settings
 		public bool ApplyChanges()
 		{
 			this.Save();
-			return true;
+			// SaveSettings keeps nothing while the two passwords differ, and the window stays open.
+			return !(this.chkSecurityActive.Checked && this.txtPassword.Text != this.txtPasswordConfirm.Text);
 		}
 		public void SaveSettings()
 		{

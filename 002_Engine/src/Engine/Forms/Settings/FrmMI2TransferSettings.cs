@@ -187,7 +187,7 @@ namespace Engine.Forms.Settings
 
             numMaxConcurrentTransfers.Value = (decimal)transferSettings.MaxConcurrentTransfers;
 
-            // Only Progress actions are offered. The currently saved action is appended so
+            // Only Execute actions are offered. The currently saved action is appended so
             // SelectedItem can match it even when the filter leaves it out.
             var actions = m_IngestManager.ApplicationSettings.Actions.Actions.FindAll(e => e.ActionType == MI2Action.ActionTypes.Execute);
             if (transferSettings.Action != null)

@@ -1,4 +1,3 @@
-using Engine.Enums;
 using Engine.Utility;
 using Engine.Utility.Language;
 using System;

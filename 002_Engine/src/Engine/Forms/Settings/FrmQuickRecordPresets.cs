@@ -185,7 +185,7 @@ namespace Engine.Forms.Settings
                 settings.Add((MI2EncoderProfileSettings)(this.lst_Profile.Items[i]));
             }
 
-            var frm = new Engine.Forms.Settings.FrmMI2EncoderProfile(settings, this.m_Engine, this.m_Lang, this.m_EncoderFactory, this.m_UIService);
+            var frm = new Engine.Forms.FrmMI2EncoderProfile(settings, this.m_Engine, this.m_Lang, this.m_EncoderFactory, this.m_UIService);
             frm.ShowDialog(this);
 
             this.lst_Profile.Items.Clear();

@@ -7,7 +7,6 @@ using Elnenor.Forms.Controls;
 using System;
 using System.Drawing;
 using System.Windows.Forms;
-using Elnenor.SSH;
 
 namespace Engine.Forms.Settings
 {
