@@ -440,6 +440,21 @@ namespace Engine.Forms
             }
         }
 
+        /// <summary>
+        /// Opens the dialog on an existing encoder; its sources are added and removed on the live
+        /// encoder while the dialog is open. Returns true when the dialog is accepted.
+        /// </summary>
+        [MethodImplAttribute(MethodImplOptions.NoInlining)]
+        public bool EditEncoder(IIngestEncoder enc)
+        {
+            m_FormMode = FormMode.Edit;
+            m_Encoder = enc;
+
+            LoadEncoderConfiguration();
+
+            return ShowDialog() == DialogResult.OK;
+        }
+
         [MethodImplAttribute(MethodImplOptions.NoInlining)]
         private void AttachCtlSource(IngestCoreLib._MISource curSource)
         {
@@ -793,6 +808,44 @@ namespace Engine.Forms
             else //(panel== null)
 
                 CtrlSourceParametersPanel.LoadSettings();
+        }
+
+        [MethodImplAttribute(MethodImplOptions.NoInlining)]
+        private void Events_OnSourceAdded(object sender, SourceEventArgs e)
+        {
+            if (!m_FormCreated) return;
+            if (InvokeRequired)
+            {
+                Invoke(new EventHandler<SourceEventArgs>(Events_OnSourceAdded), new object[] { sender, e });
+                return;
+            }
+            // Only sources of this dialog's encoder are listed.
+            if (e.EncoderID != m_Encoder.ID) return;
+            AddSourceInList(e.Source);
+        }
+
+        [MethodImplAttribute(MethodImplOptions.NoInlining)]
+        private void Events_OnSourceRemoved(object sender, SourceEventArgs e)
+        {
+            if (!m_FormCreated) return;
+            if (InvokeRequired)
+            {
+                Invoke(new EventHandler<SourceEventArgs>(Events_OnSourceRemoved), new object[] { sender, e });
+                return;
+            }
+            if (e.EncoderID != m_Encoder.ID) return;
+            for (int i = 0; i < m_Sources.Count; i++)
+            {
+                if (((_MISource)m_Sources[i]).SourceID == e.Source.SourceID)
+                {
+                    // m_Sources and the list box items stay in step by index.
+                    m_Sources.RemoveAt(i);
+                    m_lstSourceElements.Items.RemoveAt(i);
+                    break;
+                }
+            }
+            if (m_lstSourceElements.Items.Count > 0)
+                m_lstSourceElements.SelectedIndex = 0;
         }
 
         [MethodImplAttribute(MethodImplOptions.NoInlining)]
