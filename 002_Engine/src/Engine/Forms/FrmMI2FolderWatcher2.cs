@@ -48,7 +48,7 @@ namespace Engine.Forms
 
 		#region FIELDS
 
-		MtsFolderWatcher _watcher;
+		ObmenoFolderWatcher _watcher;
 
 		IObmenoLanguageProvider _langPrv;
 		IIngestManager _engine;
@@ -59,7 +59,7 @@ namespace Engine.Forms
 
 		#region CONSTRUCTORS
 
-		internal FrmMI2FolderWatcher2(MtsFolderWatcher wtc, IObmenoLanguageProvider lang, IIngestManager mng, IIngestEncoderFactory encFactory, IUserInterfaceService uiServ)
+		internal FrmMI2FolderWatcher2(ObmenoFolderWatcher wtc, IObmenoLanguageProvider lang, IIngestManager mng, IIngestEncoderFactory encFactory, IUserInterfaceService uiServ)
 		{
 			_fmST_01 = "FTP Folder Watcher";
 			_fmST_02 = "FTP Folder Watcher ({0})";
@@ -143,7 +143,7 @@ namespace Engine.Forms
 			_fmST_09 = _langPrv.GetStatement("fmST_09", "Failed");
 		}
 
-		void AddWatcher(MtsFolderWatcher e)
+		void AddWatcher(ObmenoFolderWatcher e)
 		{
 			if (_watcher != null)
 			{
@@ -388,7 +388,7 @@ namespace Engine.Forms
 
 		// Async events
 
-		void task_FileAdded(MtsFileItem e)
+		void task_FileAdded(ObmenoFileItem e)
 		{
 			if (_watcher == null)
 			{
@@ -401,7 +401,7 @@ namespace Engine.Forms
 			// blocked by the UI thread.
 			if (_engine.Invoker.InvokeRequired)
 			{
-				_engine.Invoker.BeginInvoke(new Action<MtsFileItem>(task_FileAdded), e);
+				_engine.Invoker.BeginInvoke(new Action<ObmenoFileItem>(task_FileAdded), e);
 			}
 			else if (_watcher != null && _watcher.State == MI2FolderWatcherState.Running)
 			{
@@ -412,7 +412,7 @@ namespace Engine.Forms
 			#endregion
 		}
 
-		void task_FileStarted(MtsFileItem e)
+		void task_FileStarted(ObmenoFileItem e)
 		{
 			if (_watcher == null)
 			{
@@ -423,7 +423,7 @@ namespace Engine.Forms
 
 			if (_engine.Invoker.InvokeRequired)
 			{
-				_engine.Invoker.BeginInvoke(new Action<MtsFileItem>(task_FileStarted), e);
+				_engine.Invoker.BeginInvoke(new Action<ObmenoFileItem>(task_FileStarted), e);
 			}
 			else
 			{
@@ -452,7 +452,7 @@ namespace Engine.Forms
 			#endregion
 		}
 
-		void task_FileFinished(MtsFileItem e)
+		void task_FileFinished(ObmenoFileItem e)
 		{
 			if (_watcher == null)
 			{
@@ -463,7 +463,7 @@ namespace Engine.Forms
 
 			if (_engine.Invoker.InvokeRequired)
 			{
-				_engine.Invoker.BeginInvoke(new Action<MtsFileItem>(task_FileFinished), e);
+				_engine.Invoker.BeginInvoke(new Action<ObmenoFileItem>(task_FileFinished), e);
 			}
 			else
 			{
@@ -496,7 +496,7 @@ namespace Engine.Forms
 			#endregion
 		}
 
-		void task_ProgressChanged(MtsFileItem e, int m)
+		void task_ProgressChanged(ObmenoFileItem e, int m)
 		{
 			if (_watcher == null)
 			{
@@ -521,7 +521,7 @@ namespace Engine.Forms
 			#endregion
 		}
 
-		void task_OperationChanged(MtsFileItem e)
+		void task_OperationChanged(ObmenoFileItem e)
 		{
 			if (_watcher == null)
 			{
@@ -532,7 +532,7 @@ namespace Engine.Forms
 
 			if (_engine.Invoker.InvokeRequired)
 			{
-				_engine.Invoker.BeginInvoke(new Action<MtsFileItem>(task_OperationChanged), e);
+				_engine.Invoker.BeginInvoke(new Action<ObmenoFileItem>(task_OperationChanged), e);
 			}
 			else
 			{
@@ -546,7 +546,7 @@ namespace Engine.Forms
 			#endregion
 		}
 
-		void task_MessageChanged(MtsFileItem e)
+		void task_MessageChanged(ObmenoFileItem e)
 		{
 			if (_watcher == null)
 			{
@@ -557,7 +557,7 @@ namespace Engine.Forms
 
 			if (_engine.Invoker.InvokeRequired)
 			{
-				_engine.Invoker.BeginInvoke(new Action<MtsFileItem>(task_MessageChanged), e);
+				_engine.Invoker.BeginInvoke(new Action<ObmenoFileItem>(task_MessageChanged), e);
 			}
 			else
 			{
@@ -573,7 +573,7 @@ namespace Engine.Forms
 
 		// Helpers
 
-		ListViewItem GetFileListEntryItem(MtsFileItem e)
+		ListViewItem GetFileListEntryItem(ObmenoFileItem e)
 		{
 			// Linear search that compares Tag by reference equality. It returns null when the file
 			// has no running row.

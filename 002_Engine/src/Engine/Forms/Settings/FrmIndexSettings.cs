@@ -15,7 +15,7 @@ namespace Engine.Forms.Settings
         private MIIndexSettings m_IndexOrgSetts = null;
         private MIIndexSettings m_IndexSetts = null;
         private IObmenoLanguageProvider m_LangLoader = null;
-        private IObmenoIndexManager m_indexMng;
+        private IMtsIndexManager m_indexMng;
         bool m_SettingsChanged = false;
 
         #endregion
@@ -27,7 +27,7 @@ namespace Engine.Forms.Settings
 
         public event EventHandler BeforeSaveSettings;
 
-        public FrmIndexSettings(MIIndexSettings sett, IObmenoLanguageProvider lang, IObmenoIndexManager indexMng)
+        public FrmIndexSettings(MIIndexSettings sett, IObmenoLanguageProvider lang, IMtsIndexManager indexMng)
         {
 
             m_LangLoader = lang;

@@ -35,7 +35,7 @@ namespace Engine.Forms.Settings
         ObmenoSafeCopyGeneralSettings m_Settings = null;
 
         private IObmenoLanguageProvider m_LanguageProvider = null;
-        private IObmenoSafeCopyManager m_SafeCopyManager = null;
+        private IMtsSafeCopyManager m_SafeCopyManager = null;
         private bool m_IsSettingsChanged = false;
 
         private ObmenoTextBox obmenoTextBoxFolder;
@@ -47,7 +47,7 @@ namespace Engine.Forms.Settings
 
         #region constructors
 
-        public FrmSafeCopySettings(ObmenoSafeCopyGeneralSettings sett, IObmenoLanguageProvider lang, IObmenoSafeCopyManager safeCopy)
+        public FrmSafeCopySettings(ObmenoSafeCopyGeneralSettings sett, IObmenoLanguageProvider lang, IMtsSafeCopyManager safeCopy)
         {
             m_LanguageProvider = lang;
             m_SafeCopyManager = safeCopy;

@@ -51,7 +51,7 @@ namespace Engine.Forms.Settings
             IIngestManager objDriveMgr = ServiceLocator.GetService<IIngestManager>();
             // Passed to the page so a saved choice reaches the index manager through
             // UpdateSettings.
-            IObmenoIndexManager objIndexMgr = ServiceLocator.GetService<IObmenoIndexManager>();
+            IMtsIndexManager objIndexMgr = ServiceLocator.GetService<IMtsIndexManager>();
             ApplicationSettings sett = objDriveMgr.ApplicationSettings;
             // The page gets the live IndexSettings object, which it overwrites only when saving.
             FrmIndexSettings objIndexSett = new FrmIndexSettings(sett.IndexSettings, objLang, objIndexMgr);

@@ -47,7 +47,7 @@ namespace Engine.Forms.Settings
             // The page receives the live SafeCopySettings object from the ingest manager, so a
             // save changes application settings directly.
             ApplicationSettings sett = csm.ApplicationSettings;
-            FrmSafeCopySettings panel = new FrmSafeCopySettings(sett.SafeCopySettings, lng, ServiceLocator.GetService<Ingest.Services.SafeCopy.IObmenoSafeCopyManager>());
+            FrmSafeCopySettings panel = new FrmSafeCopySettings(sett.SafeCopySettings, lng, ServiceLocator.GetService<Ingest.Services.SafeCopy.IMtsSafeCopyManager>());
             // Caption is set after construction and uses the same localized text as Text.
             panel.Caption = Text;
             return panel;
