@@ -199,13 +199,15 @@ namespace Engine.Forms.Database
                 }
             }
 
-            // Existing files are overwritten. The writer takes over the stream and document.Close
-            // releases it.
-            FileStream newFile = File.Create(fileName);
-            PdfWriter.GetInstance(document, newFile);
-            document.Open();
-            document.Add(table);
-            document.Close();
+            // Existing files are overwritten. document.Close writes the file out; the stream is
+            // closed here, since this iTextSharp leaves it open.
+            using (FileStream newFile = File.Create(fileName))
+            {
+                PdfWriter.GetInstance(document, newFile);
+                document.Open();
+                document.Add(table);
+                document.Close();
+            }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
