@@ -147,7 +147,7 @@ namespace Engine.Forms.Database
             {
                 var filter = "CSV report (*.csv)|*.csv|PDF report (*.pdf)|*.pdf";
                 // An empty or null name means the dialog was cancelled, and nothing is written.
-                var filename = uiService.FileDialog.NewFile("Report file export", null, filter);
+                var filename = uiService.FileDialog.NewFile(filter, null, null);
 
                 if (!string.IsNullOrEmpty(filename))
                 {
@@ -199,13 +199,15 @@ namespace Engine.Forms.Database
                 }
             }
 
-            // Existing files are overwritten. The writer takes over the stream and document.Close
-            // releases it.
-            FileStream newFile = File.Create(fileName);
-            PdfWriter.GetInstance(document, newFile);
-            document.Open();
-            document.Add(table);
-            document.Close();
+            // Existing files are overwritten. document.Close writes the file out; the stream is
+            // closed here, since this iTextSharp leaves it open.
+            using (FileStream newFile = File.Create(fileName))
+            {
+                PdfWriter.GetInstance(document, newFile);
+                document.Open();
+                document.Add(table);
+                document.Close();
+            }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
