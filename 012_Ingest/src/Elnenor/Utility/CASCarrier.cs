@@ -38,6 +38,22 @@ namespace Elnenor.Utility
 			AlreadyOpen=2,
 			ConnecitonNotFound=4
 		}
+		/// <summary>
+		/// What the carrier throws to the programmer: the kind of failure and the connection it
+		/// happened on
+		/// </summary>
+		public class CarrierException : Exception
+		{
+			public readonly ExceptionType Type;
+			public readonly ConnectionInfo Connection;
+
+			public CarrierException(ExceptionType type, ConnectionInfo connection)
+				: base(type.ToString() + ": " + connection.ToString())
+			{
+				Type = type;
+				Connection = connection;
+			}
+		}
 		#endregion ExceptionType
 		#region CommunicationEvents
 		//===============================================================================
@@ -422,7 +438,9 @@ namespace Elnenor.Utility
 			foreach(string ip in ips)
 			{
 				Socket socket = new Socket(AddressFamily.InterNetwork,SocketType.Stream,ProtocolType.Tcp);
-				IPEndPoint endPoint = new IPEndPoint(IPAddress.Parse(ip),Port);
+				// An entry "first-last" is a range of client addresses: the socket listens on every
+				// address and AcceptCallback admits only clients within the range.
+				IPEndPoint endPoint = new IPEndPoint(ip.Contains("-") ? IPAddress.Any : IPAddress.Parse(ip),Port);
 				// Bind happens here. Listen on the socket is called later, on the accept thread.
 				socket.Bind(endPoint);
 			
@@ -669,6 +687,11 @@ namespace Elnenor.Utility
 						i=setIndex();
 						// Seting connection status variables
 						m_Connections[i].socket=((NeoCache)asyncResult.AsyncState).Socket.EndAccept(asyncResult);
+						if(!IsInRange(((NeoCache)asyncResult.AsyncState).IP,((IPEndPoint)m_Connections[i].socket.RemoteEndPoint).Address))
+						{
+							m_Connections[i].socket.Close();
+							throw new CarrierException(ExceptionType.Disconnected,m_Connections[i].connectionInfo);
+						}
 						
 						// The remote side opened this connection, so from here it is recorded as
 						// Client. Connect records outgoing links as Server.
@@ -1507,6 +1530,30 @@ namespace Elnenor.Utility
 			}
 		}
 		#endregion IsIP
+		#region IsInRange
+		//-------------------------------------------------------------------------------
+		/// <summary>
+		/// Whether an IPv4 address lies within a range "first-last" (both ends included); an
+		/// entry that is not a range admits every address
+		/// </summary>
+		//-------------------------------------------------------------------------------
+		public static bool IsInRange(string range,IPAddress address)
+		{
+			string[] ends=range.Split('-');
+			if(ends.Length!=2)
+				return true;
+			uint value=ToNumber(address);
+			return value>=ToNumber(IPAddress.Parse(ends[0].Trim())) && value<=ToNumber(IPAddress.Parse(ends[1].Trim()));
+		}
+
+		private static uint ToNumber(IPAddress address)
+		{
+			if(address.IsIPv4MappedToIPv6)
+				address=address.MapToIPv4();
+			byte[] b=address.GetAddressBytes();
+			return ((uint)b[0]<<24)|((uint)b[1]<<16)|((uint)b[2]<<8)|b[3];
+		}
+		#endregion IsInRange
 		#region GetMachineIp
 		//===============================================================================
 		//                             GetMachineIp
@@ -1829,4 +1876,13 @@ namespace Elnenor.Utility
 		#endregion Region Public
 	}/*CCaCarrier*/
 	#endregion
+
+	/// <summary>
+	/// Connection capacities handed to the CASCarrier constructor
+	/// </summary>
+	public static class CASModes
+	{
+		/// <summary>A server for a handful of remote control clients</summary>
+		public const int Server__Regular=16;
+	}
 }/**/

@@ -13,6 +13,8 @@ namespace Engine.Settings
         public bool PasswordIsEnabled = false;
         public string Password;
 	    public int Charset = 857;
+        // Clients admitted by the Telnet shell, "first-last"
+        public string ClientIPRange = "192.168.0.0-192.168.255.255";
 
 		public event Action<MI2RemoteSettings> Changed;
 
@@ -27,6 +29,7 @@ namespace Engine.Settings
 			_dest.Password = this.Password;
 			_dest.PasswordIsEnabled = this.PasswordIsEnabled;
 			_dest.Charset = this.Charset;
+			_dest.ClientIPRange = this.ClientIPRange;
 		}
 
 		/// <summary>
@@ -39,7 +42,8 @@ namespace Engine.Settings
 				|| this.Enabled != other.Enabled
 				|| this.Password != other.Password
 				|| this.PasswordIsEnabled != other.PasswordIsEnabled
-				|| this.Charset != other.Charset)
+				|| this.Charset != other.Charset
+				|| this.ClientIPRange != other.ClientIPRange)
 			{
 				return false;
 			}

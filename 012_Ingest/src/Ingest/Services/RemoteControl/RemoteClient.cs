@@ -1,5 +1,4 @@
-using Elnenor.Utility.CASCarrier;
-using Elnenor.Utility.Logging;
+using static Elnenor.Utility.CASCarrier;
 
 namespace Ingest.Services.RemoteControl
 {

@@ -10,7 +10,6 @@ using Engine;
 using Engine.Utility.Language;
 using Engine.Settings;
 using Engine.Utility;
-using Engine.Database;
 
 using MI2Database;
 
@@ -34,7 +33,7 @@ namespace Ingest.Services.RemoteControl
         Dictionary<string, string> m_CommandBuffers = null;
         Dictionary<string, RemoteClient> m_RemoteClients = null;
 
-        Encoding m_Encoding = null;
+        System.Text.Encoding m_Encoding = null;
 
         MI2RemoteSettings m_LastRemoteSettings = null;
 
@@ -78,7 +77,7 @@ namespace Ingest.Services.RemoteControl
                     if (m_RemoteClients == null)
                         m_RemoteClients = new Dictionary<string, RemoteClient>();
 
-                    m_Encoding = Encoding.GetEncoding(m_LastRemoteSettings.Charset);
+                    m_Encoding = System.Text.Encoding.GetEncoding(m_LastRemoteSettings.Charset);
 
                     if (m_SCP == null)
                     {
@@ -98,7 +97,7 @@ namespace Ingest.Services.RemoteControl
 
                     List<string> ipRange = new List<string>
                     {
-                        "192.168.0.0-192.168.255.255" // Controlling PC must be in the same range as the MI2 since the communication is based on Local IP
+                        m_LastRemoteSettings.ClientIPRange // Controlling PC must be in this range (by default the local 192.168.x.x network)
                     };
                     for (int i = 0; i < 3; i++)
                     {
@@ -158,7 +157,7 @@ namespace Ingest.Services.RemoteControl
             {
                 switch (eventType)
                 {
-                    case CASCarrier.CommunicationEvents.DataReceived:
+                    case CASCarrier.CommunicationEvents.DataAppeared:
                         m_Carrier.Receive(connectionInfo, m_Carrier[connectionInfo.index].socket.Available, CASCarrier.OperationModes.Blocking); var buffer = m_Carrier[connectionInfo.index].ReceiveBuffer;
                         if (buffer.Length == 0) return;
                         if (buffer[0] == 127) return; // It's a DEL
@@ -250,7 +249,7 @@ namespace Ingest.Services.RemoteControl
                                 #endregion Process the command (when an entire command was received)
                             }
                             // Remove command
-                            m_CommandBuffers[connectionInfo.ID] = m_CommandBuffers[connectionInfo.ID].Remove(0, commandLenth + 2);
+                            m_CommandBuffers[connectionInfo.ID] = m_CommandBuffers[connectionInfo.ID].Remove(0, commandLenth + 1);
                         }
 
                         break;

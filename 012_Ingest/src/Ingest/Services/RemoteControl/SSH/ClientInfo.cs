@@ -1,12 +1,8 @@
 using Engine.Utility;
-using Engine.Utility.Errors;
 using Engine.Utility.Language;
-using Engine.Utility.Converter;
 using Engine;
 using Engine.Settings;
 using Engine.Encoding;
-using Engine.Tasks;
-using Engine.Errors;
 using Elnenor.Communication;
 using Elnenor.SSH.Services;
 using MI2Database;

@@ -27,7 +27,7 @@ namespace Ingest.Services.RemoteControl.SSH
         SshServer m_SSHServer;
         ShellCommandParser<MI2Commands> m_SCP;
         Dictionary<uint, String> m_CommandBuffers;
-        Encoding m_Encoding;
+        System.Text.Encoding m_Encoding;
         SSHControlSettings m_LastRemoteSettings;
         MI2Commands m_Shell;
 
@@ -70,7 +70,7 @@ namespace Ingest.Services.RemoteControl.SSH
                 if( m_CommandBuffers == null )
                     m_CommandBuffers = new Dictionary<uint, string>();
 
-                m_Encoding = Encoding.ASCII;
+                m_Encoding = System.Text.Encoding.ASCII;
 
 
                 if( m_Shell == null )
@@ -143,6 +143,7 @@ namespace Ingest.Services.RemoteControl.SSH
 
         public void Dispose()
         {
+            Stop();
         }
 
         void RemoteSettings_Changed( SSHControlSettings newSettings )

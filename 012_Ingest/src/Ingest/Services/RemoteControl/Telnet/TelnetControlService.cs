@@ -1,12 +1,9 @@
 using System;
 using Engine;
-using Engine.IDs;
 using Engine.Settings;
-using Engine.Tasks;
 using Engine.Encoding;
 using Engine.Utility;
 using Engine.Utility.Language;
-using Engine.Errors;
 using MI2Database;
 
 namespace Ingest.Services.RemoteControl.Telnet
