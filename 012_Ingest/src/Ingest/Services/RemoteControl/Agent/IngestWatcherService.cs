@@ -237,13 +237,13 @@ namespace Ingest.Services.RemoteControl.Agent
         m_thrRequestDispatcher.Priority = ThreadPriority.Normal;
         m_thrRequestDispatcher.Name = "Watcher Request Dispatcher";
         m_thrRequestDispatcher.Start();
-      }
 
-      Thread thrFrameDispatcher = new Thread(new ThreadStart(frameRequestDispatcher));
-      thrFrameDispatcher.IsBackground = true;
-      thrFrameDispatcher.Priority = ThreadPriority.BelowNormal;
-      thrFrameDispatcher.Name = "Watcher Frame Request Dispatcher";
-      thrFrameDispatcher.Start();
+        Thread thrFrameDispatcher = new Thread(new ThreadStart(frameRequestDispatcher));
+        thrFrameDispatcher.IsBackground = true;
+        thrFrameDispatcher.Priority = ThreadPriority.BelowNormal;
+        thrFrameDispatcher.Name = "Watcher Frame Request Dispatcher";
+        thrFrameDispatcher.Start();
+      }
     }
 
     private void eventDispatcher()

@@ -10,6 +10,112 @@ namespace Ingest.Services.RemoteControl.Agent
     [XmlRoot("Msg")]
     public class MI2WatcherMessageItem : IXmlSerializable
     {
+        #region Wire names
+        // Frame of every message the agent writes to the pipe.
+        public const string CMD_BEGIN = "<CMD>";
+        public const string CMD_END = "</CMD>";
+
+        // Content types (CTT): the type names GetObjectType reads back.
+        public const string NODATA = "NONE";
+        public const string STRINGDATA = "System.String";
+        public const string BOOLEANDATA = "System.Boolean";
+        public const string ENCODER = "Ingest.Services.RemoteControl.Agent.EncoderItemInfo";
+        public const string ENCODERLIST = "Ingest.Services.RemoteControl.Agent.EncoderListInfo";
+        public const string PROFILE = "Ingest.Services.RemoteControl.Agent.ProfileItemInfo";
+        public const string APPLICATIONINFO = "Ingest.Services.RemoteControl.Agent.ControlledAppInfo";
+        public const string STATISTICS = "System.Collections.Generic.List`1[Ingest.Services.RemoteControl.Agent.CompressionStatisticsInfo]";
+        public const string MULTICONTENT = "Ingest.Services.RemoteControl.Agent.MultiContentList";
+        public const string COMMANDPARAMETERS = "Ingest.Services.RemoteControl.Agent.CommandParameterList";
+        public const string SCHEDULEITEM = "Ingest.Services.RemoteControl.Agent.ScheduleItem";
+        public const string SCHEDULELIST = "System.Collections.Generic.List`1[Ingest.Services.RemoteControl.Agent.ScheduleItem]";
+        public const string PROJECTLIST = "System.Collections.Generic.List`1[System.String]";
+        public const string COMMANDRESULT = "Ingest.Services.RemoteControl.Agent.CommandExecutionResult";
+        public const string TC_LIST = "Ingest.Services.RemoteControl.Agent.EncoderTCList";
+        public const string SWITCHERPRESENT = "Ingest.Services.RemoteControl.Agent.SwitcherPresetInfo";
+        public const string LICENSEINFO = "Ingest.Services.RemoteControl.Agent.LicenseInfo";
+        public const string METADATALIST = "MLIntegration.MLMetadata";
+        public const string METADATAITEM = "MLIntegration.MLMetadataItem";
+        public const string METADATAFIELDINFOLIST = "MLIntegration.MLFieldCollection";
+        public const string RECORDLIST = "Ingest.Services.RemoteControl.Agent.FileRecordList";
+        public const string AVAILABLEPROFILELIST = "Ingest.Services.RemoteControl.Agent.EncodingProfileList";
+
+        // Keys of command parameters.
+        public const string KEY_TIMESOURCE_FLAG = "TimeSourceFlag";
+        public const string KEY_TIMESOURCE_VALUE = "TimeSourceValue";
+        public const string RECORD_LIST_FETCH_HOURS = "RecordListFetchHours";
+        public const string PREFEREDINPUTNAME = "PreferedInputName";
+        public const string PREFEREDINPUTNAME_PRESENTERVIDEO = "PresenterVideo";
+
+        // Commands (CT): the wire strings of MI2WatcherCommandType.
+        public const string COMMAND_ENCODERLIST = MI2WatcherCommandType.SendAllEncoders;
+        public const string COMMAND_ENCODER_INFO = MI2WatcherCommandType.SendEncoder;
+        public const string COMMAND_PROFILE_INFO = MI2WatcherCommandType.SendProfile;
+        public const string COMMAND_ENCODER_RESTART = MI2WatcherCommandType.RestartEncoder;
+        public const string COMMAND_PROFILE_RESTART = MI2WatcherCommandType.RestartProfile;
+        public const string COMMAND_ALL_ENCODERS_START = MI2WatcherCommandType.StartAllEncoders;
+        public const string COMMAND_ALL_ENCODERS_STOP = MI2WatcherCommandType.StopAllEncoders;
+        public const string COMMAND_ALL_ENCODERS_PAUSE = MI2WatcherCommandType.PauseAllEncoders;
+        public const string COMMAND_ALL_ENCODERS_SPLIT = MI2WatcherCommandType.SplitAllEncoders;
+        public const string COMMAND_ALL_ENCODERS_START_SYNC = MI2WatcherCommandType.StartAllEncodersSync;
+        public const string COMMAND_ALL_ENCODERS_STOP_SYNC = MI2WatcherCommandType.StopAllEncodersSync;
+        public const string COMMAND_ALL_ENCODERS_PAUSE_SYNC = MI2WatcherCommandType.PauseAllEncodersSync;
+        public const string COMMAND_ALL_ENCODERS_SPLIT_SYNC = MI2WatcherCommandType.SplitAllEncodersSync;
+        public const string COMMAND_PROJECT_LOAD = MI2WatcherCommandType.LoadProject;
+        public const string COMMAND_PROJECT_LIST = MI2WatcherCommandType.SendProjectList;
+        public const string COMMAND_ENCODER_REMOVE = MI2WatcherCommandType.RemoveEncoder;
+        public const string COMMAND_ENCODER_START = MI2WatcherCommandType.StartEncoder;
+        public const string COMMAND_ENCODER_STOP = MI2WatcherCommandType.StopEncoder;
+        public const string COMMAND_ENCODER_PAUSE = MI2WatcherCommandType.PauseEncoder;
+        public const string COMMAND_ENCODER_SPLIT = MI2WatcherCommandType.SplitEncoder;
+        public const string COMMAND_ENCODER_START_AT = MI2WatcherCommandType.EncoderStartAt;
+        public const string COMMAND_ENCODER_STOP_AT = MI2WatcherCommandType.EncoderStopAt;
+        public const string COMMAND_ENCODER_PAUSE_AT = MI2WatcherCommandType.EncoderPauseAt;
+        public const string COMMAND_ENCODER_SPLIT_AT = MI2WatcherCommandType.EncoderSplitAt;
+        public const string COMMAND_PROFILE_ADD = MI2WatcherCommandType.AddProfile;
+        public const string COMMAND_PROFILE_REMOVE = MI2WatcherCommandType.RemoveProfile;
+        public const string COMMAND_PROFILE_START = MI2WatcherCommandType.StartProfile;
+        public const string COMMAND_PROFILE_STOP = MI2WatcherCommandType.StopProfile;
+        public const string COMMAND_PROFILE_PAUSE = MI2WatcherCommandType.PauseProfile;
+        public const string COMMAND_PROFILE_SPLIT = MI2WatcherCommandType.SplitProfile;
+        public const string COMMAND_APPLICATION_INFO = MI2WatcherCommandType.SendAppInfo;
+        public const string COMMAND_STATISTICS = MI2WatcherCommandType.SendStatistics;
+        public const string COMMAND_ENCODER_STATISTICS = MI2WatcherCommandType.SendEncoderStatistics;
+        public const string COMMAND_TAKESNAPSHOT = MI2WatcherCommandType.TakeSnapshot;
+        public const string COMMAND_SCHEDULE_GET = MI2WatcherCommandType.SendScheduleList;
+        public const string COMMAND_SCHEDULE_ADD = MI2WatcherCommandType.AddScheduleItem;
+        public const string COMMAND_SCHEDULE_REMOVE = MI2WatcherCommandType.RemoveScheduleItem;
+        public const string COMMAND_SCHEDULE_MODIFY = MI2WatcherCommandType.EditScheduleItem;
+        public const string COMMAND_SCHEDULE_MODE = MI2WatcherCommandType.SetEncoderState;
+        public const string COMMAND_SCHEDULE_CHECK = MI2WatcherCommandType.CheckSchedulerTask;
+        public const string COMMAND_SET_SCHEDULER_ENABLED = MI2WatcherCommandType.SetSchedulerEnability;
+        public const string COMMAND_CHANGE_ENCODER_FOLDER = MI2WatcherCommandType.SetEncoderOutputFolder;
+        public const string COMMAND_CHANGE_PROFILE_FOLDER = MI2WatcherCommandType.SetProfileOutputFolder;
+        public const string COMMAND_CHANGE_ENCODER_FILE = MI2WatcherCommandType.SetEncoderOutputFile;
+        public const string COMMAND_CHANGE_PROFILE_FILE = MI2WatcherCommandType.SetProfileOutputFile;
+        public const string COMMAND_CHANGE_ENCODER_TAPE_NAME = MI2WatcherCommandType.SetEncoderTapeName;
+        public const string COMMAND_CHANGE_PROFILE_TAPE_NAME = MI2WatcherCommandType.SetProfileTapeName;
+        public const string COMMAND_PREVIEW_ENABLE = MI2WatcherCommandType.EnableEncoderPreview;
+        public const string COMMAND_PREVIEW_DISABLE = MI2WatcherCommandType.DisableEncoderPreview;
+        public const string COMMAND_TCSOURCE_LIST = MI2WatcherCommandType.SendTCTypesAndValues;
+        public const string COMMAND_ENCODER_FRAME = MI2WatcherCommandType.GrabEncoderFrame;
+        public const string COMMAND_UNIVERSAL_STREAM_SOURCE_SET = MI2WatcherCommandType.SetUniversalStreamSource;
+        public const string COMMAND_UNIVERSAL_STREAM_SOURCE_DISCONNECT = MI2WatcherCommandType.DisconnectUniversalStreamSource;
+        public const string COMMAND_GET_SWITCHER_INPUT_LIST = MI2WatcherCommandType.GetSwitcherInputs;
+        public const string COMMAND_GET_SWITCHER_OUTPUT_LIST = MI2WatcherCommandType.GetSwitcherOutputs;
+        public const string COMMAND_SWITCHER_TAKE = MI2WatcherCommandType.SwitcherTake;
+        public const string COMMAND_LOADLICENSE = MI2WatcherCommandType.GetLicenseInfo;
+        public const string COMMAND_SETSTREAMENABLED = MI2WatcherCommandType.SetStreamEnabled;
+        public const string COMMAND_SETSTREAMURL = MI2WatcherCommandType.SetProfileStreamURL;
+        public const string COMMAND_ENCODER_FILE_LIST = MI2WatcherCommandType.SendFileList;
+        public const string COMMAND_METADATA_FIELD_GET_ALL = MI2WatcherCommandType.GetFields;
+        public const string COMMAND_METADATA_GET_ALL = MI2WatcherCommandType.GetAllMetadata;
+        public const string COMMAND_METADATA_ADD = MI2WatcherCommandType.AddMetadata;
+        public const string COMMAND_METADATA_UPDATE = MI2WatcherCommandType.UpdateMetadata;
+        public const string COMMAND_METADATA_REMOVE = MI2WatcherCommandType.RemoveMetadata;
+        public const string COMMAND_METADATA_MARKER_ADD = MI2WatcherCommandType.AddMarker;
+        public const string COMMAND_METADATA_CLEAR_ALL_MARKER = MI2WatcherCommandType.ClearMarkers;
+        public const string COMMAND_AVAILABLE_PROFILES = MI2WatcherCommandType.SendAvailableProfiles;
+        #endregion Wire names
 
         private string m_ID = null;
 
@@ -172,13 +278,13 @@ namespace Ingest.Services.RemoteControl.Agent
                     return typeof(ControlledAppInfo);
                 case "System.Collections.Generic.List`1[Ingest.Services.RemoteControl.Agent.CompressionStatisticsInfo]":
                     return typeof(List<CompressionStatisticsInfo>);
-                case "Ingest.Services.RemoteControl.MultiContentList":
+                case "Ingest.Services.RemoteControl.Agent.MultiContentList":
                     return typeof(MultiContentList);
-                case "Ingest.Services.RemoteControl.CommandParameterList":
+                case "Ingest.Services.RemoteControl.Agent.CommandParameterList":
                     return typeof(CommandParameterList);
-                case "Ingest.Services.RemoteControl.ScheduleItem":
+                case "Ingest.Services.RemoteControl.Agent.ScheduleItem":
                     return typeof(ScheduleItem);
-                case "System.Collections.Generic.List`1[Ingest.Services.RemoteControl.ScheduleItem]":
+                case "System.Collections.Generic.List`1[Ingest.Services.RemoteControl.Agent.ScheduleItem]":
                     return typeof(List<ScheduleItem>);
                 case "System.Int32":
                     return typeof(int);
@@ -186,7 +292,7 @@ namespace Ingest.Services.RemoteControl.Agent
                     return typeof(List<string>);
                 case "System.Boolean":
                     return typeof(bool);
-                case "Ingest.Services.RemoteControl.CommandExecutionResult":
+                case "Ingest.Services.RemoteControl.Agent.CommandExecutionResult":
                     return typeof(CommandExecutionResult);
                 case "Ingest.Services.RemoteControl.Agent.EncoderFrame":
                     return typeof(EncoderFrame);
@@ -245,8 +351,8 @@ namespace Ingest.Services.RemoteControl.Agent
                 return null;
             }
 
-            // Splitting removes the "<Msg " prefix from each part, leaving a fragment that the
-            // serializer is given with false as its flag, unlike the content path.
+            // Splitting removes the "<Msg " prefix from each part; it is put back before the
+            // part is deserialized.
             string[] msgs = strMessage.Split(new string[]{ "<Msg " }, StringSplitOptions.RemoveEmptyEntries);
             if (msgs.Length == 0)
             {
@@ -258,10 +364,7 @@ namespace Ingest.Services.RemoteControl.Agent
             MI2WatcherMessageItem[] res = new MI2WatcherMessageItem[msgs.Length];
             for(int i = 0; i < msgs.Length; i++)
             {
-                string currMsg = msgs[i].Trim();
-                // Cuts the trailing "</Msg>" plus one more character; 7 is one longer than the
-                // closing tag.
-                currMsg = currMsg.Remove(currMsg.Length - 7, 7);
+                string currMsg = "<Msg " + msgs[i].Trim();
                 object oo = ObmenoSerializationHelper.DeserializeXML(currMsg, typeof(MI2WatcherMessageItem), false);
                 if(oo != null)
                 {
