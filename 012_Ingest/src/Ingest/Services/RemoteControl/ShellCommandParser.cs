@@ -23,7 +23,7 @@ namespace Ingest.Services.RemoteControl
         /// <summary>
         /// Each command method paired with one converter per parameter, in parameter order. A
         /// converter's key is the invoke target: null for static Convert methods, the shell for
-        /// "Get" methods.
+        /// its own "Convert" methods.
         /// </summary>
         private List<KeyValuePair<MethodInfo, List<KeyValuePair<object, MethodInfo>>>> m_Methods;
         #endregion
@@ -87,7 +87,7 @@ namespace Ingest.Services.RemoteControl
                         Array.ForEach(parameters, parameterInfo =>
                         {
                             // Take the first System.Convert method whose return type equals the
-                            // parameter type. When none matches, fall back to a public "Get"
+                            // parameter type. When none matches, fall back to a public "Convert"
                             // method on the shell that takes a string first.
                             KeyValuePair<object, MethodInfo> keyValuePair1 = m_Converters.Find(_converter => _converter.Value.ReturnType.Equals(parameterInfo.ParameterType));
                             if (keyValuePair1.Value != (MethodInfo)null)
@@ -98,7 +98,7 @@ namespace Ingest.Services.RemoteControl
                             {
                                 MethodInfo info = Array.Find(methods, _info =>
                                 {
-                                    if (_info.ReturnType.Equals(parameterInfo.ParameterType) && _info.Name.Equals("Get"))
+                                    if (_info.ReturnType.Equals(parameterInfo.ParameterType) && _info.Name.Equals("Convert"))
                                     {
                                         ParameterInfo[] transitParameters = _info.GetParameters();
                                         if (transitParameters != null && transitParameters.Length != 0 && transitParameters[0].ParameterType.Equals(typeof(string)))

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Text;
 using System.Xml.Serialization;
 using Engine;
-using Engine.Plugins;
 using Engine.Encoding;
 using Ingest.Scheduler;
 using MLIntegration;
