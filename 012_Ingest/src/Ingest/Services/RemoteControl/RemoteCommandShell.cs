@@ -201,7 +201,7 @@ namespace Ingest.Services.RemoteControl
                             if (commandLenth > 0)
                             {
                                 #region Process the command (when an entire command was received)
-                                string command = m_CommandBuffers[connectionInfo.ID].Substring(0, commandLenth);
+                                string command = m_CommandBuffers[connectionInfo.ID].Substring(0, commandLenth).TrimEnd('\r'); // a Telnet client ends lines with \r\n
 
                                 #region check client
                                 string st_Response = CheckClientInfo(eventType, connectionInfo, command);
