@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using Xunit;
 
@@ -7,12 +6,16 @@ namespace SyvoRix.Tests
 {
     public class DiskAwakerTests
     {
+        // Runs awaker.exe as its start command does, in the folder that holds its configuration.
         static void RunAwaker(string workDir)
         {
-            string old = Environment.CurrentDirectory;
-            Environment.CurrentDirectory = workDir;
-            try { typeof(DiskAwaker.ToolConfiguration).Assembly.EntryPoint.Invoke(null, new object[] { new string[0] }); }
-            finally { Environment.CurrentDirectory = old; }
+            var start = new System.Diagnostics.ProcessStartInfo("mono", "\"" + typeof(DiskAwaker.ToolConfiguration).Assembly.Location + "\"")
+            { WorkingDirectory = workDir, UseShellExecute = false };
+            using (var process = System.Diagnostics.Process.Start(start))
+            {
+                Assert.True(process.WaitForExit(60000));
+                Assert.Equal(0, process.ExitCode);
+            }
         }
 
         [Fact]
@@ -22,19 +25,13 @@ namespace SyvoRix.Tests
             string[] disks = { Directory.CreateDirectory(Path.Combine(work, "d1")).FullName, Directory.CreateDirectory(Path.Combine(work, "d2")).FullName };
             File.WriteAllText(Path.Combine(work, "DiskWakeUpConfig.xml"),
                 "<Configuration><WakeUpAllDrives>false</WakeUpAllDrives><WakeUpDisklist><Disk Name=\"" + disks[0] + "\"/><Disk Name=\"" + disks[1] + "\"/></WakeUpDisklist></Configuration>");
-            var created = new List<string>();
-            var watchers = new List<FileSystemWatcher>();
+            // Writing and removing a file in a folder moves the folder's write time.
+            DateTime old = new DateTime(2000, 1, 1);
             foreach (string d in disks)
-            {
-                var w = new FileSystemWatcher(d) { EnableRaisingEvents = true };
-                w.Created += (s, e) => { lock (created) created.Add(Path.GetDirectoryName(e.FullPath)); };
-                watchers.Add(w);
-            }
+                Directory.SetLastWriteTimeUtc(d, old);
             RunAwaker(work);
-            System.Threading.Thread.Sleep(1000);
-            watchers.ForEach(w => w.Dispose());
-            Assert.Contains(disks[0], created);
-            Assert.Contains(disks[1], created);
+            Assert.True(Directory.GetLastWriteTimeUtc(disks[0]) > old);
+            Assert.True(Directory.GetLastWriteTimeUtc(disks[1]) > old);
             Assert.Empty(Directory.GetFiles(disks[0]));
             Assert.Empty(Directory.GetFiles(disks[1]));
         }
