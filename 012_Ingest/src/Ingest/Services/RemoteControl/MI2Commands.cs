@@ -852,20 +852,20 @@ namespace Ingest.Services.RemoteControl
                 {
                     if (m_IngestManager.ApplicationSettings.EncodeCardSettings.ReinitDecklinkOnRun)
                     {
-                        string type = profile.Encoder[MI2EncoderProperty.Type].ToString();
-                        if (type == MI2EncoderType.Decklink || type == MI2EncoderType.DecklinkInternalBNC)
+                        string type = profile.Encoder["g_encoder_engine"].ToString();
+                        if (type == "DecklinkCaptureEngine" || type == "DecklinkCapture4KEngine")
                             profile.Encoder.Prepare();
                     }
                     if (m_IngestManager.ApplicationSettings.EncodeCardSettings.ReinitOspreyOnRun)
                     {
-                        string type = profile.Encoder[MI2EncoderProperty.Type].ToString();
-                        if (type == MI2EncoderType.Osprey)
+                        string type = profile.Encoder["g_encoder_engine"].ToString();
+                        if (type == "OliveEngine")
                             profile.Encoder.Prepare();
                     }
                     if (m_IngestManager.ApplicationSettings.EncodeCardSettings.ReinitDRCOnRun)
                     {
-                        string type = profile.Encoder[MI2EncoderProperty.Type].ToString();
-                        if (type == MI2EncoderType.DRC)
+                        string type = profile.Encoder["g_encoder_engine"].ToString();
+                        if (type == "SonyDRCEngine")
                             profile.Encoder.Prepare();
                     }
                 }
@@ -1354,7 +1354,7 @@ namespace Ingest.Services.RemoteControl
             {
                 bool result = true;
 
-                if (encoder.BatchCapture.State != Engine.ExternalDevice.CaptureState.Idle)
+                if (encoder.BatchCapture.State != Ingest.Batch.BatchCapture.BatchState.None)
                 {
                     appendError = "ERR\r\nCan not load while batch capture is running";
                 }
@@ -1439,7 +1439,7 @@ namespace Ingest.Services.RemoteControl
             if (encoder != null)
             {
                 appendError = "OK\r\n";
-                appendError += "BatchCapture:" + (encoder.BatchCapture.State != CaptureState.Idle).ToString();
+                appendError += "BatchCapture:" + (encoder.BatchCapture.State != Ingest.Batch.BatchCapture.BatchState.None).ToString();
             }
             else
                 appendError = "ERR\r\n" + appendError;
@@ -1547,7 +1547,7 @@ namespace Ingest.Services.RemoteControl
             int RAM = 0;
             if (m_IngestManager.Counters.CPU != null)
             {
-                CPU = m_IngestManager.Counters.CPU.Total;
+                CPU = m_IngestManager.Counters.CPU.Current;
             }
 
             if (m_IngestManager.Counters.Memory != null)

@@ -5,7 +5,6 @@ using Engine.Events;
 using Engine.Extensibility;
 using Engine.Extensibility.Switchers;
 using Engine.Metadata;
-using Engine.Scripting;
 using Engine.Settings;
 using Engine.Utility;
 using Engine.Utility.IO;
@@ -2116,7 +2115,7 @@ namespace Ingest.Services.RemoteControl.Agent
           var tcInfo = getEncoderTCSourceList(encoder);
           var stat = encoder.Compression.Statistics;
           CompressionStatisticsInfo encStat = new CompressionStatisticsInfo(encoder.ID.ToString(), null,
-            stat.Buffer, stat.Dropped, stat.Duration, stat.PPM, tcInfo);
+            stat.Buffer, stat.Dropped, stat.Duration, (int[])stat.PPM, tcInfo);
           stats.Add(encStat);
           if (includeProfiles && encoder.ProfileCount > 0)
           {
@@ -2124,7 +2123,7 @@ namespace Ingest.Services.RemoteControl.Agent
             {
               stat = profile.EncoderPluginCompression.Statistics;
               var profStat = new CompressionStatisticsInfo(encoder.ID.ToString(), profile.ID,
-                stat.Buffer, stat.Dropped, stat.Duration, stat.PPM, tcInfo);
+                stat.Buffer, stat.Dropped, stat.Duration, (int[])stat.PPM, tcInfo);
               stats.Add(profStat);
             }
           }
@@ -2766,15 +2765,15 @@ namespace Ingest.Services.RemoteControl.Agent
       if (m_IsRunning == false || m_IsConnected == false) return;
 
       string eventName = null;
-      if (ev.State == ObmenoEncoderState.Running)
+      if (ev.State == MtsEncoderState.Running)
       {
         eventName = "ProfileStoppedListeningEvent";
       }
-      else if (ev.State == ObmenoEncoderState.Stopped)
+      else if (ev.State == MtsEncoderState.Stopped)
       {
         eventName = "ProfileStartedListeningEvent";
       }
-      else if (ev.State == ObmenoEncoderState.Paused)
+      else if (ev.State == MtsEncoderState.Paused)
       {
         eventName = "ProfileIDChangedEvent";
       }

@@ -142,7 +142,7 @@ namespace Ingest.Services.RemoteControl.Agent
             // for FFmpeg.
             if (this.IsStreaming)
             {
-                if (enc.StreamSettings.StreamingType == Engine.Settings.EncoderStreamingType.FFmpeg)
+                if (enc.StreamSettings.StreamingType == Engine.Settings.EncoderStreamingType.Compressed)
                 {
                     var ml = enc.StreamSettings.Compressed;
                     if (ml != null)
@@ -568,6 +568,12 @@ namespace Ingest.Services.RemoteControl.Agent
     //
     public class SwitcherPresetInfo
     {
+        // Keys of the command parameters that name a switcher, its preset and a take's points.
+        public const string SWITCHERNAME = "SwitcherName";
+        public const string PRESENTNAME = "PresetName";
+        public const string SOURCE = "Source";
+        public const string DESTINATION = "Destination";
+
         private string m_switcherName;
         public string SwitcherName
         {
