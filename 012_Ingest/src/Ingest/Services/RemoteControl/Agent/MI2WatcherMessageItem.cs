@@ -332,7 +332,8 @@ namespace Ingest.Services.RemoteControl.Agent
         /// <summary>
         /// Splits a string of one or more concatenated messages, for example "&lt;Msg
         /// ...&gt;..&lt;/Msg&gt;&lt;Msg ...&gt;..&lt;/Msg&gt;", into items. Returns null for empty
-        /// input or when it does not start with "&lt;Msg " and end with "&lt;/Msg&gt;".
+        /// input or when it does not start with "&lt;Msg " and end with "&lt;/Msg&gt;" (or "/&gt;", a
+        /// message without content).
         /// </summary>
         public static MI2WatcherMessageItem[] DecodeMessage(string strMessage)
         {
@@ -346,7 +347,7 @@ namespace Ingest.Services.RemoteControl.Agent
                 return null;
             }
 
-            if (!strMessage.EndsWith("</Msg>"))
+            if (!strMessage.EndsWith("</Msg>") && !strMessage.EndsWith("/>"))
             {
                 return null;
             }
