@@ -90,7 +90,7 @@ namespace Engine.Encoding
 			{
 				// GetPathRoot throws on a path with invalid characters. Any exception here is
 				// reported and returns false instead of propagating.
-				val = MtsFileHelper.DiskSpaceIsAvailable(Path.GetPathRoot(_filePath));
+				val = ObmenoFileHelper.DiskSpaceIsAvailable(Path.GetPathRoot(_filePath));
 			}
 
 			catch(Exception ex)
@@ -185,7 +185,7 @@ namespace Engine.Encoding
 			{
 				fullFilenamePart = _filename;
 			}
-			fullFilenamePart = MtsFileHelper.TrimFilePath(fullFilenamePart);
+			fullFilenamePart = ObmenoFileHelper.TrimFilePath(fullFilenamePart);
 
 			// does the path+filename+extension exceed 255 total?
 			// If so, remove the path as it can be too long for some media.

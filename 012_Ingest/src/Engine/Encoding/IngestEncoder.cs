@@ -2293,7 +2293,7 @@ namespace Engine.Encoding
 			} else {
 				fileName = _filename;
 			}
-			fileName = MtsFileHelper.TrimFilePath( fileName );
+			fileName = ObmenoFileHelper.TrimFilePath( fileName );
 			if( fileDir.Length + fileName.Length > 255 ) {
 				_filename = fileName;//remove path.
 			} else {

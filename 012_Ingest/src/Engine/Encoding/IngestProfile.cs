@@ -605,7 +605,7 @@ Exception: {0}"), ex.Message));
                     try {
                         string fileName = this.m_EncoderPluginCompression.Filename;
                         if (!string.IsNullOrEmpty(fileName)) {
-                            enoughDiskSpace = MtsFileHelper.DiskSpaceIsAvailable(Path.GetPathRoot(fileName));
+                            enoughDiskSpace = ObmenoFileHelper.DiskSpaceIsAvailable(Path.GetPathRoot(fileName));
                         }
                     } catch (Exception ex) {
                         error = true;
@@ -663,7 +663,7 @@ Encoding has been halted."), this.m_EncoderPluginCompression.Filename);
                 source.SourceID = this.m_Encoder.EncoderPlugin.VideoSourceID;
                 this.m_IngestManager.Sources.GetSource(ref source);
                 if (source.Type == IngestCoreLib._MISourceType.ST_FileSrc) {
-                    if (source.DisplayName.Contains(DNxHDFileHelper.InputFileNameExt)) {
+                    if (DNxHDFileHelper.IsDNxHD(DNxHDFileHelper.GetMainFilePathFromPlayPath(source.DisplayName))) {
                         this.m_Tags[CodecMode.VideoInputPath] = DNxHDFileHelper.GetMainFilePathFromPlayPath(source.DisplayName);
                     } else {
                         this.m_Tags[CodecMode.VideoInputPath] = Path.GetFileNameWithoutExtension(source.DisplayName);
@@ -675,7 +675,7 @@ Encoding has been halted."), this.m_EncoderPluginCompression.Filename);
                 source.SourceID = this.m_Encoder.EncoderPlugin.AudioSourceID;
                 this.m_IngestManager.Sources.GetSource(ref source);
                 if (source.Type == IngestCoreLib._MISourceType.ST_FileSrc) {
-                    if (source.DisplayName.Contains(DNxHDFileHelper.InputFileNameExt)) {
+                    if (DNxHDFileHelper.IsDNxHD(DNxHDFileHelper.GetMainFilePathFromPlayPath(source.DisplayName))) {
                         this.m_Tags["Input.Audio.Path"] = DNxHDFileHelper.GetMainFilePathFromPlayPath(source.DisplayName);
                     } else {
                         this.m_Tags["Input.Audio.Path"] = Path.GetFileNameWithoutExtension(source.DisplayName);

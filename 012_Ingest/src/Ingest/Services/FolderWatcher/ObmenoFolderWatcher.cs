@@ -273,7 +273,7 @@ namespace Ingest.Services.FolderWatcher
             }
             catch (Exception err)
             {
-                m_Reports.Error(ToString(), string.Format(m_Language.GetStatement(750, 33342), err.Message)); //carpeta de entrada
+                m_Reports.Error(ToString(), string.Format(m_Language.GetStatement("750", "33342"), err.Message)); //carpeta de entrada
                 return false;
             }
             return true;
@@ -426,7 +426,7 @@ namespace Ingest.Services.FolderWatcher
                 }
                 catch (Exception ex)
                 {
-                    m_Reports.Error(m_strName, string.Format(m_Language.GetStatement(750, 14006), ex.Message));
+                    m_Reports.Error(m_strName, string.Format(m_Language.GetStatement("750", "14006"), ex.Message));
                 }
 
 
@@ -586,7 +586,7 @@ namespace Ingest.Services.FolderWatcher
                                 }
                                 catch (Exception dexc)
                                 {
-                                    m_Reports.Error(m_strName, string.Format(m_Language.GetStatement(750, 33360), info.FullName, dexc.Message));
+                                    m_Reports.Error(m_strName, string.Format(m_Language.GetStatement("750", "33360"), info.FullName, dexc.Message));
                                 }
                             }
                         }
@@ -594,14 +594,14 @@ namespace Ingest.Services.FolderWatcher
                     catch (Exception exc)
                     {
                         if (m_ExitThread) return;
-                        m_Reports.Error(m_strName, string.Format(m_Language.GetStatement(750, 14006), exc.Message));
+                        m_Reports.Error(m_strName, string.Format(m_Language.GetStatement("750", "14006"), exc.Message));
                     }
                 }
             }
             catch (Exception pars)
             {
                 if (m_ExitThread) return;
-                m_Reports.Error(m_strName, string.Format(m_Language.GetStatement(750, 14006), pars.Message));
+                m_Reports.Error(m_strName, string.Format(m_Language.GetStatement("750", "14006"), pars.Message));
             }
         }
 
@@ -746,7 +746,7 @@ namespace Ingest.Services.FolderWatcher
                 m_Name = name;
                 m_OwnerWatcher = owner;
                 m_SyncObj = new object();
-                m_strIngestObjectName = m_Language.GetStatement(1540, 37888);//Desconocido : Objeto de ingesta
+                m_strIngestObjectName = m_Language.GetStatement("1540", "37888");//Desconocido : Objeto de ingesta
             }
 
             #endregion
@@ -790,7 +790,7 @@ namespace Ingest.Services.FolderWatcher
                 if (!succeeded)
                 {
                     m_Reports.Error(ToString(), string.Format(
-                        m_Language.GetStatement(750, 37910), //Fallo al crear el objeto de ingesta
+                        m_Language.GetStatement("750", "37910"), //Fallo al crear el objeto de ingesta
                         m_LastFile.FullPath));
                 }
                 return succeeded;
@@ -844,7 +844,7 @@ namespace Ingest.Services.FolderWatcher
 
                 try
                 {
-                    file.Message = m_Language.GetStatement(37932);//Creando objeto de ingesta...
+                    file.Message = m_Language.GetStatement("37932");//Creando objeto de ingesta...
                     m_Encoder = ServiceLocator.GetService<IIngestEncoderFactory>().Create();
                     m_Encoder.IsBackground = true;
                     MediaInformation info = ElnenorMediaInfo.GetMediaInfo(file.FullPath);
@@ -855,7 +855,7 @@ namespace Ingest.Services.FolderWatcher
                     {
                         if (!m_Encoder.AddFileSource(file.FullPath, true, false))
                         {
-                            file.Message = m_Language.GetStatement(750, 37954); //Fallo al crear las fuentes
+                            file.Message = m_Language.GetStatement("750", "37954"); //Fallo al crear las fuentes
                             return discardEncoder();
                         }
                     }
@@ -863,7 +863,7 @@ namespace Ingest.Services.FolderWatcher
                     {
                         if (!m_Encoder.AddFileSource(file.FullPath, false, false))
                         {
-                            file.Message = m_Language.GetStatement(750, 37954);
+                            file.Message = m_Language.GetStatement("750", "37954");
                             return discardEncoder();
                         }
                     }
@@ -871,7 +871,7 @@ namespace Ingest.Services.FolderWatcher
                     {
                         if (!m_Encoder.AddAudioFileSource(file.FullPath, false))
                         {
-                            file.Message = m_Language.GetStatement(750, 37954);
+                            file.Message = m_Language.GetStatement("750", "37954");
                             return discardEncoder();
                         }
                     }
@@ -882,7 +882,7 @@ namespace Ingest.Services.FolderWatcher
                         {
                             if (!m_Encoder.AddAudioFileSource(f, false))
                             {
-                                file.Message = m_Language.GetStatement(750, 37954);
+                                file.Message = m_Language.GetStatement("750", "37954");
                                 return discardEncoder();
                             }
                         }
@@ -904,7 +904,7 @@ namespace Ingest.Services.FolderWatcher
                         profSett.Metadata = new MLMetadata();
                         if (!m_Encoder.AddProfile(profSett))
                         {
-                            file.Message = m_Language.GetStatement(750, 37978);//Fallo al añadir perfiles
+                            file.Message = m_Language.GetStatement("750", "37978");//Fallo al añadir perfiles
                             return discardEncoder();
                         }
                         // The profile just added is assumed to be the last one in the encoder's
@@ -931,7 +931,7 @@ namespace Ingest.Services.FolderWatcher
                     }
                     else
                     {
-                        file.Message = m_Language.GetStatement(750, 38030); //Fallo al añadir el encoder a la lista procesándose
+                        file.Message = m_Language.GetStatement("750", "38030"); //Fallo al añadir el encoder a la lista procesándose
                         return discardEncoder();
                     }
                     // The flags are set before Run, so if Run fails and throws, ReleaseEncoder in
@@ -947,15 +947,15 @@ namespace Ingest.Services.FolderWatcher
                         // These two codes get localized messages; any other negative code is
                         // reported as its number.
                         if (error == -2147220220)
-                            sError = m_Language.GetStatement(750, 10206);
+                            sError = m_Language.GetStatement("750", "10206");
                         else if (error == -2147220221)
-                            sError = m_Language.GetStatement(750, 6614);
+                            sError = m_Language.GetStatement("750", "6614");
                         else sError = error.ToString();
                         throw new Exception("Fallo en MainConcept: " + sError);
                     }
                     
                
-                    file.Message = m_Language.GetStatement(38112);//Comenzando
+                    file.Message = m_Language.GetStatement("38112");//Comenzando
 
                     // Progress tracking restarts for each file: -1 guarantees that the first
                     // statistics read counts as a change.
@@ -969,7 +969,7 @@ namespace Ingest.Services.FolderWatcher
                 }
                 catch (Exception exc)
                 {
-                    string message = string.Format(m_Language.GetStatement(750, 38138), exc.Message);
+                    string message = string.Format(m_Language.GetStatement("750", "38138"), exc.Message);
                     file.Message = message;
                     m_LastOperationSucceeded = false;
                     m_Reports.Error(ToString(), message);
@@ -1125,8 +1125,8 @@ namespace Ingest.Services.FolderWatcher
                     else if ((DateTime.Now - m_dtLastChangeTime).TotalSeconds > m_OwnerWatcher.Settings.Transcode.MaxProgressWait)
                     {
                         m_ProgressTimer.Change(-1, -1);
-                        m_Reports.Error(ToString(), string.Format(m_Language.GetStatement(750, 38176), m_LastFile.FullPath));//Tiempo de espera excedido
-                        m_LastFile.Message = m_Language.GetStatement(750, 38208);//Tiempo de espera excedido
+                        m_Reports.Error(ToString(), string.Format(m_Language.GetStatement("750", "38176"), m_LastFile.FullPath));//Tiempo de espera excedido
+                        m_LastFile.Message = m_Language.GetStatement("750", "38208");//Tiempo de espera excedido
                         m_LastOperationSucceeded = false;
                         // Stopping the encoder raises a STOPPED state change. Because
                         // m_LastOperationSucceeded was set to false just before, the handler does

@@ -18,6 +18,9 @@ namespace Ingest.Services.SafeCopy
     /// </summary>
     internal class ObmenoSafeCopyWorker
     {
+        // The Petrol format: _MIFormat has no member for it, so no recording here is one.
+        private const IngestCoreLib._MIFormat MI_Petrol = (IngestCoreLib._MIFormat)(-1);
+
         /// <summary>
         /// Owner olan nesneyi bilgilendirmek için event.
         /// </summary>
