@@ -1,7 +1,18 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using Engine;
+using Engine.Encoding;
+using Engine.Settings;
 using Engine.Utility;
+using Engine.Utility.Language;
+using Ingest.Services;
+using Ingest.Services.UI;
+using IngestCoreLib;
+using MI2Database;
 using Ingest.Batch.BatchCapture;
 using Ingest.Batch.BatchRecord;
 using Xunit;
@@ -118,6 +129,70 @@ namespace SyvoRix.Tests
             Assert.True(list.MoveDown(0));
             Assert.Same(second, list[0]);
             Assert.Same(first, list[1]);
+        }
+
+        [Fact]
+        public void RecorderRecordsEveryItemToTapeFromTheCuePoint()
+        {
+            // The encoder's card carries a deck on its RS-422 port; each run of the encoder ends
+            // by itself shortly after it starts, as a file source does.
+            if (ModuleSettings.SyvoRixAppFolder == null)
+                ModuleSettings.SyvoRixAppFolder = System.IO.Path.GetTempPath();
+            MIRS422DeckStandIn deck = new MIRS422DeckStandIn();
+            IMIEncoder plugin = Answering.Create<IMIEncoder>((m, a) => null, typeof(IMIRS422SerialControl), deck);
+            List<string> sources = new List<string>();
+            EncoderStateHandler state = null;
+            IIngestEncoder encoder = null;
+            encoder = Answering.Create<IIngestEncoder>((m, a) =>
+            {
+                switch (m)
+                {
+                    case "get_Name": return "Encoder 1";
+                    case "get_EncoderPlugin": return plugin;
+                    case "add_EncoderStateChanged": state += (EncoderStateHandler)a[0]; return null;
+                    case "AddFileSource": lock (sources) sources.Add((string)a[0]); return true;
+                    case "Run": ThreadPool.QueueUserWorkItem(o => { Thread.Sleep(300); state(encoder, _MIEncoderState.ES_Stopped); }); return 0;
+                    case "AddAudioFileSource": case "RemoveSource": case "SetVideoFileInOut": case "SetAudioFileInOut": case "SetFileIn": case "SetFileOut": return true;
+                }
+                return null;
+            });
+            List<string> reports = new List<string>();
+            IReportRepository report = Answering.Create<IReportRepository>((m, a) => { lock (reports) reports.Add(m + " " + string.Join(" ", a)); return null; });
+            IObmenoLanguageProvider language = Answering.Create<IObmenoLanguageProvider>((m, a) => m == "GetStatement" ? "{0}" : null);
+            IBatchRecorder recorder = new DefaultBatchRecorderFactory(new Provider<IObmenoLanguageProvider>(language), new Provider<IReportRepository>(report),
+                new Provider<IUserInterfaceService>(Answering.Create<IUserInterfaceService>((m, a) => null))).Create(encoder);
+
+            Control invoker = null;
+            ManualResetEvent ready = new ManualResetEvent(false);
+            Thread ui = new Thread(() => { invoker = new Control(); invoker.CreateControl(); IntPtr h = invoker.Handle; ready.Set(); Application.Run(); });
+            ui.SetApartmentState(ApartmentState.STA);
+            ui.Start();
+            ready.WaitOne();
+            ManualResetEvent done = new ManualResetEvent(false);
+            try
+            {
+                recorder.Invoker = invoker;
+                recorder.Settings = new BatchRecorderSettings { Port = "Blackmagic", LeaderVideoFile = "/media/leader.mxf", LeaderRecordDuration = 0, TrailerRecordDuration = 0 };
+                recorder.RecordTCMode = MI2TapeRecordTCMode.Insert;
+                recorder.Add(new BatchRecordItem("/media/one.mxf", new TimeCode(0, 0, 1, 0), new TimeCode(0, 0, 2, 0)));
+                recorder.Add(new BatchRecordItem("/media/two.mxf", TimeCode.Empty, TimeCode.Empty));
+                recorder.IsRunningChanged += (r, running) => { if (!running) done.Set(); };
+
+                Assert.True(recorder.Start());
+                Assert.True(done.WaitOne(30000), string.Join("; ", reports));
+            }
+            finally
+            {
+                recorder.Dispose();
+                invoker.BeginInvoke(new MethodInvoker(Application.ExitThread));
+            }
+
+            Assert.Equal(new[] { RecorderItemState.Completed, RecorderItemState.Completed }, recorder.Items.Select(i => i.Status).ToArray());
+            Assert.Equal(new[] { "/media/leader.mxf", "/media/one.mxf", "/media/leader.mxf", "/media/two.mxf", "/media/leader.mxf" }, sources.ToArray());
+            string[] log = deck.Log.Distinct().ToArray();
+            Assert.Equal(new[] { "Still", "CueUp 00:00:01.00", "Preset 00:01:00.00", "Record", "Stop" }, log);
+            Assert.Equal("Stop", deck.Log.Last());
+            Assert.Equal(2, deck.Log.Count(c => c == "Record"));
         }
     }
 }
