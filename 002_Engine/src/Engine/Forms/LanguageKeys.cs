@@ -82,3 +82,18 @@ namespace Engine.Forms.Settings
         public const string STR_Group = "Hotkeys";
     }
 }
+
+namespace Engine.Forms
+{
+    /// <summary>
+    /// Fixed names the preset dialog shows as they are.
+    /// </summary>
+    public static class HardCoded
+    {
+        public static class Strings
+        {
+            /// <summary>The preset category of IMX OP1a proxies.</summary>
+            public const string IMXOP1AProxy = "IMX OP1A Proxy";
+        }
+    }
+}

@@ -167,9 +167,9 @@ namespace Engine.Forms.BatchSettings
         private void InitTCTypesCombo()
         {
             cmbTCType.Items.Clear();
-            cmbTCType.Items.Add(new IngestSupport.TimeRequestValue(TimeRequestDataType.LTC, "DropDown_TCType_LTC"));
-            cmbTCType.Items.Add(new IngestSupport.TimeRequestValue(TimeRequestDataType.VITC, "DropDown_TCType_VITC"));
-            cmbTCType.Items.Add(new IngestSupport.TimeRequestValue(TimeRequestDataType.UserBits, "DropDown_TCType_UserBits"));
+            cmbTCType.Items.Add(new IngestSupport.TimeRequestValue(TimeRequestDataType.LTC_TIME, "DropDown_TCType_LTC"));
+            cmbTCType.Items.Add(new IngestSupport.TimeRequestValue(TimeRequestDataType.VITC_TIME, "DropDown_TCType_VITC"));
+            cmbTCType.Items.Add(new IngestSupport.TimeRequestValue(TimeRequestDataType.LTC_UB, "DropDown_TCType_UserBits"));
 
             cmbTCType.SelectedIndex = 0;
         }

@@ -45,7 +45,7 @@ namespace Engine.Forms.BatchSettings
                 nudPreroll.Value = nudPreroll.Minimum;
             }
 
-            cbTimeCode.SelectedItem = _BatchSettings.TCType;
+            cbTimeCode.SelectedItem = (IngestSupport.TimeRequestValue)_BatchSettings.TCType;
           
             // Exact double comparison works here because 25, 30 and 24 are stored exactly. Any
             // other stored rate falls back to index 0, which is 25 fps.
@@ -104,9 +104,9 @@ namespace Engine.Forms.BatchSettings
         private void InitializeComboBoxes()
         {
             cbTimeCode.Items.Clear();
-            cbTimeCode.Items.Add(new IngestSupport.TimeRequestValue(TimeRequestDataType.REPLY_HOURS_MINUTES_MILISECONDS, "tcTOD"));
-            cbTimeCode.Items.Add(new IngestSupport.TimeRequestValue(TimeRequestDataType.REPLY_REEL_TIMER_1, "tcREEL"));
-            cbTimeCode.Items.Add(new IngestSupport.TimeRequestValue(TimeRequestDataType.REPLY_HOURS_MINUTES_SECONDS_FRAME, "tcSMPTE"));
+            cbTimeCode.Items.Add(new IngestSupport.TimeRequestValue(TimeRequestDataType.TIMER2, "tcTOD"));
+            cbTimeCode.Items.Add(new IngestSupport.TimeRequestValue(TimeRequestDataType.TIMER1, "tcREEL"));
+            cbTimeCode.Items.Add(new IngestSupport.TimeRequestValue(TimeRequestDataType.LTC_TIME, "tcSMPTE"));
             cbTimeCode.SelectedIndex = 0;
         }
 

@@ -107,8 +107,8 @@ namespace Engine.Forms.Settings
         public void SaveSettings()
         {
             m_OldSettings.ShrinkOptions.ShrinkDatabase = m_ShrinkCheck.Checked;
-            // Any state other than weekly is stored as MONTHLY.
-            m_OldSettings.ShrinkOptions.Period = (m_rbtn_weekly.Checked ? MtsPeriodType.WEEKLY : MtsPeriodType.MONTHLY);
+            // Any state other than weekly is stored as Monthly.
+            m_OldSettings.ShrinkOptions.Period = (m_rbtn_weekly.Checked ? MtsPeriodType.Weekly : MtsPeriodType.Monthly);
             // The index maps straight onto DayOfWeek, so index 3 becomes Wednesday.
             m_OldSettings.ShrinkOptions.ShrinkDay = (DayOfWeek)m_DaysCombo.SelectedIndex;
             m_OldSettings.ShrinkOptions.ShrinkHour = (int)m_ShrinkHour.Value;
@@ -125,8 +125,8 @@ namespace Engine.Forms.Settings
         {
             m_ShrinkCheck.Checked = m_OldSettings.ShrinkOptions.ShrinkDatabase;
             
-            // Any period other than WEEKLY selects the monthly button.
-            if (m_OldSettings.ShrinkOptions.Period == MtsPeriodType.WEEKLY)
+            // Any period other than Weekly selects the monthly button.
+            if (m_OldSettings.ShrinkOptions.Period == MtsPeriodType.Weekly)
             {
                 m_rbtn_weekly.Checked = true;
             }

@@ -838,9 +838,9 @@ namespace Engine.Forms.Settings
         {
             IObmenoLanguageProvider lang = m_Language;
             if (lang == null) return;
-            List<KeyValuePair<ObmenoVumeterPlacement, string>> list = new List<KeyValuePair<ObmenoVumeterPlacement, string>>();
-            list.Add(new KeyValuePair<ObmenoVumeterPlacement, string>(ObmenoVumeterPlacement.Bottom, lang.GetStatement("COLog.FrmSettings", "MemOptNG42")));
-            list.Add(new KeyValuePair<ObmenoVumeterPlacement, string>(ObmenoVumeterPlacement.Right, lang.GetStatement("COLog.FrmSettings", "MemOptNG46")));
+            List<KeyValuePair<MtsVumeterPlacement, string>> list = new List<KeyValuePair<MtsVumeterPlacement, string>>();
+            list.Add(new KeyValuePair<MtsVumeterPlacement, string>(MtsVumeterPlacement.Bottom, lang.GetStatement("COLog.FrmSettings", "MemOptNG42")));
+            list.Add(new KeyValuePair<MtsVumeterPlacement, string>(MtsVumeterPlacement.Right, lang.GetStatement("COLog.FrmSettings", "MemOptNG46")));
             comboBoxVumeter.ValueMember = "Key";
             comboBoxVumeter.DisplayMember = "Value";
             // Binding a list of pairs lets SelectedValue read and write the placement enum
@@ -907,11 +907,11 @@ namespace Engine.Forms.Settings
                 cbxScheduler.Checked = cbxScheduler.Enabled = false;
             }
 
-            if (_optionsGeneralClon.InitialProjectOp == MI2ApplicationGeneralSettings.ObmenoInitialProjectOption.None)
+            if (_optionsGeneralClon.InitialProjectOp == MI2ApplicationGeneralSettings.ObmenoInitialProjectOption.EmptyProject)
                 rbtNone.Checked = true;
-            else if (_optionsGeneralClon.InitialProjectOp == MI2ApplicationGeneralSettings.ObmenoInitialProjectOption.NewProject)
+            else if (_optionsGeneralClon.InitialProjectOp == MI2ApplicationGeneralSettings.ObmenoInitialProjectOption.LastProject)
                 rbtNewProject.Checked = true;
-            else if (_optionsGeneralClon.InitialProjectOp == MI2ApplicationGeneralSettings.ObmenoInitialProjectOption.LoadLastProject)
+            else if (_optionsGeneralClon.InitialProjectOp == MI2ApplicationGeneralSettings.ObmenoInitialProjectOption.SelectedProject)
             {
                 rbtLastProject.Checked = true;
                 txtLastProjectPath.Text = _optionsGeneralClon.InitialProjectPath;
@@ -988,25 +988,25 @@ namespace Engine.Forms.Settings
             _optionsGeneralClon.DontAskProjSaveQuestion = chkDontAskProjSaveQuestion.Checked;
 
             if (rbtNone.Checked)
-                _optionsGeneralClon.InitialProjectOp = MI2ApplicationGeneralSettings.ObmenoInitialProjectOption.None;
+                _optionsGeneralClon.InitialProjectOp = MI2ApplicationGeneralSettings.ObmenoInitialProjectOption.EmptyProject;
             else if (rbtNewProject.Checked)
-                _optionsGeneralClon.InitialProjectOp = MI2ApplicationGeneralSettings.ObmenoInitialProjectOption.NewProject;
+                _optionsGeneralClon.InitialProjectOp = MI2ApplicationGeneralSettings.ObmenoInitialProjectOption.LastProject;
             else if (rbtLastProject.Checked)
             {
                 // The trimmed path is written back to the box so the text shown matches what gets
                 // stored.
                 txtLastProjectPath.Text = txtLastProjectPath.Text.Trim();
 
-                // Choosing "load a project" with an empty path falls back to None, so a
-                // LoadLastProject option is never saved without a path.
+                // Choosing "load a project" with an empty path falls back to EmptyProject, so a
+                // SelectedProject option is never saved without a path.
                 if (!string.IsNullOrEmpty(txtLastProjectPath.Text))
                 {
-                    _optionsGeneralClon.InitialProjectOp = MI2ApplicationGeneralSettings.ObmenoInitialProjectOption.LoadLastProject;
+                    _optionsGeneralClon.InitialProjectOp = MI2ApplicationGeneralSettings.ObmenoInitialProjectOption.SelectedProject;
                     _optionsGeneralClon.InitialProjectPath = txtLastProjectPath.Text;
                 }
                 else
                 {
-                    _optionsGeneralClon.InitialProjectOp = MI2ApplicationGeneralSettings.ObmenoInitialProjectOption.None;
+                    _optionsGeneralClon.InitialProjectOp = MI2ApplicationGeneralSettings.ObmenoInitialProjectOption.EmptyProject;
                 }
             }
 
@@ -1022,7 +1022,7 @@ namespace Engine.Forms.Settings
 
             // Throws if no placement is selected, because the null value cannot be unboxed to the
             // enum.
-            _optionsGeneralClon.VumeterPlacement = (ObmenoVumeterPlacement)comboBoxVumeter.SelectedValue;
+            _optionsGeneralClon.VumeterPlacement = (MtsVumeterPlacement)comboBoxVumeter.SelectedValue;
 
             // video preview mode
             try

@@ -107,7 +107,7 @@ namespace Engine.Forms.Settings
 			e.Visible = false;
 			e.Dock = DockStyle.Fill;
 			this.Controls.Add(e);
-			return e;
+			return (IFrmMI2SettingsBase)e;
 		}
 
 		public void Save()
@@ -242,7 +242,7 @@ namespace Engine.Forms.Settings
 				FrmConfigurableCompressionSettings frm = new FrmConfigurableCompressionSettings();
 				m_FormSettings = LoadSettings(frm);
 				frm.ProfileFormat = (_MIFormat)m_CompressionSettings.Format;
-				frm.Settings = m_CompressionSettings.FormatSettings;
+				frm.Settings = m_CompressionSettings.FormatSettings as MIConfigurableSettings;
 				frm.Compression = m_Profile.EncoderPluginCompression;
 				frm.CompressionCategory = m_CompressionSettings.CategoryName;
 				frm.CompressionName = m_CompressionSettings.Name;

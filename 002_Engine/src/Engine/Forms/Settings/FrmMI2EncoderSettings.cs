@@ -943,7 +943,7 @@ namespace Engine.Forms.Settings
 			// If neither radio button is checked, StreamingType keeps the value a new
 			// MI2EncoderStreamSettings gives it.
 			if (radioButton2.Checked == true) ef.StreamingType = EncoderStreamingType.WebRTC;
-			else if (radioButton1.Checked == true) ef.StreamingType = EncoderStreamingType.MulticastRTP;
+			else if (radioButton1.Checked == true) ef.StreamingType = EncoderStreamingType.Compressed;
 
 			if (ef.WebRTC == null) ef.WebRTC = new WebRTCSettings();
 			WebRTCSettings settings = ef.WebRTC;
@@ -1009,7 +1009,7 @@ namespace Engine.Forms.Settings
 			chkStreaming.Checked = m_Encoder.Streaming;
 
 			if (ef.StreamingType == EncoderStreamingType.WebRTC) radioButton2.Checked = true;
-			else if (ef.StreamingType == EncoderStreamingType.MulticastRTP) radioButton1.Checked = true;
+			else if (ef.StreamingType == EncoderStreamingType.Compressed) radioButton1.Checked = true;
 
 			if (ef.WebRTC == null) ef.WebRTC = new WebRTCSettings();
 			WebRTCSettings js = ef.WebRTC;

@@ -289,8 +289,8 @@ namespace Engine.Forms.Settings
             // tfs, so they do not save half-loaded state.
             m_LoadingCompleted = false;
 
-            btnAfterNormalization.Checked = (tfs.TransferTimeType == TransferTimeTypes.AfterNormalization);
-            btnMinutesAfterCreationType.Checked = (tfs.TransferTimeType == TransferTimeTypes.MinutesAfterCreation);
+            btnAfterNormalization.Checked = (tfs.TransferTimeType == TransferTimeTypes.BetweenThePreferredTransferTimes);
+            btnMinutesAfterCreationType.Checked = (tfs.TransferTimeType == TransferTimeTypes.AfterXMinutesAfterCreation);
             nudMinutesAfterCreation.Value = System.Convert.ToDecimal(tfs.MinutesAfterCreation);
             chkDeleteAfterTransfer.Checked = tfs.DeleteAfterTransfer;
 
@@ -322,9 +322,9 @@ namespace Engine.Forms.Settings
 
             // If neither radio button is checked, the stored trigger type is kept.
             if (btnAfterNormalization.Checked)
-                tfs.TransferTimeType = TransferTimeTypes.AfterNormalization;
+                tfs.TransferTimeType = TransferTimeTypes.BetweenThePreferredTransferTimes;
             else if (btnMinutesAfterCreationType.Checked)
-                tfs.TransferTimeType = TransferTimeTypes.MinutesAfterCreation;
+                tfs.TransferTimeType = TransferTimeTypes.AfterXMinutesAfterCreation;
 
             // The control limits this to 0..1000.
             tfs.MinutesAfterCreation = System.Convert.ToInt32(nudMinutesAfterCreation.Value);

@@ -7,6 +7,7 @@ using Elnenor.Forms.Controls;
 using System;
 using System.Drawing;
 using System.Windows.Forms;
+using Elnenor.SSH;
 
 namespace Engine.Forms.Settings
 {

@@ -47,7 +47,7 @@ namespace Engine.Forms.Settings
         {
             IObmenoLanguageProvider objLang = ServiceLocator.GetService<IObmenoLanguageProvider>();
             IIngestManager objDriveMgr = ServiceLocator.GetService<IIngestManager>();
-            Engine.Settings.ApplicationSettings sett = objDriveMgr.ApplicationSettings;
+            Engine.ApplicationSettings sett = objDriveMgr.ApplicationSettings;
             // The page receives the live HotkeySettings object from the ingest manager's
             // application settings.
             FrmHotkeySettings objHotkeySett = new FrmHotkeySettings(sett.HotkeySettings, objLang);
