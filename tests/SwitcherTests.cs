@@ -20,6 +20,19 @@ using Xunit;
 
 namespace SyvoRix.Tests
 {
+    /// <summary>Test helper: the services the plug-in manager takes at its creation.</summary>
+    sealed class ManagerServices : IServiceLocator
+    {
+        readonly Dictionary<Type, object> m_Services = new Dictionary<Type, object>
+        {
+            { typeof(IObmenoLanguageProvider), new EchoLanguage() },
+            { typeof(IReportRepository), new ListReports() },
+            { typeof(Engine.Security.ISecurityController), null },
+        };
+
+        public T GetService<T>() => (T)m_Services[typeof(T)];
+    }
+
     /// <summary>
     /// The routing-switcher plug-in (006): one take per protocol against a switcher on
     /// 127.0.0.1, the port set in the operation's connection, with the device's reply parsed.
@@ -75,19 +88,6 @@ namespace SyvoRix.Tests
                 m_Client?.Close();
                 m_Listener.Stop();
             }
-        }
-
-        /// <summary>The services the plug-in manager takes at its creation.</summary>
-        sealed class ManagerServices : IServiceLocator
-        {
-            readonly Dictionary<Type, object> m_Services = new Dictionary<Type, object>
-            {
-                { typeof(IObmenoLanguageProvider), new EchoLanguage() },
-                { typeof(IReportRepository), new ListReports() },
-                { typeof(Engine.Security.ISecurityController), null },
-            };
-
-            public T GetService<T>() => (T)m_Services[typeof(T)];
         }
 
         static byte[] Ascii(string s) => Encoding.ASCII.GetBytes(s);
