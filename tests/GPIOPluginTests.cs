@@ -74,8 +74,7 @@ namespace SyvoRix.Tests
                 Register<IEventHub>(new EventHub());
                 Register<IObmenoLanguageProvider>(new EchoLanguage());
                 Register<IUserInterfaceService>(Answering.Create<IUserInterfaceService>((m, a) => null));
-                Register<IPluginHost>(new MI2PluginManager(new ManagerServices()));
-                Host = ServiceLocator.GetService<IPluginHost>();
+                Host = RegisteredPluginHost.Get();
 
                 Host.LoadModule(new PluginModule());
             }

@@ -15,6 +15,7 @@ using Engine.Extensibility;
 using Engine.Extensibility.Switchers;
 using Engine.Utility.Language;
 using Ingest.Services;
+using Ingest.Services.RemoteControl;
 using MI2Database;
 using Xunit;
 
@@ -34,12 +35,40 @@ namespace SyvoRix.Tests
     }
 
     /// <summary>
+    /// Test helper: the plug-in host as the program registers it in the service locator (which
+    /// holds one per process), shared by the plug-in tests.
+    /// </summary>
+    static class RegisteredPluginHost
+    {
+        static readonly object s_Lock = new object();
+
+        public static IPluginHost Get()
+        {
+            lock (s_Lock)
+            {
+                try { return ServiceLocator.GetService<IPluginHost>(); }
+                catch (KeyNotFoundException) { }
+                ServiceLocator.RegisterService<IPluginHost>(new MI2PluginManager(new ManagerServices()));
+                return ServiceLocator.GetService<IPluginHost>();
+            }
+        }
+    }
+
+    /// <summary>
     /// The routing-switcher plug-in (006): one take per protocol against a switcher on
     /// 127.0.0.1, the port set in the operation's connection, with the device's reply parsed.
     /// </summary>
     public class SwitcherTests
     {
         static readonly Assembly s_Plugin = typeof(MatrixSwitchControl.PluginModule).Assembly;
+
+        /// <summary>The registered plug-in host with the switcher module loaded, as the remote commands find it.</summary>
+        static readonly Lazy<IPluginHost> s_Host = new Lazy<IPluginHost>(() =>
+        {
+            IPluginHost host = RegisteredPluginHost.Get();
+            host.LoadModule(new MatrixSwitchControl.PluginModule());
+            return host;
+        });
 
         /// <summary>
         /// A switcher on 127.0.0.1: reads the first request, then writes each reply on its own
@@ -139,7 +168,7 @@ namespace SyvoRix.Tests
         {
             string folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString(), "PLUGINS")).FullName;
             File.Copy(s_Plugin.Location, Path.Combine(folder, Path.GetFileName(s_Plugin.Location)));
-            using (var manager = new Engine.Extensibility.MI2PluginManager(new ManagerServices()))
+            using (var manager = new MI2PluginManager(new ManagerServices()))
             {
                 manager.LoadAllModules(folder);
 
@@ -166,44 +195,42 @@ namespace SyvoRix.Tests
         }
 
         [Fact]
-        public void KramerTakeFromASavedPresetSendsFourBytesAndReadsTheCrosspoint()
+        public void RemoteTakeRunsOnTheSavedPresetsConnectionAndKramerReadsTheCrosspoint()
         {
             using (var peer = new Peer(new byte[] { 0x41, 0x83, 0x85, 0x81 }))
             {
-                // The remote take finds the preset by name among the saved ones and runs on its
-                // connection.
-                var kramer = Create("KramerSwitchControl");
+                var kramer = (MI2PluginBase)s_Host.Value.GetPluginInstance("2A8C51DE-DF37-4210-A039-26F147B6B751");
                 var settings = new MatrixSwitchControl.MatrixSwitcherSettings();
                 settings.Presets.Add(new DevicePreset { Name = "Studio", ConnectionSettings = Lan(peer) });
                 kramer.GetType().GetMethod("SaveSettings").Invoke(kramer, new object[] { settings });
-                DevicePreset preset;
+                string reply;
                 try
                 {
-                    preset = ((ISwitcherPlugin)Create("KramerSwitchControl")).GetPresets().Single(p => p.Name == "Studio");
+                    reply = new MI2Commands(null).SwitcherTake("kramer", "studio", 3, 5);
                 }
                 finally
                 {
                     File.Delete(Path.Combine(Path.GetDirectoryName(s_Plugin.Location), "KramerSwitcher.dat"));
                 }
 
-                var messages = Run("KramerSwitchControl", preset.ConnectionSettings, new SwitcherCommand { Source = 3, Destination = 5 }, 1);
-
-                Assert.Equal(new byte[] { 0x01, 0x83, 0x85, 0x81 }, peer.Received);
-                Assert.Equal("Video source 3 is connected to destination 5", messages[0].TextMessage);
-                Assert.Equal(3, Field(messages[0].Data, "Source"));
+                Assert.Equal("OK\r\nTake was successful\r\n", reply);
+                Assert.Equal(new byte[] { 0x01, 0x83, 0x85, 0x81 }, peer.ReceivedAtLeast(4));
+                Assert.Equal("ERR\r\nSwitcher preset 'studio' could not be found\r\n", new MI2Commands(null).SwitcherTake("kramer", "studio", 3, 5));
             }
         }
 
         [Fact]
-        public void KramerReadsAnErrorReplyAsADeviceError()
+        public void KramerReadsTheCrosspointAndErrorReplies()
         {
-            using (var peer = new Peer(new byte[] { 0x50, 0x83 }))
+            using (var peer = new Peer(new byte[] { 0x41, 0x83, 0x85, 0x81 }, new byte[] { 0x50, 0x83 }))
             {
-                var messages = Run("KramerSwitchControl", Lan(peer), new SwitcherCommand { Source = 3, Destination = 5 }, 1);
+                var messages = Run("KramerSwitchControl", Lan(peer), new SwitcherCommand { Source = 3, Destination = 5 }, 2);
 
-                Assert.Equal("DeviceErrorInfo", messages[0].DataTypeName);
-                Assert.Equal("Error/Busy. Machine busy.", messages[0].TextMessage);
-                Assert.Equal(3, Field(messages[0].Data, "ErrorCode"));
+                Assert.Equal("Video source 3 is connected to destination 5", messages[0].TextMessage);
+                Assert.Equal(3, Field(messages[0].Data, "Source"));
+                Assert.Equal("DeviceErrorInfo", messages[1].DataTypeName);
+                Assert.Equal("Error/Busy. Machine busy.", messages[1].TextMessage);
+                Assert.Equal(3, Field(messages[1].Data, "ErrorCode"));
             }
         }
 
