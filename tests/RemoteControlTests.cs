@@ -123,6 +123,8 @@ namespace SyvoRix.Tests
 
                     string help = Send(stream, "help", "SysInfo");
                     Assert.Contains("Rename[encoder name; new name]", help);
+                    // Commands taking on/off read it through the shell's own converter.
+                    Assert.Contains("Preview[on/off]", help);
 
                     Assert.Contains("Project file saved", Send(stream, "Save " + project, "\n"));
                     Assert.True(File.Exists(project));
