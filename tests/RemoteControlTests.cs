@@ -293,7 +293,7 @@ namespace SyvoRix.Tests
             try
             {
                 Assert.True(client.Open());
-                Thread.Sleep(300);
+                Thread.Sleep(1000); // the agent takes the connection on its pipe thread
                 client.WriteLine(OneLine(new MI2WatcherMessageItem { ID = "42", MessageType = MI2WatcherMessageType.Command,
                     CommandType = MI2WatcherMessageItem.COMMAND_ENCODERLIST, ContentType = MI2WatcherMessageItem.NODATA }));
                 Assert.True(complete.WaitOne(5000));
