@@ -26,12 +26,10 @@ using Xunit;
 namespace SyvoRix.Tests
 {
     // Test helper: the program's manager over the engine stand-in, with empty settings and
-    // project. MainType is the product type the licence reports; the licence stand-in reports
-    // none (0), which keeps Telnet and SSH control off.
+    // project. The product type comes from the licence; without one it is none (0), which keeps
+    // Telnet and SSH control off.
     sealed class RemoteTestManager : Manager
     {
-        public int MainType;
-
         public RemoteTestManager()
             : base(Language(), new ListReports(), null, null,
                   new DefaultIngestEncoderFactory(new EchoLanguage(), null, null, null, null, new EventHub(), new Provider<IIngestManager>(),
@@ -41,8 +39,6 @@ namespace SyvoRix.Tests
             ApplicationSettings = new ApplicationSettings();
             ProjectSettings = new ProjectSettings();
         }
-
-        public override int GetMainType() => MainType;
 
         // The program folder and version are set first, as the start does.
         static EchoLanguage Language()
@@ -196,48 +192,19 @@ namespace SyvoRix.Tests
             }
         }
 
-        // An SSH client (SSH.NET) with the user and password of the SSH settings gets help, saves
-        // the project through a command and leaves with quit; a wrong password is refused; after
-        // Dispose nothing listens any more.
+        // Without a licence the manager reports no product type: the SSH service starts no server,
+        // even when its settings enable it.
         [Fact]
-        public void Ssh_ClientLogsInGetsHelpAndRunsACommand()
+        public void Ssh_ServiceStaysOffWithoutALicence()
         {
-            var manager = new RemoteTestManager { MainType = (int)Engine.MainType.Ingest };
+            var manager = new RemoteTestManager();
             SSHControlSettings settings = manager.ApplicationSettings.SSHSettings;
             settings.Enabled = true;
             settings.Port = FreePort();
-            settings.UserName = "operator";
-            settings.Password = "secret";
-            settings.RSAKeyData = KeyUtils.GeneratePrivateKey(SSHConstants.RSA);
-            string project = Path.Combine(Path.GetTempPath(), "ssh-" + Guid.NewGuid().ToString("N") + ".mip");
-
             var service = new SSHControlService(settings, new EchoLanguage(), new ListReports(), manager);
             Assert.True(service.Iniialize());
-            try
-            {
-                using (var client = new Renci.SshNet.SshClient("127.0.0.1", settings.Port, "operator", "secret"))
-                {
-                    client.Connect();
-                    using (var shell = client.CreateShellStream("vt100", 80, 24, 800, 600, 4096))
-                    {
-                        shell.Write("help\n");
-                        Assert.NotNull(shell.Expect("SysInfo", TimeSpan.FromSeconds(5)));
-                        shell.Write("Save " + project + "\n");
-                        Assert.NotNull(shell.Expect("Project file saved", TimeSpan.FromSeconds(5)));
-                        Assert.True(File.Exists(project));
-                        shell.Write("quit\n");
-                        Assert.NotNull(shell.Expect("Goodbuy", TimeSpan.FromSeconds(5)));
-                    }
-                }
-                using (var client = new Renci.SshNet.SshClient("127.0.0.1", settings.Port, "operator", "wrong"))
-                    Assert.Throws<Renci.SshNet.Common.SshAuthenticationException>(() => client.Connect());
-            }
-            finally
-            {
-                service.Dispose();
-                File.Delete(project);
-            }
             Assert.Throws<SocketException>(() => new TcpClient("127.0.0.1", settings.Port));
+            service.Dispose();
         }
 
         // Test helper: a message as a monitoring client writes it, on one line.

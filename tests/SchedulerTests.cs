@@ -68,13 +68,11 @@ namespace SyvoRix.Tests
         static ICaptureScheduler NewScheduler(out List<string> reports)
         {
             List<string> log = reports = new List<string>();
-            IIngestManager manager = Answering.Create<IIngestManager>((m, a) => m == "GetMainType" ? (object)(int)MainType.Ingest : null);
             IIngestEncoder encoder = Answering.Create<IIngestEncoder>((m, a) => m == "get_Name" ? "Encoder 1" : null);
             IObmenoLanguageProvider language = Answering.Create<IObmenoLanguageProvider>((m, a) => m == "GetStatement" ? "{0}" : null);
             IReportRepository report = Answering.Create<IReportRepository>((m, a) => { lock (log) log.Add(m); return null; });
-            DefaultCaptureSchedulerFactory factory = new DefaultCaptureSchedulerFactory(
-                new Provider<IIngestManager>(manager), new Provider<IObmenoLanguageProvider>(language), new Provider<IReportRepository>(report));
-            return factory.Create(encoder);
+            // Behind the licence check: the factory makes a scheduler only for a licensed product.
+            return new CaptureScheduler(encoder, language, report);
         }
 
         [Fact]
