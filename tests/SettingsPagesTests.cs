@@ -1,8 +1,14 @@
+using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
+using Engine;
 using Engine.Forms.Settings;
+using Engine.Forms.Storage;
 using Engine.Settings;
+using Engine.Utility.Language;
+using Ingest.Services;
 using Xunit;
 
 namespace SyvoRix.Tests
@@ -15,11 +21,32 @@ namespace SyvoRix.Tests
             return (T)page.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(page);
         }
 
+        /// <summary>
+        /// The windows read their texts from the registered language, as the program registers it
+        /// at its start: here a language without texts, so each window shows its keys.
+        /// </summary>
+        static void EnsureLanguage()
+        {
+            try { ServiceLocator.GetService<IObmenoLanguageProvider>(); return; }
+            catch (KeyNotFoundException) { }
+            string dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString())).FullName;
+            File.WriteAllText(Path.Combine(dir, "Languages.dat"), "<LanguageList><Language Code=\"en\" Name=\"English\" File=\"en.lng\"/></LanguageList>");
+            File.WriteAllText(Path.Combine(dir, "en.lng"), "<Language Code=\"en\"><Packages></Packages></Language>");
+            var language = new ObmenoMultiLanguage(dir, "Languages.dat");
+            language.LoadLanguage("en");
+            try { ServiceLocator.RegisterService<IObmenoLanguageProvider>(language); } catch (ArgumentException) { }
+        }
+
         [Fact]
         public void PlaybackPageAppliesTheChosenPlayerAndCancelLeavesTheSettings()
         {
             string player = Path.GetTempFileName();
-            var settings = new MIPlaybackSettings();
+            // The page edits the application settings' playback part, as its extension hands it on;
+            // the settings' folders follow the program folder, which the start sets first.
+            if (ModuleSettings.SyvoRixAppFolder == null)
+                ModuleSettings.SyvoRixAppFolder = Path.Combine(Path.GetTempPath(), "settings-pages-tests");
+            var app = new ApplicationSettings();
+            var settings = app.PlaybackSettings;
 
             using (var page = new FrmMI2PlaybackSettings(settings, null))
             {
@@ -38,8 +65,8 @@ namespace SyvoRix.Tests
                 Field<TextBox>(page, "tbPlayer").Text = player;
                 Assert.True(page.ApplyChanges());
             }
-            Assert.Equal(MIPlaybackSettings.PlaybackOption.UserSelected, settings.PlayerChoice);
-            Assert.Equal(player, settings.PlayerPath);
+            Assert.Equal(MIPlaybackSettings.PlaybackOption.UserSelected, app.PlaybackSettings.PlayerChoice);
+            Assert.Equal(player, app.PlaybackSettings.PlayerPath);
 
             // A page opened again shows what was applied.
             using (var page = new FrmMI2PlaybackSettings(settings, null))
@@ -57,6 +84,25 @@ namespace SyvoRix.Tests
                 Assert.True(page.ApplyChanges());
             }
             Assert.Equal(MIPlaybackSettings.PlaybackOption.SistemDeafult, settings.PlayerChoice);
+        }
+    
+
+        [Fact]
+        public void TagsBuilderPreviewsTheNameWithItsTagsExpanded()
+        {
+            EnsureLanguage();
+            using (var frm = new FrmMI2Tags(null))
+            {
+                DateTime now = DateTime.Now;
+                frm.SourceName = "clip_[YEAR][MONTH]_[NOSUCHTAG]";
+                // The name keeps its tags; the preview shows their values, and a tag nobody
+                // knows is marked as missing.
+                Assert.Equal("clip_[YEAR][MONTH]_[NOSUCHTAG]", frm.SourceName);
+                Assert.Equal("clip_" + now.Year + now.Month.ToString("00") + "_Default.DB_TAG_MISSING", Field<TextBox>(frm, "txtPreview").Text);
+
+                frm.SourceName = "take";
+                Assert.Equal("take", Field<TextBox>(frm, "txtPreview").Text);
+            }
         }
     }
 }
