@@ -1,6 +1,15 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Engine;
 using Engine.Encoding;
+using Engine.ExternalDevice;
+using Engine.ExternalDevice.Sony9Pin;
+using Engine.Security;
+using Engine.Utility.Language;
+using Ingest.Services.UI;
+using MI2Database;
 using Engine.Extensibility;
 using Engine.Settings;
 using Engine.Utility;
@@ -121,6 +130,131 @@ namespace SyvoRix.Tests
             // The profile's copy (new FilterSettings(master)) holds its own filter objects.
             var copy = new FilterSettings(loaded.Filters);
             Assert.NotSame(filter, copy.GetFilter(TrackerConstants.FILTER_TYPE_OVERLAY));
+        }
+
+        static string NewFile(string name)
+        {
+            if (ModuleSettings.SyvoRixAppFolder == null)
+                ModuleSettings.SyvoRixAppFolder = Path.GetTempPath();
+            return Path.Combine(Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString())).FullName, name);
+        }
+
+        [Fact]
+        public void Settings_SavedEncryptedUnderTheirHeaderAndLoadedBack()
+        {
+            string file = NewFile("Settings.xml");
+            var settings = new ApplicationSettings();
+            settings.Output.Filename = "Studio [DATE]";
+            settings.General.LoadScheduler = !settings.General.LoadScheduler;
+            settings.EmailSettings.ToAddress = "desk@example.org";
+            settings.SecuritySettings = "locked";
+
+            Assert.True(settings.Save(file));
+            byte[] bytes = File.ReadAllBytes(file);
+            Assert.Equal(new byte[] { (byte)'M', (byte)'S', (byte)'/', 2, 0, 0 }, bytes.Take(6).ToArray());
+            Assert.DoesNotContain("desk@example.org", System.Text.Encoding.ASCII.GetString(bytes));
+
+            ApplicationSettings loaded = ApplicationSettings.LoadFromFile(file);
+            Assert.Equal("Studio [DATE]", loaded.Output.Filename);
+            Assert.Equal(settings.General.LoadScheduler, loaded.General.LoadScheduler);
+            Assert.Equal("desk@example.org", loaded.EmailSettings.ToAddress);
+            Assert.Equal("locked", loaded.SecuritySettings);
+
+            // Any other header is no settings file.
+            bytes[2] = (byte)'?';
+            File.WriteAllBytes(file, bytes);
+            Assert.Null(ApplicationSettings.LoadFromFile(file));
+        }
+
+        [Fact]
+        public void Project_SavedEncryptedUnderItsHeaderAndOpenedBack()
+        {
+            string file = NewFile("Show.mip");
+            if (ElnenorIngestSettings.Version == null)
+                ElnenorIngestSettings.Version = "6.0.2.0";
+            var project = new ProjectSettings();
+            project.Encoders.Add(new MI2EncoderSettings { Name = "Studio 1", ID = Guid.NewGuid().ToString() });
+
+            project.Save(file);
+            Assert.Equal("MP/", System.Text.Encoding.ASCII.GetString(File.ReadAllBytes(file), 0, 3));
+
+            ProjectSettings loaded = ProjectSettings.LoadProject(file);
+            Assert.Equal(project.GUID, loaded.GUID);
+            Assert.Equal(new[] { "Studio 1" }, loaded.Encoders.Select(enc => enc.Name).ToArray());
+        }
+
+        [Fact]
+        public void Security_ALockedOperationAsksAndOnlyTheRightPasswordPasses()
+        {
+            // The settings travel in ApplicationSettings.SecuritySettings in MISecurity's own form.
+            var asked = new List<string>();
+            IUserInterfaceService ui = Answering.Create<IUserInterfaceService>((m, a) =>
+            {
+                if (m != "ShowAuthenticationWindow") return null;
+                asked.Add((string)a[0]);
+                return MISecurityResult.WrongPassword;
+            });
+            var setup = new MISecurity(null, new Ingest.Services.Provider<IUserInterfaceService>(ui));
+            setup.Settings.SecurityActive = true;
+            setup.Settings.GlobalPassword = "secret";
+            setup.Settings.Operations.Add(new MI2SecureOperation("StopEncoder", true, false));
+            setup.Settings.Operations.Add(new MI2SecureOperation("StartEncoder", false, false));
+            var security = new MISecurity(setup.GetSettings(), new Ingest.Services.Provider<IUserInterfaceService>(ui));
+
+            Assert.Equal(MISecurityResult.OK, security.CheckOperation(this, "StartEncoder", null, true));
+            Assert.Empty(asked);
+            Assert.Equal(MISecurityResult.WrongPassword, security.CheckOperation(this, "StopEncoder", null, true));
+            Assert.Equal(new[] { "StopEncoder" }, asked.ToArray());
+            Assert.Equal(MISecurityResult.OK, security.CheckOperation("StopEncoder", "secret"));
+            Assert.Equal(MISecurityResult.WrongPassword, security.CheckOperation("StopEncoder", "guess"));
+
+            // Unlocked with the right password, the operation no longer asks.
+            security.UnlockOperation("StopEncoder", "secret", false);
+            Assert.Equal(MISecurityResult.OK, security.CheckOperation(this, "StopEncoder", null, true));
+            Assert.Single(asked);
+        }
+
+        // Test helper: the card's RS-422 port with a deck on it, keeping the frames sent to it.
+        sealed class ListeningPort : IMIRS422SerialControl
+        {
+            public readonly MIRS422DeckStandIn Deck = new MIRS422DeckStandIn();
+            public readonly List<byte[]> Sent = new List<byte[]>();
+            public void Initialize(_MIRS422BoudRate BoudRate, _MIRS422Parity Parity) => Deck.Initialize(BoudRate, Parity);
+            public void WaitForReceiveInterruptMax50ms() => Deck.WaitForReceiveInterruptMax50ms();
+            public void Send(object SendBuffer) { lock (Sent) Sent.Add((byte[])((byte[])SendBuffer).Clone()); Deck.Send(SendBuffer); }
+            public int Receive(ref object ReceiveBuffer, int MaxSize) => Deck.Receive(ref ReceiveBuffer, MaxSize);
+        }
+
+        [Fact]
+        public void Deck_Sony9PinBlocksCarryTheirChecksumAndRepliesAreRead()
+        {
+            var port = new ListeningPort();
+            IMIEncoder plugin = Answering.Create<IMIEncoder>((m, a) => null, typeof(IMIRS422SerialControl), port);
+            var settings = new BatchCaptureSettings { Port = "Blackmagic", Framerate = 25, TCType = TimeRequestDataType.LTC_TIME };
+            IObmenoLanguageProvider language = Answering.Create<IObmenoLanguageProvider>((m, a) => m == "GetStatement" ? "{0}" : null);
+            using (var vtr = new VTR(plugin, settings, language, Answering.Create<IReportRepository>((m, a) => null)))
+            {
+                vtr.Open();
+                // Device type reply 0x12 0x11 0x20 0x29: the model is 0x229.
+                Assert.Equal(DeviceModel.BVW65PM, vtr.Model);
+
+                Assert.Equal(0, vtr.CueUp(new TimeCode(0, 0, 10, 5)));
+                Assert.True(vtr.DoRegularWork().Succeeded);
+                Assert.True(vtr[StatusSense.STILL]);
+                Assert.True(vtr[StatusSense.SERVOLOCK]);
+                Assert.False(vtr[StatusSense.PLAY]);
+                Assert.Equal("00:00:10.05", vtr.LTCTime.ToString());
+
+                Assert.Equal(0, vtr.Play());
+                Assert.True(vtr.DoRegularWork().Succeeded);
+            }
+
+            byte[][] sent;
+            lock (port.Sent) sent = port.Sent.ToArray();
+            // Every block ends with the byte sum of the bytes before it.
+            Assert.All(sent, block => Assert.Equal((byte)block.Take(block.Length - 1).Sum(b => b), block[block.Length - 1]));
+            Assert.Contains(sent, block => block.SequenceEqual(new byte[] { 0x20, 0x01, 0x21 }));
+            Assert.Contains(sent, block => block.SequenceEqual(new byte[] { 0x24, 0x31, 0x05, 0x10, 0x00, 0x00, 0x6A }));
         }
     }
 

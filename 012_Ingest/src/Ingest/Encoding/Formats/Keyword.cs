@@ -6,7 +6,7 @@ namespace Ingest.Encoding.Formats
     public static class Keyword
     {
         public const string PLUGIN = "PLUGIN";
-        public const string EXT = "EXT";
+        public const string EXT = "FileExt";
         public const string WIDTH = "WIDTH";
         public const string HEIGHT = "HEIGHT";
         public const string GENERIC = "GENERIC";

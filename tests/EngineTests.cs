@@ -1,0 +1,175 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using Elnenor.Ingest.Db;
+using Engine;
+using Engine.Encoding;
+using Engine.Events;
+using Engine.Settings;
+using Engine.Utility.Language;
+using Ingest.Batch.BatchCapture;
+using Ingest.Batch.BatchRecord;
+using Ingest.Encoding.Formats;
+using Ingest.Scheduler;
+using Ingest.Services;
+using Ingest.Services.Indexer;
+using Ingest.Services.SafeCopy;
+using Ingest.Services.SequentialFill;
+using Ingest.Services.UI;
+using IngestCoreLib;
+using MI2Database;
+using Xunit;
+
+namespace SyvoRix.Tests
+{
+    public class EngineTests
+    {
+        // The program's manager behind its licence check (the program's EncoderManager refuses
+        // every encoder: the licence stand-in reports no licence).
+        sealed class UnlicensedManager : Manager
+        {
+            public UnlicensedManager(IObmenoLanguageProvider lang, IReportRepository reportRep, IFileRepository fileRep, IUserInterfaceService uiServ, IIngestEncoderFactory encFactory, IEventHub evHub)
+                : base(lang, reportRep, fileRep, uiServ, encFactory, evHub)
+            {
+            }
+        }
+
+        // The providers resolve through the service locator in the program; here they are filled
+        // once the objects that need each other exist.
+        static void Fill<T>(Provider<T> provider, T value) =>
+            typeof(Provider<T>).GetField("m_Value", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(provider, value);
+
+        sealed class Engine
+        {
+            public UnlicensedManager Manager;
+            public EventHub Hub = new EventHub();
+            public FileRepository Files;
+            public string Folder;
+        }
+
+        // Builds the manager and its factories in the order the start does.
+        static Engine Start()
+        {
+            var e = new Engine();
+            e.Folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString())).FullName;
+            if (ModuleSettings.SyvoRixAppFolder == null)
+                ModuleSettings.SyvoRixAppFolder = Path.GetTempPath();
+            Directory.CreateDirectory(ModuleSettings.AppDataFolder);
+
+            IObmenoLanguageProvider language = Answering.Create<IObmenoLanguageProvider>((m, a) => m == "GetStatement" ? "{0}" : null);
+            IUserInterfaceService ui = Answering.Create<IUserInterfaceService>((m, a) => null);
+            var reportsProvider = new Provider<IReportRepository>();
+            var filesProvider = new Provider<IFileRepository>();
+            var db = new SQLiteDatabase(new Provider<IObmenoLanguageProvider>(language), reportsProvider, filesProvider, e.Hub);
+            Assert.True(db.Open(Path.Combine(e.Folder, "engine.db"), Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Database")));
+            var reports = new ReportRepository(db);
+            e.Files = new FileRepository(db);
+            Fill<IReportRepository>(reportsProvider, reports);
+            Fill<IFileRepository>(filesProvider, e.Files);
+
+            var manager = new Provider<IIngestManager>();
+            var encoderFactory = new Provider<IIngestEncoderFactory>();
+            var profiles = new DefaultIngestProfileFactory(language, reports, e.Files, manager, encoderFactory, e.Hub,
+                new Provider<IMtsIndexManager>(), new Provider<IMtsSafeCopyManager>(), new Provider<ISequentialFillService>(),
+                new Provider<IUserInterfaceService>(ui), new FileFormatHelperFactory());
+            var lang = new Provider<IObmenoLanguageProvider>(language);
+            var rep = new Provider<IReportRepository>(reports);
+            var uiProvider = new Provider<IUserInterfaceService>(ui);
+            var encoders = new DefaultIngestEncoderFactory(language, profiles,
+                new DefaultCaptureSchedulerFactory(manager, lang, rep),
+                new DefaultBatchCapturerFactory(lang, rep, uiProvider),
+                new DefaultBatchRecorderFactory(lang, rep, uiProvider),
+                e.Hub, manager, rep, filesProvider, uiProvider);
+            Fill<IIngestEncoderFactory>(encoderFactory, encoders);
+
+            e.Manager = new UnlicensedManager(language, reports, e.Files, ui, encoders, e.Hub);
+            Fill<IIngestManager>(manager, e.Manager);
+            e.Manager.ApplicationSettings = new ApplicationSettings();
+            e.Manager.ProjectSettings = new ProjectSettings();
+            return e;
+        }
+
+        static ushort SourceNamed(IIngestManager manager, string name)
+        {
+            for (ushort i = 0; i < manager.Sources.VideoSourceCount; i++)
+            {
+                _MISource source = new _MISource();
+                manager.Sources.GetVideoSource(i, ref source);
+                if (source.DisplayName == name)
+                    return source.SourceID;
+            }
+            throw new InvalidOperationException(name);
+        }
+
+        static bool WaitFor(Func<bool> condition)
+        {
+            for (int i = 0; i < 100 && !condition(); i++)
+                Thread.Sleep(100);
+            return condition();
+        }
+
+        [Fact]
+        public void EncoderRecordsPausesSplitsAndStopsIntoTheFilesItsOutputNames()
+        {
+            Engine e = Start();
+            var ended = new List<PostProfileFileEndedEvent>();
+            var hubStates = new List<MtsEncoderState>();
+            var encoderStates = new List<_MIEncoderState>();
+            e.Hub.Subscribe<PostProfileFileEndedEvent>(ev => { lock (ended) ended.Add(ev); }, InvokeOption.Blocking);
+            e.Hub.Subscribe<EncoderStateEvent>(ev => { lock (hubStates) hubStates.Add(ev.State); }, InvokeOption.Blocking);
+            IIngestEncoder encoder = e.Manager.CreateEncoder();
+            EncoderStateHandler onState = (enc, state) => { if (enc == encoder) lock (encoderStates) encoderStates.Add(state); };
+            IngestEncoderEvents.Instance.OnEncoderState += onState;
+            try
+            {
+                encoder.Name = "Encoder 1";
+                Assert.Same(encoder, e.Manager.AddEncoder(encoder));
+                Assert.True(encoder.AddSource(SourceNamed(e.Manager, "SDI Input 1"), null));
+                Assert.Equal(0, encoder.Prepare());
+
+                var output = new MI2OutputSettings();
+                output.Folder.Folder = e.Folder;
+                output.Filename = "Take";
+                var profile = new MI2EncoderProfileSettings
+                {
+                    Compression = new MI2EncoderCompressionSettings { Name = "DV", CategoryName = "DV", Format = (int)_MIFormat.Format_DV, DV = new MI2DVSettings() },
+                    Output = output,
+                    Filters = new FilterSettings(),
+                };
+                Assert.True(encoder.AddProfile(profile));
+                // The DV plug-in adds its files' extension itself; the engine stand-in writes the
+                // name it is given, so the extension comes in as the tag other formats' helpers set.
+                encoder.Profiles[0].Tags["FileExt"] = ".dv";
+
+                Assert.Equal(0, encoder.Run());
+                Thread.Sleep(300);
+                Assert.Equal(0, encoder.Pause());
+                Assert.Equal(0, encoder.Run());
+                Thread.Sleep(300);
+                Assert.Equal(0, encoder.Split());
+                Thread.Sleep(300);
+                Assert.Equal(0, encoder.Stop());
+
+                Assert.True(WaitFor(() => { lock (ended) return ended.Count == 2; }));
+                string[] files = ended.Select(ev => ev.RecordItem.FileName).ToArray();
+                // The split file, then the stopped one, named from the output folder and name.
+                Assert.Equal(new[] { Path.Combine(e.Folder, "Take.dv"), Path.Combine(e.Folder, "Take_0001.dv") }, files.Select(f => f.Replace('\\', '/')).ToArray());
+                Assert.All(files, f => Assert.True(File.Exists(f), f));
+                Assert.All(files, f => Assert.NotNull(e.Files.GetRecordByFilePath(f)));
+                Assert.True(new FileInfo(files[0]).Length > 0);
+
+                Assert.Equal(new[] { _MIEncoderState.ES_Runned, _MIEncoderState.ES_Paused, _MIEncoderState.ES_Runned, _MIEncoderState.ES_Stopped },
+                    encoderStates.Where(s => s != _MIEncoderState.ES_Prepared).ToArray());
+                Assert.Equal(new[] { MtsEncoderState.Running, MtsEncoderState.Paused, MtsEncoderState.Running, MtsEncoderState.Stopped }, hubStates.ToArray());
+            }
+            finally
+            {
+                IngestEncoderEvents.Instance.OnEncoderState -= onState;
+                e.Manager.Suicide();
+            }
+        }
+    }
+}
