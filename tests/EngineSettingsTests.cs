@@ -170,8 +170,8 @@ namespace SyvoRix.Tests
         public void Project_SavedEncryptedUnderItsHeaderAndOpenedBack()
         {
             string file = NewFile("Show.mip");
-            if (ElnenorIngestSettings.Version == null)
-                ElnenorIngestSettings.Version = "6.0.2.0";
+            // The version the start sets; project files keep it in their header.
+            ElnenorIngestSettings.Version = "6.0.2.0";
             var project = new ProjectSettings();
             project.Encoders.Add(new MI2EncoderSettings { Name = "Studio 1", ID = Guid.NewGuid().ToString() });
 

@@ -25,6 +25,8 @@ using Xunit;
 
 namespace SyvoRix.Tests
 {
+    // Its encoder raises the process-wide encoder events, which the remote agent's tests listen to.
+    [Collection("Encoder events")]
     public class EngineTests
     {
         // The program's manager behind its licence check (the program's EncoderManager refuses

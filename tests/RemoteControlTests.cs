@@ -54,6 +54,8 @@ namespace SyvoRix.Tests
         }
     }
 
+    // Not beside EngineTests: the agent forwards the process-wide encoder events to its clients.
+    [Collection("Encoder events")]
     public class RemoteControlTests
     {
         static int FreePort()
