@@ -4,6 +4,7 @@ using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
 using Engine;
+using Engine.Encoding;
 using Engine.Forms.Settings;
 using Engine.Forms.Storage;
 using Engine.Settings;
@@ -102,6 +103,33 @@ namespace SyvoRix.Tests
 
                 frm.SourceName = "take";
                 Assert.Equal("take", Field<TextBox>(frm, "txtPreview").Text);
+            }
+        }
+    
+
+        [Fact]
+        public void EncoderSettingsWindowSavesItsPagesOnOkAndLeavesTheEncoderOnCancel()
+        {
+            EnsureLanguage();
+            if (ModuleSettings.SyvoRixAppFolder == null)
+                ModuleSettings.SyvoRixAppFolder = Path.Combine(Path.GetTempPath(), "settings-pages-tests");
+            var snapshot = new MtsEncoderSnapshotSettings();
+            IIngestEncoder encoder = Answering.Create<IIngestEncoder>((name, args) => name == "get_SnapshotSettings" ? snapshot : null);
+
+            foreach (bool ok in new[] { false, true })
+            {
+                // Built as CommandRouter.ShowEncoderSettings builds it, with the snapshot page.
+                using (var window = new FrmMI2Settings(ServiceLocator.GetService<IObmenoLanguageProvider>(), null, null))
+                {
+                    var page = new FrmSnapshotSettings(encoder);
+                    window.AddSetting(page);
+                    window.Show();
+                    Application.DoEvents();
+                    Field<ComboBox>(page, "mtbFileName").Text = "take_[DATE]";
+                    Field<Button>(window, ok ? "cmdOK" : "cmdCancel").PerformClick();
+                    Assert.Equal(ok ? DialogResult.OK : DialogResult.Cancel, window.DialogResult);
+                }
+                Assert.Equal(ok ? "take_[DATE]" : "%N", snapshot.ImageFileName);
             }
         }
     }
