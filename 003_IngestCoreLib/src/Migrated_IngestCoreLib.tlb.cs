@@ -568,6 +568,8 @@ namespace IngestCoreLib
         Format_GenericStreamCopy_XDCAM_MXF = 59,
         
         Format_GenericStream_Colr = 60,
+        
+        Format_Petrol = 61,
     }
     
     public enum _MIGroupLayoutType

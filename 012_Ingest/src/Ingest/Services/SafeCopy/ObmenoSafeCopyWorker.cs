@@ -18,8 +18,7 @@ namespace Ingest.Services.SafeCopy
     /// </summary>
     internal class ObmenoSafeCopyWorker
     {
-        // The Petrol format: _MIFormat has no member for it, so no recording here is one.
-        private const IngestCoreLib._MIFormat MI_Petrol = (IngestCoreLib._MIFormat)(-1);
+        private const IngestCoreLib._MIFormat MI_Petrol = IngestCoreLib._MIFormat.Format_Petrol;
 
         /// <summary>
         /// Owner olan nesneyi bilgilendirmek için event.
