@@ -3,7 +3,9 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Engine.Extensibility;
+using System.Windows.Forms;
 using Engine.Utility.IO;
+using Engine.Utility.UI;
 using Engine.Utility.Language;
 using Engine.Security;
 using Ingest.Services;
@@ -25,6 +27,18 @@ namespace SyvoRix.Tests
         }
 
         public static readonly ListReports Reports = new ListReports();
+
+        public static IFileSystemType Type(string typeName) => Factory.RegisteredTypes.Single(t => t.TypeName == typeName);
+
+        // The type's settings UI holding the given settings; its panel reads the program's language
+        // through the service locator.
+        public static IGenericSettingsUIProvider SettingsUI(string typeName, string settingsClass, object values)
+        {
+            try { ServiceLocator.RegisterService<IObmenoLanguageProvider>(new EchoLanguage()); } catch (ArgumentException) { }
+            IGenericSettingsUIProvider ui = Type(typeName).CreateSettingsUIProvider();
+            ui.SerializedSettings = Settings(typeName, settingsClass, values);
+            return ui;
+        }
         public static readonly IFileSystemFactory Factory = load();
 
         static IFileSystemFactory load()
@@ -44,24 +58,25 @@ namespace SyvoRix.Tests
         // settings class).
         public static string Settings(string typeName, string settingsClass, object values)
         {
-            IFileSystemType type = Factory.RegisteredTypes.Single(t => t.TypeName == typeName);
-            object settings = Activator.CreateInstance(type.GetType().Assembly.GetType(settingsClass));
+            object settings = Activator.CreateInstance(Type(typeName).GetType().Assembly.GetType(settingsClass));
             foreach (var p in values.GetType().GetProperties())
                 settings.GetType().GetProperty(p.Name).SetValue(settings, p.GetValue(values));
             return (string)settings.GetType().GetMethod("SerializeToBase64String").Invoke(settings, null);
         }
     }
 
-    [CollectionDefinition("machine's java", DisableParallelization = true)]
-    public class MachinesJava { }
+    // The plug-in tests run alone, after the others: the manager loads every assembly of PLUGINS
+    // (Mono's loader has been seen to hang when that runs beside other tests), and the FC tests
+    // need the machine's java first on PATH, where FCClientTests put a "java" script.
+    [CollectionDefinition("plug-ins from PLUGINS", DisableParallelization = true)]
+    public class PluginsFromPlugins { }
 
     /// <summary>
     /// The FC plug-in (PLUGINS/Elnenor.Ingest.SolriNoSupport.dll) as the program loads it; its
     /// transfers run the SolriNoCL.jar stand-in (stubs/SolriNoCL) with the machine's java, which
-    /// copies into the remote directory on this machine. They run alone, after the others:
-    /// FCClientTests put a "java" script first on this process's PATH.
+    /// copies into the remote directory on this machine.
     /// </summary>
-    [Collection("machine's java")]
+    [Collection("plug-ins from PLUGINS")]
     public class FCPluginTests : IDisposable
     {
         readonly string m_Path = Environment.GetEnvironmentVariable("PATH");
@@ -103,6 +118,34 @@ namespace SyvoRix.Tests
 
             Assert.Equal(data, File.ReadAllBytes(dst.Replace('\\', '/')));
             Assert.Equal(100, percents.Last());
+        }
+
+        [Fact]
+        public void SettingsPanelAndAdvancedDialogStoreTheSettings()
+        {
+            IGenericSettingsUIProvider ui = ProgramPlugins.SettingsUI("SolriNo", "Elnenor.Ingest.SolriNoSupport.FCFileSystemSettings",
+                new { Host = "127.0.0.1", UserName = "user", Password = "secret", RootDirectory = "media" });
+            using (var panel = (Control)ui.GetSettingsPanel())
+            {
+                panel.Controls.Find("m_txtDirectory", true)[0].Text = "media/in";
+                // The advanced dialog, opened modally by the panel's button: FTP mode, then OK.
+                var timer = new Timer { Interval = 50 };
+                timer.Tick += (s, e) =>
+                {
+                    Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "FrmAdvancedSettings");
+                    if (dialog == null) return;
+                    timer.Stop();
+                    var mode = (ComboBox)dialog.Controls.Find("m_cmbTransferMode", true)[0];
+                    mode.SelectedItem = mode.Items.Cast<object>().Single(m => m.ToString() == "FTP");
+                    ((Button)dialog.Controls.Find("m_btnOK", true)[0]).PerformClick();
+                };
+                timer.Start();
+                ((Button)panel.Controls.Find("m_btnSettings", true)[0]).PerformClick();
+
+                string settings = ui.SerializedSettings;
+                Assert.Equal("fc://user:secret@127.0.0.1:media\\in", ProgramPlugins.Type("SolriNo").GetConnectionString(settings));
+                Assert.Contains("<TransferMode>1</TransferMode>", System.Text.Encoding.UTF8.GetString(Convert.FromBase64String(settings)));
+            }
         }
 
         [Fact]

@@ -4,7 +4,9 @@ using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
+using System.Windows.Forms;
 using Engine.Utility.IO;
+using Engine.Utility.UI;
 using Xunit;
 
 namespace SyvoRix.Tests
@@ -14,6 +16,7 @@ namespace SyvoRix.Tests
     /// (npm's @20minutes/s3rver, installed by `npm ci --prefix tests/s3rver`) run on 127.0.0.1 for
     /// each test; the settings' Server points there and the Region is left empty.
     /// </summary>
+    [Collection("plug-ins from PLUGINS")]
     public class S3PluginTests : IDisposable
     {
         const string Bucket = "media";
@@ -83,6 +86,20 @@ namespace SyvoRix.Tests
             Assert.True(info.Exists);
             Assert.Equal(200000, info.Length);
             Assert.Equal(File.ReadAllBytes(src), File.ReadAllBytes(Path.Combine(m_Data, Bucket, "clips", "clip.mxf._S3rver_object")));
+        }
+
+        [Fact]
+        public void SettingsPanelStoresTheConnectionValues()
+        {
+            IGenericSettingsUIProvider ui = ProgramPlugins.SettingsUI("Amazon S3", "AmazonS3Transfer.AmazonS3Settings",
+                new { Server = "http://127.0.0.1:1", Region = "", BucketName = Bucket, AccessKey = "S3RVER", SecretKey = "S3RVER" });
+            using (var panel = (Control)ui.GetSettingsPanel())
+            {
+                panel.Controls.Find("m_txtServer", true)[0].Text = "http://127.0.0.1:" + m_Port;
+                IFileSystem fs = ProgramPlugins.Factory.Create("Amazon S3", ui.SerializedSettings);
+
+                Assert.True(fs.DirectoryExists(fs.RootDirectory)); // the bucket, on the server the panel names
+            }
         }
 
         [Fact]
