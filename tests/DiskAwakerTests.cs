@@ -2,6 +2,9 @@ using System;
 using System.IO;
 using Xunit;
 
+// The tests share one process with WinForms, services and the service locator: they run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace SyvoRix.Tests
 {
     public class DiskAwakerTests

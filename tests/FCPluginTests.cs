@@ -133,7 +133,7 @@ namespace SyvoRix.Tests
                 timer.Tick += (s, e) =>
                 {
                     Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "FrmAdvancedSettings");
-                    if (dialog == null) return;
+                    if (dialog == null || !dialog.Visible) return;
                     timer.Stop();
                     var mode = (ComboBox)dialog.Controls.Find("m_cmbTransferMode", true)[0];
                     mode.SelectedItem = mode.Items.Cast<object>().Single(m => m.ToString() == "FTP");
