@@ -36,6 +36,11 @@ namespace HaspLicensing
 
         public static string licensee => string.Empty;
 
+        internal static System.Collections.Generic.List<NamedValues.NamedValue> GetEncoderProfiles()
+        {
+            return new System.Collections.Generic.List<NamedValues.NamedValue>();
+        }
+
         public static bool IsFormatLicensed(_MIFormat format)
         {
             return false;

@@ -36,7 +36,7 @@ namespace FileSystemProviders
 
         public WindowsFileSystemType()
         {
-            _uncNET4 = new Regex(@"\Q\\\\\E[^\\]+\Q\\"":|[^\\]+\Q\\%:$");
+            _uncNET4 = new Regex(@"^\\\\[^\\]+\\[^\\]+");
         }
 
         public bool IsValidPath(string path)

@@ -10,7 +10,6 @@ using Engine.Controls;
 using Engine.Forms;
 using Engine.Settings;
 using Engine.Forms.Settings;
-using Engine.Forms.Tools;
 using Engine.Encoding;
 using Engine.Extensibility;
 using Engine.Security;
@@ -662,11 +661,11 @@ namespace IngestCommands
                 MIPlaybackSettings.PlaybackOption m = ServiceLocator.GetService<IIngestManager>().ApplicationSettings.PlaybackSettings.PlayerChoice;
                 // The Internal choice is treated as Windows, so files open with the system's
                 // default handler.
-                if (m == MIPlaybackSettings.PlaybackOption.Internal) 
-                    m = MIPlaybackSettings.PlaybackOption.Windows;
-                if (m == MIPlaybackSettings.PlaybackOption.Windows)
+                if (m == MIPlaybackSettings.PlaybackOption.Ingest) 
+                    m = MIPlaybackSettings.PlaybackOption.SistemDeafult;
+                if (m == MIPlaybackSettings.PlaybackOption.SistemDeafult)
                     MtsFileHelper.RunFile(e, null);
-                else if (m == MIPlaybackSettings.PlaybackOption.External)
+                else if (m == MIPlaybackSettings.PlaybackOption.UserSelected)
                     MtsFileHelper.RunFile(ServiceLocator.GetService<IIngestManager>().ApplicationSettings.PlaybackSettings.PlayerPath, "\"" + e + "\"");
             }
             catch (Exception s)

@@ -143,16 +143,16 @@ namespace ScheduleEditor
             lock (item)
             {
                 // Count
-                if (item.RecordEndOption == RecordEndOptionTypes.EndByCountOccurances)
+                if (item.RecordEndOption == RecordEndOptionTypes.Count)
                     this.nudCount.Value = item.Count;
 
                 // Offset
                 OffSetTypes offsetType = ScheduleItem.GetSpecialType(item.Offset);
                 // Items whose offset has no recognised type are treated as an exact interval, so
                 // the day and time pickers can still show them.
-                if (offsetType == OffSetTypes.Undefined) offsetType = OffSetTypes.ExactInterval;
+                if (offsetType == OffSetTypes.Minute) offsetType = OffSetTypes.Custom;
 
-                if (offsetType == OffSetTypes.ExactInterval)
+                if (offsetType == OffSetTypes.Custom)
                 {
                     this.rbExactInterval.Checked = true;
 
@@ -171,14 +171,14 @@ namespace ScheduleEditor
                 }
 
                 // Recording time
-                if (offsetType == OffSetTypes.EachHour)
+                if (offsetType == OffSetTypes.Hourly)
                 {
                     // An hourly repetition only makes sense as short separate runs, so the item is
                     // switched to duration mode before the radio buttons are set below.
-                    item.RecordTimeOption = RecordTimeOptionTypes.EachOccuranceAsSmallTask;
+                    item.RecordTimeOption = RecordTimeOptionTypes.Length;
                 }
                 else
-                    if (offsetType == OffSetTypes.ExactInterval && item.RecordTimeOption != RecordTimeOptionTypes.EachOccuranceAsSmallTask)
+                    if (offsetType == OffSetTypes.Custom && item.RecordTimeOption != RecordTimeOptionTypes.Length)
                 {
                     // A whole number of days can still be recorded as a daily time window. Any
                     // leftover hours force per-occurrence duration mode. For example, an offset of
@@ -187,10 +187,10 @@ namespace ScheduleEditor
                     int tempDays = (int)(item.Offset.TotalDays);
 
                     if (tempDays < item.Offset.TotalDays)
-                        item.RecordTimeOption = RecordTimeOptionTypes.EachOccuranceAsSmallTask;
+                        item.RecordTimeOption = RecordTimeOptionTypes.Length;
                 }
 
-                if (item.RecordTimeOption == RecordTimeOptionTypes.EachOccuranceAsSmallTask)
+                if (item.RecordTimeOption == RecordTimeOptionTypes.Length)
                 {
                     this.rbDuration.Checked = true;
                     // The duration is shown as a time of day on today's date, so only durations
@@ -210,7 +210,7 @@ namespace ScheduleEditor
                 this.dtpStartDate.Value = item.Start;
                 this.dtpStartTime.Value = item.Start;
 
-                if (item.RecordEndOption == RecordEndOptionTypes.EndByCountOccurances)
+                if (item.RecordEndOption == RecordEndOptionTypes.Count)
                 {
                     this.rbEndByCount.Checked = true;
                     this.nudCount.Value = item.Count;
@@ -321,8 +321,8 @@ namespace ScheduleEditor
             // updates the start and end time pickers.
             if (!CheckSettings()) return false;
 
-            RecordTimeOptionTypes recordTimeOption = this.rbDuration.Checked ? RecordTimeOptionTypes.EachOccuranceAsSmallTask : RecordTimeOptionTypes.PeriodWithLoopOccurances;
-            RecordEndOptionTypes recordEndOption = this.rbEndByCount.Checked ? RecordEndOptionTypes.EndByCountOccurances : RecordEndOptionTypes.EndByDateTime;
+            RecordTimeOptionTypes recordTimeOption = this.rbDuration.Checked ? RecordTimeOptionTypes.Length : RecordTimeOptionTypes.Interval;
+            RecordEndOptionTypes recordEndOption = this.rbEndByCount.Checked ? RecordEndOptionTypes.Count : RecordEndOptionTypes.Date;
             TaskDays taskDays = GetTaskDays();
 
             TimeSpan timeInterval = GetIntervalOfRepetition();
@@ -333,7 +333,7 @@ namespace ScheduleEditor
             // endAt is always replaced below. The start value only covers the declaration.
             DateTime endAt = startAt;
 
-            if (recordEndOption == RecordEndOptionTypes.EndByCountOccurances)
+            if (recordEndOption == RecordEndOptionTypes.Count)
             {
                 // nudCount has a maximum of 100000000, so the cast to int cannot overflow.
                 count = (int)this.nudCount.Value;
@@ -354,7 +354,7 @@ namespace ScheduleEditor
                 e.RecordEndOption = recordEndOption;
                 // This panel always writes a weekday-based repetition. Days not chosen by the user
                 // become All through GetTaskDays.
-                e.RepetitionType = TaskRepetitionType.ByWeekDays;
+                e.RepetitionType = TaskRepetitionType.Periodic;
                 e.Count = (int)count;
                 e.Start = startAt;
                 e.Stop = endAt;
@@ -362,7 +362,7 @@ namespace ScheduleEditor
                 e.Offset = timeInterval;
                 e.EnabledDays = taskDays;
 
-                if (recordEndOption == RecordEndOptionTypes.EndByDateTime)
+                if (recordEndOption == RecordEndOptionTypes.Date)
                 {
                     // When ending by date, Count is not entered by the user. It is derived from
                     // the date range, so it stays consistent with Stop.
@@ -416,10 +416,10 @@ namespace ScheduleEditor
             // they are.
             if (interval.Ticks <= 0) return false;
 
-            RecordTimeOptionTypes recordTimeOption = this.rbDuration.Checked ? RecordTimeOptionTypes.EachOccuranceAsSmallTask : RecordTimeOptionTypes.PeriodWithLoopOccurances;
+            RecordTimeOptionTypes recordTimeOption = this.rbDuration.Checked ? RecordTimeOptionTypes.Length : RecordTimeOptionTypes.Interval;
 
             // Force interval Duration
-            if (recordTimeOption == RecordTimeOptionTypes.PeriodWithLoopOccurances)
+            if (recordTimeOption == RecordTimeOptionTypes.Interval)
             {
                 // In time range mode the start and end times are not entered separately. They
                 // always mirror the range begin and end.

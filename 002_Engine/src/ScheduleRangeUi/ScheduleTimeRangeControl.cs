@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using Ingest.Scheduler;
 using Engine.Controls;
 using Engine.Utility;
-using Engine.Utility.Settings;
 using Elnenor.Forms.Controls;
 
 using Ingest.Services.UI;
@@ -101,8 +100,8 @@ namespace ScheduleRangeUi
                 item.BeginEdit();
 
 
-                item.RecordTimeOption = RecordTimeOptionTypes.CustomTimeAfterCreate;
-                item.RecordEndOption = RecordEndOptionTypes.StopOnEndTime;
+                item.RecordTimeOption = RecordTimeOptionTypes.Interval;
+                item.RecordEndOption = RecordEndOptionTypes.Date;
                 item.RepetitionType = TaskRepetitionType.Once;
                 item.Count = 1;
 

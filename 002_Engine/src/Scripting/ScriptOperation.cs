@@ -11,7 +11,7 @@ namespace Scripting
     /// Runs by routing its own name to the command router, so the name given here must match a
     /// command the router knows.
     /// </summary>
-    internal class ScriptOperation : MtsOperation
+    internal class ScriptOperation : ObmenoOperation
     {
         public ScriptOperation(string name, int actionID = -1)
         {

@@ -1,9 +1,7 @@
 using Engine;
 using Ingest.Services;
 using Ingest.Services.UI;
-using Ingest.Services.Jobs;
 using Engine.Controls;
-using Engine.Jobs;
 using Engine.Forms.Settings;
 
 namespace SnapshotSettingsPanels

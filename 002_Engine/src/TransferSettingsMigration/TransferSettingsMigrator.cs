@@ -26,7 +26,7 @@ namespace TransferSettingsMigration
                         SyvoRix.FileSystemTypes.Windows.WinFileSystemSettings serializedSettings = new SyvoRix.FileSystemTypes.Windows.WinFileSystemSettings();
                         serializedSettings.Address = transferFolder.Address;
 
-                        transferFolder.FileSystemName = new SyvoRix.FileSystemTypes.Windows.WinCIFSFileSystemType().TypeName;
+                        transferFolder.FileSystemName = new FileSystemProviders.WindowsFileSystemType().TypeName;
                         transferFolder.FileSystemSettings = serializedSettings.SerializeToBase64String();
                     }
                     else

@@ -1359,7 +1359,7 @@ namespace SyvoRix.Forms
 			{
 				HotPreview.ImageIndex = 2;
 			}
-			else if (mode == Engine.Settings.MI2EncoderRecordingMode.None)
+			else if (mode == Engine.Settings.MI2EncoderRecordingMode.MotionDetection)
 			{
 				HotPreview.ImageIndex = 3;
 			}
@@ -1396,7 +1396,7 @@ namespace SyvoRix.Forms
 			// When usage is no longer valid, the reporting encoder is stopped on every event. The
 			// message box and event log entry happen only once, guarded by
 			// m_counter_expiredLicence.
-			if (!ProgressTimer.IsUsageValid() || !ProgressTimer.Duration)
+			if (!ProgressTimer.WithinLaunchLimit() || !ProgressTimer.Duration)
 			{
 				o.Stop();
 				if (m_counter_expiredLicence == 0)
@@ -1445,7 +1445,7 @@ namespace SyvoRix.Forms
 			{
 				return;
 			}
-			ingestManager.CurrentEncoder.Mode = Engine.Settings.MI2EncoderRecordingMode.None;
+			ingestManager.CurrentEncoder.Mode = Engine.Settings.MI2EncoderRecordingMode.MotionDetection;
 		}
 
 		private void menuResetPos1_Click(object sender, System.EventArgs e)
@@ -1585,7 +1585,7 @@ namespace SyvoRix.Forms
         			{
         				HotPreview.ImageIndex = 2;
         			}
-        			else if (enc.Mode == Engine.Settings.MI2EncoderRecordingMode.None)
+        			else if (enc.Mode == Engine.Settings.MI2EncoderRecordingMode.MotionDetection)
         			{
         				HotPreview.ImageIndex = 3;
         			}
@@ -1630,7 +1630,7 @@ namespace SyvoRix.Forms
 
 			// 当程序未退出，而生成了未保存的项目文件，会提示用户询问是否需要加载
 			// 但1个程序可能会启动2-3个EXE，而第一个关闭的EXE，若忽略加载文件，会导致其它临时文件删除
-			if (ingestManager.Mode == Engine.Modes.Project)
+			if (ingestManager.Mode == Engine.Modes.None)
 			{
 				// 标识：是否跳过存储提示
 				if (ingestManager.ApplicationSettings.General.DontAskProjSaveQuestion)

@@ -57,7 +57,7 @@ namespace SyvoRix.Forms
             var recipients = _appSettings.SnapshotGeneralSettings.EmailList;
             if (recipients == null)
             {
-                recipients = new System.Collections.Generic.List<MtsEmailAdressItem>();
+                recipients = new System.Collections.Generic.List<ObmenoEmailAdressItem>();
             }
 
             for (int i = 0; i < recipients.Count; i++)

@@ -63,8 +63,8 @@ namespace SyvoRix.UI
             versionLabel.Text = ElnenorIngestSettings.Version;
             copyrightLabel.Text = AssemblyCopyright;
             companyLabel.Text = AssemblyCompany;
-            maintenanceDateLabel.Text = string.Concat(CryptoHelper.DecryptPayloadText(10960), LicenseGuard.MaintenanceDate.ToShortDateString());
-            licenseeLabel.Text = string.Concat(CryptoHelper.DecryptPayloadText(11014), LicenseGuard.LicenseeName);
+            maintenanceDateLabel.Text = string.Concat(CryptoHelper.DecryptPayloadText(10960), LicenseGuard.licenseDate.ToShortDateString());
+            licenseeLabel.Text = string.Concat(CryptoHelper.DecryptPayloadText(11014), LicenseGuard.licensee);
             pppLicenseLabel.Text = LicenseGuard.HasPPPLicense ? pppLicensedText : pppUnlicensedText;
             j2kLicenseLabel.Text = LicenseGuard.HasJ2KLicense ? j2kLicensedText : j2kUnlicensedText;
             maxEncodersLabel.Text = string.Format(maxEncodersFormat, LicenseGuard.MaxEncoders);
@@ -73,7 +73,7 @@ namespace SyvoRix.UI
             encoderProfilesLabel.Text = null;
             for (int i = 0; i < profiles.Count; i++)
             {
-                encoderProfilesLabel.Text = string.Concat(encoderProfilesLabel.Text, CryptoHelper.DecryptPayloadText(11040), profiles[i].Name, CryptoHelper.DecryptPayloadText(11048));
+                encoderProfilesLabel.Text = string.Concat(encoderProfilesLabel.Text, CryptoHelper.DecryptPayloadText(11040), profiles[i].Value, CryptoHelper.DecryptPayloadText(11048));
             }
             noticesTextBox.Text = noticesText;
             noticesTextBox.Text += CryptoHelper.DecryptPayloadText(11056);

@@ -38,6 +38,18 @@ namespace SyvoRix.Forms.Files {
         private ObmenoDataGridViewTextBoxColumn colSize;
         private ObmenoDataGridViewTextBoxColumn colFormat;
 
+        public FrmFiles(FrmMain frmMain, Engine.Utility.Language.IObmenoLanguageProvider languageProvider, MI2Database.IReportRepository reportRepository, MI2Database.IFileRepository fileRepository, Engine.IIngestManager ingestManager, Ingest.Services.UI.IUserInterfaceService userInterfaceService) : base(frmMain) {
+            _languageProvider = languageProvider;
+            _reportRepository = reportRepository;
+            _fileRepository = fileRepository;
+            _ingestManager = ingestManager;
+            _userInterfaceService = userInterfaceService;
+            InitializeComponent();
+            ApplyLanguage();
+            _files = fileRepository.ExistingRecords;
+            dgvFiles.DataSource = _files;
+        }
+
         protected override CreateParams CreateParams {
             get {
                 CreateParams createParams = base.CreateParams;

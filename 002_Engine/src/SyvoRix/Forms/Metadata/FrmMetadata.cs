@@ -335,7 +335,7 @@ namespace SyvoRix.Forms.Metadata
         {
             // The project root is handed to the manager only when a project is loaded; otherwise
             // the manager keeps whatever root it had before.
-            IMLFieldManager manager = m_IngestMan.ProjectSettings.FieldManager;
+            Engine.Metadata.MLFieldsManager manager = m_IngestMan.ProjectSettings.FieldManager;
             if (m_Project != null)
             {
                 manager.ProjectRootField = m_Project.RootField;

@@ -841,7 +841,7 @@ namespace SyvoRix.Forms.Output
         /// </summary>
         private void OnRecord(object sender, EventArgs e)
         {
-            CommandRouter.StartEncoder(m_CurrentEncoder);
+            CommandRouter.RunEncoder(m_CurrentEncoder);
         }
 
         /// <summary>

@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using WMPLib;
-using Elnenor.Data;
 using Elnenor.Forms;
 using System.Drawing;
 using System.Drawing.Printing;
@@ -9,7 +8,6 @@ using Engine.Utility;
 
 using Ingest.Services;
 
-using Engine.Utility.Constants;
 using Engine.Utility.Language;
 
 namespace SyvoRix.Forms.Player

@@ -47,6 +47,19 @@ namespace SyvoRix.Forms.Preview
             }
         }
 
+        /// <summary>Lists the encoder's audio channels, all ticked.</summary>
+        private void FillChannels()
+        {
+            for (int i = 1; i <= m_enc.GetAudioChannelCount(); i++)
+                m_channels.Items.Add(i.ToString(), true);
+        }
+
+        /// <summary>At least one channel must stay ticked.</summary>
+        private bool IsValidDialog()
+        {
+            return m_channels.CheckedItems.Count > 0;
+        }
+
         private void ok_Click(object sender, System.EventArgs e)
         {
             // The dialog stays open with no result set while the selection is invalid.

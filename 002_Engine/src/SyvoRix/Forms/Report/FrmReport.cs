@@ -12,6 +12,7 @@ using Elnenor.Forms.Controls;
 using MI2Database;
 using Elnenor.Ingest.Db;
 using Elnenor.Ingest;
+using Engine;
 
 namespace SyvoRix.Forms.Report
 {

@@ -281,7 +281,7 @@ namespace SyvoRix.Forms.Scheduler
 		private void AddScheduleItem(ScheduleItem scheduleItem)
 		{
 			// Any repetition type other than Single is expanded into separate occurrences.
-			if (scheduleItem.RepetitionType == TaskRepetitionType.Single)
+			if (scheduleItem.RepetitionType == TaskRepetitionType.Once)
 				this.AddSinglePart (scheduleItem);
 			else
 				this.AddRepeatedParts (scheduleItem);
