@@ -392,7 +392,7 @@ namespace SyvoRix.Forms
             Color foreColor = Color.Black;
             Color backColor = Color.White;
             BatchRecordItem batchRecordItem = ((System.Collections.ObjectModel.Collection<BatchRecordItem>)this.m_BatchRecorder.Items)[e.RowIndex];
-            if (batchRecordItem.Status == RecorderItemState.Recorded)
+            if (batchRecordItem.Status == RecorderItemState.Completed)
             {
                 backColor = Color.Green;
             }
@@ -519,7 +519,7 @@ namespace SyvoRix.Forms
         {
             if (this.m_BatchRecorder != null)
             {
-                this.m_BatchRecorder.DeviceControl.SetMode(DeviceMode.Previous);
+                this.m_BatchRecorder.DeviceControl.SetMode(DeviceMode.StepRew);
             }
         }
 

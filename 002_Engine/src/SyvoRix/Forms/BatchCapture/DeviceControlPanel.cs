@@ -126,7 +126,7 @@ namespace SyvoRix.Forms.BatchCapture
 
         private void AttachHandlers()
         {
-            this.mnPrev.Tag = DeviceMode.Prev;
+            this.mnPrev.Tag = DeviceMode.StepRew;
             this.mnPrev.Click += this.OnModeButtonClick;
             this.mnStop.Tag = DeviceMode.Stop;
             this.mnStop.Click += this.OnModeButtonClick;
@@ -135,17 +135,17 @@ namespace SyvoRix.Forms.BatchCapture
             // down.
             this.mnSetOut.Tag = DeviceMode.Pause;
             this.mnSetOut.Click += this.OnModeButtonClick;
-            this.mnRew.Tag = DeviceMode.Rewind;
+            this.mnRew.Tag = DeviceMode.Rew;
             this.mnRew.Click += this.OnModeButtonClick;
-            this.mnFw.Tag = DeviceMode.Frw;
+            this.mnFw.Tag = DeviceMode.FF;
             this.mnFw.Click += this.OnModeButtonClick;
-            this.mnActivate.Tag = DeviceMode.Rec;
+            this.mnActivate.Tag = DeviceMode.Record;
             this.mnActivate.Click += this.OnModeButtonClick;
-            this.mnScan.Tag = DeviceMode.Monitor;
+            this.mnScan.Tag = DeviceMode.StandBy;
             this.mnScan.Click += this.OnModeButtonClick;
             this.mnSetIn.Tag = DeviceMode.Play;
             this.mnSetIn.Click += this.OnModeButtonClick;
-            this.mnNetwork.Tag = DeviceMode.Network;
+            this.mnNetwork.Tag = DeviceMode.Eject;
             this.mnNetwork.Click += this.OnModeButtonClick;
             this.mnCancel.Click += this.OnGotoTimecodeClick;
             this.jog1.OnChange += this.OnJogChange;
@@ -494,7 +494,7 @@ namespace SyvoRix.Forms.BatchCapture
             this.LCD.Anchor = (AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left);
             this.LCD.BackColor = Color.Black;
             this.LCD.Cursor = Cursors.Default;
-            this.LCD.Devicemode = DeviceMode.Unknown;
+            this.LCD.Devicemode = DeviceMode.None;
             this.LCD.DeviceName = StringResources.CryptoHelper.DecryptPayloadText(214);
             this.LCD.Font = new Font(StringResources.CryptoHelper.DecryptPayloadText(38462), 9.75f, FontStyle.Bold, GraphicsUnit.Point, 162);
             this.LCD.ForeColor = Color.FromArgb(192, 255, 192);

@@ -672,6 +672,39 @@ namespace SyvoRix.Forms.Preview
             return vumeter;
         }
 
+        /// <summary>The channel menu's enable item turns that channel of the meter on or off.</summary>
+        private void Vumeter_ChannelClicked(Vumeter vmt, int chNo)
+        {
+            if (chNo == 1)
+                vmt.FirstChEnabled = !vmt.FirstChEnabled;
+            else
+                vmt.SecondChEnabled = !vmt.SecondChEnabled;
+        }
+
+        /// <summary>The enabled flags are kept on the meter itself, so the menu reads them as they are.</summary>
+        private void Vumeter_BeforeOpenChannelMenu(Vumeter vmt, int chNo)
+        {
+        }
+
+        /// <summary>Lays the tile out again for the new encoder; maximized shows the action buttons as in full screen.</summary>
+        internal void ResetPreviewPanel(bool maximized)
+        {
+            fullScreen = maximized;
+            UpdateScreens(_encoder);
+        }
+
+        /// <summary>Repaints the screen, which shows the no-feedback message while the preview video is off.</summary>
+        private void FindMessage()
+        {
+            m_pbxScreen.Invalidate();
+        }
+
+        private void UpdateAspectRatio(IIngestEncoder enc)
+        {
+            if (enc == _encoder)
+                FitAspect();
+        }
+
         private void SetupVumeters(IIngestEncoder enc)
         {
             lock (vumeters)
@@ -737,16 +770,16 @@ namespace SyvoRix.Forms.Preview
             MtsVumeterPlacement placement = mng.ApplicationSettings.General.VumeterPlacement;
             // Both side panels are hidden for every placement except InScreenOnSides. The
             // right-hand panel is shown only when there is a second meter to put in it.
-            var vmVerticalMode = (placement == MtsVumeterPlacement.InScreenOnSides);
+            var vmVerticalMode = (placement == MtsVumeterPlacement.LeftAndRight);
             var cnt = vumeters.Count;
             pnlVumeterVertical.Visible = vmVerticalMode && cnt > 0;
             pnlVumeterHorizontal.Visible = vmVerticalMode && cnt > 1;
 
-            if (placement == MtsVumeterPlacement.OutScreen)
+            if (placement == MtsVumeterPlacement.Bottom)
             {
                 PlaceStackedHorizontally();
             }
-            else if (placement == MtsVumeterPlacement.InScreenOnSides)
+            else if (placement == MtsVumeterPlacement.LeftAndRight)
             {
                 PlaceStackedVertically();
             }

@@ -459,14 +459,14 @@ namespace SyvoRix.Forms.Preview
             // Only Windowed gives clients a sizable frame. The tiled layouts remove the frame and
             // restore any maximized client, so that a maximized window does not cover the tiles
             // layoutManager sets.
-            if (layoutManager.Layout == LayoutType.Windowed)
+            if (layoutManager.Layout == LayoutType.Free)
             {
                 for (int i = 0; i < layoutManager.Clients.Count; ++i)
                 {
                     ((FrmEncoderPreview)layoutManager.Clients[i]).FormBorderStyle = FormBorderStyle.SizableToolWindow;
                 }
             }
-            else if (layoutManager.Layout == LayoutType.Horizontal)
+            else if (layoutManager.Layout == LayoutType.HorizontalTile)
             {
                 for (int i = 0; i < layoutManager.Clients.Count; ++i)
                 {
@@ -478,7 +478,7 @@ namespace SyvoRix.Forms.Preview
                     }
                 }
             }
-            else if (layoutManager.Layout == LayoutType.Vertical)
+            else if (layoutManager.Layout == LayoutType.VerticalTile)
             {
                 for (int i = 0; i < layoutManager.Clients.Count; ++i)
                 {
@@ -490,7 +490,7 @@ namespace SyvoRix.Forms.Preview
                     }
                 }
             }
-            else if (layoutManager.Layout == LayoutType.Fullscreen)
+            else if (layoutManager.Layout == LayoutType.BestFit)
             {
                 for (int i = 0; i < layoutManager.Clients.Count; ++i)
                 {

@@ -178,6 +178,22 @@ namespace SyvoRix.Forms.Report
             UpdateEventsGrid();
         }
 
+        /// <summary>
+        /// Binds the events since _oldest: all of them, or without the information entries while
+        /// only the errors to explain are shown.
+        /// </summary>
+        private void UpdateEventsGrid()
+        {
+            _events = _showErrors ? _report.ReportsAfter(_oldest) : _report.ReportsAfterNoInfo(_oldest);
+            dgvEvents.DataSource = _events;
+        }
+
+        /// <summary>Takes the selected event off the list; the database keeps it.</summary>
+        private void removeEvent_Click(object sender, EventArgs e)
+        {
+            _events.Remove(dgvEvents.SelectedRows[0].DataBoundItem as EventReport);
+        }
+
         private void filterUnjustifiedErrors_Click(object sender, EventArgs e)
         {
             _showErrors = false;

@@ -97,7 +97,7 @@ namespace SyvoRix.Forms.Scheduler
 
 			this.panelTimeLine.Controls.Add(this.timeLine);
 			this.timeLine.IntervalDoubleClick += this.timeLine_IntervalDoubleClick;
-			this.timeLine.BeforeShowTooltip += this.PiY3vuj2El;
+			this.timeLine.BeforeShowTooltip += this.timeLine_BeforeShowTooltip;
 		}
 
 		private void LoadTooltipStatements()
@@ -280,7 +280,7 @@ namespace SyvoRix.Forms.Scheduler
 
 		private void AddScheduleItem(ScheduleItem scheduleItem)
 		{
-			// Any repetition type other than Single is expanded into separate occurrences.
+			// Any repetition type other than Once is expanded into separate occurrences.
 			if (scheduleItem.RepetitionType == TaskRepetitionType.Once)
 				this.AddSinglePart (scheduleItem);
 			else
@@ -354,6 +354,23 @@ namespace SyvoRix.Forms.Scheduler
 		}
 		#endregion
 		#region Form event handling
+
+		/// <summary>
+		/// Fills the hovered part's tooltip from its schedule item: name, start, stop, duration and
+		/// the repetitions still to come.
+		/// </summary>
+		private void timeLine_BeforeShowTooltip(object sender, ObmenoIntervalPart intervalPart)
+		{
+			ScheduleItem item = intervalPart.RelatedObject as ScheduleItem;
+			if (item == null)
+				return;
+			intervalPart.Details = string.Join(Environment.NewLine, new string[] {
+				this.tooltipStatement1 + " " + item.Name,
+				this.tooltipStatement2 + " " + intervalPart.StartTime,
+				this.tooltipStatement3 + " " + intervalPart.EndTime,
+				this.tooltipStatement4 + " " + item.Duration,
+				this.tooltipStatement5 + " " + item.RemainingCount });
+		}
 
 		private void timeLine_IntervalDoubleClick(object sender, ObmenoIntervalPart intervalPart)
 		{

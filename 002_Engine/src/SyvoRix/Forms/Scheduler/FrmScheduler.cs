@@ -99,7 +99,7 @@ namespace SyvoRix.Forms.Scheduler
 				}
 				// Any tab other than the list defers to the timeline's own selection, which may be
 				// null.
-				return ctrlTimeLine.GetSelectedItem();
+				return ctrlTimeLine.SelectedItem;
 			}
 		}
 
@@ -158,10 +158,10 @@ namespace SyvoRix.Forms.Scheduler
 			tabPageList.Controls.Add(ctrlSchedulerList);
 			// Activating a list row behaves exactly like the edit button, including the protection
 			// check.
-			ctrlSchedulerList.AddRowActivated(delegate
+			ctrlSchedulerList.RowActivated += delegate
 			{
 				tsbEdit_Click(null, null);
-			});
+			};
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
