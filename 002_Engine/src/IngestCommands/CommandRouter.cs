@@ -67,13 +67,13 @@ namespace IngestCommands
                 if (p[1] == "Menu")
                     FrmMain.GetInstance().ToggleLeftPanel();
                 else if (p[1] == "ToolBar")
-                    FrmMain.GetInstance().ToggleBottomTab();
-                else if (p[1] == "StatusBar")
                     FrmMain.GetInstance().ToggleToolbar();
-                else if (p[1] == "FullScreen")
+                else if (p[1] == "StatusBar")
                     FrmMain.GetInstance().ToggleStatusBar();
-                else if (p[1] == "Database")
+                else if (p[1] == "FullScreen")
                     FrmMain.GetInstance().ToggleFullScreen();
+                else if (p[1] == "Database")
+                    FrmMain.GetInstance().ToggleBottomTab();
                 else return false;
             }
             else if (p[0] == "Control")
@@ -99,7 +99,7 @@ namespace IngestCommands
                     // The flag is flipped first and the menu caption is then chosen from the new
                     // value, so the label always reflects the state after the toggle.
                     ServiceLocator.GetService<IIngestManager>().MuteAll = !ServiceLocator.GetService<IIngestManager>().MuteAll;
-                    FrmMain.GetInstance().GetMenu()["Mute"].Text = ServiceLocator.GetService<IIngestManager>().MuteAll ? 
+                    FrmMain.GetInstance().GetMenu()[Resources2.CryptoHelper.DecryptPayloadText(15040)].Text = ServiceLocator.GetService<IIngestManager>().MuteAll ? 
                         m.GetStatement("Toggle_statement", "Toggle_statement_statement") : 
                         m.GetStatement("Toggle_statement", "Toggle_statement_statement_statement");
                 }

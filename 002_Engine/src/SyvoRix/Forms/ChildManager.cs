@@ -63,10 +63,9 @@ namespace SyvoRix.Forms
       m_strBatchCapture = "Batch Capture";
       m_strScheduler = "Scheduler";
       m_strStringMetadata = "Metadata";
-      // The recorder captions are crossed here and in m_ReloadLanguage. The Recorder panel shows
-      // m_strTapeRecorder, and m_strStringBatchRecorder is never shown.
-      m_strTapeRecorder = "Batch Recorder";
-      m_strStringBatchRecorder = "Tape Recorder";
+      // The Recorder panel (the tape recorder) shows m_strTapeRecorder.
+      m_strTapeRecorder = "Tape Recorder";
+      m_strStringBatchRecorder = "Batch Recorder";
         this.m_oFrmMain = _frmMain;
       this.m_oLangProvider = lang;
       this.m_oReportRep = reportRep;
@@ -177,10 +176,10 @@ namespace SyvoRix.Forms
       this.m_strFiles = langProvider.GetStatement("Windows", "Files");
       this.m_strOutput = langProvider.GetStatement("Windows", "Output");
       this.m_strBatchCapture = langProvider.GetStatement("Global", "Batch Capture");
-      this.m_strStringBatchRecorder = langProvider.GetStatement("Windows", "Tape Recorder");
+      this.m_strTapeRecorder = langProvider.GetStatement("Windows", "Tape Recorder");
       this.m_strScheduler = langProvider.GetStatement("Windows", "Scheduler");
       this.m_strStringMetadata = langProvider.GetStatement("Windows", "Metadata");
-      this.m_strTapeRecorder = langProvider.GetStatement("Global", "ToolTip-titleTapeRecorder");
+      this.m_strStringBatchRecorder = langProvider.GetStatement("Global", "ToolTip-titleTapeRecorder");
     }
 
     /// <summary>

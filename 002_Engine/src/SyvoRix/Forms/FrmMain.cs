@@ -521,6 +521,11 @@ namespace SyvoRix.Forms
 			ingestManager.OnProjectSaved -= new Engine.MI2ProjectHandler(OnProjectSaved);
 			encFactory.Events.OnEncoderState -= new Engine.EncoderStateHandler(UpdateUIAccordingEncoderStatus);
 			encFactory.Events.OnRecordingModeChanged -= new Engine.RecordingModeHandler(OnRecordingModeChanged);
+			ingestManager.OnCurrentEncoderChanged -= new EventHandler<Engine.EncoderEventArgs>(OnCurrentEncoderChanged);
+			ingestManager.OnMuteChanged -= new Engine.MI2Handler(OnMobEvent);
+			encFactory.Events.OnStreamingChanged -= new EventHandler<Engine.EncoderEventArgs>(EncodersChanged);
+			encFactory.Events.OnEncoderStatistics -= MainTimer_Update;
+			encList.OnSelectedEncoderChanged -= new SyvoRix.Controls.EncoderListBox.SelectedEncoderChangeHandler(encList_OnSelectedEncoderChanged);
 			encList.Suicide();
 			mainTabs.Suicide();
 			childMan.Suicide();
