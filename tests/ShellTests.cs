@@ -48,6 +48,27 @@ namespace SyvoRix.Tests
             Assert.False(type.IsValidPath("ftp:server/share"));
         }
 
+        // The tracker's registry key is a hidden string, so its constructor cannot read the saved
+        // counts here; its limits are read from the counts it holds.
+        static UsageTracking.UsageTracker Tracker(int launches, long runMilliseconds)
+        {
+            var tracker = (UsageTracking.UsageTracker)System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(UsageTracking.UsageTracker));
+            var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+            typeof(UsageTracking.UsageTracker).GetField("attempts", flags).SetValue(tracker, launches);
+            typeof(UsageTracking.UsageTracker).GetField("totalTime", flags).SetValue(tracker, runMilliseconds);
+            return tracker;
+        }
+
+        [Fact]
+        public void UsageTrackerAllows499LaunchesAnd30DaysOfRunTime()
+        {
+            long days30 = (long)TimeSpan.FromDays(30).TotalMilliseconds;
+            Assert.True(Tracker(499, days30 - 1).WithinLaunchLimit());
+            Assert.True(Tracker(499, days30 - 1).Duration);
+            Assert.False(Tracker(500, 0).WithinLaunchLimit());
+            Assert.False(Tracker(0, days30).Duration);
+        }
+
         // The editor reads the language and user-interface services when it is built; its messages
         // are kept here.
         static ScheduleEditorControl NewEditor(List<string> messages)
