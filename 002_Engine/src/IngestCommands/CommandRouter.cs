@@ -10,7 +10,6 @@ using Engine.Controls;
 using Engine.Forms;
 using Engine.Settings;
 using Engine.Forms.Settings;
-using Engine.Forms.Tools;
 using Engine.Encoding;
 using Engine.Extensibility;
 using Engine.Security;
@@ -68,13 +67,13 @@ namespace IngestCommands
                 if (p[1] == "Menu")
                     FrmMain.GetInstance().ToggleLeftPanel();
                 else if (p[1] == "ToolBar")
-                    FrmMain.GetInstance().ToggleBottomTab();
-                else if (p[1] == "StatusBar")
                     FrmMain.GetInstance().ToggleToolbar();
-                else if (p[1] == "FullScreen")
+                else if (p[1] == "StatusBar")
                     FrmMain.GetInstance().ToggleStatusBar();
-                else if (p[1] == "Database")
+                else if (p[1] == "FullScreen")
                     FrmMain.GetInstance().ToggleFullScreen();
+                else if (p[1] == "Database")
+                    FrmMain.GetInstance().ToggleBottomTab();
                 else return false;
             }
             else if (p[0] == "Control")
@@ -100,7 +99,7 @@ namespace IngestCommands
                     // The flag is flipped first and the menu caption is then chosen from the new
                     // value, so the label always reflects the state after the toggle.
                     ServiceLocator.GetService<IIngestManager>().MuteAll = !ServiceLocator.GetService<IIngestManager>().MuteAll;
-                    FrmMain.GetInstance().GetMenu()["Mute"].Text = ServiceLocator.GetService<IIngestManager>().MuteAll ? 
+                    FrmMain.GetInstance().GetMenu()[Resources2.CryptoHelper.DecryptPayloadText(15040)].Text = ServiceLocator.GetService<IIngestManager>().MuteAll ? 
                         m.GetStatement("Toggle_statement", "Toggle_statement_statement") : 
                         m.GetStatement("Toggle_statement", "Toggle_statement_statement_statement");
                 }
@@ -662,11 +661,11 @@ namespace IngestCommands
                 MIPlaybackSettings.PlaybackOption m = ServiceLocator.GetService<IIngestManager>().ApplicationSettings.PlaybackSettings.PlayerChoice;
                 // The Internal choice is treated as Windows, so files open with the system's
                 // default handler.
-                if (m == MIPlaybackSettings.PlaybackOption.Internal) 
-                    m = MIPlaybackSettings.PlaybackOption.Windows;
-                if (m == MIPlaybackSettings.PlaybackOption.Windows)
+                if (m == MIPlaybackSettings.PlaybackOption.Ingest) 
+                    m = MIPlaybackSettings.PlaybackOption.SistemDeafult;
+                if (m == MIPlaybackSettings.PlaybackOption.SistemDeafult)
                     MtsFileHelper.RunFile(e, null);
-                else if (m == MIPlaybackSettings.PlaybackOption.External)
+                else if (m == MIPlaybackSettings.PlaybackOption.UserSelected)
                     MtsFileHelper.RunFile(ServiceLocator.GetService<IIngestManager>().ApplicationSettings.PlaybackSettings.PlayerPath, "\"" + e + "\"");
             }
             catch (Exception s)
