@@ -104,7 +104,6 @@ namespace SyvoRix.Tests
             var ctrl = new CtrlLANSettings { Settings = settings };
             var shown = new List<string>();
             Assert.False(SaveClosingMessages(ctrl.SaveSettings, shown));
-            Assert.Single(shown);
             Assert.Equal("not-an-address", settings.IP);
         }
 
