@@ -1,6 +1,5 @@
 using Engine;
 using Engine.Utility.Language;
-using Ingest.Services.AccessControl;
 using Engine.Forms.Settings;
 using Ingest.Services.UI;
 

@@ -14,9 +14,9 @@ namespace Ingest.Services.FolderWatcher.UI
 {
 	public class CtrlAdditionalRules : MtsUserControl
 	{
-		private ObmenoFolderWatcherSettings.WatcherDirectCopyOptions directCopySettings;
+		private MtsFolderWatcherSettings.WatcherDirectCopyOptions directCopySettings;
 
-		private ObmenoFolderWatcherSettings.WatcherAutoDeletionOptions autoDeletionSettings;
+		private MtsFolderWatcherSettings.WatcherAutoDeletionOptions autoDeletionSettings;
 
 		private Engine.Utility.Language.IObmenoLanguageProvider langProvider;
 
@@ -66,7 +66,7 @@ namespace Ingest.Services.FolderWatcher.UI
 
 		private MtsLabel lbCheckHour;
 
-		public ObmenoFolderWatcherSettings.WatcherDirectCopyOptions DirectCopySettings
+		public MtsFolderWatcherSettings.WatcherDirectCopyOptions DirectCopySettings
 		{
 			set
 			{
@@ -74,7 +74,7 @@ namespace Ingest.Services.FolderWatcher.UI
 			}
 		}
 
-		public ObmenoFolderWatcherSettings.WatcherAutoDeletionOptions AutoDeletionSettings
+		public MtsFolderWatcherSettings.WatcherAutoDeletionOptions AutoDeletionSettings
 		{
 			set
 			{
@@ -172,15 +172,15 @@ namespace Ingest.Services.FolderWatcher.UI
 				directCopySettings.CheckFileName = chkFileName.Checked;
 				if (rbSelectName.Checked)
 				{
-					directCopySettings.NameSearchType = ObmenoTextSearchType.EXACT_MATCH;
+					directCopySettings.NameSearchType = MtsTextSearchType.EndsWith;
 				}
 				else if (rbTextStart.Checked)
 				{
-					directCopySettings.NameSearchType = ObmenoTextSearchType.STARTS_WITH;
+					directCopySettings.NameSearchType = MtsTextSearchType.StartsWith;
 				}
 				else
 				{
-					directCopySettings.NameSearchType = ObmenoTextSearchType.CONTAINS;
+					directCopySettings.NameSearchType = MtsTextSearchType.Contains;
 				}
 				directCopySettings.NameText = txtFilterText.Text;
 				directCopySettings.CheckExtension = chkFileExtension.Checked;
@@ -214,15 +214,15 @@ namespace Ingest.Services.FolderWatcher.UI
 			txtFilterText.Text = directCopySettings.NameText;
 			// For any other search type, no radio button is changed and the previous choice stays
 			// checked.
-			if (directCopySettings.NameSearchType == ObmenoTextSearchType.EXACT_MATCH)
+			if (directCopySettings.NameSearchType == MtsTextSearchType.EndsWith)
 			{
 				rbSelectName.Checked = true;
 			}
-			else if (directCopySettings.NameSearchType == ObmenoTextSearchType.STARTS_WITH)
+			else if (directCopySettings.NameSearchType == MtsTextSearchType.StartsWith)
 			{
 				rbTextStart.Checked = true;
 			}
-			else if (directCopySettings.NameSearchType == ObmenoTextSearchType.CONTAINS)
+			else if (directCopySettings.NameSearchType == MtsTextSearchType.Contains)
 			{
 				rbTextContain.Checked = true;
 			}

@@ -42,10 +42,10 @@ public partial class CtrlExtraFileSettings : MtsUserControl
 		{
 			grpOptions.Text = languageProvider.GetStatement("Control_ExtraFiles", "Field.Options");
 			optKeep.Text = languageProvider.GetStatement("Control_ExtraFiles", "Field.Keep");
-			optMove.Text = languageProvider.GetStatement("Control_SoundFiles", "Move");
-			optCopy.Text = languageProvider.GetStatement("Control_SoundFiles", "Field.Copy");
-			btnRemoveDir.Text = languageProvider.GetStatement("Control_SoundFiles", "Remove");
-			btnNewDir.Text = languageProvider.GetStatement("Control_SoundFiles", "New");
+			optMove.Text = languageProvider.GetStatement("Control_ExtraFiles", "Move");
+			optCopy.Text = languageProvider.GetStatement("Control_ExtraFiles", "Field.Copy");
+			btnRemoveDir.Text = languageProvider.GetStatement("Control_ExtraFiles", "Remove");
+			btnNewDir.Text = languageProvider.GetStatement("Control_ExtraFiles", "New");
 			chkDelete.Text = languageProvider.GetStatement("Control_ExtraFiles", "Field.DeleteInSource");
 			chkRename.Text = languageProvider.GetStatement("Control_ExtraFiles", "Field.RenameResult");
 			lblTargetDirs.Text = languageProvider.GetStatement("Control_ExtraFiles", "Field.TargetDirs");
@@ -79,15 +79,15 @@ public partial class CtrlExtraFileSettings : MtsUserControl
 		// If no option is checked, the stored action is kept.
 		if (optKeep.Checked)
 		{
-			_settings.AdditionalFileAction = MI2SourceFileAction.KeepBySource;
+			_settings.AdditionalFileAction = MI2SourceFileAction.Nothing;
 		}
 		else if (optMove.Checked)
 		{
-			_settings.AdditionalFileAction = MI2SourceFileAction.MoveAfterCopy;
+			_settings.AdditionalFileAction = MI2SourceFileAction.Delete;
 		}
 		else if (optCopy.Checked)
 		{
-			_settings.AdditionalFileAction = MI2SourceFileAction.CopyAndKeep;
+			_settings.AdditionalFileAction = MI2SourceFileAction.Copy;
 		}
 		// With no target directories the setting is stored as null, not as an empty array.
 		// UpdateSettings reads null as no directories.
@@ -112,13 +112,13 @@ public partial class CtrlExtraFileSettings : MtsUserControl
 		// An action that matches no case leaves the radio buttons as they were.
 		switch (_settings.AdditionalFileAction)
 		{
-		case MI2SourceFileAction.KeepBySource:
+		case MI2SourceFileAction.Nothing:
 			optKeep.Checked = true;
 			break;
-		case MI2SourceFileAction.MoveAfterCopy:
+		case MI2SourceFileAction.Delete:
 			optMove.Checked = true;
 			break;
-		case MI2SourceFileAction.CopyAndKeep:
+		case MI2SourceFileAction.Copy:
 			optCopy.Checked = true;
 			break;
 		}

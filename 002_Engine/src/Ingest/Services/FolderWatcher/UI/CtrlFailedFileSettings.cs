@@ -136,9 +136,9 @@ namespace Ingest.Services.FolderWatcher.UI
         {
             //copy to folder
             if (RadCopy.Checked)
-                _Settings.FailedFileAction = MI2SourceFileAction.REMOVE_FROM_LIST_AND_COPY;
+                _Settings.FailedFileAction = MI2SourceFileAction.Copy;
             else
-                _Settings.FailedFileAction = MI2SourceFileAction.REMOVE_FROM_LIST;
+                _Settings.FailedFileAction = MI2SourceFileAction.Nothing;
 
             // The path is stored even when Remove is chosen, so switching back to Copy restores
             // it.
@@ -153,10 +153,10 @@ namespace Ingest.Services.FolderWatcher.UI
             // control.
             switch (_Settings.FailedFileAction)
             {
-                case MI2SourceFileAction.REMOVE_FROM_LIST:
+                case MI2SourceFileAction.Nothing:
                     RadRemove.Checked = true;
                     break;
-                case MI2SourceFileAction.REMOVE_FROM_LIST_AND_COPY:
+                case MI2SourceFileAction.Copy:
                     RadCopy.Checked = true;
                     break;
             }

@@ -1,11 +1,11 @@
 using System;
-using ObmenoIngestCore;
 using Ingest.Services;
 using Ingest.Services.UI;
 using Elnenor.Forms.Controls;
 using ObmenoStringHelper = Engine.Utility.ObmenoStringHelper;
 using IObmenoLanguageProvider = Engine.Utility.Language.IObmenoLanguageProvider;
 using Engine.Controls;
+using Engine.Utility.Language;
 
 namespace Ingest.Services.FolderWatcher.UI
 {
@@ -15,11 +15,17 @@ namespace Ingest.Services.FolderWatcher.UI
     /// </summary>
     public class CtrlSourceFileSettings : MtsUserControl
     {
-        private ObmenoFolderWatcherSettings.WatcherSourceFileOptions m__Settings;
+        private MtsFolderWatcherSettings.WatcherSourceFileOptions m__Settings;
         private IObmenoLanguageProvider m__LanguageProvider;
         private IUserInterfaceService m__IUserInterfaceService;
 
-        public ObmenoFolderWatcherSettings.WatcherSourceFileOptions Settings
+        // Hidden-string ids of the language groups, the ones the transcode tab passes for its
+        // labels, buttons and messages.
+        private const int uiLangID_LabelCaption = 602;
+        private const int uiLangID_ButtonCaption = 708;
+        private const int uiLangID_ValidationCaption = 642;
+
+        public MtsFolderWatcherSettings.WatcherSourceFileOptions Settings
         {
             set {
                 // The caller's object is kept and edited in place by ApplySettings; no copy is
@@ -97,7 +103,7 @@ namespace Ingest.Services.FolderWatcher.UI
             chkEnableExclude.Text = langProvider.GetStatement(uiLangID_LabelCaption, 3995);
 
             // ApplySettings and InitializeInterface cast the selected index straight to
-            // ObmenoTextSearchType, so these three items must stay in the order of that enum's
+            // MtsTextSearchType, so these three items must stay in the order of that enum's
             // values.
             var itms = new object[]
             {
@@ -157,15 +163,15 @@ namespace Ingest.Services.FolderWatcher.UI
         {
             if (optFileAction_CopyOnly.Checked)
             {
-                m__Settings.SourceFileAction = MI2SourceFileAction.CopyOnly;
+                m__Settings.SourceFileAction = MI2SourceFileAction.Nothing;
             }
             else if (optFileAction_Move.Checked)
             {
-                m__Settings.SourceFileAction = MI2SourceFileAction.MoveDestination;
+                m__Settings.SourceFileAction = MI2SourceFileAction.Copy;
             }
             else if (optFileAction_CopyDelete.Checked)
             {
-                m__Settings.SourceFileAction = MI2SourceFileAction.CopyDelete;
+                m__Settings.SourceFileAction = MI2SourceFileAction.Delete;
             }
 
 
@@ -233,14 +239,14 @@ namespace Ingest.Services.FolderWatcher.UI
 
             m__Settings.IncludeByName = chkEnableInclude.Checked;
             m__Settings.IncludeByNameCondition =
-                (ObmenoTextSearchType) cboInclude.SelectedIndex;
+                (MtsTextSearchType) cboInclude.SelectedIndex;
 
             // Surrounding whitespace is dropped, so " abc " is stored as "abc".
             m__Settings.IncludeByNameText = txtIncludeByName.Text.Trim();
 
             m__Settings.ExcludeByName = chkEnableExclude.Checked;
             m__Settings.ExcludeByNameCondition =
-                (ObmenoTextSearchType) cboExclude.SelectedIndex;
+                (MtsTextSearchType) cboExclude.SelectedIndex;
             
             m__Settings.ExcludeByNameText = txtExcludeByName.Text.Trim();
 
@@ -255,17 +261,17 @@ namespace Ingest.Services.FolderWatcher.UI
             // A value not listed here leaves the radio button selection as it was.
             switch (m__Settings.SourceFileAction)
             {
-                case MI2SourceFileAction.CopyOnly:
+                case MI2SourceFileAction.Nothing:
                     optFileAction_CopyOnly.Checked = true;
                     break;
 
 
-                case MI2SourceFileAction.MoveDestination:
+                case MI2SourceFileAction.Copy:
                     optFileAction_Move.Checked = true;
                     break;
 
 
-                case MI2SourceFileAction.CopyDelete:
+                case MI2SourceFileAction.Delete:
                     optFileAction_CopyDelete.Checked = true;
                     break;
 

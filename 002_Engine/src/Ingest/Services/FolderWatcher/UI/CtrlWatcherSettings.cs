@@ -13,7 +13,7 @@ namespace Ingest.Services.FolderWatcher.UI
     {
         #region Vars
 
-        private ObmenoFolderWatcherSettings.WatcherGeneralSettings _Settings;
+        private MtsFolderWatcherSettings.WatcherGeneralSettings _Settings;
         private IObmenoLanguageProvider LanguageProvider;
         private IUserInterfaceService UserInterface;
 
@@ -33,7 +33,7 @@ namespace Ingest.Services.FolderWatcher.UI
 
         #region Settings
 
-        public ObmenoFolderWatcherSettings.WatcherGeneralSettings Settings
+        public MtsFolderWatcherSettings.WatcherGeneralSettings Settings
         {
             set
             {

@@ -22,7 +22,7 @@ namespace Ingest.Services.FolderWatcher.UI
         #region - Class Variables -
 
         private MtsFolderWatcherManager FolderManager;
-        private MtsFolderWatcher CurrentFolderWatcher;
+        private ObmenoFolderWatcher CurrentFolderWatcher;
         private FrmMI2FolderWatcher2 DefaultFolderWatcherPanel;
         private bool ClosePermit;
         private IObmenoLanguageProvider Language;
@@ -291,7 +291,7 @@ namespace Ingest.Services.FolderWatcher.UI
         /// Add a folder watcher to the list, and create a folder watcher panel in case it is selected
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void addWatcherToList(MtsFolderWatcher folderWatcher)
+        private void addWatcherToList(ObmenoFolderWatcher folderWatcher)
         {
             // Each watcher gets its own settings panel when it is listed, and only the selected
             // one is shown.
@@ -320,7 +320,7 @@ namespace Ingest.Services.FolderWatcher.UI
         /// Setup the currently selected project.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void setupSelectedProject(MtsFolderWatcher folderWatcher)
+        private void setupSelectedProject(ObmenoFolderWatcher folderWatcher)
         {
             // A null argument with no current watcher falls through, so the buttons are still
             // refreshed.
@@ -395,7 +395,7 @@ namespace Ingest.Services.FolderWatcher.UI
         /// Gets the manager item for the currently selected folder watcher.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private WatcherEntry findWatcherItem(MtsFolderWatcher folderWatcher)
+        private WatcherEntry findWatcherItem(ObmenoFolderWatcher folderWatcher)
         {
             for (int t = 0; t < lsbWatchers.Items.Count; t++)
             {
@@ -467,7 +467,7 @@ namespace Ingest.Services.FolderWatcher.UI
         /// Handles the settings of a watcher panel being applied.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void panel_SettingsApplied(object sender, MtsFolderWatcher folderWatcher)
+        private void panel_SettingsApplied(object sender, ObmenoFolderWatcher folderWatcher)
         {
             // During a bulk apply the refresh happens once at the end, so per-panel handling is
             // skipped.
@@ -513,7 +513,7 @@ namespace Ingest.Services.FolderWatcher.UI
         /// Handles a watcher being removed from the list.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void folderManager_WatcherRemoved(object sender, MtsFolderWatcher folderWatcher)
+        private void folderManager_WatcherRemoved(object sender, ObmenoFolderWatcher folderWatcher)
         {
             var item = findWatcherItem(folderWatcher);
 
@@ -527,7 +527,7 @@ namespace Ingest.Services.FolderWatcher.UI
         /// Handles a watcher being added to the list.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void folderManager_WatcherAdded(object sender, MtsFolderWatcher folderWatcher)
+        private void folderManager_WatcherAdded(object sender, ObmenoFolderWatcher folderWatcher)
         {
             addWatcherToList(folderWatcher);
         }
@@ -923,11 +923,11 @@ namespace Ingest.Services.FolderWatcher.UI
         /// </summary>
         private class WatcherEntry
         {
-            public MtsFolderWatcher Watcher;
+            public ObmenoFolderWatcher Watcher;
             public FrmMI2FolderWatcher2 Form;
 
             [MethodImpl(MethodImplOptions.NoInlining)]
-            public WatcherEntry(MtsFolderWatcher watcher, FrmMI2FolderWatcher2 panel)
+            public WatcherEntry(ObmenoFolderWatcher watcher, FrmMI2FolderWatcher2 panel)
             {
                 Watcher = watcher;
                 Form = panel;

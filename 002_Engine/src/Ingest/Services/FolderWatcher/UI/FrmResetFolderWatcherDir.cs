@@ -1,7 +1,5 @@
 using Engine.Forms;
 using Engine.Utility.Language;
-using Ingest.Services.Client;
-using Ingest.Services.Configuration;
 using Ingest.Services.UI;
 using Elnenor.Forms.Controls;
 using MI2Database;
