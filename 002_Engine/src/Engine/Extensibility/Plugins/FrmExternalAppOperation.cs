@@ -77,16 +77,15 @@ namespace Engine.Extensibility.Plugins
 
         private void LoadUsingStatements()
         {
-            // Expects exactly three fields split on (char)7; a string with fewer parts throws
-            // IndexOutOfRangeException when a field is read. Example: "a.exe" + BEL + "-x" + BEL +
-            // "C:\w" gives { "a.exe", "-x", "C:\w" }.
+            // Three fields split on (char)7; fields missing from a shorter string stay blank.
+            // Example: "a.exe" + BEL + "-x" + BEL + "C:\w" gives { "a.exe", "-x", "C:\w" }.
             string[] settingsArray = settings.Split(new char[] { (char)7 });
             // exe path
             textPath.Text = settingsArray[0];
             // agruments
-            textArguments.Text = settingsArray[1];
+            textArguments.Text = settingsArray.Length > 1 ? settingsArray[1] : "";
             // working dir
-            textDir.Text = settingsArray[2];
+            textDir.Text = settingsArray.Length > 2 ? settingsArray[2] : "";
         }
 
         private bool SaveUsingStatements()

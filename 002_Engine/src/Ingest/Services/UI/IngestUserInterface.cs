@@ -217,8 +217,7 @@ namespace Ingest.Services.UI
 		public IngestUserInterface(SynchronizationContext syncCont, IObmenoLanguageProvider lang,
 			Provider<IIngestManager> mng, Provider<IIngestEncoderFactory> encFactory, Provider<ISecurityController> sec)
 		{
-			// This value is replaced by the localized statement at the end of the constructor, so
-			// only that later assignment is seen by callers.
+			// Kept where the language has no localized statement for it (end of the constructor).
 			defEncName = CryptoHelper.DecryptPayloadText(220);
 			languageProvider = lang;
 			ingestManager = mng;
@@ -236,11 +235,9 @@ namespace Ingest.Services.UI
 			ServiceLocator.RegisterService<IApplicationSettingsWindowManager>(this.ApplicationSettingsWindowManager);
 
 
-			// Both lists are read from the same registry key; a missing value would make the
-			// Replace and Split calls below throw, so both must be present before the UI service
-			// is built.
-			string svFilt = MIRegistrySettings.GetStringValue(CryptoHelper.DecryptPayloadText(264), CryptoHelper.DecryptPayloadText(364));
-			string auFilt = MIRegistrySettings.GetStringValue(CryptoHelper.DecryptPayloadText(264), CryptoHelper.DecryptPayloadText(416));
+			// Both lists are read from the same registry key; a missing value reads as an empty list.
+			string svFilt = MIRegistrySettings.GetStringValue(CryptoHelper.DecryptPayloadText(264), CryptoHelper.DecryptPayloadText(364)) ?? "";
+			string auFilt = MIRegistrySettings.GetStringValue(CryptoHelper.DecryptPayloadText(264), CryptoHelper.DecryptPayloadText(416)) ?? "";
 			// The filter string is built from the two registry lists; each list also appears with
 			// its separator replaced, so one source string feeds both the display text and the
 			// pattern part of each entry. Order matters: first the combined entry, then video
@@ -264,7 +261,7 @@ namespace Ingest.Services.UI
 			// Exposed read only so callers cannot change the extension list after construction.
 			this.extensions = tList.AsReadOnly();
 
-			this.defEncName = lang.GetStatement(CryptoHelper.DecryptPayloadText(602), CryptoHelper.DecryptPayloadText(620));
+			this.defEncName = lang.TryGetStatement(CryptoHelper.DecryptPayloadText(602), CryptoHelper.DecryptPayloadText(620), false) ?? this.defEncName;
 		}
 		#endregion Constructor
 
