@@ -49,7 +49,7 @@ namespace SyvoRix.Tests
         /// The settings controls read their texts from the registered language, as the program
         /// registers it at its start: here a language folder holding the texts they ask for.
         /// </summary>
-        static void EnsureLanguage()
+        internal static void EnsureLanguage()
         {
             lock (s_Lock)
             {

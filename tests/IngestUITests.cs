@@ -17,24 +17,6 @@ namespace SyvoRix.Tests
 {
     public class IngestUITests
     {
-        static readonly object s_Lock = new object();
-
-        /// <summary>The windows read their texts from the registered language, as the program registers it at its start.</summary>
-        static void EnsureLanguage()
-        {
-            lock (s_Lock)
-            {
-                try { ServiceLocator.GetService<IObmenoLanguageProvider>(); return; }
-                catch (KeyNotFoundException) { }
-                string dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString())).FullName;
-                File.WriteAllText(Path.Combine(dir, "Languages.dat"), "<LanguageList><Language Code=\"en\" Name=\"English\" File=\"en.lng\"/></LanguageList>");
-                File.WriteAllText(Path.Combine(dir, "en.lng"), "<Language Code=\"en\"><Packages></Packages></Language>");
-                var language = new ObmenoMultiLanguage(dir, "Languages.dat");
-                language.LoadLanguage("en");
-                ServiceLocator.RegisterService<IObmenoLanguageProvider>(language);
-            }
-        }
-
         static T Field<T>(object owner, string name) =>
             (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
 
@@ -59,7 +41,7 @@ namespace SyvoRix.Tests
         [Fact]
         public void SetOverlayValueOperationCarriesTheNameAndValueFromItsDialogToTheEncoder()
         {
-            EnsureLanguage();
+            ControlsTests.EnsureLanguage();
             var updates = new List<string>();
             IMIEncoder engine = Answering.Create<IMIEncoder>((m, a) => { if (m == "UpdateOverlayText") updates.Add(a[0] + "=" + a[1]); return null; });
             IIngestEncoder encoder = Answering.Create<IIngestEncoder>((m, a) => m == "get_EncoderPlugin" ? engine : null);
@@ -88,7 +70,7 @@ namespace SyvoRix.Tests
         [Fact]
         public void ExternalApplicationOperationStoredWithOnlyItsPathOpensForEditingAndRuns()
         {
-            EnsureLanguage();
+            ControlsTests.EnsureLanguage();
             var plugin = new ExternalAppLauncher.ExternalAppLauncherPlugin();
             var op = new MI2PluginOperation { Data = System.Text.Encoding.UTF8.GetBytes("/bin/true") };
 
