@@ -15,6 +15,12 @@ using Xunit;
 
 namespace SyvoRix.Tests
 {
+    // The dialogs are answered by looking among the open windows, which other tests close too:
+    // these run alone.
+    [CollectionDefinition("IngestUI", DisableParallelization = true)]
+    public class IngestUICollection { }
+
+    [Collection("IngestUI")]
     public class IngestUITests
     {
         static T Field<T>(object owner, string name) =>
