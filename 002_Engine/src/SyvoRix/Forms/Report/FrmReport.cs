@@ -12,6 +12,7 @@ using Elnenor.Forms.Controls;
 using MI2Database;
 using Elnenor.Ingest.Db;
 using Elnenor.Ingest;
+using Engine;
 
 namespace SyvoRix.Forms.Report
 {
@@ -175,6 +176,22 @@ namespace SyvoRix.Forms.Report
             _oldest = report.ReportDate - new TimeSpan(0, 0, 1);
 
             UpdateEventsGrid();
+        }
+
+        /// <summary>
+        /// Binds the events since _oldest: all of them, or without the information entries while
+        /// only the errors to explain are shown.
+        /// </summary>
+        private void UpdateEventsGrid()
+        {
+            _events = _showErrors ? _report.ReportsAfter(_oldest) : _report.ReportsAfterNoInfo(_oldest);
+            dgvEvents.DataSource = _events;
+        }
+
+        /// <summary>Takes the selected event off the list; the database keeps it.</summary>
+        private void removeEvent_Click(object sender, EventArgs e)
+        {
+            _events.Remove(dgvEvents.SelectedRows[0].DataBoundItem as EventReport);
         }
 
         private void filterUnjustifiedErrors_Click(object sender, EventArgs e)
