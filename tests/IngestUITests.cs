@@ -5,12 +5,27 @@ using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
+using Elnenor.Ingest.Db;
+using Engine;
 using Engine.Encoding;
+using Engine.Events;
+using Engine.Settings;
 using Engine.Extensibility;
 using Engine.Extensibility.Plugins;
 using Engine.Utility.Language;
+using Ingest.Batch.BatchCapture;
+using Ingest.Batch.BatchRecord;
+using Ingest.Encoding.Formats;
+using Ingest.Scheduler;
 using Ingest.Services;
+using Ingest.Services.FolderWatcher;
+using Ingest.Services.FolderWatcher.UI;
+using Ingest.Services.Indexer;
+using Ingest.Services.SafeCopy;
+using Ingest.Services.SequentialFill;
+using Ingest.Services.UI;
 using IngestCoreLib;
+using MI2Database;
 using Xunit;
 
 namespace SyvoRix.Tests
@@ -90,6 +105,122 @@ namespace SyvoRix.Tests
             Assert.Equal("", shownArguments);
             Assert.Equal("/bin/true\a\a", System.Text.Encoding.UTF8.GetString(op.Data));
             Assert.Equal(PluginOperationResult.Succeeded, plugin.Run(op.Data));
+        }
+    
+        // The program's manager behind its licence check (the program's EncoderManager answers
+        // the licence's main type and control state: the licence stand-in grants none).
+        sealed class UnlicensedManager : Manager
+        {
+            public UnlicensedManager(IObmenoLanguageProvider lang, IReportRepository reportRep, IFileRepository fileRep, IUserInterfaceService uiServ, IIngestEncoderFactory encFactory, IEventHub evHub)
+                : base(lang, reportRep, fileRep, uiServ, encFactory, evHub)
+            {
+            }
+        }
+
+        static void Fill<T>(Provider<T> provider, T value) =>
+            typeof(Provider<T>).GetField("m_Value", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(provider, value);
+
+        [Fact]
+        public void FolderWatcherStartedFromItsSettingsPanelCopiesADroppedFileByItsRuleAndRecordsIt()
+        {
+            ControlsTests.EnsureLanguage();
+            // Texts that show the details they are given (the folder watcher reports through them).
+            IObmenoLanguageProvider language = Answering.Create<IObmenoLanguageProvider>((m, a) => m == "GetStatement" ? "{0}" : null);
+            string folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString())).FullName;
+            string input = Directory.CreateDirectory(Path.Combine(folder, "in")).FullName;
+            string output = Directory.CreateDirectory(Path.Combine(folder, "out")).FullName;
+            if (ModuleSettings.SyvoRixAppFolder == null)
+                ModuleSettings.SyvoRixAppFolder = Path.GetTempPath();
+            Directory.CreateDirectory(ModuleSettings.AppDataFolder);
+
+            // The start's objects, as it joins them, and the services the folder watcher looks up.
+            var hub = new EventHub();
+            var messages = new List<string>();
+            IMessageBox box = Answering.Create<IMessageBox>((m, a) => { messages.Add(string.Join(" ", a)); return DialogResult.OK; });
+            IUserInterfaceService ui = Answering.Create<IUserInterfaceService>((m, a) => m == "get_MessageBox" ? box : null);
+            var reportsProvider = new Provider<IReportRepository>();
+            var filesProvider = new Provider<IFileRepository>();
+            var db = new SQLiteDatabase(new Provider<IObmenoLanguageProvider>(language), reportsProvider, filesProvider, hub);
+            Assert.True(db.Open(Path.Combine(folder, "ingest.db"), Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Database")));
+            var reports = new ReportRepository(db);
+            var files = new FileRepository(db);
+            Fill<IReportRepository>(reportsProvider, reports);
+            Fill<IFileRepository>(filesProvider, files);
+            var managerProvider = new Provider<IIngestManager>();
+            var encodersProvider = new Provider<IIngestEncoderFactory>();
+            var uiProvider = new Provider<IUserInterfaceService>(ui);
+            var lang = new Provider<IObmenoLanguageProvider>(language);
+            var rep = new Provider<IReportRepository>(reports);
+            var profiles = new DefaultIngestProfileFactory(language, reports, files, managerProvider, encodersProvider, hub,
+                new Provider<IMtsIndexManager>(), new Provider<IMtsSafeCopyManager>(), new Provider<ISequentialFillService>(), uiProvider, new FileFormatHelperFactory());
+            var encoders = new DefaultIngestEncoderFactory(language, profiles, new DefaultCaptureSchedulerFactory(managerProvider, lang, rep),
+                new DefaultBatchCapturerFactory(lang, rep, uiProvider), new DefaultBatchRecorderFactory(lang, rep, uiProvider), hub, managerProvider, rep, filesProvider, uiProvider);
+            Fill<IIngestEncoderFactory>(encodersProvider, encoders);
+            var manager = new UnlicensedManager(language, reports, files, ui, encoders, hub);
+            Fill<IIngestManager>(managerProvider, manager);
+            manager.ApplicationSettings = new ApplicationSettings();
+            manager.ProjectSettings = new ProjectSettings();
+            // Other tests of this process may have registered theirs first: the watcher's records
+            // go to the file repository, which only this test registers.
+            foreach (Action register in new Action[] { () => ServiceLocator.RegisterService<IUserInterfaceService>(ui), () => ServiceLocator.RegisterService<IFileRepository>(files),
+                () => ServiceLocator.RegisterService<IIngestManager>(manager), () => ServiceLocator.RegisterService<IIngestEncoderFactory>(encoders) })
+                try { register(); } catch (ArgumentException) { }
+
+            // A watcher of the project: the input folder, .avi files, a DV profile, and the rule
+            // that copies .avi files straight to the output folder.
+            var watcher = new MtsFolderWatcherSettings();
+            watcher.General.Name = "Inbox";
+            watcher.General.Directories = new[] { input };
+            watcher.SourceFiles.FilterByExtension = true;
+            watcher.SourceFiles.AcceptedExtensions = new[] { "avi" };
+            var profile = new MI2EncoderProfileSettings
+            {
+                Compression = new MI2EncoderCompressionSettings { Name = "DV", CategoryName = "DV", Format = (int)_MIFormat.Format_DV, DV = new MI2DVSettings() },
+                Output = new MI2OutputSettings { Filename = "Clip", LimitFile = true, Duration = 1, LimitRecordNumber = true, MaxRecords = 1 },
+                Filters = new FilterSettings(),
+            };
+            profile.Output.Folder.Folder = output;
+            watcher.Transcode.Profiles = new[] { profile };
+            watcher.DirectCopy.EnableDirectCopy = true;
+            watcher.DirectCopy.CheckExtension = true;
+            watcher.DirectCopy.FileExtensions = new[] { "avi" };
+            watcher.DirectCopy.TargetDirectories = new[] { output };
+            manager.ProjectSettings.Watchers = new[] { watcher };
+
+            // The main window is the manager's invoker in the program; here a control of this thread.
+            var invoker = new Control();
+            invoker.CreateControl();
+            manager.Invoker = invoker;
+            // The manager window opens only for the licensed ingest profile.
+            Assert.Throws<Exception>(() => new FrmFolderWatcherManager(manager, language, reports, files, ui, encoders));
+            // Behind it, the watchers and the settings panel it hosts for each, as it builds them.
+            var watchers = new MtsFolderWatcherManager(manager, language, reports, ui);
+            watchers.CreateWatchers(manager.ProjectSettings.Watchers);
+            var panel = new Engine.Forms.FrmMI2FolderWatcher2(watchers.FolderWatchers[0], language, manager, encoders, ui);
+            try
+            {
+                panel.StartWatcher();
+                Assert.Equal(MI2FolderWatcherState.Running, watchers.FolderWatchers[0].State);
+                File.WriteAllText(Path.Combine(input, "news.avi"), "clip");
+
+                string clip = Path.Combine(input, "news.avi");
+                int result = 0;
+                for (int i = 0; i < 300 && !files.FW_IsFileExists(clip, new FileInfo(clip).Length, out result); i++)
+                {
+                    Application.DoEvents();
+                    Thread.Sleep(100);
+                }
+                Assert.Empty(messages);
+                Assert.Equal(1, result);
+                Assert.Equal("clip", File.ReadAllText(Path.Combine(output, "news.avi")));
+            }
+            finally
+            {
+                watchers.Dispose();
+                panel.Dispose();
+                manager.Suicide();
+                invoker.Dispose();
+            }
         }
     }
 }

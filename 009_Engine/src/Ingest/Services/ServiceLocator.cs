@@ -18,7 +18,7 @@ namespace Ingest.Services
 
         public static void RegisterService<T>(object serv)
         {
-            m_Services[typeof(T)] = serv;
+            m_Services.Add(typeof(T), serv);
         }
 
         public static T GetService<T>()

@@ -540,9 +540,9 @@ namespace Ingest.Services.FolderWatcher.UI
         {
             if (CurrentFolderWatcher != null)
             {
-                // Start acts only from Disabled, and the panel's settings must apply successfully
+                // Start acts only from Stopped, and the panel's settings must apply successfully
                 // before the watcher starts.
-                if (CurrentFolderWatcher.State == MI2FolderWatcherState.Disabled)
+                if (CurrentFolderWatcher.State == MI2FolderWatcherState.Stopped)
                 {
                     var item = findWatcherItem(CurrentFolderWatcher);
                     if (item.Form.ApplySettings())
