@@ -45,6 +45,10 @@ namespace IngestCoreLib
                 parameters.Add(Parameter("VIDEO", "NUMV", 1080));
                 parameters.Add(Parameter("VIDEO", "NUMERATORS", 25.0d));
                 parameters.Add(Parameter("VIDEO", "INTERLACED", (int)_MIInterlacing.Interlacing_UpperTopFirstField));
+                if (type == _MISourceType.ST_LiveSrc) {
+                    parameters.Add(Parameter("ENCODER", "DEVICEID", 1));
+                    parameters.Add(Parameter("ENCODER", "VIDEOIN", 1));
+                }
             }
             if (type != _MISourceType.ST_PreDefined) {
                 parameters.Add(Parameter("AUDIO", "CHANNELCOUNT", 2));

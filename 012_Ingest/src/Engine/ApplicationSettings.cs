@@ -601,6 +601,16 @@ namespace Engine
 		public bool Managed;
 
 		/// <summary>
+		/// Keys of the parameters an encoder plug-in reports for a live source: group and names.
+		/// </summary>
+		public class EncoderParameters
+		{
+			public const string PARAMETER_KEY_ENCODER = "ENCODER";
+			public const string ENC_KEY_DEVICEID = "DEVICEID";
+			public const string ENC_KEY_VIDEOIN = "VIDEOIN";
+		}
+
+		/// <summary>
 		/// Creates an encoder from the CLSID its plug-in is registered under. Returns null if the id
 		/// is not registered, the object cannot be created, or it does not implement IMIEncoder.
 		/// </summary>

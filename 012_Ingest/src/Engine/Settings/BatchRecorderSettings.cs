@@ -13,6 +13,7 @@ namespace Engine.Settings
         public int Preroll;
         public double Framerate;
         public TimeRequestDataType TCType;
+        public bool IsDropFrame;
         public bool OnlyForOutput;
         public string LeaderVideoFile;
         /// <summary>

@@ -51,9 +51,9 @@ namespace Engine.Forms.Database
             FillComponents();
             BindEvents();
             // Setting Checked fires RbReports_CheckedChanged, which creates eventReportControl;
-            // Init on the next line relies on that, so the order must stay.
+            // LoadReports on the next line relies on that, so the order must stay.
             rbReports.Checked = true;
-            eventReportControl.Init();
+            eventReportControl.LoadReports();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -209,7 +209,7 @@ namespace Engine.Forms.Scheduler
                     // Checking a radio button raises its CheckedChanged handler, which calls
                     // ChangeMode. ChangeMode builds the editor panel and loads it from
                     // _newScheduleItem, so that field has to be assigned before this line.
-                    if (value.RepetitionType == TaskRepetitionType.Timed)
+                    if (value.RepetitionType == TaskRepetitionType.Once)
                     {
                         rbTimed.Checked = true;
                     }

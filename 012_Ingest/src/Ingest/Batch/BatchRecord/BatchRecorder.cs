@@ -222,6 +222,7 @@ namespace Ingest.Batch.BatchRecord
             m_VTRSettings.Preroll = m_Settings.Preroll;
             m_VTRSettings.Framerate = m_Settings.Framerate;
             m_VTRSettings.TCType = m_Settings.TCType;
+            m_VTRSettings.IsDropFrame = m_Settings.IsDropFrame;
 
             m_JokerVideo = Path.Combine(ModuleSettings.AppDataFolder, 
                 (m_Settings.Framerate == 25) ? "joker_video_25p.joker" : "joker_video_2997p.joker");

@@ -6,5 +6,6 @@ namespace Ingest.Batch.BatchRecord
 		/// None is 0, so an item's state defaults to None until it is set.
 		/// </summary>
 		None, Positioning, Recording, Completed, Failed, Cancelled, Playing, Streaming,
+		DroppedFrames, ContainsLostingFrases, CanNotStartRouting, Undefined,
 	}
 }
