@@ -160,11 +160,12 @@ namespace SyvoRix.Tests
             Fill<IIngestManager>(managerProvider, manager);
             manager.ApplicationSettings = new ApplicationSettings();
             manager.ProjectSettings = new ProjectSettings();
-            // Other tests of this process may have registered theirs first: the watcher's records
-            // go to the file repository, which only this test registers.
-            foreach (Action register in new Action[] { () => ServiceLocator.RegisterService<IUserInterfaceService>(ui), () => ServiceLocator.RegisterService<IFileRepository>(files),
-                () => ServiceLocator.RegisterService<IIngestManager>(manager), () => ServiceLocator.RegisterService<IIngestEncoderFactory>(encoders) })
-                try { register(); } catch (ArgumentException) { }
+            // The services the watcher looks up, taken out again afterwards: the locator is shared
+            // by the other tests of this process, whose own registrations stay as they were.
+            var services = (Dictionary<Type, object>)typeof(ServiceLocator).GetField("m_Services", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            var added = new Dictionary<Type, object> { { typeof(IUserInterfaceService), ui }, { typeof(IFileRepository), files }, { typeof(IIngestManager), manager }, { typeof(IIngestEncoderFactory), encoders } }
+                .Where(s => !services.ContainsKey(s.Key)).ToList();
+            added.ForEach(s => services.Add(s.Key, s.Value));
 
             // A watcher of the project: the input folder, .avi files, a DV profile, and the rule
             // that copies .avi files straight to the output folder.
@@ -219,6 +220,7 @@ namespace SyvoRix.Tests
                 watchers.Dispose();
                 panel.Dispose();
                 manager.Suicide();
+                added.ForEach(s => services.Remove(s.Key));
                 invoker.Dispose();
             }
         }
