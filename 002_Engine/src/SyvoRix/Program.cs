@@ -118,7 +118,7 @@ namespace SyvoRix
             new EDIUSEditSupportImp(eventHub, new Provider<IMtsSafeCopyManager>()).Run();
             new TelnetControlService(settings.RemoteSettings, language, reports, manager).Run();
             new IngestWatcherService(language, reports, files, manager, eventHub, encoderFactory).Run();
-            new SSHControlService(settings.SSHSettings, language, reports, manager).Start();
+            new SSHControlService(settings.SSHSettings, language, reports, manager).Iniialize();
 
             plugins.LoadModule(new SyvoRix.Plugin.PluginModule());
             plugins.LoadAllModules(ModuleSettings.PluginsFolder);
