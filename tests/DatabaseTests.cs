@@ -61,11 +61,6 @@ namespace SyvoRix.Tests
 
         static string NewFolder() => Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString())).FullName;
 
-        // The program's providers resolve through the service locator; here each store gets its
-        // own repositories, filled in after the database exists (they need each other).
-        static void Fill<T>(Provider<T> provider, T value) =>
-            typeof(Provider<T>).GetField("m_Value", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(provider, value);
-
         static Store OpenStore(string dbFile, string scriptsFolder = null)
         {
             var s = new Store();
@@ -75,8 +70,8 @@ namespace SyvoRix.Tests
             s.Opened = s.Db.Open(dbFile, scriptsFolder ?? ShippedScripts);
             s.Reports = new ReportRepository(s.Db);
             s.Files = new FileRepository(s.Db);
-            Fill<IReportRepository>(reports, s.Reports);
-            Fill<IFileRepository>(files, s.Files);
+            Providers.Fill<IReportRepository>(reports, s.Reports);
+            Providers.Fill<IFileRepository>(files, s.Files);
             return s;
         }
 

@@ -29,21 +29,6 @@ namespace SyvoRix.Tests
     [Collection("Encoder events")]
     public class EngineTests
     {
-        // The program's manager behind its licence check (the program's EncoderManager refuses
-        // every encoder: the licence stand-in reports no licence).
-        sealed class UnlicensedManager : Manager
-        {
-            public UnlicensedManager(IObmenoLanguageProvider lang, IReportRepository reportRep, IFileRepository fileRep, IUserInterfaceService uiServ, IIngestEncoderFactory encFactory, IEventHub evHub)
-                : base(lang, reportRep, fileRep, uiServ, encFactory, evHub)
-            {
-            }
-        }
-
-        // The providers resolve through the service locator in the program; here they are filled
-        // once the objects that need each other exist.
-        static void Fill<T>(Provider<T> provider, T value) =>
-            typeof(Provider<T>).GetField("m_Value", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(provider, value);
-
         sealed class Engine
         {
             public UnlicensedManager Manager;
@@ -69,8 +54,8 @@ namespace SyvoRix.Tests
             Assert.True(db.Open(Path.Combine(e.Folder, "engine.db"), Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Database")));
             var reports = new ReportRepository(db);
             e.Files = new FileRepository(db);
-            Fill<IReportRepository>(reportsProvider, reports);
-            Fill<IFileRepository>(filesProvider, e.Files);
+            Providers.Fill<IReportRepository>(reportsProvider, reports);
+            Providers.Fill<IFileRepository>(filesProvider, e.Files);
 
             var manager = new Provider<IIngestManager>();
             var encoderFactory = new Provider<IIngestEncoderFactory>();
@@ -85,10 +70,10 @@ namespace SyvoRix.Tests
                 new DefaultBatchCapturerFactory(lang, rep, uiProvider),
                 new DefaultBatchRecorderFactory(lang, rep, uiProvider),
                 e.Hub, manager, rep, filesProvider, uiProvider);
-            Fill<IIngestEncoderFactory>(encoderFactory, encoders);
+            Providers.Fill<IIngestEncoderFactory>(encoderFactory, encoders);
 
             e.Manager = new UnlicensedManager(language, reports, e.Files, ui, encoders, e.Hub);
-            Fill<IIngestManager>(manager, e.Manager);
+            Providers.Fill<IIngestManager>(manager, e.Manager);
             e.Manager.ApplicationSettings = new ApplicationSettings();
             e.Manager.ProjectSettings = new ProjectSettings();
             return e;

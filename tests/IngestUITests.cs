@@ -106,19 +106,6 @@ namespace SyvoRix.Tests
             Assert.Equal("/bin/true\a\a", System.Text.Encoding.UTF8.GetString(op.Data));
             Assert.Equal(PluginOperationResult.Succeeded, plugin.Run(op.Data));
         }
-    
-        // The program's manager behind its licence check (the program's EncoderManager answers
-        // the licence's main type and control state: the licence stand-in grants none).
-        sealed class UnlicensedManager : Manager
-        {
-            public UnlicensedManager(IObmenoLanguageProvider lang, IReportRepository reportRep, IFileRepository fileRep, IUserInterfaceService uiServ, IIngestEncoderFactory encFactory, IEventHub evHub)
-                : base(lang, reportRep, fileRep, uiServ, encFactory, evHub)
-            {
-            }
-        }
-
-        static void Fill<T>(Provider<T> provider, T value) =>
-            typeof(Provider<T>).GetField("m_Value", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(provider, value);
 
         [Fact]
         public void FolderWatcherStartedFromItsSettingsPanelCopiesADroppedFileByItsRuleAndRecordsIt()
@@ -144,8 +131,8 @@ namespace SyvoRix.Tests
             Assert.True(db.Open(Path.Combine(folder, "ingest.db"), Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Database")));
             var reports = new ReportRepository(db);
             var files = new FileRepository(db);
-            Fill<IReportRepository>(reportsProvider, reports);
-            Fill<IFileRepository>(filesProvider, files);
+            Providers.Fill<IReportRepository>(reportsProvider, reports);
+            Providers.Fill<IFileRepository>(filesProvider, files);
             var managerProvider = new Provider<IIngestManager>();
             var encodersProvider = new Provider<IIngestEncoderFactory>();
             var uiProvider = new Provider<IUserInterfaceService>(ui);
@@ -155,9 +142,9 @@ namespace SyvoRix.Tests
                 new Provider<IMtsIndexManager>(), new Provider<IMtsSafeCopyManager>(), new Provider<ISequentialFillService>(), uiProvider, new FileFormatHelperFactory());
             var encoders = new DefaultIngestEncoderFactory(language, profiles, new DefaultCaptureSchedulerFactory(managerProvider, lang, rep),
                 new DefaultBatchCapturerFactory(lang, rep, uiProvider), new DefaultBatchRecorderFactory(lang, rep, uiProvider), hub, managerProvider, rep, filesProvider, uiProvider);
-            Fill<IIngestEncoderFactory>(encodersProvider, encoders);
+            Providers.Fill<IIngestEncoderFactory>(encodersProvider, encoders);
             var manager = new UnlicensedManager(language, reports, files, ui, encoders, hub);
-            Fill<IIngestManager>(managerProvider, manager);
+            Providers.Fill<IIngestManager>(managerProvider, manager);
             manager.ApplicationSettings = new ApplicationSettings();
             manager.ProjectSettings = new ProjectSettings();
             // The services the watcher looks up, taken out again afterwards: the locator is shared
