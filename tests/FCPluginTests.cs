@@ -126,7 +126,12 @@ namespace SyvoRix.Tests
             IGenericSettingsUIProvider ui = ProgramPlugins.SettingsUI("SolriNo", "Elnenor.Ingest.SolriNoSupport.FCFileSystemSettings",
                 new { Host = "127.0.0.1", UserName = "user", Password = "secret", RootDirectory = "media" });
             using (var panel = (Control)ui.GetSettingsPanel())
+            using (var host = new Form())
             {
+                // A button clicks only when it can be selected: the panel stands in a shown window,
+                // as in the transfer settings page.
+                host.Controls.Add(panel);
+                host.Show();
                 panel.Controls.Find("m_txtDirectory", true)[0].Text = "media/in";
                 // The advanced dialog, opened modally by the panel's button: FTP mode, then OK.
                 var timer = new Timer { Interval = 50 };
@@ -141,6 +146,7 @@ namespace SyvoRix.Tests
                 };
                 timer.Start();
                 ((Button)panel.Controls.Find("m_btnSettings", true)[0]).PerformClick();
+                timer.Dispose();
 
                 string settings = ui.SerializedSettings;
                 Assert.Equal("fc://user:secret@127.0.0.1:media\\in", ProgramPlugins.Type("SolriNo").GetConnectionString(settings));
