@@ -150,7 +150,9 @@ namespace SyvoRix.Tests
             services.Configure<DotNetFileSystemOptions>(o => o.RootPath = root);
             services.Configure<FtpServerOptions>(o => { o.ServerAddress = "127.0.0.1"; o.Port = port; });
             services.AddFtpServer(b => b.UseDotNetFileSystem().EnableAnonymousAuthentication());
-            using (ServiceProvider provider = services.BuildServiceProvider())
+            // The server is stopped, not disposed: the package's disposal races with its own
+            // connection clean-up and throws now and then.
+            ServiceProvider provider = services.BuildServiceProvider();
             {
                 IFtpServerHost host = provider.GetRequiredService<IFtpServerHost>();
                 host.StartAsync(CancellationToken.None).Wait();
