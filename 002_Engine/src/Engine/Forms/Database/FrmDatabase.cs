@@ -260,9 +260,7 @@ namespace Engine.Forms.Database
                         }
 
                         writer.Write(value);
-                        // This check uses the row length, not the header count, so a row longer
-                        // than the headers ends with a trailing separator.
-                        if (j < item.Length - 1)
+                        if (j < data.Headers.Length - 1)
                         {
                             writer.Write(separator);
                         }
