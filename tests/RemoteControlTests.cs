@@ -210,7 +210,7 @@ namespace SyvoRix.Tests
         }
 
         // Test helper: a message as a monitoring client writes it, on one line.
-        static string OneLine(MI2WatcherMessageItem msg)
+        internal static string OneLine(MI2WatcherMessageItem msg)
         {
             var text = new StringBuilder();
             using (var writer = XmlWriter.Create(text, new XmlWriterSettings { OmitXmlDeclaration = true }))

@@ -142,8 +142,8 @@ namespace Engine
                 return false;
             }
             readApplicationSettings(); // read used project from settings. If the project is specified - load this one.
-            // The start-up option decides between the last project and a chosen file. Any other
-            // option value leaves no project loaded here.
+            // The start-up option decides between the last project, a chosen file and (EmptyProject)
+            // an empty project.
             if (ApplicationSettings.General.InitialProjectOp == MI2ApplicationGeneralSettings.ObmenoInitialProjectOption.LastProject)
             {
                 LoadLastProject();
@@ -151,6 +151,10 @@ namespace Engine
             else if (ApplicationSettings.General.InitialProjectOp == MI2ApplicationGeneralSettings.ObmenoInitialProjectOption.SelectedProject)
             {
                 LoadProjectOrCreateDefault(ApplicationSettings.General.InitialProjectPath);
+            }
+            else
+            {
+                CreateDefaultProject();
             }
             return true;
         }

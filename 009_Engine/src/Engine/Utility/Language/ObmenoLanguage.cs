@@ -48,15 +48,15 @@ namespace Engine.Utility.Language
         }
 
         /// <summary>
-        /// Searches every pack in dictionary order and returns the first match. Gives null when no
-        /// pack has the key.
+        /// Searches every pack in dictionary order and returns the first match. Gives the key itself
+        /// when no pack has it.
         /// </summary>
         public string GetStatement(string key)
         {
             foreach (var item in m_Packages.Values)
                 if (item.Contains(key))
                     return item.Get(key);
-            return null;
+            return key;
         }
 
         /// <summary>
