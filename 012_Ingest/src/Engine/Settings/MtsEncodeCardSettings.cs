@@ -18,6 +18,7 @@ namespace Engine.Settings
 
         public MtsEncodeCardSettings()
         {
+            SyncEncoderActionsDelay = 500;
         }
 
         public void CopyTo(MtsEncodeCardSettings dest)

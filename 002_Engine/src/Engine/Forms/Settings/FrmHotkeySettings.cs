@@ -158,7 +158,7 @@ namespace Engine.Forms.Settings
             for (int i = 0; i < m_TView.Nodes.Count; ++i)
                 m_TView.Nodes[i].Expand();
 
-            ShowKey(m_TView.Nodes[0]);
+            ShowKey(m_TView.Nodes.Count > 0 ? m_TView.Nodes[0] : null);
         }
 
         private bool ManageKeyData(int data)

@@ -1020,9 +1020,8 @@ namespace Engine.Forms.Settings
             else if (_optionsGeneralClon.DisableFileNamingHistory != _optionsGeneral.DisableFileNamingHistory)
                 MI2OutputSettings.MRUList.RaiseChanged(); //need to reload
 
-            // Throws if no placement is selected, because the null value cannot be unboxed to the
-            // enum.
-            _optionsGeneralClon.VumeterPlacement = (MtsVumeterPlacement)comboBoxVumeter.SelectedValue;
+            // With no placement selected the stored one is kept.
+            _optionsGeneralClon.VumeterPlacement = (MtsVumeterPlacement)(comboBoxVumeter.SelectedValue ?? _optionsGeneralClon.VumeterPlacement);
 
             // video preview mode
             try

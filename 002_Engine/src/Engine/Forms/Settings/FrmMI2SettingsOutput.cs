@@ -1240,7 +1240,9 @@ namespace Engine.Forms.Settings {
 		}
 
 		private void FileNameOrFolder_TextChanged(object sender, EventArgs e) {
-			if (m_Settings != null) {
+			// Like the other handlers it skips LoadSettings, whose first text would otherwise
+			// copy the still empty folder combo over the stored folder.
+			if (m_Settings != null && m_LoadingCompleted) {
 				m_Settings.Filename = m_CboFileName.Text;
 				// This writes into the current Folder object in place. Both combos share this
 				// handler, so either edit copies both texts.

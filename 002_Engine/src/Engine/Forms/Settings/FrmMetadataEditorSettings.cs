@@ -98,7 +98,8 @@ public class FrmMetadataEditorSettings : FrmMI2SettingsBase, IFrmMI2SettingsBase
 		List<IMetadataExporter> exporters = MLMetadata.GetExporters();
 		cbExporter.DisplayMember = "Name";
 		cbExporter.ValueMember = "GUID";
-		cbExporter.DataSource = exporters;
+		// As an array the list binds by its item type, the interface, whose GUID each exporter has.
+		cbExporter.DataSource = exporters.ToArray();
 	}
 
 	[MethodImpl(MethodImplOptions.NoInlining)]

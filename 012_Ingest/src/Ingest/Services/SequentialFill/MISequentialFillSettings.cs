@@ -141,9 +141,10 @@ namespace Ingest.Services.SequentialFill
 
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] public void Refresh()
             {
-                // The first character of the system directory is its drive letter, compared
-                // without regard to case.
-                String sysDrive = Environment.SystemDirectory.Substring(0, 1);
+                // The root of the system directory is its drive, named as the drive list names
+                // drives ("C:\", or "/" where the system directory is empty, as under Mono) and
+                // compared without regard to case.
+                String sysDrive = Path.GetPathRoot(Environment.SystemDirectory + Path.DirectorySeparatorChar);
                 if (String.Compare(this.DriveLetter, sysDrive, true) == 0)
                 {
                     // IsSystem is only ever set to true here, so a drive that stops matching keeps

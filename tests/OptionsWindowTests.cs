@@ -1,0 +1,180 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Engine;
+using Engine.Encoding;
+using Engine.Events;
+using Engine.Extensibility;
+using Engine.Security;
+using Engine.Utility.IO;
+using Engine.Utility.Language;
+using Ingest.Batch.BatchCapture;
+using Ingest.Batch.BatchRecord;
+using Ingest.Encoding.Formats;
+using Ingest.Scheduler;
+using Ingest.Services;
+using Ingest.Services.Alerters;
+using Ingest.Services.DiskAwaker;
+using Ingest.Services.Indexer;
+using Ingest.Services.Maintanence;
+using Ingest.Services.SafeCopy;
+using Ingest.Services.SequentialFill;
+using Ingest.Services.Transfer;
+using Ingest.Services.UI;
+using IngestCommands;
+using MI2Database;
+using SyvoRix.Forms;
+using Xunit;
+
+namespace SyvoRix.Tests
+{
+    /// <summary>Tools → Options, the application settings window.</summary>
+    [Collection("IngestUI")]
+    public class OptionsWindowTests
+    {
+        static T Field<T>(object owner, string name) =>
+            (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
+
+        /// <summary>
+        /// The program's parts that the options window and its pages look up, made and registered
+        /// as Program.Main makes them (its services are not run), and the pages its own plug-in
+        /// module registers.
+        /// </summary>
+        static void StartTheProgramsParts()
+        {
+            ApplicationSettings settings = new ApplicationSettings();
+            var language = new ObmenoMultiLanguage(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Languages"), "Languages.dat");
+            language.LoadLanguage(language.Languages[0].Code);
+            ServiceLocator.RegisterService<IObmenoLanguageProvider>(language);
+            var eventHub = new EventHub();
+            ServiceLocator.RegisterService<IEventHub>(eventHub);
+            var db = new SQLiteDatabase(new Provider<IObmenoLanguageProvider>(), new Provider<IReportRepository>(), new Provider<IFileRepository>(), eventHub);
+            db.Open(Path.Combine(ModuleSettings.SyvoRixAppFolder, "Ingest.db"), Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Database"));
+            var reports = new ReportRepository(db);
+            var files = new FileRepository(db);
+            ServiceLocator.RegisterService<IDatabase>(db);
+            ServiceLocator.RegisterService<IReportRepository>(reports);
+            ServiceLocator.RegisterService<IFileRepository>(files);
+            var profiles = new DefaultIngestProfileFactory(language, reports, files, new Provider<IIngestManager>(), new Provider<IIngestEncoderFactory>(), eventHub,
+                new Provider<IMtsIndexManager>(), new Provider<IMtsSafeCopyManager>(), new Provider<ISequentialFillService>(), new Provider<IUserInterfaceService>(), new FileFormatHelperFactory());
+            var encoderFactory = new DefaultIngestEncoderFactory(language, profiles,
+                new DefaultCaptureSchedulerFactory(new Provider<IIngestManager>(), new Provider<IObmenoLanguageProvider>(), new Provider<IReportRepository>()),
+                new DefaultBatchCapturerFactory(new Provider<IObmenoLanguageProvider>(), new Provider<IReportRepository>(), new Provider<IUserInterfaceService>()),
+                new DefaultBatchRecorderFactory(new Provider<IObmenoLanguageProvider>(), new Provider<IReportRepository>(), new Provider<IUserInterfaceService>()),
+                eventHub, new Provider<IIngestManager>(), new Provider<IReportRepository>(), new Provider<IFileRepository>(), new Provider<IUserInterfaceService>());
+            ServiceLocator.RegisterService<IIngestEncoderFactory>(encoderFactory);
+            ServiceLocator.RegisterService<ISecurityController>(new MISecurity(settings.SecuritySettings, new Provider<IUserInterfaceService>()));
+            var ui = new IngestUserInterface(new WindowsFormsSynchronizationContext(), language, new Provider<IIngestManager>(), new Provider<IIngestEncoderFactory>(), new Provider<ISecurityController>());
+            ServiceLocator.RegisterService<IUserInterfaceService>(ui);
+            var manager = new EncoderManagement.EncoderManager(language, reports, files, ui, encoderFactory, eventHub) { ApplicationSettings = settings };
+            ServiceLocator.RegisterService<IIngestManager>(manager);
+            var plugins = new MI2PluginManager(new ObmenoServiceLocator());
+            ServiceLocator.RegisterService<IPluginHost>(plugins);
+            var fileSystems = new FileSystemFactory();
+            fileSystems.RegisterType(new FileSystemProviders.WindowsFileSystemType());
+            ServiceLocator.RegisterService<IFileSystemFactory>(fileSystems);
+            ServiceLocator.RegisterService<IEmailAlerter>(new EmailAlerter(settings.EmailSettings, language, reports, eventHub));
+            ServiceLocator.RegisterService<ISoundAlerter>(new SoundAlerter(settings.SoundAlertSettings));
+            ServiceLocator.RegisterService<IDiskAwakerService>(new DiskAwakerService(settings.DiskWakeUp, language, reports));
+            ServiceLocator.RegisterService<IMtsIndexManager>(new ObmenoIndexManager(settings.IndexSettings, language, reports, files, eventHub));
+            ServiceLocator.RegisterService<IMtsSafeCopyManager>(new ObmenoSafeCopyManager(settings.SafeCopySettings, language, reports, files, manager, eventHub));
+            ServiceLocator.RegisterService<ISequentialFillService>(new SequentialFillManager(settings.SequentialFillSettings, language, reports, manager));
+            ServiceLocator.RegisterService<IMtsMaintanenceService>(new ObmenoMaintanenceService(settings.DatabaseOptions, language, reports, files, db));
+            plugins.LoadModule(new SyvoRix.Plugin.PluginModule());
+        }
+
+        /// <summary>
+        /// Opens Tools → Options through the router, as the menu does, shows each page of its list
+        /// in turn, sets the memory limit on General and presses the button. Returns what went
+        /// wrong: a page that threw, a message shown, a window that stayed open.
+        /// </summary>
+        static List<string> ShowEveryPageThenPress(string button, int ramLimit, List<string> shown)
+        {
+            var faults = new List<string>();
+            int step = 0;
+            var timer = new Timer { Interval = 100 };
+            timer.Tick += (s, e) =>
+            {
+                var options = Application.OpenForms.OfType<FrmExtensibleSettings>().FirstOrDefault();
+                foreach (Form other in Application.OpenForms.Cast<Form>().Where(f => f.Modal && f != options).ToList())
+                {
+                    faults.Add("shown: " + other.Text);
+                    other.Close();
+                }
+                if (options == null)
+                    return;
+                var list = Field<ListBox>(options, "lbMenu");
+                var panel = Field<Control>(options, "pnlControls");
+                try
+                {
+                    if (step < list.Items.Count)
+                    {
+                        list.SelectedIndex = step;
+                        shown.Add(panel.Controls[0].GetType().Name);
+                    }
+                    else
+                    {
+                        if (step > list.Items.Count)
+                            faults.Add("still open");
+                        list.SelectedIndex = 0;
+                        Field<NumericUpDown>(panel.Controls[0], "numRamLmit").Value = ramLimit;
+                        string press = step > list.Items.Count ? "cmdCancel" : button;
+                        options.BeginInvoke(new Action(Field<Button>(options, press).PerformClick));
+                    }
+                }
+                catch (Exception ex)
+                {
+                    faults.Add(list.Items[Math.Min(step, list.Items.Count - 1)] + ": " + ex);
+                }
+                step++;
+            };
+            timer.Start();
+            try { Assert.True(CommandRouter.ExecuteCommand("ToolsMenu.ApplicationOptions")); }
+            finally { timer.Dispose(); }
+            return faults;
+        }
+
+        // Every page of the list opens; OK writes the changed value to Settings.xml in the
+        // program's folder, where the next start reads it, and Cancel leaves the file as it was.
+        [Fact]
+        public void OptionsWindowOpensEveryPageAndOkWritesTheChangeToSettingsXml()
+        {
+            // The locator and the program folder are shared by the other tests of this process:
+            // theirs are put back afterwards.
+            var services = (Dictionary<Type, object>)typeof(ServiceLocator).GetField("m_Services", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            var saved = new Dictionary<Type, object>(services);
+            string savedFolder = ModuleSettings.SyvoRixAppFolder;
+            services.Clear();
+            try
+            {
+                ModuleSettings.SyvoRixAppFolder = Path.Combine(Path.GetTempPath(), "options-" + Guid.NewGuid().ToString("N"));
+                Directory.CreateDirectory(ModuleSettings.AppDataFolder);
+                StartTheProgramsParts();
+                string file = ModuleSettings.ApplicationSettingsFile;
+                // The first start writes the settings file (Manager.PrepareInitialProject).
+                Assert.True(ServiceLocator.GetService<IIngestManager>().ApplicationSettings.Save(file));
+                byte[] first = File.ReadAllBytes(file);
+                int pages = ServiceLocator.GetService<IApplicationSettingsWindowManager>().RegisteredPages.Count;
+
+                var shown = new List<string>();
+                Assert.Empty(ShowEveryPageThenPress("cmdCancel", 61, shown));
+                Assert.Equal(pages, shown.Distinct().Count());
+                Assert.Equal(first, File.ReadAllBytes(file));
+
+                Assert.Empty(ShowEveryPageThenPress("cmdOK", 61, new List<string>()));
+                Assert.Equal(61, ApplicationSettings.LoadFromFile(file).General.RamLimit);
+            }
+            finally
+            {
+                services.Clear();
+                foreach (var s in saved)
+                    services.Add(s.Key, s.Value);
+                if (savedFolder != null)
+                    ModuleSettings.SyvoRixAppFolder = savedFolder;
+            }
+        }
+    }
+}
