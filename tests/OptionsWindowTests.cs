@@ -144,8 +144,8 @@ namespace SyvoRix.Tests
         {
             // The locator and the program folder are shared by the other tests of this process:
             // theirs are put back afterwards.
-            var services = (Dictionary<Type, object>)typeof(ServiceLocator).GetField("m_Services", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
-            var saved = new Dictionary<Type, object>(services);
+            var locator = new SavedServices();
+            var services = locator.Services;
             string savedFolder = ModuleSettings.SyvoRixAppFolder;
             services.Clear();
             try
@@ -169,9 +169,7 @@ namespace SyvoRix.Tests
             }
             finally
             {
-                services.Clear();
-                foreach (var s in saved)
-                    services.Add(s.Key, s.Value);
+                locator.Dispose();
                 if (savedFolder != null)
                     ModuleSettings.SyvoRixAppFolder = savedFolder;
             }

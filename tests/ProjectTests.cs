@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
-using System.Reflection;
 using System.Text;
 using System.Threading;
 using System.Windows.Forms;
@@ -48,8 +47,8 @@ namespace SyvoRix.Tests
         {
             // The locator, program folder and version are shared by the other tests of this
             // process: theirs are put back afterwards.
-            var services = (Dictionary<Type, object>)typeof(ServiceLocator).GetField("m_Services", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
-            var saved = new Dictionary<Type, object>(services);
+            var locator = new SavedServices();
+            var services = locator.Services;
             string oldFolder = ModuleSettings.SyvoRixAppFolder, oldVersion = ElnenorIngestSettings.Version;
             string folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "projects-" + Guid.NewGuid().ToString("N"))).FullName;
             string project = Path.Combine(folder, "Project1.mip");
@@ -133,9 +132,7 @@ namespace SyvoRix.Tests
             {
                 client.Close();
                 agent?.Stop();
-                services.Clear();
-                foreach (var s in saved)
-                    services.Add(s.Key, s.Value);
+                locator.Dispose();
                 if (oldFolder != null)
                     ModuleSettings.SyvoRixAppFolder = oldFolder;
                 ElnenorIngestSettings.Version = oldVersion;

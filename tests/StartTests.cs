@@ -4,7 +4,6 @@ using System.Data.SQLite;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Text.RegularExpressions;
 using System.Threading;
 using Engine;
@@ -124,8 +123,8 @@ namespace SyvoRix.Tests
             var calls = new List<string>();
             IIngestManager manager = Answering.Create<IIngestManager>((m, a) => { calls.Add(m); return m == "StartAll" ? (object)true : null; });
             // The locator is shared by the other tests of this process: theirs are put back afterwards.
-            var services = (Dictionary<Type, object>)typeof(ServiceLocator).GetField("m_Services", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
-            var saved = new Dictionary<Type, object>(services);
+            var locator = new SavedServices();
+            var services = locator.Services;
             services[typeof(IIngestManager)] = manager;
             services[typeof(ISecurityController)] = new MISecurity(null, new Provider<IUserInterfaceService>());
             if (!services.ContainsKey(typeof(IObmenoLanguageProvider)))
@@ -142,9 +141,7 @@ namespace SyvoRix.Tests
             }
             finally
             {
-                services.Clear();
-                foreach (var s in saved)
-                    services.Add(s.Key, s.Value);
+                locator.Dispose();
             }
         }
     }
