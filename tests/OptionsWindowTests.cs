@@ -9,6 +9,7 @@ using Engine.Encoding;
 using Engine.Events;
 using Engine.Extensibility;
 using Engine.Security;
+using Engine.Utility;
 using Engine.Utility.IO;
 using Engine.Utility.Language;
 using Ingest.Batch.BatchCapture;
@@ -46,6 +47,7 @@ namespace SyvoRix.Tests
         static void StartTheProgramsParts()
         {
             ApplicationSettings settings = new ApplicationSettings();
+            settings.HotkeySettings = MI2HotkeySettings.LoadFromFile(ModuleSettings.HotkeySettingsFile);
             var language = new ObmenoMultiLanguage(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Languages"), "Languages.dat");
             language.LoadLanguage(language.Languages[0].Code);
             ServiceLocator.RegisterService<IObmenoLanguageProvider>(language);
@@ -88,10 +90,10 @@ namespace SyvoRix.Tests
 
         /// <summary>
         /// Opens Tools → Options through the router, as the menu does, shows each page of its list
-        /// in turn, sets the memory limit on General and presses the button. Returns what went
-        /// wrong: a page that threw, a message shown, a window that stayed open.
+        /// in turn, makes the change and presses the button. Returns what went wrong: a page that
+        /// threw, a message shown, a window that stayed open.
         /// </summary>
-        static List<string> ShowEveryPageThenPress(string button, int ramLimit, List<string> shown)
+        static List<string> ShowEveryPageThenPress(string button, Action<ListBox, Control> change, List<string> shown)
         {
             var faults = new List<string>();
             int step = 0;
@@ -119,8 +121,7 @@ namespace SyvoRix.Tests
                     {
                         if (step > list.Items.Count)
                             faults.Add("still open");
-                        list.SelectedIndex = 0;
-                        Field<NumericUpDown>(panel.Controls[0], "numRamLmit").Value = ramLimit;
+                        change(list, panel);
                         string press = step > list.Items.Count ? "cmdCancel" : button;
                         options.BeginInvoke(new Action(Field<Button>(options, press).PerformClick));
                     }
@@ -137,35 +138,29 @@ namespace SyvoRix.Tests
             return faults;
         }
 
-        // Every page of the list opens; OK writes the changed value to Settings.xml in the
-        // program's folder, where the next start reads it, and Cancel leaves the file as it was.
-        [Fact]
-        public void OptionsWindowOpensEveryPageAndOkWritesTheChangeToSettingsXml()
+        static Action<ListBox, Control> SetRamLimit(int value) => (list, panel) =>
         {
-            // The locator and the program folder are shared by the other tests of this process:
-            // theirs are put back afterwards.
+            list.SelectedIndex = 0;
+            Field<NumericUpDown>(panel.Controls[0], "numRamLmit").Value = value;
+        };
+
+        /// <summary>
+        /// Runs the test in a new program folder holding the hotkey file the build ships, with the
+        /// program's parts started. The locator and the program folder are shared by the other
+        /// tests of this process: theirs are put back afterwards.
+        /// </summary>
+        static void InANewProgramFolder(Action test)
+        {
             var locator = new SavedServices();
-            var services = locator.Services;
             string savedFolder = ModuleSettings.SyvoRixAppFolder;
-            services.Clear();
+            locator.Services.Clear();
             try
             {
                 ModuleSettings.SyvoRixAppFolder = Path.Combine(Path.GetTempPath(), "options-" + Guid.NewGuid().ToString("N"));
                 Directory.CreateDirectory(ModuleSettings.AppDataFolder);
+                File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "APPDATA", "Hotkeys.xml"), ModuleSettings.HotkeySettingsFile);
                 StartTheProgramsParts();
-                string file = ModuleSettings.ApplicationSettingsFile;
-                // The first start writes the settings file (Manager.PrepareInitialProject).
-                Assert.True(ServiceLocator.GetService<IIngestManager>().ApplicationSettings.Save(file));
-                byte[] first = File.ReadAllBytes(file);
-                int pages = ServiceLocator.GetService<IApplicationSettingsWindowManager>().RegisteredPages.Count;
-
-                var shown = new List<string>();
-                Assert.Empty(ShowEveryPageThenPress("cmdCancel", 61, shown));
-                Assert.Equal(pages, shown.Distinct().Count());
-                Assert.Equal(first, File.ReadAllBytes(file));
-
-                Assert.Empty(ShowEveryPageThenPress("cmdOK", 61, new List<string>()));
-                Assert.Equal(61, ApplicationSettings.LoadFromFile(file).General.RamLimit);
+                test();
             }
             finally
             {
@@ -173,6 +168,47 @@ namespace SyvoRix.Tests
                 if (savedFolder != null)
                     ModuleSettings.SyvoRixAppFolder = savedFolder;
             }
+        }
+
+        // Every page of the list opens; OK writes the changed value to Settings.xml in the
+        // program's folder, where the next start reads it, and Cancel leaves the file as it was.
+        [Fact]
+        public void OptionsWindowOpensEveryPageAndOkWritesTheChangeToSettingsXml()
+        {
+            InANewProgramFolder(() =>
+            {
+                string file = ModuleSettings.ApplicationSettingsFile;
+                // The first start writes the settings file (Manager.PrepareInitialProject).
+                Assert.True(ServiceLocator.GetService<IIngestManager>().ApplicationSettings.Save(file));
+                byte[] first = File.ReadAllBytes(file);
+                int pages = ServiceLocator.GetService<IApplicationSettingsWindowManager>().RegisteredPages.Count;
+
+                var shown = new List<string>();
+                Assert.Empty(ShowEveryPageThenPress("cmdCancel", SetRamLimit(61), shown));
+                Assert.Equal(pages, shown.Distinct().Count());
+                Assert.Equal(first, File.ReadAllBytes(file));
+
+                Assert.Empty(ShowEveryPageThenPress("cmdOK", SetRamLimit(61), new List<string>()));
+                Assert.Equal(61, ApplicationSettings.LoadFromFile(file).General.RamLimit);
+            });
+        }
+
+        // On the Hotkeys page, unticking the enable box and pressing OK closes the window and
+        // writes the hotkey file the next start loads, with hotkeys disabled.
+        [Fact]
+        public void HotkeysPageOkWritesTheEnableBoxToTheHotkeyFile()
+        {
+            InANewProgramFolder(() =>
+            {
+                Assert.True(MI2HotkeySettings.LoadFromFile(ModuleSettings.HotkeySettingsFile).IsEnabled);
+                var shown = new List<string>();
+                Assert.Empty(ShowEveryPageThenPress("cmdOK", (list, panel) =>
+                {
+                    list.SelectedIndex = shown.IndexOf(nameof(Engine.Forms.Settings.FrmHotkeySettings));
+                    Field<CheckBox>(panel.Controls[0], "m_CBox_Enable").Checked = false;
+                }, shown));
+                Assert.False(MI2HotkeySettings.LoadFromFile(ModuleSettings.HotkeySettingsFile).IsEnabled);
+            });
         }
     }
 }

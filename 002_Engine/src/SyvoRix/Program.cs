@@ -7,6 +7,7 @@ using Engine.Encoding;
 using Engine.Events;
 using Engine.Extensibility;
 using Engine.Security;
+using Engine.Utility;
 using Engine.Utility.IO;
 using Engine.Utility.Language;
 using Ingest.Batch.BatchCapture;
@@ -50,6 +51,7 @@ namespace SyvoRix
             ElnenorIngestSettings.Version = Application.ProductVersion;
             Directory.CreateDirectory(ModuleSettings.AppDataFolder);
             ApplicationSettings settings = ApplicationSettings.LoadFromFile(ModuleSettings.ApplicationSettingsFile) ?? new ApplicationSettings();
+            settings.HotkeySettings = MI2HotkeySettings.LoadFromFile(ModuleSettings.HotkeySettingsFile);
 
             var language = new ObmenoMultiLanguage(Path.Combine(app, "Languages"), "Languages.dat");
             language.LoadLanguage(language.Languages[0].Code);

@@ -82,7 +82,7 @@ namespace Engine
 		public MIIndexSettings IndexSettings;
 
 		/// <summary>
-		/// Not serialized, so hotkeys always start from the defaults created in the constructor.
+		/// Not part of Settings.xml: the program loads the hotkeys from their own file, HotkeySettingsFile.
 		/// </summary>
 		[XmlIgnore]
 		public MI2HotkeySettings HotkeySettings;

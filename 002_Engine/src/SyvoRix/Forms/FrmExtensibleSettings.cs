@@ -107,7 +107,7 @@ namespace SyvoRix.Forms
             // FrmExtensibleSettings
             // 
             this.AutoScaleBaseSize = new System.Drawing.Size(6, 15);
-            base.ClientSize = new System.Drawing.Size(810, 0x271);
+            base.ClientSize = new System.Drawing.Size(810, 0x289);
             base.ControlBox = false;
             base.Controls.Add(this.pnlControls);
             base.Controls.Add(this.cmdOK);
