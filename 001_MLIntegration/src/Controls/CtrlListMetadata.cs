@@ -312,10 +312,10 @@ namespace MLIntegration.Controls
 
 				if (dt == null)
 				{
-					// If the item has no table yet, the empty table built by prepareGrid becomes
+					// If the item has no table yet, a new empty table built for the field becomes
 					// its value, so grid edits write straight into the item. This needs Field to
 					// have been set first.
-					m_MetadataItem.Value = dt = m_dtData;
+					m_MetadataItem.Value = dt = MLMetadata.CreateListMetadataValueTable(m_Field);
 				}
 				else
 				{
