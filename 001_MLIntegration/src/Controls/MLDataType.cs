@@ -282,6 +282,15 @@ namespace MLIntegration.Controls
         /// <returns>The string converted to double.</returns>
         private static double StringToDouble(string input)
         {
+            // Return the converted double.
+            return double.Parse(input, SeparatorCulture(input));
+        }
+
+        /// <summary>
+        /// An invariant culture whose decimal separator is the last '.' or ',' in the input, or '.'.
+        /// </summary>
+        private static System.Globalization.CultureInfo SeparatorCulture(string input)
+        {
             // The last '.' or ',' is taken as the decimal separator. For example, "1,5" parses as
             // 1.5. The group separator stays the invariant ',', so "1.234,5" with ',' as the
             // decimal separator makes Parse throw.
@@ -297,8 +306,7 @@ namespace MLIntegration.Controls
             // Set the decimal separator.
             ci.NumberFormat.NumberDecimalSeparator = decimalSeparator.ToString(System.Globalization.CultureInfo.InvariantCulture);
 
-            // Return the converted double.
-            return double.Parse(input, ci);
+            return ci;
         }
         
         /// <summary>
@@ -333,10 +341,11 @@ namespace MLIntegration.Controls
                     case 'd':
                         return StringToDouble(val);
                     case 'f':
-                        // The float and decimal parsers use the current culture, unlike 'd'.
-                        return float.Parse(val);
+                        // ValueAsString writes float and decimal in the current culture, so like 'd'
+                        // the last '.' or ',' is the decimal separator.
+                        return float.Parse(val, SeparatorCulture(val));
                     case 'm':
-                        return decimal.Parse(val);
+                        return decimal.Parse(val, SeparatorCulture(val));
                 }
             }
             catch { }
