@@ -54,7 +54,7 @@ namespace MLIntegration.Exporters
 
         /// <summary>
         /// Forces the ".xmp" extension. Returns the written path, or the media path's sidecar name,
-        /// or null on any exception.
+        /// or null on any exception or failed embed.
         /// </summary>
         public string Export(MLMetadata metadata, double frameRate, string filePath)
         {
@@ -92,8 +92,11 @@ namespace MLIntegration.Exporters
                     // appended to both the path and the data.
                     var arrayXMPData = Encoding.UTF8.GetBytes(strb.ToString() + "\0");
 
-                    // The bool result is ignored, so a failed embed still returns the ".xmp" path.
-                    WriteXMPToFile(Encoding.UTF8.GetBytes(embededMediaFilePath + "\0"), arrayXMPData);
+                    // A failed embed returns null.
+                    if (!WriteXMPToFile(Encoding.UTF8.GetBytes(embededMediaFilePath + "\0"), arrayXMPData))
+                    {
+                        return null;
+                    }
                 }
                 else
                 {
@@ -157,15 +160,15 @@ namespace MLIntegration.Exporters
             builder.AppendLine("xmp:MetadataDate=\"" + curDate + "\"");
             builder.AppendLine("xmp:ModifyDate=\"" + curDate + "\"");
 
-            // Non-list fields become xmpDM attributes named after the field. Values are not
-            // escaped, so a quote in a value breaks the XML.
+            // Non-list fields become xmpDM attributes named after the field. Values are
+            // escaped for XML, and a null value is written as empty.
             for (int i = 0; i < m_Metadata.Items.Count; i++)
             {
                 MLMetadataItem item = m_Metadata.Items[i];
 
                 if (item.Field.FieldType != CasFieldType.List)
                 {
-                    builder.AppendLine("xmpDM:" + item.Field.Name + "=\"" + item.Value.ToString() + "\"");
+                    builder.AppendLine("xmpDM:" + item.Field.Name + "=\"" + System.Security.SecurityElement.Escape(Convert.ToString(item.Value)) + "\"");
                 }
             }
             // Closes the attribute list of the rdf:Description opened above. The element itself
@@ -227,6 +230,7 @@ namespace MLIntegration.Exporters
             if (markPointsItem != null)
             {
                 DataTable dtMarkPoints = markPointsItem.Value as DataTable;
+                int rowStart = builder.Length;
                 if (dtMarkPoints != null && markPointsItem.Field != null)
                 {
                     try
@@ -239,6 +243,7 @@ namespace MLIntegration.Exporters
 
                         for (int i = 0; i < dtMarkPoints.Rows.Count; i++)
                         {
+                            rowStart = builder.Length;
                             DataRow dr = dtMarkPoints.Rows[i];
                             string type = (string)dr[itypeCol];
 							// Out points are skipped here because each one is consumed by the
@@ -293,7 +298,7 @@ namespace MLIntegration.Exporters
                                 }
                             }
 
-                            builder.AppendLine("xmpDM:name=\"" + desc + "\"");
+                            builder.AppendLine("xmpDM:name=\"" + System.Security.SecurityElement.Escape(desc) + "\"");
                             builder.AppendLine("xmpDM:guid=\"" + guid + "\">");
                             builder.AppendLine("<xmpDM:cuePointParams>");
                             builder.AppendLine("<rdf:Seq>");
@@ -305,7 +310,9 @@ namespace MLIntegration.Exporters
                         }
                     }
                     catch
-                    { }
+                    {
+                        builder.Length = rowStart;
+                    }
                 }
             }
 
