@@ -79,9 +79,8 @@ namespace MLIntegration.Exporters
             }
 
             DataTable dtMarkPoints = markPointsItem.Value as DataTable;
-            // This returns only when both the table and the field are null. A null table with a
-            // field is instead caught below.
-            if (dtMarkPoints == null && markPointsItem.Field == null)
+            // No table means no markers, so only the header is written.
+            if (dtMarkPoints == null)
             {
                 return;
             }
@@ -119,7 +118,7 @@ namespace MLIntegration.Exporters
                 }
             }
             catch
-            { }
+            { throw; }
         }
     }
 }   
