@@ -168,7 +168,7 @@ namespace MLIntegration.Exporters
             // they are written.
             if (field.FieldType == CasFieldType.String || field.FieldType == CasFieldType.Text)
             {
-                if (val != null)
+                if (val != null && !(val is DBNull))
                 {
                     string value = ((string)val).Trim();
                     if (!string.IsNullOrEmpty(value))
