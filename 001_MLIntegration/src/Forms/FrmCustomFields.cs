@@ -148,6 +148,14 @@ namespace MLIntegration.Forms
         }
 
         /// <summary>
+        /// Gets a language statement, or the key itself when no language provider is set.
+        /// </summary>
+        private string getStatement(string section, string key)
+        {
+            return m_Language != null ? m_Language.GetStatement(section, key) : key;
+        }
+
+        /// <summary>
         /// Removes the field.
         /// </summary>
         private void removeField()
@@ -163,7 +171,7 @@ namespace MLIntegration.Forms
             // cannot be deleted never asks the user first.
             if (field.IsSystem)
             {
-                MessageBox.Show(m_Language.GetStatement("Messages", "NoDelSysFld"),
+                MessageBox.Show(getStatement("Messages", "NoDelSysFld"),
                     "Elnenor INGEST", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return;
             }
@@ -171,7 +179,7 @@ namespace MLIntegration.Forms
             // if field is used in rel list field
             if (m_FieldManager.GetRelatedListFields(field) != null)
             {
-                MessageBox.Show(m_Language.GetStatement("Messages", "FldUsedInListFld"),
+                MessageBox.Show(getStatement("Messages", "FldUsedInListFld"),
                     "Elnenor INGEST", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return;
             }
@@ -179,12 +187,12 @@ namespace MLIntegration.Forms
             // if field is used in any metadata
             if (m_FieldManager.IsUsedInAnyMetadata(field))
             {
-                MessageBox.Show(m_Language.GetStatement("Messages", "FldUsedInMtd"),
+                MessageBox.Show(getStatement("Messages", "FldUsedInMtd"),
                     "Elnenor INGEST", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return;
             }
 
-            if (MessageBox.Show(string.Format(m_Language.GetStatement("Messages", "RemFldSure"),
+            if (MessageBox.Show(string.Format(getStatement("Messages", "RemFldSure"),
                 field.Name), "Elnenor INGEST", MessageBoxButtons.YesNo) == DialogResult.Yes)
             {
                 // Both the list and the grid row are removed, so the grid stays in step without a
@@ -327,11 +335,11 @@ namespace MLIntegration.Forms
                 // This runs only after Import returns without throwing, and before the success
                 // message is shown.
                 m_FieldManager.PrepareListFields(m_FieldManager.CustomFields);
-                MessageBox.Show(m_Language.GetStatement("Messages", "FldsImpd"));
+                MessageBox.Show(getStatement("Messages", "FldsImpd"));
             }
             catch (Exception ex)
             {
-                MessageBox.Show(string.Format(m_Language.GetStatement("Messages", "ErrMsg"), ex.Message));
+                MessageBox.Show(string.Format(getStatement("Messages", "ErrMsg"), ex.Message));
             }
             finally
             {
@@ -350,11 +358,11 @@ namespace MLIntegration.Forms
             try
             {
                 m_FieldManager.CustomFields.Export(filename);
-                MessageBox.Show(m_Language.GetStatement("Messages", "FldsExpd"));
+                MessageBox.Show(getStatement("Messages", "FldsExpd"));
             }
             catch (Exception ex)
             {
-                MessageBox.Show(string.Format(m_Language.GetStatement("Messages", "ErrMsg"), ex.Message));
+                MessageBox.Show(string.Format(getStatement("Messages", "ErrMsg"), ex.Message));
             }
         }
         #endregion
