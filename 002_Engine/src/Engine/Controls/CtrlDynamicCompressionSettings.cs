@@ -280,9 +280,9 @@ namespace Engine.Controls
                 group.Enabled = groupProp.IsEnable;
             }
 
-            // Add throws if the same group object is created twice in one build. The map is
+            // A group created again in one build replaces its earlier view in the map. The map is
             // cleared only by Release.
-            _tabPageDictionary.Add(groupProp, view);
+            _tabPageDictionary[groupProp] = view;
 
             ApplayGroupLayout(groupProp, view);
 
@@ -743,12 +743,12 @@ namespace Engine.Controls
                 int mult = (int)(1 / Convert.ToDouble(f.StepSize));
                 if (mult < 1) mult = 1;
 
-                // The bounds are converted to int before scaling, so fractional bounds are rounded
-                // to whole numbers first.
-                trackbar.Minimum = mult * Convert.ToInt32(f.MinValue);
-                trackbar.Maximum = mult * Convert.ToInt32(f.MaxValue);
+                // The bounds are scaled before being rounded to int, so fractional bounds keep
+                // their place on the scale.
+                trackbar.Minimum = (int)Math.Round(Convert.ToDouble(f.MinValue) * mult);
+                trackbar.Maximum = (int)Math.Round(Convert.ToDouble(f.MaxValue) * mult);
                 trackbar.TickFrequency = 1;
-                trackbar.Value = (int)(Convert.ToDouble(prop.Value) * mult);
+                trackbar.Value = (int)Math.Round(Convert.ToDouble(prop.Value) * mult);
                 txtValue.Text = Convert.ToDouble(prop.Value).ToString("0.00");
             }
             else
