@@ -325,10 +325,12 @@ namespace Engine.Controls
             }
 
             // Strips the suffixes that ApplyChanges appends for timecode and datetime content, so
-            // the combo box shows the bare format. This also removes every other "." in the text,
-            // not only the suffix.
-            cmbContent.Text = cmbContent.Text.Replace(".", "");// Additional timcode part
-            cmbContent.Text = cmbContent.Text.Replace(StringResources.CryptoHelper.DecryptPayloadText(47336), "");// Additional timcode part
+            // the combo box shows the bare format. Only one trailing suffix is removed.
+            string suffix = StringResources.CryptoHelper.DecryptPayloadText(47336);
+            if ((Component.IsTimeCode() || Component.IsDateTime()) && cmbContent.Text.EndsWith(suffix))
+                cmbContent.Text = cmbContent.Text.Substring(0, cmbContent.Text.Length - suffix.Length);// Additional timcode part
+            else if ((Component.IsTimeCode() || Component.IsDateTime()) && cmbContent.Text.EndsWith("."))
+                cmbContent.Text = cmbContent.Text.Substring(0, cmbContent.Text.Length - 1);// Additional timcode part
             chkMoveWithIn.Checked = Component.UpdateTCWithIn;
             // Reads the suffix from the stored Content rather than the combo box, because the
             // combo box text has already been stripped above.
