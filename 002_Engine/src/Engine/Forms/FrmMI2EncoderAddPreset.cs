@@ -397,7 +397,10 @@ namespace Engine.Forms
 
             // The hashtable key stays "Custom" while the visible text is localized, so lookups by
             // key still match.
-            tvCategories.Nodes[0].Text = _lang.GetStatement(Const.Forms, Const.MI2EncoderAddPreset.Custom);
+            if (_lang != null)
+            {
+                tvCategories.Nodes[0].Text = _lang.GetStatement(Const.Forms, Const.MI2EncoderAddPreset.Custom);
+            }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -471,7 +474,7 @@ namespace Engine.Forms
 
                     // The key stays "All" so later presets find this node, and only the displayed
                     // text is localized.
-                    if (categoryNames[1] == "All")
+                    if (categoryNames[1] == "All" && _lang != null)
                     {
                         subCategory.Text = _lang.GetStatement(Const.Forms, "All");
                     }
