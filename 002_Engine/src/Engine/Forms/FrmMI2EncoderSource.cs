@@ -710,6 +710,8 @@ namespace Engine.Forms
                 // are not sent back to the server as user edits. Every branch below must reach the
                 // matching re-enable.
                 CtrlSourceParametersPanel.SetSuppressUpdates(true);
+                try
+                {
                 panel.Tag = e.Parameter;
                 panel.ParameterControl.Tag = e.Parameter;
 
@@ -802,7 +804,11 @@ namespace Engine.Forms
                         ctrl.ReadOnly = e.Parameter.ReadOnly == 1 ? true : false;
                     }
                 }
+                }
+                finally
+                {
                 CtrlSourceParametersPanel.SetSuppressUpdates(false);
+                }
             }
 
             else //(panel== null)
@@ -856,7 +862,10 @@ namespace Engine.Forms
             // profile belong to one output and are skipped.
             if ((_encoder.ID == m_Encoder.ID) && (_profil == null))
             {
-                Encoder_Statistics(_statistics);
+                if (InvokeRequired)
+                    BeginInvoke(new GenericHandler(Encoder_Statistics), new object[] { _statistics });
+                else
+                    Encoder_Statistics(_statistics);
             }
         }
 
