@@ -80,7 +80,7 @@ namespace Engine.Forms
 			// _buttonStartCanon2FolderWatcher
 			// 
 			this._buttonStartCanon2FolderWatcher.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
-			this._buttonStartCanon2FolderWatcher.Location = new System.Drawing.Point(192, 549);
+			this._buttonStartCanon2FolderWatcher.Location = new System.Drawing.Point(192, 701);
 			this._buttonStartCanon2FolderWatcher.Name = "_buttonStartCanon2FolderWatcher";
 			this._buttonStartCanon2FolderWatcher.Size = new System.Drawing.Size(85, 23);
 			this._buttonStartCanon2FolderWatcher.TabIndex = 3;
@@ -92,7 +92,7 @@ namespace Engine.Forms
 			// 
 			this._buttonStopCanon2FolderWatcher.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
 			this._buttonStopCanon2FolderWatcher.Enabled = false;
-			this._buttonStopCanon2FolderWatcher.Location = new System.Drawing.Point(283, 549);
+			this._buttonStopCanon2FolderWatcher.Location = new System.Drawing.Point(283, 701);
 			this._buttonStopCanon2FolderWatcher.Name = "_buttonStopCanon2FolderWatcher";
 			this._buttonStopCanon2FolderWatcher.Size = new System.Drawing.Size(85, 23);
 			this._buttonStopCanon2FolderWatcher.TabIndex = 4;
