@@ -63,6 +63,7 @@ namespace Engine.Forms
 		{
 			_fmST_01 = "FTP Folder Watcher";
 			_fmST_02 = "FTP Folder Watcher ({0})";
+			_fmST_06 = "Current File";
 
 			_langPrv = lang;
 			_engine = mng;
@@ -480,7 +481,7 @@ namespace Engine.Forms
 				// Caps the finished list at 100 rows.
 				if (_fileListDone.Items.Count == 100)
 				{
-					_fileListDone.Items.RemoveAt(99);
+					_fileListDone.Items.RemoveAt(0);
 				}
 				_fileListDone.Items.Add(itm1);
 
