@@ -277,8 +277,8 @@ namespace Engine.Forms.Scheduler
         }
 
         /// <summary>
-        /// Copies the dialog's state into item. The profile and name settings go to item, while the
-        /// plugin operations and output settings are written to _newScheduleItem.
+        /// Copies the dialog's state into item, including the profile and name settings, the
+        /// plugin operations and the output settings.
         /// </summary>
         private void ApplySettings(ScheduleItem item)
         {
@@ -308,41 +308,45 @@ namespace Engine.Forms.Scheduler
 
             // The list is cleared and then rebuilt from the list view tags, so removed rows drop
             // out. A list that was null stays null when no rows are present.
-            if (_newScheduleItem.PreOperations != null)
+            if (item.PreOperations != null)
             {
-                _newScheduleItem.PreOperations.Clear();
+                item.PreOperations.Clear();
             }
             if (lvPre.Items.Count > 0)
             {
-                if (_newScheduleItem.PreOperations == null)
+                if (item.PreOperations == null)
                 {
-                    _newScheduleItem.PreOperations = new List<MI2PluginOperation>(lvPre.Items.Count);
+                    item.PreOperations = new List<MI2PluginOperation>(lvPre.Items.Count);
                 }
                 for (int i = 0; i < lvPre.Items.Count; i++)
                 {
-                    _newScheduleItem.PreOperations.Add((MI2PluginOperation)lvPre.Items[i].Tag);
+                    item.PreOperations.Add((MI2PluginOperation)lvPre.Items[i].Tag);
                 }
             }
-            if (_newScheduleItem.PostOperations != null)
+            if (item.PostOperations != null)
             {
-                _newScheduleItem.PostOperations.Clear();
+                item.PostOperations.Clear();
             }
             if (lvPost.Items.Count > 0)
             {
-                if (_newScheduleItem.PostOperations == null)
+                if (item.PostOperations == null)
                 {
-                    _newScheduleItem.PostOperations = new List<MI2PluginOperation>(lvPost.Items.Count);
+                    item.PostOperations = new List<MI2PluginOperation>(lvPost.Items.Count);
                 }
                 for (int i = 0; i < lvPost.Items.Count; i++)
                 {
-                    _newScheduleItem.PostOperations.Add((MI2PluginOperation)lvPost.Items[i].Tag);
+                    item.PostOperations.Add((MI2PluginOperation)lvPost.Items[i].Tag);
                 }
             }
 
             cdDestination.Text = cdDestination.Text.Trim();
             cdDestinationFolder.Text = cdDestinationFolder.Text.Trim();
 
-            _newScheduleItem.Output.UseCustomOutput = cbCustomOutput.Checked;
+            if (item.Output == null)
+            {
+                item.Output = new OutputParameters();
+            }
+            item.Output.UseCustomOutput = cbCustomOutput.Checked;
             // A custom output is kept only when both the file name and the folder are non-empty
             // after trimming. Otherwise the flag is turned off, and the stored FileName and Folder
             // stay as they were.
@@ -350,12 +354,12 @@ namespace Engine.Forms.Scheduler
             {
                 if (String.IsNullOrEmpty(cdDestination.Text) || String.IsNullOrEmpty(cdDestinationFolder.Text))
                 {
-                    _newScheduleItem.Output.UseCustomOutput = false;
+                    item.Output.UseCustomOutput = false;
                 }
                 else
                 {
-                    _newScheduleItem.Output.FileName = cdDestination.Text;
-                    _newScheduleItem.Output.Folder = cdDestinationFolder.Text;
+                    item.Output.FileName = cdDestination.Text;
+                    item.Output.Folder = cdDestinationFolder.Text;
                 }
             }
 
