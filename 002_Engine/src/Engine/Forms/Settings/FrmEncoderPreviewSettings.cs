@@ -117,8 +117,8 @@ namespace Engine.Forms.Settings
             IObmenoLanguageProvider langSrv = ServiceLocator.GetService<IObmenoLanguageProvider>();
             // The order of these two entries defines the 1-based timecode type numbers stored in
             // the settings.
-            PreviewTCTypeCBox.Items.Add(langSrv.GetStatement(LanguageStructure.FrmEncoderPreviewSettings, "6361"));
-            PreviewTCTypeCBox.Items.Add(langSrv.GetStatement(LanguageStructure.FrmEncoderPreviewSettings, "6362"));
+            PreviewTCTypeCBox.Items.Add(langSrv != null ? langSrv.GetStatement(LanguageStructure.FrmEncoderPreviewSettings, "6361") : "6361");
+            PreviewTCTypeCBox.Items.Add(langSrv != null ? langSrv.GetStatement(LanguageStructure.FrmEncoderPreviewSettings, "6362") : "6362");
             PreviewTCTypeCBox.SelectedIndex = 0;
         }
 
