@@ -320,6 +320,7 @@ namespace Engine.Forms.Settings
             // this page are discarded.
             HotKeySettings = settings;
             FillHotkeyTree();
+            m_Changed = true;
         }
 
     }
