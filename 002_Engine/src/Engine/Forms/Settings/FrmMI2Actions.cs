@@ -127,10 +127,10 @@ namespace Engine.Forms.Settings
             // The combo values are ActionType enum members, matched against each action's
             // ActionType property; a type missing from this list has no label to show.
             this.dataGridViewComboBoxColumn1.DataSource = new ActionTypeItem[] {
-                new ActionTypeItem(lang.GetStatement(@"Actions", @"RUN_PROGRAM"), MI2Action.ActionTypes.Execute),
-                new ActionTypeItem(lang.GetStatement(@"Actions", @"SET_METADATA"), MI2Action.ActionTypes.SetMetadata),
-                new ActionTypeItem(lang.GetStatement(@"Actions", @"COPY_FILE"), MI2Action.ActionTypes.CopyFile),
-                new ActionTypeItem(lang.GetStatement(@"Actions", @"MOVE_FILE"), MI2Action.ActionTypes.MoveFile)
+                new ActionTypeItem(lang != null ? lang.GetStatement(@"Actions", @"RUN_PROGRAM") : MI2Action.ActionTypes.Execute.ToString(), MI2Action.ActionTypes.Execute),
+                new ActionTypeItem(lang != null ? lang.GetStatement(@"Actions", @"SET_METADATA") : MI2Action.ActionTypes.SetMetadata.ToString(), MI2Action.ActionTypes.SetMetadata),
+                new ActionTypeItem(lang != null ? lang.GetStatement(@"Actions", @"COPY_FILE") : MI2Action.ActionTypes.CopyFile.ToString(), MI2Action.ActionTypes.CopyFile),
+                new ActionTypeItem(lang != null ? lang.GetStatement(@"Actions", @"MOVE_FILE") : MI2Action.ActionTypes.MoveFile.ToString(), MI2Action.ActionTypes.MoveFile)
             };
             dataGridViewComboBoxColumn1.DataPropertyName = @"ActionType";
             dataGridViewTextBoxColumn1.DataPropertyName = @"Name";
