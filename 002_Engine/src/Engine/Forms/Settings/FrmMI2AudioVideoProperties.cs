@@ -543,7 +543,7 @@ namespace Engine.Forms.Settings
             // audio.
             if (m_cmbxAudioFormat.Enabled == false)
                 tmpWMStreamConfig.AudioFormatName = string.Empty;
-            else
+            else if (m_cmbxAudioFormat.SelectedItem != null)
                 tmpWMStreamConfig.AudioFormatName = m_cmbxAudioFormat.SelectedItem.ToString();
 
             // When video is disabled, the method returns before the other video fields, so they
@@ -554,7 +554,7 @@ namespace Engine.Forms.Settings
                 return;
             }
 
-            tmpWMStreamConfig.VideoFormatName = mtsComboBox3.SelectedItem.ToString();
+            tmpWMStreamConfig.VideoFormatName = mtsComboBox3.Text;
 
             // Save other video settings
             tmpWMStreamConfig.VideoFrameRate = (int)(mtsNumericUpDown4.Value * 100m);
@@ -573,9 +573,9 @@ namespace Engine.Forms.Settings
          *******************************************************/
         public void LoadSettings()
         {
-            m_cmbxAudioFormat.SelectedText = tmpWMStreamConfig.AudioFormatName;
+            m_cmbxAudioFormat.SelectedIndex = m_cmbxAudioFormat.FindStringExact(tmpWMStreamConfig.AudioFormatName);
 
-            mtsComboBox3.SelectedText = tmpWMStreamConfig.VideoFormatName;
+            mtsComboBox3.Text = tmpWMStreamConfig.VideoFormatName;
 
             // The config stores frame rate in hundredths, so 2997 loads as 29.97. The value must
             // land within the 1 to 60 range of the control, or setting Value throws
@@ -625,7 +625,7 @@ namespace Engine.Forms.Settings
             // A disabled video bit rate contributes 0 to the total.
             m_currentBitRate = mtsNumericUpDown3.Enabled == true ? (uint)mtsNumericUpDown3.Value : 0;
 
-            string text = m_cmbxAudioFormat.SelectedText;
+            string text = m_cmbxAudioFormat.Text;
             if (text == null || text.Length == 0)
                 return m_currentBitRate;
 
