@@ -149,9 +149,9 @@ namespace Engine.Forms.Settings
             }
             else if (!e.IsPercentage)
             {
-                // The MB box allows 100 to 131072. A stored value outside that range is rejected
-                // by NumericUpDown when it is assigned.
-                nud_SpaceMBLimit.Value = e.Value;
+                // The MB box allows 100 to 131072. A stored value outside that range is clamped
+                // to the box range when it is shown.
+                nud_SpaceMBLimit.Value = Math.Max(nud_SpaceMBLimit.Minimum, Math.Min(nud_SpaceMBLimit.Maximum, e.Value));
             }
 
             m_LoadingCompleted = true;
