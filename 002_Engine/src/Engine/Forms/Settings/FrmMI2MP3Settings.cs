@@ -50,7 +50,9 @@ namespace Engine.Forms.Settings
 			// Convert.ToInt32 throws.
 			m_Settings.Bitrate			= Convert.ToInt32(this.cboBitrate.Text);
 			m_Settings.Quality			= this.tBrQuality.Value;
-			m_Settings.SampleBitrate	= Convert.ToInt32(this.txtSamplebitrate.Text);
+			int sampleBitrate;
+			if(int.TryParse(this.txtSamplebitrate.Text, out sampleBitrate))
+				m_Settings.SampleBitrate	= sampleBitrate;
 			m_Settings.SampleRate		= Convert.ToInt32(this.cboSamplerate.Text);
 		}
 		//***************************************
