@@ -84,7 +84,8 @@ namespace Engine.Forms.Settings {
             m_Copy.Password = tbPassword.Text;
             // SelectedValue holds the CodePage of the chosen EncodingInfo, since ValueMember is
             // CodePage.
-            m_Copy.Charset = (int)comboCharSets.SelectedValue;
+            if (comboCharSets.SelectedValue != null)
+                m_Copy.Charset = (int)comboCharSets.SelectedValue;
         }
         public void LoadSettings() {
             mtsCheckBox1.Checked = m_Copy.Enabled;
