@@ -297,9 +297,13 @@ namespace Engine.Forms.Settings
             // This goes through ValueMember "TypeName". The change raises
             // cmbProtocols_SelectedIndexChanged, which creates a fresh provider, so it has to run
             // before the serialized settings are handed over on the next line.
-            cmbProtocols.SelectedValue = tfs.FileSystemName;
+            if (tfs.FileSystemName == null)
+                cmbProtocols.SelectedIndex = -1;
+            else
+                cmbProtocols.SelectedValue = tfs.FileSystemName;
 
-            m_ProtocolSettingsProvider.SerializedSettings = tfs.FileSystemSettings;
+            if (m_ProtocolSettingsProvider != null)
+                m_ProtocolSettingsProvider.SerializedSettings = tfs.FileSystemSettings;
 
             m_LoadingCompleted = true;
 
@@ -480,7 +484,7 @@ namespace Engine.Forms.Settings
             // 
             // dtpFinishTime
             // 
-            dtpFinishTime.CustomFormat = "dtpTimeFormat";
+            dtpFinishTime.CustomFormat = "HH:mm";
             dtpFinishTime.Format = DateTimePickerFormat.Custom;
             dtpFinishTime.Location = new Point(240, 40);
             dtpFinishTime.MinDate = new System.DateTime(2005, 5, 11, 0, 0, 0, 0);
@@ -492,7 +496,7 @@ namespace Engine.Forms.Settings
             // 
             // dtpStartTime
             // 
-            dtpStartTime.CustomFormat = "dtpTimeFormat";
+            dtpStartTime.CustomFormat = "HH:mm";
             dtpStartTime.Format = DateTimePickerFormat.Custom;
             dtpStartTime.Location = new Point(92, 41);
             dtpStartTime.MinDate = new System.DateTime(2005, 5, 11, 0, 0, 0, 0);
