@@ -1239,6 +1239,12 @@ namespace Engine.Forms.Settings
 				{
 					m_Settings.AudioMode = cmbAudioMode.SelectedItem.ToString();
 					m_Settings.AudioCodecName = cmbAudioCodec.SelectedItem.ToString();
+					// Re-look up the formats only when they were never looked up for this codec, so that
+					// re-ticking keeps the current stream's format.
+					if (cmbAudioFormat.Items.Count == 0)
+					{
+						cmbAudioCodec_SelectedIndexChanged(this, EventArgs.Empty);
+					}
 				}
 			}
 			else
