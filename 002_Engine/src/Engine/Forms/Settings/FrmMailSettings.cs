@@ -85,6 +85,19 @@ namespace Engine.Forms.Settings
 			// fills them.
 			InitializeComponent();
 
+			checkEnableMail.CheckedChanged += HandleSettingChanged;
+			textMailBoxAddress.TextChanged += HandleSettingChanged;
+			numericPort.ValueChanged += HandleSettingChanged;
+			checkSSL.CheckedChanged += HandleSettingChanged;
+			textUserName.TextChanged += HandleSettingChanged;
+			textPassword.TextChanged += HandleSettingChanged;
+			textTo.TextChanged += HandleSettingChanged;
+			textfrom.TextChanged += HandleSettingChanged;
+			checkVidSigLost.CheckedChanged += HandleSettingChanged;
+			checkAudSigLost.CheckedChanged += HandleSettingChanged;
+			chkSendWhenTransferFails.CheckedChanged += HandleSettingChanged;
+			chkSendWhenDropStarts.CheckedChanged += HandleSettingChanged;
+
 			SetStatements();
 
 			// The caller's object is only written back in Save; every edit and test goes to this
@@ -236,6 +249,11 @@ namespace Engine.Forms.Settings
 			panel3.Enabled = checkEnableMail.Checked;
 		}
 
+		private void HandleSettingChanged(object sender, EventArgs e)
+		{
+			if (m_LoadingCompleted) { isChanged = true; }
+		}
+
 		/// <summary>
 		/// Handles the button test click.
 		/// </summary>
@@ -253,14 +271,14 @@ namespace Engine.Forms.Settings
 			SaveSettings();
 
 			try {
-				string data = langProv.GetStatement(CryptoHelper.DecryptPayloadText(98326), CryptoHelper.DecryptPayloadText(98664));
+				string data = langProv?.GetStatement(CryptoHelper.DecryptPayloadText(98326), CryptoHelper.DecryptPayloadText(98664)) ?? btnTest.Text;
 				// The test text serves as both subject and body, and it is sent with the temporary
 				// settings.
 				emailAlerter.SendMessage(data, data, (string)null, (string[])null, tmpSettings);
-				UI.MessageBox.Show(langProv.GetStatement(CryptoHelper.DecryptPayloadText(642), CryptoHelper.DecryptPayloadText(98686)));
+				UI.MessageBox.Show(langProv?.GetStatement(CryptoHelper.DecryptPayloadText(642), CryptoHelper.DecryptPayloadText(98686)) ?? btnTest.Text);
 			}
 			catch (Exception ee) {
-				UI.MessageBox.Show(string.Format(langProv.GetStatement(CryptoHelper.DecryptPayloadText(642), CryptoHelper.DecryptPayloadText(16502)), ee.Message), MessageBoxIcon.Error);
+				UI.MessageBox.Show(langProv != null ? string.Format(langProv.GetStatement(CryptoHelper.DecryptPayloadText(642), CryptoHelper.DecryptPayloadText(16502)), ee.Message) : ee.Message, MessageBoxIcon.Error);
 			}
 
 		}
