@@ -121,9 +121,9 @@ namespace Engine.Forms.Settings
         /// </summary>
         public void SaveSettings()
         {
-            // The reminder box is captioned as "show", yet its checked state is stored directly as
-            // the disable flag, with no inversion.
-            m_SettingsTemp.DisableMaintenanceWarning = cb_ShowReminderMes.Checked;
+            // The reminder box is captioned as "show", so its checked state is stored inverted as
+            // the disable flag.
+            m_SettingsTemp.DisableMaintenanceWarning = !cb_ShowReminderMes.Checked;
             m_SettingsTemp.DisableEncoderErrorMessages = dontShowAudioEncoderAgainCheckBox.Checked;
         }
 
@@ -134,7 +134,7 @@ namespace Engine.Forms.Settings
         {
             // These read the working copy, which matches the live settings only until SaveSettings
             // runs without a following copy back.
-            cb_ShowReminderMes.Checked = m_SettingsTemp.DisableMaintenanceWarning;
+            cb_ShowReminderMes.Checked = !m_SettingsTemp.DisableMaintenanceWarning;
             dontShowAudioEncoderAgainCheckBox.Checked = m_SettingsTemp.DisableEncoderErrorMessages;
         }
 
