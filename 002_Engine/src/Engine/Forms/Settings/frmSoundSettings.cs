@@ -257,6 +257,10 @@ namespace Engine.Forms.Settings
             // Checked in LoadSettings raises this handler only when the value differs from the
             // current state.
             m_dgvSound.Enabled = EnableSoundAlerts.Checked;
+            if (m_LoadingCompleted)
+            {
+                m_blnSettingsChanged = true;
+            }
         }
         /// <summary>
         /// Event handler for the browse button of the sound grid
@@ -267,6 +271,10 @@ namespace Engine.Forms.Settings
         {
             // Column 3 is the browse button column. Column 2 is read-only, so this dialog is the
             // only way to change a path.
+            if (e.ColumnIndex == 0)        // Enabled check box toggled..
+            {
+                m_blnSettingsChanged = true;
+            }
             if (e.ColumnIndex == 3)        // Browse button click..
             {
                 // query selected sound file path from grid
@@ -276,6 +284,7 @@ namespace Engine.Forms.Settings
                 if (selectedPath != null)
                 {
                     this.m_dgvSound.Rows[e.RowIndex].Cells[2].Value = selectedPath;
+                    m_blnSettingsChanged = true;
                 }
             }
         }
