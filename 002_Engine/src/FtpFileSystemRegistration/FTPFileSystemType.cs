@@ -58,9 +58,10 @@ namespace FtpFileSystemRegistration
             UriBuilder temp = new UriBuilder(connectionString);
 
             // Root is everything after the first '@', with "ftp:" put back in front, e.g.
-            // "ftp:user:pw@host/dir/" gives "ftp:host/dir/". Without an '@', IndexOf returns -1
-            // and nothing is removed.
-            string rootDir = "ftp:" + connectionString.Remove(0, connectionString.IndexOf('@') + 1);
+            // "ftp:user:pw@host/dir/" gives "ftp:host/dir/". Without an '@', the connection
+            // string is used as it is.
+            int atIndex = connectionString.IndexOf('@');
+            string rootDir = atIndex < 0 ? connectionString : "ftp:" + connectionString.Remove(0, atIndex + 1);
             string username = temp.UserName;
             string password = temp.Password;
 
