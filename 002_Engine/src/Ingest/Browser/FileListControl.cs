@@ -667,6 +667,11 @@ namespace Ingest.Browser
         private void PlayMenuItem_Click(object sender, EventArgs e)
         {
             // Only the first selected row is played, even when several rows are selected.
+            if (this.filesGridView.SelectedRows.Count == 0)
+            {
+                return;
+            }
+
             FileRecord record = this.filesGridView.SelectedRows[0].DataBoundItem as FileRecord;
             if (IngestCommands.CommandRouter.CheckFileExists(record, true))
             {
