@@ -144,7 +144,7 @@ namespace Ingest.Services.FolderWatcher.UI
 					return false;
 				}
 				string[] array = SplitExtensions(txtExtensions.Text);
-				if (array == null || array.Length == 0)
+				if (chkFileExtension.Checked && (array == null || array.Length == 0))
 				{
 					userInterfaceService.MessageBox.Show(langProvider.GetStatement("OBMENO_20CONFIGURATION.30.2671", "ERROR_NO_EXTENSIONS"));
 					return false;
@@ -247,10 +247,10 @@ namespace Ingest.Services.FolderWatcher.UI
 		private string[] SplitExtensions(string extText)
 		{
 			string[] separator = null;
-			extText = extText.Trim().Replace(".", string.Empty).Replace(",", string.Empty);
+			extText = extText.Trim().Replace(".", string.Empty);
 			if (!string.IsNullOrEmpty(extText))
 			{
-				separator = extText.Split(new char[1] { ',' }, StringSplitOptions.RemoveEmptyEntries);
+				separator = extText.Split(new char[3] { ',', ';', ' ' }, StringSplitOptions.RemoveEmptyEntries);
 				return separator;
 			}
 			return null;
