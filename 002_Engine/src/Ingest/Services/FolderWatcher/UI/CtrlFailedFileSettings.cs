@@ -86,7 +86,7 @@ namespace Ingest.Services.FolderWatcher.UI
             RadRemove.Text =
                 _LanguageProvider.GetStatement("Xml/IngestMW", "IngestMW_FailedFileAction_RemoveInList");
             RadCopy.Text =
-                _LanguageProvider.GetStatement("xml/Default", "IngestMW_FailedFileAction_Copy_RadioButton");
+                _LanguageProvider.GetStatement("Xml/IngestMW", "IngestMW_FailedFileAction_Copy_RadioButton");
             ChkDeleteAfterCopy.Text =
                 _LanguageProvider.GetStatement("Xml/IngestMW", "IngestMW_FailedFileAction_Copy_DeleteAfterCopy");
             ChkDontRetry.Text =
