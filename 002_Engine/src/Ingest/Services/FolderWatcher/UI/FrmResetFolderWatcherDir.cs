@@ -250,7 +250,7 @@ namespace Ingest.Services.FolderWatcher.UI
 
             // The total covers only the checked folders; checking a parent and one of its children
             // sends both prefixes.
-            _uiService.MessageBox.Show(string.Format(milp.GetStatement("GUI_642", "{0} records deleted."), counter));
+            _uiService.MessageBox.Show(string.Format(milp != null ? milp.GetStatement("GUI_642", "{0} records deleted.") : "{0} records deleted.", counter));
         }
 
         private void mtsbtnListAll_Click(object sender, EventArgs e)
