@@ -176,7 +176,7 @@ namespace SyvoRix.Controls
                                     // This loop tests sf, which still holds the width of the whole
                                     // string. It trims sPart1 one character at a time until sPart1
                                     // alone fits the reduced width.
-                                    while (sf.Width > rValue.Width)
+                                    while (sf.Width > rValue.Width && sPart1.Length > 0)
                                     {
                                         sPart1 = sPart1.Remove(sPart1.Length - 1, 1);
                                         sf = g.MeasureString(sPart1, this.Font);
@@ -189,7 +189,7 @@ namespace SyvoRix.Controls
                                 {
                                     // With no split marker, characters are removed from the end
                                     // until the text fits in the width less 10 px.
-                                    while (sf.Width > rValue.Width)
+                                    while (sf.Width > rValue.Width && s.Length > 0)
                                     {
                                         s = s.Remove(s.Length - 1, 1);
                                         sf = g.MeasureString(s, this.Font);
@@ -293,9 +293,9 @@ namespace SyvoRix.Controls
 
 
 
-            button_stop.Click += button_start_Click;
-            button_split.Click += button_stop_Click;
-            button_start.Click += new EventHandler(button_split_Click);
+            button_stop.Click += button_stop_Click;
+            button_split.Click += button_split_Click;
+            button_start.Click += new EventHandler(button_start_Click);
 
             // Enabled states depend on the encoder state, so they are set as soon as the buttons
             // exist.
@@ -306,9 +306,9 @@ namespace SyvoRix.Controls
             if (_buttonsLoaded)
             {
                 _buttonsLoaded = false;
-                button_stop.Click -= button_start_Click;
-                button_split.Click -= button_stop_Click;
-                button_start.Click -= button_split_Click;
+                button_stop.Click -= button_stop_Click;
+                button_split.Click -= button_split_Click;
+                button_start.Click -= button_start_Click;
 
                 // Controls.Clear removes every child control, not only these buttons.
                 button_stop = button_split = button_copysource = button_start = null;
