@@ -254,7 +254,7 @@ namespace SyvoRix.Forms.BatchCapture
                     // The paste goes only into cells whose ValueType matches; for example, a
                     // timecode is not written into a checkbox cell. Other selected cells are
                     // skipped without notice.
-                    if (this._copiedCell.ValueType == c.ValueType)
+                    if (this._copiedCell.ValueType == c.ValueType && !c.ReadOnly)
                         c.Value = this._copiedCell.Value;
                 }
             }
