@@ -175,6 +175,12 @@ namespace SyvoRix.Forms.BatchCapture
 
         private void OnDeviceOutChanged(object sender, EventArgs e)
         {
+            if (base.InvokeRequired)
+            {
+                base.BeginInvoke(new EventHandler(this.OnDeviceOutChanged), new object[] { sender, e });
+                return;
+            }
+
             if (this.DeviceControl != null)
             {
                 this.LCD.Out = this.DeviceControl.Out;
@@ -184,6 +190,12 @@ namespace SyvoRix.Forms.BatchCapture
 
         private void OnDeviceInChanged(object sender, EventArgs e)
         {
+            if (base.InvokeRequired)
+            {
+                base.BeginInvoke(new EventHandler(this.OnDeviceInChanged), new object[] { sender, e });
+                return;
+            }
+
             if (this.DeviceControl != null)
             {
                 this.LCD.In = this.DeviceControl.In;
@@ -193,6 +205,21 @@ namespace SyvoRix.Forms.BatchCapture
 
         private void OnDeviceTimecodeChanged(object sender, EventArgs e)
         {
+            if (this.DeviceControl == null)
+            {
+                return;
+            }
+
+            if (base.InvokeRequired)
+            {
+                base.BeginInvoke(new EventHandler(this.OnDeviceTimecodeChanged), new object[]
+                {
+                    sender,
+                    e
+                });
+                return;
+            }
+
             this.LCD.Timecode = this.mDevice.Time;
         }
 
@@ -235,6 +262,12 @@ namespace SyvoRix.Forms.BatchCapture
 
         private void OnDeviceNotRespondingChanged(object sender, EventArgs e)
         {
+            if (base.InvokeRequired)
+            {
+                base.BeginInvoke(new EventHandler(this.OnDeviceNotRespondingChanged), new object[] { sender, e });
+                return;
+            }
+
             // With no device attached, the display shows the device as responding.
             this.LCD.DeviceNotResponding = (this.mDevice != null && this.mDevice.NotResponding);
         }
