@@ -1065,7 +1065,7 @@ namespace SyvoRix.Forms.Output
             m_LimitSize.TabIndex = 6;
             m_LimitSize.Value = new decimal(new int[] { 1, 0, 0, 0 });
             m_LimitSize.ValueChanged += m_LimitSize_ValueChanged;
-            m_SplitDuration.CustomFormat = "hh:mm:ss";
+            m_SplitDuration.CustomFormat = "HH:mm:ss";
             m_SplitDuration.Enabled = false;
             m_SplitDuration.Format = DateTimePickerFormat.Custom;
             m_SplitDuration.Location = new Point(154, 23);
