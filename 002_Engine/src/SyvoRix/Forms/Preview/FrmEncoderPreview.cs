@@ -476,6 +476,11 @@ namespace SyvoRix.Forms.Preview
 
             if (e.Parameter.Name == "PreviewNoFeedbackMessage")
             {
+                if (this.InvokeRequired)
+                {
+                    this.BeginInvoke(new Action<IIngestEncoder>(SetupVumeters), _encoder);
+                    return;
+                }
                 SetupVumeters(_encoder);
             }
         }
@@ -761,6 +766,9 @@ namespace SyvoRix.Forms.Preview
             {
                 var lbl = vumeters[i];
                 lbl.Parent?.Controls.Remove(vumeters[i]);
+                var vmFont = lbl.Font;
+                lbl.Dispose();
+                vmFont.Dispose();
             }
             vumeters.Clear();
         }
