@@ -544,7 +544,7 @@ namespace SyvoRix.Forms.Preview
             // Sizes under 20 pixels, for example during minimize, are ignored so layoutManager
             // never gets a tiny or empty area.
             if (Width < 20 || Height < 20) return;
-            this.layoutManager.LayoutArea = new Rectangle(0, 0, Width, Height);
+            this.layoutManager.LayoutArea = new Rectangle(0, 0, PnlContainer.ClientSize.Width, PnlContainer.ClientSize.Height);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
