@@ -248,7 +248,7 @@ namespace SyvoRix.Forms.Scheduler
 			for (int i = 0; i < scheduler.ItemList.Count; ++i)
 			{
 				ScheduleItem	scheduleItem = scheduler.ItemList[i];
-				if (scheduleItem.Start	< this.rangeStart && scheduleItem.Stop <= this.rangeStop)
+				if (scheduleItem.RepetitionType == TaskRepetitionType.Once && scheduleItem.Stop <= this.rangeStart)
 					continue;
 
 				// Items that start at or after the end of the range are not drawn.
