@@ -259,6 +259,24 @@ namespace IngestCoreLib
 
         public void Dispose()
         {
+            bool lockTaken = false;
+            try
+            {
+                System.Threading.Monitor.Enter(this, ref lockTaken);
+                if (this.m_ConnectionPoint != null)
+                {
+                    foreach (IMIAnalyzerEvents_SinkHelper helper in this.m_aEventSinkHelpers)
+                        this.m_ConnectionPoint.Unadvise(helper.m_dwCookie);
+                    Marshal.ReleaseComObject((object)this.m_ConnectionPoint);
+                    this.m_ConnectionPoint = (IConnectionPoint)null;
+                    this.m_aEventSinkHelpers = (System.Collections.ArrayList)null;
+                }
+            }
+            finally
+            {
+                if (lockTaken)
+                    System.Threading.Monitor.Exit(this);
+            }
             GC.SuppressFinalize(this);
         }
 
@@ -436,6 +454,24 @@ namespace IngestCoreLib
 
         public void Dispose()
         {
+            bool lockTaken = false;
+            try
+            {
+                System.Threading.Monitor.Enter(this, ref lockTaken);
+                if (this.m_ConnectionPoint != null)
+                {
+                    foreach (IWebRTCEvents_SinkHelper helper in this.m_aEventSinkHelpers)
+                        this.m_ConnectionPoint.Unadvise(helper.m_dwCookie);
+                    Marshal.ReleaseComObject((object)this.m_ConnectionPoint);
+                    this.m_ConnectionPoint = (IConnectionPoint)null;
+                    this.m_aEventSinkHelpers = (System.Collections.ArrayList)null;
+                }
+            }
+            finally
+            {
+                if (lockTaken)
+                    System.Threading.Monitor.Exit(this);
+            }
             GC.SuppressFinalize(this);
         }
 
@@ -679,6 +715,24 @@ namespace IngestCoreLib
 
         public void Dispose()
         {
+            bool lockTaken = false;
+            try
+            {
+                System.Threading.Monitor.Enter(this, ref lockTaken);
+                if (this.m_ConnectionPoint != null)
+                {
+                    foreach (IMICompressionEvents_SinkHelper helper in this.m_aEventSinkHelpers)
+                        this.m_ConnectionPoint.Unadvise(helper.m_dwCookie);
+                    Marshal.ReleaseComObject((object)this.m_ConnectionPoint);
+                    this.m_ConnectionPoint = (IConnectionPoint)null;
+                    this.m_aEventSinkHelpers = (System.Collections.ArrayList)null;
+                }
+            }
+            finally
+            {
+                if (lockTaken)
+                    System.Threading.Monitor.Exit(this);
+            }
             GC.SuppressFinalize(this);
         }
 
