@@ -212,7 +212,7 @@ namespace AmazonS3Transfer
          if (path.StartsWith("\\") || path.StartsWith("/"))
             path = path.Remove(0, 1);
 
-         if (path.StartsWith(BucketName.ToLowerInvariant())) // This is caused by 'Multimedia Transfer Suite', do not know why.
+         if (path.StartsWith(BucketName.ToLowerInvariant()) && (path.Length == BucketName.Length || path[BucketName.Length] == '\\' || path[BucketName.Length] == '/')) // This is caused by 'Multimedia Transfer Suite', do not know why.
             path = path.Remove(0, BucketName.Length);
 
          if (path.StartsWith("\\") || path.StartsWith("/"))
