@@ -24,6 +24,7 @@ namespace GPIO.Forms
         private ObmenoGPIOEncoderControlSettings2 m_Settings;
         private IObmenoLanguageProvider m_Language;
         private IUserInterfaceService m_UIService;
+        private int m_OutCount;
 
         private static FrmGPIOEncoderControl s_Instance; /// singleton instance for this dialog
 
@@ -490,7 +491,7 @@ namespace GPIO.Forms
             }
 
             m_dgOutputs.Rows.Clear();
-            for (int i = 0; i < inCount; i++)
+            for (int i = 0; i < m_OutCount; i++)
             {
                 m_dgOutputs.Rows.Add();
                 m_dgOutputs.Rows[i].Cells[0].Value = false;
@@ -646,11 +647,13 @@ namespace GPIO.Forms
         {
             if (m_cmbGPIODevices.SelectedIndex < 1)
             {
+                m_OutCount = 0;
                 createInputOutputRows(0);
                 return;
             }
 
             int inCount = 0;
+            m_OutCount = 0;
             IGPIODevice gpioDevice = null;
             try
             {
@@ -658,6 +661,7 @@ namespace GPIO.Forms
                 gpioDevice = (IGPIODevice)ServiceLocator.GetService<IPluginHost>().GetPluginInstance(info);
 
                 inCount = gpioDevice.InputCount;
+                m_OutCount = gpioDevice.OutputCount;
 
                 gpioDevice.Dispose();
                 gpioDevice = null;
