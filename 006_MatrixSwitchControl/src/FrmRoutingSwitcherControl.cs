@@ -167,6 +167,7 @@ namespace MatrixSwitchControl
                 preset = new DevicePreset();
                 preset.Name = "Preset";
                 preset.ConnectionSettings = m_Operation.ConnectionSettings.Clone();
+                m_lbxPresets.Items.Add(preset);
                 if (m_Operation.Commands != null && m_Operation.Commands.Count > 0)
                 {
                     int maxSrc = 0;
@@ -202,7 +203,7 @@ namespace MatrixSwitchControl
             m_lbxPresets.SelectedItem = preset;
 
             //from here, should deal with the cell checkbox
-            for (int i = 0; i < m_Operation.Commands.Count; i++)
+            for (int i = 0; m_Operation.Commands != null && i < m_Operation.Commands.Count; i++)
             {
                 SwitcherCommand cmd = m_Operation.Commands[i];
                 int srcIndex = m_SelectedPreset.MatrixSettings.GetSourcePosition(cmd.Source);
