@@ -94,7 +94,7 @@ namespace MatrixSwitchControl
             {
                 strDebug = "Reset video.";
             }
-            else if (b0 == 0x01 || b0 == 0x02)
+            else if ((b0 == 0x01 || b0 == 0x02) && data.Length >= 3)
             {
                 //Video or Audio connection.
                 int src = data[1] - 128;
