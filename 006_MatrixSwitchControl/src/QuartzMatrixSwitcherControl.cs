@@ -269,9 +269,9 @@ namespace MatrixSwitchControl
 					// prefix is the name.
 					if (strOutData.IndexOf(',') > 0)
 					{
-						// ".RAD,3,Cam" splits into an empty first field, so int.Parse throws and
-						// the label is not parsed.
-						string[] res = strOutData.Substring(4).Split(',');
+						// ".RAD,3,Cam" has a comma right after the prefix, which is skipped so the
+						// first field is the number.
+						string[] res = strOutData.Substring(4).TrimStart(',').Split(',');
 						num = int.Parse(res[0]);
 						name = res[1];
 					}
