@@ -93,8 +93,8 @@ namespace MatrixSwitchControl.Videohub
             byte[] data = new byte[cmdSize + 1];
 
             ASCIIEncoding.ASCII.GetBytes(strCom, 0, strCom.Length, data, 0);
-            // Terminated with a line feed, 0x0A.
-            data[cmdSize] = 0x0a;	//LF
+            // Terminated with a carriage return, 0x0D.
+            data[cmdSize] = 0x0d;	//CR
             return data;
         }
 
