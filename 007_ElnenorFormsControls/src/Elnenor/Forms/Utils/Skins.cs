@@ -352,12 +352,13 @@ namespace Elnenor.Forms.Utils
                     Color middle = ScaleColor(top, bottom, 0.25);
                     Color middle2 = ScaleColor(top, bottom, 0.5);
                     Rectangle r2 = r;
+                    r2.X = 0;
                     r2.Y = 0;
                     // For a height of 20, the upper band covers rows 0 to 10. The lower band is
                     // placed from row 9 with height 15 and filled from row 10, so the bitmap's
                     // bounds clip it.
                     r2.Height = (r.Height + 1) / 2 + 1;
-                    Rectangle r3 = r;
+                    Rectangle r3 = r2;
                     r3.Y = r2.Height - 2;
                     r3.Height = r2.Height + 4;
 
