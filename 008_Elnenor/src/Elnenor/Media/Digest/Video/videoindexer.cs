@@ -72,22 +72,22 @@ namespace Elnenor.Media.Digest.Video
         public void raise_OnKeyFrame(object _sender, KeyFrameEventArgs _e)
         {
             // This invokes the handler list directly with the caller's sender and arguments.
-            m_OnKeyFrameHandlers(_sender, _e);
+            m_OnKeyFrameHandlers?.Invoke(_sender, _e);
         }
 
         public void raise_OnSceneChange(object _sender, KeyFrameEventArgs _e)
         {
-            m_OnSceneChangeHandlers(_sender, _e);
+            m_OnSceneChangeHandlers?.Invoke(_sender, _e);
         }
 
         public void raise_OnProgress(object _sender, ProgressEventArgs _e)
         {
-            m_OnProgressHandlers(_sender, _e);
+            m_OnProgressHandlers?.Invoke(_sender, _e);
         }
 
         public void raise_OnComplete(object _sender, ProgressEventArgs _e)
         {
-            m_OnCompleteHandlers(_sender, _e);
+            m_OnCompleteHandlers?.Invoke(_sender, _e);
         }
 
         [HandleProcessCorruptedStateExceptions]
