@@ -280,7 +280,7 @@ namespace Elnenor.Communication.COM
                 // Data gönder
                 sendData( 0, data );
             }
-            catch { }
+            catch { throw; }
         }
 
         #endregion
