@@ -405,7 +405,8 @@ namespace Elnenor.Communication.TCP
                 }
                 catch
                 {
-                    break;
+                    if (!IsRunning)
+                        break;
                 }
             }
         }
@@ -495,6 +496,8 @@ namespace Elnenor.Communication.TCP
 
                 if (AuthenticateClient != null)
                     AuthenticateClient( this, authArgs );
+                else
+                    authArgs.Deny = true;
 
 
                 if (authArgs.Deny)
