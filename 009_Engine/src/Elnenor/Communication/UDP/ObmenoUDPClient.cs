@@ -221,7 +221,14 @@ namespace Elnenor.Communication.UDP
             if (remoteEndPoint != null)
             {
                 m_EndPointInfo.IP = remoteEndPoint.Address.ToString();
-                m_EndPointInfo.MachineFullName = Dns.GetHostEntry(remoteEndPoint.Address).HostName;
+                try
+                {
+                    m_EndPointInfo.MachineFullName = Dns.GetHostEntry(remoteEndPoint.Address).HostName;
+                }
+                catch (SocketException)
+                {
+                    m_EndPointInfo.MachineFullName = m_EndPointInfo.IP;
+                }
             }
         }
         #region IDisposable Members
