@@ -57,7 +57,7 @@ namespace Engine.Formats
         {
             // Dropping one trailing backslash gives "X:\Media\" and "X:\Media" the same key and
             // keeps the drive-strip arithmetic below right.
-            if (mxfPath.EndsWith("\\"))
+            if (mxfPath.EndsWith("\\") && Path.GetPathRoot(mxfPath) != mxfPath)
             {
                 mxfPath = mxfPath.Remove(mxfPath.Length - 1);
             }
