@@ -110,7 +110,7 @@ namespace Engine.Utility {
 
         public void Save(string filePath) {
             FileInfo fi     = new FileInfo(filePath);
-            if (fi.IsReadOnly) {
+            if (fi.Exists && fi.IsReadOnly) {
                 File.SetAttributes(filePath, FileAttributes.Normal);
             }
 
