@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Text;
 using System.IO;
 using System.Xml;
@@ -12,6 +13,26 @@ namespace Engine.Utility
     /// </summary>
     public static class ObmenoSerializationHelper
     {
+        private static readonly Dictionary<string, XmlSerializer> extraTypesSerializers = new Dictionary<string, XmlSerializer>();
+
+        private static XmlSerializer GetSerializer(Type typ, Type[] extraTypes)
+        {
+            StringBuilder key = new StringBuilder(typ.AssemblyQualifiedName);
+            if (extraTypes != null)
+                foreach (Type t in extraTypes)
+                    key.Append('|').Append(t?.AssemblyQualifiedName);
+            string k = key.ToString();
+            lock (extraTypesSerializers)
+            {
+                XmlSerializer ser;
+                if (!extraTypesSerializers.TryGetValue(k, out ser))
+                {
+                    ser = new XmlSerializer(typ, extraTypes);
+                    extraTypesSerializers[k] = ser;
+                }
+                return ser;
+            }
+        }
         /// <summary>
         /// Reader that reports every node as having no namespace, so a file written with a
         /// namespace still matches types declared without one.
@@ -128,7 +149,7 @@ namespace Engine.Utility
                 else
                     m = new MemoryStream(System.Text.Encoding.UTF8.GetBytes(strXml));
                 m.Position = 0;
-                XmlSerializer ser = new XmlSerializer(typ, extraTypes);
+                XmlSerializer ser = GetSerializer(typ, extraTypes);
                 var res = ser.Deserialize(m);
                 m.Dispose();
                 return res;
