@@ -19,7 +19,7 @@ namespace Engine.Utility
             
             while (_begIdx!=-1)
             {                
-                _endIdx = _string.IndexOf(_finish, _begIdx);
+                _endIdx = _string.IndexOf(_finish, _begIdx + 1);
                 if (_endIdx != -1)
                     _result.Add(_string.Substring(_begIdx, _endIdx - _begIdx+1));
                 else
@@ -27,7 +27,7 @@ namespace Engine.Utility
                     _result.Add(_string.Substring(_begIdx, _string.Length - _begIdx));
                     break;
                 }
-                _begIdx = _string.IndexOf(_start , _endIdx);
+                _begIdx = _string.IndexOf(_start , _endIdx + 1);
             }
             if (_result.Count == 0)
                 return new string[0];
