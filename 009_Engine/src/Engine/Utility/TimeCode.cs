@@ -258,15 +258,15 @@ namespace Engine.Utility
         }
 
         /// <summary>
-        /// Byte 0 is frames, then seconds, minutes, hours. Bit 7 of each byte is masked off. The
-        /// array needs at least 4 bytes.
+        /// Byte 0 is frames, then seconds, minutes, hours. Bit 7 of each byte is masked off, and
+        /// bit 6 of the frame byte too. The array needs at least 4 bytes.
         /// </summary>
         public static TimeCode GetTimeFromBCD(byte[] _timeAsByte,double frameRate)
         {            
             int _Hour = BcdToDecimal((byte)(_timeAsByte[3] & 0x7F));
             int _Minute = BcdToDecimal((byte)(_timeAsByte[2] & 0x7F));
             int _Second = BcdToDecimal((byte)(_timeAsByte[1] & 0x7F));
-            int _Frame = BcdToDecimal((byte)(_timeAsByte[0] & 0x7F));
+            int _Frame = BcdToDecimal((byte)(_timeAsByte[0] & 0x3F));
             return new TimeCode(_Hour, _Minute, _Second, _Frame,frameRate);
         }
 
