@@ -53,8 +53,7 @@ namespace SyvoRix.Tests
         {
             lock (s_Lock)
             {
-                try { ServiceLocator.GetService<IObmenoLanguageProvider>(); return; }
-                catch (KeyNotFoundException) { }
+                if (ServiceLocator.GetService<IObmenoLanguageProvider>() != null) return;
                 string dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString())).FullName;
                 File.WriteAllText(Path.Combine(dir, "Languages.dat"), "<LanguageList><Language Code=\"en\" Name=\"English\" File=\"en.lng\"/></LanguageList>");
                 File.WriteAllText(Path.Combine(dir, "en.lng"), "<Language Code=\"en\"><Packages>" +

@@ -248,8 +248,7 @@ namespace SyvoRix.Tests
         {
             lock (s_ServicesLock)
             {
-                try { ServiceLocator.GetService<IObmenoLanguageProvider>(); }
-                catch (KeyNotFoundException)
+                if (ServiceLocator.GetService<IObmenoLanguageProvider>() == null)
                 {
                     string dir = NewDir();
                     File.WriteAllText(Path.Combine(dir, "Languages.dat"), "<LanguageList><Language Code=\"en\" Name=\"English\" File=\"en.lng\"/></LanguageList>");
@@ -258,8 +257,7 @@ namespace SyvoRix.Tests
                     language.LoadLanguage("en");
                     try { ServiceLocator.RegisterService<IObmenoLanguageProvider>(language); } catch (ArgumentException) { }
                 }
-                try { return ServiceLocator.GetService<IEventHub>(); }
-                catch (KeyNotFoundException)
+                if (ServiceLocator.GetService<IEventHub>() != null) return ServiceLocator.GetService<IEventHub>();
                 {
                     try { ServiceLocator.RegisterService<IEventHub>(new EventHub()); } catch (ArgumentException) { }
                     return ServiceLocator.GetService<IEventHub>();

@@ -46,8 +46,7 @@ namespace SyvoRix.Tests
         {
             lock (s_Lock)
             {
-                try { return ServiceLocator.GetService<IPluginHost>(); }
-                catch (KeyNotFoundException) { }
+                if (ServiceLocator.GetService<IPluginHost>() != null) return ServiceLocator.GetService<IPluginHost>();
                 ServiceLocator.RegisterService<IPluginHost>(new MI2PluginManager(new ManagerServices()));
                 return ServiceLocator.GetService<IPluginHost>();
             }

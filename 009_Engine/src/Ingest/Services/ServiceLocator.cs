@@ -23,7 +23,10 @@ namespace Ingest.Services
 
         public static T GetService<T>()
         {
-            return (T)m_Services[typeof(T)];
+            object serv;
+            if (!m_Services.TryGetValue(typeof(T), out serv))
+                return default(T);
+            return (T)serv;
         }
     }
 }
