@@ -110,6 +110,8 @@ namespace Engine.Controls.Communication
             try
             {
                 m_cmbPort.SelectedValue = m_Settings.PortName;
+                if (m_cmbPort.SelectedIndex < 0 && m_cmbPort.Items.Count > 0)
+                    m_cmbPort.SelectedIndex = 0;
             }
             catch
             {
