@@ -78,7 +78,9 @@ namespace Engine.Controls.Communication
 
                 // Selecting the item raises SelectedIndexChanged, which copies the type and builds
                 // the matching panel.
+                object previous = m_cmbConType.SelectedItem;
                 m_cmbConType.SelectedItem = m_ConType;
+                if (Equals(previous, m_ConType)) showSettings();
             }
         }
 
@@ -133,12 +135,12 @@ namespace Engine.Controls.Communication
             // settings of the inactive type stay as they were.
             if (m_ConType == ObmenoConnectionType.COM)
             {
-                if (!m_ctrlCOM.SaveSettings()) return false;
+                if (m_ctrlCOM != null && !m_ctrlCOM.SaveSettings()) return false;
                 m_Settings.COMSettings = m_COMSettings;
             }
             else if (m_ConType == ObmenoConnectionType.LAN)
             {
-                if (!m_ctrlLAN.SaveSettings()) return false;
+                if (m_ctrlLAN != null && !m_ctrlLAN.SaveSettings()) return false;
                 m_Settings.LANSettings = m_LANSettings;
             }
             // Any other type reaches this line too, and then only the type is stored.
