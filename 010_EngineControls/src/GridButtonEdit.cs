@@ -175,7 +175,11 @@ namespace Engine.Controls
             // The grid reuses the editing control across edits, so any earlier button is removed
             // before a new one is added, leaving one button.
             if (this.Controls.Count > 0)
+            {
+                for (int i = this.Controls.Count - 1; i >= 0; i--)
+                    this.Controls[i].Dispose();
                 this.Controls.Clear();
+            }
 
             MtsButton cmdButton = new MtsButton();
             cmdButton.Width = 25;
