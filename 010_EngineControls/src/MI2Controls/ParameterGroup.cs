@@ -56,10 +56,11 @@ namespace MI2Controls
 
         public Parameter AddParameter(string _caption,Control _control)
         {
+            int controlHeight = (_control == null) ? 0 : _control.Height;
             Parameter param = new Parameter(_control);
             // The row takes the supplied control's height; without one it keeps its designer
             // height of 23.
-            param.Height = (_control == null) ? param.Height : _control.Height;
+            param.Height = (_control == null) ? param.Height : controlHeight;
 
             param.Dock = DockStyle.Top;
             param.Caption.Text = _caption;
