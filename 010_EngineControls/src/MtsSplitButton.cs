@@ -27,6 +27,7 @@ namespace Engine.Controls
 		/// </summary>
 		private bool m_FirstButtonEnabled;
 		private bool m_SecondButtonEnabled;
+		private int m_SecondButtonWidth;
 
 		#region Properties
 
@@ -56,7 +57,16 @@ namespace Engine.Controls
 		/// Gets or sets the width in pixels of the second button.
 		/// </summary>
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
-		public int SecondButtonWidth { get; set; }
+		public int SecondButtonWidth
+		{
+			get { return m_SecondButtonWidth; }
+			set
+			{
+				m_SecondButtonWidth = value;
+				reCalculateButtonAreas();
+				Invalidate();
+			}
+		}
 
 		/// <summary>
 		/// Gets or sets the image displayed in the first button.
@@ -110,8 +120,8 @@ namespace Engine.Controls
 				ControlStyles.AllPaintingInWmPaint, true);
 			Size = new Size(150, 36);
 
-			// SecondButtonWidth has no setter logic, so a later change only moves the hit areas on
-			// the next resize, while painting uses the new width at once.
+			// Setting SecondButtonWidth recalculates the hit areas, so painting and hit-testing
+			// use the new width at once.
 			SecondButtonWidth = 50;
 
 			this.Tag = "XC";
