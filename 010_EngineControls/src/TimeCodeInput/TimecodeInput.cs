@@ -750,6 +750,7 @@ namespace Engine.Controls.TimeCodeInput
 			value = (value + selected.Max) % selected.Max;
 			selected.Text = "0" + value.ToString();
 			selected.Text = selected.Text.Substring(selected.Text.Length - 2, 2);
+			m_TimecodeChanged = true;
 			// A positive step tells the drop-frame rule to move forward to frame 02 instead of
 			// back to 29.
 			CheckMaxValues(_increment > 0);
@@ -932,8 +933,8 @@ namespace Engine.Controls.TimeCodeInput
 			ctrl.Framerate  = timeCodeCol.Framerate;
 			ctrl.IsDropFrame = timeCodeCol.IsDropFrame;
 			ctrl.BorderStyle = BorderStyle.None;
-			// This cast assumes the cell holds a TimeCode.
-			ctrl.Value = (TimeCode)this.Value;
+			// A cell without a TimeCode starts from zero at the column's frame rate.
+			ctrl.Value = (this.Value is TimeCode) ? (TimeCode)this.Value : new TimeCode(0, timeCodeCol.Framerate);
 		}
 		
 		/// <summary>
