@@ -261,6 +261,7 @@ namespace Engine.Controls.Timeline
             this.prepare();
 
             m_UnboundMode = false;
+            m_TimeLineOffset = m_hScroll.Value;
             this.Invalidate();
         }
 
@@ -314,9 +315,12 @@ namespace Engine.Controls.Timeline
             {
                 for (int i = 0; i < parts.Length; i++)
                 {
-                    // Every input entry is positioned here, including ones AddTimePart did not
-                    // add.
-                    calculatePartPositions(parts[i]);
+                    // Every non-null input entry is positioned here, including ones AddTimePart
+                    // did not add.
+                    if (parts[i] != null)
+                    {
+                        calculatePartPositions(parts[i]);
+                    }
                 }
 
                 this.Invalidate();
@@ -452,6 +456,8 @@ namespace Engine.Controls.Timeline
             else
             {
                 // hide the hscroll
+                m_hScroll.Value = 0;
+                m_TimeLineOffset = 0;
                 m_hScroll.Visible = false;
             }
         }
