@@ -12,6 +12,7 @@ namespace Engine.Controls
     private Image m_DownImage;
     private Image m_CheckedImage;
     private bool m_IsCheckable;
+    private bool m_IsChecked;
     private ButtonState m_State; //状态
     private System.ComponentModel.IContainer components;
 
@@ -97,7 +98,9 @@ namespace Engine.Controls
       if(e.Button==MouseButtons.Left)
       {
         // 鼠标左键离开
-        m_State=ButtonState.Normal;
+        if(m_IsCheckable)
+          m_IsChecked=!m_IsChecked;
+        m_State=(m_IsCheckable&&m_IsChecked)?ButtonState.Checked:ButtonState.Normal;
         Invalidate();
       }
 
