@@ -160,7 +160,8 @@ namespace Engine.Controls {
 				// Setting a value redraws at once through a fresh Graphics instead of queuing a
 				// paint, so meters update while values stream in. X is the first channel and Y is
 				// the second.
-				this.InvalidateWhenValueChanged( new PaintEventArgs( this.CreateGraphics(), ClientRectangle ) );
+				using ( var graphics = this.CreateGraphics() )
+					this.InvalidateWhenValueChanged( new PaintEventArgs( graphics, ClientRectangle ) );
 			}
 		}
 
