@@ -530,10 +530,16 @@ namespace Elnenor.Utility
                         cache.AcceptThread.IsBackground=true;
 						cache.IsListening=true;
 					}
+					cache.IsListening=true;
 
 					try
 					{
-                        switch(cache.AcceptThread.ThreadState)
+						// The Background flag is masked off, and a thread that has ended however it ended
+						// (e.g. Stopped|AbortRequested after StopListen) counts as Stopped and is replaced.
+						ThreadState state=cache.AcceptThread.ThreadState & ~ThreadState.Background;
+						if((state & (ThreadState.Stopped | ThreadState.Aborted))!=0)
+							state=ThreadState.Stopped;
+                        switch(state)
 						{
 							case ThreadState.Aborted: 
 								cache.AcceptThread=new Thread(new ParameterizedThreadStart(AcceptListener));
@@ -551,7 +557,7 @@ namespace Elnenor.Utility
 								cache.AcceptThread=new Thread(new ParameterizedThreadStart(AcceptListener));
 								cache.AcceptThread.Name="Accepting Thread";
 								cache.AcceptThread.IsBackground=true;
-								cache.AcceptThread.Start();
+								cache.AcceptThread.Start(cache);
 								break;
 							case ThreadState.StopRequested: 				
 								cache.AcceptThread.Start(cache);
@@ -996,6 +1002,8 @@ namespace Elnenor.Utility
 				// thread blocks other application thread which calls Receive function
 				if(operationMode==OperationModes.Blocking)
 				{
+					try
+					{
 					// read messages from Nic cards buffer
 					m_Connections[connectionInfo.index].ReceivedByteCount=
 						m_Connections[connectionInfo.index].socket.Receive(
@@ -1023,6 +1031,13 @@ namespace Elnenor.Utility
 							return;
 						}
 					}
+					}
+					catch(Exception)
+					{
+						// unlock client receive before the error reaches the caller
+						m_Connections[connectionInfo.index].ReceiveEvent.Set();
+						throw;
+					}
 					// Both branches clear Receiving and wake the peek loop, so a new peek is
 					// posted for any bytes still waiting.
 					if(m_Connections[connectionInfo.index].socket.Available ==0)
@@ -1046,6 +1061,7 @@ namespace Elnenor.Utility
 					if(operationMode==OperationModes.NonBlocking)
 				{
                     // read messages from Nic cards buffer without blocking
+					m_Connections[connectionInfo.index].ReceivedByteCount=0;
 					m_Connections[connectionInfo.index].socket.BeginReceive(
 						m_Connections[connectionInfo.index].ReceiveBuffer,
 						0,
@@ -1070,7 +1086,16 @@ namespace Elnenor.Utility
 		//-------------------------------------------------------------------------------
 		protected void ReceiveCallback(IAsyncResult asyncResult)
 		{
-			m_Connections[((ConnectionInfoEx)(asyncResult.AsyncState)).connectionInfo.index].ReceivedByteCount=((ConnectionInfoEx)(asyncResult.AsyncState)).socket.EndReceive(asyncResult);
+			ConnectionInfoEx state=(ConnectionInfoEx)(asyncResult.AsyncState);
+			int read=state.socket.EndReceive(asyncResult);
+			state.ReceivedByteCount+=read;
+			m_Connections[state.connectionInfo.index].ReceivedByteCount=state.ReceivedByteCount;
+			// A short read is continued into the rest of the buffer; a zero-byte read means the peer closed.
+			if(read>0 && state.ReceivedByteCount<state.ByteCountToReceive)
+			{
+				state.socket.BeginReceive(state.ReceiveBuffer,state.ReceivedByteCount,state.ByteCountToReceive-state.ReceivedByteCount,SocketFlags.None,new AsyncCallback(ReceiveCallback),state);
+				return;
+			}
 			if(m_Connections[((ConnectionInfoEx)(asyncResult.AsyncState)).connectionInfo.index].ReceivedByteCount!=m_Connections[((ConnectionInfoEx)(asyncResult.AsyncState)).connectionInfo.index].ByteCountToReceive)
 			{
 				m_Connections[((ConnectionInfoEx)(asyncResult.AsyncState)).connectionInfo.index].IsAlive=false;
@@ -1327,6 +1352,11 @@ namespace Elnenor.Utility
 					// is zero or more.
 					index=-socketEx.NativeErrorCode;
 					return -socketEx.NativeErrorCode;
+				}
+				catch(Exception)
+				{
+					m_ConnectEvent.Set();
+					throw;
 				}
 
 				// reset
@@ -1707,6 +1737,8 @@ namespace Elnenor.Utility
 		//-------------------------------------------------------------------------------
 		public static string GetFullNameFromHistory(string pcName)
 		{
+			lock(m_HistoryFullNameEvent)
+			{
 			// wait to lock
 			m_HistoryFullNameEvent.WaitOne();
 			// take lock
@@ -1741,6 +1773,7 @@ namespace Elnenor.Utility
 			// release the lock
 			m_HistoryFullNameEvent.Set();
 			return fullName;
+			}
 		}
 		#endregion GetFullNameFromHistory
 
