@@ -77,10 +77,10 @@ namespace Engine.Encoding
 			time.Seconds	= tc.Second;
 			time.Frames		= tc.Frame;
 
-			// The rate is scaled by 100 and truncated so that exact matches can be made. For
+			// The rate is scaled by 100 and rounded so that exact matches can be made. For
 			// example, 29.97 becomes 2997. Rates not listed leave FrameRateNum and FrameRateDen
 			// unchanged.
-			int fr = (int)(frameRate*100);
+			int fr = (int)Math.Round(frameRate*100);
 			if(fr == 2500)
 			{
 				time.FrameRateNum = 25000;
@@ -151,10 +151,10 @@ namespace Engine.Encoding
 			// The existing frames are folded into the milliseconds first, so they carry into
 			// seconds. For example, 20 frames at 25 fps plus 400 ms gives 1200 ms, which is 1 s
 			// and 5 frames.
-			miliseonds+= (int)(time.Frames * ( (1000.0) / frameRate) );
+			miliseonds+= (int)Math.Ceiling(time.Frames * 1000.0 / frameRate);
 			int seconds = (miliseonds)/1000;
 			int miliframes	  = miliseonds % 1000;
-			int frames		  = (int)( miliframes / ( (1000.0) / frameRate));
+			int frames		  = (int)( miliframes * frameRate / 1000.0);
 
 			time.Frames = frames;
 			if(seconds>0)
