@@ -279,7 +279,7 @@ namespace Engine.ExternalDevice
             TimeCode tc = (TimeCode)state[0];
 
             //Pausa
-            m_extTransport.put_Mode(Engine.Tools.DShow.ExtTransportModes.Freeze);
+            m_extTransport?.put_Mode(Engine.Tools.DShow.ExtTransportModes.Freeze);
 
             // The transport is frozen first so the seek starts from a stopped tape; the position
             // is passed as an absolute frame count.
@@ -406,6 +406,11 @@ namespace Engine.ExternalDevice
                     break;
             }
 
+            if (m_extTransport == null)
+            {
+                return new Result(-1, "Transport interface is not avaiable");
+            }
+
             var hr = m_extTransport.put_Mode(eMode);
             return new Result(hr, null);
         }
@@ -420,6 +425,11 @@ namespace Engine.ExternalDevice
             if (Seek == null)
             {
                 return new Result(-1, "Seek interface is not avaiable");
+            }
+
+            if (m_extTransport == null)
+            {
+                return new Result(-1, "Transport interface is not avaiable");
             }
 
             ExtTransportModes mode;
@@ -489,7 +499,7 @@ namespace Engine.ExternalDevice
                     break;
 
             }
-            return new Result();
+            return new Result(hr, null);
         }
 
         /// <summary>
