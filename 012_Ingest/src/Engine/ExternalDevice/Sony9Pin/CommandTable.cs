@@ -140,7 +140,7 @@ namespace Engine.ExternalDevice.Sony9Pin
         HOLDUSERBITSVITCDATA = 0x17,
 
         INDATASENSE = 0x10,
-        INDATA = 0x0A,
+        INDATA = 0x10,
         OUTDATASSENSE = 0x11,
         OUTDATASENSE = 0x11,
         AUDIOINDATASENSE = 0x12,
