@@ -702,7 +702,7 @@ namespace Engine.ExternalDevice.Sony9Pin
             // is 6.
             m_RequiredBytesToRead = 1 + the_length + 1;
 
-            if (m_port.BytesToRead == 0 || m_RequiredBytesToRead < 2)
+            if (m_RequiredBytesToRead < 2)
             {
                 return;
             }
@@ -726,6 +726,7 @@ namespace Engine.ExternalDevice.Sony9Pin
                         m_port.DiscardOutBuffer();
                     }
 
+                    m_cmd = new CommandBlock();
                     m_areRetrieve.Set();
                     return;
                 }
