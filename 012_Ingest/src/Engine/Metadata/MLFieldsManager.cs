@@ -106,7 +106,7 @@ namespace Engine.Metadata
                         {
                             if (listFields == null)
                                 listFields = new List<MLField>();
-                            listFields.Add(listField.Columns[j].Field);
+                            listFields.Add(listField);
                             break;
                         }
                     }
