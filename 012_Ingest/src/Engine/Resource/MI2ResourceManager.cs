@@ -31,7 +31,11 @@ namespace Engine.Resource
                 return null;
             }
 
-            Image bmp = Image.FromStream(stream);
+            Image bmp;
+            using (Image src = Image.FromStream(stream))
+            {
+                bmp = new Bitmap(src);
+            }
             stream.Close();
 
             return bmp;
