@@ -79,7 +79,7 @@ namespace Engine.Settings
         public static MI2AudioMixerSettings FromString(string strSett)
         {
             string[] arStrSett = strSett.Split(' ');
-            int targetChannelCount = int.Parse(arStrSett[1]);
+            int targetChannelCount = int.Parse(arStrSett[2]);
             int sourceChannelCount = int.Parse(arStrSett[3]);
 
             MI2AudioMixerSettings sett = new MI2AudioMixerSettings();
