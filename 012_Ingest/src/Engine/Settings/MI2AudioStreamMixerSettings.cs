@@ -38,8 +38,8 @@ namespace Engine.Settings
         {
             MI2AudioStreamMixerSettings sett = new MI2AudioStreamMixerSettings();
             string[] arStrSett = strSett.Split(' ');
-            // Tokens 0 and 2 are the command words, so the counts sit at indexes 1 and 3.
-            int targetStreamCount = int.Parse(arStrSett[1]);
+            // Tokens 0 and 1 are the command words, so the counts sit at indexes 2 and 3.
+            int targetStreamCount = int.Parse(arStrSett[2]);
             int targetChannelCount = int.Parse(arStrSett[3]);
             int sourceChannelCount = int.Parse(arStrSett[arStrSett.Length - 1]);
             sett.TargetStreamCount = targetStreamCount;
