@@ -45,6 +45,7 @@ namespace Engine.Settings
             {
                 this.OP = int.Parse(strVal);
             }
+            reader.Skip();
         }
 
         public void WriteXml(XmlWriter writer)
