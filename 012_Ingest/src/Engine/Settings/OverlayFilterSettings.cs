@@ -760,9 +760,12 @@ namespace Engine.Settings
 		/// <returns>cloned nstance of this instance</returns>
 		public override OverlayFilterItem Clone()
 		{
-			// A memberwise copy shares the Background and Region objects with the source, so
-			// changing them in place on one affects the other.
-			return (ImageSequenceOverlayItem)this.MemberwiseClone();
+			// A memberwise copy with its own Background and Region objects, so changing them in
+			// place on one does not affect the other.
+			ImageSequenceOverlayItem dest = (ImageSequenceOverlayItem)this.MemberwiseClone();
+			dest.Background = this.Background == null ? null : new Color(this.Background);
+			dest.Region = this.Region?.Clone();
+			return dest;
 		}
 
 		/// <summary>
@@ -1085,9 +1088,9 @@ namespace Engine.Settings
 		/// <returns>TimeCode.Empty if this object is not using a customtc format</returns>
 		public TimeCode GetCustomTCVal()
 		{
-			// Only content holding both a date or time marker and "/CUSTOM:" is parsed; anything
-			// else gives TimeCode.Empty.
-			if (!IsPredefinedFormat(this.Content) || !IsCustomTCFormat(this.Content))
+			// Only content holding both a date, time or timecode marker and "/CUSTOM:" is parsed;
+			// anything else gives TimeCode.Empty.
+			if ((!IsPredefinedFormat(this.Content) && !this.IsTimeCode()) || !IsCustomTCFormat(this.Content))
 			{
 				return TimeCode.Empty;
 			}
