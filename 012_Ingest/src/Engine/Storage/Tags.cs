@@ -191,9 +191,8 @@ namespace Engine.Storage
 			}
 			if (_tag.CompareTo("[DATETIME]") == 0)
 			{
-				// Looks up "DATE" and "TIME" without brackets through the indexer, and that
-				// indexer uses DateTime.Now, not timeValue.
-				return this["DATE"] + "_" + this["TIME"];
+				// Combines the [DATE] and [TIME] values for the same timeValue.
+				return getTagValue("[DATE]", timeValue) + "_" + getTagValue("[TIME]", timeValue);
 			}
 			if (_tag.CompareTo("[GUID]") == 0)
 			{
