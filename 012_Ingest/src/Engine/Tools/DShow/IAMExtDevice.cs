@@ -40,7 +40,7 @@ namespace Engine.Tools.DShow
         TCG,                        // device is a timecode generator
         GPI,
         Joystick,
-        Keyboard = 0x1003,          // device is a keyboard controller
+        Keyboard = 0x1017,          // device is a keyboard controller
         /// <summary>
         /// The explicit 0x1018 restarts the count after Keyboard, so TimeCodeRead through SeekType
         /// run from 0x1019 to 0x102E.
