@@ -535,9 +535,10 @@ namespace Ingest.Batch.BatchCapture
                                     m_SyncStartTimeSet = true;
                                     TimeCode t = new TimeCode(m_captureItem.In.TotalFrames, m_Settings.Framerate);
                                     var pt = ExtensionMethods.ConvertToMI2Time(t, m_Settings.Framerate);
-                                    // The start command always sets the flag value 256. The stop
-                                    // command sets it only when the drop-frame setting is on.
-                                    pt.TimeFlags = 256;
+                                    // The start command sets the flag value 256 only when the
+                                    // drop-frame setting is on, as the stop command does.
+                                    if (m_Settings.IsDropFrame)
+                                        pt.TimeFlags = 256;
                                     m_OwnerEncoder.RunAt(m_SelectedTCSourceType, pt);
                                 }
                             }
