@@ -457,8 +457,8 @@ namespace Ingest.Batch.BatchRecord
 
         /// <summary>
         /// Background poll of the deck: every 10 ms while it is open, every 500 ms otherwise. Exits
-        /// on dispose, on the first exception, or as soon as output-only mode is set, and it is not
-        /// restarted.
+        /// on dispose or as soon as output-only mode is set, and it is not restarted. After an
+        /// exception it waits 500 ms and polls again.
         /// </summary>
         private void controlThread()
         {
@@ -478,7 +478,11 @@ namespace Ingest.Batch.BatchRecord
                     if (m_IsDisposed) { break; }
                     if (m_Settings.OnlyForOutput) { break; }
                 }
-                catch { break; }
+                catch
+                {
+                    if (m_IsDisposed) { break; }
+                    Thread.Sleep(500);
+                }
             }
         }
 
