@@ -257,8 +257,14 @@ namespace Ingest.Batch.Devices.SerialPort
                 if (m_AJAPort == null)
                     return;
 
-                // Sends the whole array; offset and length are not applied.
-                m_AJAPort.Send(data);
+                // Sends only the requested slice of the array.
+                byte[] toSend = data;
+                if (offset != 0 || length != data.Length)
+                {
+                    toSend = new byte[length];
+                    Array.Copy(data, offset, toSend, 0, length);
+                }
+                m_AJAPort.Send(toSend);
             }
         }
 
