@@ -200,7 +200,7 @@ namespace Ingest.Batch.Devices.SerialPort
         }
 
         /// <summary>
-        /// Offset and length are not passed on; Send receives the whole array.
+        /// Only the length bytes starting at offset are passed to Send.
         /// </summary>
         public void Write(byte[] data, int offset, int length)
         {
@@ -209,7 +209,13 @@ namespace Ingest.Batch.Devices.SerialPort
                 if(m_BluefishPort == null)
                     return;
 
-                m_BluefishPort.Send(data);
+                byte[] payload = data;
+                if(offset != 0 || length != data.Length)
+                {
+                    payload = new byte[length];
+                    Array.Copy(data, offset, payload, 0, length);
+                }
+                m_BluefishPort.Send(payload);
             }
         }
 
