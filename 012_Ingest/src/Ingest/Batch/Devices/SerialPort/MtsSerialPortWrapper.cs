@@ -135,8 +135,10 @@ namespace Ingest.Batch.Devices.SerialPort
 
         private void m_SerialPort_DataReceived(object sender)
         {
-            // Throws if data arrives while no handler is subscribed.
-            m_DataHandler(sender);
+            // Does nothing if data arrives while no handler is subscribed.
+            PortDataReceivedHandler handler = m_DataHandler;
+            if (handler != null)
+                handler(sender);
         }
     }
 }
