@@ -241,6 +241,12 @@ namespace Ingest.Encoding.Formats
             {
                 list = getMediaFiles(tempFile);
                 mediaDir = Path.Combine(Path.GetDirectoryName(tempFile), Path.GetFileNameWithoutExtension(tempFile));
+                list.Insert(0, tempFile);
+                String pacc = Path.ChangeExtension(tempFile, ".pacc");
+                if (File.Exists(pacc))
+                {
+                    list.Add(pacc);
+                }
             }
             else
             {
@@ -283,9 +289,13 @@ namespace Ingest.Encoding.Formats
                     try
                     {
                         // Every file in the folder is renamed after the AAF base name while
-                        // keeping its own extension, so two files with the same extension
-                        // overwrite each other.
+                        // keeping its own extension; further files with the same extension also
+                        // keep their own name after the AAF base name.
                         String destFile = Path.Combine(Path.GetDirectoryName(tempFile), fileName + fileExt);
+                        if (list.Contains(destFile))
+                        {
+                            destFile = Path.Combine(Path.GetDirectoryName(tempFile), fileName + "_" + Path.GetFileNameWithoutExtension(sourceFile) + fileExt);
+                        }
                         if (File.Exists(destFile))
                         {
                             File.Delete(destFile);
@@ -378,6 +388,7 @@ namespace Ingest.Encoding.Formats
             // ascending order.
             positions.Sort((x1, x2) => x1.Item2.CompareTo(x2.Item2));
             string tempFile = Path.GetTempFileName();
+            string copyFile = aafPath + ".tmp";
             FileStream fs = null;
             try
             {
@@ -406,9 +417,10 @@ namespace Ingest.Encoding.Formats
                 }
                 fs.Close();
 
-                // The original is deleted before the copy, so a failed copy loses the AAF.
+                // The copy is made beside the original first, so a failed copy leaves the AAF in place.
+                File.Copy(tempFile, copyFile, true);
                 File.Delete(aafPath);
-                File.Copy(tempFile, aafPath);
+                File.Move(copyFile, aafPath);
                 File.Delete(tempFile);
             }
             catch (Exception)
@@ -420,6 +432,10 @@ namespace Ingest.Encoding.Formats
                 if (File.Exists(tempFile))
                 {
                     File.Delete(tempFile);
+                }
+                if (File.Exists(copyFile) && File.Exists(aafPath))
+                {
+                    File.Delete(copyFile);
                 }
             }
         }
