@@ -86,7 +86,7 @@ namespace Ingest.Encoding.Formats
             }
             else if (frameRate == "VFR_50")
             {
-                tags["r_frame_rate"] = "25";
+                tags["r_frame_rate"] = "50";
             }
             tags["video_scan"] = videoScan;
             tags["frame_width"] = frameWidth.ToString();
