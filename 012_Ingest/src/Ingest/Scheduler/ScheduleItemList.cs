@@ -182,6 +182,8 @@ namespace Ingest.Scheduler
                         if (_clearDead && kvp.Key.IsLifeOver)
                         {
                             kvp.Key.TimingsChanged -= new EventHandler(Item_TimingsChanged);
+                            kvp.Key.NameChanged -= new EventHandler(Item_NameChanged);
+                            continue;
                         }
                         newList.Add(kvp.Key, kvp.Value);
                     }
@@ -291,12 +293,12 @@ namespace Ingest.Scheduler
             lock (m_SyncObj)
             {
                 System.DateTime now = System.DateTime.Now;
-                BeginEdit();
-
                 // Names must be unique because lookups by name, Contains and Remove all use the
                 // value. A duplicate name is rejected before anything is attached.
                 if (m_InnerList.ContainsValue(item.Value))
-                    throw new ArgumentException(m_Language.GetStatement("字符串[{0}]已经存在于当前列表中了!"));
+                    throw new ArgumentException(string.Format(m_Language.GetStatement("字符串[{0}]已经存在于当前列表中了!"), item.Value));
+
+                BeginEdit();
 
                 // The item is brought up to date before insertion so it lands in the sorted
                 // position of its current timings.
@@ -314,6 +316,10 @@ namespace Ingest.Scheduler
                 catch(Exception ex)
                 {
                     Console.WriteLine(ex.ToString());
+                    item.Key.TimingsChanged -= new EventHandler(Item_TimingsChanged);
+                    item.Key.NameChanged -= new EventHandler(Item_NameChanged);
+                    EndEdit();
+                    return;
                 }
                 EndEdit();
 
@@ -333,6 +339,7 @@ namespace Ingest.Scheduler
                 foreach (ScheduleItem item in m_InnerList.Keys)
                 {
                     item.TimingsChanged -= new EventHandler(Item_TimingsChanged);
+                    item.NameChanged -= new EventHandler(Item_NameChanged);
                 }
                 m_InnerList.Clear();
 
@@ -479,11 +486,8 @@ namespace Ingest.Scheduler
         {
             lock (m_SyncObj)
             {
-                BeginEdit();
                 ScheduleItem item = (ScheduleItem)value;
-                m_InnerList.Keys.Add(item);
-                EndEdit();
-                raiseChanged(ListChangedType.ItemAdded, item);
+                Add(new KeyValuePair<ScheduleItem, string>(item, item.Name));
                 return m_InnerList.Keys.IndexOf(item);
             }
         }
@@ -525,7 +529,7 @@ namespace Ingest.Scheduler
                 BeginEdit();
                 item.TimingsChanged -= new EventHandler(Item_TimingsChanged);
                 item.NameChanged -= new EventHandler(Item_NameChanged);
-                m_InnerList.Keys.Remove(item);
+                m_InnerList.Remove(item);
                 EndEdit();
 
                 raiseChanged(ListChangedType.ItemDeleted, item);
