@@ -201,8 +201,7 @@ namespace Ingest.Services.Alerters
 					return;
 
 				MailMessage message = new MailMessage();
-				// When FromAddress is empty, UserName is used as the sender, but the credentials
-				// still use FromAddress.
+				// When FromAddress is empty, UserName is used as the sender and for the credentials.
 				message.From = new MailAddress(string.IsNullOrEmpty(sett.FromAddress) ? sett.UserName : sett.FromAddress);
 				// An empty recipient falls back to the configured ToAddress.
 				message.To.Add(string.IsNullOrEmpty(toAdr) ? sett.ToAddress : toAdr);
@@ -221,7 +220,7 @@ namespace Ingest.Services.Alerters
 				}
 
 				SmtpClient smtp = new SmtpClient(sett.MailServer, sett.PortNo);
-				smtp.Credentials = new NetworkCredential(sett.FromAddress, sett.Password);
+				smtp.Credentials = new NetworkCredential(string.IsNullOrEmpty(sett.FromAddress) ? sett.UserName : sett.FromAddress, sett.Password);
 				// SSL as the e-mail settings page sets it.
 				smtp.EnableSsl = sett.UseSSL;
 				smtp.Send(message);
