@@ -208,15 +208,21 @@ namespace Ingest.Services.EDIUSEditSupport
 				{
 					return;
 				}
-				// This lookup runs outside the lock, so the list can change between it and
-				// isWatchingFile.
-				EDIUSEditFile fItem = m_Files.FirstOrDefault(x => (string.Compare(x.SourceFilePath, filePath, true) == 0));
-				if (fItem == null)
+				// This lookup runs under the lock, but the list can change between it and
+				// isWatchingFile, so the item may be gone.
+				lock (m_Files)
 				{
-					fItem = m_Files.FirstOrDefault(x => (string.Compare(x.TempFile, filePath, true) == 0));
-				}
+					EDIUSEditFile fItem = m_Files.FirstOrDefault(x => (string.Compare(x.SourceFilePath, filePath, true) == 0));
+					if (fItem == null)
+					{
+						fItem = m_Files.FirstOrDefault(x => (string.Compare(x.TempFile, filePath, true) == 0));
+					}
 
-				fItem.SetFileClosed();
+					if (fItem != null)
+					{
+						fItem.SetFileClosed();
+					}
+				}
 			}
 		}
 
@@ -249,7 +255,7 @@ namespace Ingest.Services.EDIUSEditSupport
 						// Closed files come first so their index is finished quickly. Otherwise
 						// the files are served in turn: the one after lastItem, wrapping to index
 						// 0.
-						fItem = m_Files.FirstOrDefault(x => x.IsFileClosed);
+						fItem = m_Files.FirstOrDefault(x => x.IsFileClosed && !x.SafeCopyEnabled);
 						if (fItem == null)
 						{
 							if (lastItem != null && m_Files.Contains(lastItem))
