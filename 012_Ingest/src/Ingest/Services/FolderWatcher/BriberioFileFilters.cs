@@ -23,11 +23,11 @@ namespace Ingest.Services.FolderWatcher
                 // Add "." to incorrectly specified extensions
                 for (int x = 0; x < m_ValidExtensions.Count; x++)
                 {
-                    // Normalises entries to a leading dot so they can match Path.GetExtension
-                    // output. Entries are not lowercased here, so an entry in upper case never
-                    // matches the lowercased extension in CheckFile.
+                    // Normalises entries to a leading dot and lower case so they can match the
+                    // lowercased Path.GetExtension output in CheckFile.
                     if (!m_ValidExtensions[x].StartsWith("."))
                         m_ValidExtensions[x] = "." + m_ValidExtensions[x];
+                    m_ValidExtensions[x] = m_ValidExtensions[x].ToLower();
                 }
             }
         }
