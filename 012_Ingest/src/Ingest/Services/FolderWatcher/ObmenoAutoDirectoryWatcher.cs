@@ -173,7 +173,29 @@ namespace Ingest.Services.FolderWatcher
         }
         void m_FileWatcher_Error(object sender, ErrorEventArgs e)
         {
+            while(!m_StopRequested)
+            {
+                try
+                {
+                    destroyFileWatcher();
+                    createFileWatcher();
+                    m_FileWatcher.EnableRaisingEvents = true;
+                    break;
+                }
+                catch(Exception)
+                {
+                    Thread.Sleep(50);
+                }
+            }
 
+            if(m_StopRequested)
+                return;
+
+            Thread scanner = new Thread(scanFolderForExistingFiles);
+            scanner.IsBackground = true;
+            scanner.Priority = ThreadPriority.Normal;
+            m_thrInitialScanner = scanner;
+            scanner.Start();
         }
 
         #endregion
