@@ -126,11 +126,12 @@ namespace Ingest.Services.FolderWatcher
             get { return m_Message; }
             internal set
             {
-                // Setting the same text again is ignored; unlike Operation and Progress, no event
-                // is raised here even when the text changes.
+                // Setting the same text again is ignored; a real change raises MessageChanged.
                 if (m_Message == value)
                     return;
                 m_Message = value;
+
+                MessageChanged?.Invoke(this);
             }
         }
         /// <summary>
@@ -186,10 +187,9 @@ namespace Ingest.Services.FolderWatcher
         }
         public override int GetHashCode()
         {
-            // The hash here is case-sensitive while Equals ignores case, so two items that are
-            // equal can land in different hash buckets.
+            // The hash ignores case, matching Equals, so equal items land in the same hash bucket.
             if (!string.IsNullOrEmpty(FullPath))
-                return FullPath.GetHashCode();
+                return StringComparer.CurrentCultureIgnoreCase.GetHashCode(FullPath);
             return base.GetHashCode();
         }
         public override string ToString()
