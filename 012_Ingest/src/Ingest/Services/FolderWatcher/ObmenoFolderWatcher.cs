@@ -490,7 +490,10 @@ namespace Ingest.Services.FolderWatcher
                         // The item is added to m_CurrentItems before it leaves m_WaitingItems,
                         // under the same lock, so the duplicate check in m_FileProvider_FileAdded
                         // always finds it in one of the two lists.
-                        m_CurrentItems.Add(item);
+                        lock (m_CurrentItems)
+                        {
+                            m_CurrentItems.Add(item);
+                        }
                         m_WaitingItems.Remove(item);
                     }
                 }
@@ -630,7 +633,7 @@ namespace Ingest.Services.FolderWatcher
                 }
 
                 // m_WaitingItems is locked first and m_CurrentItems second. watcherThread moves
-                // items between the lists while holding only m_WaitingItems, so any other code
+                // items between the lists while holding both locks in this order, so any other code
                 // that takes both locks must follow this same order.
                 lock (m_CurrentItems)
                 {
@@ -919,7 +922,7 @@ namespace Ingest.Services.FolderWatcher
                             // becomes the subfolder tag, for example "\\a\\b" for a file in the
                             // watched folder's a\\b subfolder, so profiles can mirror the folder
                             // layout.
-                            d = d.Substring(file.SourceFolder.Length);
+                            d = d.Length > file.SourceFolder.Length ? d.Substring(file.SourceFolder.Length) : string.Empty;
                             p.Tags["subfolder"] = d;
                         }
                     }
