@@ -15,7 +15,7 @@ namespace Ingest.Services.FolderWatcher.WorkFlow
         #region Fields
 
         private Object m_SyncObj;
-        protected bool m_CancelRequested;
+        protected volatile bool m_CancelRequested;
         protected IObmenoLanguageProvider m_Language;
         protected IReportRepository m_Reports;
         private Object m_CurrentParameters;
@@ -107,8 +107,8 @@ namespace Ingest.Services.FolderWatcher.WorkFlow
             do
             {
                 
-                // processItem runs under the same lock as Cancel, so a cancel request waits until
-                // the current attempt returns.
+                // processItem runs under the lock; Cancel sets the flag without it, so a running
+                // attempt sees the request.
                 lock (m_SyncObj)
                 {
                     res = processItem(prmItm);
@@ -130,10 +130,7 @@ namespace Ingest.Services.FolderWatcher.WorkFlow
 
         public void Cancel()
         {
-            lock (m_SyncObj)
-            {
-                m_CancelRequested = true;
-            }
+            m_CancelRequested = true;
         }
 
         public abstract void Dispose();
