@@ -120,12 +120,14 @@ namespace Ingest.Services.FolderWatcher.WorkFlow
 						return MtsWorkItemResult.Cancelled;
 
                     // A failing target is reported and skipped, and the loop goes on to the next.
+                    bool copied = false;
                     for (int i=0; i<opts.TargetDirectories.Length; i++)
                     {
                          item.Message = $"Copying source file to { opts.TargetDirectories[i] }...";
                          try
                          {
                               copyFile(item, fullPath, Path.Combine(opts.TargetDirectories[i], fileName));
+                              copied = true;
                          }
                          catch (Exception ex)
                          {
@@ -138,8 +140,8 @@ namespace Ingest.Services.FolderWatcher.WorkFlow
 							return MtsWorkItemResult.Cancelled;
                     }
 
-                    // Runs whether or not the copies above succeeded.
-                    if (opts.DeleteAfterCopy)
+                    // Runs only when at least one of the copies above succeeded.
+                    if (opts.DeleteAfterCopy && copied)
                     {
                          item.Message = "Deleting source file...";
                          try
