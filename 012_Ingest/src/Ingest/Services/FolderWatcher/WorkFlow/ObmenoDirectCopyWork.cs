@@ -69,7 +69,7 @@ namespace Ingest.Services.FolderWatcher.WorkFlow
                 }
             }
             else
-                bNameMatch = true;
+                bNameMatch = false;
 
             // Check for file extension match
             bool bExtMatch = false;
@@ -97,7 +97,7 @@ namespace Ingest.Services.FolderWatcher.WorkFlow
                 }
             }
             else
-                bExtMatch = true;
+                bExtMatch = false;
 
             // The item qualifies when either enabled test matches; both must fail for it to be
             // skipped.
@@ -108,6 +108,7 @@ namespace Ingest.Services.FolderWatcher.WorkFlow
             }
 
             // Ok to do direct copy
+            bool bCopyFailed = false;
             for (int i = 0; i < Opt.TargetDirectories.Length; i++)
             {
                 item.Message = "Copying Source File to " + Opt.TargetDirectories[i];
@@ -122,6 +123,7 @@ namespace Ingest.Services.FolderWatcher.WorkFlow
                 {
                     string strMsg = String.Format(m_Language.GetStatement(LanguageStrings.STMT_ERROR_CUSTOM, LanguageStrings.STMT_MSG_COPYFILE_FAILED),
                         item.FullPath, ex.Message);
+                    bCopyFailed = true;
                     m_Reports.Error(ToString(), strMsg);
                     item.Message = strMsg;
                 }
@@ -129,8 +131,8 @@ namespace Ingest.Services.FolderWatcher.WorkFlow
                     return MtsWorkItemResult.Cancelled;
             }
 
-            // Delete source file if configured to do so
-            if (Opt.DeleteAfterCopy)
+            // Delete source file if configured to do so and every copy succeeded
+            if (Opt.DeleteAfterCopy && !bCopyFailed)
             {
                 item.Message = "Direct copy end, deleting source file";
                 try
