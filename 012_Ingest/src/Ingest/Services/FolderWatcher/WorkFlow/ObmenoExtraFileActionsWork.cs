@@ -128,6 +128,7 @@ namespace Ingest.Services.FolderWatcher.WorkFlow
                             Path.GetExtension(strSrcFilePath);
                     // Each target directory is tried in turn; one failure is logged and does not
                     // stop the others.
+                    bool bCopyFailed = false;
                     for (int n = 0; n < matchOpts.TargetDirectories.Length; n++)
                     {
                         item.Message = "Copying file " + strSrcFilePath + " To " + matchOpts.TargetDirectories[n];
@@ -138,6 +139,7 @@ namespace Ingest.Services.FolderWatcher.WorkFlow
                         }
                         catch (Exception ex)
                         {
+                            bCopyFailed = true;
                             string strMsg = String.Format(m_Language.GetStatement(LanguageStrings.STMT_ERROR_CUSTOM, LanguageStrings.STMT_MSG_COPYFILE_FAILED),
                                 fileList[i], ex.Message);
                             m_Reports.Error(ToString(), strMsg);
@@ -148,7 +150,7 @@ namespace Ingest.Services.FolderWatcher.WorkFlow
                     }
 
                     // Delete source file after copying if configured to do so
-                    if (matchOpts.DeleteAfterCopy)
+                    if (matchOpts.DeleteAfterCopy && !bCopyFailed)
                     {
                         item.Message = "Deleting file " + strSrcFilePath;
                         try 
