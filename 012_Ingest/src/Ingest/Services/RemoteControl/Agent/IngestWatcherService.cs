@@ -164,6 +164,7 @@ namespace Ingest.Services.RemoteControl.Agent
         catch (Exception)
         {
         }
+        m_Pipe = null;
 
         if (m_thrDispatcher != null && m_thrRequestDispatcher != null)
         {
@@ -192,6 +193,7 @@ namespace Ingest.Services.RemoteControl.Agent
           m_EncoderFactory.Events.OnProfileEdited -= new ProfileHandler(Encoder_OnProfileEdited);
           m_EncoderFactory.Events.OnRecordingModeChanged -= new RecordingModeHandler(Encoder_OnRecordingModeChanged);
           m_EncoderFactory.Events.OnStreamingChanged -= new EventHandler<EncoderEventArgs>(Encoder_OnStreamingChanged);
+          m_EncoderFactory.Events.OnVideoSignalStatusChanged -= new EventHandler<EncoderSignalEventArgs>(Encoder_OnVideoSignalStatusChanged);
           m_EventHub.Unsubscribe<ProfileFileCreatedEvent>(EncoderProfile_FileCreated);
           m_EventHub.Unsubscribe<PreProfileFileEndedEvent>(EncoderProfile_FileEnded);
           m_EventHub.Unsubscribe<MainFileRecordAdded>(Db_MainFileRecordAdded);
@@ -1830,6 +1832,7 @@ namespace Ingest.Services.RemoteControl.Agent
       {
         result.Result = -1;
         result.Message = "Streaming URL bulunamadığı için source set edilemedi.";
+        return;
       }
 
       var enc = findEncoder(orgMsg.EncoderID);
