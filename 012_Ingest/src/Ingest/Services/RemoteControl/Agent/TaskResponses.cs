@@ -291,7 +291,7 @@ namespace Ingest.Services.RemoteControl.Agent
 
             // The format is matched by substring of the enum name, so any format whose name
             // contains one of these tokens is treated as that kind.
-            var MIformat = (IngestCoreLib._MIFormat)prof.Compression.Format;
+            var MIformat = prof.Compression != null ? ((IngestCoreLib._MIFormat)prof.Compression.Format).ToString() : string.Empty;
             if (MIformat.ToString().Contains(MLIntegration.Enums.MIFormat.TimecodeWrap))
             {
                 this.TapeName = prof.GetStringCompressionParameterWithoutLoadConfig("Action", "TapeName");
