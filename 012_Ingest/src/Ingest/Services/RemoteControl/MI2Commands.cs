@@ -1040,7 +1040,7 @@ namespace Ingest.Services.RemoteControl
             if (profile != null)
             {
                 bool loadFile = profile.LoadOverlayFromFile(_overlayFilePath);
-                appendError = "OK\r\nProfile overlay loaded";
+                appendError = loadFile ? "OK\r\nProfile overlay loaded" : "ERR\r\nProfile overlay could not be loaded";
             }
             else
                 return "ERR\r\n" + appendError;
@@ -1519,6 +1519,7 @@ namespace Ingest.Services.RemoteControl
                         {
                             return "OK\r\n" + appendError + "Project file opened";
                         }
+                        appendError = "ERR\r\n" + appendError;
                     }
                     else
                     {
