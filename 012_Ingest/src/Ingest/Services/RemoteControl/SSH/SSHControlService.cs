@@ -311,6 +311,18 @@ namespace Ingest.Services.RemoteControl.SSH
             catch (Exception exc)
             {
                 System.Console.WriteLine( "Error during executing command: " + exc.Message );
+                string buffer;
+                if( m_CommandBuffers.TryGetValue( ch.ServerChannelId, out buffer ) )
+                {
+                    int nPos = buffer.IndexOf( "\n" );
+                    m_CommandBuffers[ch.ServerChannelId] = nPos < 0 ? String.Empty : buffer.Remove( 0, nPos + 1 );
+                }
+                try
+                {
+                    ch.SendData( m_Encoding.GetBytes( "Error during executing command: " + exc.Message + "\n\r" ) );
+                } catch
+                {
+                }
             }
         }
     }
