@@ -185,8 +185,8 @@ namespace Ingest.Services.RemoteControl
                             }
                         }
                         var str = string.Join(" ", parts, start, index - start);
-                        // Strip the opening and closing quote characters from the rejoined span.
-                        var text = str.Substring(1, str.Length - 2);
+                        // Strip the opening quote and, when present, the closing quote from the rejoined span.
+                        var text = str.Length > 1 && str.EndsWith("\"") ? str.Substring(1, str.Length - 2) : str.Substring(1);
                         args.Add(text);
                     }
                     else
