@@ -520,7 +520,8 @@ namespace Ingest.Services.SafeCopy
 
 						lock (m_PostponedJobs)
 						{
-							m_PostponedJobs.Add(postponedJob);
+							if (!m_PostponedJobs.Contains(postponedJob))
+								m_PostponedJobs.Add(postponedJob);
 							justNow = m_PostponedJobs.Count == 1;
 						}
 
@@ -569,8 +570,11 @@ namespace Ingest.Services.SafeCopy
 
 				string fileNameWithoutExt = Path.GetFileNameWithoutExtension(e.FilePath);
 
-				jobsNeedsChange = m_Jobs.Where(x =>
-					x.AddedGuid != null && x.Profile == e.Profile && fileNameWithoutExt.EndsWith(x.AddedGuid)).ToArray();
+				lock (m_Jobs)
+				{
+					jobsNeedsChange = m_Jobs.Where(x =>
+						x.AddedGuid != null && x.Profile == e.Profile && fileNameWithoutExt.EndsWith(x.AddedGuid)).ToArray();
+				}
 			}
 
 			if (jobsNeedsChange == null || jobsNeedsChange.Length == 0) return;
