@@ -150,6 +150,7 @@ namespace Ingest.Services.SequentialFill
                 catch (Exception)
                 { }
                 m_thrManager = null;
+                lock (m_DriveSync) m_CurrentDrive = null;
                 m_IsRunning = false;
             }
         }
@@ -215,7 +216,10 @@ namespace Ingest.Services.SequentialFill
                     }
                     if (IAmAlive)
                     {
-                        splitAllChannels();
+                        if (m_CurrentDrive != null)
+                            splitAllChannels();
+                        else
+                            stopAllChannels();
                     }
                 }
             }
