@@ -797,13 +797,13 @@ namespace Ingest.Services.Transfer
             for (int i = 0; i < m_Settings.TransferFolders.Count; i++)
             {
                 TransferFolderSettings tranSett = m_Settings.TransferFolders[i];
-                // The first watched folder that is a case-insensitive prefix of the file path
+                // The longest watched folder that is a case-insensitive prefix of the file path
                 // supplies the settings. Without one, the stored connection string is used as the
                 // target.
-                if (recMain.FileName.StartsWith(tranSett.Folder, StringComparison.CurrentCultureIgnoreCase))
+                if (recMain.FileName.StartsWith(tranSett.Folder, StringComparison.CurrentCultureIgnoreCase)
+                    && (sett == null || tranSett.Folder.Length > sett.Folder.Length))
                 {
                     sett = tranSett;
-                    break;
                 }
             }
   
