@@ -27,7 +27,7 @@ namespace SyvoRix.Tests
             string work = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString())).FullName;
             string[] disks = { Directory.CreateDirectory(Path.Combine(work, "d1")).FullName, Directory.CreateDirectory(Path.Combine(work, "d2")).FullName };
             File.WriteAllText(Path.Combine(work, "DiskWakeUpConfig.xml"),
-                "<Configuration><WakeUpAllDrives>false</WakeUpAllDrives><WakeUpDisklist><Disk Name=\"" + disks[0] + "\"/><Disk Name=\"" + disks[1] + "\"/></WakeUpDisklist></Configuration>");
+                "<Configuration><Enabled>true</Enabled><WakeUpAllDrives>false</WakeUpAllDrives><WakeUpDisklist><Disk Name=\"" + disks[0] + "\"/><Disk Name=\"" + disks[1] + "\"/></WakeUpDisklist></Configuration>");
             // Writing and removing a file in a folder moves the folder's write time.
             DateTime old = new DateTime(2000, 1, 1);
             foreach (string d in disks)

@@ -14,6 +14,9 @@ namespace DiskAwaker
             List<string> drivesForWakeUp = null;
             List<WakeUpThreadParams> wakeUpThreadsParams = null;
 
+            if (!configuration.Enabled)
+                return;
+
             // WakeUpAllDrives takes precedence over any listed disks.
             if (configuration.WakeUpAllDrives)
                 drivesForWakeUp = GetHardDriveList();
