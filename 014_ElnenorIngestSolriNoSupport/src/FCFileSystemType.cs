@@ -89,7 +89,7 @@ namespace Elnenor.Ingest.SolriNoSupport
             string userName = path.Substring(0, path.IndexOf(':'));
             path = path.Remove(0, userName.Length + 1);
             //password
-            string password = path.Substring(0, path.IndexOf('@'));
+            string password = path.Substring(0, path.LastIndexOf('@', path.LastIndexOf(':')));
             path = path.Remove(0, password.Length + 1);
             //server
             string host = path.Substring(0, path.IndexOf(':'));
