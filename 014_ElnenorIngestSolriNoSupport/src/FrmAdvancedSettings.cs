@@ -71,13 +71,16 @@ namespace Elnenor.Ingest.SolriNoSupport
 
         void applySettings()
         {
+            if (m_Settings == null) return;
+
             // Casting the decimal truncates any fraction; the controls' range keeps the result
             // within int.
             m_Settings.TargetBitrate = (int)m_numTargetBitrate.Value;
             m_Settings.StartBitrate = (int)m_numStartBitrate.Value;
-            // Throws if no mode is selected, which happens when the stored mode matched none of
-            // the items.
-            m_Settings.TransferMode = (int)(TransferModeTypes)m_cmbTransferMode.SelectedItem;
+            // Keeps the stored mode if no mode is selected, which happens when the stored mode
+            // matched none of the items.
+            if (m_cmbTransferMode.SelectedItem != null)
+                m_Settings.TransferMode = (int)(TransferModeTypes)m_cmbTransferMode.SelectedItem;
             m_Settings.UseCongestionControl = m_chkUseCongestionControl.Checked;
             m_Settings.VerifyIntegrity = m_chkVerifyIntegrity.Checked;
         }
