@@ -269,8 +269,9 @@ namespace MI2Database
 
         public void RemoveFilter()
         {
-            // Only the field is cleared; the items already in the list stay until the next reload.
+            // The field is cleared and the list is reloaded without a filter.
             this.m_Filter = null;
+            ReloadAfterFilter();
         }
 
         public System.ComponentModel.ListSortDescriptionCollection SortDescriptions
@@ -306,11 +307,12 @@ namespace MI2Database
         #region IDisposable Members
 
         /// <summary>
-        /// Only item registrations are released; the subscription to the static FileRecord.Updated
-        /// event stays in place.
+        /// Item registrations and the subscription to the static FileRecord.Updated event are
+        /// released.
         /// </summary>
         public void Dispose()
         {
+            FileRecord.Updated -= new FileRecord.UpdatedEventHandler(OnItemUpdated);
             for (int i = 0; i < Count; i++)
             {
                 UnregisterToUpdates(this[i]);
