@@ -1145,9 +1145,11 @@ namespace MI2Database
         }
 
         public int TempFileGetPendingJobCountFor(string tempFilePath) {
-            // The count includes jobs whose Status is 0, 3 or 4 for this temp file name. Outside
-            // the lock, and -1 means the query failed.
-            return this.executeIntScaler("SELECT Count(1) FROM TEMPFILES WHERE Status IN (0,3,4) AND TempFileName='" + (tempFilePath ?? string.Empty).Replace("'", "''") +"'");
+            // The count includes jobs whose Status is 0, 3 or 4 for this temp file name. A
+            // result of -1 means the query failed.
+            lock (m_SyncObj) {
+                return this.executeIntScaler("SELECT Count(1) FROM TEMPFILES WHERE Status IN (0,3,4) AND TempFileName='" + (tempFilePath ?? string.Empty).Replace("'", "''") +"'");
+            }
         }
 
         public bool TempFileAdd(TempFileRecord tmp) {
