@@ -140,6 +140,12 @@ namespace Engine.Forms.Audio
             if (profile != null)
                 return;
 
+            if (InvokeRequired)
+            {
+                BeginInvoke(new EncoderStatistics(Events_OnEncoderStatistics), encoder, profile, stats);
+                return;
+            }
+
             // No meter updates while the gain controls are being built.
             if (uiUpdating)
                 return;
