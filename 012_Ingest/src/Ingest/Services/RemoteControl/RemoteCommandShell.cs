@@ -263,7 +263,18 @@ namespace Ingest.Services.RemoteControl
                         break;
                 }
             }
-            catch (Exception ex) { System.Console.WriteLine("CAS Exception: " + ex.Message); }
+            catch (Exception ex)
+            {
+                System.Console.WriteLine("CAS Exception: " + ex.Message);
+                // The failed command line is dropped so later input does not run it again.
+                string rest;
+                if (eventType == CASCarrier.CommunicationEvents.DataAppeared && m_CommandBuffers != null && m_CommandBuffers.TryGetValue(connectionInfo.ID, out rest) && rest.IndexOf("\n") >= 0)
+                {
+                    m_CommandBuffers[connectionInfo.ID] = rest.Remove(0, rest.IndexOf("\n") + 1);
+                    try { m_Carrier.Send(connectionInfo, m_Encoding.GetBytes("### Error during executing command: " + ex.Message + " ###\n"), CASCarrier.OperationModes.Blocking); }
+                    catch { }
+                }
+            }
         }
         #endregion EventCallbacks
 
