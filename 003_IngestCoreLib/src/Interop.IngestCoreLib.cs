@@ -413,8 +413,30 @@ namespace IngestCoreLib
         /// </summary>
         public void Dispose()
         {
-            // The provider has no finalizer of its own (object.Finalize does nothing, and C# may
-            // not call it), so there is nothing to run before SuppressFinalize.
+            // Detaches the sinks still advised and releases the connection point, as the
+            // last remove does.
+            bool lockTaken = false;
+            try
+            {
+                Monitor.Enter(this, ref lockTaken);
+                if (this.m_ConnectionPoint != null)
+                {
+                    foreach (IMIWebRTCEvents_SinkHelper helper in this.m_aEventSinkHelpers)
+                    {
+                        this.m_ConnectionPoint.Unadvise(helper.m_dwCookie);
+                    }
+                    Marshal.ReleaseComObject(this.m_ConnectionPoint);
+                    this.m_ConnectionPoint = null;
+                    this.m_aEventSinkHelpers = null;
+                }
+            }
+            finally
+            {
+                if (lockTaken)
+                {
+                    Monitor.Exit(this);
+                }
+            }
             GC.SuppressFinalize(this);
         }
     }
@@ -589,6 +611,30 @@ namespace IngestCoreLib
         /// </summary>
         public void Dispose()
         {
+            // Detaches the sinks still advised and releases the connection point, as the
+            // last remove does.
+            bool lockTaken = false;
+            try
+            {
+                Monitor.Enter(this, ref lockTaken);
+                if (this.m_ConnectionPoint != null)
+                {
+                    foreach (IMISignalStatusEvents_SinkHelper helper in this.m_aEventSinkHelpers)
+                    {
+                        this.m_ConnectionPoint.Unadvise(helper.m_dwCookie);
+                    }
+                    Marshal.ReleaseComObject(this.m_ConnectionPoint);
+                    this.m_ConnectionPoint = null;
+                    this.m_aEventSinkHelpers = null;
+                }
+            }
+            finally
+            {
+                if (lockTaken)
+                {
+                    Monitor.Exit(this);
+                }
+            }
             GC.SuppressFinalize(this);
         }
     }
@@ -867,6 +913,30 @@ namespace IngestCoreLib
         /// </summary>
         public void Dispose()
         {
+            // Detaches the sinks still advised and releases the connection point, as the
+            // last remove does.
+            bool lockTaken = false;
+            try
+            {
+                Monitor.Enter(this, ref lockTaken);
+                if (this.m_ConnectionPoint != null)
+                {
+                    foreach (IMIEncoderEvents_SinkHelper helper in this.m_aEventSinkHelpers)
+                    {
+                        this.m_ConnectionPoint.Unadvise(helper.m_dwCookie);
+                    }
+                    Marshal.ReleaseComObject(this.m_ConnectionPoint);
+                    this.m_ConnectionPoint = null;
+                    this.m_aEventSinkHelpers = null;
+                }
+            }
+            finally
+            {
+                if (lockTaken)
+                {
+                    Monitor.Exit(this);
+                }
+            }
             GC.SuppressFinalize(this);
         }
     }
@@ -1343,6 +1413,30 @@ namespace IngestCoreLib
         /// </summary>
         public void Dispose()
         {
+            // Detaches the sinks still advised and releases the connection point, as the
+            // last remove does.
+            bool lockTaken = false;
+            try
+            {
+                Monitor.Enter(this, ref lockTaken);
+                if (this.m_ConnectionPoint != null)
+                {
+                    foreach (IMICompressionOutput_SinkHelper helper in this.m_aEventSinkHelpers)
+                    {
+                        this.m_ConnectionPoint.Unadvise(helper.m_dwCookie);
+                    }
+                    Marshal.ReleaseComObject(this.m_ConnectionPoint);
+                    this.m_ConnectionPoint = null;
+                    this.m_aEventSinkHelpers = null;
+                }
+            }
+            finally
+            {
+                if (lockTaken)
+                {
+                    Monitor.Exit(this);
+                }
+            }
             GC.SuppressFinalize(this);
         }
     }
