@@ -11,13 +11,6 @@ namespace SyvoRix.Tests
     {
         static string NewFolder() => Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString())).FullName;
 
-        // Test helper: a filter that accepts only the files of one extension.
-        sealed class ExtensionOnly : IMtsFileFilter
-        {
-            public string Extension;
-            public bool CheckFile(string filePath) => string.Compare(Path.GetExtension(filePath), Extension, true) == 0;
-        }
-
         static List<string> Watch(IMtsDirectoryWatcher watcher, string folder, Action drop, IMtsFileFilter filter = null)
         {
             var found = new List<string>();
@@ -62,7 +55,7 @@ namespace SyvoRix.Tests
             {
                 File.WriteAllText(Path.Combine(folder, "notes.txt"), "x");
                 File.WriteAllText(Path.Combine(folder, "clip.mxf"), "x");
-            }, new ExtensionOnly { Extension = ".mxf" });
+            }, new ObmenoFileExtensionFilter { ValidExtensions = new List<string> { "MXF" } });   // as typed in the settings
             Assert.Contains("clip.mxf", found);
             Assert.DoesNotContain("notes.txt", found);
         }

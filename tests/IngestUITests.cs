@@ -155,7 +155,7 @@ namespace SyvoRix.Tests
             added.ForEach(s => services.Add(s.Key, s.Value));
 
             // A watcher of the project: the input folder, .avi files, a DV profile, and the rule
-            // that copies .avi files straight to the output folder.
+            // that copies .mxf and .avi files straight to the output folder.
             var watcher = new MtsFolderWatcherSettings();
             watcher.General.Name = "Inbox";
             watcher.General.Directories = new[] { input };
@@ -171,7 +171,7 @@ namespace SyvoRix.Tests
             watcher.Transcode.Profiles = new[] { profile };
             watcher.DirectCopy.EnableDirectCopy = true;
             watcher.DirectCopy.CheckExtension = true;
-            watcher.DirectCopy.FileExtensions = new[] { "avi" };
+            watcher.DirectCopy.FileExtensions = new[] { "mxf", "avi" };
             watcher.DirectCopy.TargetDirectories = new[] { output };
             manager.ProjectSettings.Watchers = new[] { watcher };
 
@@ -189,6 +189,8 @@ namespace SyvoRix.Tests
             {
                 panel.StartWatcher();
                 Assert.Equal(MI2FolderWatcherState.Running, watchers.FolderWatchers[0].State);
+                // Starting applies the panel's settings: the rule's extensions come back as they were.
+                Assert.Equal(new[] { "mxf", "avi" }, watchers.FolderWatchers[0].Settings.DirectCopy.FileExtensions);
                 File.WriteAllText(Path.Combine(input, "news.avi"), "clip");
 
                 string clip = Path.Combine(input, "news.avi");
