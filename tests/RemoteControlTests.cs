@@ -5,6 +5,7 @@ using System.Net;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading;
+using System.Threading.Tasks;
 using System.Xml;
 using System.Xml.Serialization;
 using Elnenor.SSH;
@@ -137,6 +138,42 @@ namespace SyvoRix.Tests
             }
         }
 
+        // A command line the shell cannot run is answered and dropped: an unterminated quote as the
+        // only argument gets an error reply, and the next command gets its own reply (the bad line
+        // is not run again in front of it).
+        [Fact]
+        public void Telnet_ABadCommandLineIsAnsweredAndNotRunAgain()
+        {
+            var manager = new RemoteTestManager();
+            MI2RemoteSettings settings = manager.ApplicationSettings.RemoteSettings;
+            settings.PortNumber = FreePort();
+            settings.PasswordIsEnabled = false;
+            settings.ClientIPRange = "127.0.0.1-127.0.0.1";
+            string project = Path.Combine(Path.GetTempPath(), "telnet-" + Guid.NewGuid().ToString("N") + ".mip");
+
+            var shell = new RemoteCommandShell<MI2Commands>(new EchoLanguage(), new ListReports(), manager);
+            shell.Initialize(new MI2Commands(manager), settings);
+            shell.Start();
+            try
+            {
+                using (var client = new TcpClient())
+                {
+                    client.Connect(IPAddress.Loopback, settings.PortNumber);
+                    NetworkStream stream = client.GetStream();
+                    ReadUntil(stream, "help");
+
+                    Assert.Contains("ERR\r\nInvalid Path", Send(stream, "Save \"", "\n"));
+                    Assert.Contains("Project file saved", Send(stream, "Save " + project, "saved"));
+                    Assert.True(File.Exists(project));
+                }
+            }
+            finally
+            {
+                shell.Stop();
+                File.Delete(project);
+            }
+        }
+
         // Without a licence the manager reports no product type, and the Telnet service stays off.
         [Fact]
         public void Telnet_ServiceStaysOffWithoutALicence()
@@ -191,6 +228,38 @@ namespace SyvoRix.Tests
             finally
             {
                 carrier.Dispose();
+            }
+        }
+
+        // A Connect to a host name that is no IP address fails, and the carrier still connects
+        // afterwards: the next Connect to a listening carrier returns in time with a slot.
+        [Fact]
+        public void Carrier_ConnectsAfterAFailedConnect()
+        {
+            var accepted = new ManualResetEvent(false);
+            var server = new CASCarrier(CASModes.Server__Regular);
+            var carrier = new CASCarrier(CASModes.Server__Regular);
+            server.CommunicationEvent += (s, type, info) =>
+            {
+                if (type == CASCarrier.CommunicationEvents.ClientAccepted)
+                    accepted.Set();
+            };
+            try
+            {
+                server.Open(FreePort(), true, new List<string> { "127.0.0.1-127.0.0.1" });
+                int index = 0;
+                Assert.Throws<FormatException>(() => carrier.Connect("nonsense", server.Port, "server", ref index));
+
+                int slot = -1;
+                Task connect = Task.Run(() => slot = carrier.Connect("127.0.0.1", server.Port, "server", ref index));
+                Assert.True(connect.Wait(5000), "Connect did not return");
+                Assert.True(slot >= 0);
+                Assert.True(accepted.WaitOne(3000));
+            }
+            finally
+            {
+                carrier.Dispose();
+                server.Dispose();
             }
         }
 
