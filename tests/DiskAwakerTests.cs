@@ -21,20 +21,23 @@ namespace SyvoRix.Tests
             }
         }
 
-        [Fact]
-        public void WakesEachListedDiskWithATemporaryFileAndRemovesIt()
+        [Theory]
+        [InlineData(true)]
+        [InlineData(false)]
+        public void WakesEachListedDiskWithATemporaryFileAndRemovesItOnlyWhenEnabled(bool enabled)
         {
             string work = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString())).FullName;
             string[] disks = { Directory.CreateDirectory(Path.Combine(work, "d1")).FullName, Directory.CreateDirectory(Path.Combine(work, "d2")).FullName };
             File.WriteAllText(Path.Combine(work, "DiskWakeUpConfig.xml"),
-                "<Configuration><Enabled>true</Enabled><WakeUpAllDrives>false</WakeUpAllDrives><WakeUpDisklist><Disk Name=\"" + disks[0] + "\"/><Disk Name=\"" + disks[1] + "\"/></WakeUpDisklist></Configuration>");
+                "<Configuration><Enabled>" + (enabled ? "true" : "false") + "</Enabled><WakeUpAllDrives>false</WakeUpAllDrives><WakeUpDisklist><Disk Name=\"" + disks[0] + "\"/><Disk Name=\"" + disks[1] + "\"/></WakeUpDisklist></Configuration>");
             // Writing and removing a file in a folder moves the folder's write time.
             DateTime old = new DateTime(2000, 1, 1);
             foreach (string d in disks)
                 Directory.SetLastWriteTimeUtc(d, old);
             RunAwaker(work);
-            Assert.True(Directory.GetLastWriteTimeUtc(disks[0]) > old);
-            Assert.True(Directory.GetLastWriteTimeUtc(disks[1]) > old);
+            // Disabled, the disks are left untouched.
+            Assert.Equal(enabled, Directory.GetLastWriteTimeUtc(disks[0]) > old);
+            Assert.Equal(enabled, Directory.GetLastWriteTimeUtc(disks[1]) > old);
             Assert.Empty(Directory.GetFiles(disks[0]));
             Assert.Empty(Directory.GetFiles(disks[1]));
         }

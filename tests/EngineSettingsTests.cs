@@ -132,6 +132,42 @@ namespace SyvoRix.Tests
             Assert.NotSame(filter, copy.GetFilter(TrackerConstants.FILTER_TYPE_OVERLAY));
         }
 
+        [Fact]
+        public void AudioMixers_ReadBackTheStringsTheyWrite()
+        {
+            // Two targets fed from sources 3 and 4 of four.
+            var mixer = new MI2AudioMixerSettings { TargetChannelCount = 2, SourceChannelCount = 4, Channels = new List<MI2AudioMixerChannel>() };
+            for (int target = 1; target <= 2; target++)
+            {
+                var ch = new MI2AudioMixerChannel(target, MI2AudioMix.SourceChannel);
+                ch.AddSourceChannel(target + 2);
+                mixer.Channels.Add(ch);
+            }
+            string mixerString = mixer.ToSettingsString();
+            Assert.Equal("-adec mxr 2 4 1 3 2 4", mixerString);
+            MI2AudioMixerSettings mixerBack = MI2AudioMixerSettings.FromString(mixerString);
+            Assert.Equal(2, mixerBack.TargetChannelCount);
+            Assert.Equal(4, mixerBack.SourceChannelCount);
+            Assert.Equal(new[] { "1<3", "2<4" }, mixerBack.Channels.Select(c => c.TargetChannel + "<" + string.Join(",", c.GetSourceChannelList())).ToArray());
+
+            // Three streams of two channels out of six sources.
+            var streams = new MI2AudioStreamMixerSettings { TargetStreamCount = 3, TargetChannelCount = 2, SourceChannelCount = 6 };
+            for (int sn = 0; sn < 3; sn++)
+            {
+                var stream = new MI2AudioStream { StreamNo = sn + 1 };
+                stream.Channels.Add(new MI2AudioStreamChannel(6 - 2 * sn));
+                stream.Channels.Add(new MI2AudioStreamChannel(5 - 2 * sn));
+                streams.Streams.Add(stream);
+            }
+            string streamString = streams.ToSettingsString();
+            Assert.Equal("-adec mix 3 2 6 5 4 3 2 1 6", streamString);
+            MI2AudioStreamMixerSettings streamsBack = MI2AudioStreamMixerSettings.FromString(streamString);
+            Assert.Equal(3, streamsBack.TargetStreamCount);
+            Assert.Equal(2, streamsBack.TargetChannelCount);
+            Assert.Equal(6, streamsBack.SourceChannelCount);
+            Assert.Equal(new[] { "1:6,5", "2:4,3", "3:2,1" }, streamsBack.Streams.Select(st => st.StreamNo + ":" + string.Join(",", st.Channels.Select(c => c.SourceChannel))).ToArray());
+        }
+
         static string NewFile(string name)
         {
             if (ModuleSettings.SyvoRixAppFolder == null)

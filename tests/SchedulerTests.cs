@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using Engine;
+using Engine.Controls.Timeline;
 using Engine.Encoding;
 using Engine.Utility.Language;
 using Ingest.Extensions;
@@ -88,6 +89,27 @@ namespace SyvoRix.Tests
             Assert.Null(scheduler.CheckOverlap(Once("next", Monday.AddHours(1), Monday.AddHours(2)), null));
             Assert.Null(scheduler.CheckOverlap(Once("edited", Monday, Monday.AddHours(1)), morning));
             Assert.Same(morning, scheduler.CheckOverlap(Daily(Monday.AddDays(-2).AddMinutes(30), 3, TaskDays.All), null));
+        }
+
+        [Fact]
+        public void TimelineDrawsTheOccurrencesInItsRangeOfADailyItemThatBeganBeforeIt()
+        {
+            List<string> reports;
+            ICaptureScheduler scheduler = NewScheduler(out reports);
+            // The timeline shows today and the seven days after it; the item runs six days from three days before.
+            ScheduleItem item = Daily(DateTime.Today.AddDays(-3).AddHours(10), 6, TaskDays.All);
+            scheduler.ItemList.Add(new KeyValuePair<ScheduleItem, string>(item, item.Name));
+            IIngestEncoder encoder = Answering.Create<IIngestEncoder>((m, a) => m == "get_Scheduler" ? scheduler : null);
+
+            using (var control = new SyvoRix.Forms.Scheduler.CtrlTimeLine())
+            {
+                control.SetEncoder(encoder);
+                ObmenoTimeLineControl timeLine = control.Controls.Cast<System.Windows.Forms.Control>()
+                    .SelectMany(panel => panel.Controls.Cast<System.Windows.Forms.Control>()).OfType<ObmenoTimeLineControl>().Single();
+
+                List<ObmenoIntervalPart> parts = timeLine.GetAllPartsFromObject(item);
+                Assert.Equal(Enumerable.Range(0, 3).Select(d => DateTime.Today.AddDays(d).AddHours(10)).ToArray(), parts.Select(p => p.StartTime).OrderBy(t => t).ToArray());
+            }
         }
 
         [Fact]
