@@ -162,6 +162,25 @@ namespace SyvoRix.Tests
         }
 
         [Fact]
+        public void DecimalAndFloatValuesSavedWithEitherSeparatorReadTheSameOnACommaDecimalMachine()
+        {
+            MLField amount = new MLField { ID = -1, GUID = "F-AMOUNT", Name = "Amount", FieldType = CasFieldType.Decimal, ControlType = CasControlType.NumericBox, IsCustom = true };
+            System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentCulture;
+            System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            try
+            {
+                foreach (string saved in new[] { "m12.5", "m12,5" })
+                    Assert.Equal(12.5m, new MLMetadataItem { EncodedValue = saved, Field = amount }.Value);
+                foreach (string saved in new[] { "f12.5", "f12,5" })
+                    Assert.Equal(12.5f, new MLMetadataItem { EncodedValue = saved, Field = amount }.Value);
+            }
+            finally
+            {
+                System.Globalization.CultureInfo.CurrentCulture = culture;
+            }
+        }
+
+        [Fact]
         public void CsvExporterWritesOneLinePerMarker()
         {
             string path = MetadataWithMarkers(new MLFieldCollection()).Export(CsvGuid, 25.0, Path.Combine(NewDir(), "clip.mov.XML"));
@@ -217,12 +236,20 @@ namespace SyvoRix.Tests
         public void XmpExporterWritesASidecarWithMarkersInFrames()
         {
             string dir = NewDir();
-            string path = MetadataWithMarkers(new MLFieldCollection()).Export(XmpGuid, 25.0, Path.Combine(dir, "clip.mxf.XML"));
+            MLMetadata metadata = MetadataWithMarkers(new MLFieldCollection());
+            MLField slug = new MLField { ID = -1, GUID = Guid.NewGuid().ToString(), Name = "Slug", FieldType = CasFieldType.String, IsCustom = true };
+            metadata.Add(new MLMetadataItem(slug, "A & \"B\" <c>"));
+            ((DataTable)metadata.GetMarkPointsItem().Value).Rows[0]["Elnenor.Media.Description"] = "Goal & first";
+            string path = metadata.Export(XmpGuid, 25.0, Path.Combine(dir, "clip.mxf.XML"));
             Assert.Equal(Path.Combine(dir, "clip.mxf.xmp"), path);
+            System.Xml.Linq.XNamespace dm = "http://ns.adobe.com/xmp/1.0/DynamicMedia/";
+            var doc = System.Xml.Linq.XDocument.Load(path);
+            Assert.Equal("A & \"B\" <c>", doc.Descendants().Select(e => (string)e.Attribute(dm + "Slug")).Single(v => v != null));
+            Assert.Equal(new[] { "Goal & first", "Interview end" }, doc.Descendants().Select(e => (string)e.Attribute(dm + "name")).Where(v => v != null).ToArray());
             string text = File.ReadAllText(path);
             Assert.Contains("xmpDM:Title=\"News [DATE]\"", text);
             Assert.Contains("xmpDM:frameRate=\"f25\"", text);
-            Assert.Contains("xmpDM:startTime=\"25\"\nxmpDM:name=\"Goal, first\"", text.Replace("\r\n", "\n"));
+            Assert.Contains("xmpDM:startTime=\"25\"\nxmpDM:name=\"Goal &amp; first\"", text.Replace("\r\n", "\n"));
             Assert.Contains("xmpDM:startTime=\"50\"\nxmpDM:duration=\"50\"\nxmpDM:name=\"Interview end\"", text.Replace("\r\n", "\n"));
             Assert.DoesNotContain("startTime=\"100\"", text);
 
@@ -303,6 +330,30 @@ namespace SyvoRix.Tests
             {
                 hub.Unsubscribe(onAdded);
             }
+        }
+
+        [Fact]
+        public void AListItemLoadedIntoTheTabOfItsFieldGetsATableOfItsOwn()
+        {
+            EnsureServices();
+            MLField text = new MLField { ID = -1, GUID = "F-TEXT", Name = "Reporter", FieldType = CasFieldType.String, IsCustom = true };
+            MLField list = new MLField { ID = -1, GUID = "F-LIST", Name = "Shots", FieldType = CasFieldType.List, ControlType = CasControlType.List, IsCustom = true, Columns = new MLFieldColumnList() };
+            list.Columns.Add(new MLFieldColumn(text, null, false, true));
+            MLMetadata metadata = new MLMetadata();
+            CtrlMetadataList ctrl = new CtrlMetadataList();
+            ctrl.Metadata = metadata;
+            ctrl.AddMetadata(list);
+            DataTable first = (DataTable)metadata.GetItem("F-LIST").Value;
+            first.Rows.Add(first.NewRow());
+
+            MLMetadataItem second = new MLMetadataItem { Field = list };
+            metadata.Add(second);
+
+            Assert.Single(((TabControl)ctrl.Controls[0]).TabPages);
+            DataTable table = Assert.IsType<DataTable>(second.Value);
+            Assert.NotSame(first, table);
+            Assert.Empty(table.Rows.Cast<DataRow>());
+            Assert.Single(first.Rows.Cast<DataRow>());
         }
     }
 }
