@@ -18,18 +18,16 @@ namespace Engine
 			// be found.
 			if (profile != null && profile.Metadata != null)
 			{
-				string text;
+				string path;
 				if (filePath == null)
 				{
-					string createdFilename = profile.CreatedFilename;
-					text = createdFilename;
+					path = profile.CreatedFilename;
 				}
 				else
 				{
-					text = filePath;
+					path = filePath;
 				}
-				string text2 = text;
-				if (string.IsNullOrEmpty(text2))
+				if (string.IsNullOrEmpty(path))
 				{
 					return null;
 				}
@@ -37,13 +35,13 @@ namespace Engine
 				// of the created file name.
 				if (profile.CurrentFormatHelper.IsMultiFile)
 				{
-					text2 = profile.CurrentFormatHelper.GetFinalMainFilePath(text2);
+					path = profile.CurrentFormatHelper.GetFinalMainFilePath(path);
 				}
-				profile.Metadata.SourceFilePath = text2;
+				profile.Metadata.SourceFilePath = path;
 				// The exporter swaps this extension for its own, so "clip.mov" gives "clip.mov.xml"
 				// beside the recording.
-				text2 += ".XML";
-				string result = profile.Metadata.Export(ServiceLocator.GetService<IIngestManager>().ApplicationSettings.MetadataSettings.ExporterID, (double)profile.Encoder.SourceFrameRate, text2);
+				path += ".XML";
+				string result = profile.Metadata.Export(ServiceLocator.GetService<IIngestManager>().ApplicationSettings.MetadataSettings.ExporterID, (double)profile.Encoder.SourceFrameRate, path);
 				if (showMessage)
 				{
 					// A non-null result counts as success and is put into the message; null means

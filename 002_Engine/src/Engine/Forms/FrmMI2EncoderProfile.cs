@@ -723,9 +723,9 @@ namespace Engine.Forms
                 IMIPropertyGroup subGroup = obj as IMIPropertyGroup;
                 if (subGroup != null && subGroup.Name == CryptoHelper.DecryptPayloadText(52864))
                 {
-                    foreach (object obj2 in (subGroup.Properties as object[]))
+                    foreach (object subObj in (subGroup.Properties as object[]))
                     {
-                        IMIProperty property = obj2 as IMIProperty;
+                        IMIProperty property = subObj as IMIProperty;
                         if (property != null)
                         {
                             if (property.Name == CryptoHelper.DecryptPayloadText(52904))

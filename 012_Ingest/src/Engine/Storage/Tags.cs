@@ -245,8 +245,8 @@ namespace Engine.Storage
 			}
 			for (int j = 0; j < list.Count; j++)
 			{
-				string text2 = list[j];
-				string tagValue = getTagValue(text2, timeValue);
+				string tag = list[j];
+				string tagValue = getTagValue(tag, timeValue);
 				if (tagValue == null)
 				{
 					if (!replaceMissingTags)
@@ -257,7 +257,7 @@ namespace Engine.Storage
 				}
 				// Replace changes every occurrence, so a repeated tag is expanded on its first
 				// pass and matches nothing later.
-				text = text.Replace(text2, tagValue);
+				text = text.Replace(tag, tagValue);
 			}
 			return text;
 		}

@@ -81,17 +81,17 @@ namespace Engine.Forms.Settings
                 this.mtsDataGridView1.Rows.Add(new object[] { j.ToString() });
             }
             int count = this.mtsDataGridView1.Columns.Count;
-            int num4 = this.mtsDataGridView1.Rows.Count;
+            int rowCount = this.mtsDataGridView1.Rows.Count;
             // Only source columns 1..srcChannelCount stay visible. For example, with 4 sources,
             // columns 5..64 are hidden and read-only.
             for (int k = this.srcChannelCount + 1; k < count; k++)
             {
-                DataGridViewColumn column2 = this.mtsDataGridView1.Columns[k];
-                column2.ReadOnly = true;
-                column2.HeaderText = null;
-                column2.Visible = false;
+                DataGridViewColumn column = this.mtsDataGridView1.Columns[k];
+                column.ReadOnly = true;
+                column.HeaderText = null;
+                column.Visible = false;
             }
-            for (int m = this.tgtChannelCount; m < num4; m++)
+            for (int m = this.tgtChannelCount; m < rowCount; m++)
             {
                 DataGridViewRow row = this.mtsDataGridView1.Rows[m];
                 row.Cells[0].Value = null;
@@ -103,12 +103,12 @@ namespace Engine.Forms.Settings
             }
             // Every visible checkbox starts unchecked. SetData then ticks the saved routes on top
             // of this.
-            for (int num8 = 0; num8 < this.tgtChannelCount; num8++)
+            for (int target = 0; target < this.tgtChannelCount; target++)
             {
-                DataGridViewRow row2 = this.mtsDataGridView1.Rows[num8];
-                for (int num9 = 1; num9 <= this.srcChannelCount; num9++)
+                DataGridViewRow targetRow = this.mtsDataGridView1.Rows[target];
+                for (int source = 1; source <= this.srcChannelCount; source++)
                 {
-                    row2.Cells[num9].Value = false;
+                    targetRow.Cells[source].Value = false;
                 }
             }
         }

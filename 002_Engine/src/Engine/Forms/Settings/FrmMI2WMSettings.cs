@@ -1117,19 +1117,19 @@ namespace Engine.Forms.Settings
 		{
 			if (m_CurrentStream != null)
 			{
-				int num = (int)numWidth.Value;
+				int size = (int)numWidth.Value;
 				// The value is rounded up to the next multiple of 8. For example, 641 becomes 648.
 				// Writing Value back raises this handler again, but the second pass finds no
 				// remainder, so the recursion stops there.
-				int num2 = num % 8;
-				if (num2 != 0)
+				int remainder = size % 8;
+				if (remainder != 0)
 				{
 					// Rounding up past the 8000 maximum is not possible, because 8000 is itself a
 					// multiple of 8.
-					num += 8 - num2;
+					size += 8 - remainder;
 				}
-				numWidth.Value = num;
-				m_CurrentStream.VideoWidth = (uint)num;
+				numWidth.Value = size;
+				m_CurrentStream.VideoWidth = (uint)size;
 			}
 		}
 
@@ -1137,16 +1137,16 @@ namespace Engine.Forms.Settings
 		{
 			if (m_CurrentStream != null)
 			{
-				int num = (int)numHeight.Value;
+				int size = (int)numHeight.Value;
 				// The height gets the same rounding up to a multiple of 8 as the width, and it
 				// ends its own re-entry the same way.
-				int num2 = num % 8;
-				if (num2 != 0)
+				int remainder = size % 8;
+				if (remainder != 0)
 				{
-					num += 8 - num2;
+					size += 8 - remainder;
 				}
-				numHeight.Value = num;
-				m_CurrentStream.VideoHeight = (uint)num;
+				numHeight.Value = size;
+				m_CurrentStream.VideoHeight = (uint)size;
 			}
 		}
 

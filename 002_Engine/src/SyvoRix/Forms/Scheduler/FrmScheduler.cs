@@ -641,8 +641,8 @@ namespace SyvoRix.Forms.Scheduler
 			{
 				// The file format is chosen only by extension. ".xml" (in any case) selects the
 				// XML form, and anything else is saved in the other format.
-				bool flag = Path.GetExtension(text).ToLowerInvariant() == ".xml";
-				bool flag2 = false;
+				bool asXml = Path.GetExtension(text).ToLowerInvariant() == ".xml";
+				bool wasScheduling = false;
 				// Scheduling is switched off while the items are written and switched back on
 				// afterwards, so the file is saved from a non-running scheduler. Because Enabled
 				// is true here, CheckModeAndEnableScheduler inside tsbScheduling_Click shows no
@@ -650,12 +650,12 @@ namespace SyvoRix.Forms.Scheduler
 				if (m_CurrentEncoder.Scheduler.Enabled)
 				{
 					tsbScheduling_Click(sender, m);
-					flag2 = true;
+					wasScheduling = true;
 				}
 				MI2SchedulerSettings mI2SchedulerSettings = new MI2SchedulerSettings();
 				mI2SchedulerSettings.Items = CurrentSheduler.SaveItems;
-				mI2SchedulerSettings.Save(text, flag);
-				if (flag2)
+				mI2SchedulerSettings.Save(text, asXml);
+				if (wasScheduling)
 				{
 					tsbScheduling_Click(sender, m);
 				}
