@@ -28,7 +28,7 @@ namespace Engine.Forms
             _securityController = securityController;
             _operationName = operationName;
             InitializeComponent();
-            ((Control)txtPassword).Text = defPass;
+            txtPassword.Text = defPass;
             // Runs after InitializeComponent so translated captions replace the designer's
             // defaults.
             ApplyLanguage();
@@ -42,7 +42,7 @@ namespace Engine.Forms
         {
             get
             {
-                return ((RadioButton)rbUnlockSession).Checked;
+                return rbUnlockSession.Checked;
             }
         }
 
@@ -56,11 +56,11 @@ namespace Engine.Forms
             }
 
             this.Text = mtsLanguageProvider.GetStatement("securityPass", "Enter password");
-            ((Control)lblPassword).Text = mtsLanguageProvider.GetStatement("pass", "Password:");
-            ((Control)rbEnterPassword).Text = mtsLanguageProvider.GetStatement("securityPass", "Enter password");
-            ((Control)rbUnlockSession).Text = mtsLanguageProvider.GetStatement("securityPass", "Unlocks this session");
-            ((Control)btnOk).Text = mtsLanguageProvider.GetStatement("ok", "OK");
-            ((Control)btnCancel).Text = mtsLanguageProvider.GetStatement("ok", "Cancel");
+            lblPassword.Text = mtsLanguageProvider.GetStatement("pass", "Password:");
+            rbEnterPassword.Text = mtsLanguageProvider.GetStatement("securityPass", "Enter password");
+            rbUnlockSession.Text = mtsLanguageProvider.GetStatement("securityPass", "Unlocks this session");
+            btnOk.Text = mtsLanguageProvider.GetStatement("ok", "OK");
+            btnCancel.Text = mtsLanguageProvider.GetStatement("ok", "Cancel");
         }
 
         protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
@@ -79,11 +79,11 @@ namespace Engine.Forms
         private void BtnOk_Click(object e, EventArgs m)
         {
             // A result of zero means accepted, and any other value is treated as a rejection.
-            MISecurityResult result = _securityController.CheckOperationWithSessionUnlock(null, _operationName, ((Control)txtPassword).Text, ((RadioButton)rbUnlockSession).Checked);
+            MISecurityResult result = _securityController.CheckOperationWithSessionUnlock(null, _operationName, txtPassword.Text, rbUnlockSession.Checked);
             if (result != 0)
             {
-                ((Control)txtPassword).BackColor = Color.Red;
-                ((Control)txtPassword).Focus();
+                txtPassword.BackColor = Color.Red;
+                txtPassword.Focus();
                 // The dialog stays open after a failure and the red colour is never reset here, so
                 // it remains through later attempts.
                 return;
@@ -129,92 +129,92 @@ namespace Engine.Forms
             btnCancel = new MtsButton();
             grpPassword = new MtsGroupBox();
             lblSeparator = new MtsLabel();
-            ((Control)grpPassword).SuspendLayout();
+            grpPassword.SuspendLayout();
             SuspendLayout();
-            ((Control)lblPassword).AutoSize = true;
-            ((Control)lblPassword).Location = new Point(9, 21);
-            ((Control)lblPassword).Name = "mtsLabel1";
-            ((Control)lblPassword).Size = new Size(58, 14);
-            ((Control)lblPassword).TabIndex = 0;
-            ((Control)lblPassword).Text = "Password:";
-            ((Control)txtPassword).Location = new Point(99, 17);
-            ((TextBoxBase)txtPassword).MaxLength = 16;
-            ((Control)txtPassword).Name = "txtPassword";
-            ((TextBox)txtPassword).PasswordChar = '*';
-            ((Control)txtPassword).Size = new Size(129, 22);
-            ((Control)txtPassword).TabIndex = 0;
-            ((Control)txtPassword).KeyDown += new KeyEventHandler(TxtPassword_KeyDown);
-            ((Control)rbEnterPassword).AutoSize = true;
-            ((RadioButton)rbEnterPassword).Checked = true;
-            ((Control)rbEnterPassword).Location = new Point(12, 59);
-            ((Control)rbEnterPassword).Name = "rbEnterPassword";
-            ((Control)rbEnterPassword).Size = new Size(147, 18);
-            ((Control)rbEnterPassword).TabIndex = 1;
-            ((RadioButton)rbEnterPassword).TabStop = true;
-            ((Control)rbEnterPassword).Text = "Enter password";
-            ((ButtonBase)rbEnterPassword).UseVisualStyleBackColor = true;
-            ((Control)rbUnlockSession).AutoSize = true;
-            ((Control)rbUnlockSession).Location = new Point(12, 83);
-            ((Control)rbUnlockSession).Name = "rbUnlockSession";
-            ((Control)rbUnlockSession).Size = new Size(191, 18);
-            ((Control)rbUnlockSession).TabIndex = 2;
-            ((Control)rbUnlockSession).Text = "Unlocks this session";
-            ((ButtonBase)rbUnlockSession).UseVisualStyleBackColor = true;
-            ((Control)btnOk).Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
-            ((Control)btnOk).Cursor = Cursors.Default;
-            ((ButtonBase)btnOk).Image = (Image)SyvoRix.Properties.Resources.dialog_apply;
-            ((ButtonBase)btnOk).ImageAlign = ContentAlignment.MiddleLeft;
-            ((Control)btnOk).Location = new Point(106, 122);
-            ((Control)btnOk).Name = "btnOk";
-            ((Control)btnOk).Size = new Size(85, 25);
-            ((Control)btnOk).TabIndex = 3;
-            ((Control)btnOk).Text = "OK";
-            ((ButtonBase)btnOk).TextAlign = ContentAlignment.MiddleRight;
-            ((Control)btnOk).Click += new EventHandler(BtnOk_Click);
-            ((Control)btnCancel).Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
-            ((Control)btnCancel).Cursor = Cursors.Default;
-            ((ButtonBase)btnCancel).Image = (Image)SyvoRix.Properties.Resources.dialog_cancel;
-            ((ButtonBase)btnCancel).ImageAlign = ContentAlignment.MiddleLeft;
-            ((Control)btnCancel).Location = new Point(194, 122);
-            ((Control)btnCancel).Name = "btnCancel";
-            ((Control)btnCancel).Size = new Size(85, 25);
-            ((Control)btnCancel).TabIndex = 4;
-            ((Control)btnCancel).Text = "Cancel";
-            ((ButtonBase)btnCancel).TextAlign = ContentAlignment.MiddleRight;
-            ((Control)btnCancel).Click += new EventHandler(BtnCancel_Click);
-            ((Control)grpPassword).Controls.Add((Control)(object)lblSeparator);
-            ((Control)grpPassword).Controls.Add((Control)(object)lblPassword);
-            ((Control)grpPassword).Controls.Add((Control)(object)txtPassword);
-            ((Control)grpPassword).Controls.Add((Control)(object)rbEnterPassword);
-            ((Control)grpPassword).Controls.Add((Control)(object)rbUnlockSession);
-            ((Control)grpPassword).Location = new Point(5, 1);
-            ((Control)grpPassword).Name = "grpPassword";
-            ((Control)grpPassword).Size = new Size(274, 112);
-            ((Control)grpPassword).TabIndex = 0;
-            ((GroupBox)grpPassword).TabStop = false;
-            ((Control)lblSeparator).BackColor = Color.FromArgb(100, 100, 100);
-            ((Control)lblSeparator).Location = new Point(12, 48);
-            ((Control)lblSeparator).Name = "mtsLabel2";
-            ((Control)lblSeparator).Size = new Size(250, 2);
-            ((Control)lblSeparator).TabIndex = 16;
+            lblPassword.AutoSize = true;
+            lblPassword.Location = new Point(9, 21);
+            lblPassword.Name = "mtsLabel1";
+            lblPassword.Size = new Size(58, 14);
+            lblPassword.TabIndex = 0;
+            lblPassword.Text = "Password:";
+            txtPassword.Location = new Point(99, 17);
+            txtPassword.MaxLength = 16;
+            txtPassword.Name = "txtPassword";
+            txtPassword.PasswordChar = '*';
+            txtPassword.Size = new Size(129, 22);
+            txtPassword.TabIndex = 0;
+            txtPassword.KeyDown += new KeyEventHandler(TxtPassword_KeyDown);
+            rbEnterPassword.AutoSize = true;
+            rbEnterPassword.Checked = true;
+            rbEnterPassword.Location = new Point(12, 59);
+            rbEnterPassword.Name = "rbEnterPassword";
+            rbEnterPassword.Size = new Size(147, 18);
+            rbEnterPassword.TabIndex = 1;
+            rbEnterPassword.TabStop = true;
+            rbEnterPassword.Text = "Enter password";
+            rbEnterPassword.UseVisualStyleBackColor = true;
+            rbUnlockSession.AutoSize = true;
+            rbUnlockSession.Location = new Point(12, 83);
+            rbUnlockSession.Name = "rbUnlockSession";
+            rbUnlockSession.Size = new Size(191, 18);
+            rbUnlockSession.TabIndex = 2;
+            rbUnlockSession.Text = "Unlocks this session";
+            rbUnlockSession.UseVisualStyleBackColor = true;
+            btnOk.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
+            btnOk.Cursor = Cursors.Default;
+            btnOk.Image = (Image)SyvoRix.Properties.Resources.dialog_apply;
+            btnOk.ImageAlign = ContentAlignment.MiddleLeft;
+            btnOk.Location = new Point(106, 122);
+            btnOk.Name = "btnOk";
+            btnOk.Size = new Size(85, 25);
+            btnOk.TabIndex = 3;
+            btnOk.Text = "OK";
+            btnOk.TextAlign = ContentAlignment.MiddleRight;
+            btnOk.Click += new EventHandler(BtnOk_Click);
+            btnCancel.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
+            btnCancel.Cursor = Cursors.Default;
+            btnCancel.Image = (Image)SyvoRix.Properties.Resources.dialog_cancel;
+            btnCancel.ImageAlign = ContentAlignment.MiddleLeft;
+            btnCancel.Location = new Point(194, 122);
+            btnCancel.Name = "btnCancel";
+            btnCancel.Size = new Size(85, 25);
+            btnCancel.TabIndex = 4;
+            btnCancel.Text = "Cancel";
+            btnCancel.TextAlign = ContentAlignment.MiddleRight;
+            btnCancel.Click += new EventHandler(BtnCancel_Click);
+            grpPassword.Controls.Add((Control)(object)lblSeparator);
+            grpPassword.Controls.Add((Control)(object)lblPassword);
+            grpPassword.Controls.Add((Control)(object)txtPassword);
+            grpPassword.Controls.Add((Control)(object)rbEnterPassword);
+            grpPassword.Controls.Add((Control)(object)rbUnlockSession);
+            grpPassword.Location = new Point(5, 1);
+            grpPassword.Name = "grpPassword";
+            grpPassword.Size = new Size(274, 112);
+            grpPassword.TabIndex = 0;
+            grpPassword.TabStop = false;
+            lblSeparator.BackColor = Color.FromArgb(100, 100, 100);
+            lblSeparator.Location = new Point(12, 48);
+            lblSeparator.Name = "mtsLabel2";
+            lblSeparator.Size = new Size(250, 2);
+            lblSeparator.TabIndex = 16;
             AutoScaleDimensions = new SizeF(7f, 14f);
             AutoScaleMode = AutoScaleMode.Font;
             ClientSize = new Size(285, 154);
             ControlBox = false;
-            ((Control)this).Controls.Add((Control)(object)grpPassword);
-            ((Control)this).Controls.Add((Control)(object)btnOk);
-            ((Control)this).Controls.Add((Control)(object)btnCancel);
+            this.Controls.Add((Control)(object)grpPassword);
+            this.Controls.Add((Control)(object)btnOk);
+            this.Controls.Add((Control)(object)btnCancel);
             FormBorderStyle = FormBorderStyle.FixedDialog;
             MaximizeBox = false;
             MinimizeBox = false;
-            ((Form)this).Name = "FrmAuthentication";
+            this.Name = "FrmAuthentication";
             ShowIcon = false;
             ShowInTaskbar = false;
             StartPosition = FormStartPosition.CenterParent;
-            ((Control)this).Text = "Enter password";
-            ((Control)grpPassword).ResumeLayout(false);
-            ((Control)grpPassword).PerformLayout();
-            ((Control)this).ResumeLayout(false);
+            this.Text = "Enter password";
+            grpPassword.ResumeLayout(false);
+            grpPassword.PerformLayout();
+            this.ResumeLayout(false);
         }
 
         private MtsLabel lblPassword;

@@ -21,10 +21,10 @@ namespace Engine.Forms
             ComponentResourceManager resources = new ComponentResourceManager(typeof(FrmMI2Base));
             SuspendLayout();
             AutoScaleBaseSize = new Size(6, 15);
-            ((Form)this).ClientSize = new Size(444, 369);
-            ((Control)this).Font = new Font("Segoe UI", 9f, FontStyle.Regular, GraphicsUnit.Point, (byte)162);
-            ((Form)this).Name = "FrmMI2Base";
-            ((Control)this).Text = "ElnenorIngest 6";
+            this.ClientSize = new Size(444, 369);
+            this.Font = new Font("Segoe UI", 9f, FontStyle.Regular, GraphicsUnit.Point, (byte)162);
+            this.Name = "FrmMI2Base";
+            this.Text = "ElnenorIngest 6";
             ResumeLayout(false);
         }
     }

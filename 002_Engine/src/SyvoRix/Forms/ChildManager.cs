@@ -257,18 +257,18 @@ namespace SyvoRix.Forms
     {
       if (_item.GroupIndex == 0)
       {
-        ((Form) _item.FrmBase).TopLevel = false;
-        ((Control) _item.FrmBase).Dock = DockStyle.Fill;
-        ((Control) _item.FrmBase).Dock = DockStyle.Fill;
-        ((Control) _item.FrmBase).Visible = true;
+        _item.FrmBase.TopLevel = false;
+        _item.FrmBase.Dock = DockStyle.Fill;
+        _item.FrmBase.Dock = DockStyle.Fill;
+        _item.FrmBase.Visible = true;
         // Group 0 panels are stacked in TopTab, and BringToFront makes the newest one visible.
         this.m_oFrmMain.TopTab.Controls.Add((Control) _item.FrmBase);
-        ((Control) _item.FrmBase).BringToFront();
+        _item.FrmBase.BringToFront();
       }
       else if (_item.GroupIndex == 1)
       {
-        ((Form) _item.FrmBase).TopLevel = false;
-        ((Control) _item.FrmBase).Dock = DockStyle.Fill;
+        _item.FrmBase.TopLevel = false;
+        _item.FrmBase.Dock = DockStyle.Fill;
         this.m_oFrmMain.BottomTab.AddTab((Control) _item.FrmBase, _item.Text, _item.FrmBase.ImageSmall);
       }
       // Items of any group are tracked, but only groups 0 and 1 are placed on screen.
@@ -284,17 +284,17 @@ namespace SyvoRix.Forms
     {
       if (_item.GroupIndex == 0)
       {
-        ((Form) _item.FrmBase).TopLevel = false;
-        ((Control) _item.FrmBase).Dock = DockStyle.Fill;
-        ((Control) _item.FrmBase).Dock = DockStyle.Fill;
-        ((Control) _item.FrmBase).Visible = true;
+        _item.FrmBase.TopLevel = false;
+        _item.FrmBase.Dock = DockStyle.Fill;
+        _item.FrmBase.Dock = DockStyle.Fill;
+        _item.FrmBase.Visible = true;
         this.m_oFrmMain.TopTab.Controls.Add((Control) _item.FrmBase);
-        ((Control) _item.FrmBase).BringToFront();
+        _item.FrmBase.BringToFront();
       }
       else if (_item.GroupIndex == 1)
       {
-        ((Form) _item.FrmBase).TopLevel = false;
-        ((Control) _item.FrmBase).Dock = DockStyle.Fill;
+        _item.FrmBase.TopLevel = false;
+        _item.FrmBase.Dock = DockStyle.Fill;
         this.m_oFrmMain.BottomTab.AddTab((Control) _item.FrmBase, _item.Text);
       }
       this.m_arItems.RemoveAt(_position);
@@ -315,7 +315,7 @@ namespace SyvoRix.Forms
       {
         // The bottom tab's Tag is matched against each panel to find the one that is shown.
         if (childManagerItem.GroupIndex == 1 && childManagerItem.FrmBase == (FrmBase) this.m_oFrmMain.BottomTab.CurrentTab.Tag)
-          ((Control) childManagerItem.FrmBase).Focus();
+          childManagerItem.FrmBase.Focus();
       }
     }
 

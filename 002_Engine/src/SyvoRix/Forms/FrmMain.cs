@@ -1020,7 +1020,7 @@ namespace SyvoRix.Forms
 		/// </summary>
 		private void FormCaption()
 		{
-			((Label)this.lblProject).Text = projectCaption;
+			this.lblProject.Text = projectCaption;
 		}
 
 		#region switch
