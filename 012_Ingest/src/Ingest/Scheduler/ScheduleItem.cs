@@ -39,9 +39,7 @@ namespace Ingest.Scheduler
         {
             // Without a language provider the format strings stay null, and SpecialString then
             // fails when it formats with them.
-            Engine.Utility.Language.IObmenoLanguageProvider languageProvider = null;
-            try { languageProvider = Services.ServiceLocator.GetService<Engine.Utility.Language.IObmenoLanguageProvider>(); }
-            catch (KeyNotFoundException) { }
+            Engine.Utility.Language.IObmenoLanguageProvider languageProvider = Services.ServiceLocator.GetService<Engine.Utility.Language.IObmenoLanguageProvider>();
             if(languageProvider != null)
             {
                 m_strTimeMinutes = languageProvider.GetStatement("OBMENO_SPECIAL", "OBMENO_TIME_MINUTES");
