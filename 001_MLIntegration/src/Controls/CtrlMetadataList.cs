@@ -83,14 +83,8 @@ namespace MLIntegration.Controls
             // The new item carries only a field, so its Value starts as null.
             MLMetadataItem metaItem = new MLMetadataItem();
             metaItem.Field = field;
+            // The set's ItemAdded handler publishes the event for an item it accepts.
             addMetadata(metaItem);
-            // The event is published here even if the set ignored the field. For list fields
-            // already in the set, nothing is added, but the event is still raised. If the set
-            // accepted the item, its ItemAdded handler publishes too.
-            if (m_Metadata != null && m_Metadata.Profile != null)
-            {
-                m_EventHub.Publish(new MetadataAddedEvent(m_Metadata.Profile, metaItem), InvokeOption.Default);
-            }
         }
 
         /// <summary>
