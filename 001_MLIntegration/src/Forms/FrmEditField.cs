@@ -25,6 +25,12 @@ namespace MLIntegration.Forms
 
         private string m_strAddNewCustField = "Add New Custom Field";
 
+        private string m_strNoEmptyName = "The name cannot be empty.";
+
+        private string m_strNoListColumns = "A list field needs at least one column.";
+
+        private string m_strNoCustomFields = "No custom fields are defined.";
+
         public FrmEditField(IMLFieldManager manager, MLField field, bool forEdit)
         {
             m_FieldManager = manager;
@@ -88,6 +94,9 @@ namespace MLIntegration.Forms
             m_strCustomFields = langProvider.GetStatement("FrmMetadata", "CustFlds");
             m_strEditCustField = langProvider.GetStatement("FrmMetadata", "EditCustFild");
             m_strAddNewCustField = langProvider.GetStatement("FrmMetadata", "AddNewCustFld");
+            m_strNoEmptyName = langProvider.GetStatement("Messages", "NoEmpNm");
+            m_strNoListColumns = langProvider.GetStatement("Messages", "NoColDefLstFld");
+            m_strNoCustomFields = langProvider.GetStatement("Messages", "NoCustFldDef");
         }
 
         private void fillTypesCombo()
@@ -218,13 +227,13 @@ namespace MLIntegration.Forms
             m_txtName.Text = m_txtName.Text.Trim();
             if (string.IsNullOrEmpty(m_txtName.Text))
             {
-                MessageBox.Show(Ingest.Services.ServiceLocator.GetService<Engine.Utility.Language.IObmenoLanguageProvider>().GetStatement("Messages", "NoEmpNm"), "Elnenor INGEST");
+                MessageBox.Show(m_strNoEmptyName, "Elnenor INGEST");
                 return false;
             }
             // A List field must have at least one column.
             if ((CasFieldType)m_cmbType.SelectedItem == CasFieldType.List && m_dgColumns.Rows.Count == 0)
             {
-                MessageBox.Show(Ingest.Services.ServiceLocator.GetService<Engine.Utility.Language.IObmenoLanguageProvider>().GetStatement("Messages", "NoColDefLstFld"), "Elnenor INGEST");
+                MessageBox.Show(m_strNoListColumns, "Elnenor INGEST");
                 return false;
             }
             return true;
@@ -383,7 +392,7 @@ namespace MLIntegration.Forms
             }
             else
             {
-                MessageBox.Show(Ingest.Services.ServiceLocator.GetService<Engine.Utility.Language.IObmenoLanguageProvider>().GetStatement("Messages", "NoCustFldDef"));
+                MessageBox.Show(m_strNoCustomFields);
             }
         }
 
