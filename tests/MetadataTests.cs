@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Xml.Serialization;
 using System.Windows.Forms;
 using Engine.Events;
@@ -12,6 +13,7 @@ using Ingest.Events;
 using Ingest.Services;
 using MLIntegration;
 using MLIntegration.Controls;
+using MLIntegration.Forms;
 using Xunit;
 
 namespace SyvoRix.Tests
@@ -293,7 +295,7 @@ namespace SyvoRix.Tests
         }
 
         [Fact]
-        public void MetadataListShowsRegularFieldsInOneTabAndEachListFieldInItsOwn()
+        public void MetadataListShowsRegularFieldsInOneTabAndEachListFieldInItsOwnAndPublishesEachAddOnce()
         {
             IEventHub hub = EnsureServices();
             var added = new List<MetadataAddedEvent>();
@@ -305,7 +307,8 @@ namespace SyvoRix.Tests
                 MLField number = new MLField { ID = -1, GUID = "F-NUM", Name = "Take", FieldType = CasFieldType.Number, ControlType = CasControlType.NumericBox, IsCustom = true };
                 MLField list = new MLField { ID = -1, GUID = "F-LIST", Name = "Shots", FieldType = CasFieldType.List, ControlType = CasControlType.List, IsCustom = true, Columns = new MLFieldColumnList() };
                 list.Columns.Add(new MLFieldColumn(text, null, false, true));
-                MLMetadata metadata = new MLMetadata { Profile = "profile" };
+                object profile = new object();
+                MLMetadata metadata = new MLMetadata { Profile = profile };
                 CtrlMetadataList ctrl = new CtrlMetadataList();
                 ctrl.Metadata = metadata;
 
@@ -319,7 +322,7 @@ namespace SyvoRix.Tests
                 Assert.Equal(new[] { "F-TEXT", "F-NUM", "F-LIST" }, metadata.Items.Select(i => i.FieldGUID).ToArray());
                 Assert.Equal(2, ((DataGridView)tabs.TabPages[0].Controls[0].Controls[0]).Rows.Count);
                 Assert.IsType<DataTable>(metadata.GetItem("F-LIST").Value);
-                Assert.Contains(added, e => (string)e.Profile == "profile" && e.Item.FieldGUID == "F-NUM");
+                Assert.Equal(new[] { "F-TEXT", "F-NUM", "F-LIST" }, added.Where(e => e.Profile == profile).Select(e => e.Item.FieldGUID).ToArray());
 
                 metadata.Remove(metadata.GetItem("F-LIST"));
                 metadata.Remove(metadata.GetItem("F-TEXT"));
@@ -354,6 +357,50 @@ namespace SyvoRix.Tests
             Assert.NotSame(first, table);
             Assert.Empty(table.Rows.Cast<DataRow>());
             Assert.Single(first.Rows.Cast<DataRow>());
+        }
+    }
+
+    // The language provider is taken out of the service locator for a while: these run alone.
+    [CollectionDefinition("MetadataWithoutLanguage", DisableParallelization = true)]
+    public class MetadataWithoutLanguageCollection { }
+
+    [Collection("MetadataWithoutLanguage")]
+    public class MetadataTestsWithoutLanguage
+    {
+        [Fact]
+        public void EditFieldWithoutALanguageRefusesAnEmptyNameAndAListWithoutColumnsWithAMessage()
+        {
+            const BindingFlags flags = BindingFlags.NonPublic | BindingFlags.Instance;
+            var services = (Dictionary<Type, object>)typeof(ServiceLocator).GetField("m_Services", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            object language;
+            services.TryGetValue(typeof(IObmenoLanguageProvider), out language);
+            services.Remove(typeof(IObmenoLanguageProvider));
+            var shown = new List<string>();
+            var timer = new Timer { Interval = 50 };
+            timer.Tick += (s, e) =>
+            {
+                foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList()) { shown.Add(f.Text); f.Close(); }
+            };
+            try
+            {
+                MLField field = new MLField { ID = -1, GUID = "F-NEW", Name = " ", FieldType = CasFieldType.Text, ControlType = CasControlType.TextBox, IsCustom = true };
+                FrmEditField form = new FrmEditField(null, field, false);
+                MethodInfo apply = typeof(FrmEditField).GetMethod("applyChanges", flags);
+                timer.Start();
+                Assert.False((bool)apply.Invoke(form, null));
+                ((Control)typeof(FrmEditField).GetField("m_txtName", flags).GetValue(form)).Text = "Shots";
+                ((ComboBox)typeof(FrmEditField).GetField("m_cmbType", flags).GetValue(form)).SelectedItem = CasFieldType.List;
+                Assert.False((bool)apply.Invoke(form, null));
+                Assert.Equal(new[] { "Elnenor INGEST", "Elnenor INGEST" }, shown.ToArray());
+                Assert.Equal(" ", field.Name);
+                form.Dispose();
+            }
+            finally
+            {
+                timer.Dispose();
+                if (language != null)
+                    services[typeof(IObmenoLanguageProvider)] = language;
+            }
         }
     }
 }
