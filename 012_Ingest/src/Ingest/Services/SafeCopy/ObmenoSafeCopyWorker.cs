@@ -292,6 +292,7 @@ namespace Ingest.Services.SafeCopy
             byte[] buffer = new byte[1048576]; //1MB buffer
             long sourceFilePos = 0;
             m_BaseFilePos = 0;
+            m_SourceFileInfo = null;
             long sourceFileLength = 0;
             bool fileOpenFails = false;
 
