@@ -106,6 +106,7 @@ namespace Ingest.Services.Indexer
                 IndexJob[] jobs = m_Jobs.ToArray();
                 m_Jobs.Clear();
                 m_ExitThreadRequested = true;
+                m_EventHub.Unsubscribe<PostProfileFileEndedEvent>(OnPostProfileFileEndedEvent);
 
                 //Release all files
                 for (int i = 0; i < jobs.Length; i++)
