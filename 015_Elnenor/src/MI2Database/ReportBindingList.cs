@@ -139,8 +139,7 @@ namespace MI2Database
             if (m_Filter != null && m_Filter.Length > 0 && !IsInFilter(item))
                 return;
 
-            // With no Invoker set, nothing is inserted at all, so Invoker must be assigned before
-            // items can appear.
+            // With no Invoker set, the item is inserted on the calling thread.
             if (m_Invoker != null)
             {
                 if (m_Invoker.InvokeRequired)
@@ -150,9 +149,9 @@ namespace MI2Database
                     m_Invoker.BeginInvoke(new System.Action<EventReport>(insertItem), new object[] { item });
                     return;
                 }
-
-                insertItem(item);
             }
+
+            insertItem(item);
         }
 
         private void insertItem(EventReport item)
