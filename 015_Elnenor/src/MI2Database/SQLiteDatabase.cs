@@ -533,6 +533,8 @@ namespace MI2Database
                 try {
                     this.checkConnection();
                     SQLiteCommand cmd = this.createRecordCommand(_rec);
+                    cmd.Parameters["@pIsGarbage"].Value = _rec.IsGarbage ? 1 : 0;
+                    cmd.Parameters["@pIsLost"].Value = _rec.IsLost ? 1 : 0;
                     cmd.Parameters.Add("@pRecordID", DbType.Int64);
                     cmd.Parameters["@pRecordID"].Value = _rec.RecordID;
 
@@ -1000,9 +1002,8 @@ namespace MI2Database
             cmd.Parameters["@pFileType"].Value = rec.FileType;
             cmd.Parameters["@pIngesterID"].Value = 1;
             cmd.Parameters["@pIsProtected"].Value = rec.IsProtected;
-            // Inserts and full updates always write IsGarbage=0, IsLost=0 and IngesterID=1,
-            // whatever the record object holds. UpdateRecord therefore clears deletion marks and
-            // the lost flag.
+            // IngesterID is always 1. Inserts write IsGarbage=0 and IsLost=0 whatever the record
+            // object holds; UpdateRecord puts the record's own deletion mark and lost flag here.
             cmd.Parameters["@pIsGarbage"].Value = 0;
             cmd.Parameters["@pDeletionDate"].Value = rec.DeletionDate;
             cmd.Parameters["@pTransferPath"].Value = rec.TransferPath;
