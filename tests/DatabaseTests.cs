@@ -204,6 +204,45 @@ namespace SyvoRix.Tests
         }
 
         [Fact]
+        public void UpdatedRecordKeepsOrTakesItsDeletionMarkAndLostFlag()
+        {
+            var s = OpenStore(Path.Combine(NewFolder(), "Ingest.db"));
+            DateTime now = DateTime.Now;
+            long marked = s.Files.AddNewRecord(Recording("/rec/a.mxf", "E", now)).RecordID;
+            long lost = s.Files.AddNewRecord(Recording("/rec/b.mxf", "E", now)).RecordID;
+            long plain = s.Files.AddNewRecord(Recording("/rec/c.mxf", "E", now)).RecordID;
+            s.Files.MarkForDeletion(marked);
+            s.Files.MarkAsLost(lost);
+
+            Assert.True(s.Files.UpdateRecord(s.Files.FileByID(marked).GetRecordData()));
+            Assert.True(s.Files.UpdateRecord(s.Files.FileByID(lost).GetRecordData()));
+            Assert.Equal(1, s.Files.CountOfFilesMarkedToBeDeleted());
+            Assert.Null(s.Files.GetRecordByFilePath("/rec/b.mxf"));
+
+            FileRecordData data = s.Files.FileByID(plain).GetRecordData();
+            data.IsGarbage = true;
+            Assert.True(s.Files.UpdateRecord(data));
+            Assert.Equal(2, s.Files.CountOfFilesMarkedToBeDeleted());
+        }
+
+        [Fact]
+        public void ReportListsWithoutAnInvokerHoldTheirReportsNewOnesAndTheFilteredReload()
+        {
+            var s = OpenStore(Path.Combine(NewFolder(), "Ingest.db"));
+            DateTime from = DateTime.Now.AddMinutes(-1);
+            s.Reports.Information("Encoder 1", "recording started");
+            s.Reports.Error("Transfer", "target unreachable");
+
+            // Newest on top.
+            var list = s.Reports.ReportsAfter(from);
+            Assert.Equal(new[] { "target unreachable", "recording started" }, list.Select(r => r.Details));
+            s.Reports.Warning("Encoder 1", "disk almost full");
+            Assert.Equal(new[] { "disk almost full", "target unreachable", "recording started" }, list.Select(r => r.Details));
+            ((System.ComponentModel.IBindingListView)list).Filter = "reach";
+            Assert.Equal("target unreachable", Assert.Single(list).Details);
+        }
+
+        [Fact]
         public void TempFileRecordGoesFromPendingToFinished()
         {
             var s = OpenStore(Path.Combine(NewFolder(), "Ingest.db"));

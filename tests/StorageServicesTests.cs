@@ -17,6 +17,7 @@ using Ingest.Services;
 using Ingest.Services.DiskAwaker;
 using Ingest.Services.GarbageCollection;
 using Ingest.Services.Maintanence;
+using Ingest.Services.SafeCopy;
 using Ingest.Services.Transfer;
 using MI2Database;
 using Xunit;
@@ -195,6 +196,42 @@ namespace SyvoRix.Tests
             var left = reports.GetReportsAfterWithFilter(DateTime.Today.AddDays(-100), false, null);
             Assert.Equal("recent", Assert.Single(left).Details);
             db.Close();
+        }
+
+        [Fact]
+        public void SafeCopyWorkerCopiesTheWholeSourceOfItsSecondJob()
+        {
+            var db = OpenDb(out var reports, out var files);
+            string folder = NewFolder();
+            if (ModuleSettings.SyvoRixAppFolder == null)
+                ModuleSettings.SyvoRixAppFolder = Path.GetTempPath();
+            var settings = new ApplicationSettings();
+            var manager = Answering.Create<IIngestManager>((m, a) => m == "get_ApplicationSettings" ? settings : null);
+            var worker = new ObmenoSafeCopyWorker(new EchoLanguage(), reports, files, manager, new Provider<Ingest.Services.Indexer.IMtsIndexManager>());
+            try
+            {
+                // The second source is longer than the first, so a length kept from the first job
+                // shows.
+                foreach (int length in new[] { 3000, 5000 })
+                {
+                    string source = Path.Combine(folder, length + ".tmp"), target = Path.Combine(folder, length + ".mxf");
+                    File.WriteAllBytes(source, new byte[length]);
+                    var job = new ObmenoSafeCopyJob { TempFileItem = new TempFileRecord("E", target, source, DateTime.Now) };
+                    job.PreserveSafeCopyTempFile = true;
+                    worker.SetJob(job);
+                    worker.Start();
+                    for (int i = 0; i < 100 && worker.State != MtsSafeCopyWorkerState.Idle; i++)
+                        Thread.Sleep(100);
+
+                    Assert.Equal(MtsSafeCopyResult.Succeeded, job.Result);
+                    Assert.Equal(length, new FileInfo(target).Length);
+                }
+            }
+            finally
+            {
+                worker.Dispose();
+                db.Close();
+            }
         }
 
         [Fact]

@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using Engine.Events;
+using Engine.Settings;
 using Ingest.Services.Indexer;
 using Xunit;
 
@@ -31,6 +33,19 @@ namespace SyvoRix.Tests
             Assert.True(released);
             Assert.Equal(dst, indexer.IndexFilePath);
             Assert.True(File.Exists(dst + ".tii1"));
+        }
+
+        [Fact]
+        public void IndexingDisabledAndEnabledAgainTakesFinishedRecordingsOnce()
+        {
+            var hub = new EventHub();
+            var manager = new ObmenoIndexManager(new MIIndexSettings { EnableVideoIndexCreation = true }, new EchoLanguage(), new ListReports(), null, hub);
+            manager.Initialize();
+            manager.UpdateSettings(new MIIndexSettings { EnableVideoIndexCreation = false });
+            Assert.Equal(0, hub.GetSubscriberCount(typeof(PostProfileFileEndedEvent)));
+            manager.UpdateSettings(new MIIndexSettings { EnableVideoIndexCreation = true });
+            Assert.Equal(1, hub.GetSubscriberCount(typeof(PostProfileFileEndedEvent)));
+            manager.Dispose();
         }
 
         [Fact]
