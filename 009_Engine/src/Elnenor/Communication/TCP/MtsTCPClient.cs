@@ -78,7 +78,7 @@ namespace Elnenor.Communication.TCP
         {
             get
             {
-                if (m_TcpClient == null)
+                if (m_TcpClient == null || m_TcpClient.Client == null)
                     return false;
 
                 return m_TcpClient.Connected;
@@ -178,7 +178,14 @@ namespace Elnenor.Communication.TCP
             if (remoteEP != null)
             {
                 m_EndPointInfo.IP           = remoteEP.Address.ToString();
-                m_EndPointInfo.MachineFullName = Dns.GetHostEntry( remoteEP.Address ).HostName;
+                try
+                {
+                    m_EndPointInfo.MachineFullName = Dns.GetHostEntry( remoteEP.Address ).HostName;
+                }
+                catch (SocketException)
+                {
+                    m_EndPointInfo.MachineFullName = m_EndPointInfo.IP;
+                }
             }
 
             try
@@ -319,6 +326,8 @@ namespace Elnenor.Communication.TCP
                                 Disconnected?.Invoke( this, this );
                         }
                     }
+                    else if (m_TcpClient != null)
+                        m_TcpClient.Close();
                 }
             }
         }
