@@ -333,6 +333,8 @@ namespace Elnenor.Communication.UDP
                                 h(this, this);
                         }
                     }
+                    else if (m_UdpClient != null)
+                        m_UdpClient.Close();
                 }
             }
         }
