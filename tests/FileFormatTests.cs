@@ -94,6 +94,20 @@ namespace SyvoRix.Tests
         }
 
         [Fact]
+        public void Jpeg2000TagsAreWrittenAndReportedAsWritten()
+        {
+            IFileFormatHelper helper = new FileFormatHelperFactory().Get(_MIFormat.Format_Comprimato_J2K);
+            Tags tags = new Tags(null);
+            Assert.True(helper.UpdateTags(Profile(
+                Group("Video Settings", Property("FrameWidth", 1920), Property("FrameHeight", 1080), Property("LowBitRate", "no")),
+                Group("Options", Property("MuxerType", "JPEG2000"))), tags));
+
+            Assert.Equal("mxf", tags["MC_OP1AFilenameExtension"]);
+            Assert.Equal("1920", tags["MC_BWFBroadcastWaveMPEGBitLock"]);
+            Assert.Equal("1080", tags["MC_BWFBroadcastWaveMPEGLayer"]);
+        }
+
+        [Fact]
         public void NextP2RecordingTakesTheFirstFreeClipName()
         {
             string clip = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString(), "CONTENTS", "CLIP");

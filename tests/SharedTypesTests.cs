@@ -159,6 +159,28 @@ namespace SyvoRix.Tests
             }
         }
 
+        static Socket SocketOf(object client, string field)
+        {
+            object c = client.GetType().GetField(field, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(client);
+            return c is TcpClient t ? t.Client : ((UdpClient)c).Client;
+        }
+
+        [Fact]
+        public void AFailedConnectLeavesNoSocketOpen()
+        {
+            using (var tcp = new MtsTCPClient { AuthenticationRequired = false })
+            using (var udp = new ObmenoUDPClient { AuthenticationRequired = false })
+            {
+                tcp.Connect(new ConnectionPointInfo("localhost", "127.0.0.1", FreePort(SocketType.Stream)));   // nothing listens there
+                Assert.False(tcp.IsConnected);
+                Assert.Null(SocketOf(tcp, "m_TcpClient"));
+
+                udp.Connect(new ConnectionPointInfo(null, "switcher.invalid", 5000));   // a name where an address belongs
+                Assert.False(udp.IsConnected);
+                Assert.Null(SocketOf(udp, "m_UdpClient"));
+            }
+        }
+
         [Fact]
         public void SettingsSurviveSerializationWithEncryption()
         {
