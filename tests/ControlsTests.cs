@@ -43,6 +43,29 @@ namespace SyvoRix.Tests
             public void DoubleClickAt(int x, int y) { OnMouseDoubleClick(new MouseEventArgs(MouseButtons.Left, 2, x, y, 0)); }
         }
 
+        /// <summary>A source user that lists the given parameters and records what is sent back.</summary>
+        class SourceUser : IngestCoreLib.IMISourceUser
+        {
+            public readonly List<IngestCoreLib._MIParameter> Params = new List<IngestCoreLib._MIParameter>();
+            public readonly List<object> Sent = new List<object>();
+            int m_Next;
+            public int SetCommonSourcePool(object pSource, bool vbSet) { return 0; }
+            public int AddSource(ushort wSourceID) { return 0; }
+            public int RemoveSource(ushort wSourceID) { return 0; }
+            public ushort VideoSourceID { get { return 0; } }
+            public ushort AudioSourceID { get { return 0; } }
+            public int StartSourceParameterNavigation(ushort wSourceID) { m_Next = 0; return 0; }
+            public int GetNextSourceParameter(ushort wSourceID, ref IngestCoreLib._MIParameter pParam)
+            {
+                if (m_Next == Params.Count) return 1;
+                pParam = Params[m_Next++];
+                return 0;
+            }
+            public int GetSourceParameter(ushort wSourceID, ref IngestCoreLib._MIParameter pParam) { return 1; }
+            public int SetSourceParameter(ushort wSourceID, ref IngestCoreLib._MIParameter pParam) { Sent.Add(pParam.Value); return 0; }
+            public int GetSourceParameter2(ushort wSourceID, string sGroupName, string sName, ref IngestCoreLib._MIParameter pParam) { return 1; }
+        }
+
         static readonly object s_Lock = new object();
 
         /// <summary>
@@ -104,6 +127,27 @@ namespace SyvoRix.Tests
             var shown = new List<string>();
             Assert.False(SaveClosingMessages(ctrl.SaveSettings, shown));
             Assert.Equal("not-an-address", settings.IP);
+        }
+
+        // A source parameter edited in its control is sent with the new value in the value's own
+        // type; text that is no number yet (an emptied box) is not sent.
+        [Fact]
+        public void SourceParametersSendTheEditedValue()
+        {
+            EnsureLanguage();
+            var user = new SourceUser();
+            user.Params.Add(new IngestCoreLib._MIParameter { KeyID = 1, GroupName = "g", Name = "gain", Value = 1.5f, MinValue = 0, MaxValue = 10,
+                GUIType = IngestCoreLib._MIParameterGUIType.MIParameterNumericUpDown });
+            user.Params.Add(new IngestCoreLib._MIParameter { KeyID = 2, GroupName = "g", Name = "delay", Value = 5,
+                GUIType = IngestCoreLib._MIParameterGUIType.MIParameterTextBox });
+            var panel = new CtrlSourceParametersPanel();
+            panel.LoadSourceParameters(user, new IngestCoreLib._MISource { SourceID = 3 });
+            Control Edit(int key) => ((MI2Controls.Parameter)panel.SourceParameters[(ushort)key]).ParameterControl;
+
+            ((NumericUpDown)Edit(1)).Value = 2.5m;
+            Edit(2).Text = "";
+            Edit(2).Text = "7";
+            Assert.Equal(new object[] { 2.5f, 7 }, user.Sent);
         }
 
         [Fact]

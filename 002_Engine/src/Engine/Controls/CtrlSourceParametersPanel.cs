@@ -361,43 +361,55 @@ namespace Engine.Controls
 		{
 			ObmenoTextBox textBox = (ObmenoTextBox)sender;
 			IngestCoreLib._MIParameter param = (IngestCoreLib._MIParameter)textBox.Tag;
-			// Converts the text to the type of the current value; text that does not parse throws
-			// out of the handler before anything is sent.
-			if (param.Value is string)
+			// Converts the text to the type of the current value; text that is no number of that
+			// type (an emptied box, a number still being typed) is not sent.
+			try
 			{
-				param.Value = textBox.Text;
+				if (param.Value is string)
+				{
+					param.Value = textBox.Text;
+				}
+				else if (param.Value is decimal)
+				{
+					param.Value = Convert.ToDecimal(textBox.Text);
+				}
+				else if (param.Value is double)
+				{
+					param.Value = Convert.ToDouble(textBox.Text);
+				}
+				else if (param.Value is float)
+				{
+					param.Value = Convert.ToSingle(textBox.Text);
+				}
+				else if (param.Value is Int16)
+				{
+					param.Value = Convert.ToInt16(textBox.Text);
+				}
+				else if (param.Value is Int32)
+				{
+					param.Value = Convert.ToInt32(textBox.Text);
+				}
+				else if (param.Value is Int64)
+				{
+					param.Value = Convert.ToInt64(textBox.Text);
+				}
+				else if (param.Value is UInt16)
+				{
+					param.Value = Convert.ToUInt16(textBox.Text);
+				}
+				else if (param.Value is UInt32)
+				{
+					param.Value = Convert.ToUInt32(textBox.Text);
+				}
+				else if (param.Value is UInt64)
+				{
+					param.Value = Convert.ToUInt64(textBox.Text);
+				}
 			}
-			else if (param.Value is decimal)
+			catch (Exception ex) when (ex is FormatException || ex is OverflowException)
 			{
-				param.Value = Convert.ToDecimal(textBox.Text);
-			}
-			else if (param.Value is double)
-			{
-				param.Value = Convert.ToDouble(textBox.Text);
-			}
-			else if (param.Value is Int16)
-			{
-				param.Value = Convert.ToInt16(textBox.Text);
-			}
-			else if (param.Value is Int32)
-			{
-				param.Value = Convert.ToInt32(textBox.Text);
-			}
-			else if (param.Value is Int64)
-			{
-				param.Value = Convert.ToInt64(textBox.Text);
-			}
-			else if (param.Value is UInt16)
-			{
-				param.Value = Convert.ToUInt16(textBox.Text);
-			}
-			else if (param.Value is UInt32)
-			{
-				param.Value = Convert.ToUInt32(textBox.Text);
-			}
-			else if (param.Value is UInt64)
-			{
-				param.Value = Convert.ToUInt64(textBox.Text);
+				ignoreEvents = false;
+				return;
 			}
 			param.FriendlyValue = textBox.Text;
 			if(!ignoreEvents)
@@ -418,6 +430,10 @@ namespace Engine.Controls
 			else if (param.Value is double)
 			{
 				param.Value = Convert.ToDouble(textBox.Value);
+			}
+			else if (param.Value is float)
+			{
+				param.Value = Convert.ToSingle(textBox.Value);
 			}
 			else if (param.Value is Int16)
 			{
