@@ -106,6 +106,15 @@ namespace SyvoRix.Tests
         }
     
 
+        // The DV page's audio compression list keeps its 'None' choice first, not the label's text.
+        [Fact]
+        public void DvCompressionPageListsNoneAsItsFirstAudioChoice()
+        {
+            EnsureLanguage();
+            using (var page = new FrmMI2DVCompressionSettings())
+                Assert.Equal("None", Field<ComboBox>(page, "comboBoxUseAudioCompression").Items[0]);
+        }
+
         [Fact]
         public void EncoderSettingsWindowSavesItsPagesOnOkAndLeavesTheEncoderOnCancel()
         {

@@ -437,7 +437,7 @@ namespace Engine.Forms.Settings
 
 			// These replace the three designer items by position, so the item count and order must
 			// stay the same.
-			comboBoxUseAudioCompression.Items[0] = _lp.GetStatement("Settings.Compression.MI2DV", "label_settings_compression_audio_useAudio");
+			comboBoxUseAudioCompression.Items[0] = _lp.GetStatement("General", "None");
 			comboBoxUseAudioCompression.Items[1] = _lp.GetStatement("Settings.Compression.MI2DV", "label_settings_compression_audio_mp2lII");
 			comboBoxUseAudioCompression.Items[2] = _lp.GetStatement("Settings.Compression.MI2DV", "label_settings_compression_audio_ac3");
 
