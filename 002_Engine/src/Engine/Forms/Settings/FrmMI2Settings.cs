@@ -30,8 +30,8 @@ namespace Engine.Forms.Settings
             InitializeComponent();
             if (lang != null)
             {
-                this.cmdOK.Text = lang.GetStatement("PRODUCT_NAME", "OK");
-                this.cmdCancel.Text = lang.GetStatement("PRODUCT_NAME", "Cancel");
+                this.cmdOK.Text = lang.GetStatement("General", "OK");
+                this.cmdCancel.Text = lang.GetStatement("General", "Cancel");
             }
         }
 
