@@ -193,6 +193,29 @@ namespace SyvoRix.Tests
             });
         }
 
+        // The options window and the encoder settings window label OK and Cancel with the
+        // language's General statements.
+        [Fact]
+        public void SettingsWindowsTakeOkAndCancelFromTheLanguage()
+        {
+            string dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString())).FullName;
+            File.WriteAllText(Path.Combine(dir, "Languages.dat"), "<LanguageList><Language Code=\"de\" Name=\"Deutsch\" File=\"de.lng\"/></LanguageList>");
+            File.WriteAllText(Path.Combine(dir, "de.lng"), "<Language Code=\"de\"><Packages><Package Key=\"General\" Name=\"\" Description=\"\">" +
+                "<Item Key=\"OK\" Value=\"Annehmen\"/><Item Key=\"Cancel\" Value=\"Abbrechen\"/></Package></Packages></Language>");
+            var language = new ObmenoMultiLanguage(dir, "Languages.dat");
+            language.LoadLanguage("de");
+            using (var options = new FrmExtensibleSettings(language, null, null))
+            using (var encoder = new Engine.Forms.Settings.FrmMI2Settings(language, null, null))
+            {
+                options.Reload();
+                foreach (Form window in new Form[] { options, encoder })
+                {
+                    Assert.Equal("Annehmen", Field<Button>(window, "cmdOK").Text);
+                    Assert.Equal("Abbrechen", Field<Button>(window, "cmdCancel").Text);
+                }
+            }
+        }
+
         // On the Hotkeys page, unticking the enable box and pressing OK closes the window and
         // writes the hotkey file the next start loads, with hotkeys disabled.
         [Fact]

@@ -145,8 +145,8 @@ namespace SyvoRix.Forms
             {
                 return;
             }
-            this.cmdOK.Text = _lang.GetStatement("PRODUCT_NAME", "OK");
-            this.cmdCancel.Text = _lang.GetStatement("PRODUCT_NAME", "Cancel");
+            this.cmdOK.Text = _lang.GetStatement("General", "OK");
+            this.cmdCancel.Text = _lang.GetStatement("General", "Cancel");
         }
 
         protected override void OnLoad(EventArgs e)
