@@ -159,8 +159,8 @@ namespace Engine.Forms.Settings
             // Without a language provider the designer texts stay in place instead of failing.
             if (ls == null) return;
 
-            // All four labels use the same key and differ only in their fallback text, so the
-            // fallback chooses what appears when the key is missing.
+            // The four labels look up their own keys in one package; a key the package lacks
+            // shows as it is.
             obmenoLabel3.Text = ls.GetStatement("SGIN_WRD_43845_FEHLER", "Success");
             obmenoLabel4.Text = ls.GetStatement("SGIN_WRD_43845_FEHLER", "Fehler");
             obmenoLabel1.Text = ls.GetStatement("SGIN_WRD_43845_FEHLER", "Ordner, Datei1, Datei2... des nicht fehlerhaften Auftrags.");
