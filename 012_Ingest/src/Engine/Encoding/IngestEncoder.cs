@@ -2015,13 +2015,14 @@ namespace Engine.Encoding
 					case _MIEncoderState.ES_Stopping:
 					case _MIEncoderState.ES_None:
 						break;
-					// Stopping from pause uses m_StartTime as well. If it is MinValue, the
-					// subtraction adds a very large span.
+					// Stopping from pause adds nothing: Pause has already added the running time
+					// and left m_StartTime at MinValue.
 					case _MIEncoderState.ES_Runned:
 					case _MIEncoderState.ES_Paused:
 						DateTime lastStart = m_StartTime;
 						m_StartTime = DateTime.MinValue;
-						m_OldRecordTotal = m_OldRecordTotal.Add( DateTime.Now - lastStart );
+						if( lastStart != DateTime.MinValue )
+							m_OldRecordTotal = m_OldRecordTotal.Add( DateTime.Now - lastStart );
 						int result = this.m_EncoderPlugin.Stop();
 						CheckError( result );
 						// Clears the scheduler tag so later manual recordings do not carry the
