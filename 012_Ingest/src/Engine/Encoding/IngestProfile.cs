@@ -406,11 +406,9 @@ Exception: {0}"), ex.Message));
             if (this.EncoderPluginCompression.CompressionState == _MIEncoderState.ES_Prepared
                 || this.EncoderPluginCompression.CompressionState == _MIEncoderState.ES_Stopped
                 || this.EncoderPluginCompression.CompressionState == _MIEncoderState.ES_Paused) {
+                this.RecordCount = 0;
                 returnValue = this.EncoderPluginCompression.Run();
             } else if (this.EncoderPluginCompression.CompressionState == _MIEncoderState.ES_Runned) {
-                // A manual split of a running encoder resets the file count. The scheduled
-                // overload below resets it only on a fresh Run.
-                this.RecordCount = 0;
                 returnValue = this.EncoderPluginCompression.Split(false);
             }
             if (returnValue != 1) {
