@@ -275,12 +275,12 @@ namespace Engine.ExternalDevice
 					CueUp(tc);
 					break;
 				case DeviceMode.StandBy:
-					// The command follows the current standby sense bit: on when it is set, off
+					// The command toggles the current standby sense bit: off when it is set, on
 					// when it is clear.
 					if (this[Sony9Pin.StatusSense.STANDBY])
-						StandByOn();
-					else
 						StandByOff();
+					else
+						StandByOn();
 					break;
 				case DeviceMode.Eject:
 					Eject();
