@@ -766,7 +766,7 @@ namespace Engine
 	        {
                 // A name already used by another encoder gets a two-digit suffix in parentheses.
                 // Numbering starts at 2, so the unchanged name stands as the first instance.
-                defaultEncoderNameFormat = name + " (" + "{0:" + "D2" + " })";
+                defaultEncoderNameFormat = name + " (" + "{0:" + "D2" + "})";
 		        index = 2;	// set first duplicate number as two because we have to following format: - encoder??, encoder??(01), encoder(02), encoder(03), etc.
 	        }
 
