@@ -283,6 +283,9 @@ namespace SyvoRix.Tests
 
                 Assert.Equal(0, vtr.Play());
                 Assert.True(vtr.DoRegularWork().Succeeded);
+                // The standby mode toggles the deck's standby: it is off, so it goes on.
+                Assert.False(vtr[StatusSense.STANDBY]);
+                Assert.True(vtr.SetMode(DeviceMode.StandBy).Succeeded);
             }
 
             byte[][] sent;
@@ -291,6 +294,7 @@ namespace SyvoRix.Tests
             Assert.All(sent, block => Assert.Equal((byte)block.Take(block.Length - 1).Sum(b => b), block[block.Length - 1]));
             Assert.Contains(sent, block => block.SequenceEqual(new byte[] { 0x20, 0x01, 0x21 }));
             Assert.Contains(sent, block => block.SequenceEqual(new byte[] { 0x24, 0x31, 0x05, 0x10, 0x00, 0x00, 0x6A }));
+            Assert.Contains(sent, block => block.SequenceEqual(new byte[] { 0x20, 0x05, 0x25 }));
         }
     }
 

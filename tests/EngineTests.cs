@@ -158,5 +158,72 @@ namespace SyvoRix.Tests
                 e.Manager.Suicide();
             }
         }
+
+        // A pause then a stop counts the recorded time once; a manual run after a run limited to a
+        // number of files records that number again.
+        [Fact]
+        public void AStopAfterPauseKeepsTheRecordedTimeAndARunAfterALimitedRunCountsItsFilesAfresh()
+        {
+            Engine e = Start();
+            var ended = new List<PostProfileFileEndedEvent>();
+            e.Hub.Subscribe<PostProfileFileEndedEvent>(ev => { lock (ended) ended.Add(ev); }, InvokeOption.Blocking);
+            IIngestEncoder encoder = e.Manager.CreateEncoder();
+            try
+            {
+                e.Manager.AddEncoder(encoder);
+                Assert.True(encoder.AddSource(SourceNamed(e.Manager, "SDI Input 1"), null));
+                Assert.Equal(0, encoder.Prepare());
+                var output = new MI2OutputSettings { Filename = "Take", LimitFile = true, Duration = 1, LimitRecordNumber = true, MaxRecords = 2 };
+                output.Folder.Folder = e.Folder;
+                Assert.True(encoder.AddProfile(new MI2EncoderProfileSettings
+                {
+                    Compression = new MI2EncoderCompressionSettings { Name = "DV", CategoryName = "DV", Format = (int)_MIFormat.Format_DV, DV = new MI2DVSettings() },
+                    Output = output,
+                    Filters = new FilterSettings(),
+                }));
+                IIngestProfile profile = encoder.Profiles[0];
+                profile.Tags["FileExt"] = ".dv";
+
+                Assert.Equal(0, encoder.Run());
+                Thread.Sleep(300);
+                Assert.Equal(0, encoder.Pause());
+                Assert.Equal(0, encoder.Stop());
+                Assert.InRange(encoder.TotalRecordDuration, TimeSpan.FromMilliseconds(200), TimeSpan.FromSeconds(10));
+                Assert.True(WaitFor(() => { lock (ended) return ended.Count == 1; }));
+
+                // The limited run of this one file is done; the next run records two files of a second.
+                Assert.Equal(0, profile.Run());
+                Assert.True(WaitFor(() => { lock (ended) return ended.Count == 3; }));
+                Assert.True(WaitFor(() => profile.EncoderPluginCompression.CompressionState == _MIEncoderState.ES_Stopped));
+            }
+            finally
+            {
+                e.Manager.Suicide();
+            }
+        }
+
+        // A name already taken gets the next free number: the third encoder of a name is its (03).
+        [Fact]
+        public void EncodersAddedUnderOneNameAreNumbered()
+        {
+            Engine e = Start();
+            try
+            {
+                var names = new List<string>();
+                for (int i = 0; i < 3; i++)
+                {
+                    IIngestEncoder encoder = e.Manager.CreateEncoder();
+                    encoder.Name = "Camera";
+                    var add = System.Threading.Tasks.Task.Run(() => e.Manager.AddEncoder(encoder));
+                    Assert.True(add.Wait(10000));
+                    names.Add(encoder.Name);
+                }
+                Assert.Equal(new[] { "Camera", "Camera (02)", "Camera (03)" }, names);
+            }
+            finally
+            {
+                e.Manager.Suicide();
+            }
+        }
     }
 }
