@@ -185,6 +185,7 @@ namespace SyvoRix.Forms.Report
         private void UpdateEventsGrid()
         {
             _events = _showErrors ? _report.ReportsAfter(_oldest) : _report.ReportsAfterNoInfo(_oldest);
+            (_events as ISynchronizable).Invoker = this;
             dgvEvents.DataSource = _events;
         }
 
