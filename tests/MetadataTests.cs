@@ -371,10 +371,8 @@ namespace SyvoRix.Tests
         public void EditFieldWithoutALanguageRefusesAnEmptyNameAndAListWithoutColumnsWithAMessage()
         {
             const BindingFlags flags = BindingFlags.NonPublic | BindingFlags.Instance;
-            var services = (Dictionary<Type, object>)typeof(ServiceLocator).GetField("m_Services", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
-            object language;
-            services.TryGetValue(typeof(IObmenoLanguageProvider), out language);
-            services.Remove(typeof(IObmenoLanguageProvider));
+            var saved = new SavedServices();
+            saved.Services.Remove(typeof(IObmenoLanguageProvider));
             var shown = new List<string>();
             var timer = new Timer { Interval = 50 };
             timer.Tick += (s, e) =>
@@ -398,8 +396,7 @@ namespace SyvoRix.Tests
             finally
             {
                 timer.Dispose();
-                if (language != null)
-                    services[typeof(IObmenoLanguageProvider)] = language;
+                saved.Dispose();
             }
         }
     }
