@@ -165,6 +165,9 @@ namespace SyvoRix.Tests
             Control invoker = null;
             ManualResetEvent ready = new ManualResetEvent(false);
             Thread ui = new Thread(() => { invoker = new Control(); invoker.CreateControl(); IntPtr h = invoker.Handle; ready.Set(); Application.Run(); });
+            // The loop runs until the test run ends: under Mono, ExitThread on a loop without a main form
+            // posts its quit to another thread, whose next modal dialog then ends at once.
+            ui.IsBackground = true;
             ui.SetApartmentState(ApartmentState.STA);
             ui.Start();
             ready.WaitOne();
@@ -184,7 +187,6 @@ namespace SyvoRix.Tests
             finally
             {
                 recorder.Dispose();
-                invoker.BeginInvoke(new MethodInvoker(Application.ExitThread));
             }
 
             Assert.Equal(new[] { RecorderItemState.Completed, RecorderItemState.Completed }, recorder.Items.Select(i => i.Status).ToArray());
