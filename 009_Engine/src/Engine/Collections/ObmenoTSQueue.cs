@@ -8,7 +8,7 @@ namespace Engine.Collections
     /// 執行緒安全佇列
     /// </summary>
     /// <typeparam name="T">佇列all項目的對象形態</typeparam>
-    public class ObmenoTSQueue<T> : Queue<T>
+    public class ObmenoTSQueue<T> : Queue<T>, IEnumerable<T>
     {
         /// <summary>
         /// 取得佇列的項目數
@@ -95,6 +95,51 @@ namespace Engine.Collections
             {
                 return base.Contains(item);
             }
+        }
+
+        /// <summary>
+        /// 將佇列的項目複製到新陣列
+        /// </summary>
+        /// <returns>含有佇列項目的陣列</returns>
+        public new T[] ToArray()
+        {
+            lock (this)
+            {
+                return base.ToArray();
+            }
+        }
+
+        /// <summary>
+        /// 將佇列的項目複製到陣列
+        /// </summary>
+        /// <param name="array">目的陣列</param>
+        /// <param name="arrayIndex">開始複製的位置</param>
+        public new void CopyTo(T[] array, int arrayIndex)
+        {
+            lock (this)
+            {
+                base.CopyTo(array, arrayIndex);
+            }
+        }
+
+        /// <summary>
+        /// 將容量縮減為實際項目數
+        /// </summary>
+        public new void TrimExcess()
+        {
+            lock (this)
+            {
+                base.TrimExcess();
+            }
+        }
+
+        /// <summary>
+        /// 取得列舉器,列舉當下佇列項目的複本
+        /// </summary>
+        /// <returns>佇列項目複本的列舉器</returns>
+        public new IEnumerator<T> GetEnumerator()
+        {
+            return ((IEnumerable<T>)ToArray()).GetEnumerator();
         }
         #endregion
     }
