@@ -111,7 +111,7 @@ namespace Elnenor.Communication.Protocols
                             dataLen = netStrm.Read(buffer, 0, buffer.Length);
 
                             if (dataLen == 0)
-                                break;
+                                throw new InvalidDataException("Incomplete packet data.");
 
                             if (dataLen > fullMessageLen)
                                 messageStream.Write(buffer, 0, fullMessageLen);
