@@ -130,6 +130,10 @@ namespace SyvoRix.Tests
                 Assert.Equal("first message", got);
                 Assert.True(atServer.TryTake(out got, 5000));
                 Assert.Equal("second", got);
+
+                ns.Write(packet, 0, cut);   // the stream ends before the message does
+                raw.Client.Shutdown(SocketShutdown.Send);
+                Assert.False(atServer.TryTake(out got, 1000), "a cut-off message was delivered");
             }
         }
 
@@ -179,6 +183,20 @@ namespace SyvoRix.Tests
                 Assert.False(udp.IsConnected);
                 Assert.Null(SocketOf(udp, "m_UdpClient"));
             }
+        }
+
+        [Fact]
+        public void TSQueueCanBeWalkedWhileAnotherThreadEnqueues()
+        {
+            var queue = new Engine.Collections.ObmenoTSQueue<int>();
+            var writer = new Thread(() => { for (int i = 0; i < 100000; i++) queue.Enqueue(i); });
+            writer.Start();
+            while (writer.IsAlive)
+            {
+                foreach (int n in queue) { }
+                foreach (int n in (IEnumerable<int>)queue) { }
+            }
+            Assert.Equal(100000, queue.ToArray().Length);
         }
 
         [Fact]
