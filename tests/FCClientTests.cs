@@ -10,8 +10,9 @@ namespace SyvoRix.Tests
 {
     /// <summary>
     /// FCClient runs `java -jar SolriNoCL.jar ...`. Here "java" is a small shell script put first on
-    /// PATH: it records its arguments and working folder beside the file to transfer, prints that
-    /// file's lines as the client's output, and exits 1 after an ERROR line.
+    /// PATH: it records its arguments and working folder beside the file to transfer, writes 100 KB
+    /// of warnings to standard error when the file has a WARNINGS line, prints that file's lines as
+    /// the client's output, and exits 1 after an ERROR line.
     /// </summary>
     public class FCClientTests
     {
@@ -26,6 +27,7 @@ namespace SyvoRix.Tests
                 "for a in \"$@\"; do [ \"$prev\" = -file ] && f=$a; prev=$a; done\n" +
                 "printf '%s\\n' \"$@\" > \"$f.args\"\n" +
                 "pwd > \"$f.cwd\"\n" +
+                "grep -q '^WARNINGS' \"$f\" && yes 'a warning' | head -c 100000 >&2\n" +
                 "cat \"$f\"\n" +
                 "grep -q '^ERROR' \"$f\" && exit 1\n" +
                 "exit 0\n");
@@ -59,7 +61,7 @@ namespace SyvoRix.Tests
         public void UploadRunsTheClientJarFromItsFolderAndReadsProgressUntilSuccess()
         {
             string file = NewFile();
-            TransferHook hook = Upload(file, "INITIALIZING", "TRANSFERRING", ProgressRecord, "SUCCESS");
+            TransferHook hook = Upload(file, "WARNINGS", "INITIALIZING", "", "TRANSFERRING", "  ", ProgressRecord, "SUCCESS");
             Thread.Sleep(1000); // the client's thread ends after the tool's output ends
 
             Assert.True(hook.TransferComplete);
@@ -106,6 +108,11 @@ namespace SyvoRix.Tests
             Assert.Equal(ErrorCodes.INVALID_ARGUMENT, hook.ErrorCode);
             Assert.Contains("the server said no thanks", hook.ErrorMessage);
             Assert.DoesNotContain("secret", hook.ErrorMessage);
+
+            // A progress record with a non-numeric field is unparseable too.
+            hook = Upload(NewFile(), ProgressRecord.Replace(" 42 ", " n/a "));
+            Assert.True(hook.TransferError);
+            Assert.Equal(ErrorCodes.INVALID_ARGUMENT, hook.ErrorCode);
         }
 
         [Theory]

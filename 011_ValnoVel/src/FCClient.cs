@@ -599,6 +599,9 @@ namespace ValnoVel {
         
         try{
           process = Process.Start(psi);
+          // Standard error is read in the background and dropped, so a tool writing much to it
+          // never blocks on a full pipe.
+          process.BeginErrorReadLine();
         }catch(Win32Exception){
           Transfer.TransferError = true;
           Transfer._ErrorCode = 99;
@@ -635,8 +638,9 @@ namespace ValnoVel {
             // Null means the output stream has ended. Server shutdown notices are dropped before
             // parsing.
             if(str != null && !str.Contains("closing server") && !str.Contains("server closed")){
-              if(str.StartsWith("OP:")){
-                // OP: lines update nothing on the hook and appear only in the debug log.
+              if(str.StartsWith("OP:") || str.Trim().Length == 0){
+                // OP: lines and blank lines update nothing on the hook and appear only in the
+                // debug log.
                 continue;
               }
               // Callers read these status codes from the hook: 19 zipping, 18 connecting or
@@ -654,7 +658,14 @@ namespace ValnoVel {
                   // fields such as file names or formatted times count as one token each because
                   // of SplitQuoted.
                   if(experimental.Length == 29){//its a transfer output. From now on, just use index values to refer to length
-                    ProcessOutput(experimental, Transfer);
+                    try{
+                      ProcessOutput(experimental, Transfer);
+                    }catch(FormatException){
+                      // A record with a non-numeric field is an unparseable line, as below.
+                      Transfer.TransferError=true;
+                      Transfer._ErrorCode = 2;
+                      Transfer.ErrorMessage = "Error parsing output: "+str.ToString()+" Using parameters "+RemovePasswordFromString(parameters);
+                    }
                   }else if(experimental.Length == 3){
                     string el0 = experimental[0].ToString();
                     if(el0 == "CONNECTING"){
