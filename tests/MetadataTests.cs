@@ -197,6 +197,13 @@ namespace SyvoRix.Tests
             string path = MetadataWithMarkers(new MLFieldCollection()).Export(AvidGuid, 25.0, Path.Combine(NewDir(), "clip.mov.XML"));
             Assert.EndsWith("clip.mov.txt", path);
             Assert.Equal("ElnenorIngest\t00:00:01:00\tTC1\tred\tGoal, first\t0\nElnenorIngest\t00:00:02:00\tTC1\tred\tInterview end\t50\n", File.ReadAllText(path));
+
+            // A row left empty, as the list's new-row button adds it, fails the export rather than
+            // cutting the markers short.
+            MLMetadata metadata = MetadataWithMarkers(new MLFieldCollection());
+            DataTable marks = (DataTable)metadata.GetMarkPointsItem().Value;
+            marks.Rows.InsertAt(marks.NewRow(), 1);
+            Assert.Null(metadata.Export(AvidGuid, 25.0, Path.Combine(NewDir(), "clip.mov.XML")));
         }
 
         [Fact]
@@ -232,6 +239,11 @@ namespace SyvoRix.Tests
             string text = File.ReadAllText(path);
             Assert.Contains("<location>file:///./clip.mov</location>", text);
             Assert.Contains("bookmarks={name=Goal, first,bytes=-1,time=1},{name=Interview,bytes=-1,time=2},{name=end,bytes=-1,time=4}", text);
+
+            // A row left empty fails the export rather than dropping the bookmarks.
+            DataTable marks = (DataTable)metadata.GetMarkPointsItem().Value;
+            marks.Rows.InsertAt(marks.NewRow(), 1);
+            Assert.Null(metadata.Export(XspfGuid, 25.0, Path.Combine(NewDir(), "clip.mov.XML")));
         }
 
         [Fact]

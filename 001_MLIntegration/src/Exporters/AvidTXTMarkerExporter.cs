@@ -90,8 +90,7 @@ namespace MLIntegration.Exporters
                         int idesCol = dtMarkPoints.Columns.IndexOf("Elnenor.Media.Description");
                         int itypeCol = dtMarkPoints.Columns.IndexOf("Elnenor.Media.MarkPointType");
                         int iGuidCol = dtMarkPoints.Columns.IndexOf("Elnenor.Media.MarkGUID");
-                        // An exception in any row silently ends the export with the lines built so
-                        // far.
+                        // An exception in any row fails the whole export, so Export returns null.
                         for (int i = 0; i < dtMarkPoints.Rows.Count; i++)
                         {
                             DataRow dr = dtMarkPoints.Rows[i];
@@ -162,7 +161,7 @@ namespace MLIntegration.Exporters
                         }
                     }
                     catch
-                    { }
+                    { throw; }
                 }
             }
         }

@@ -147,7 +147,7 @@ namespace MLIntegration.Exporters
             try
             {
                 // IndexOf returns -1 for a missing column, which makes the row indexer throw; the
-                // catch then drops all bookmarks.
+                // catch then fails the whole export, so Export returns null.
                 int timecodeIndex = marksTable.Columns.IndexOf("Elnenor.Media.TimeCode");
                 int captionIndex = marksTable.Columns.IndexOf("Elnenor.Media.Description");
 
@@ -174,7 +174,7 @@ namespace MLIntegration.Exporters
             }
             catch
             {
-                return null;
+                throw;
             }
         }
     }
