@@ -823,14 +823,15 @@ namespace Engine.Encoding
 		}
 
 		/// <summary>
-		/// Converts "yyyy-MM-dd HH:mm:ss:fff" to "HH:mm:ss:FF;" at the truncated source frame rate.
-		/// For example, 13:13:27.308 at 25 fps gives 308*25/1000 = 7.7, which becomes frame 07. At
-		/// 29.97 the rate truncates to 29. ParseExact throws on any other layout.
+		/// Converts "yyyy-MM-dd HH:mm:ss:fff" or the time alone, "HH:mm:ss:fff", to "HH:mm:ss:FF;" at
+		/// the truncated source frame rate. For example, 13:13:27.308 at 25 fps gives 308*25/1000 =
+		/// 7.7, which becomes frame 07. At 29.97 the rate truncates to 29. ParseExact throws on any
+		/// other layout.
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private string converTC(string tc) {
 			int iFrames = ( int )m_SourceFrameRate;
-            DateTime dateTime = DateTime.ParseExact( tc, "yyyy-MM-dd HH:mm:ss:fff", System.Globalization.CultureInfo.InvariantCulture );
+            DateTime dateTime = DateTime.ParseExact( tc, new[] { "yyyy-MM-dd HH:mm:ss:fff", "HH:mm:ss:fff" }, System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None );
 			int iFrameFromMillieSeconds = ( int )( dateTime.Millisecond * iFrames / 1000.0 );
 			string formatedTC = dateTime.ToString( "HH:mm:ss:" ) + string.Format( "{0:D2};", iFrameFromMillieSeconds );
 			return formatedTC;
@@ -3362,7 +3363,7 @@ namespace Engine.Encoding
                 sampleRate = new IngestCoreLib._MIParameter();
                 error = m_EncoderPlugin.GetSourceParameter2(srcId, "AUDIO", "SAMPLERATE", ref sampleRate);
 
-                return string.Format("ENCODERFORMAT", audioChannelCount.Value, audioBitsPerSample.Value, sampleRate.Value);
+                return string.Format(m_Language.GetStatement(xmlErr, "ENCODERFORMAT"), audioChannelCount.Value, audioBitsPerSample.Value, sampleRate.Value);
 			}
 		}
 
@@ -3381,9 +3382,9 @@ namespace Engine.Encoding
 				int error = m_EncoderPlugin.GetSourceParameter2( m_EncoderPlugin.VideoSourceID, MI2_KEY_GROUP, MI2_KEY_INTERLACED, ref interlace );
 				string interlaceName = ( interlace.FriendlyValue != null ) ? interlace.FriendlyValue.ToString() : null;
 				if( !String.IsNullOrEmpty( interlaceName ) ) {
-					return string.Format( "ENCODERRFORMAT", tempSize.Width, tempSize.Height, interlaceName, this.m_SourceFrameRate );
+					return string.Format( m_Language.GetStatement( xmlErr, "ENCODERRFORMAT" ), tempSize.Width, tempSize.Height, interlaceName, this.m_SourceFrameRate );
 				} else {
-					return string.Format( "ENCODERQFORMAT", tempSize.Width, tempSize.Height, this.m_SourceFrameRate );
+					return string.Format( m_Language.GetStatement( xmlErr, "ENCODERQFORMAT" ), tempSize.Width, tempSize.Height, this.m_SourceFrameRate );
 				}
 			}
 		}
