@@ -917,6 +917,7 @@ Encoding has been halted."), this.m_EncoderPluginCompression.Filename);
                     // describe the file that actually exists.
                     File.Move(filePath, newPath);
                     filePath = newPath;
+                    fi = new FileInfo(filePath);
                 } catch (Exception ex) {
                     this.m_Reports.Error(this.Encoder.Name + " - ID: " + this.m_CompressionSettings.Name, string.Format(this.m_Language.GetStatement("Error!", @"Unable to rename file ‘{0}’.
 {1}"), filePath, ex.Message));
