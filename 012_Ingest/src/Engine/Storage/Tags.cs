@@ -150,8 +150,7 @@ namespace Engine.Storage
 			}
 			if (_tag.CompareTo("[TIME]") == 0)
 			{
-				// "hh" is the 12-hour clock, so 1 PM and 1 AM both give "01".
-				return dateTime.ToString("hhmmss");
+				return dateTime.ToString("HHmmss");
 			}
 			if (_tag.CompareTo("[YEAR]") == 0)
 			{
