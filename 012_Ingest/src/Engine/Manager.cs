@@ -59,7 +59,7 @@ namespace Engine
 
         private static long m_AcceptableTCDifference = 2000L;  // Acceptable difference in miliseconds for Timcodes of all encoders
 
-        private ObmenoMRUList m_RecentProjects;             // single instance of recent projects list
+        private ObmenoMRUList m_RecentProjects = new ObmenoMRUList();  // single instance of recent projects list
         private Boolean m_AppSettingsRead= false;
 
         // inject dependencies:
@@ -102,7 +102,7 @@ namespace Engine
             m_EncoderFactory.Events.OnSourceParameterUpdate += Encoder_OnSourceParameterUpdate;
 
             // The result of Initialize is ignored. A run with no COM plugins still gets an
-            // instance, but its recent-projects list is left unset.
+            // instance, with an empty recent-projects list that is not read from or kept in its file.
             Initialize();
         }
 
@@ -217,7 +217,7 @@ namespace Engine
                 }
             }
             // Without any encoder plugin, set-up stops here, before the recent-projects list is
-            // created.
+            // loaded from its file.
             if (encoders.Count == 0)
             {
                 return false;
@@ -1533,7 +1533,7 @@ namespace Engine
                     }
                     tcNearest.Add(tc);
                 }
-                if (isAvailableCounterTC)
+                if (isAvailableCounterTC && tcNearest.Count > 0)
                 {
                     // The samples are sorted so that the first and last entries are the earliest
                     // and latest. Their difference is the spread across all encoders.
@@ -1573,7 +1573,7 @@ namespace Engine
                     }
                     tcNearest.Add(tc);
                 }
-                if (isAvailableVideoFrameNumTC)
+                if (isAvailableVideoFrameNumTC && tcNearest.Count > 0)
                 {
                     tcNearest.Sort(TCExtensions.Compare);
                     Int64 Diff = tcNearest[tcNearest.Count - 1].TotalMiliseconds(100d) - tcNearest[0].TotalMiliseconds(100d);
