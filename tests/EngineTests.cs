@@ -9,6 +9,7 @@ using Engine;
 using Engine.Encoding;
 using Engine.Events;
 using Engine.Settings;
+using Engine.Storage;
 using Engine.Utility.Language;
 using Ingest.Batch.BatchCapture;
 using Ingest.Batch.BatchRecord;
@@ -116,6 +117,10 @@ namespace SyvoRix.Tests
                 Assert.Same(encoder, e.Manager.AddEncoder(encoder));
                 Assert.True(encoder.AddSource(SourceNamed(e.Manager, "SDI Input 1"), null));
                 Assert.Equal(0, encoder.Prepare());
+                // The property grid's text is the language's format filled with the source's values;
+                // a detection event's time-only stamp becomes timecode at the source's 25 fps.
+                Assert.Equal("1920", encoder.VideoInformationText);
+                Assert.Equal("13:13:27:07;", typeof(IngestEncoder).GetMethod("converTC", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(encoder, new object[] { "13:13:27:308" }));
 
                 var output = new MI2OutputSettings();
                 output.Folder.Folder = e.Folder;
@@ -200,6 +205,73 @@ namespace SyvoRix.Tests
             {
                 e.Manager.Suicide();
             }
+        }
+
+        // With rename-current-file on, a file whose name format changed while it recorded is moved
+        // to the new name at its end, and its record and tags describe the moved file.
+        [Fact]
+        public void AFileRenamedAtItsEndIsRecordedAndTaggedUnderItsNewName()
+        {
+            Engine e = Start();
+            var ended = new List<PostProfileFileEndedEvent>();
+            e.Hub.Subscribe<PostProfileFileEndedEvent>(ev => { lock (ended) ended.Add(ev); }, InvokeOption.Blocking);
+            IIngestEncoder encoder = e.Manager.CreateEncoder();
+            try
+            {
+                e.Manager.ApplicationSettings.General.RenameCurrentFile = true;
+                e.Manager.AddEncoder(encoder);
+                Assert.True(encoder.AddSource(SourceNamed(e.Manager, "SDI Input 1"), null));
+                Assert.Equal(0, encoder.Prepare());
+                var output = new MI2OutputSettings { Filename = "Take" };
+                output.Folder.Folder = e.Folder;
+                Assert.True(encoder.AddProfile(new MI2EncoderProfileSettings
+                {
+                    Compression = new MI2EncoderCompressionSettings { Name = "DV", CategoryName = "DV", Format = (int)_MIFormat.Format_DV, DV = new MI2DVSettings() },
+                    Output = output,
+                    Filters = new FilterSettings(),
+                }));
+                IIngestProfile profile = encoder.Profiles[0];
+                profile.Tags["FileExt"] = ".dv";
+
+                Assert.Equal(0, encoder.Run());
+                Thread.Sleep(300);
+                profile.Output.Settings.Filename = "Scene";
+                Assert.Equal(0, encoder.Stop());
+                Assert.True(WaitFor(() => { lock (ended) return ended.Count == 1; }));
+                Assert.Equal(Path.Combine(e.Folder, "Scene.dv"), ended[0].RecordItem.FileName.Replace('\\', '/'));
+                Assert.Equal(e.Folder.Length + 1, ended[0].RecordItem.FolderLength);
+                Assert.Equal("Scene.dv", profile.Tags["Output.FileName"]);
+            }
+            finally
+            {
+                e.Manager.Suicide();
+            }
+        }
+
+        // Encoders that report no time source leave the synchronised action to the system clock.
+        [Fact]
+        public void EncodersWithNoTimeSourceAreSynchronisedOnTheSystemClock()
+        {
+            Engine e = Start();
+            try
+            {
+                IMIEncoder plugin = Answering.Create<IMIEncoder>((m, a) => null, typeof(IMIEncoderTimedOperations));
+                IIngestEncoder encoder = Answering.Create<IIngestEncoder>((m, a) => m == "get_EncoderPlugin" ? plugin : null);
+                MethodInfo best = typeof(Manager).GetMethod("getBestTCSourceForAllEncoders", BindingFlags.NonPublic | BindingFlags.Instance);
+                Assert.Equal(_MIEncoderTimeSourcesFlags.TC_SystemClock, best.Invoke(e.Manager, new object[] { new List<IIngestEncoder> { encoder, encoder } }));
+            }
+            finally
+            {
+                e.Manager.Suicide();
+            }
+        }
+
+        // The TIME tag counts the hours of the day, so a name made at 1 PM differs from one made at 1 AM.
+        [Fact]
+        public void TheTimeTagTakesTheHourOfTheDay()
+        {
+            var tags = new Tags(null) { Name = "[TIME]" };
+            Assert.Equal("130507", tags.GetDecodedText(new DateTime(2020, 1, 1, 13, 5, 7)));
         }
 
         // A name already taken gets the next free number: the third encoder of a name is its (03).
