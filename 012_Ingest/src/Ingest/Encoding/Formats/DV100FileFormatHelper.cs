@@ -58,7 +58,7 @@ namespace Ingest.Encoding.Formats
             }
             else if (mode == "ARRI")
             {
-                tags["format"] = ".mxf";
+                tags["format"] = "mxf";
             }
             else if (mode == "SONY")
             {
