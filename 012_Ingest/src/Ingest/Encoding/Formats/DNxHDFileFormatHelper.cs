@@ -489,9 +489,9 @@ namespace Ingest.Encoding.Formats
         }
 
         /// <summary>
-        /// Drops the last folder level and uses forward slashes. The first six characters are
-        /// replaced with a long-path prefix, which assumes the input starts with a six-character
-        /// prefix.
+        /// Drops the last folder level and uses forward slashes. A "\\?\Z:" path keeps that
+        /// prefix; any other path has its first seven characters replaced with "\\?\UNC", which
+        /// assumes the input starts with that long-UNC prefix.
         /// </summary>
         private static string changePathToParentDirectory(string path)
         {
@@ -503,7 +503,7 @@ namespace Ingest.Encoding.Formats
             }
             else
             {
-                newPath = @"\\?\UNC" + newPath.Remove(0, 6);
+                newPath = @"\\?\UNC" + newPath.Remove(0, 7);
             }
             return newPath;
         }
