@@ -1155,6 +1155,7 @@ namespace Ingest.Services.SafeCopy
                                                 // exists. The error is reported and the rest of the
                                                 // side files are still processed.
                                                 File.Move(subFile.FilePath, requestedPath);
+                                                subFile.FilePath = requestedPath;
 
                                                 // Only sub files already stored with a positive ID
                                                 // are updated. The rest, including the two added
