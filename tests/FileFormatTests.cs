@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using Elnenor.Ingest.Db;
 using Engine.Encoding;
 using Engine.Storage;
@@ -105,6 +106,26 @@ namespace SyvoRix.Tests
             Assert.Equal("mxf", tags["MC_OP1AFilenameExtension"]);
             Assert.Equal("1920", tags["MC_BWFBroadcastWaveMPEGBitLock"]);
             Assert.Equal("1080", tags["MC_BWFBroadcastWaveMPEGLayer"]);
+        }
+
+        [Fact]
+        public void Dv100ArriModeNamesThePlainMxfFormat()
+        {
+            IFileFormatHelper helper = new FileFormatHelperFactory().Get(_MIFormat.Format_DV100);
+            Tags tags = new Tags(null);
+            Assert.True(helper.UpdateTags(Profile(
+                Group("DATA_FORMAT", Property("FRAME_WIDTH", 1920), Property("FRAME_HEIGHT", 1080), Property("VIDEO_SCAN", "I"), Property("VIDEO_FRAMERATE", "VFR_25")),
+                Group("GENERAL", Property("MODE", "ARRI"))), tags));
+
+            Assert.Equal("mxf", tags["format"]);
+        }
+
+        [Fact]
+        public void AafMediaPathOnALongUncShareMovesOneFolderUp()
+        {
+            var move = typeof(DNxHDFileFormatHelper).GetMethod("changePathToParentDirectory", BindingFlags.NonPublic | BindingFlags.Static);
+
+            Assert.Equal(@"\\?\UNC/nas/media/clip/V01.mxf", move.Invoke(null, new object[] { @"\\?\UNC\nas\media\clip\rec\V01.mxf" }));
         }
 
         [Fact]

@@ -235,6 +235,42 @@ namespace SyvoRix.Tests
         }
 
         [Fact]
+        public void SafeCopyRecordsTheMovedMetadataFileAtItsNewPath()
+        {
+            var db = OpenDb(out var reports, out var files);
+            string folder = NewFolder(), side = NewFolder();
+            if (ModuleSettings.SyvoRixAppFolder == null)
+                ModuleSettings.SyvoRixAppFolder = Path.GetTempPath();
+            var settings = new ApplicationSettings();
+            var manager = Answering.Create<IIngestManager>((m, a) => m == "get_ApplicationSettings" ? settings : null);
+            var worker = new ObmenoSafeCopyWorker(new EchoLanguage(), reports, files, manager, new Provider<Ingest.Services.Indexer.IMtsIndexManager>());
+            try
+            {
+                string source = Path.Combine(folder, "clip.tmp"), target = Path.Combine(folder, "clip.mxf"), metadata = Path.Combine(side, "clip.xml");
+                File.WriteAllBytes(source, new byte[3000]);
+                File.WriteAllText(metadata, "<metadata/>");
+                var record = files.AddNewRecord(new FileRecordData(1, "E", 0, source, 3000, "tmp", (short)(folder.Length + 1), 0, 1, 1, false, false, ""));
+                record.MetadataFile = metadata;
+                var job = new ObmenoSafeCopyJob { TempFileItem = new TempFileRecord("E", target, source, DateTime.Now), RelatedFileRecord = record };
+                job.TempFileItem.FileRecordID = record.RecordID;
+                job.PreserveSafeCopyTempFile = true;
+                worker.SetJob(job);
+                worker.Start();
+                for (int i = 0; i < 100 && worker.State != MtsSafeCopyWorkerState.Idle; i++)
+                    Thread.Sleep(100);
+
+                Assert.Equal(MtsSafeCopyResult.Succeeded, job.Result);
+                Assert.True(File.Exists(target + ".xml"));
+                Assert.Equal(target + ".xml", Assert.Single(files.SubFileGetAll(record.RecordID)).FilePath);
+            }
+            finally
+            {
+                worker.Dispose();
+                db.Close();
+            }
+        }
+
+        [Fact]
         public void GarbageCollectionDeletesTheOldestFilesThatAreNoLongerProtected()
         {
             var db = OpenDb(out var reports, out var files);
