@@ -107,7 +107,7 @@ namespace MLIntegration.Exporters
 							object desObj = dr[idesCol];
 							string desc = desObj != null && desObj != System.DBNull.Value ? (string)desObj : "";
 							desc = Engine.Utility.MtsFileHelper.ReplaceInvalidChars(desc, ' ');
-							string guid = (string)dr[iGuidCol];
+							string guid = dr[iGuidCol] as string;
 
                             // Other types, apart from Regular and Marker In, produce no line.
                             if (type == "Regular")

@@ -110,30 +110,6 @@ namespace Engine.Collections
         }
 
         /// <summary>
-        /// 將佇列的項目複製到陣列
-        /// </summary>
-        /// <param name="array">目的陣列</param>
-        /// <param name="arrayIndex">開始複製的位置</param>
-        public new void CopyTo(T[] array, int arrayIndex)
-        {
-            lock (this)
-            {
-                base.CopyTo(array, arrayIndex);
-            }
-        }
-
-        /// <summary>
-        /// 將容量縮減為實際項目數
-        /// </summary>
-        public new void TrimExcess()
-        {
-            lock (this)
-            {
-                base.TrimExcess();
-            }
-        }
-
-        /// <summary>
         /// 取得列舉器,列舉當下佇列項目的複本
         /// </summary>
         /// <returns>佇列項目複本的列舉器</returns>
