@@ -115,6 +115,20 @@ namespace SyvoRix.Tests
                 Assert.Equal("None", Field<ComboBox>(page, "comboBoxUseAudioCompression").Items[0]);
         }
 
+        // A language without the time-difference text gives its key, which has no action marker:
+        // the output page still opens, the whole text on the check box.
+        [Fact]
+        public void OutputPageOpensWithALanguageThatLacksTheTimeDifferenceText()
+        {
+            EnsureLanguage();
+            if (ModuleSettings.SyvoRixAppFolder == null)
+                ModuleSettings.SyvoRixAppFolder = Path.Combine(Path.GetTempPath(), "settings-pages-tests");
+            var app = new ApplicationSettings();
+            IIngestManager manager = Answering.Create<IIngestManager>((name, args) => name == "get_ApplicationSettings" ? app : null);
+            using (var page = new FrmMI2SettingsOutput(ServiceLocator.GetService<IObmenoLanguageProvider>(), manager))
+                Assert.Equal("Info", Field<CheckBox>(page, "m_ChkFileLimitation").Text);
+        }
+
         [Fact]
         public void EncoderSettingsWindowSavesItsPagesOnOkAndLeavesTheEncoderOnCancel()
         {

@@ -922,11 +922,11 @@ namespace Engine.Forms.Settings {
 			m_ChkCustomTempFolder.Text = m_Language.GetStatement("Generic.UseCustomSafeModeTempFolder", "Use Custom Safe Mode Temp Folder:");
 			m_ChkEnableSecondCopy.Text = m_Language.GetStatement("Generic.EnableSecondCopy", "Enable Second Copy");
 			
-			// The localized text must contain the <<<action>>> marker; with no marker the split
-			// returns one element and reading index 1 throws.
+			// The localized text holds the two parts around the <<<action>>> marker; a text without
+			// the marker (a language lacking it gives the key) goes whole to the check box.
 			var setTimeDifferenceInfoText = m_Language.GetStatement("General.InfoTimeDifference", "Info").Split(new string[] { "<<<action>>>" }, StringSplitOptions.None);
 			m_ChkFileLimitation.Text = setTimeDifferenceInfoText[0];
-			m_LblQuantity.Text = setTimeDifferenceInfoText[1];
+			m_LblQuantity.Text = setTimeDifferenceInfoText.Length > 1 ? setTimeDifferenceInfoText[1] : "";
 
 			// The items are replaced by index, so m_CboExist must already hold three entries from
 			// InitializeComponent.
