@@ -55,6 +55,11 @@ namespace SyvoRix.Tests
             using (var window = new FrmDatabase(language, reports, new FileRepository(db), ui))
             {
                 window.Show();
+                // Back from the recordings list, the reports list is read again. (The recordings
+                // list cannot be built here: its icons are not in this build's resources.)
+                try { ((RadioButton)typeof(FrmDatabase).GetField("rbRecordings", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(window)).Checked = true; }
+                catch (ArgumentNullException) { }
+                ((RadioButton)typeof(FrmDatabase).GetField("rbReports", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(window)).Checked = true;
                 MethodInfo export = typeof(FrmDatabase).GetMethod("BtnExport_Click", BindingFlags.NonPublic | BindingFlags.Instance);
                 foreach (string name in new[] { "reports.csv", "reports.pdf" })
                 {

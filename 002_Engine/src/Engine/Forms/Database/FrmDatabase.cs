@@ -50,10 +50,9 @@ namespace Engine.Forms.Database
             InitializeComponent();
             FillComponents();
             BindEvents();
-            // Setting Checked fires RbReports_CheckedChanged, which creates eventReportControl;
-            // LoadReports on the next line relies on that, so the order must stay.
+            // Setting Checked fires RbReports_CheckedChanged, which creates and loads
+            // eventReportControl.
             rbReports.Checked = true;
-            eventReportControl.LoadReports();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -106,6 +105,7 @@ namespace Engine.Forms.Database
                 eventReportControl = new EventReportControl(languageProvider, reportRepository);
                 eventReportControl.Dock = DockStyle.Fill;
                 pnlContent.Controls.Add(eventReportControl);
+                eventReportControl.LoadReports();
 
                 // Export always works on whichever list is showing.
                 currentExporter = eventReportControl;
