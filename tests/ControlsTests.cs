@@ -140,14 +140,49 @@ namespace SyvoRix.Tests
                 GUIType = IngestCoreLib._MIParameterGUIType.MIParameterNumericUpDown });
             user.Params.Add(new IngestCoreLib._MIParameter { KeyID = 2, GroupName = "g", Name = "delay", Value = 5,
                 GUIType = IngestCoreLib._MIParameterGUIType.MIParameterTextBox });
+            // A read-only value the source has not set yet shows as an empty box.
+            user.Params.Add(new IngestCoreLib._MIParameter { KeyID = 3, GroupName = "g", Name = "state", Value = null,
+                GUIType = IngestCoreLib._MIParameterGUIType.MIParameterNone });
             var panel = new CtrlSourceParametersPanel();
             panel.LoadSourceParameters(user, new IngestCoreLib._MISource { SourceID = 3 });
             Control Edit(int key) => ((MI2Controls.Parameter)panel.SourceParameters[(ushort)key]).ParameterControl;
+            Assert.Equal("", Edit(3).Text);
 
             ((NumericUpDown)Edit(1)).Value = 2.5m;
             Edit(2).Text = "";
             Edit(2).Text = "7";
             Assert.Equal(new object[] { 2.5f, 7 }, user.Sent);
+        }
+
+        /// <summary>The program's encoder stand-in, with its source parameters those of a source user.</summary>
+        class Encoder : IngestCoreLib.MIEncoderStandIn, IngestCoreLib.IMIEncoder
+        {
+            public readonly SourceUser User = new SourceUser();
+            public new int StartSourceParameterNavigation(ushort wSourceID) { return User.StartSourceParameterNavigation(wSourceID); }
+            public new int GetNextSourceParameter(ushort wSourceID, ref IngestCoreLib._MIParameter pParam) { return User.GetNextSourceParameter(wSourceID, ref pParam); }
+            public new int SetSourceParameter(ushort wSourceID, ref IngestCoreLib._MIParameter pParam) { return User.SetSourceParameter(wSourceID, ref pParam); }
+        }
+
+        // On a camera source the panel is read again after a change, but not after each keystroke
+        // in a text box: that would dispose the box being typed in.
+        [Fact]
+        public void SourceParametersKeepTheTextBoxTypedInOnACameraSource()
+        {
+            EnsureLanguage();
+            var encoder = new Encoder();
+            encoder.User.Params.Add(new IngestCoreLib._MIParameter { KeyID = 1, GroupName = "g", Name = "title", Value = "",
+                GUIType = IngestCoreLib._MIParameterGUIType.MIParameterTextBox });
+            var panel = new CtrlSourceParametersPanel();
+            panel.CreateControl();
+            panel.LoadSourceParameters((IngestCoreLib.IMIEncoder)encoder, new IngestCoreLib._MISource { SourceID = 3, Type = IngestCoreLib._MISourceType.ST_LiveSrc });
+            Control box = ((MI2Controls.Parameter)panel.SourceParameters[(ushort)1]).ParameterControl;
+            foreach (string text in new[] { "a", "ab" })
+            {
+                box.Text = text;
+                Application.DoEvents();
+            }
+            Assert.False(box.IsDisposed);
+            Assert.Equal(new object[] { "a", "ab" }, encoder.User.Sent);
         }
 
         [Fact]

@@ -298,7 +298,7 @@ namespace Engine.Controls
                 paramCtrl = paramGroupCtrl.AddParameter(labelValue, null);
                 ObmenoTextBox paramControl = (ObmenoTextBox)paramCtrl.ParameterControl;
                 paramControl.ReadOnly = true;
-                paramControl.Text = param.Value.ToString();
+                paramControl.Text = param.Value != null ? param.Value.ToString() : null;
                 paramControl.Tag = param;
             }
 			_paramctrls[param.KeyID] = paramCtrl;
@@ -541,9 +541,10 @@ namespace Engine.Controls
 			{
 				res = _encoder.SetSourceParameter(ownerID, ref param) == 0 ? true : false;
 			    // For a camera source the whole panel is rebuilt after the change so values the
-			    // source adjusted show up. BeginInvoke defers this until the current event handler
-			    // has returned, because the rebuild disposes the control that raised the event.
-			    if (_source.Type  ==  IngestCoreLib._MISourceType.ST_LiveSrc) // live source, update gui
+			    // source adjusted show up; not after a text box edit, which is sent at each keystroke
+			    // while the box is still typed in. BeginInvoke defers this until the current event
+			    // handler has returned, because the rebuild disposes the control that raised the event.
+			    if (_source.Type  ==  IngestCoreLib._MISourceType.ST_LiveSrc && param.GUIType != IngestCoreLib._MIParameterGUIType.MIParameterTextBox) // live source, update gui
 			    {
                     this.BeginInvoke(new Action(() =>
                     {

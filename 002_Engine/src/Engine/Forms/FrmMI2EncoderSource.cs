@@ -746,7 +746,7 @@ namespace Engine.Forms
                     ObmenoTextBox ctrl = panel.ParameterControl as ObmenoTextBox;
                     if (ctrl != null)
                     {
-                        ctrl.Text = e.Parameter.Value.ToString();
+                        ctrl.Text = e.Parameter.Value != null ? e.Parameter.Value.ToString() : null;
                         ctrl.ReadOnly = e.Parameter.ReadOnly == 1 ? true : false;
                     }
                 }
@@ -800,7 +800,7 @@ namespace Engine.Forms
                     ObmenoTextBox ctrl = panel.ParameterControl as ObmenoTextBox;
                     if (ctrl != null)
                     {
-                        ctrl.Text = e.Parameter.Value.ToString();
+                        ctrl.Text = e.Parameter.Value != null ? e.Parameter.Value.ToString() : null;
                         ctrl.ReadOnly = e.Parameter.ReadOnly == 1 ? true : false;
                     }
                 }
