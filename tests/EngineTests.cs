@@ -92,6 +92,25 @@ namespace SyvoRix.Tests
             throw new InvalidOperationException(name);
         }
 
+        // Adds the encoder on the stand-in's first SDI input with one DV profile writing into the
+        // engine's folder, and returns that profile.
+        static IIngestProfile AddDvProfile(Engine e, IIngestEncoder encoder, MI2OutputSettings output)
+        {
+            e.Manager.AddEncoder(encoder);
+            Assert.True(encoder.AddSource(SourceNamed(e.Manager, "SDI Input 1"), null));
+            Assert.Equal(0, encoder.Prepare());
+            output.Folder.Folder = e.Folder;
+            Assert.True(encoder.AddProfile(new MI2EncoderProfileSettings
+            {
+                Compression = new MI2EncoderCompressionSettings { Name = "DV", CategoryName = "DV", Format = (int)_MIFormat.Format_DV, DV = new MI2DVSettings() },
+                Output = output,
+                Filters = new FilterSettings(),
+            }));
+            IIngestProfile profile = encoder.Profiles[0];
+            profile.Tags["FileExt"] = ".dv";
+            return profile;
+        }
+
         static bool WaitFor(Func<bool> condition)
         {
             for (int i = 0; i < 100 && !condition(); i++)
@@ -175,19 +194,7 @@ namespace SyvoRix.Tests
             IIngestEncoder encoder = e.Manager.CreateEncoder();
             try
             {
-                e.Manager.AddEncoder(encoder);
-                Assert.True(encoder.AddSource(SourceNamed(e.Manager, "SDI Input 1"), null));
-                Assert.Equal(0, encoder.Prepare());
-                var output = new MI2OutputSettings { Filename = "Take", LimitFile = true, Duration = 1, LimitRecordNumber = true, MaxRecords = 2 };
-                output.Folder.Folder = e.Folder;
-                Assert.True(encoder.AddProfile(new MI2EncoderProfileSettings
-                {
-                    Compression = new MI2EncoderCompressionSettings { Name = "DV", CategoryName = "DV", Format = (int)_MIFormat.Format_DV, DV = new MI2DVSettings() },
-                    Output = output,
-                    Filters = new FilterSettings(),
-                }));
-                IIngestProfile profile = encoder.Profiles[0];
-                profile.Tags["FileExt"] = ".dv";
+                IIngestProfile profile = AddDvProfile(e, encoder, new MI2OutputSettings { Filename = "Take", LimitFile = true, Duration = 1, LimitRecordNumber = true, MaxRecords = 2 });
 
                 Assert.Equal(0, encoder.Run());
                 Thread.Sleep(300);
@@ -219,19 +226,7 @@ namespace SyvoRix.Tests
             try
             {
                 e.Manager.ApplicationSettings.General.RenameCurrentFile = true;
-                e.Manager.AddEncoder(encoder);
-                Assert.True(encoder.AddSource(SourceNamed(e.Manager, "SDI Input 1"), null));
-                Assert.Equal(0, encoder.Prepare());
-                var output = new MI2OutputSettings { Filename = "Take" };
-                output.Folder.Folder = e.Folder;
-                Assert.True(encoder.AddProfile(new MI2EncoderProfileSettings
-                {
-                    Compression = new MI2EncoderCompressionSettings { Name = "DV", CategoryName = "DV", Format = (int)_MIFormat.Format_DV, DV = new MI2DVSettings() },
-                    Output = output,
-                    Filters = new FilterSettings(),
-                }));
-                IIngestProfile profile = encoder.Profiles[0];
-                profile.Tags["FileExt"] = ".dv";
+                IIngestProfile profile = AddDvProfile(e, encoder, new MI2OutputSettings { Filename = "Take" });
 
                 Assert.Equal(0, encoder.Run());
                 Thread.Sleep(300);

@@ -172,6 +172,25 @@ namespace SyvoRix.Tests
             Assert.True(timer == null || !timer.Enabled);
         }
 
+        // A safe copy worker on the given repositories, with default application settings.
+        static ObmenoSafeCopyWorker NewSafeCopyWorker(ReportRepository reports, FileRepository files)
+        {
+            if (ModuleSettings.SyvoRixAppFolder == null)
+                ModuleSettings.SyvoRixAppFolder = Path.GetTempPath();
+            var settings = new ApplicationSettings();
+            var manager = Answering.Create<IIngestManager>((m, a) => m == "get_ApplicationSettings" ? settings : null);
+            return new ObmenoSafeCopyWorker(new EchoLanguage(), reports, files, manager, new Provider<Ingest.Services.Indexer.IMtsIndexManager>());
+        }
+
+        // Hands the worker its job and waits up to ten seconds for it to be idle again.
+        static void RunToIdle(ObmenoSafeCopyWorker worker, ObmenoSafeCopyJob job)
+        {
+            worker.SetJob(job);
+            worker.Start();
+            for (int i = 0; i < 100 && worker.State != MtsSafeCopyWorkerState.Idle; i++)
+                Thread.Sleep(100);
+        }
+
         // The program's database on a new file, with its own report and file repositories.
         static SQLiteDatabase OpenDb(out ReportRepository reports, out FileRepository files)
         {
@@ -203,11 +222,7 @@ namespace SyvoRix.Tests
         {
             var db = OpenDb(out var reports, out var files);
             string folder = NewFolder();
-            if (ModuleSettings.SyvoRixAppFolder == null)
-                ModuleSettings.SyvoRixAppFolder = Path.GetTempPath();
-            var settings = new ApplicationSettings();
-            var manager = Answering.Create<IIngestManager>((m, a) => m == "get_ApplicationSettings" ? settings : null);
-            var worker = new ObmenoSafeCopyWorker(new EchoLanguage(), reports, files, manager, new Provider<Ingest.Services.Indexer.IMtsIndexManager>());
+            var worker = NewSafeCopyWorker(reports, files);
             try
             {
                 // The second source is longer than the first, so a length kept from the first job
@@ -218,10 +233,7 @@ namespace SyvoRix.Tests
                     File.WriteAllBytes(source, new byte[length]);
                     var job = new ObmenoSafeCopyJob { TempFileItem = new TempFileRecord("E", target, source, DateTime.Now) };
                     job.PreserveSafeCopyTempFile = true;
-                    worker.SetJob(job);
-                    worker.Start();
-                    for (int i = 0; i < 100 && worker.State != MtsSafeCopyWorkerState.Idle; i++)
-                        Thread.Sleep(100);
+                    RunToIdle(worker, job);
 
                     Assert.Equal(MtsSafeCopyResult.Succeeded, job.Result);
                     Assert.Equal(length, new FileInfo(target).Length);
@@ -239,11 +251,7 @@ namespace SyvoRix.Tests
         {
             var db = OpenDb(out var reports, out var files);
             string folder = NewFolder(), side = NewFolder();
-            if (ModuleSettings.SyvoRixAppFolder == null)
-                ModuleSettings.SyvoRixAppFolder = Path.GetTempPath();
-            var settings = new ApplicationSettings();
-            var manager = Answering.Create<IIngestManager>((m, a) => m == "get_ApplicationSettings" ? settings : null);
-            var worker = new ObmenoSafeCopyWorker(new EchoLanguage(), reports, files, manager, new Provider<Ingest.Services.Indexer.IMtsIndexManager>());
+            var worker = NewSafeCopyWorker(reports, files);
             try
             {
                 string source = Path.Combine(folder, "clip.tmp"), target = Path.Combine(folder, "clip.mxf"), metadata = Path.Combine(side, "clip.xml");
@@ -254,10 +262,7 @@ namespace SyvoRix.Tests
                 var job = new ObmenoSafeCopyJob { TempFileItem = new TempFileRecord("E", target, source, DateTime.Now), RelatedFileRecord = record };
                 job.TempFileItem.FileRecordID = record.RecordID;
                 job.PreserveSafeCopyTempFile = true;
-                worker.SetJob(job);
-                worker.Start();
-                for (int i = 0; i < 100 && worker.State != MtsSafeCopyWorkerState.Idle; i++)
-                    Thread.Sleep(100);
+                RunToIdle(worker, job);
 
                 Assert.Equal(MtsSafeCopyResult.Succeeded, job.Result);
                 Assert.True(File.Exists(target + ".xml"));
